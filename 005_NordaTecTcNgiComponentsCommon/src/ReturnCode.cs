@@ -1,0 +1,19 @@
+namespace NordaTec.TcNgi.Components.Common
+{
+    /// <summary>
+    /// Success is zero and every failure is negative, so a sign check separates them.
+    /// </summary>
+    public enum ReturnCode
+    {
+        Success = 0,
+        ErrorNoFile= -1,
+        ErrorFTP = -2,
+        ErrorInvalidIPAddress = -3,
+        ErrorNotSupported = -4,
+        ErrorDifferSystemType = -5,
+        ErrorOverlapCANID = -6,
+        ErrorMismatchHashCode = -7,
+        ErrorNotOperation = -8,
+        ErrorNotSupportedFile = -9
+    }
+}

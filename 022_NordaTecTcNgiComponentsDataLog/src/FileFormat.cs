@@ -1,0 +1,36 @@
+using System;
+
+namespace NordaTec.TcNgi.Components.DataLog
+{
+   /// <summary>
+   /// Log File Format
+   /// </summary>
+   [Flags]
+   public enum FileFormat
+   {
+      /// <summary>
+      /// CSV
+      /// </summary>
+      Csv = 0x01,
+
+      /// <summary>
+      /// MDF
+      /// </summary>
+      Mdf = 0x02,
+
+      /// <summary>
+      /// MAT
+      /// </summary>
+      Mat = 0x04,
+
+      /// <summary>
+      /// DAT
+      /// </summary>
+      Dat = 0x08,
+
+      /// <summary>
+      /// DAT2
+      /// </summary>
+      Dat2 = 0x10
+   }
+}

@@ -1,0 +1,29 @@
+using System;
+
+using System.Reflection;
+
+namespace Console.Shared
+{
+    public static class AppInfo
+    {
+        public static string Name = "AutomationPanel";
+
+        /// <summary>
+        /// Read once when the type initializes; GetEntryAssembly returns null when there is no
+        /// managed entry point, and then this throws.
+        /// </summary>
+        public static string ExeName = Assembly.GetEntryAssembly().GetName().Name;
+
+        public static string RegistryRoot
+        { get { return @"HKEY_CURRENT_USER\Software\BRARANIX\CommonInterface"; } }
+
+        public static bool RestrictGraphics = false;
+        /// <summary>
+        /// Read by ConsoleBrowsableAttribute for properties marked designer-only.
+        /// </summary>
+        public static bool DesignMode = false;
+        public static bool Online = true;
+        public static bool PerfLogEnabled = false;
+
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace Console.Shared
+{
+}

@@ -1,0 +1,7 @@
+using DevExpress.XtraTreeList.Nodes;
+using System;
+using System.Windows.Forms;
+
+namespace Console.Shared
+{
+}

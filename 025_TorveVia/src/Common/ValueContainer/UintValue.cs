@@ -1,0 +1,20 @@
+using TorveVia.Interface.Enum.ValueContainer;
+
+namespace TorveVia.Common.ValueContainer
+{
+    public class UintValue : ScalarValue<ulong>
+    {
+        #region CONSTRUCTOR
+        /// <summary>
+        /// Constructor of UintValue.
+        /// </summary>
+        /// <param name="value">Value to set.</param>
+        public UintValue(ulong value) : base(value)
+        {
+            // Type is set after the base constructor, so it reads as its default inside base
+            // construction.
+            Type = DataType.Uint;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,16 @@
+namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_1_0 {
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.asam.net/XIL/Signal/2.1")]
+    public enum OperationEnumType {
+        
+        /// <remarks/>
+        eAdd,
+        
+        /// <remarks/>
+        eMult,
+    }
+}

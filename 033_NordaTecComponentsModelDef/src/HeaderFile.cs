@@ -1,0 +1,23 @@
+namespace NordaTec.Components.ModelDef
+{
+    /// <summary>
+    /// Header variant of a model source file; it adds no behaviour to its base.
+    /// </summary>
+    class HeaderFile : ModelSourceFile
+    {
+        /// <summary>
+        /// このクラスの新しいインスタンスを初期化します。
+        /// </summary>
+        private HeaderFile() : base(null)
+        {
+        }
+
+        /// <summary>
+        /// このクラスのインスタンスを初期化します。
+        /// </summary>
+        /// <param name="modelDefinition">パッケージ情報定義クラス</param>
+        public HeaderFile(ModelDefinition modelDefinition) : base(modelDefinition)
+        {
+        }
+    }
+}

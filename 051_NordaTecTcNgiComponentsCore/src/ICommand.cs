@@ -1,0 +1,8 @@
+namespace NordaTec.TcNgi.Components.Core
+{
+    public interface ICommand
+    {
+        void PreProcess();
+        void OnReceive();
+    }
+}

@@ -1,0 +1,12 @@
+namespace TorveVia.Interface.Enum.DirXfer
+{
+    /// <summary>
+    /// Error is negative so any value below zero means failure.
+    /// </summary>
+    public enum TransferStatusEnum
+    {
+        Error = -1,
+        OK = 0,
+        Busy = 1
+    }
+}

@@ -1,0 +1,11 @@
+namespace TorveVia.Interface.Enum.MAPort
+{
+    /// <summary>
+    /// Stop propagates the fault; Ignore skips the step and carries on.
+    /// </summary>
+    public enum ErrorProcessTypeEnum
+    {
+        Stop = 0,
+        Ignore = 1
+    }
+}

@@ -1,0 +1,37 @@
+namespace TorveVia.Interface.Enum.ValueContainer
+{
+    public enum DataType
+    {
+        eNO_TYPE = 0,
+
+        eBOOLEAN = 1,
+        eINT = 2,
+        eUINT = 3,
+        eFLOAT = 4,
+        eSTRING = 5,
+
+        eINT_VECTOR = 6,
+        eFLOAT_VECTOR = 7,
+        eSTRING_VECTOR = 8,
+        eBOOLEAN_VECTOR = 9,
+
+        eINT_MATRIX = 10,
+        eFLOAT_MATRIX = 11,
+        eSTRING_MATRIX = 12,
+        eBOOLEAN_MATRIX = 13,
+
+        eMAP = 14,
+        eCURVE = 15,
+        eXYVALUE = 16,
+        /// <summary>
+        /// The unsigned vector and matrix types are numbered after eXYVALUE, so the numbers of one
+        /// kind such as vectors are not contiguous and cannot be range-checked.
+        /// </summary>
+        eUINT_VECTOR = 17,
+        eUINT_MATRIX = 18,
+
+        eSIGNALVALUE = 19,
+
+        eSIGNALGROUPVALUE = 20
+    }
+}

@@ -1,0 +1,9 @@
+namespace SolutionData
+{
+	public class ExportParams
+	{
+		public string TempFilePath;
+		public string RemoteFolder;
+		public SolutionItem Item;
+	}
+}

@@ -1,0 +1,13 @@
+namespace SolutionData
+{
+	/// <summary>
+	/// Values run from largest to smallest, so xlarge is zero.
+	/// </summary>
+	public enum FontSize
+	{
+		xlarge,
+		large,
+		normal,
+		small
+	}
+}

@@ -1,0 +1,64 @@
+namespace SolutionData
+{
+	using System.Collections.Generic;
+	using Scripting;
+	using System.Windows.Forms;
+	using Console;
+	using Console.Shared;
+	using Read;
+	using Console.Cyclers;
+
+	public enum FindItemReason
+	{
+		Find,
+		NameInUse
+	}
+
+	public interface ISolutionCollection
+	{
+		/// <summary>
+		/// Clone may carry an existing item to copy into the new one under SubDir.
+		/// </summary>
+		object AddNew(string SubDir, object Clone);
+		void Remove(object Item);
+		/// <summary>
+		/// Reason lets the lookup tell a plain search apart from a check that a name is already in
+		/// use.
+		/// </summary>
+		object FindItem(string SubDirAndName, FindItemReason Reason = FindItemReason.Find);
+		/// <summary>
+		/// Returns false when saving fails, so callers can keep the dirty state.
+		/// </summary>
+		bool Save();
+		object Items { get; }
+		UndoManager UndoManager { get; }
+		bool IsDirty { get; set; }
+		string CopyPasteFormat { get; }
+	}
+
+	public interface ISolutionCollection2
+	{
+		/// <summary>
+		/// Subdirectories are held per module in a set, so each name appears once.
+		/// </summary>
+		HashSet<string> GetSubDirs(Module m);
+		void AddSubDir(Module m, string SubDir);
+		void RemoveSubDir(Module m, string SubDir);
+	}
+
+	public interface ISolutionCollection3
+	{
+		/// <summary>
+		/// These properties are write-only; the collection receives file sets but never exposes
+		/// them.
+		/// </summary>
+		HashSet<string> FilesAdded
+		{
+			set;
+		}
+		HashSet<string> FilesDeleted
+		{
+			set;
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+
+namespace SolutionBuilder
+{
+    public partial class MsgBox : XtraForm
+    {
+		public static DialogResult Show(string Text, MessageBoxButtons btns = MessageBoxButtons.OK, MessageBoxIcon icon = MessageBoxIcon.None, IWin32Window Parent = null)
+		{
+			// With no owner given, the first open form is used, but only when this runs on that
+			// form's thread; otherwise the box opens unowned.
+			if (Parent == null && Application.OpenForms.Count > 0)
+			{
+				Form mf = Application.OpenForms[0];
+				if (!mf.InvokeRequired)
+					Parent = mf;
+			}
+			return XtraMessageBox.Show(Parent, Text, Properties.Resources.SOLUTIONBUILDER, btns, icon);
+		}
+
+        public MsgBox()
+        {
+            InitializeComponent();
+            Text = Properties.Resources.SOLUTIONBUILDER;
+        }
+
+        public string Message { set { this.labelControl1.Text = value; } }
+        public bool HasDontShow { set { this.checkDontShow.Visible = value; } }
+        public bool DontShow { get { return checkDontShow.Checked; } }
+    }
+}

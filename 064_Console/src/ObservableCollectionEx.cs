@@ -1,0 +1,22 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+
+namespace Console
+{
+	/// <summary>
+	/// Holds at most 12 items: when a 13th item is added it is removed again, and the change event
+	/// is not raised for that add.
+	/// </summary>
+	public class ObservableCollectionEx<T> : ObservableCollection<T>
+	{
+		protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+		{
+			// Only index 12 is removed, so the item at that position is the one dropped.
+			if (this.Items.Count > 12)
+				this.Items.RemoveAt(12);
+			else
+				base.OnCollectionChanged(e);
+		}
+	}
+}
