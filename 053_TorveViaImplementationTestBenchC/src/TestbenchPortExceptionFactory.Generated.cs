@@ -1,5 +1,5 @@
 using System;
-using TorveVia.Interfaces.TestBench.Common.Error;
+using TorveVia.Interface.Common.Error;
 
 namespace TorveVia.Implementation.TestBench.Common.Error
 {

@@ -149,7 +149,7 @@ namespace TelnetCtrl0101 {
     [TypeLibType((short)2)]
     [ComSourceInterfaces("TelnetCtrl0101.__CTelnet\0\0")]
     [ComImport]
-    public class CTelnetClass : _CTelnet, CTelnet, __CTelnet_Event {
+    public partial class CTelnetClass : _CTelnet, CTelnet, __CTelnet_Event {
         /// <summary>
         /// Property accessors exported as get_/set_ pairs share one DispId. The setters take the
         /// value by ref as BStr.

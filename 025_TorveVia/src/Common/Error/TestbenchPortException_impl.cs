@@ -1,7 +1,7 @@
 using TorveVia.Interface.Common.Error;
 using System;
 
-namespace TorveVia.Common.Error
+namespace TorveVia.Implementation.TestBench.Common.Error
 {
     class TestbenchPortException_impl : TestbenchPortException
     {
@@ -13,7 +13,7 @@ namespace TorveVia.Common.Error
         /// <param name="code">Code of the exception.</param>
         /// <param name="message">Message of the exception.</param>
         /// <param name="vendorCode">VendorCode of the exception.</param>
-        public TestbenchPortException_impl(Exception ex, ulong code, string message, ulong vendorCode, string vendorCodeDescription) : base(message, ex)
+        public TestbenchPortException_impl(Exception ex, ulong code, string message, ulong vendorCode, string vendorCodeDescription = "") : base(message, ex)
         {
             Code = code;
             // A vendor code of zero falls back to the general code, so VendorCode is never zero

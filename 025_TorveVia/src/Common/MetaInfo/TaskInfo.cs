@@ -3,7 +3,7 @@ using System;
 using TorveVia.Interface.Common.MetaInfo;
 using TorveVia.Interface.Enum.MetaInfo;
 
-namespace TorveVia.Common.MetaInfo
+namespace TorveVia.Implementation.TestBench.Common.MetaInfo
 {
     internal class TaskInfo : ITaskInfo
     {

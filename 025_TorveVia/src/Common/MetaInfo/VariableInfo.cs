@@ -1,7 +1,7 @@
 using TorveVia.Interface.Common.MetaInfo;
 using TorveVia.Interface.Enum.ValueContainer;
 
-namespace TorveVia.Common.MetaInfo
+namespace TorveVia.Implementation.TestBench.Common.MetaInfo
 {
     public class VariableInfo : IVariableInfo
     {

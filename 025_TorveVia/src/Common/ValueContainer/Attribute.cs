@@ -1,7 +1,7 @@
 using TorveVia.Interface.Common.ValueContainer;
 using System;
 
-namespace TorveVia.Common.ValueContainer
+namespace TorveVia.Implementation.TestBench.Common.ValueContainer
 {
     public class Attribute : IAttributes
     {

@@ -1,7 +1,7 @@
 using TorveVia.Interface.Common.ValueContainer;
 using TorveVia.Interface.Enum.ValueContainer;
 
-namespace TorveVia.Common.ValueContainer
+namespace TorveVia.Implementation.TestBench.Common.ValueContainer
 {
     public abstract class BaseValue : IBaseValue
     {

@@ -1,6 +1,6 @@
 using TorveVia.Interface.Enum.ValueContainer;
 
-namespace TorveVia.Common.ValueContainer
+namespace TorveVia.Implementation.TestBench.Common.ValueContainer
 {
     public class BooleanValue : ScalarValue<bool>
     {

@@ -1,7 +1,7 @@
 using TorveVia.Interface.Enum.ValueContainer;
 using System.Collections.Generic;
 
-namespace TorveVia.Common.ValueContainer
+namespace TorveVia.Implementation.TestBench.Common.ValueContainer
 {
     public class FloatMatrixValue : MatrixValue<double>
     {

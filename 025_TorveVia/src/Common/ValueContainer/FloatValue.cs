@@ -1,8 +1,9 @@
+using TorveVia.Interface.Common.ValueContainer;
 using TorveVia.Interface.Enum.ValueContainer;
 
-namespace TorveVia.Common.ValueContainer
+namespace TorveVia.Implementation.TestBench.Common.ValueContainer
 {
-    public class FloatValue : ScalarValue<double>
+    public class FloatValue : ScalarValue<double>, IFloatValue
     {
         #region CONSTRUCTOR
         /// <summary>

@@ -1,8 +1,8 @@
-using TorveVia.Common.Error;
+using TorveVia.Implementation.TestBench.Common.Error;
 using TorveVia.Interface.Enum.ValueContainer;
 using System.Collections.Generic;
 
-namespace TorveVia.Common.ValueContainer
+namespace TorveVia.Implementation.TestBench.Common.ValueContainer
 {
     public class IntVectorValue : VectorValue<long>
     {

@@ -2,7 +2,7 @@ using TorveVia.Interface.Common.ValueContainer;
 using TorveVia.Interface.Enum.ValueContainer;
 using System.Collections.Generic;
 
-namespace TorveVia.Common.ValueContainer
+namespace TorveVia.Implementation.TestBench.Common.ValueContainer
 {
     public abstract class MatrixValue<TYPE> : BaseValue, IMatrixValue
     {

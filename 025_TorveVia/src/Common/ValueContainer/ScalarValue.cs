@@ -1,7 +1,7 @@
 using TorveVia.Interface.Common.ValueContainer;
 using TorveVia.Interface.Enum.ValueContainer;
 
-namespace TorveVia.Common.ValueContainer
+namespace TorveVia.Implementation.TestBench.Common.ValueContainer
 {
     /// <summary>
     /// Value is fixed at construction; subclasses only choose TYPE and set the matching DataType.
@@ -12,7 +12,7 @@ namespace TorveVia.Common.ValueContainer
         /// <summary>
         /// Property of the value.
         /// </summary>
-        public TYPE Value { get; private set; }
+        public TYPE Value { get; set; }
         #endregion
 
         #region CONSTRUCTOR

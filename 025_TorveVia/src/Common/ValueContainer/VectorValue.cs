@@ -1,9 +1,9 @@
-using TorveVia.Common.Error;
+using TorveVia.Implementation.TestBench.Common.Error;
 using TorveVia.Interface.Common.ValueContainer;
 using TorveVia.Interface.Enum.ValueContainer;
 using System.Collections.Generic;
 
-namespace TorveVia.Common.ValueContainer
+namespace TorveVia.Implementation.TestBench.Common.ValueContainer
 {
     public abstract class VectorValue<TYPE> : BaseValue, IVectorValue
     {

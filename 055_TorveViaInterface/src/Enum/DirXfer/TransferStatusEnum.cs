@@ -7,6 +7,12 @@ namespace TorveVia.Interface.Enum.DirXfer
     {
         Error = -1,
         OK = 0,
-        Busy = 1
+        Busy = 1,
+
+        // names the port and the driver use: Pass while the transfer runs, then Success or Failed
+        Pass = Busy,
+        Success = OK,
+        Failed = Error,
+        Completed = OK
     }
 }

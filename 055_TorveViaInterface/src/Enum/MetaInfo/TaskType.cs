@@ -8,6 +8,10 @@ namespace TorveVia.Interface.Enum.MetaInfo
     public enum TaskType : Int32
     {
         eTimerDriven = 0,
-        eEventDriven = 1
+        eEventDriven = 1,
+
+        // names used by the task info: a task with a period runs on the timer
+        PeriodicSync = eTimerDriven,
+        Unknown = eEventDriven
     }
 }

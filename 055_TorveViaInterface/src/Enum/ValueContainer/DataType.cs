@@ -32,6 +32,14 @@ namespace TorveVia.Interface.Enum.ValueContainer
 
         eSIGNALVALUE = 19,
 
-        eSIGNALGROUPVALUE = 20
+        eSIGNALGROUPVALUE = 20,
+
+        // names the value containers and callers use for the same types
+        Bool = eBOOLEAN, Int = eINT, Uint = eUINT, Float = eFLOAT,
+        BoolVector = eBOOLEAN_VECTOR, IntVector = eINT_VECTOR, UintVector = eUINT_VECTOR, FloatVector = eFLOAT_VECTOR,
+        BoolMatrix = eBOOLEAN_MATRIX, IntMatrix = eINT_MATRIX, UintMatrix = eUINT_MATRIX, FloatMatrix = eFLOAT_MATRIX,
+        BOOLEAN = eBOOLEAN, INTEGER = eINT, UNSIGNED_INTEGER = eUINT, FLOAT = eFLOAT,
+        BOOLEAN_VECTOR = eBOOLEAN_VECTOR, INTEGER_VECTOR = eINT_VECTOR, UNSIGNED_INTEGER_VECTOR = eUINT_VECTOR, FLOAT_VECTOR = eFLOAT_VECTOR,
+        BOOLEAN_MATRIX = eBOOLEAN_MATRIX, INTEGER_MATRIX = eINT_MATRIX, UNSIGNED_INTEGER_MATRIX = eUINT_MATRIX, FLOAT_MATRIX = eFLOAT_MATRIX
     }
 }
