@@ -11,6 +11,8 @@ namespace Console.Shared
         NONE = -1, //no check box
         UNCHECKED, //a un checked
         CHECKED,  //checked
+        ICON_TYPE_UNCHECKED = UNCHECKED,
+        ICON_TYPE_CHECKED = CHECKED,
     }
 
     public enum MessageOrderType

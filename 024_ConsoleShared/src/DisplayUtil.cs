@@ -1,5 +1,4 @@
 using System;
-using Console.NativeOpenWrapper;
 namespace Console.Shared
 {
   public static class DisplayUtil

@@ -1,4 +1,4 @@
-using Console.Shared.ConnectorDraw;
+using static Console.Shared.ConnectorDraw;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
 using System;

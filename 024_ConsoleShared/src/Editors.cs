@@ -5,6 +5,7 @@ namespace Console.Shared
     using System.ComponentModel.Design;
     using System.Drawing.Design;
 
+#if STANDARDCHANNELEDITOR_024 // a second copy of 028's StandardChannelEditor (Shared/ChannelEditor.cs), which is built
     public class StandardChannelEditor : System.Drawing.Design.UITypeEditor
     {
         public StandardChannelEditor() { }
@@ -39,6 +40,7 @@ namespace Console.Shared
             return strOldName;
         }
     }
+#endif
 
 
     public class CollectionEditorNoCancel : CollectionEditor

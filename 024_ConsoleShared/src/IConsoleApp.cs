@@ -1,4 +1,3 @@
-using DevExpress.BonusSkins;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;

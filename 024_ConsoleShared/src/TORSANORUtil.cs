@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Text;
-using Console.NativeOpenWrapper;
 
 namespace Console.Shared
 {

@@ -6,14 +6,11 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using ConnectorDraw;
+using static Console.Shared.ConnectorDraw;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraVerticalGrid.Rows;
 using Console.Shared;
-using Console.Shared.BC;
-using Console.Shared.Layout;
-using Console.Shared.Panels;
 
 namespace Console
 {

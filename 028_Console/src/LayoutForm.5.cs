@@ -200,7 +200,6 @@ namespace Console
             ShowSnapGrid = check.Checked;
         }
 
-        Point? _ptPaste = null;
         private void popupMenu2_CloseUp(object sender, EventArgs e)
         {
             _ptPaste = null;

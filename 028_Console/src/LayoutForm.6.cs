@@ -1,8 +1,4 @@
 using DevExpress.XtraBars;
-using MoonSharp.Interpreter.Loaders;
-using RDACTIVEXLib;
-using ReportBuilderLib;
-using SLF;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -23,7 +19,6 @@ using static Console.Shared.NativeMethods;
 using static Console.Shared.Utility;
 using static System.Resources.ResXFileRef;
 using STARTUPINFO = Console.Shared.NativeMethods.STARTUPINFO;
-using Console.Shared.Properties;
 
 namespace Console
 {

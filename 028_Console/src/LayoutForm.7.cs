@@ -1,6 +1,5 @@
 using DevExpress.XtraBars;
 using Console.Shared;
-using Console.Shared.Interfaces;
 using DevExpress.Utils;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraEditors;
@@ -17,13 +16,6 @@ namespace Console
 {
     public partial class LayoutForm: XtraForm, IXmlNodeSerialize, ICircuitSelect, IPermissionProvider, IConsolePanel
     {
-        public enum FileAlreadyExistsResult
-        {
-            Success = 0,
-            Fail = 1,
-            Exists = 2
-        }
-
         private partial class UndoPanelAddRemove : IUndoItem
         {
             /// <summary>

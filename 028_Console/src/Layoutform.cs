@@ -7,11 +7,6 @@ namespace Console
     public partial class LayoutForm : DevExpress.XtraEditors.XtraForm, Shared.IXmlNodeSerialize, Shared.ICircuitSelect, Shared.IPermissionProvider, Shared.IConsolePanel
     {
         #region Designer Members
-        /// <summary>
-        /// This is the container that designer-created components are added to. Dispose releases
-        /// everything it holds.
-        /// </summary>
-        private System.ComponentModel.IContainer components;
         private DevExpress.XtraBars.Docking.DockManager dockManager1;
         private DevExpress.XtraBars.BarDockControl barDockControlLeft;
         private DevExpress.XtraBars.BarDockControl barDockControlRight;
@@ -67,23 +62,11 @@ namespace Console
         #region Data Members
         public Shared.IConsoleApp MainFrame;
 
-        /// <summary>
-        /// This is nullable so that having no paste position stays distinct from a paste at the
-        /// origin (0,0).
-        /// </summary>
-        private System.Drawing.Point? _ptPaste;
         public bool _IsDirty;
         private int ALIGN_LEFT = 0;
         private string _PanelTemplatePath;
         private bool _ReadOnly = false;
         private bool _IsToolbar = false;
-        private ChildForm _DummyPanel;
-        private Size _MaxSize;
-        /// <summary>
-        /// This is static, so one value is shared by every LayoutForm in the process. The nullable
-        /// type keeps "not yet set" apart from an explicit false.
-        /// </summary>
-        private static bool? _DefaultLoadOnStartup = null;
 
         ChildForm _TargetPanel;
 

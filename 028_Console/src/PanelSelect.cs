@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using System.Drawing;
 using DevExpress.Utils;
-using ControlExtenders;
 using DevExpress.XtraVerticalGrid.Rows;
 
 namespace Console
