@@ -393,7 +393,7 @@ namespace NordaTec.TcNgi.Components.RelayCfgInfoFile
 								RelayType relayType = RelayType.UNKNOWN;
 								// Text that is not a known RelayType leaves UNKNOWN in place
 								// instead of throwing.
-								EnumRelay.RelayTypeTryParse(element.InnerText, ref relayType);
+								EnumRelay.RelayTypeTryParse(element.InnerText, out relayType);
 								relayConfigParameterInfo.RelayType = relayType;
 							}
 						}

@@ -876,6 +876,11 @@ namespace NordaTec.TcNgi.Components.InfoFileAccessor
                 }
 
                 // Busオブジェクト情報
+                if (line.StartsWith(Keyword_Enum))
+                {
+                    enumInfoParser.Read(in_streamReader, ret.EnumInfo.NewRow());
+                    continue;
+                }
                 if (line.StartsWith(Keyword_BusObjInfo))
                 {
                     busObjInfoParser.Read(in_streamReader, ret.BusObjInfo.NewRow());

@@ -43,13 +43,31 @@ namespace NordaTec.TcNgi.Components.RelayCommon {
         COMEXT34,
         COMTTL,
         LIN,
-        KLINE
+        KLINE,
+        DIG_IN,
+        DIG_IN_13,
+        DIG_IN_14,
+        DIG_IN_15,
+        CAN120OHMResistance,
+        CAN60OHMResistance,
+        CANOpen,
+        CANCH12Connect,
+        CANCH23Connect,
+        CANCH34Connect,
+        SerialEXT1_2,
+        SerialEXT3_4,
+        SerialTTL,
+        FailGNDShort,
+        FailVBShort,
+        UNKNOWN = Unknown
     }
     public enum RelayDeviceType {
         Unknown = -1,
         AD7912,
         AD7912_90,
-        GENESYS
+        GENESYS,
+        ADI_AD7912 = AD7912,
+        ADI_AD7912_90 = AD7912_90
     }
     public enum AD7912BoardType {
         Unknown = -1,
