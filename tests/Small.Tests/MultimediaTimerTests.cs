@@ -1,0 +1,43 @@
+using System.Threading;
+using Xunit;
+
+namespace Small.Tests
+{
+    public class MultimediaTimerTests
+    {
+        [Fact]
+        public void OneShotFiresOnceAndCanBeRestartedFromTick()
+        {
+            int ticks = 0;
+            using (Multimedia.Timer t = new Multimedia.Timer { Mode = Multimedia.TimerMode.OneShot, Period = 20 }) {
+                t.Tick += (s, e) => { if (Interlocked.Increment(ref ticks) < 3) t.Start(); };
+                t.Start();
+                Thread.Sleep(400);
+                Assert.Equal(3, ticks);
+                Assert.False(t.IsRunning);
+            }
+        }
+
+        [Fact]
+        public void PeriodicRepeatsUntilStopped()
+        {
+            int ticks = 0;
+            using (Multimedia.Timer t = new Multimedia.Timer { Mode = Multimedia.TimerMode.Periodic, Period = 10 }) {
+                t.Tick += (s, e) => Interlocked.Increment(ref ticks);
+                t.Start();
+                Thread.Sleep(300);
+                t.Stop();
+                int stopped = ticks;
+                Thread.Sleep(100);
+                Assert.True(stopped >= 5);
+                Assert.Equal(stopped, ticks);
+            }
+        }
+
+        [Fact]
+        public void PeriodBelowOneIsRefused()
+        {
+            Assert.Throws<System.ArgumentOutOfRangeException>(() => new Multimedia.Timer().Period = 0);
+        }
+    }
+}
