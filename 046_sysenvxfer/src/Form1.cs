@@ -213,10 +213,9 @@ namespace sysenv_xfer
             // module path before CreateXferList and XferFiles run.
             mdlMain.ipaddr = this.txtIPAddr.Text;
             mdlMain.rtmodulePath = "/home/rtuser/rtmodule";
-            // The literal yields two backslash characters, so folder C:\Data gives
-            // C:\Data\\sysenv_xfer.log. Passing false for append overwrites any earlier log, and
-            // the text is written as Shift_JIS.
-            mdlMain.log_writer = Microsoft.VisualBasic.FileIO.FileSystem.OpenTextFileWriter(this.txtXferFolder.Text + "\\\\sysenv_xfer.log",false,Encoding.GetEncoding("shift_jis"));
+            // The log lies in the chosen folder. Passing false for append overwrites any earlier
+            // log, and the text is written as Shift_JIS.
+            mdlMain.log_writer = Microsoft.VisualBasic.FileIO.FileSystem.OpenTextFileWriter(System.IO.Path.Combine(this.txtXferFolder.Text, "sysenv_xfer.log"),false,Encoding.GetEncoding("shift_jis"));
             mdlMain.CreateXferList(this.txtXferFolder.Text);
             mdlMain.XferFiles();
             mdlMain.log_writer.Close();

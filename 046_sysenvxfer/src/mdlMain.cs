@@ -25,10 +25,8 @@ namespace sysenv_xfer
                 ipaddr = args[1];
                 rtmodulePath = args[2];
                 if (Directory.Exists(args[3])) {
-                    // The log is truncated on each run and written in Shift JIS; the doubled
-                    // backslash in the literal yields two separators in the path, which Windows
-                    // path parsing tolerates.
-                    log_writer = My.MyProject.Computer.FileSystem.OpenTextFileWriter(args[3] + "\\\\selvovan_xfer.log", false, Encoding.GetEncoding("shift_jis"));
+                    // The log is truncated on each run and written in Shift JIS.
+                    log_writer = My.MyProject.Computer.FileSystem.OpenTextFileWriter(Path.Combine(args[3], "selvovan_xfer.log"), false, Encoding.GetEncoding("shift_jis"));
                     CreateXferList(args[3]);
                     XferFiles();
                     log_writer.Close();
@@ -147,7 +145,7 @@ namespace sysenv_xfer
                 }
 
                 for (j = 0; j < xferInfo.Get_XferFileCount(); j++) {
-                    src_file = src_path + "\\\\" + xferInfo.Get_XferFileName(j);
+                    src_file = Path.Combine(src_path, xferInfo.Get_XferFileName(j));
                     dest_file = xferInfo.Get_XferFileName(j);
                     string _transTypeString;
                     // Mode 0 maps to 2 (binary) and every other mode maps to 1 (ASCII), matching
