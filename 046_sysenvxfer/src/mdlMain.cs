@@ -90,8 +90,10 @@ namespace sysenv_xfer
             mdlFTP.WIN32_FIND_DATA fileData = new mdlFTP.WIN32_FIND_DATA();
             fileData.cFileName = new string('\0', 260);
             string agent = "SelvoVanXfer";
-            string proxy = null;
-            string proxy_bypass = null;
+            // Direct access ignores the proxy names; they are passed empty (a null by-reference
+            // string cannot be marshalled under Mono).
+            string proxy = "";
+            string proxy_bypass = "";
             string user_name = "and";
             string password = "<FTP_PASSWORD>";
             string find_path;
