@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using NordaTec.Common.DataConverter;
 using NordaTec.VSATesting.Components.CommonDef;
 using NordaTec.Components.ModelDef.Properties;
 using System.Collections;

@@ -459,7 +459,7 @@ namespace NordaTec.Components.ModelDef
                         // The entry is taken out and re-added around the change so the namer's
                         // index follows the new name; a duplicate name throws ArgumentException
                         // and leaves the old name in place.
-                        if (Namer.ValidateUniqueName(value) == UniqueNamer.UniqueNameEnum.Unique)
+                        if (Namer.ValidateUniqueName(value) == UniqueType.Unique)
                         {
                             Namer.Remove(this);
                             base.Name = value;

@@ -135,7 +135,9 @@ namespace NordaTec.Components.ModelDef
         /// <summary>
         /// Win32
         /// </summary>
-        Win32 = 2
+        Win32 = 2,
+        // the DSP board front end (AD7121)
+        Dsp = AD7121
     }
 
 	/// <summary>
@@ -253,6 +255,10 @@ namespace NordaTec.Components.ModelDef
 		/// </summary>
 		[LocalizedEnumDisplayName("fixed point")]
 		FixedPoint = 100 ,	//固定小数点型
+
+		// 64-bit integers, two slots per value
+		DoubleWord = 101,
+		DoubleWordUnsigned = 102,
 	};
 
 	/// <summary>
@@ -345,6 +351,13 @@ namespace NordaTec.Components.ModelDef
 		/// システムパラメータ
 		/// </summary>
 		System = 1,
+		/// <summary>
+		/// ユーザパラメータ
+		/// </summary>
+		User = 2,
+		// names the managers use for model (block) parameters
+		Block = Model,
+		ModelParameter = Model,
 	}
 
 

@@ -19,5 +19,24 @@ namespace NordaTec.Components.ModelDef
         public HeaderFile(ModelDefinition modelDefinition) : base(modelDefinition)
         {
         }
+
+        // A header source holds nothing that this library reads: the definitions come from
+        // the model information file.
+        protected override string FileExtension
+        {
+            get { return ".h"; }
+        }
+
+        public override void Load(SystemDefinition systemDefinition)
+        {
+        }
+
+        public override void LoadInitValue(SystemDefinition systemDefinition)
+        {
+        }
+
+        public override void LoadChecksum(SystemDefinition systemDefinition)
+        {
+        }
     }
 }

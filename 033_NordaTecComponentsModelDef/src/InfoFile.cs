@@ -348,10 +348,10 @@ namespace NordaTec.Components.ModelDef
           {
             switch (info.InfoType)
             {
-              case INFO_TYPE.INFO_STANDARD:
+              case INFO_TYPE.STANDARD_INFO:
                 this.StandardInfoDefs.Add(info);
                 break;
-              case INFO_TYPE.INFO_SIGNAL:
+              case INFO_TYPE.SIGNAL_INFO:
                 this.SignalInfoDefs.Add(info);
                 break;
             }
@@ -891,7 +891,7 @@ namespace NordaTec.Components.ModelDef
       String filePath = Path.Combine(this.IOProjectPath, this.IODeviceInfoFileName);
       if (File.Exists(filePath))
       {
-        this.EventLog.WriteLog(Properties.Resources.EventLog_ReadIODeviceInfoFile, filePath);
+        EventLog.WriteLog(Properties.Resources.EventLog_ReadIODeviceInfoFile, filePath);
         InfoFileParser parser = new InfoFileParser();
         parser.IgnoreBadLineTrace = false;
         parser.Source = "iodevinfo";
@@ -921,7 +921,7 @@ namespace NordaTec.Components.ModelDef
       String filePath = Path.Combine(this.DirPath, blockRow.MdlRefFile);
       if (File.Exists(filePath))
       {
-        this.EventLog.WriteLog(Properties.Resources.EventLog_ReadModelInfoFile, filePath);
+        EventLog.WriteLog(Properties.Resources.EventLog_ReadModelInfoFile, filePath);
         InfoFileParser parser = new InfoFileParser();
         mdlRef = parser.Read(filePath);
         dictionary.Add(blockRow.MdlRefFile, mdlRef);

@@ -8,9 +8,9 @@ using System.Windows.Forms;
 namespace NordaTec.Components.ModelDef
 {
 #if DEBUG
-    using ModelDef.Components.IOSigInfoFileAccessor;
+    using NordaTec.TcNgi.Components.IOSigInfoFileAccessor;
 #endif
-    using ModelDef.Components.InfoListAccessor;
+    using NordaTec.TcNgi.Components.InfoListAccessor;
     using ModelDef.calneNixInformation;
 
     public class ModelDefManagement

@@ -1,6 +1,5 @@
 using System;
 
-using NordaTec.Components.CommonDef;
 
 
 namespace NordaTec.Components.ModelDef

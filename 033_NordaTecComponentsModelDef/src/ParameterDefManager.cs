@@ -1085,7 +1085,7 @@ namespace NordaTec.Components.ModelDef
 
             try
             {
-                ModelDefinition systemCodeDefinition = new ModelDefinition(this.DMs.PrmDM);
+                ModelDefinition systemCodeDefinition = new ModelDefinition(DMs.PrmDM);
                 using (ModelDefFile file = new ModelDefFile())
                 {
                     file.Load(filePath, systemCodeDefinition);

@@ -99,7 +99,7 @@ namespace NordaTec.Components.ModelDef
                 {
                     if (Namer != null)
                     {
-                        if (Namer.ValidateUniqueName(value) == UniqueNamer.ValidationResult.Valid)
+                        if (Namer.ValidateUniqueName(value) == UniqueType.Unique)
                         {
                             if (_SFunctionDefManager.ContainsKey(Name))
                             {

@@ -274,7 +274,7 @@ namespace NordaTec.Components.ModelDef
 					{
 						// Throws rather than allowing a duplicate name. The old name is released
 						// before the new one is registered.
-						if (Namer.ValidateUniqueName(value) == UniqueNameResult.Ok)
+						if (Namer.ValidateUniqueName(value) == UniqueType.Unique)
 						{
 							Namer.Remove(this);
 							base.Name = value;

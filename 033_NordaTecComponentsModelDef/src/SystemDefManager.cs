@@ -1,4 +1,3 @@
-using NordaTec.TcNgi.Components.RealTimeModelDef;
 using System;
 using System.Collections.Generic;
 

@@ -240,7 +240,7 @@ namespace NordaTec.Components.ModelDef
                     if (Namer != null)
                     {
                         // 使用する名前空間のルールに名前の変更を通知
-                        if (Namer.ValidateUniqueName(value) == Definition.NameValidCode.Valid)
+                        if (Namer.ValidateUniqueName(value) == UniqueType.Unique)
                         {
                             // 名前空間から定義を削除
                             Namer.Remove(this);

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using NordaTec.Components.ModelDef.Module;
 using System.Windows.Forms.Design;
 using System.Windows.Forms;
 using NordaTec.Components.ModelDef.Properties;

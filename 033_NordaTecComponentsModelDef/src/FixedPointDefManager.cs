@@ -1,0 +1,147 @@
+#region Using Directive
+using System;
+#endregion // Using Directive
+
+namespace NordaTec.Components.ModelDef
+{
+  #region "TorveVia.ADXProject.ProjXfer.FixedPointDefManager" Class Definition
+  /// <summary>
+  /// Represents the "TorveVia.ADXProject.ProjXfer.FixedPointDefManager" Class.
+  /// </summary>
+  internal class FixedPointDefManager : DefinitionManager<FixedPointDefinition>
+  {
+    #region Constants
+    // Constants for saving the Fixed Point data
+    private const string K_FILEID_FIXEDPOINT = "FixedPoint";
+    /// <summary>
+    /// The constant is not used anywhere in this class.
+    /// </summary>
+    private const string K_RTWFILEVER_7_2 = "7.2";
+    #endregion // Constants
+
+    #region Destructor
+    #region IDisposable Support
+    /// <summary>
+    /// Redundant-call guard for this level; all release work is done in the base class.
+    /// </summary>
+    private bool disposedValue = false; // To detect redundant calls
+
+    /// <summary>
+    /// Dispose
+    /// </summary>
+    /// <param name="disposing">Disposing flag.</param>
+    protected override void Dispose(bool disposing)
+    {
+      base.Dispose(disposing);
+
+      if(!disposedValue)
+      {
+        disposedValue = true;
+      }
+    }
+
+    #endregion
+    #endregion // Destructor
+
+    #region Private Fields
+    #endregion // Private Fields
+
+    #region Constructor
+    /// <summary>
+    /// Initializes a new instance of the <see cref="FixedPointDefManager"/> class.
+    /// </summary>
+    private FixedPointDefManager() : base(null)
+    {
+      // Nothing to do
+    }
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="FixedPointDefManager"/> class.
+    /// </summary>
+    /// <param name="owner">Specifies whether to owner.</param>
+    public FixedPointDefManager(ModelDefinition owner) : base(owner)
+    {
+      // Nothing to do
+    }
+    #endregion // Constructor
+
+    #region Definition Manager
+    /// <summary>
+    /// Gets or sets the file ID.
+    /// </summary>
+    /// <value>The file ID.</value>
+    protected override string FileID
+    {
+      // Load expects "Begin,FixedPoint" before each definition, and Save writes the same marker
+      // around each one.
+      get { return K_FILEID_FIXEDPOINT; }
+    }
+    #endregion // Definition Manager
+
+    #region Method
+    /// <summary>
+    /// Gets the fixed point definition.
+    /// </summary>
+    /// <param name="modelIndex">Index of the model.</param>
+    /// <param name="index">The index.</param>
+    /// <returns></returns>
+    public FixedPointDefinition GetFixedPointDefinition(int modelIndex, int index)
+    {
+      // Any failure becomes null, the same result as an invalid index or a missing key.
+      try
+      {
+        // Check the validity of index
+        if(!FixedPointDefinition.IsValidIndex(index))
+        {
+          return null;
+        }
+
+        // Create ID
+        string id = FixedPointDefinition.GetIDInSource(modelIndex, index);
+
+        return ItemOf(id);
+      }
+      catch(Exception)
+      {
+      }
+      return null;
+    }
+    #endregion // Method
+
+    /// <summary>
+    /// 定義の更新を行う。コンバートによる読み込み時に使用。
+    /// </summary>
+    public void Update(SystemDefinition systemDefinition, ModelDataSet modelDataSet)
+    {
+      int modelIndex = systemDefinition.ModelIndex;
+      // As for the blocks: this model's definitions are replaced by the rows of the data set.
+      Remove(modelIndex);
+      foreach (ModelDataSet.FixedPointRow fixedPointRow in modelDataSet.FixedPoint.Rows)
+      {
+        FixedPointDefinition fixedPointDefinition = CreateDefinition();
+        fixedPointDefinition.ModelIndex = modelIndex;
+        fixedPointDefinition.Index = fixedPointRow.Index;
+        fixedPointDefinition.IDInSource = FixedPointDefinition.GetIDInSource(modelIndex, fixedPointRow.Index);
+        fixedPointDefinition.IsSigned = (fixedPointRow.IsSigned == 1);
+        fixedPointDefinition.RequiredBits = fixedPointRow.RequiredBits;
+        fixedPointDefinition.FixedExp = fixedPointRow.FixedExp;
+        fixedPointDefinition.FracSlope = fixedPointRow.FracSlope;
+        fixedPointDefinition.Bias = fixedPointRow.Bias;
+        Add(fixedPointDefinition);
+      }
+    }
+
+    #region Auxiliary Method
+    /// <summary>
+    /// Creates the definition.
+    /// </summary>
+    /// <returns></returns>
+    protected override FixedPointDefinition CreateDefinition()
+    {
+      // Each new definition is bound to this manager as its owner.
+      return new FixedPointDefinition(this);
+    }
+    #endregion // Auxiliary Method
+  }
+  #endregion // "TorveVia.ADXProject.ProjXfer.FixedPointDefManager" Class Definition
+}
