@@ -249,7 +249,7 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.Capturing
 }
 namespace ASAM.XIL.Interfaces.Testbench.Common.Capturing.Enum
 {
-    public enum CaptureState { CONFIGURED, INITIALIZED, STARTED, STOPPED, eARMED, eFINISHED, eIDLE, eRUNNING }
+    public enum CaptureState { INITIALIZED = 0, eIDLE = 0, CONFIGURED = 1, eARMED = 1, STARTED = 2, eRUNNING = 2, STOPPED = 3, eFINISHED = 3 }
     public enum DurationUnit {  }
 }
 namespace ASAM.XIL.Interfaces.Testbench.Common.Duration
@@ -330,7 +330,6 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.MetaInfo
         System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.VariableRef.Enum.ValueRepresentation> AvailableRepresentations { get; set; }
         string Description { get; set; }
         string Name { get; set; }
-        T GetData<T>();
         ulong XSize { get; set; }
         ulong YSize { get; set; }
     }
@@ -368,13 +367,18 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.Script
         void Save(ASAM.XIL.Interfaces.Testbench.Common.Script.ISignalGeneratorWriter writer);
         void Stop();
     }
-    public interface IScriptParameterInfo { }
+    public interface IScriptParameterInfo
+    {
+        string Name { get; }
+        ASAM.XIL.Interfaces.Testbench.Common.Script.Enum.ScriptParameterType Type { get; }
+        ASAM.XIL.Interfaces.Testbench.Common.ValueContainer.IBaseValue DefaultValue { get; }
+    }
     public interface ISignalGeneratorWriter { }
 }
 namespace ASAM.XIL.Interfaces.Testbench.Common.Script.Enum
 {
-    public enum ScriptParameterType { Input, InputOutput, Output, enumINPUT }
-    public enum ScriptState { CONFIGURATION, FINISHED, Finished, Loaded, PAUSED, Paused, READY, RUNNING, Running, STOPPED, Stopped, Stopping }
+    public enum ScriptParameterType { Input = 0, enumINPUT = 0, Output = 1, InputOutput = 2 }
+    public enum ScriptState { CONFIGURATION = 0, READY = 1, Loaded = 1, RUNNING = 2, Running = 2, PAUSED = 3, Paused = 3, STOPPED = 4, Stopped = 4, FINISHED = 5, Finished = 5, Stopping = 6 }
 }
 namespace ASAM.XIL.Interfaces.Testbench.Common.Signal
 {
@@ -502,7 +506,7 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.Signal
         System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
         string Comment { get; set; }
     }
-    public interface ISegmentSignalDescription : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescription
+    public interface ISegmentSignalDescription : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescription, System.Collections.Generic.IEnumerable<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalSegment>
     {
         double Duration { get; }
         double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters, System.Collections.Generic.IDictionary<string, double> aliasValues);
@@ -543,7 +547,7 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.Signal
         ulong XSize { get; }
         ulong YSize { get; }
     }
-    public interface ISignalDescriptionSet
+    public interface ISignalDescriptionSet : System.Collections.Generic.IEnumerable<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescription>
     {
         bool Contains(string name);
         ASAM.XIL.Interfaces.Testbench.Common.Error.IErrorInfo CheckConsistency();
@@ -656,7 +660,7 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum
         Default = 4
     }
     public enum OperationTypes {  }
-    public enum SegmentTypes { EXP, IDLE, STT_CONST, STT_DATAFILE, STT_NOISE, STT_PULSE, STT_RAMP, STT_SAW, STT_SINE, enumRAMPSLOPE, enumSIGNALVALUE }
+    public enum SegmentTypes { STT_CONST, STT_RAMP, enumRAMPSLOPE, STT_SINE, STT_SAW, STT_PULSE, EXP, STT_NOISE, IDLE, STT_DATAFILE, enumSIGNALVALUE, STT_OPERATION, STT_LOOP }
 }
 namespace ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator
 {
@@ -943,7 +947,6 @@ namespace ASAM.XIL.Interfaces.Testbench.ECUCPort
         System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.VariableRef.Enum.ValueRepresentation> AvailableRepresentations { get; set; }
         string Description { get; set; }
         string Name { get; set; }
-        T GetData<T>();
         ulong XSize { get; set; }
         ulong YSize { get; set; }
     }
@@ -1008,7 +1011,6 @@ namespace ASAM.XIL.Interfaces.Testbench.ECUMPort
         System.Collections.Generic.IList<string> AvailableTasks { get; }
         string Description { get; set; }
         string Name { get; set; }
-        T GetData<T>();
         ulong XSize { get; set; }
         ulong YSize { get; set; }
     }
@@ -1058,8 +1060,15 @@ namespace ASAM.XIL.Interfaces.Testbench.EESPort
         ASAM.XIL.Interfaces.Testbench.EESPort.IEESPort CreateEESPort(string name);
         ASAM.XIL.Interfaces.Testbench.EESPort.IErrorConfiguration CreateErrorConfiguration(string name);
     }
-    public interface IEESPotentialInfo { }
-    public interface IEESSignalInfo { }
+    public interface IEESPotentialInfo
+    {
+        string Name { get; }
+        long PotentialType { get; }
+    }
+    public interface IEESSignalInfo
+    {
+        string Name { get; }
+    }
     public interface IErrorConfiguration
     {
         ASAM.XIL.Interfaces.Testbench.EESPort.IEESConfigurationFileReader CreateEESConfigurationFileReader(string fileName);
@@ -1115,12 +1124,19 @@ namespace ASAM.XIL.Interfaces.Testbench.EESPort.Enum
 }
 namespace ASAM.XIL.Interfaces.Testbench.EESPort.ErrorBuilder
 {
-    public interface IBaseErrorBuilder { }
-    public interface IDynamicErrorBuilder2 { }
+    public interface IBaseErrorBuilder
+    {
+        ASAM.XIL.Interfaces.Testbench.EESPort.ErrorObjects.IBaseError Create();
+    }
+    public interface IDynamicErrorBuilder2 : IBaseErrorBuilder { }
 }
 namespace ASAM.XIL.Interfaces.Testbench.EESPort.ErrorFactory
 {
-    public interface ISpecificErrorFactory { }
+    public interface ISpecificErrorFactory
+    {
+        ASAM.XIL.Interfaces.Testbench.EESPort.ErrorBuilder.IBaseErrorBuilder AsSimple();
+        ASAM.XIL.Interfaces.Testbench.EESPort.ErrorBuilder.IDynamicErrorBuilder2 AsDynamic(long duration);
+    }
     public interface ISpecificErrorFactory2
     {
         ASAM.XIL.Interfaces.Testbench.EESPort.ErrorBuilder.IBaseErrorBuilder AsSimple();
@@ -1266,7 +1282,6 @@ namespace ASAM.XIL.Interfaces.Testbench.MAPort
         System.Collections.Generic.IList<string> AvailableTasks { get; }
         string Description { get; set; }
         string Name { get; set; }
-        T GetData<T>();
         ulong XSize { get; set; }
         ulong YSize { get; set; }
     }
@@ -1294,3 +1309,11 @@ namespace ASAM.XIL.Interfaces.Testbench.MAPort.MetaInfo { internal static class 
 namespace ASAM.XIL.Interfaces.Testbench.MAPort.ValueContainer { internal static class NamespaceDoc { } }
 namespace ASAM.XIL.Interfaces.Testbench.TestbenchFactory { internal static class NamespaceDoc { } }
 namespace ASAM.XIL.Server.EESPort.ErrorBuilder { internal static class NamespaceDoc { } }
+namespace ASAM.XIL.Interfaces.Testbench.NetworkPort
+{
+    public interface INetworkPortFactory { }
+}
+namespace ASAM.XIL.Interfaces.Testbench.DiagPort
+{
+    public interface IDiagPortFactory { }
+}

@@ -6,7 +6,6 @@ using ASAM.XIL.Interfaces.Testbench.ECUMPort;
 using ASAM.XIL.Interfaces.Testbench.ECUMPort.Enum;
 using System;
 using System.Collections.Generic;
-using VariableType = NordaTec.ASAM.XIL.Server.Common.VariableInfo.Enum.VariableType;
 
 namespace NordaTec.ASAM.XIL.Server.ECUMPort
 {

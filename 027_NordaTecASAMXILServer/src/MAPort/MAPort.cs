@@ -718,7 +718,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
         "the API documentation and the Programmer's Guide Appendix.")]
     public IList<IBaseValue> ReadSimultaneously(IList<string> variableNames, string taskName)
     {
-      List<IVariableRef> variableRefs = new VariableRefFactory().CreateGenericVariableRefs(variableNames,ValueRepresentation.ePhysicalValue).ToList();
+      List<IVariableRef> variableRefs = new VariableRefFactory().CreateGenericVariableRefs(variableNames,ValueRepresentation.ePhysicalValue).ToList<IVariableRef>();
 
       return ReadSimultaneously2(variableRefs, taskName);
     }
@@ -794,7 +794,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
         "the API documentation and the Programmer's Guide Appendix.")]
     public void WriteSimultaneously(IList<string> variableNames, IList<IBaseValue> values, string taskName)
     {
-      List<IVariableRef> variableRefs = new VariableRefFactory().CreateGenericVariableRefs(variableNames, ValueRepresentation.ePhysicalValue).ToList();
+      List<IVariableRef> variableRefs = new VariableRefFactory().CreateGenericVariableRefs(variableNames, ValueRepresentation.ePhysicalValue).ToList<IVariableRef>();
 
       WriteSimultaneously2(variableRefs, values, taskName); 
     }

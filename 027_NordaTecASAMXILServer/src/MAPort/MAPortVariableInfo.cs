@@ -7,7 +7,6 @@ using ASAM.XIL.Interfaces.Testbench.MAPort;
 using ASAM.XIL.Interfaces.Testbench.MAPort.Enum;
 using System;
 using System.Collections.Generic;
-using VariableType = NordaTec.ASAM.XIL.Server.Common.VariableInfo.Enum.VariableType;
 
 namespace NordaTec.ASAM.XIL.Server.MAPort
 {

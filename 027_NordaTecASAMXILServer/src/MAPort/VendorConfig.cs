@@ -9,7 +9,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
     /// Adds to the base driver configuration the launch option and the name of the process to end
     /// at port termination.
     /// </summary>
-    public class VendorConfig : CalneNixConfiguration
+    public class VendorConfig : CalneNixConfiguration, global::ASAM.XIL.Interfaces.Testbench.IVendorSpecificConfiguration
     {
         public bool LaunchiTestFlag { get; private set; } = false;
         private const string k_option_LaunchAtPortConfig = "LaunchAtPortConfig";

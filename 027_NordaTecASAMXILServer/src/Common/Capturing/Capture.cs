@@ -16,7 +16,6 @@ using ASAM.XIL.Interfaces.Testbench.Common.MetaInfo;
 using ASAM.XIL.Interfaces.Testbench.Common.VariableRef;
 using ASAM.XIL.Interfaces.Testbench.Common.VariableRef.Enum;
 using ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling;
-using ASAM.XIL.Interfaces.Testbench.IPort;
 using Model;
 using System.Diagnostics;
 using TorveVia.Interface.Common;

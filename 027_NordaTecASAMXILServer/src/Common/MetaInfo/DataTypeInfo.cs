@@ -93,10 +93,10 @@ namespace NordaTec.ASAM.XIL.Server.Common.MetaInfo
             {
                 // A zero size stands for "not available": an empty vector (count 0) throws instead
                 // of returning 0.
-                case currentDimension when currentDimension == PortMetaInfo.Enum.Dimension.X && this.xDimension != 0:
+                case var currentDimension when currentDimension == PortMetaInfo.Enum.Dimension.X && this.xDimension != 0:
                     return this.xDimension;
 
-                case currentDimension when currentDimension == PortMetaInfo.Enum.Dimension.Y && this.yDimension != 0:
+                case var currentDimension when currentDimension == PortMetaInfo.Enum.Dimension.Y && this.yDimension != 0:
                     return this.yDimension;
 
                 // Any dimension other than X or Y also ends here.

@@ -22,13 +22,13 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal
         }
 
         public PulseSegment(
-            ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol duration,
-            ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol offset,
-            ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol amplitude,
-            ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol period,
-            ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol dutyCycle,
-            ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol phase,
-            ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling.IWatcher stopTrigger)
+            global::ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol duration,
+            global::ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol offset,
+            global::ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol amplitude,
+            global::ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol period,
+            global::ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol dutyCycle,
+            global::ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol phase,
+            global::ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling.IWatcher stopTrigger)
         {
             Duration = duration;
             Offset = offset;

@@ -11,7 +11,6 @@ using ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling;
 using ASAM.XIL.Interfaces.Testbench.MAPort.Enum;
 using ASAM.XIL.Interfaces.Testbench.TestbenchFactory;
 using NordaTec.ASAM.XIL.Server.Common.Error;
-using NordaTec.ASAM.XIL.Server.Common.MAP;
 using NordaTec.ASAM.XIL.Server.Common.Signal;
 using NordaTec.ASAM.XIL.Server.Helper;
 using NordaTec.ASAM.XIL.Server.MAPort;

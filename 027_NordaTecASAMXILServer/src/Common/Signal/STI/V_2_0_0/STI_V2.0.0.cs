@@ -89,7 +89,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
     using NordaTec.ASAM.XIL.Server.Common.VariableRef;
     using NordaTec.ASAM.XIL.Server.Helper;
     using NordaTec.ASAM.XIL.Server.MAPort;
-    using NordaTec.ASAM.XIL.Server.MAPort.MetaInfo;
     using System;
     using System.ComponentModel.Design;
     using System.Collections.Generic;

@@ -15,5 +15,8 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_2 {
         
         /// <remarks/>
         eLinear,
+
+        /// <remarks/>
+        eConstant,
     }
 }

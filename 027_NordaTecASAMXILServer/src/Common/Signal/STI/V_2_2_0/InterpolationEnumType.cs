@@ -15,5 +15,8 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_2_0 {
         
         /// <remarks/>
         eLinear,
+
+        /// <remarks/>
+        eDefault,
     }
 }
