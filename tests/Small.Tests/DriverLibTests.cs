@@ -1,0 +1,114 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+namespace Small.Tests
+{
+    /// <summary>Tests that share the process-wide RDB/mailslot stand-in folders.</summary>
+    [CollectionDefinition("stand-ins", DisableParallelization = true)]
+    public class StandInCollection { }
+
+    internal static class Env
+    {
+        public static string Init()
+        {
+            string d = H.TempDir();
+            Environment.SetEnvironmentVariable("MAILSLOT_DIR", Path.Combine(d, "ms"));
+            Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(d, "rdb"));
+            File.WriteAllText(Path.Combine(d, "ch.txt"), "qtOut, Virtual Output, dEU=0\nqtStr, Virtual String, String Value=abc\n");
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(d, "ch.txt"));
+            Directory.CreateDirectory(Path.Combine(d, "ms"));
+            Directory.CreateDirectory(Path.Combine(d, "rdb"));
+            return d;
+        }
+    }
+
+    [Collection("stand-ins")]
+    public class QuatetraTests
+    {
+        [Fact]
+        public void MailslotInstanceSendsAndReceives()
+        {
+            Env.Init();
+            quatetra.Mailslot m = new quatetra.Mailslot();
+            m._Load("");
+            Assert.Equal("", m.Open("\\\\.\\mailslot\\QtTest"));
+            Assert.Equal("", m.Send("Sender", "\\\\.\\mailslot\\QtTest", "7:PING"));
+            StringBuilder from = new StringBuilder(128), msg = new StringBuilder(512);
+            Assert.Equal("", m.Check(from, msg, 0));
+            Assert.Equal("7:PING", msg.ToString());
+            Assert.Equal("", m.Check(from, msg, 0));
+            Assert.Equal("", msg.ToString());
+            Assert.Equal("", m.Close());
+        }
+
+        [Fact]
+        public void RemoteDbSetsAndGetsChannels()
+        {
+            Env.Init();
+            quatetra.remotedb rdb = new quatetra.remotedb("VXIN");
+            Assert.Equal(0, rdb.Connect("local"));
+            Assert.Contains("qtOut", rdb.ListChannels());
+            rdb.Set("qtOut", 12.5f);
+            float f = 0;
+            rdb.Get("qtOut", ref f);
+            Assert.Equal(12.5f, f);
+            string s = "";
+            rdb.Get("qtStr", ref s);
+            Assert.Equal("abc", s);
+            rdb.Disconnect();
+        }
+
+        [Fact]
+        public void UnknownBackEndRefusesToConnect()
+        {
+            Assert.Equal(-1, new quatetra.remotedb("vxin").Connect("local"));
+        }
+    }
+
+    [Collection("stand-ins")]
+    public class StreamDeckPluginTests
+    {
+        [Fact]
+        public void ConnectsAndSendsMailWhileDataEngineRuns()
+        {
+            string d = Env.Init();
+            string slot = Path.Combine(d, "ms", "calnenixplugin");
+            Directory.CreateDirectory(slot);
+            string engine = Path.Combine(d, "data_engine");
+            File.Copy("/bin/sleep", engine);
+            Process.Start("chmod", "+x " + engine).WaitForExit();
+            using (Process de = Process.Start(engine, "60")) {
+                ProcessStartInfo psi = new ProcessStartInfo("mono", Path.Combine(H.Out, "calnenix.belnerel.com.exe"));
+                psi.UseShellExecute = false;
+                using (Process plugin = Process.Start(psi)) {
+                    for (int i = 0; i < 100 && Directory.GetFiles(slot, "*.msg").Length == 0; i++)
+                        Thread.Sleep(100);
+                    plugin.Kill();
+                }
+                de.Kill();
+            }
+            string mail = Directory.GetFiles(slot, "*.msg").Single();
+            Assert.Contains("Nothing", File.ReadAllText(mail));
+        }
+    }
+
+    public class IndiComSimTests
+    {
+        [Fact]
+        public void DuringMeasurementValuesRiseOnEachRead()
+        {
+            INDICOMAUTOMATIONLib.ITestbed tb = new INDICOMAUTOMATIONLib.AutomationInterface();
+            string[] names = (string[])tb.GetResultNamesDuringMeas();
+            double first = ((double[])tb.GetResultValuesDuringMeas())[0];
+            double second = ((double[])tb.GetResultValuesDuringMeas())[0];
+            Assert.Equal(names.Length, ((string[])tb.GetResultUnitsDuringMeas()).Length);
+            Assert.Equal(0.001, second - first, 6);
+            Assert.Equal(second, ((double[])tb.GetResultValuesAfterMeas())[0]);
+        }
+    }
+}
