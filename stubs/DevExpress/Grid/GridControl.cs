@@ -1,0 +1,204 @@
+// Stand-in for DevExpress WinForms (XtraGrid.GridControl), written from the suite's callers.
+// The control shows its main view through a virtual-mode DataGridView: the view keeps the rows (sorted/filtered
+// handles over the bound list) and this control draws them and routes mouse, keyboard and editing to the view.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace DevExpress.XtraGrid
+{
+    public class GridControl : UserControl, ISupportInitialize
+    {
+        public const int InvalidRowHandle = -2147483648;
+        public const int NewItemRowHandle = -2147483647;
+        public const int AutoFilterRowHandle = -2147483646;
+        object dataSource;
+        string dataMember = "";
+        BaseView mainView;
+        int initCount;
+        internal readonly GridDataGridView Grid;
+
+        public GridControl()
+        {
+            Grid = new GridDataGridView(this) { Dock = DockStyle.Fill };
+            Controls.Add(Grid);
+            ViewCollection = new ViewRepositoryCollection(this);
+            LevelTree = new GridLevelNode { IsRoot = true };
+            RepositoryItems = new RepositoryItemCollection();
+        }
+        public object DataSource { get => dataSource; set { dataSource = value; OnDataSourceChanged(); } }
+        public string DataMember { get => dataMember; set { dataMember = value ?? ""; OnDataSourceChanged(); } }
+        public BaseView MainView
+        {
+            get => mainView;
+            set
+            {
+                if (mainView == value) return;
+                mainView?.EndEditing(false);
+                mainView = value;
+                if (value != null) { value.GridControl = this; if (!ViewCollection.Contains(value)) ViewCollection.Add(value); }
+                if (initCount == 0) value?.OnDataSourceChanged();
+            }
+        }
+        public BaseView DefaultView => mainView;
+        public BaseView FocusedView { get => mainView; set { } }
+        public ViewRepositoryCollection ViewCollection { get; }
+        public GridLevelNode LevelTree { get; }
+        public RepositoryItemCollection RepositoryItems { get; }
+        public RepositoryItemCollection ExternalRepository { get; set; }
+        public bool UseEmbeddedNavigator { get; set; }
+        public bool ShowOnlyPredefinedDetails { get; set; }
+        public bool UseDisabledStatePainter { get; set; } = true;
+        public object MenuManager { get; set; }
+        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
+        public bool IsLoading => initCount > 0;
+        public void BeginInit() { initCount++; }
+        public void EndInit()
+        {
+            if (initCount > 0 && --initCount == 0) mainView?.OnDataSourceChanged();
+        }
+        public void BeginUpdate() { initCount++; }
+        public void EndUpdate() { EndInit(); }
+        public void ForceInitialize() { if (initCount == 0) mainView?.OnDataSourceChanged(); }
+        public void RefreshDataSource() { mainView?.RefreshData(); }
+        public BaseView GetViewAt(Point pt) => mainView;
+        public void ShowRibbonPrintPreview() { }
+        public void ShowPrintPreview() { }
+        public void Print() { }
+        protected virtual void OnDataSourceChanged()
+        {
+            if (initCount == 0) mainView?.OnDataSourceChanged();
+        }
+        internal IList ResolveList()
+        {
+            if (dataSource == null) return null;
+            try { return ListBindingHelper.GetList(dataSource, string.IsNullOrEmpty(dataMember) ? null : dataMember) as IList; }
+            catch (ArgumentException) { return ListBindingHelper.GetList(dataSource) as IList; }
+        }
+        internal PropertyDescriptorCollection ResolveProperties(IList list)
+        {
+            if (dataSource != null)
+            {
+                try { return ListBindingHelper.GetListItemProperties(dataSource, string.IsNullOrEmpty(dataMember) ? null : dataMember, null); } catch (ArgumentException) { }
+            }
+            return list == null ? PropertyDescriptorCollection.Empty : ListBindingHelper.GetListItemProperties(list);
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) mainView?.DetachList();
+            base.Dispose(disposing);
+        }
+    }
+
+    public class ViewRepositoryCollection : CollectionBase
+    {
+        readonly GridControl owner;
+        internal ViewRepositoryCollection(GridControl owner) { this.owner = owner; }
+        public BaseView this[int index] => (BaseView)List[index];
+        public int Add(BaseView view) { if (view.GridControl == null) view.GridControl = owner; return List.Add(view); }
+        public void AddRange(BaseView[] views) { foreach (var v in views) Add(v); }
+        public bool Contains(BaseView view) => List.Contains(view);
+        public void Remove(BaseView view) { if (List.Contains(view)) List.Remove(view); }
+    }
+
+    public class GridLevelNode
+    {
+        public GridLevelNode() { Nodes = new GridLevelNodeCollection(this); }
+        internal bool IsRoot;
+        public string RelationName { get; set; }
+        public BaseView LevelTemplate { get; set; }
+        public GridLevelNodeCollection Nodes { get; }
+        public GridLevelNode Parent { get; internal set; }
+        public bool HasChildren => Nodes.Count > 0;
+    }
+    public class GridLevelNodeCollection : CollectionBase
+    {
+        readonly GridLevelNode owner;
+        internal GridLevelNodeCollection(GridLevelNode owner) { this.owner = owner; }
+        public GridLevelNode this[int index] => (GridLevelNode)List[index];
+        public GridLevelNode this[string relationName] { get { foreach (GridLevelNode n in List) if (n.RelationName == relationName) return n; return null; } }
+        public int Add(GridLevelNode node) { node.Parent = owner; return List.Add(node); }
+        public GridLevelNode Add(string relationName, BaseView template) { var n = new GridLevelNode { RelationName = relationName, LevelTemplate = template }; Add(n); return n; }
+        public void AddRange(GridLevelNode[] nodes) { foreach (var n in nodes) Add(n); }
+    }
+
+    /// <summary>The drawing surface of a GridControl: a virtual DataGridView that asks the main view for everything.</summary>
+    internal class GridDataGridView : DataGridView
+    {
+        internal readonly GridControl Owner;
+        public GridDataGridView(GridControl owner)
+        {
+            Owner = owner;
+            VirtualMode = true;
+            ReadOnly = true;
+            AllowUserToAddRows = false;
+            AllowUserToDeleteRows = false;
+            AllowUserToResizeRows = false;
+            AllowUserToOrderColumns = false;
+            SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            MultiSelect = false;
+            RowHeadersWidth = 24;
+            RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.DisableResizing;
+            ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
+            BackgroundColor = SystemColors.Window;
+            BorderStyle = BorderStyle.None;
+            StandardTab = true;
+            DoubleBuffered = true;
+            EditMode = DataGridViewEditMode.EditProgrammatically;
+        }
+        ColumnView View => Owner.MainView as ColumnView;
+        protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e) { View?.Dgv_CellValueNeeded(e); base.OnCellValueNeeded(e); }
+        protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e) { base.OnCellFormatting(e); View?.Dgv_CellFormatting(e); }
+        protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e) { base.OnCellPainting(e); if (!e.Handled) View?.Dgv_CellPainting(e); }
+        protected override void OnCurrentCellChanged(EventArgs e) { base.OnCurrentCellChanged(e); View?.Dgv_CurrentCellChanged(); }
+        protected override void OnSelectionChanged(EventArgs e) { base.OnSelectionChanged(e); View?.Dgv_SelectionChanged(); }
+        protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e) { base.OnColumnHeaderMouseClick(e); if (e.Button == MouseButtons.Left) View?.Dgv_HeaderClick(e.ColumnIndex); }
+        protected override void OnColumnWidthChanged(DataGridViewColumnEventArgs e) { base.OnColumnWidthChanged(e); View?.Dgv_ColumnWidthChanged(e.Column); }
+        protected override void OnScroll(ScrollEventArgs e) { View?.EndEditing(true); base.OnScroll(e); View?.Dgv_Scrolled(); }
+        protected override void OnCellMouseClick(DataGridViewCellMouseEventArgs e) { base.OnCellMouseClick(e); View?.Dgv_CellMouseClick(e); }
+        protected override void OnCellMouseDoubleClick(DataGridViewCellMouseEventArgs e) { base.OnCellMouseDoubleClick(e); View?.Dgv_CellDoubleClick(e); }
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            var v = View;
+            if (v != null && e.Button == MouseButtons.Right) v.Dgv_RightDown(e);
+            base.OnMouseDown(e);
+            v?.RaiseMouse(0, e);
+        }
+        protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); View?.RaiseMouse(1, e); if (e.Button == MouseButtons.Right) View?.Dgv_ShowPopupMenu(e); }
+        protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); View?.RaiseMouse(2, e); }
+        protected override void OnClick(EventArgs e) { base.OnClick(e); View?.RaiseClick(false, e); }
+        protected override void OnDoubleClick(EventArgs e) { base.OnDoubleClick(e); View?.RaiseClick(true, e); }
+        protected override void OnKeyDown(KeyEventArgs e) { View?.RaiseKey(e); if (!e.Handled) base.OnKeyDown(e); }
+        protected override void OnKeyUp(KeyEventArgs e) { View?.RaiseKeyUp(e); if (!e.Handled) base.OnKeyUp(e); }
+        protected override void OnKeyPress(KeyPressEventArgs e) { View?.RaiseKeyPress(e); if (!e.Handled) base.OnKeyPress(e); }
+        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); View?.RaiseFocus(true); }
+        protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); View?.RaiseFocus(false); }
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            var v = View;
+            if (v != null && v.ActiveEditor == null && keyData == Keys.F2) { v.ShowEditor(); return true; }
+            if (v != null && v.ActiveEditor == null && keyData == Keys.Enter && v.FocusedRowHandle >= 0) { v.ShowEditor(); return true; }
+            return base.ProcessDialogKey(keyData);
+        }
+        protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e) { e.ThrowException = false; }
+        protected override void OnDragOver(DragEventArgs e) { base.OnDragOver(e); }
+        internal void SafeSetCurrent(int col, int row)
+        {
+            try
+            {
+                if (row < 0 || row >= RowCount || Columns.Count == 0) { if (row < 0) CurrentCell = null; return; }
+                if (col < 0 || col >= Columns.Count || !Columns[col].Visible) col = FirstVisibleColumnIndex();
+                if (col < 0) return;
+                CurrentCell = this[col, row];
+            }
+            catch (InvalidOperationException) { }
+        }
+        internal int FirstVisibleColumnIndex() { var c = Columns.GetFirstColumn(DataGridViewElementStates.Visible); return c?.Index ?? -1; }
+    }
+}

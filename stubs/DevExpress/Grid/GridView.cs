@@ -1,0 +1,352 @@
+// Stand-in for DevExpress WinForms (XtraGrid.Views.Grid.GridView and the views built on it), written from the suite's callers.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data;
+using DevExpress.Utils;
+using DevExpress.Utils.Drawing;
+using DevExpress.Utils.Menu;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Localization;
+using DevExpress.XtraGrid.Menu;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public enum DetailMode { Default, Classic, Embedded }
+    public enum EditFormShowMode { Default, Inplace, EditForm, EditFormInplace, EditFormInplaceHideCurrentRow }
+
+    public class GridView : ColumnView
+    {
+        public GridView() { }
+        public GridView(GridControl grid) : base(grid) { }
+        public int IndicatorWidth { get; set; } = -1;
+        public int RowHeight { get; set; } = -1;
+        public int ColumnPanelRowHeight { get; set; } = -1;
+        public int GroupRowHeight { get; set; } = -1;
+        public int FixedLineWidth { get; set; } = 2;
+        public int HorzScrollStep { get; set; }
+        public int MinRowAutoHeight { get; set; }
+        public int LevelIndent { get; set; } = -1;
+        public int RowSeparatorHeight { get; set; }
+        public int PreviewIndent { get; set; } = -1;
+        public int PreviewLineCount { get; set; } = -1;
+        public string PreviewFieldName { get; set; } = "";
+        public string GroupPanelText { get; set; } = "";
+        public string GroupFormat { get; set; } = "";
+        public string NewItemRowText { get; set; } = "";
+        public int GroupCount => 0;
+        public DrawFocusRectStyle FocusRectStyle { get; set; }
+        public ScrollStyleFlags ScrollStyle { get; set; }
+        public ScrollVisibility HorzScrollVisibility { get; set; }
+        public ScrollVisibility VertScrollVisibility { get; set; }
+        public GridAnimationType AnimationType { get; set; }
+        public GridGroupSummaryItemCollection GroupSummary { get; } = new GridGroupSummaryItemCollection();
+
+        public event RowCellStyleEventHandler RowCellStyle;
+        public event RowStyleEventHandler RowStyle;
+        public event RowCellCustomDrawEventHandler CustomDrawCell;
+        public event RowIndicatorCustomDrawEventHandler CustomDrawRowIndicator;
+        public event RowObjectCustomDrawEventHandler CustomDrawGroupRow, CustomDrawFooter, CustomDrawGroupPanel;
+        public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
+        public event FooterCellCustomDrawEventHandler CustomDrawFooterCell;
+        public event RowCellClickEventHandler RowCellClick;
+        public event RowClickEventHandler RowClick;
+        public event PopupMenuShowingEventHandler PopupMenuShowing;
+        public event CustomRowCellEditEventHandler CustomRowCellEdit, CustomRowCellEditForEditing;
+        public event CellMergeEventHandler CellMerge;
+        public event RowHeightEventHandler CalcRowHeight;
+        public event CustomMasterRowEventHandler MasterRowExpanded, MasterRowCollapsed;
+        public event MasterRowCanExpandEventHandler MasterRowEmpty;
+
+        internal override GridColumn CreateColumn() => new GridColumn();
+
+        public GridHitInfo CalcHitInfo(Point pt)
+        {
+            var hi = new GridHitInfo { HitPoint = pt, View = this };
+            var g = Dgv;
+            if (g == null) return hi;
+            var t = g.HitTest(pt.X, pt.Y);
+            hi.Column = ColumnAt(t.ColumnIndex);
+            switch (t.Type)
+            {
+                case DataGridViewHitTestType.Cell: hi.HitTest = GridHitTest.RowCell; hi.RowHandle = t.RowIndex; break;
+                case DataGridViewHitTestType.RowHeader: hi.HitTest = GridHitTest.RowIndicator; hi.RowHandle = t.RowIndex; break;
+                case DataGridViewHitTestType.ColumnHeader: hi.HitTest = GridHitTest.Column; break;
+                case DataGridViewHitTestType.TopLeftHeader: hi.HitTest = GridHitTest.ColumnPanel; break;
+                case DataGridViewHitTestType.VerticalScrollBar: hi.HitTest = GridHitTest.VScrollBar; break;
+                case DataGridViewHitTestType.HorizontalScrollBar: hi.HitTest = GridHitTest.HScrollBar; break;
+                default: hi.HitTest = g.ClientRectangle.Contains(pt) ? GridHitTest.EmptyRow : GridHitTest.None; break;
+            }
+            return hi;
+        }
+        public GridHitInfo CalcHitInfo(int x, int y) => CalcHitInfo(new Point(x, y));
+        public GridViewInfo GetViewInfo() => new GridViewInfo(this);
+        public object ViewInfo => GetViewInfo();
+
+        // master-detail: the detail list is shown as its own row list in a window-less view
+        public bool GetMasterRowExpanded(int rowHandle) => false;
+        public void ExpandMasterRow(int rowHandle) { ExpandMasterRow(rowHandle, 0); }
+        public void ExpandMasterRow(int rowHandle, int relationIndex) { MasterRowExpanded?.Invoke(this, new CustomMasterRowEventArgs(rowHandle, relationIndex)); }
+        public void CollapseMasterRow(int rowHandle) { MasterRowCollapsed?.Invoke(this, new CustomMasterRowEventArgs(rowHandle, 0)); }
+        public void CollapseAllDetails() { }
+        public void SetMasterRowExpanded(int rowHandle, bool expanded) { if (expanded) ExpandMasterRow(rowHandle); else CollapseMasterRow(rowHandle); }
+        public BaseView GetVisibleDetailView(int rowHandle) => null;
+        public BaseView GetDetailView(int rowHandle, int relationIndex) => null;
+        public bool CanExpandMasterRow(int rowHandle) => false;
+        public void ExpandAllGroups() { }
+        public void CollapseAllGroups() { }
+        public bool GetRowExpanded(int rowHandle) => false;
+        public void SetRowExpanded(int rowHandle, bool expanded) { }
+        public void SetRowExpanded(int rowHandle, bool expanded, bool recursive) { }
+        public object GetGroupRowValue(int rowHandle) => null;
+        public object GetGroupRowValue(int rowHandle, GridColumn column) => GetRowCellValue(rowHandle, column);
+        public int GetParentRowHandle(int rowHandle) => GridControl.InvalidRowHandle;
+        public int GetChildRowCount(int rowHandle) => 0;
+        public void ShowCustomization() { }
+        public void DestroyCustomization() { }
+        public void ShowFilterEditor(GridColumn column) { }
+        public void ShowEditForm() { ShowEditor(); }
+
+        // cell selection (CellSelect mode)
+        public GridCell[] GetSelectedCells()
+        {
+            var g = Dgv;
+            if (g == null || !OptionsSelection.MultiSelect) return FocusedRowHandle >= 0 && FocusedColumn != null ? new[] { new GridCell(FocusedRowHandle, FocusedColumn) } : new GridCell[0];
+            var list = new List<GridCell>();
+            foreach (DataGridViewCell c in g.SelectedCells) { var col = ColumnAt(c.ColumnIndex); if (col != null) list.Add(new GridCell(c.RowIndex, col)); }
+            return list.OrderBy(c => c.RowHandle).ThenBy(c => c.Column.VisibleIndex).ToArray();
+        }
+        public GridColumn[] GetSelectedCells(int rowHandle) => GetSelectedCells().Where(c => c.RowHandle == rowHandle).Select(c => c.Column).ToArray();
+        public void SelectCell(int rowHandle, GridColumn column) { var g = Dgv; int ci = GridColumnIndex(column); if (g != null && ci >= 0 && rowHandle >= 0 && rowHandle < g.RowCount) g[ci, rowHandle].Selected = true; }
+        public void SelectCell(GridCell cell) => SelectCell(cell.RowHandle, cell.Column);
+        public void UnselectCell(int rowHandle, GridColumn column) { var g = Dgv; int ci = GridColumnIndex(column); if (g != null && ci >= 0 && rowHandle >= 0 && rowHandle < g.RowCount) g[ci, rowHandle].Selected = false; }
+        public void SelectCells(int startRowHandle, GridColumn startColumn, int endRowHandle, GridColumn endColumn)
+        {
+            int c1 = GridColumnIndex(startColumn), c2 = GridColumnIndex(endColumn);
+            for (int r = Math.Min(startRowHandle, endRowHandle); r <= Math.Max(startRowHandle, endRowHandle); r++)
+                for (int c = Math.Min(c1, c2); c <= Math.Max(c1, c2); c++) if (c >= 0) SelectCell(r, ColumnAt(c));
+        }
+        public bool IsCellSelected(int rowHandle, GridColumn column) { var g = Dgv; int ci = GridColumnIndex(column); return g != null && ci >= 0 && rowHandle >= 0 && rowHandle < g.RowCount && g[ci, rowHandle].Selected; }
+
+        internal override RepositoryItem GetEditingItemCore(int h, GridColumn c)
+        {
+            var ri = c.ColumnEdit;
+            if (CustomRowCellEdit != null) { var e = new CustomRowCellEditEventArgs(h, c, ri) { CellValue = GetRowCellValue(h, c) }; CustomRowCellEdit(this, e); ri = e.RepositoryItem; }
+            if (CustomRowCellEditForEditing != null) { var e = new CustomRowCellEditEventArgs(h, c, ri) { CellValue = GetRowCellValue(h, c) }; CustomRowCellEditForEditing(this, e); ri = e.RepositoryItem; }
+            return ri;
+        }
+        public override RepositoryItem GetRowCellRepositoryItem(int rowHandle, GridColumn column)
+        {
+            var ri = column?.ColumnEdit;
+            if (CustomRowCellEdit != null && column != null) { var e = new CustomRowCellEditEventArgs(rowHandle, column, ri); CustomRowCellEdit(this, e); ri = e.RepositoryItem; }
+            return ri;
+        }
+        internal override void RaiseStyles(int h, GridColumn c, AppearanceObject app)
+        {
+            if (RowStyle != null) RowStyle(this, new RowStyleEventArgs(h, app));
+            if (RowCellStyle != null) RowCellStyle(this, new RowCellStyleEventArgs(h, c, app) { CellValue = GetRowCellValue(h, c) });
+        }
+        internal override void ApplyViewOptions(DataGridView g)
+        {
+            base.ApplyViewOptions(g);
+            if (IndicatorWidth > 0) g.RowHeadersWidth = IndicatorWidth;
+            if (RowHeight > 0) g.RowTemplate.Height = RowHeight;
+            if (ColumnPanelRowHeight > 0) g.ColumnHeadersHeight = ColumnPanelRowHeight;
+            g.ScrollBars = (HorzScrollVisibility == ScrollVisibility.Never ? ScrollBars.None : ScrollBars.Horizontal) | (VertScrollVisibility == ScrollVisibility.Never ? ScrollBars.None : ScrollBars.Vertical);
+        }
+        internal override void Dgv_CellPainting(DataGridViewCellPaintingEventArgs e)
+        {
+            if (e.ColumnIndex < 0 && CustomDrawRowIndicator != null)
+            {
+                var info = new IndicatorObjectInfoArgs { Bounds = e.CellBounds, IsRowIndicator = e.RowIndex >= 0, IsFocused = e.RowIndex >= 0 && e.RowIndex == FocusedRowHandle, ImageIndex = e.RowIndex >= 0 && e.RowIndex == FocusedRowHandle ? 0 : -1 };
+                var cache = new GraphicsCache(e.Graphics);
+                info.Cache = cache;
+                var a = new RowIndicatorCustomDrawEventArgs(cache, e.RowIndex >= 0 ? e.RowIndex : GridControl.InvalidRowHandle, info);
+                a.defaultDraw = () => e.PaintBackground(e.ClipBounds, false);
+                CustomDrawRowIndicator(this, a);
+                if (!a.Handled)
+                {
+                    e.PaintBackground(e.ClipBounds, false);
+                    var r = e.CellBounds;
+                    if (info.ImageIndex >= 0) TextRenderer.DrawText(e.Graphics, "\u25B6", Dgv.Font, new Rectangle(r.X, r.Y, 14, r.Height), SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);
+                    if (!string.IsNullOrEmpty(info.DisplayText))
+                        TextRenderer.DrawText(e.Graphics, info.DisplayText, info.Appearance.Options.UseFont ? info.Appearance.Font : Dgv.Font, new Rectangle(r.X + (info.ImageIndex >= 0 ? 12 : 2), r.Y, r.Width - 4, r.Height), info.Appearance.Options.UseForeColor ? info.Appearance.ForeColor : SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.Right);
+                }
+                e.Handled = true;
+                return;
+            }
+            if (e.ColumnIndex < 0 || e.RowIndex < 0) return;
+            var c = ColumnAt(e.ColumnIndex);
+            if (c == null) return;
+            if (CellMerge != null || OptionsView.AllowCellMerge) PaintMerged(e, c);
+            if (CustomDrawCell == null) return;
+            var app = CellAppearance(e.RowIndex, c);
+            bool sel = (e.State & DataGridViewElementStates.Selected) != 0;
+            if (sel && (OptionsSelection.EnableAppearanceFocusedRow || OptionsSelection.MultiSelect)) { app.BackColor = e.CellStyle.SelectionBackColor; app.ForeColor = e.CellStyle.SelectionForeColor; }
+            else { if (!app.Options.UseBackColor) app.BackColor = e.CellStyle.BackColor; if (!app.Options.UseForeColor) app.ForeColor = e.CellStyle.ForeColor; }
+            var before = app.BackColor;
+            var cache2 = new GraphicsCache(e.Graphics);
+            var args = new RowCellCustomDrawEventArgs(cache2, e.CellBounds, app, e.RowIndex, c, GetRowCellValue(e.RowIndex, c), Convert.ToString(e.FormattedValue));
+            args.defaultDraw = () => e.Paint(e.ClipBounds, e.PaintParts);
+            CustomDrawCell(this, args);
+            if (args.Handled) { e.Handled = true; return; }
+            if (app.BackColor != before) { if (sel) e.CellStyle.SelectionBackColor = app.BackColor; else e.CellStyle.BackColor = app.BackColor; }
+            if (args.DisplayText != Convert.ToString(e.FormattedValue))
+            {
+                e.PaintBackground(e.ClipBounds, sel);
+                TextRenderer.DrawText(e.Graphics, args.DisplayText, app.Options.UseFont ? app.Font : e.CellStyle.Font, e.CellBounds, sel ? e.CellStyle.SelectionForeColor : app.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+                e.Handled = true;
+            }
+        }
+        void PaintMerged(DataGridViewCellPaintingEventArgs e, GridColumn c)
+        {
+            if (e.RowIndex == 0 || c.OptionsColumn.AllowMerge == DefaultBoolean.False) return;
+            var v1 = GetRowCellValue(e.RowIndex - 1, c); var v2 = GetRowCellValue(e.RowIndex, c);
+            bool merge = Equals(v1, v2);
+            if (CellMerge != null) { var a = new CellMergeEventArgs(e.RowIndex - 1, e.RowIndex, c, v1, v2); CellMerge(this, a); if (a.Handled) merge = a.Merge; }
+            if (!merge) return;
+            e.PaintBackground(e.ClipBounds, (e.State & DataGridViewElementStates.Selected) != 0);
+            e.Handled = true;
+        }
+        internal override void Dgv_CellMouseClick(DataGridViewCellMouseEventArgs e)
+        {
+            if (e.RowIndex >= 0)
+            {
+                var c = ColumnAt(e.ColumnIndex);
+                var me = new MouseEventArgs(e.Button, e.Clicks, e.X + CellOrigin(e).X, e.Y + CellOrigin(e).Y, 0);
+                RowClick?.Invoke(this, new RowClickEventArgs(me, e.RowIndex));
+                if (c != null && RowCellClick != null) RowCellClick(this, new RowCellClickEventArgs(me, e.RowIndex, c, GetRowCellValue(e.RowIndex, c)));
+            }
+            base.Dgv_CellMouseClick(e);
+        }
+        internal override void Dgv_CellDoubleClick(DataGridViewCellMouseEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.Button != MouseButtons.Left) return;
+            var c = ColumnAt(e.ColumnIndex);
+            var me = new MouseEventArgs(e.Button, 2, e.X + CellOrigin(e).X, e.Y + CellOrigin(e).Y, 0);
+            RowClick?.Invoke(this, new RowClickEventArgs(me, e.RowIndex));
+            if (c != null && RowCellClick != null) RowCellClick(this, new RowCellClickEventArgs(me, e.RowIndex, c, GetRowCellValue(e.RowIndex, c)));
+        }
+        Point CellOrigin(DataGridViewCellMouseEventArgs e)
+        {
+            try { return Dgv.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false).Location; } catch (ArgumentOutOfRangeException) { return Point.Empty; }
+        }
+        internal override void Dgv_ShowPopupMenu(MouseEventArgs e)
+        {
+            var hi = CalcHitInfo(e.Location);
+            GridViewMenu menu = null;
+            GridMenuType type = GridMenuType.User;
+            if (hi.HitTest == GridHitTest.Column && OptionsMenu.EnableColumnMenu) { menu = new GridViewColumnMenu(this, hi.Column); type = GridMenuType.Column; }
+            else if (hi.InRow) { menu = new GridViewMenu(this); type = GridMenuType.Row; }
+            if (PopupMenuShowing != null)
+            {
+                var a = new PopupMenuShowingEventArgs(type, menu, hi, e.Location);
+                PopupMenuShowing(this, a);
+                if (!a.Allow) return;
+                menu = a.Menu;
+            }
+            if (menu != null && menu.Items.Count > 0) menu.ShowPopup(Dgv, e.Location);
+        }
+    }
+    public enum ScrollVisibility { Auto, Always, Never }
+    public class GridGroupSummaryItem : GridColumnSummaryItem
+    {
+        public GridColumn ShowInGroupColumnFooter { get; set; }
+    }
+    public class GridGroupSummaryItemCollection : List<GridGroupSummaryItem>
+    {
+        public void AddRange(GridGroupSummaryItem[] items) { base.AddRange(items); }
+        public GridGroupSummaryItem Add(SummaryItemType type, string fieldName, GridColumn showIn, string format) { var i = new GridGroupSummaryItem { SummaryType = type, FieldName = fieldName, ShowInGroupColumnFooter = showIn, DisplayFormat = format }; Add(i); return i; }
+    }
+    public class CustomMasterRowEventArgs : EventArgs
+    {
+        public CustomMasterRowEventArgs(int rowHandle, int relationIndex) { RowHandle = rowHandle; RelationIndex = relationIndex; }
+        public int RowHandle { get; }
+        public int RelationIndex { get; }
+    }
+    public delegate void CustomMasterRowEventHandler(object sender, CustomMasterRowEventArgs e);
+    public class MasterRowCanExpandEventArgs : CustomMasterRowEventArgs { public MasterRowCanExpandEventArgs(int h, int r) : base(h, r) { } public bool IsEmpty { get; set; } }
+    public delegate void MasterRowCanExpandEventHandler(object sender, MasterRowCanExpandEventArgs e);
+    public class ColumnHeaderCustomDrawEventArgs : CustomDrawEventArgs
+    {
+        public ColumnHeaderCustomDrawEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, GridColumn column) : base(cache, bounds, appearance) { Column = column; }
+        public GridColumn Column { get; }
+    }
+    public delegate void ColumnHeaderCustomDrawEventHandler(object sender, ColumnHeaderCustomDrawEventArgs e);
+    public class FooterCellCustomDrawEventArgs : CustomDrawEventArgs
+    {
+        public FooterCellCustomDrawEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, GridColumn column) : base(cache, bounds, appearance) { Column = column; }
+        public GridColumn Column { get; }
+        public int RowHandle { get; set; }
+    }
+    public delegate void FooterCellCustomDrawEventHandler(object sender, FooterCellCustomDrawEventArgs e);
+}
+
+namespace DevExpress.XtraGrid.Menu
+{
+    using DevExpress.XtraGrid.Views.Grid;
+    /// <summary>The context menu a grid view offers through PopupMenuShowing.</summary>
+    public class GridViewMenu : DXPopupMenu
+    {
+        public GridViewMenu(GridView view) { View = view; }
+        public GridView View { get; }
+        public virtual void Init(object hitInfo) { }
+        public void Show(Point pt) { ShowPopup(View.GridControl?.Grid, pt); }
+    }
+    public class GridViewColumnMenu : GridViewMenu
+    {
+        public GridViewColumnMenu(GridView view, GridColumn column) : base(view)
+        {
+            Column = column;
+            if (column == null) return;
+            Items.Add(new DXMenuItem(GridLocalizer.Active.GetLocalizedString(GridStringId.MenuColumnSortAscending), (s, e) => Sort(ColumnSortOrder.Ascending)) { Tag = GridStringId.MenuColumnSortAscending });
+            Items.Add(new DXMenuItem(GridLocalizer.Active.GetLocalizedString(GridStringId.MenuColumnSortDescending), (s, e) => Sort(ColumnSortOrder.Descending)) { Tag = GridStringId.MenuColumnSortDescending });
+            Items.Add(new DXMenuItem(GridLocalizer.Active.GetLocalizedString(GridStringId.MenuColumnClearSorting), (s, e) => Sort(ColumnSortOrder.None)) { Tag = GridStringId.MenuColumnClearSorting });
+            Items.Add(new DXMenuItem(GridLocalizer.Active.GetLocalizedString(GridStringId.MenuColumnBestFit), (s, e) => column.BestFit()) { Tag = GridStringId.MenuColumnBestFit, BeginGroup = true });
+            Items.Add(new DXMenuItem(GridLocalizer.Active.GetLocalizedString(GridStringId.MenuColumnBestFitAllColumns), (s, e) => view.BestFitColumns()) { Tag = GridStringId.MenuColumnBestFitAllColumns });
+        }
+        public GridColumn Column { get; }
+        void Sort(ColumnSortOrder o) { View.BeginSort(); foreach (var c in View.Columns) if (c != Column) c.SortOrder = ColumnSortOrder.None; Column.SortOrder = o; View.EndSort(); }
+    }
+    public class GridViewBandMenu : GridViewMenu { public GridViewBandMenu(GridView view) : base(view) { } }
+}
+
+namespace DevExpress.XtraGrid.Localization
+{
+    public enum GridStringId
+    {
+        MenuColumnSortAscending, MenuColumnSortDescending, MenuColumnClearSorting, MenuColumnBestFit, MenuColumnBestFitAllColumns,
+        MenuColumnGroup, MenuColumnUnGroup, MenuColumnColumnCustomization, MenuColumnRemoveColumn, MenuColumnShowColumn, MenuColumnFilterEditor,
+        MenuColumnFindFilterShow, MenuColumnFindFilterHide, MenuColumnAutoFilterRowShow, MenuColumnAutoFilterRowHide, MenuColumnClearFilter,
+        MenuGroupPanelShow, MenuGroupPanelHide, MenuGroupPanelFullExpand, MenuGroupPanelFullCollapse, MenuGroupPanelClearGrouping,
+        MenuFooterSum, MenuFooterMin, MenuFooterMax, MenuFooterCount, MenuFooterAverage, MenuFooterNone, GridGroupPanelText, GridNewRowText,
+        FindControlFindButton, FindControlClearButton, FindNullPrompt, MenuColumnFilterMode, MenuColumnSortGroupBySummaryMenu, CardViewNewCard,
+        MenuColumnGroupBox, MenuColumnBandCustomization, MenuColumnAutoFilterRowItem, MenuColumnFilter, MenuColumnExpressionEditor, MenuColumnConditionalFormatting
+    }
+    public class GridLocalizer
+    {
+        static GridLocalizer active = new GridLocalizer();
+        public static GridLocalizer Active { get => active; set => active = value ?? new GridLocalizer(); }
+        public virtual string Language => "English";
+        public virtual string GetLocalizedString(GridStringId id)
+        {
+            switch (id)
+            {
+                case GridStringId.MenuColumnSortAscending: return "Sort Ascending";
+                case GridStringId.MenuColumnSortDescending: return "Sort Descending";
+                case GridStringId.MenuColumnClearSorting: return "Clear Sorting";
+                case GridStringId.MenuColumnBestFit: return "Best Fit";
+                case GridStringId.MenuColumnBestFitAllColumns: return "Best Fit (all columns)";
+                case GridStringId.GridGroupPanelText: return "Drag a column header here to group by that column";
+                case GridStringId.FindNullPrompt: return "Enter text to search...";
+                default: return System.Text.RegularExpressions.Regex.Replace(id.ToString().Replace("MenuColumn", "").Replace("Menu", ""), "([a-z])([A-Z])", "$1 $2");
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for DevExpress WinForms (XtraGrid namespaces that the suite names in using directives only), written from the suite's callers.
+namespace DevExpress.XtraGrid.Design { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraGrid.Drawing { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraGrid.Layout { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraGrid.Popup { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraGrid.Registrator { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraGrid.Repository { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraGrid.Scrolling { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraGrid.Views.Base.ViewInfo { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraGrid.Views.Layout.ViewInfo { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraGrid.Views.Grid.Drawing
+{
+    /// <summary>The images a grid draws in its row indicator.</summary>
+    public static class GridPainter
+    {
+        public static DevExpress.Utils.ImageCollection Indicator { get; } = new DevExpress.Utils.ImageCollection { ImageSize = new System.Drawing.Size(16, 16) };
+    }
+}
