@@ -24,7 +24,10 @@ namespace NordaTec.VELBELIA.Utility {
      * @brief ファイルからIPアドレスと判別値を読み出す
      */
     public DSPSysTargetIP() {
-      k_filePath = Path.GetPathRoot( Environment.SystemDirectory ) + k_dspsysDir + k_fileName ;
+      // The system drive: %SystemDrive% where it is set (Windows), else the root of the file system.
+      string sysDrive = Environment.GetEnvironmentVariable( "SystemDrive" ) ;
+      string root = string.IsNullOrEmpty( sysDrive ) ? Path.GetPathRoot( Path.GetTempPath() ) : sysDrive + Path.DirectorySeparatorChar ;
+      k_filePath = Path.Combine( root, k_dspsysDir.Replace( '\\', Path.DirectorySeparatorChar ), k_fileName ) ;
       m_listIP = new List<string>() ;
       m_listFlag = new List<bool>() ;
 

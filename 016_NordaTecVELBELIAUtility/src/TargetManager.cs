@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
+using NordaTec.AD_XPRTS.Utility;
 
 namespace NordaTec.VELBELIA.Utility
 {
@@ -24,7 +25,11 @@ namespace NordaTec.VELBELIA.Utility
         public enum PACKAGE_TYPE
         {
             calneNixRT = 0,
-            iView
+            iView,
+            // the names the calneNix management tools use
+            TEST = calneNixRT,
+            VIEW = iView,
+            IVIEWPACKAGE = iView
         };
         [DefaultValue(PACKAGE_TYPE.calneNixRT)]
         public static PACKAGE_TYPE PackageType { get; set; }
@@ -328,7 +333,7 @@ namespace NordaTec.VELBELIA.Utility
             }
             // Integer division spreads the first 30% over the uploads; for example, 4 archives
             // give a step of 7, so the bar reaches 28 before the later jump to 30.
-            relativeStep = 30 / pathList_File.Count;
+            relativeStep = pathList_File.Count > 0 ? 30 / pathList_File.Count : 0;
             // Progress is reported from the worker thread; BackgroundWorker marshals it to the UI
             // thread through backgroundWorker_ProgressChanged.
             UpdateProgress(Properties.Resources.str_SoftwareUpdating, Properties.Resources.str_DontTurnOff2, relativePos);
@@ -351,7 +356,7 @@ namespace NordaTec.VELBELIA.Utility
             // the upload steps left behind.
             relativePos = 30;
             // The remaining 70% is shared by all scripts; with 3 scripts each step is 23.
-            relativeStep = 70 / pathList_Execute.Count;
+            relativeStep = pathList_Execute.Count > 0 ? 70 / pathList_Execute.Count : 0;
             // The main setup script runs first and outside the beginrw1/endrw1 wrapping used for
             // the others; it counts as one of the 70% steps.
             if (nameList_Execute.Contains(update_execute))
