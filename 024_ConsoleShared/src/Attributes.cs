@@ -55,11 +55,15 @@ namespace Console.Shared
         /// <summary>
         /// With bDesignerOnly set, the property shows only while AppInfo.DesignMode is true.
         /// </summary>
-        public ConsoleBrowsableAttribute(bool bConsoleBrowsable = true, bool bDesignerOnly = false)
+        public ConsoleBrowsableAttribute(bool bConsoleBrowsable = true, bool bDesignerOnly = false, bool allowMacro = true)
         {
             _ConsoleBrowsable = bConsoleBrowsable;
             _DesignModeOnly = bDesignerOnly;
+            AllowMacro = allowMacro;
         }
+
+        /// <summary>Whether the value may hold macros ($SUPPORTDIR, ...); false where the property keeps them itself.</summary>
+        public bool AllowMacro { get; set; }
 
         private bool _DesignModeOnly;
         private bool _ConsoleBrowsable = true;

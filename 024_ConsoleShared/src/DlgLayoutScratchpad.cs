@@ -1,4 +1,4 @@
-using static Console.Shared.ConnectorDraw;
+using static Console.ConnectorDraw;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
 using System;

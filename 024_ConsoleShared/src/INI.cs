@@ -6,13 +6,15 @@ using System.Text;
 namespace Console.Shared
 {
     /// <summary>
-    /// Settings of the suite, kept in INI files ("[section]", "entry=value", ";" comments; entries
-    /// before the first section belong to the empty section).
-    /// The root file that the code names "\zenrelia.app\config.ini" is the file named by the
-    /// environment variable ZENRELIA_INI (default: &lt;temp&gt;/zenrelia.app/config.ini); it holds
-    /// SYSTEMDIR, SUPPORTDIR and DATADIR. A read or write with no file uses the solution's
-    /// "$SUPPORTDIR\zenrelia.ini". Macros ($SUPPORTDIR, $SYSTEMDIR, $DATADIR, $EXECUTEDIR,
-    /// $LOGNAME and any set by SetMacro) are expanded in file names, defaults and values read.
+    /// Settings of the suite, kept in INI files ("[section]", "entry=value", ";" comments; an entry
+    /// asked for in section "" or "na" is found in any section).
+    /// The root file is the file named by the environment variable ZENRELIA_INI (default:
+    /// Config.ini beside the program); a read or write with no file, and the file the code names
+    /// "\zenrelia.app\config.ini", use it. A macro $NAME ($SUPPORTDIR, $SYSTEMDIR, $DATADIR,
+    /// $EXECUTEDIR, $LOGNAME, ...) is the value given by SetMacro, else the environment variable
+    /// NAME, else the entry NAME of the root file ($EXECUTEDIR defaults to the program's folder);
+    /// macros are expanded in file names, defaults and values read. The native ini.dll stand-in
+    /// does the same.
     /// </summary>
     public static class INI
     {
@@ -32,8 +34,8 @@ namespace Console.Shared
             get
             {
                 string s = Environment.GetEnvironmentVariable("ZENRELIA_INI");
-                if (!string.IsNullOrEmpty(s)) return s;
-                return Path.Combine(Path.Combine(Path.GetTempPath(), "zenrelia.app"), "config.ini");
+                if (!string.IsNullOrEmpty(s)) return FixPath(s);
+                return FixPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config.ini"));
             }
         }
 
@@ -55,25 +57,11 @@ namespace Console.Shared
                 string v;
                 if (_Macros.TryGetValue(key, out v)) return v;
             }
-            switch (key)
-            {
-                case "$EXECUTEDIR":
-                    return WithSlash(AppDomain.CurrentDomain.BaseDirectory);
-                case "$SYSTEMDIR":
-                    {
-                        string s = ReadRaw(null, "SYSTEMDIR", ConfigFile);
-                        return WithSlash(string.IsNullOrEmpty(s) ? Path.GetDirectoryName(ConfigFile) : s);
-                    }
-                case "$SUPPORTDIR":
-                case "$DATADIR":
-                    {
-                        string s = ReadRaw(null, key.Substring(1), ConfigFile);
-                        return string.IsNullOrEmpty(s) ? "" : WithSlash(s);
-                    }
-                case "$LOGNAME":
-                    return "";
-            }
-            return null;
+            string name = key.Substring(1);
+            string s = Environment.GetEnvironmentVariable(name);
+            if (string.IsNullOrEmpty(s)) s = ReadRaw(null, name, ConfigFile);
+            if (string.IsNullOrEmpty(s) && name == "EXECUTEDIR") s = AppDomain.CurrentDomain.BaseDirectory;
+            return string.IsNullOrEmpty(s) ? null : s;
         }
 
         private static string WithSlash(string dir)
@@ -138,17 +126,42 @@ namespace Console.Shared
         #endregion
 
         #region Files
-        /// <summary>The file a call means: none = the solution's zenrelia.ini, "\zenrelia.app\config.ini" = the root file.</summary>
+        /// <summary>The file a call means: none (and "\zenrelia.app\config.ini") = the root file; macros expanded.</summary>
         public static string MapFile(string file)
         {
-            if (string.IsNullOrEmpty(file))
-                file = "$SUPPORTDIR\\zenrelia.ini";
+            if (string.IsNullOrEmpty(file)) return ConfigFile;
             string f = file.Replace('/', '\\');
             if (f.EndsWith(".app\\config.ini", StringComparison.OrdinalIgnoreCase) && f.StartsWith("\\") && f.IndexOf('\\', 1) == f.LastIndexOf('\\'))
                 return ConfigFile;
-            f = ExpandMacros(file);
-            if (Path.DirectorySeparatorChar == '/') f = f.Replace('\\', '/');
-            return f;
+            return FixPath(ExpandMacros(file));
+        }
+
+        /// <summary>'\' made the platform's separator; on a file system that minds case, each part that doesn't exist is looked up ignoring case.</summary>
+        public static string FixPath(string path)
+        {
+            if (Path.DirectorySeparatorChar != '/' || string.IsNullOrEmpty(path)) return path;
+            string p = path.Replace('\\', '/');
+            if (File.Exists(p) || Directory.Exists(p)) return p;
+            string[] parts = p.Split('/');
+            string cur = p.StartsWith("/") ? "/" : "";
+            for (int i = 0; i < parts.Length; i++)
+            {
+                if (parts[i].Length == 0) continue;
+                string cand = cur.Length == 0 ? parts[i] : (cur.EndsWith("/") ? cur : cur + "/") + parts[i];
+                if (!File.Exists(cand) && !Directory.Exists(cand))
+                {
+                    string dir = cur.Length == 0 ? "." : cur;
+                    if (Directory.Exists(dir))
+                        foreach (string e in Directory.GetFileSystemEntries(dir))
+                            if (string.Equals(Path.GetFileName(e), parts[i], StringComparison.OrdinalIgnoreCase))
+                            {
+                                cand = cur.Length == 0 ? Path.GetFileName(e) : (cur.EndsWith("/") ? cur : cur + "/") + Path.GetFileName(e);
+                                break;
+                            }
+                }
+                cur = cand;
+            }
+            return p.EndsWith("/") && !cur.EndsWith("/") ? cur + "/" : cur;
         }
 
         private class IniLine { public string Section; public string Key; public string Value; public string Text; }
@@ -175,17 +188,17 @@ namespace Console.Shared
             return lines;
         }
 
+        private static bool AnySection(string section)
+        {
+            return string.IsNullOrEmpty(section) || section.Equals("na", StringComparison.OrdinalIgnoreCase);
+        }
+
         private static IniLine Find(List<IniLine> lines, string section, string entry)
         {
-            section = section ?? "";
+            bool any = AnySection(section);
             foreach (var l in lines)
-                if (l.Key != null && string.Equals(l.Section, section, StringComparison.OrdinalIgnoreCase) && string.Equals(l.Key, entry, StringComparison.OrdinalIgnoreCase))
+                if (l.Key != null && (any || string.Equals(l.Section, section, StringComparison.OrdinalIgnoreCase)) && string.Equals(l.Key, entry, StringComparison.OrdinalIgnoreCase))
                     return l;
-            // an entry asked for without a section is found in any section
-            if (section.Length == 0)
-                foreach (var l in lines)
-                    if (l.Key != null && string.Equals(l.Key, entry, StringComparison.OrdinalIgnoreCase))
-                        return l;
             return null;
         }
 
@@ -279,7 +292,7 @@ namespace Console.Shared
             return int.TryParse(Read(Entry, Default.ToString(), File).Trim(), out v) ? v : Default;
         }
 
-        /// <summary>Writes an entry; returns 0 on success.</summary>
+        /// <summary>Writes an entry (a new one goes at the end of its section, or of the file for section "" / "na"); 0 on success.</summary>
         public static int Write(string Section, string Entry, string Value, string FileName = null)
         {
             string path = MapFile(FileName);
@@ -290,7 +303,6 @@ namespace Console.Shared
                 {
                     var lines = Load(path);
                     var l = Find(lines, Section, Entry);
-                    if (l != null && !string.Equals(l.Section, Section, StringComparison.OrdinalIgnoreCase) && Section.Length > 0) l = null;
                     if (l != null)
                     {
                         l.Value = Value ?? "";
@@ -299,22 +311,19 @@ namespace Console.Shared
                     else
                     {
                         int at = lines.Count;
-                        int head = lines.FindIndex(x => string.Equals(x.Section, Section, StringComparison.OrdinalIgnoreCase) && (x.Key != null || Section.Length > 0));
-                        if (Section.Length == 0)
+                        if (!AnySection(Section))
                         {
-                            at = lines.FindIndex(x => x.Section.Length > 0);
-                            if (at < 0) at = lines.Count;
+                            int head = lines.FindIndex(x => x.Key == null && string.Equals(x.Section, Section, StringComparison.OrdinalIgnoreCase));
+                            if (head < 0)
+                                lines.Add(new IniLine { Section = Section, Text = "[" + Section + "]" });
+                            else
+                            {
+                                at = head + 1;
+                                while (at < lines.Count && string.Equals(lines[at].Section, Section, StringComparison.OrdinalIgnoreCase)) at++;
+                            }
+                            if (head < 0) at = lines.Count;
                         }
-                        else if (head < 0)
-                            lines.Add(new IniLine { Section = Section, Text = "[" + Section + "]" });
-                        else
-                        {
-                            at = head + 1;
-                            while (at < lines.Count && string.Equals(lines[at].Section, Section, StringComparison.OrdinalIgnoreCase)) at++;
-                            while (at > head + 1 && lines[at - 1].Text.Trim().Length == 0) at--;
-                        }
-                        if (at > lines.Count) at = lines.Count;
-                        lines.Insert(Math.Min(at, lines.Count), new IniLine { Section = Section, Key = Entry, Value = Value ?? "", Text = Entry + "=" + (Value ?? "") });
+                        lines.Insert(at, new IniLine { Section = Section, Key = Entry, Value = Value ?? "", Text = Entry + "=" + (Value ?? "") });
                     }
                     Save(path, lines);
                 }

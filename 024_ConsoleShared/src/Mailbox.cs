@@ -10,7 +10,7 @@ namespace Console.Shared
     /// <summary>
     /// Mailslots of this machine. A slot is a folder under $MAILSLOT_DIR (default:
     /// &lt;temp&gt;/mailslots) named like the slot without "\\.\mailslot\", lower case, with "\" and
-    /// "/" as "_". A message is one file, written as "&lt;name&gt;.tmp" and renamed to
+    /// "/" as "_" (the same folders as the native mailbox.dll stand-in). A message is one file, written as "&lt;name&gt;.tmp" and renamed to
     /// "&lt;UTC ticks, 19 digits&gt;-&lt;pid&gt;-&lt;seq&gt;.msg"; its bytes are the message text (ANSI).
     /// The sender's slot name goes beside it in "&lt;same name&gt;.from" (written before the rename)
     /// so that the reader can answer. Readers take the files in name order and delete them.
@@ -18,7 +18,7 @@ namespace Console.Shared
     public static class Mailbox
     {
         private static int _Seq = 0;
-        private static readonly Dictionary<long, string> _Open = new Dictionary<long, string>();
+        private static readonly Dictionary<long, int> _Open = new Dictionary<long, int>();
         private static long _NextHandle = 0;
 
         public static string Root
@@ -32,13 +32,14 @@ namespace Console.Shared
 
         public static string SlotFolderName(string slot)
         {
-            string s = slot ?? "";
-            foreach (string prefix in new[] { @"\\.\mailslot\", @"\\*\mailslot\" })
-                if (s.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
-                {
-                    s = s.Substring(prefix.Length);
-                    break;
-                }
+            string s = (slot ?? "").Replace('/', '\\');
+            if (s.StartsWith(@"\\"))
+            {
+                // "\\.\mailslot\x", "\\*\mailslot\x" (or a machine name in place of the dot)
+                int sep = s.IndexOf('\\', 2);
+                if (sep > 0 && s.Length > sep + 9 && s.Substring(sep + 1, 9).Equals("mailslot\\", StringComparison.OrdinalIgnoreCase))
+                    s = s.Substring(sep + 10);
+            }
             return s.ToLowerInvariant().Replace('\\', '_').Replace('/', '_');
         }
 
@@ -102,24 +103,31 @@ namespace Console.Shared
             return false;
         }
 
-        /// <summary>Creates the slot (as the reader of it); 0 = opened, 2 = another live process reads it.</summary>
+        /// <summary>
+        /// Creates the slot (as its reader); a new slot starts empty, as a Windows mailslot does.
+        /// 0 = opened, 4 = another process holds it open (its ".owner" file is locked).
+        /// </summary>
         public static int OpenMailslot(string Name, ref IntPtr Handle)
         {
             string dir = SlotPath(Name);
             Directory.CreateDirectory(dir);
-            string owner = Path.Combine(dir, ".owner");
-            int me = Process.GetCurrentProcess().Id;
-            if (File.Exists(owner))
+            int fd = -1;
+            if (Path.DirectorySeparatorChar == '/')
             {
-                int pid;
-                if (int.TryParse(File.ReadAllText(owner).Trim(), out pid) && pid != me && IsAlive(pid))
-                    return 2;
+                fd = open(Path.Combine(dir, ".owner"), O_RDWR | O_CREAT, 438 /* 0666 */);
+                if (fd < 0) return 2;
+                if (flock(fd, LOCK_EX | LOCK_NB) != 0)
+                {
+                    close(fd);
+                    return 4;
+                }
             }
-            File.WriteAllText(owner, me.ToString());
+            foreach (string f in Directory.GetFiles(dir, "*.msg")) TryDelete(f);
+            foreach (string f in Directory.GetFiles(dir, "*.from")) TryDelete(f);
             lock (_Open)
             {
                 long h = ++_NextHandle;
-                _Open[h] = dir;
+                _Open[h] = fd;
                 Handle = new IntPtr(h);
             }
             return 0;
@@ -127,23 +135,29 @@ namespace Console.Shared
 
         public static int Close(ref IntPtr Handle)
         {
-            string dir;
+            int fd;
             lock (_Open)
             {
-                if (!_Open.TryGetValue(Handle.ToInt64(), out dir)) return -1;
+                if (!_Open.TryGetValue(Handle.ToInt64(), out fd)) return 1;
                 _Open.Remove(Handle.ToInt64());
             }
-            try { File.Delete(Path.Combine(dir, ".owner")); } catch (IOException) { }
+            if (fd >= 0) close(fd);
             Handle = IntPtr.Zero;
             return 0;
         }
 
-        private static bool IsAlive(int pid)
+        private static void TryDelete(string f)
         {
-            try { return !Process.GetProcessById(pid).HasExited; }
-            catch (ArgumentException) { return false; }
-            catch (InvalidOperationException) { return false; }
+            try { File.Delete(f); } catch (IOException) { } catch (UnauthorizedAccessException) { }
         }
+
+        private const int O_RDWR = 2, O_CREAT = 64, LOCK_EX = 2, LOCK_NB = 4;
+        [System.Runtime.InteropServices.DllImport("libc", SetLastError = true)]
+        private static extern int open(string path, int flags, int mode);
+        [System.Runtime.InteropServices.DllImport("libc")]
+        private static extern int close(int fd);
+        [System.Runtime.InteropServices.DllImport("libc")]
+        private static extern int flock(int fd, int operation);
 
         /// <summary>
         /// Splits "Command;Key=Value;Key=Value" into Args (fields without '=' are skipped).

@@ -694,7 +694,7 @@ namespace Console.Shared
 		/// <param name="idx"></param>
 		/// <returns></returns>
 		[DllImport( RDB_DLL_NAME, CallingConvention = CallingConvention.Cdecl )]
-		public static extern bool RDBIsCharValidForChanName(char c, int idx);
+		public static extern bool RDBIsCharValidForChanName(char c, int idx = 1);
 
 		/// <summary>
 		/// Checks if the name is a valid channel name

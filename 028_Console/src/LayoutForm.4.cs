@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using static Console.Shared.ConnectorDraw;
+using static Console.ConnectorDraw;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraVerticalGrid.Rows;

@@ -610,6 +610,7 @@ namespace Console
             if (!bBlank) doc.LoadXml(sXml);
 
             Point ptUpperLeft = default(Point);
+            void PanelOffsetToMouse(int x, int y, out Point NewLocation) { var info = new l { ptUpperLeft = ptUpperLeft }; al(x, y, out NewLocation, ref info); }
             MainFrame.UndoManager?.BatchBegin();
 
             if (!bBlank)

@@ -235,14 +235,14 @@ namespace Console
 		{
 
 		}
-		public static bool CanAddPanel(string strPanelType, bool Precheck, Console.Shared.IMessageBox mb)
+		public static bool CanAddPanel(string strPanelType, bool Precheck, Console.IMessageBox mb)
 		{
 			Type tPanel = null;
 			string strPanelCaption = "";
 			bool _ALLOW_MULTIPLE = false;
 			int _MAX_INSTANCES = Int32.MaxValue;
 
-			if (!PanelItem.GetPanelTypeInfo(strPanelType, out tPanel, out strPanelCaption, out _ALLOW_MULTIPLE, out _MAX_INSTANCES)) {
+			if (!PanelItem.GetPanelTypeInfo(strPanelType, ref tPanel, ref strPanelCaption, ref _ALLOW_MULTIPLE, ref _MAX_INSTANCES)) {
 				return false;
 			}
 
@@ -314,6 +314,7 @@ namespace Console
 			LayoutForm lf;
 			IEnumerable<ConnectorDraw.CDItem> items;
 			List<KeyValuePair<ConnectorDraw.CDMasterPoint, ConnectorDraw.CDChildPoint>> connections;
+			public UndoAddRemoveConnectors(bool Add, LayoutForm lf, ConnectorDraw.CDItem item) : this(Add, lf, new[] { item }) { }
 			public UndoAddRemoveConnectors(bool Add, LayoutForm lf, IEnumerable<ConnectorDraw.CDItem> items)
 			{
 				this.Add = Add;  this.lf = lf;  this.items = items;
@@ -702,6 +703,9 @@ namespace Console
 			ShowHideScratchPad(true);
 		}
 
+
+		/// <summary>What PastePanelsHelper's PanelOffsetToMouse hands to al: the upper-left corner of what is pasted.</summary>
+		private struct l { public Point ptUpperLeft; }
 
 		private void al(int x, int y, out Point NewLocation, ref l pasteInfo)
 		{

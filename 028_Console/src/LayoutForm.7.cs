@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraBars.Docking2010;
-using DevExpress.Data.Linq.Helpers;
 using DevExpress.XtraBars.Localization;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraGrid.Views.Base;

@@ -87,8 +87,9 @@ namespace Console
         /// </summary>
         static public void LoadAssemblyPanels(string FilePath, HashSet<string> setHidden, ref List<PanelItem> ret)
         {
-            // LoadFile throws on a missing or bad file, and the exception reaches the caller, so
-            // one broken plug-in stops the whole listing.
+            // A plug-in library that is not shipped is skipped. LoadFile throws on a bad file, and
+            // that exception reaches the caller.
+            if (!File.Exists(FilePath)) return;
             Assembly a = Assembly.LoadFile(FilePath);
             foreach (Type t in a.GetExportedTypes())
             {

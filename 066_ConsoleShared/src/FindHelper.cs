@@ -50,6 +50,33 @@ namespace Console.Shared
       return Ret;
     }
 
+    /// <summary>
+    /// Finds ChanName in FullText the way a search asks for: as plain text (Text, FindText) or
+    /// as a proper channel string (every other kind).
+    /// </summary>
+    /// <returns>List of indices of found occurances.</returns>
+    public static List<int> FindChanInLine(string FullText, string ChanName, PropertyManager.FindTypeEnum FindType, int LineStart = 0, int LineEnd = -1)
+    {
+      if (FindType != PropertyManager.FindTypeEnum.Text && FindType != PropertyManager.FindTypeEnum.FindText)
+        return FindChanInLine(FullText, ChanName, LineStart, LineEnd);
+      if (string.IsNullOrEmpty(FullText) || string.IsNullOrEmpty(ChanName))
+        return null;
+      if (LineEnd < 0)
+        LineEnd = FullText.Length - 1;
+      List<int> Ret = null;
+      while (LineStart <= LineEnd - ChanName.Length + 1)
+      {
+        int Found = FullText.IndexOf(ChanName, LineStart, LineEnd - LineStart + 1, StringComparison.InvariantCultureIgnoreCase);
+        if (Found < 0)
+          break;
+        if (Ret == null)
+          Ret = new List<int>();
+        Ret.Add(Found);
+        LineStart = Found + ChanName.Length;
+      }
+      return Ret;
+    }
+
     public static void ReplaceChanInLine(ref string FullText, string OldName, string NewName, List<int> Found, out int Tweak)
     {
       Tweak = 0;

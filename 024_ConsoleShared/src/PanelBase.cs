@@ -1,0 +1,457 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using DevExpress.XtraEditors;
+
+namespace Console.Shared
+{
+    /// <summary>
+    /// The base of the Console's panels: the frame (ChildForm) that hosts it, its name, group
+    /// and visibility in the layout, selection in design mode, and property change notices that
+    /// mark the layout dirty.
+    /// </summary>
+    public class ConsolePanelBase : XtraUserControl, INotifyPropertyChanged
+    {
+        private bool _Selected;
+        private bool _ParentVisible = true;
+        private string _DisplayName = "";
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        [Browsable(false)]
+        public ChildForm ChildForm { get; set; }
+
+        [Browsable(false)]
+        public IConsoleApp MainFrame { get { return (ChildForm?.ParentLayout)?.MainFrame; } }
+
+        /// <summary>The undo manager of the host (null outside a host).</summary>
+        [Browsable(false)]
+        public virtual UndoManager UndoManager { get { return MainFrame?.UndoManager; } }
+
+        [Browsable(false)]
+        public bool IsInScratchpad { get; set; }
+
+        [Browsable(false)]
+        public virtual string DisplayName
+        {
+            get { return _DisplayName; }
+            set
+            {
+                if (_DisplayName == value) return;
+                _DisplayName = value ?? "";
+                if (ChildForm != null) ChildForm.Text = Translate.TranslateString(_DisplayName);
+                NotifyPropertyChanged("DisplayName");
+            }
+        }
+
+        /// <summary>The group the panel belongs to ($SHOWGROUP/$HIDEGROUP).</summary>
+        [ConsoleBrowsable(true, false), Category("Behavior")]
+        public string GroupID { get; set; } = "";
+
+        /// <summary>Whether the frame is shown (a hidden panel is shown only when the layout shows invisible panels).</summary>
+        [ConsoleBrowsable(true, false), Category("Behavior"), DisplayName("Visible")]
+        public bool ParentVisible
+        {
+            get { return _ParentVisible; }
+            set
+            {
+                if (_ParentVisible == value) return;
+                _ParentVisible = value;
+                if (ChildForm != null)
+                    ChildForm.Visible = value || (ChildForm.ParentLayout?.ShowInvisiblePanels ?? false);
+                NotifyPropertyChanged("ParentVisible");
+            }
+        }
+
+        /// <summary>Selected in the layout editor (drawn with a selection frame).</summary>
+        [Browsable(false)]
+        public virtual bool Selected
+        {
+            get { return _Selected; }
+            set
+            {
+                if (_Selected == value) return;
+                _Selected = value;
+                Invalidate(true);
+            }
+        }
+
+        [Browsable(false)]
+        public Point PanelLocation { get { return ChildForm != null ? ChildForm.Location : Location; } }
+
+        [Browsable(false)]
+        public Size PanelSize { get { return ChildForm != null ? ChildForm.Size : Size; } }
+
+        /// <summary>True while the panel edits something itself (then the layout keeps its menu away).</summary>
+        public virtual bool PanelInEditMode()
+        {
+            return false;
+        }
+
+        /// <summary>Called when the layout is docked or undocked.</summary>
+        public virtual void DoDockChanged() { }
+
+        public void NotifyPropertyChanged(string PropertyName)
+        {
+            OnPropertyChanged(new PropertyChangedEventArgs(PropertyName));
+        }
+
+        /// <summary>Raises PropertyChanged and marks the layout dirty.</summary>
+        protected virtual void OnPropertyChanged(PropertyChangedEventArgs e)
+        {
+            PropertyChanged?.Invoke(this, e);
+            var lf = ChildForm?.ParentLayout;
+            if (lf != null && e.PropertyName != "PanelLocation" && e.PropertyName != "PanelSize")
+                lf.IsDirty = true;
+        }
+
+        /// <summary>Opens the limits of a channel for editing (the host's channel limit editor); false when there is none.</summary>
+        public virtual bool EditChannelLimits(string ChannelName)
+        {
+            return false;
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (Selected && AppInfo.DesignMode)
+                DrawingHelper.DrawSelection(e.Graphics, ClientRectangle);
+        }
+    }
+
+    /// <summary>Selection of the items (tiles, gauges, bars) inside panels in design mode.</summary>
+    public class SelectionMgr
+    {
+        private static readonly HashSet<object> _Selected = new HashSet<object>();
+
+        public static bool IsSelected(object o)
+        {
+            lock (_Selected) return o != null && _Selected.Contains(o);
+        }
+
+        public void Select(Control c, bool Select)
+        {
+            if (c == null) return;
+            lock (_Selected)
+            {
+                if (Select) _Selected.Add(c);
+                else _Selected.Remove(c);
+            }
+            c.Invalidate();
+        }
+
+        /// <summary>The selected items inside Parent, in the parent's order.</summary>
+        public List<Control> GetSelection(Control Parent)
+        {
+            var list = new List<Control>();
+            Collect(Parent, list);
+            return list;
+        }
+
+        private static void Collect(Control p, List<Control> list)
+        {
+            foreach (Control c in p.Controls)
+            {
+                if (IsSelected(c)) list.Add(c);
+                Collect(c, list);
+            }
+        }
+
+        /// <summary>At run time the item under the mouse becomes the selection the popup menu acts on.</summary>
+        public void HandleQueryShowPopupMenu(Control Parent, object sender, EventArgs e)
+        {
+            Point pt = Parent.PointToClient(Control.MousePosition);
+            Control hit = Parent.GetChildAtPoint(pt);
+            while (hit != null && hit.Parent != null && hit.Parent != Parent && !(hit is IConsolePanelItem)) hit = hit.Parent;
+            foreach (var c in GetSelection(Parent)) Select(c, false);
+            if (hit != null && hit != Parent) Select(hit, true);
+        }
+    }
+
+    /// <summary>A text edit with no inner padding (the value fields of compact panels).</summary>
+    public class TextEditUnpadded : TextEdit
+    {
+        public TextEditUnpadded()
+        {
+            Padding = new Padding(0);
+            Margin = new Padding(0);
+        }
+    }
+
+    /// <summary>The bar manager of the panels (menus in run and design mode).</summary>
+    public class BarManagerEx : DevExpress.XtraBars.BarManager
+    {
+        public BarManagerEx() { }
+        public BarManagerEx(IContainer container) : base(container) { }
+    }
+}
+
+namespace Console
+{
+    using Console.Shared;
+
+    /// <summary>
+    /// The frame that hosts one panel on a layout: a child window that is moved and resized in
+    /// design mode (snapping to the layout's grid), shows the panel's name, and tells the layout
+    /// when the user starts and ends a move, opens its context menu or activates it.
+    /// </summary>
+    public class ChildForm : XtraForm, IConsolePanelHost
+    {
+        /// <summary>Whether panels stick to each other's edges (then the snap grid is not used with borders).</summary>
+        public static readonly Lazy<bool> m_bStickyWindows = new Lazy<bool>(() => INI.ReadBOOL("AutomationPanelStickyWindows", false));
+
+        private Control _Panel;
+        private bool _Movable = true;
+        private bool _CloseBox = true;
+        private string _DisplayName = "";
+
+        public ChildForm()
+        {
+            FormBorderStyle = FormBorderStyle.Sizable;
+            ShowInTaskbar = false;
+            MinimizeBox = false;
+            MaximizeBox = false;
+            StartPosition = FormStartPosition.Manual;
+            Size = new Size(200, 150);
+            KeyPreview = true;
+        }
+
+        /// <summary>The panel this frame hosts.</summary>
+        public Control Panel { get { return _Panel; } }
+
+        /// <summary>The layout the frame sits on.</summary>
+        public LayoutForm ParentLayout { get { return Parent as LayoutForm; } }
+
+        /// <summary>The handles connectors are joined to (null until the first connection).</summary>
+        public ConnectorDraw.CDWindowHandles ConnectorHandles { get; set; }
+
+        /// <summary>Bounds at the start of a move/resize (layout coordinates, set by the layout).</summary>
+        public Rectangle DragBoundsStart { get; set; }
+
+        /// <summary>True while the user moves or resizes the frame (or moves it by keys).</summary>
+        public bool InteractivelyMovingResizing { get; set; }
+
+        public bool Movable
+        {
+            get { return _Movable; }
+            set { _Movable = value; }
+        }
+
+        public bool CloseBox
+        {
+            get { return _CloseBox; }
+            set { _CloseBox = value; ControlBox = value || HelpButton; }
+        }
+
+        public bool ReadOnly
+        {
+            get { return (_Panel as IConsolePanel)?.ReadOnly ?? false; }
+            set { var p = _Panel as IConsolePanel; if (p != null) p.ReadOnly = value; }
+        }
+
+        public bool IsDirty
+        {
+            get { return (_Panel as IConsolePanel)?.IsDirty ?? false; }
+            set { var p = _Panel as IConsolePanel; if (p != null) p.IsDirty = value; }
+        }
+
+        /// <summary>The name of the panel (shown as caption).</summary>
+        public string DisplayName
+        {
+            get
+            {
+                var cpb = _Panel as ConsolePanelBase;
+                return cpb != null ? cpb.DisplayName : _DisplayName;
+            }
+            set
+            {
+                var cpb = _Panel as ConsolePanelBase;
+                if (cpb != null) cpb.DisplayName = value;
+                _DisplayName = value ?? "";
+                Text = Translate.TranslateString(_DisplayName);
+            }
+        }
+
+        /// <summary>Raised when the context menu of the frame is asked for (right click).</summary>
+        public new event EventHandler ContextMenu;
+
+        /// <summary>Puts a panel into the frame (the frame takes the panel's size); n is its saved Properties node.</summary>
+        public void UpdatePanel(Control uc, XmlNode n)
+        {
+            if (_Panel != null)
+            {
+                Controls.Remove(_Panel);
+                _Panel.MouseDown -= Panel_MouseDown;
+            }
+            _Panel = uc;
+            if (uc == null) return;
+            Size size = uc.Size;
+            var cpb = uc as ConsolePanelBase;
+            if (cpb != null)
+            {
+                cpb.ChildForm = this;
+                XmlNode panelNode = n?.ParentNode;
+                if (panelNode != null)
+                {
+                    cpb.ParentVisible = Xml.ReadChildElement(panelNode, "ParentVisible", true);
+                    cpb.GroupID = Xml.ReadChildElement(panelNode, "GroupID", "");
+                }
+                _DisplayName = cpb.DisplayName;
+            }
+            uc.Dock = DockStyle.Fill;
+            Controls.Add(uc);
+            uc.MouseDown += Panel_MouseDown;
+            ClientSize = size;
+            Text = Translate.TranslateString(DisplayName);
+            if (cpb != null && !cpb.ParentVisible)
+                Visible = ParentLayout?.ShowInvisiblePanels ?? false;
+        }
+
+        void IConsolePanelHost.SubObjectsSelected(IEnumerable<object> SubObjects)
+        {
+            ParentLayout?.MainFrame?.SubObjectsSelected(SubObjects);
+        }
+
+        /// <summary>Sets the border for the layout's mode (edit: sizable frame; run: border only where the layout shows them).</summary>
+        public void UpdateFrame(bool Activate = true)
+        {
+            var lf = ParentLayout;
+            bool design = AppInfo.DesignMode;
+            bool showBorder = lf == null || lf.ShowPanelBorder;
+            if (design && _Movable)
+                FormBorderStyle = showBorder ? FormBorderStyle.Sizable : FormBorderStyle.SizableToolWindow;
+            else
+                FormBorderStyle = showBorder ? FormBorderStyle.FixedSingle : FormBorderStyle.None;
+            ControlBox = design && (_CloseBox || HelpButton);
+            if (Activate && design && Visible) BringToFront();
+            Invalidate(true);
+        }
+
+        /// <summary>Re-applies the border after the layout's border setting changed.</summary>
+        public void FixupBorder()
+        {
+            UpdateFrame(false);
+        }
+
+        /// <summary>Tells the hosted panel that the layout was docked or undocked.</summary>
+        public void DoDockChanged()
+        {
+            (_Panel as ConsolePanelBase)?.DoDockChanged();
+        }
+
+        private void Panel_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Right)
+                ContextMenu?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (e.Button == MouseButtons.Right)
+                ContextMenu?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnActivated(EventArgs e)
+        {
+            base.OnActivated(e);
+            ParentLayout?.MainFrame?.PanelActivated(_Panel, null);
+        }
+
+        protected override void OnResizeBegin(EventArgs e)
+        {
+            base.OnResizeBegin(e);
+            if (!AppInfo.DesignMode) return;
+            ParentLayout?.PanelMoveResizeBegin(this);
+            InteractivelyMovingResizing = true;
+        }
+
+        protected override void OnResizeEnd(EventArgs e)
+        {
+            base.OnResizeEnd(e);
+            if (!InteractivelyMovingResizing) return;
+            InteractivelyMovingResizing = false;
+            ParentLayout?.PanelMoveResizeEnd();
+        }
+
+        protected override void OnMove(EventArgs e)
+        {
+            // a move by the user snaps to the layout's grid
+            var lf = ParentLayout;
+            if (InteractivelyMovingResizing && lf != null && lf.SnapToGrid && lf.SnapGridSpacing > 1)
+            {
+                int g = lf.SnapGridSpacing;
+                var dr = lf.DisplayRectangle;
+                int x = (int)Math.Round((Left - dr.X) / (double)g) * g + dr.X;
+                int y = (int)Math.Round((Top - dr.Y) / (double)g) * g + dr.Y;
+                if (x != Left || y != Top)
+                {
+                    Location = new Point(x, y);
+                    return;
+                }
+            }
+            base.OnMove(e);
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            const int WM_NCLBUTTONDOWN = 0x00A1, HTCAPTION = 2;
+            // a frame that may not be moved ignores drags of its caption
+            if (!_Movable && m.Msg == WM_NCLBUTTONDOWN && m.WParam.ToInt32() == HTCAPTION) return;
+            base.WndProc(ref m);
+        }
+    }
+
+    /// <summary>The base of the grid panels: grid look and behaviour properties kept in the layout and applied to the grid views.</summary>
+    public class ConsoleGridBase : ConsolePanelBase
+    {
+        [ConsoleBrowsable(true, false), Category("Appearance")]
+        public bool ShowGridLines { get; set; } = true;
+
+        [ConsoleBrowsable(true, false), Category("Appearance")]
+        public bool ShowColumnHeaders { get; set; } = true;
+
+        [ConsoleBrowsable(true, false), Category("Appearance")]
+        public Font GridFont { get; set; }
+
+        [ConsoleBrowsable(true, false), Category("Behavior")]
+        public bool AllowColumnResizing { get; set; } = true;
+
+        private static readonly string[] _GridProperties = { "ShowGridLines", "ShowColumnHeaders", "GridFont", "AllowColumnResizing" };
+
+        /// <summary>Reads or writes the grid properties.</summary>
+        protected void GridBasePropertyReadWrite(bool Read, XmlNode node)
+        {
+            Xml.ReadWritePropertyElement(Read, node, this, "ShowGridLines", true);
+            Xml.ReadWritePropertyElement(Read, node, this, "ShowColumnHeaders", true);
+            Xml.ReadWritePropertyElement(Read, node, this, "AllowColumnResizing", true);
+            Xml.ReadWritePropertyElement<Font>(Read, node, this, "GridFont", null);
+        }
+
+        /// <summary>Applies a changed grid property (all of them when e is null) to a grid view.</summary>
+        protected void SetGridProperty(PropertyChangedEventArgs e, ref DevExpress.XtraGrid.Views.Grid.GridView view)
+        {
+            if (view == null || (e != null && !_GridProperties.Contains(e.PropertyName))) return;
+            view.OptionsView.ShowHorizontalLines = ShowGridLines ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False;
+            view.OptionsView.ShowVerticalLines = ShowGridLines ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False;
+            view.OptionsView.ShowColumnHeaders = ShowColumnHeaders;
+            view.OptionsCustomization.AllowColumnResizing = AllowColumnResizing;
+            if (GridFont != null) view.Appearance.Row.Font = GridFont;
+        }
+
+        /// <summary>Applies a changed grid property to a tree list.</summary>
+        protected void SetTreeListProperty(PropertyChangedEventArgs e, ref DevExpress.XtraTreeList.TreeList tree)
+        {
+            if (tree == null || (e != null && !_GridProperties.Contains(e.PropertyName))) return;
+            tree.OptionsView.ShowHorzLines = ShowGridLines;
+            tree.OptionsView.ShowVertLines = ShowGridLines;
+            tree.OptionsView.ShowColumns = ShowColumnHeaders;
+            tree.OptionsCustomization.AllowColumnResizing = AllowColumnResizing;
+            if (GridFont != null) tree.Appearance.Row.Font = GridFont;
+        }
+    }
+}
