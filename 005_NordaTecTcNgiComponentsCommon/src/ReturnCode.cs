@@ -14,6 +14,11 @@ namespace NordaTec.TcNgi.Components.Common
         ErrorOverlapCANID = -6,
         ErrorMismatchHashCode = -7,
         ErrorNotOperation = -8,
-        ErrorNotSupportedFile = -9
+        ErrorNotSupportedFile = -9,
+        r_SuccessCode = Success,
+        sys_file = ErrorNoFile,
+        sys_Otherwise = ErrorFTP,
+        sys_Parameter = ErrorInvalidIPAddress,
+        sys_NotSupported = ErrorNotSupported
     }
 }

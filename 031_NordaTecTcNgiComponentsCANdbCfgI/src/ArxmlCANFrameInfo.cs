@@ -119,7 +119,7 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
                         continue;
                     }
 
-                    Dictionary<string, ArxmlCANInfo> arxmlList = chInfo.ArxmlList;
+                    Dictionary<ArxmlCANKey, ArxmlCANInfo> arxmlList = chInfo.ArxmlList;
                     foreach (ArxmlCANInfo arxmlInfo in arxmlList.Values)
                     {
                         // ポート名が違う場合は次へ

@@ -1,4 +1,3 @@
-using NordaTec.TcNgi.Components.UserDefCalcCfgInfo;
 using NordaTec.TcNgi.Components.DbcFileAccessor;
 
 namespace NordaTec.TcNgi.Components.CANdbCfgInfo
@@ -13,5 +12,7 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
         /// Used for ARXML ports whose PDUs are both sent and received.
         /// </summary>
         TxRx    = 3,        // ASWがPortを使った送受信CAN PDU を使用することができる Arxmlで使用
+        CANDirectionTx = Tx,
+        CANDirectionRx = Rx,
     };
 }

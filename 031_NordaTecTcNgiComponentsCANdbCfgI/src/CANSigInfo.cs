@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NordaTec.TcNgi.Components.UserDefCalcCfgInfo;
 using NordaTec.TcNgi.Components.DbcFileAccessor;
 
 namespace NordaTec.TcNgi.Components.CANdbCfgInfo

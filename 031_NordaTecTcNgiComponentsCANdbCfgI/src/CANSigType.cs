@@ -1,4 +1,3 @@
-using NordaTec.TcNgi.Components.UserDefCalcCfgInfo;
 using NordaTec.TcNgi.Components.DbcFileAccessor;
 
 namespace NordaTec.TcNgi.Components.CANdbCfgInfo

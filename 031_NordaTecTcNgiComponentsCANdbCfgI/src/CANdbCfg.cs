@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using NordaTec.TcNgi.Components.DbcFileAccessor;
-using NordaTec.TcNgi.Components.UserDefCalcCfgInfo;
 
 namespace NordaTec.TcNgi.Components.CANdbCfgInfo
 {

@@ -98,7 +98,11 @@ namespace NordaTec.TcNgi.Components.Core
             CmdAck_Success = 1,
             CmdAck_Failed,
             CmdAck_InvalidCmd,
-            CmdAck_InvalidParam
+            CmdAck_InvalidParam,
+            Success = CmdAck_Success,
+            Failed = CmdAck_Failed,
+            InvalidCmd = CmdAck_InvalidCmd,
+            InvalidParam = CmdAck_InvalidParam
         }
     }
 }

@@ -38,7 +38,9 @@ namespace NordaTec.TcNgi.Components.DbcFileAccessor
     public enum SigByteOrder
     {
         Intel = 0,
-        Motorola
+        Motorola,
+        INTEL = Intel,
+        MOTOROLA = Motorola
     }
 
     public enum SigValueType
@@ -46,7 +48,13 @@ namespace NordaTec.TcNgi.Components.DbcFileAccessor
         Signed = 0,
         Unsigned,
         Float,
-        Double
+        Double,
+        SIGN_INTEGER = Signed,
+        UNSIGN_INTEGER = Unsigned,
+        UnsignedInteger = Unsigned,
+        Uint8 = Unsigned,
+        FLOAT = Float,
+        DOUBLE = Double
     }
 
     /// <summary>
@@ -57,6 +65,13 @@ namespace NordaTec.TcNgi.Components.DbcFileAccessor
     {
         Signal = 0,
         Multiplexer,
-        MultiplexedSignal
+        MultiplexedSignal,
+        Plain = Signal,
+        NO_MULTIPLEXER = Signal,
+        MULTIPLEXER = Multiplexer,
+        MULTIPLEXER_SIGNAL = Multiplexer,
+        MultiplexVal = MultiplexedSignal,
+        MULTIPLEXED = MultiplexedSignal,
+        MULTIPLEXED_SIGNAL = MultiplexedSignal
     }
 }

@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Threading;
+using NordaTec.AD_XPRTS.Utility;
+using NordaTec.TcNgi.Components.CANMonitor;
+using NordaTec.TcNgi.Components.Core;
+using NordaTec.TcNgi.Components.ModelAccessor;
+using NordaTec.TcNgi.Components.Utility;
+using Xunit;
+
+namespace TcNgi.Tests
+{
+    /// <summary>Starts the real-time target stand-in (out/TcNgiTarget.exe) once for the target tests.</summary>
+    public sealed class TargetFixture : IDisposable
+    {
+        public const int TelnetPort = 2323, FtpPort = 2121;
+        public const string Password = "ROOT_PASSWORD_PLACEHOLDER";
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "tcngi-target-" + Guid.NewGuid().ToString("N"));
+        private readonly Process process;
+
+        public TargetFixture()
+        {
+            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../out/TcNgiTarget.exe"));
+            var psi = new ProcessStartInfo("mono", $"\"{exe}\" --root \"{Root}\" --telnet-port {TelnetPort} --ftp-port {FtpPort} --password {Password}")
+            { UseShellExecute = false, RedirectStandardOutput = true };
+            process = Process.Start(psi);
+            Assert.StartsWith("target ready", process.StandardOutput.ReadLine());
+        }
+
+        public ClientController Connect()
+        {
+            var client = new ClientController();
+            client.Connect(IPAddress.Loopback);
+            return client;
+        }
+
+        public void Dispose()
+        {
+            process.Kill();
+            process.WaitForExit();
+        }
+    }
+
+    [CollectionDefinition("target")]
+    public class TargetCollection : ICollectionFixture<TargetFixture> { }
+
+    [Collection("target")]
+    public class TargetTests
+    {
+        private readonly TargetFixture target;
+        public TargetTests(TargetFixture target) { this.target = target; }
+
+        [Fact]
+        public void ModelAccessClientSetsAndGetsParametersAndSeesTheModelStart()
+        {
+            ClientController client = target.Connect();
+            var model = new ModelAccessClient(client);
+            var started = new ManualResetEventSlim();
+            model.ModelStartEventHandler += () => started.Set();
+
+            Assert.Equal(0, model.SetModelParam(new[] { 1 }, BitConverter.GetBytes(3.5)));
+            Assert.Equal(3.5, BitConverter.ToDouble(model.GetModelParam(new[] { 1 }), 0));
+            Assert.Null(model.GetModelParam(new[] { 99 }));           // unknown index: refused, no data
+            Assert.Equal(-(int)Status.InvalidParam, model.SetModelParam(new[] { 99 }, new byte[8]));
+
+            Assert.Equal(Status.Success, model.SetExecMode(ExecMode.Execute));
+            Assert.True(started.Wait(5000));
+            Assert.Equal(ExecMode.Execute, model.GetExecMode());
+            client.DisConnect();
+        }
+
+        [Fact]
+        public void UtilityClientRunsShellCommandsOnTheTarget()
+        {
+            ClientController client = target.Connect();
+            var utility = new UtilityClient(client);
+            Assert.Equal(ModuleType.RtModule, utility.GetExecModuleType());
+            Assert.Equal(0, utility.ExecShellCommand("mkdir -p /home/and/rtmodule"));
+            Assert.True(Directory.Exists(Path.Combine(target.Root, "home/and/rtmodule")));
+            Assert.Equal("1", utility.ExecShellCommandEx("test -f /home/and/rtmodule/iocfg.tar.gz.md5; echo $?"));
+            Assert.NotEqual(0, utility.ExecShellCommand("false"));
+            client.DisConnect();
+        }
+
+        [Fact]
+        public void CanMonitorReadsTxParametersAndHearsTheirUpdates()
+        {
+            var monitor = new CANMonitor();
+            var updates = new List<KeyValuePair<int, double>>();
+            var updated = new ManualResetEventSlim();
+            monitor.Regist(IPAddress.Loopback, (index, value) => { lock (updates) updates.Add(new KeyValuePair<int, double>(index, value)); updated.Set(); });
+
+            var values = new[] { new MonitorInfo { index = 3 } };
+            Assert.Equal(0, monitor.GetMonitorValues(values));
+            Assert.Equal(20.0, values[0].value);
+
+            ClientController client = target.Connect();
+            new ModelAccessClient(client).SetModelParam(new[] { 3 }, BitConverter.GetBytes(42.0));
+            Assert.True(updated.Wait(5000));
+            lock (updates) Assert.Equal(new KeyValuePair<int, double>(3, 42.0), updates[0]);
+            monitor.GetMonitorValues(values);
+            Assert.Equal(42.0, values[0].value);
+            monitor.Release((i, v) => { });
+            client.DisConnect();
+        }
+
+        [Fact]
+        public void TelnetLoginRunsCommandsAndRefusesAWrongPassword()
+        {
+            var telnet = new TelnetConnection("127.0.0.1", TargetFixture.TelnetPort);
+            Assert.EndsWith("# ", telnet.Login("root", TargetFixture.Password, 3000));
+            long err = 0;
+            telnet.ExecuteCommand("mkdir -p /home/and/tmp && touch /home/and/tmp/a.txt", 3000, ref err);
+            string listing = telnet.ExecuteCommand("ls /home/and/tmp", 3000, ref err);
+            Assert.Equal(0, err);
+            Assert.Contains("a.txt", listing);
+            telnet.Disconnect();
+
+            var bad = new TelnetConnection("127.0.0.1", TargetFixture.TelnetPort);
+            Assert.DoesNotContain("# ", bad.Login("root", "wrong", 1000));
+            bad.Disconnect();
+        }
+
+        [Fact]
+        public void FileTransferPutsAndGetsAFile()
+        {
+            var ftp = new FileTransfer();
+            Assert.True(ftp.Connect("127.0.0.1:" + TargetFixture.FtpPort, true));
+            string local = Path.GetTempFileName();
+            File.WriteAllText(local, "payload 1");
+            Assert.True(ftp.Put(local, "/home/and/up/data.txt", false));
+            Assert.Equal("payload 1", File.ReadAllText(Path.Combine(target.Root, "home/and/up/data.txt")));
+            string back = Path.GetTempFileName();
+            Assert.True(ftp.Get(back, "/home/and/up/data.txt", true));
+            Assert.Equal("payload 1", File.ReadAllText(back));
+            Assert.False(ftp.Get(back, "/home/and/up/missing.txt", false));
+            ftp.Disconnect();
+            Assert.False(new FileTransfer().Connect("127.0.0.1:1", true));
+        }
+    }
+}
