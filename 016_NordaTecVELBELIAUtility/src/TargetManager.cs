@@ -94,11 +94,11 @@ namespace NordaTec.VELBELIA.Utility
             m_targetType = targetType;
             SetupConstantValue();
 
-            // Only the first row is shown; each row needs at least three elements.
+            // Only the first row is shown, its elements joined by spaces.
             if (softwareList.Count > 0)
             {
                 string[] info = softwareList[0];
-                lblTargetUpdateSoftware.Text = info[0] + " " + info[1] + " " + info[2];
+                lblTargetUpdateSoftware.Text = string.Join(" ", info);
                 btnUpdate_ChangeEnableProperty();
             }
             // A blank local name is shown as N/A.

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using NordaTec.calneNixRT.Utility.calneNixXenomaiManagementTool.Properties;
-using Common;
 using System.Xml.Serialization;
 using System.IO;
 using System.Text;

@@ -6,6 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 
 using NordaTec.AD_XPRTS.Utility;
+using NordaTec.VELBELIA.Utility;
 
 using NordaTec.calneNixRT.Utility.calneNixXenomaiManagementTool.Properties;
 

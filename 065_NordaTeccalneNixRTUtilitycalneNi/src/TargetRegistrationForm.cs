@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using NordaTec.AD_XPRTS.Utility;
+using NordaTec.VELBELIA.Utility;
 
 namespace NordaTec.calneNixRT.Utility.calneNixXenomaiManagementTool
 {
