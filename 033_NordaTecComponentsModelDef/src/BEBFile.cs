@@ -276,6 +276,8 @@ namespace NordaTec.Components.ModelDef
             // The writer targets a hidden temp file in the same directory. The real file is
             // replaced only in CloseSaveFile, so a failed save keeps the previous contents.
             _StreamWriter = new StreamWriter(tempFilePath, false, Encoding.GetEncoding(932));
+            // the format ends lines with CR+LF (a lone LF belongs to the text), also where the platform default differs
+            _StreamWriter.NewLine = "\r\n";
             System.IO.File.SetAttributes(tempFilePath, FileAttributes.Hidden);   //Hiddenにする
             _FilePath = filePath;
             _TempFilePath = tempFilePath;

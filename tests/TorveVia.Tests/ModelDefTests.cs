@@ -1,5 +1,7 @@
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using NordaTec.Components.ModelDef;
 using Xunit;
 
@@ -50,6 +52,51 @@ namespace TorveVia.Tests
             Assert.Contains("speed", text);
             Assert.Contains("Gain", text);
             Assert.True(File.Exists(Path.ChangeExtension(mdr, ".mdf")));
+        }
+    
+        [Fact]
+        public void UpdateModelInfoFile_FailsWithAMessage_WhenTheModelInfoFileIsMissing()
+        {
+            string sln = MakeSolution();
+            File.Delete(Path.Combine(sln, "AD-XPRTS", "1Model", "demo.info"));
+            string err = null;
+            Assert.False(new ModelDefManagement().UpdateModelInfoFile(sln, ref err));
+            Assert.False(string.IsNullOrEmpty(err));
+            Assert.False(File.Exists(Path.Combine(sln, "AD-XPRTS", "ModelDef", "ModelDef.mdr")));
+
+            Assert.False(new ModelDefManagement().UpdateModelInfoFile(Path.Combine(sln, "missing"), ref err));
+            Assert.Contains("missing", err);
+        }
+
+        [Fact]
+        public void ModelInfoEditor_ChangesASignalAndSavesIt()
+        {
+            string sln = MakeSolution();
+            string err = null;
+            Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
+
+            // the user picks the signal in the list, types a unit in the grid and presses OK
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "DefinitionEditing");
+                if (form == null) return;
+                timer.Stop();
+                var tree = (TreeView)form.Controls.Find("treeView1", true)[0];
+                var list = (ListView)form.Controls.Find("listViewSig", true)[0];
+                var grid = (PropertyGrid)form.Controls.Find("propertyGridSig", true)[0];
+                tree.SelectedNode = tree.Nodes.Find("m1.root", true)[0];
+                list.Items.Cast<ListViewItem>().First(i => i.Text.Contains("speed")).Selected = true;
+                object signal = grid.SelectedObjects.Single();
+                TypeDescriptor.GetProperties(signal)["Unit"].SetValue(signal, "rpm");
+                ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
+            };
+            timer.Start();
+            Assert.True(new ModelDefManagement().ShowModelInfoEditor(sln, ref err), err);
+            timer.Dispose();
+
+            string mdr = File.ReadAllText(Path.Combine(sln, "AD-XPRTS", "ModelDef", "ModelDef.mdr"));
+            Assert.Contains("rpm", mdr);
         }
     }
 }
