@@ -1,0 +1,377 @@
+// Stand-in for DevExpress WinForms (XtraBars: BarManager, Bar, dock controls, popup menus), written from the suite's callers.
+// A bar manager puts a MenuStrip/ToolStrip/StatusStrip per bar into the bar dock control of the bar's side of its form.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraBars
+{
+    public class BarManager : Component, ISupportInitialize
+    {
+        Control form;
+        int initCount, lastId = -1;
+        readonly Dictionary<Control, PopupMenu> contextMenus = new Dictionary<Control, PopupMenu>();
+        public BarManager() { Bars = new Bars(this); Items = new BarManagerItems(this); DockControls = new BarDockControls(this); }
+        public BarManager(IContainer container) : this() { container?.Add(this); }
+        public Bars Bars { get; }
+        public BarManagerItems Items { get; }
+        public BarDockControls DockControls { get; }
+        public Control Form { get => form; set { if (form == value) return; if (form != null) form.KeyDown -= Form_KeyDown; form = value; if (form != null) { form.KeyDown += Form_KeyDown; if (form is Form f) f.KeyPreview = true; } if (initCount == 0) Build(); } }
+        public Bar MainMenu { get; set; }
+        public Bar StatusBar { get; set; }
+        public int MaxItemId { get => Math.Max(lastId + 1, maxItemId); set => maxItemId = value; }
+        int maxItemId;
+        public int GetNewItemId() { int id = MaxItemId; lastId = id; maxItemId = id + 1; return id; }
+        public object Images { get; set; }
+        public object LargeImages { get; set; }
+        public object DockManager { get; set; }
+        public BarAndDockingController Controller { get; set; }
+        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+        public bool ShowScreenTipsInMenus { get; set; }
+        public bool ShowScreenTipsInToolbars { get; set; } = true;
+        public bool ShowShortcutInScreenTips { get; set; } = true;
+        public bool AllowCustomization { get; set; } = true;
+        public bool AllowQuickCustomization { get; set; } = true;
+        public bool AllowShowToolbarsPopup { get; set; } = true;
+        public bool AllowMoveBarOnToolbar { get; set; } = true;
+        public bool AllowItemAnimatedHighlighting { get; set; } = true;
+        public bool ShowFullMenus { get; set; }
+        public bool ShowFullMenusAfterDelay { get; set; } = true;
+        public bool ShowCloseButton { get; set; }
+        public bool TransparentEditors { get; set; }
+        public bool UseAltKeyForMenu { get; set; } = true;
+        public bool AutoSaveInRegistry { get; set; }
+        public bool IsLoading => initCount > 0;
+        public BarManagerCategoryCollection Categories { get; } = new BarManagerCategoryCollection();
+        public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemCollection();
+        public event ItemClickEventHandler ItemClick, ItemPress, ItemDoubleClick;
+        public event QueryShowPopupMenuEventHandler QueryShowPopupMenu;
+        public event ShortcutItemClickEventHandler ShortcutItemClick;
+        public void BeginInit() { initCount++; }
+        public void EndInit() { if (initCount > 0 && --initCount == 0) Build(); }
+        public void BeginUpdate() { initCount++; }
+        public void EndUpdate() { EndInit(); }
+        public void ForceInitialize() { Build(); }
+        public void ForceLinkCreate() { Build(); }
+        public void RefreshBars() { Build(); }
+        public void SaveLayoutToXml(string file) { }
+        public void RestoreLayoutFromXml(string file) { }
+        public void SaveLayoutToStream(System.IO.Stream s) { }
+        public void RestoreLayoutFromStream(System.IO.Stream s) { }
+        public void SetPopupContextMenu(Control control, PopupMenu menu)
+        {
+            if (control == null) return;
+            if (!contextMenus.ContainsKey(control)) control.MouseUp += Control_MouseUp;
+            if (menu == null) { contextMenus.Remove(control); control.MouseUp -= Control_MouseUp; } else contextMenus[control] = menu;
+        }
+        public PopupMenu GetPopupContextMenu(Control control) => control != null && contextMenus.TryGetValue(control, out var m) ? m : null;
+        void Control_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Right || !(sender is Control c) || !contextMenus.TryGetValue(c, out var menu)) return;
+            var pos = c.PointToScreen(e.Location);
+            var a = new QueryShowPopupMenuEventArgs(menu, c, pos);
+            QueryShowPopupMenu?.Invoke(this, a);
+            if (!a.Cancel) menu.ShowPopup(pos);
+        }
+        void Form_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Handled || e.KeyData == Keys.None) return;
+            foreach (var item in Items.ToArray())
+            {
+                if (!item.ItemShortcut.IsExist || item.ItemShortcut.Key != e.KeyData || !item.Enabled || item.Visibility == BarItemVisibility.Never) continue;
+                if (item.parts.Any(p => p is ToolStripMenuItem mi && mi.ShortcutKeys == e.KeyData && mi.Owner != null)) return; // the menu strip handles it
+                var a = new ShortcutItemClickEventArgs(item, item.ItemShortcut);
+                ShortcutItemClick?.Invoke(this, a);
+                if (!a.Cancel) item.PerformClick();
+                e.Handled = true; e.SuppressKeyPress = true;
+                return;
+            }
+        }
+        internal void RaiseItemClick(ItemClickEventArgs e) { ItemPress?.Invoke(this, e); ItemClick?.Invoke(this, e); }
+
+        internal void Build()
+        {
+            if (initCount > 0 || form == null) return;
+            foreach (Bar b in Bars) b.Rebuild();
+            foreach (var side in new[] { BarDockStyle.Top, BarDockStyle.Bottom, BarDockStyle.Left, BarDockStyle.Right })
+            {
+                var dc = DockControlFor(side, false);
+                dc?.LayoutBars();
+            }
+        }
+        internal BarDockControl DockControlFor(BarDockStyle side, bool create)
+        {
+            foreach (BarDockControl d in DockControls) if (!(d is StandaloneBarDockControl) && d.DockStyle == side) return d;
+            if (!create || form == null) return null;
+            var dc = new BarDockControl { Manager = this, Dock = side == BarDockStyle.Top ? DockStyle.Top : side == BarDockStyle.Bottom ? DockStyle.Bottom : side == BarDockStyle.Left ? DockStyle.Left : DockStyle.Right };
+            DockControls.Add(dc);
+            form.Controls.Add(dc);
+            return dc;
+        }
+    }
+    public class BarManagerCategoryCollection : List<BarManagerCategory> { public void AddRange(BarManagerCategory[] c) { base.AddRange(c); } }
+    public class BarManagerCategory { public BarManagerCategory() { } public BarManagerCategory(string name, Guid guid) { Name = name; Guid = guid; } public string Name { get; set; } public Guid Guid { get; set; } }
+    public class BarAndDockingController : Component
+    {
+        public BarAndDockingController() { }
+        public BarAndDockingController(IContainer c) { c?.Add(this); }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
+        public BarPropertiesStub PropertiesBar { get; } = new BarPropertiesStub();
+        public BarAppearances AppearancesBar { get; } = new BarAppearances();
+    }
+    public class BarPropertiesStub { public bool AllowLinkLighting { get; set; } public int BarItemHorzIndent { get; set; } public int BarItemVertIndent { get; set; } public bool ScaleIcons { get; set; } }
+    public class BarAppearances { public AppearanceObject Bar { get; } = new AppearanceObject(); public AppearanceObject MainMenu { get; } = new AppearanceObject(); public AppearanceObject StatusBar { get; } = new AppearanceObject(); public AppearanceObject ItemsFont { get; } = new AppearanceObject(); }
+
+    public class BarManagerItems : IEnumerable<BarItem>
+    {
+        readonly List<BarItem> list = new List<BarItem>();
+        readonly BarManager manager;
+        internal BarManagerItems(BarManager manager) { this.manager = manager; }
+        public int Count => list.Count;
+        public BarItem this[int index] => list[index];
+        public BarItem this[string name] => list.Find(i => i.Name == name);
+        public int Add(BarItem item) { if (!list.Contains(item)) { list.Add(item); item.Manager = manager; if (item.Id < 0) item.Id = manager.GetNewItemId(); } return list.IndexOf(item); }
+        public void AddRange(BarItem[] items) { foreach (var i in items) Add(i); }
+        public void Remove(BarItem item) { list.Remove(item); }
+        public bool Contains(BarItem item) => list.Contains(item);
+        public int IndexOf(BarItem item) => list.IndexOf(item);
+        public BarItem FindById(int id) => list.Find(i => i.Id == id);
+        public BarItem[] ToArray() => list.ToArray();
+        public IEnumerator<BarItem> GetEnumerator() => list.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
+    }
+    public class Bars : IEnumerable<Bar>
+    {
+        readonly List<Bar> list = new List<Bar>();
+        readonly BarManager manager;
+        internal Bars(BarManager manager) { this.manager = manager; }
+        public int Count => list.Count;
+        public Bar this[int index] => list[index];
+        public Bar this[string barName] => list.Find(b => b.BarName == barName);
+        public int Add(Bar bar) { if (!list.Contains(bar)) { list.Add(bar); bar.Manager = manager; } return list.IndexOf(bar); }
+        public Bar Add(string name) { var b = new Bar(manager, name); return b; }
+        public void AddRange(Bar[] bars) { foreach (var b in bars) Add(b); }
+        public void Remove(Bar bar) { if (list.Remove(bar)) bar.RemoveStrip(); }
+        public bool Contains(Bar bar) => list.Contains(bar);
+        public IEnumerator<Bar> GetEnumerator() => list.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
+    }
+    public class BarDockControls : CollectionBase
+    {
+        readonly BarManager manager;
+        internal BarDockControls(BarManager manager) { this.manager = manager; }
+        public BarDockControl this[int index] => (BarDockControl)List[index];
+        public BarDockControl this[BarDockStyle side] => manager.DockControlFor(side, false);
+        public int Add(BarDockControl dc) { if (List.Contains(dc)) return List.IndexOf(dc); dc.Manager = manager; return List.Add(dc); }
+        public void AddRange(BarDockControl[] dcs) { foreach (var d in dcs) Add(d); }
+        public bool Contains(BarDockControl dc) => List.Contains(dc);
+    }
+
+    public class BarOptions
+    {
+        public bool UseWholeRow { get; set; }
+        public bool DrawDragBorder { get; set; } = true;
+        public bool AllowQuickCustomization { get; set; } = true;
+        public bool MultiLine { get; set; }
+        public bool DrawBorder { get; set; } = true;
+        public bool AllowRename { get; set; }
+        public bool AllowCollapse { get; set; }
+        public bool DisableClose { get; set; }
+        public bool DisableCustomization { get; set; }
+        public bool DrawSizeGrip { get; set; }
+        public bool Hidden { get; set; }
+        public bool RotateWhenVertical { get; set; } = true;
+    }
+
+    public class Bar : Component, IBarLinksHolder
+    {
+        BarManager manager;
+        ToolStrip strip;
+        bool visible = true;
+        BarDockStyle dockStyle = BarDockStyle.Top;
+        public Bar() { ItemLinks = new BarItemLinkCollection(this); LinksPersistInfo = new LinksInfo(ItemLinks); }
+        public Bar(BarManager manager) : this() { manager?.Bars.Add(this); }
+        public Bar(BarManager manager, string name) : this(manager) { BarName = name; Text = name; }
+        public BarManager Manager { get => manager; set { manager = value; if (value != null && !value.Bars.Contains(this)) value.Bars.Add(this); } }
+        public string BarName { get; set; } = "";
+        public string Text { get; set; } = "";
+        public int BarItemHorzIndent { get; set; }
+        public int DockCol { get; set; }
+        public int DockRow { get; set; }
+        public BarDockStyle DockStyle { get => dockStyle; set { dockStyle = value; Relayout(); } }
+        public BarCanDockStyle CanDockStyle { get; set; } = BarCanDockStyle.All;
+        public Point FloatLocation { get; set; }
+        public Size FloatSize { get; set; }
+        public bool Visible { get => visible; set { visible = value; if (strip != null) strip.Visible = value; Relayout(); } }
+        public BarOptions OptionsBar { get; } = new BarOptions();
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public StandaloneBarDockControl StandaloneBarDockControl { get; set; }
+        public BarItemLinkCollection ItemLinks { get; }
+        public LinksInfo LinksPersistInfo { get; }
+        public bool IsMainMenu => manager != null && manager.MainMenu == this;
+        public bool IsStatusBar => manager != null && manager.StatusBar == this;
+        public BarDockControl DockControl => StandaloneBarDockControl ?? manager?.DockControlFor(dockStyle, false);
+        public BarItemLink AddItem(BarItem item) => ItemLinks.Add(item);
+        public void AddItems(BarItem[] items) { foreach (var i in items) ItemLinks.Add(i); }
+        public BarItemLink InsertItem(BarItemLink before, BarItem item) => ItemLinks.Insert(before, item);
+        public void RemoveLink(BarItemLink link) => ItemLinks.Remove(link);
+        public void ClearLinks() => ItemLinks.Clear();
+        public void ApplyDockRowCol() { Relayout(); }
+        public void Reset() { }
+        void IBarLinksHolder.LinksChanged() { if (strip != null) Rebuild(); }
+        void Relayout() { DockControl?.LayoutBars(); }
+        internal ToolStrip Strip => strip;
+        internal void RemoveStrip() { if (strip != null) { strip.Parent?.Controls.Remove(strip); strip.Dispose(); strip = null; } }
+        internal void Rebuild()
+        {
+            if (manager == null || manager.IsLoading || manager.Form == null) return;
+            var host = StandaloneBarDockControl ?? manager.DockControlFor(dockStyle == BarDockStyle.None || dockStyle == BarDockStyle.Standalone ? BarDockStyle.Top : dockStyle, true);
+            if (strip == null)
+            {
+                strip = IsMainMenu ? new MenuStrip() : IsStatusBar ? new StatusStrip { SizingGrip = false } : new ToolStrip { GripStyle = OptionsBar.DrawDragBorder ? ToolStripGripStyle.Visible : ToolStripGripStyle.Hidden };
+                strip.Dock = System.Windows.Forms.DockStyle.None;
+                strip.AutoSize = true;
+                strip.CanOverflow = !OptionsBar.MultiLine;
+                if (OptionsBar.MultiLine) strip.LayoutStyle = ToolStripLayoutStyle.Flow;
+                if (dockStyle == BarDockStyle.Left || dockStyle == BarDockStyle.Right) strip.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
+                strip.Visible = visible;
+                if (Appearance.Options.UseFont) strip.Font = Appearance.Font;
+                if (Appearance.Options.UseBackColor) strip.BackColor = Appearance.BackColor;
+            }
+            if (strip.Parent != host) { strip.Parent?.Controls.Remove(strip); host.Controls.Add(strip); }
+            strip.SuspendLayout();
+            foreach (ToolStripItem old in new ArrayList(strip.Items)) old.Dispose();
+            strip.Items.Clear();
+            BarLinksBuilder.Fill(strip.Items, ItemLinks, IsMainMenu);
+            strip.ResumeLayout(true);
+            host.LayoutBars();
+        }
+    }
+
+    public class BarDockControl : Control
+    {
+        BarManager manager;
+        public BarDockControl() { SetStyle(ControlStyles.SupportsTransparentBackColor, true); Height = 0; }
+        public BarManager Manager { get => manager; set { manager = value; if (value != null && !value.DockControls.Contains(this)) value.DockControls.Add(this); } }
+        public BarDockStyle DockStyle => Dock == System.Windows.Forms.DockStyle.Top ? BarDockStyle.Top : Dock == System.Windows.Forms.DockStyle.Bottom ? BarDockStyle.Bottom : Dock == System.Windows.Forms.DockStyle.Left ? BarDockStyle.Left : Dock == System.Windows.Forms.DockStyle.Right ? BarDockStyle.Right : BarDockStyle.Standalone;
+        protected override void OnResize(EventArgs e) { base.OnResize(e); if (!inLayout) LayoutBars(); }
+        bool inLayout;
+        internal virtual void LayoutBars()
+        {
+            if (manager == null || inLayout) return;
+            inLayout = true;
+            try
+            {
+                var bars = manager.Bars.Where(b => b.Strip != null && b.Strip.Parent == this && b.Visible).OrderBy(b => b.IsMainMenu ? -1 : b.DockRow).ThenBy(b => b.DockCol).ToList();
+                bool vertical = DockStyle == BarDockStyle.Left || DockStyle == BarDockStyle.Right;
+                int pos = 0, row = int.MinValue, rowX = 0, rowSize = 0;
+                foreach (var b in bars)
+                {
+                    var s = b.Strip;
+                    var pref = s.GetPreferredSize(Size.Empty);
+                    int r = b.IsMainMenu || b.OptionsBar.UseWholeRow || b.IsStatusBar ? int.MinValue + 1 + pos : b.DockRow;
+                    if (r != row) { pos += rowSize; row = r; rowX = 0; rowSize = 0; }
+                    if (vertical) { s.Location = new Point(pos, rowX); s.Height = Math.Max(pref.Height, 10); rowX += s.Height; rowSize = Math.Max(rowSize, s.Width); }
+                    else
+                    {
+                        s.Location = new Point(rowX, pos);
+                        if (b.IsMainMenu || b.IsStatusBar || b.OptionsBar.UseWholeRow || b.OptionsBar.MultiLine) { s.AutoSize = false; s.Width = Math.Max(Width - rowX, 50); s.Height = b.OptionsBar.MultiLine ? s.GetPreferredSize(new Size(s.Width, 0)).Height : pref.Height; }
+                        rowX += s.Width; rowSize = Math.Max(rowSize, s.Height);
+                    }
+                }
+                pos += rowSize;
+                if (!(this is StandaloneBarDockControl) || AutoSize)
+                {
+                    if (vertical) Width = pos; else Height = pos;
+                }
+            }
+            finally { inLayout = false; }
+        }
+    }
+    public class StandaloneBarDockControl : BarDockControl
+    {
+        public StandaloneBarDockControl() { Height = 25; }
+        public bool IsVertical { get; set; }
+        public override bool AutoSize { get; set; }
+    }
+
+    /// <summary>Anything that drops down under a button (popup menus, popup containers).</summary>
+    public class PopupControl : Component
+    {
+        public BarManager Manager { get; set; }
+    }
+    public class PopupMenuBase : PopupControl, IBarLinksHolder
+    {
+        public PopupMenuBase() { ItemLinks = new BarItemLinkCollection(this); LinksPersistInfo = new LinksInfo(ItemLinks); }
+        public BarItemLinkCollection ItemLinks { get; }
+        public LinksInfo LinksPersistInfo { get; }
+        public string Name { get; set; } = "";
+        public string MenuCaption { get; set; }
+        public bool ShowCaption { get; set; }
+        public MenuDrawMode MenuDrawMode { get; set; }
+        public bool Visible => shown != null && shown.Visible;
+        public event CancelEventHandler BeforePopup;
+        public event EventHandler Popup, CloseUp;
+        ContextMenuStrip shown;
+        public BarItemLink AddItem(BarItem item) => ItemLinks.Add(item);
+        public void AddItems(BarItem[] items) { foreach (var i in items) ItemLinks.Add(i); }
+        public BarItemLink InsertItem(BarItemLink before, BarItem item) => ItemLinks.Insert(before, item);
+        public void RemoveLink(BarItemLink link) => ItemLinks.Remove(link);
+        public void ClearLinks() => ItemLinks.Clear();
+        void IBarLinksHolder.LinksChanged() { }
+        internal ContextMenuStrip CreateDropDown()
+        {
+            var cms = new ContextMenuStrip();
+            cms.Opening += (s, e) => { var a = new CancelEventArgs(); BeforePopup?.Invoke(this, a); if (a.Cancel) { e.Cancel = true; return; } Fill(cms); Popup?.Invoke(this, EventArgs.Empty); };
+            cms.Closed += (s, e) => CloseUp?.Invoke(this, EventArgs.Empty);
+            cms.Items.Add(new ToolStripMenuItem("") { Visible = false });
+            return cms;
+        }
+        void Fill(ContextMenuStrip cms)
+        {
+            foreach (ToolStripItem old in new ArrayList(cms.Items)) old.Dispose();
+            cms.Items.Clear();
+            if (ShowCaption && !string.IsNullOrEmpty(MenuCaption)) { cms.Items.Add(new ToolStripLabel(MenuCaption) { Font = new Font(cms.Font, FontStyle.Bold) }); cms.Items.Add(new ToolStripSeparator()); }
+            BarLinksBuilder.Fill(cms.Items, ItemLinks, true);
+        }
+        public void ShowPopup(Point screenPoint)
+        {
+            var a = new CancelEventArgs();
+            BeforePopup?.Invoke(this, a);
+            if (a.Cancel) return;
+            HidePopup();
+            shown = new ContextMenuStrip();
+            Fill(shown);
+            var m = shown;
+            m.Closed += (s, e) => { CloseUp?.Invoke(this, EventArgs.Empty); };
+            Popup?.Invoke(this, EventArgs.Empty);
+            m.Show(screenPoint);
+        }
+        public void ShowPopup(BarManager manager, Point screenPoint) { if (manager != null) Manager = manager; ShowPopup(screenPoint); }
+        public void HidePopup() { if (shown != null && shown.Visible) shown.Close(); }
+    }
+    public class PopupMenu : PopupMenuBase
+    {
+        public PopupMenu() { }
+        public PopupMenu(IContainer container) { container?.Add(this); }
+        public PopupMenu(BarManager manager) { Manager = manager; }
+    }
+    public class PopupControlContainer : Panel
+    {
+        public BarManager Manager { get; set; }
+        public bool ShowCloseButton { get; set; }
+        public bool ShowSizeGrip { get; set; }
+        public void ShowPopup(Point screenPoint)
+        {
+            var host = new ToolStripDropDown();
+            host.Items.Add(new ToolStripControlHost(this) { AutoSize = false, Size = Size });
+            host.Show(screenPoint);
+        }
+        public void HidePopup() { (Parent as ToolStripDropDown)?.Close(); }
+    }
+}
