@@ -52,6 +52,10 @@ namespace Console.Shared
         BottomLeft = 8,
         BottomRight = 9,
         Stretch = 10,
-        Zoom = 11
+        Zoom = 11,
+        ResizedExcludingAspectRatio = 12,
+        ResizedIncludingAspectRatio = 13,
+        ScaleImage = 14,
+        ScaleImageCropped = 15
     }
 }

@@ -36,7 +36,7 @@ namespace Console.Shared
     }
 
     /// <summary>A message that arrived by mailslot, as a row of the messages grids.</summary>
-    public abstract class MailMsg
+    public abstract class MsgQueueItem
     {
         private static int _NextID = 0;
         public int _id;
@@ -46,7 +46,7 @@ namespace Console.Shared
         public string _action = "";
         public int _type;
 
-        protected MailMsg()
+        protected MsgQueueItem()
         {
             _id = Interlocked.Increment(ref _NextID);
         }
@@ -61,13 +61,13 @@ namespace Console.Shared
         public abstract string MsgTypeText { get; }
         public abstract Image MsgIcon { get; }
 
-        public MailMsg Clone()
+        public MsgQueueItem Clone()
         {
-            return (MailMsg)MemberwiseClone();
+            return (MsgQueueItem)MemberwiseClone();
         }
     }
 
-    public class SoftpanelMsg : MailMsg
+    public class SoftpanelMsg : MsgQueueItem
     {
         public enum MSG_TYPE { MSG_TYPE_ERROR, MSG_TYPE_WARNING, MSG_TYPE_PERFORMANCE, MSG_TYPE_SETPOINTLIMIT, MSG_TYPE_OTHER, MSG_MAX }
         public static readonly string[] MsgTypeStrings = { "Error", "Warning", "Performance", "Setpoint Limit", "Other" };
@@ -98,7 +98,7 @@ namespace Console.Shared
         }
     }
 
-    public class EventMsg : MailMsg
+    public class EventMsg : MsgQueueItem
     {
         public enum MSG_TYPE { MSG_TYPE_ERROR, MSG_TYPE_WARNING, MSG_TYPE_OK, MSG_TYPE_INFO, MSG_TYPE_OTHER, MSG_MAX }
         public static readonly string[] MsgTypeStrings = { "Error", "Warning", "OK", "Info", "Other" };
@@ -129,7 +129,7 @@ namespace Console.Shared
         }
     }
 
-    public class OperatorMsg : MailMsg
+    public class OperatorMsg : MsgQueueItem
     {
         public enum MSG_TYPE { MSG_TYPE_ERROR, MSG_TYPE_WARNING, MSG_TYPE_OTHER, MSG_MAX }
         public static readonly string[] MsgTypeStrings = { "Error", "Warning", "Other" };
@@ -159,9 +159,9 @@ namespace Console.Shared
 
         public int LastID { get; private set; }
 
-        public new MailMsg this[int index] { get { return (MailMsg)base[index]; } }
+        public new MsgQueueItem this[int index] { get { return (MsgQueueItem)base[index]; } }
 
-        public void Add(MailMsg msg)
+        public void Add(MsgQueueItem msg)
         {
             Lock();
             try
@@ -178,7 +178,7 @@ namespace Console.Shared
             try
             {
                 int n = 0;
-                foreach (MailMsg m in this)
+                foreach (MsgQueueItem m in this)
                     if (m._type == type) n++;
                 return n;
             }
