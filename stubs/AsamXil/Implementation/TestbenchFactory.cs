@@ -1,7 +1,7 @@
 // Stand-in for the ASAM XIL testbench factory: finds a vendor testbench class by vendor, product and
-// version. The product name is the assembly that holds the testbench (looked for among the loaded
-// assemblies and as <product>.dll beside this library), the vendor name the first part of the
-// testbench class's namespace; a version is matched when the assembly carries one.
+// version. Testbenches are registered in TestbenchRegistry.txt beside this library, one a line:
+// Vendor|Product|Version|AssemblyFile|TypeName. A testbench not registered there is looked for among
+// the loaded assemblies: product = assembly name, vendor = first part of the class's namespace.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,14 +14,35 @@ namespace ASAM.XIL.Implementation.TestbenchFactory.Testbench
 {
     public class TestbenchFactory : ITestbenchFactory
     {
+        private const string k_registryFileName = "TestbenchRegistry.txt";
+
+        private static string LibraryFolder => Path.GetDirectoryName(typeof(TestbenchFactory).Assembly.Location);
+
+        private static IEnumerable<string[]> ReadRegistry()
+        {
+            string path = Path.Combine(LibraryFolder, k_registryFileName);
+            if (!File.Exists(path))
+                return new string[0][];
+            return File.ReadAllLines(path)
+                .Where(l => l.Trim().Length > 0 && !l.TrimStart().StartsWith("#"))
+                .Select(l => l.Split('|').Select(f => f.Trim()).ToArray())
+                .Where(f => f.Length == 5);
+        }
+
         public IList<string> GetAvailableTestbenches()
         {
-            return FindTestbenchTypes(null).Select(t => string.Join("/", Vendor(t), t.Assembly.GetName().Name, t.Assembly.GetName().Version.ToString())).ToList();
+            return ReadRegistry().Select(f => string.Join("/", f[0], f[1], f[2])).ToList();
         }
 
         public ITestbench CreateVendorSpecificTestbench(string vendorName, string productName, string productVersion)
         {
-            Type type = FindTestbenchTypes(productName).FirstOrDefault(t =>
+            string[] entry = ReadRegistry().FirstOrDefault(f =>
+                string.Equals(f[0], vendorName, StringComparison.OrdinalIgnoreCase)
+                && string.Equals(f[1], productName, StringComparison.OrdinalIgnoreCase)
+                && (string.IsNullOrEmpty(productVersion) || f[2] == productVersion));
+            Type type = entry != null
+                ? Assembly.LoadFrom(Path.Combine(LibraryFolder, entry[3])).GetType(entry[4], true)
+                : FindTestbenchTypes(productName).FirstOrDefault(t =>
                 string.Equals(Vendor(t), vendorName, StringComparison.OrdinalIgnoreCase)
                 && string.Equals(t.Assembly.GetName().Name, productName, StringComparison.OrdinalIgnoreCase)
                 && VersionMatches(t.Assembly.GetName().Version, productVersion));
@@ -54,7 +75,7 @@ namespace ASAM.XIL.Implementation.TestbenchFactory.Testbench
             var assemblies = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
             if (!string.IsNullOrEmpty(productName) && !assemblies.Any(a => string.Equals(a.GetName().Name, productName, StringComparison.OrdinalIgnoreCase)))
             {
-                string file = Path.Combine(Path.GetDirectoryName(typeof(TestbenchFactory).Assembly.Location), productName + ".dll");
+                string file = Path.Combine(LibraryFolder, productName + ".dll");
                 if (File.Exists(file))
                     assemblies.Add(Assembly.LoadFrom(file));
             }

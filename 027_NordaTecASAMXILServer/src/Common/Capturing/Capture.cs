@@ -257,8 +257,8 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                             else
                             {
                                 //Behavior: if input variable name is map name, get all array. Or get the exactly array element from array variable name
-                                string mapName = si.Name.GetNameExcludeArrayIndex();
-                                string mapsiglable = si.SigLabel.GetNameExcludeArrayIndex();
+                                string mapName = ModelBasicInfo.GetNameExcludeArrayIndex(si.Name);
+                                string mapsiglable = ModelBasicInfo.GetNameExcludeArrayIndex(si.SigLabel);
                                 //get all array
                                 for (int i = 0; i < si.Length; i++)
                                 {
@@ -274,9 +274,9 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                             if (psi != null)
                             {
                                 //Behavior: if input variable name is map name, get all array. Or get the exactly array element from array variable name
-                                string mapName = psi.Name.GetNameExcludeArrayIndex();
-                                string mapsiglable = psi.SigLabel.GetNameExcludeArrayIndex();
-                                int offset = varname.GetRemoteStartingIndexByFullPath();
+                                string mapName = pModelBasicInfo.GetNameExcludeArrayIndex(si.Name);
+                                string mapsiglable = pModelBasicInfo.GetNameExcludeArrayIndex(si.SigLabel);
+                                int offset = ModelBasicInfo.GetRemoteStartingIndexByFullPath(varname);
                                 m_maInstance.DataLogManager.SetLogDataItem(ref m_cTALSATORConfig, m_maInstance.ModelCore.GetElementSettingInfo(psi, mapName, mapsiglable, psi.RemoteIndex + offset, offset, string.Empty));
                             }
                             else

@@ -49,7 +49,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                 }
                 if (m_captureResult == null)
                 {
-                    MACaptureResultReader reader = new MACaptureResultReader(m_cTALSATORConfig.Setting.LogFileCondition.FileName);
+                    MACaptureResultReader reader = new MACaptureResultReader(m_cTALSATORConfig.Setting.LogFileCondition.FileName, 0);
                     reader.Load(out m_captureResult);
                 }
                 return m_captureResult;

@@ -78,7 +78,11 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
             /// <summary>
             /// エラー     
             /// </summary>
-            Error = 3
+            Error = 3,
+
+            UnRegisterd = UnRegistered,
+
+            Registerd = Waiting
         }
 
         /// <summary>

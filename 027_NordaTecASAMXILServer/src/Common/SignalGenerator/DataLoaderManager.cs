@@ -509,7 +509,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
                 ParamIndex = index,
                 DataType = type,
                 IpolType = iTypes,
-                OperationType = OperationTypes.C_SimpleMap,
+                OperationType = NordaTec.DataLoader.Components.DataLoaderComponent.OperationTypes.C_SimpleMap,
                 GainList = new List<double>() { 1.0 },
                 OffsetList = new List<double>() { 0.0 },
             };
