@@ -26,8 +26,17 @@ namespace Console.Shared
             if (o == null) return "";
             if (o is string) return (string)o;
             if (o is bool) return ((bool)o) ? "True" : "False";
+            if (o is Enum) return EnumName(o);
             var tc = TypeDescriptor.GetConverter(o.GetType());
             return tc.ConvertToInvariantString(o);
+        }
+
+        /// <summary>The first declared name of an enum value (later names are aliases), or the flags/number text.</summary>
+        public static string EnumName(object value)
+        {
+            foreach (FieldInfo fi in value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static).OrderBy(f => f.MetadataToken))
+                if (fi.GetValue(null).Equals(value)) return fi.Name;
+            return value.ToString();
         }
 
         private static bool FromText<T>(string text, out T value)
@@ -181,10 +190,14 @@ namespace Console.Shared
         public static string GetDescription(object value)
         {
             if (value == null) return "";
-            FieldInfo fi = value.GetType().GetField(value.ToString());
-            if (fi == null) return value.ToString();
-            var da = (DescriptionAttribute)Attribute.GetCustomAttribute(fi, typeof(DescriptionAttribute));
-            return da != null ? da.Description : value.ToString();
+            // a value may have several names; the one with a description is shown
+            foreach (FieldInfo fi in value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static).OrderBy(f => f.MetadataToken))
+            {
+                if (!fi.GetValue(null).Equals(value)) continue;
+                var da = (DescriptionAttribute)Attribute.GetCustomAttribute(fi, typeof(DescriptionAttribute));
+                if (da != null) return da.Description;
+            }
+            return Xml.EnumName(value);
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
@@ -832,6 +845,21 @@ namespace System.Windows.Forms
             if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
             if (global::Console.Shared.NativeMethods.IsIconic(hWnd)) global::Console.Shared.NativeMethods.ShowWindowAsync(hWnd, global::Console.Shared.NativeMethods.SW_RESTORE);
             global::Console.Shared.NativeMethods.SetForegroundWindow(hWnd);
+        }
+    }
+}
+
+namespace Console.Shared
+{
+    /// <summary>Small extension methods of the suite.</summary>
+    public static class EnumExtensions
+    {
+        /// <summary>True when the value has at least one of the flags.</summary>
+        public static bool HasAnyFlag(this Enum value, params Enum[] flags)
+        {
+            foreach (var f in flags)
+                if (value.HasFlag(f)) return true;
+            return false;
         }
     }
 }

@@ -1186,7 +1186,10 @@ namespace Console.Shared
 			/// <summary>
 			/// Limit test record structure.
 			/// </summary>
-            VOA_LIMIT_TYPE
+            VOA_LIMIT_TYPE,
+            // names the callers use for the same types
+            C = STRING_TYPE, S = INT16_TYPE, I = INT_TYPE, F = FLOAT_TYPE, D = DOUBLE_TYPE,
+            F_INT = INT_TYPE, Int = INT_TYPE, DOUBLE = DOUBLE_TYPE, STRING = STRING_TYPE, STR = STRING_TYPE, StringChanName = STRING_TYPE, UNKNOWN = NO_TYPE
         }
 		public const short DQ_ACTIVE = 2;
 		public const short DQ_BAD = 1;
@@ -1314,8 +1317,22 @@ namespace Console.Shared
 		{
 			NONE = 0,
 			UINT64 = 1,
-			INT64 = 2
+			INT64 = 2,
+			// names the panels use for the same flags
+			ULONG = UINT64, ULI = UINT64, UnsignedInteger = UINT64, ValueIsUnsigned = UINT64,
+			LONG = INT64, LI = INT64, Int64 = INT64, BIG_INT = INT64, INTEGER = INT64, ValueIsInteger = INT64
 		}
+
+		/// <summary>Return code of a call that worked.</summary>
+		public const short FUNC_SUCCESS = 0;
+
+		public enum RDBErrorStatus { RDBERROR_NO_ERROR = 0 }
+
+		/// <summary>Length to pass to RDBRead for a calibrated (float) value.</summary>
+		public enum RDBReadOptions { RDBREAD_CAL = 4 }
+
+		/// <summary>Field types as RDBGetFieldType returns them.</summary>
+		public enum Field_Types { FT_NONE = FieldType.NO_TYPE, FT_INT16 = FieldType.INT16_TYPE, FT_INT = FieldType.INT_TYPE, FT_STRING = FieldType.STRING_TYPE, FT_FLOAT = FieldType.FLOAT_TYPE, FT_DOUBLE = FieldType.DOUBLE_TYPE }
 
         /// <summary>
         /// 

@@ -195,7 +195,13 @@ namespace Console.Shared
             [Description("Customer Name")]
             CUSTOMER_NAME = 2,
             [Description("Module Name")]
-            MODULE_NAME = 3
+            MODULE_NAME = 3,
+            // names the panels use for the same values
+            [Browsable(false)] NONE = AUTO, [Browsable(false)] DEFAULT = AUTO, [Browsable(false)] Default = AUTO, [Browsable(false)] UNSPECIFIED = AUTO,
+            [Browsable(false)] NOT_SET = AUTO, [Browsable(false)] SYS_DEFAULT = AUTO, [Browsable(false)] NORMAL = AUTO, [Browsable(false)] LABEL = AUTO,
+            [Browsable(false)] None = CHANNEL_NAME, [Browsable(false)] NAME = CHANNEL_NAME, [Browsable(false)] TYPE_NOMENCLATURE = CHANNEL_NAME,
+            [Browsable(false)] TYPE_ALIAS = ALIAS, [Browsable(false)] CUSTOM_ABBREVIATION = CUSTOMER_NAME, [Browsable(false)] TYPE_CUSTOMER = CUSTOMER_NAME,
+            [Browsable(false)] MODULE_ABBREV = MODULE_NAME, [Browsable(false)] TYPE_HADOOKMODULE = MODULE_NAME, [Browsable(false)] CIRCUIT_NAME = AUTO
         };
 
 
@@ -348,7 +354,11 @@ namespace Console.Shared
             [Description("7")]
             SEVEN,
             [Description("8")]
-            EIGHT
+            EIGHT,
+            // names the panels use for the default (the channel's own precision)
+            [Browsable(false)] DEFAULT = AUTO, [Browsable(false)] PRECISION_DEFAULT = AUTO, [Browsable(false)] Num_Digits_Max = AUTO, [Browsable(false)] UNDEFINED = AUTO,
+            [Browsable(false)] Default = AUTO, [Browsable(false)] NONE = AUTO, [Browsable(false)] _UNDEFINED_ = AUTO, [Browsable(false)] UNSPECIFIED = AUTO,
+            [Browsable(false)] NOT_SET = AUTO, [Browsable(false)] PT_NONE = AUTO, [Browsable(false)] USE_DB_PRECISION = AUTO
         };
 
         // Precision Interface - PRECISION_TYPE
@@ -420,7 +430,12 @@ namespace Console.Shared
             [Description("English")]
             ENGLISH,
             [DescriptionLocalized(typeof(Resources), "DEFAULT")]
-            TDUNIT
+            TDUNIT,
+            // names the panels use for the default (the system's unit setting)
+            [Browsable(false)] UNIT_SYSTEM_OFF = AUTO, [Browsable(false)] NONE = AUTO, [Browsable(false)] NULL = AUTO, [Browsable(false)] UNIT_SYSTEM_NONE = AUTO,
+            [Browsable(false)] STANDARD = AUTO, [Browsable(false)] NOT_SET = AUTO, [Browsable(false)] UNIT_SYSTEM_AUTO = AUTO, [Browsable(false)] UNDEFINED_TYPE = AUTO,
+            [Browsable(false)] DEFAULT = AUTO, [Browsable(false)] Default = AUTO, [Browsable(false)] UNSPECIFIED = AUTO, [Browsable(false)] UNIT_USETYPDEF = AUTO,
+            [Browsable(false)] BOTH = AUTO, [Browsable(false)] None = SI
         };
 
         UNIT_SYSTEM_TYPE _UnitSystem = UNIT_SYSTEM_TYPE.AUTO;
@@ -737,7 +752,30 @@ namespace Console.Shared
             [Description("Minimum")]                Minimum,
             [Description("Std Deviation")]          StdDeviation,
 
-            Count
+            Count,
+            // names the panels use for the same fields
+            [Browsable(false)] LOW_LIMIT = LowLimit, [Browsable(false)] LO_LIMIT = LowLimit, [Browsable(false)] OPER_LIMIT_LO = LowLimit, [Browsable(false)] FT_LLIM = LowLimit, [Browsable(false)] LOLO = LowLimit, [Browsable(false)] Low = LowLimit,
+            [Browsable(false)] LOW_WARN = LowWarning, [Browsable(false)] LO_WARN = LowWarning, [Browsable(false)] WARN_LIMIT_LO = LowWarning, [Browsable(false)] FT_LWARN = LowWarning, [Browsable(false)] LO = LowWarning,
+            [Browsable(false)] HIGH_WARN = HighWarning, [Browsable(false)] HI_WARN = HighWarning, [Browsable(false)] WARN_LIMIT_HI = HighWarning, [Browsable(false)] FT_HWARN = HighWarning, [Browsable(false)] HI = HighWarning,
+            [Browsable(false)] HIGH_LIMIT = HighLimit, [Browsable(false)] HI_LIMIT = HighLimit, [Browsable(false)] OPER_LIMIT_HI = HighLimit, [Browsable(false)] FT_HLIM = HighLimit, [Browsable(false)] HIHI = HighLimit, [Browsable(false)] High = HighLimit,
+            [Browsable(false)] RANGE_MIN = LowEU, [Browsable(false)] MIN = LowEU, [Browsable(false)] ENG_UNIT_LO = LowEU, [Browsable(false)] FT_MIN = LowEU, [Browsable(false)] DISPLAY_MIN = LowEU, [Browsable(false)] SCALE_MIN = LowEU,
+            [Browsable(false)] RANGE_MAX = HighEU, [Browsable(false)] MAX = HighEU, [Browsable(false)] ENG_UNIT_HI = HighEU, [Browsable(false)] FT_MAX = HighEU, [Browsable(false)] DISPLAY_MAX = HighEU, [Browsable(false)] SCALE_MAX = HighEU,
+            [Browsable(false)] LIMIT_STATUS = LimitStatus, [Browsable(false)] LIMIT_STATE = LimitStatus, [Browsable(false)] ALARM_STAT = LimitStatus, [Browsable(false)] State = LimitStatus, [Browsable(false)] Alarm = LimitStatus,
+            [Browsable(false)] LIMITS = LimitsActive, [Browsable(false)] LIMIT_SHOW = LimitsActive, [Browsable(false)] LIMIT_VALID = LimitsActive,
+            [Browsable(false)] DQ_STATUS = DataQualityStatus,
+            [Browsable(false)] DQ_LOW = DataQualityLow, [Browsable(false)] DQ_LO_LIMIT = DataQualityLow, [Browsable(false)] DATA_QUALITY_LOW = DataQualityLow, [Browsable(false)] DATA_QUALITY_LOWEST = DataQualityLow,
+            [Browsable(false)] DQ_HIGH = DataQualityHigh, [Browsable(false)] DQ_HI_LIMIT = DataQualityHigh,
+            [Browsable(false)] Average = Mean,
+            [Browsable(false)] MaxOut = Maximum,
+            [Browsable(false)] MinOut = Minimum,
+            [Browsable(false)] StdDev = StdDeviation,
+        }
+
+        /// <summary>Bands of a channel's limit status: below NOMINAL within limits, below DELTA_HIGH a warning, then an alarm.</summary>
+        public enum RTLimit
+        {
+            NOMINAL = 1,
+            DELTA_HIGH = 3
         };
 
         /// <summary>
