@@ -8,7 +8,6 @@ using ASAM.XIL.Interfaces.Testbench.MAPort;
 using ASAM.XIL.Interfaces.Testbench.MAPort.ValueContainer;
 
 using Model;
-using TorveVia.Interface.Enum.Target;
 
 using NordaTec.ASAM.XIL.Server.MAPort;
 using NordaTec.ASAM.XIL.Server.Common;

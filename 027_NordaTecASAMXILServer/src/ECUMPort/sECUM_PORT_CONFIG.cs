@@ -4,7 +4,6 @@ using ASAM.XIL.Interfaces.Testbench.MAPort.ValueContainer;
 using NordaTec.ASAM.XIL.Server.Common;
 using NordaTec.ASAM.XIL.Server.MAPort;
 using Model;
-using TorveVia.Interface.Enum.Target;
 using ASAM.XIL.Implementation.Testbench.MAPort.ValueContainer;
 using ASAM.XIL.Interfaces.Testbench.MAPort.Enum;
 using ASAM.XIL.Implementation.Testbench.Common.Error;

@@ -28,9 +28,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
   using TorveVia.Interfaces.TestBench;
   using TorveVia.Interface;
   using TorveVia.Interface.Common;
-  using TorveVia.Interface.CANape;
   using TorveVia.Interface.Enum.Log;
-  using TorveVia.Interface.Enum.TestbenchPort;
   using TorveVia.Interface.MAPort;
   using Model;
 
@@ -190,7 +188,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
     /// Gets the simultaneous API status.
     /// </summary>
     /// <value>The SimultaneousLevel.</value>
-    public SimultaneousLevel SimultaneousLevel
+    public TorveVia.Interface.Enum.MAPort.SimultaneousLevel SimultaneousLevel
     {
       get
       {

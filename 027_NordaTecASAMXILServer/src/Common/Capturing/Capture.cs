@@ -274,8 +274,8 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                             if (psi != null)
                             {
                                 //Behavior: if input variable name is map name, get all array. Or get the exactly array element from array variable name
-                                string mapName = pModelBasicInfo.GetNameExcludeArrayIndex(si.Name);
-                                string mapsiglable = pModelBasicInfo.GetNameExcludeArrayIndex(si.SigLabel);
+                                string mapName = ModelBasicInfo.GetNameExcludeArrayIndex(psi.Name);
+                                string mapsiglable = ModelBasicInfo.GetNameExcludeArrayIndex(psi.SigLabel);
                                 int offset = ModelBasicInfo.GetRemoteStartingIndexByFullPath(varname);
                                 m_maInstance.DataLogManager.SetLogDataItem(ref m_cTALSATORConfig, m_maInstance.ModelCore.GetElementSettingInfo(psi, mapName, mapsiglable, psi.RemoteIndex + offset, offset, string.Empty));
                             }

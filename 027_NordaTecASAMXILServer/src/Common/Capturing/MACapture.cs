@@ -246,7 +246,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                                 string searchedSigLabel = ModelBasicInfo.GetNameExcludeArrayIndex(searchedSettingInfo.SigLabel);
                                 for (int i = 0; i < searchedSettingInfo.Length; i++)
                                 {
-                                    m_maInstance.DataLogManager.SetLogDataItem(ref m_cTALSATORConfig, m_maInstance.ModelCore.GetElementSettingInfo(searchedSettingInfo, searchedName, searchedSigLabel, searchedSettingInfo.RemoteIndex + i, i));
+                                    m_maInstance.DataLogManager.SetLogDataItem(ref m_cTALSATORConfig, m_maInstance.ModelCore.GetElementSettingInfo(searchedSettingInfo, searchedName, searchedSigLabel, searchedSettingInfo.RemoteIndex + i, i, string.Empty));
                                 }
                             }
                         }
@@ -261,7 +261,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                                 string searchedName = ModelBasicInfo.GetNameExcludeArrayIndex(searchedParentSettingInfo.Name);
                                 string searchedSigLabel = ModelBasicInfo.GetNameExcludeArrayIndex(searchedParentSettingInfo.SigLabel);
                                 int startingIndex = ModelBasicInfo.GetRemoteStartingIndexByFullPath(fullPath);
-                                m_maInstance.DataLogManager.SetLogDataItem(ref m_cTALSATORConfig, m_maInstance.ModelCore.GetElementSettingInfo(searchedParentSettingInfo, searchedName, searchedSigLabel, searchedParentSettingInfo.RemoteIndex + startingIndex, startingIndex));
+                                m_maInstance.DataLogManager.SetLogDataItem(ref m_cTALSATORConfig, m_maInstance.ModelCore.GetElementSettingInfo(searchedParentSettingInfo, searchedName, searchedSigLabel, searchedParentSettingInfo.RemoteIndex + startingIndex, startingIndex, string.Empty));
                             }
                             else
                             {

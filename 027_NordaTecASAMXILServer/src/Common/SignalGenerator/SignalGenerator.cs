@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ASAM.XIL.Implementation.Testbench.Common.Error;
-using static NordaTec.DataLoader.Components.DataLoaderComponent.DataLoaderWrapper;
 
 namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
 {

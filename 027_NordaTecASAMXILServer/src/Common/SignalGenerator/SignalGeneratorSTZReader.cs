@@ -1,5 +1,4 @@
 using TorveVia.Interface.Common;
-using TorveVia.Interface.Xml;
 using ASAM.XIL.Implementation.Testbench.Common.Error;
 using ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator;
 using NordaTec.ASAM.XIL.Server.Common.Error;
