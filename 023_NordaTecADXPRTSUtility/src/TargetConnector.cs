@@ -33,7 +33,7 @@ namespace NordaTec.AD_XPRTS.Utility
             m_tmpLocalFilePath = Path.Combine(m_tmpDirectory, m_tmpFile);
 
             // ターゲット側はLinux固定
-            m_tmpTargetFilePath = "/home/appuser/tmp/" + m_tmpFile + ".tmp";
+            m_tmpTargetFilePath = "/home/and/tmp/" + m_tmpFile + ".tmp";
         }
         /// <summary>
         /// デストラクタ.
@@ -225,7 +225,7 @@ namespace NordaTec.AD_XPRTS.Utility
             try
             {
                 string safeProjectName = (projectName ?? "").Replace("'", "'\\''");
-                string sCommand = string.Format("pgrep -f '/home/appuser/vcr/VCRADX /home/appuser/vcrproject/{0}/vcrpjfile.vcrapf'", safeProjectName);
+                string sCommand = string.Format("pgrep -f '/home/and/vcr/VCRADX /home/and/vcrproject/{0}/vcrpjfile.vcrapf'", safeProjectName);
                 List<string> listRetMessageThread = new List<string>();
                 bool retSendCommand;
                 retSendCommand = this.SendCommand(sCommand, ref listRetMessageThread);

@@ -1,0 +1,56 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace Small.Tests
+{
+    /// <summary>
+    /// The real-time target stand-in (out/TcNgiTarget.exe) on 127.0.0.1, telnet 23 and FTP 21, over a
+    /// sandbox folder; bin/ of the sandbox holds the target's own commands.
+    /// </summary>
+    public sealed class TargetFixture : IDisposable
+    {
+        public readonly string Root;
+        private readonly Process m_process;
+
+        public TargetFixture()
+        {
+            Root = H.TempDir();
+            Directory.CreateDirectory(Path.Combine(Root, "bin"));
+            Directory.CreateDirectory(Path.Combine(Root, "home/and/tmp"));
+            Directory.CreateDirectory(Path.Combine(Root, "home/and/daemon"));
+            Script("ismdlload", "echo 'rtmodule.o 102400'");
+            foreach (string c in new[] { "beginrw1", "endrw1", "endrw2" })
+                Script(c, "true");
+            File.WriteAllText(Path.Combine(Root, "home/and/daemon/itestrt_version"), "itestrt 2.1.0\n2026-11-30\n");
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(H.Out, "TcNgiTarget.exe") + "\" --root \"" + Root
+                + "\" --password ROOT_PASSWORD_PLACEHOLDER --cmd-port 0 --evt-port 0");
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.EnvironmentVariables["PATH"] = Path.Combine(Root, "bin") + ":" + Environment.GetEnvironmentVariable("PATH");
+            m_process = Process.Start(psi);
+            for (int i = 0; i < 100; i++) {
+                try { using (new TcpClient("127.0.0.1", 23)) { } using (new TcpClient("127.0.0.1", 21)) { } return; }
+                catch (SocketException) { Thread.Sleep(100); }
+            }
+        }
+
+        public void Script(string name, string body)
+        {
+            string path = Path.Combine(Root, "bin", name);
+            File.WriteAllText(path, "#!/bin/sh\n" + body + "\n");
+            Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
+        }
+
+        public void Dispose()
+        {
+            try { m_process.Kill(); } catch (InvalidOperationException) { }
+        }
+    }
+
+    [CollectionDefinition("target")]
+    public class TargetCollection : ICollectionFixture<TargetFixture> { }
+}
