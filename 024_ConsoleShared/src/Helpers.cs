@@ -59,7 +59,7 @@ namespace Console.Shared
         }
 
         /// <summary>The value of the child element Name, or Default when it is missing or unreadable.</summary>
-        public static T ReadChildElement<T>(XmlNode node, string Name, T Default)
+        public static T ReadChildElement<T>(this XmlNode node, string Name, T Default = default(T))
         {
             XmlNode n = node?.SelectSingleNode(Name);
             T value;
@@ -67,7 +67,7 @@ namespace Console.Shared
         }
 
         /// <summary>Sets (or with Add appends) the child element Name to the value.</summary>
-        public static XmlNode WriteChildElement<T>(XmlNode node, string Name, T Value, bool Add = false)
+        public static XmlNode WriteChildElement<T>(this XmlNode node, string Name, T Value, bool Add = false)
         {
             XmlDocument doc = node as XmlDocument ?? node.OwnerDocument;
             XmlNode n = Add ? null : node.SelectSingleNode(Name);
@@ -95,6 +95,12 @@ namespace Console.Shared
                 object v = pi.GetValue(obj, null);
                 WriteChildElement(node, Name, v is T ? (T)v : Default);
             }
+        }
+
+        /// <summary>Removes the child elements named Name.</summary>
+        public static void RemoveChildElement(this XmlNode node, string Name)
+        {
+            foreach (XmlNode n in node.SelectNodes(Name)) node.RemoveChild(n);
         }
 
         public static string ReadAttribute(XmlNode node, string Name, string Default)

@@ -25,8 +25,15 @@ namespace Console.Shared
         [Browsable(false)]
         public ChildForm ChildForm { get; set; }
 
+        private IConsoleApp _MainFrame;
+
+        /// <summary>The host: set by a host that has no layout (toolbar editor), else the layout's.</summary>
         [Browsable(false)]
-        public IConsoleApp MainFrame { get { return (ChildForm?.ParentLayout)?.MainFrame; } }
+        public IConsoleApp MainFrame
+        {
+            get { return _MainFrame ?? (ChildForm?.ParentLayout)?.MainFrame; }
+            set { _MainFrame = value; }
+        }
 
         /// <summary>The undo manager of the host (null outside a host).</summary>
         [Browsable(false)]

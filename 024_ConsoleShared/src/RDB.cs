@@ -1328,6 +1328,8 @@ namespace Console.Shared
 
 		public enum RDBErrorStatus { RDBERROR_NO_ERROR = 0 }
 
+		public enum ERROR { OK = 0, FAIL = -1 }
+
 		/// <summary>Length to pass to RDBRead for a calibrated (float) value.</summary>
 		public enum RDBReadOptions { RDBREAD_CAL = 4 }
 

@@ -13,13 +13,41 @@ namespace Console.Shared
     {
         protected readonly List<int> _Handles = new List<int>();
         protected readonly object _Lock = new object();
+        private int _ScanRateMultiplier = 1;
+        private int _Calls;
+        private bool _Read;
 
-        /// <summary>A reader for fields of the given type (strings or numbers).</summary>
-        public static RDBReaderHelper Create(RDB.FieldType type, int InitialCount, int MaxStrLength, int Instance)
+        /// <summary>
+        /// A reader for fields of the given type: strings (with a limit history index: the limit
+        /// channel reader), floats, else numbers as doubles. A reader with a scan rate multiplier
+        /// of N reads on every Nth ReadMany only.
+        /// </summary>
+        public static RDBReaderHelper Create(RDB.FieldType type, int ScanRateMultiplier = 1, int MaxLength = -1, int LimitHistoryIndex = -1)
         {
-            if (type == RDB.FieldType.STRING_TYPE)
-                return new RDBStringReader(MaxStrLength > 0 ? MaxStrLength : RDB.RDBGetMaxStrLength());
-            return new RDBDoubleReader(Math.Max(InitialCount, 1));
+            RDBReaderHelper r;
+            if (type == RDB.FieldType.STRING_TYPE && LimitHistoryIndex >= 0)
+                r = new RDBLimitChannelReader(LimitHistoryIndex);
+            else if (type == RDB.FieldType.STRING_TYPE)
+                r = new RDBStringReader(MaxLength > 0 ? MaxLength : RDB.RDBGetMaxStrLength());
+            else if (type == RDB.FieldType.FLOAT_TYPE)
+                r = new RDBFloatReader();
+            else
+                r = new RDBDoubleReader();
+            r._ScanRateMultiplier = Math.Max(1, ScanRateMultiplier);
+            return r;
+        }
+
+        /// <summary>How many update cycles a field is read in: live values each cycle, the channel's settings every 10th.</summary>
+        public static int GetScanRateMultiplier(string FieldName)
+        {
+            switch ((FieldName ?? "").Trim().ToLowerInvariant())
+            {
+                case "eu": case "deu": case "pending eu": case "pending deu": case "string value":
+                case "limit status": case "data quality status": case "kernel to exec":
+                    return 1;
+                default:
+                    return 10;
+            }
         }
 
         public int Count { get { lock (_Lock) return _Handles.Count; } }
@@ -42,15 +70,22 @@ namespace Console.Shared
 
         protected abstract void OnAdded();
 
-        /// <summary>Reads all handles; 0 = all read.</summary>
-        public abstract int ReadMany();
+        /// <summary>Reads all handles (on this reader's cycles); 0 = all read.</summary>
+        public int ReadMany()
+        {
+            if (_Read && ++_Calls % _ScanRateMultiplier != 0) return 0;
+            _Read = true;
+            return ReadAll();
+        }
+
+        protected abstract int ReadAll();
 
         public abstract object Value(int Index);
     }
 
     public class RDBDoubleReader : RDBReaderHelper
     {
-        private double[] _Values;
+        protected double[] _Values;
 
         public RDBDoubleReader() : this(16) { }
 
@@ -66,7 +101,7 @@ namespace Console.Shared
             _Values[_Handles.Count - 1] = RDB.RMISS;
         }
 
-        public override int ReadMany()
+        protected override int ReadAll()
         {
             lock (_Lock)
             {
@@ -118,7 +153,7 @@ namespace Console.Shared
             _Values.Add("");
         }
 
-        public override int ReadMany()
+        protected override int ReadAll()
         {
             lock (_Lock)
             {
@@ -140,5 +175,82 @@ namespace Console.Shared
         }
 
         public override object Value(int Index) { return GetValue(Index); }
+    }
+
+    public class RDBFloatReader : RDBReaderHelper
+    {
+        private readonly List<float> _Values = new List<float>();
+
+        protected override void OnAdded() { _Values.Add((float)RDB.RMISS); }
+
+        protected override int ReadAll()
+        {
+            lock (_Lock)
+            {
+                int result = 0;
+                for (int i = 0; i < _Handles.Count; i++)
+                {
+                    float v = 0;
+                    short len = 0;
+                    short rc = RDB.RDBRead(_Handles[i], ref v, ref len, 4);
+                    if (rc == 0) _Values[i] = v;
+                    else result = rc;
+                }
+                return result;
+            }
+        }
+
+        public float GetValue(int Index)
+        {
+            lock (_Lock) return Index >= 0 && Index < _Values.Count ? _Values[Index] : (float)RDB.RMISS;
+        }
+
+        public override object Value(int Index) { return GetValue(Index); }
+    }
+
+    /// <summary>
+    /// The values of the limit fields of a limit history entry: each is a channel (read as a
+    /// number) or a fixed value written in the limit table.
+    /// </summary>
+    public class RDBLimitChannelReader : RDBDoubleReader
+    {
+        private readonly Dictionary<int, double> _Fixed = new Dictionary<int, double>();
+
+        public RDBLimitChannelReader(int LimitHistoryIndex)
+        {
+            this.LimitHistoryIndex = LimitHistoryIndex;
+        }
+
+        public int LimitHistoryIndex { get; private set; }
+
+        /// <summary>Adds a fixed value (no channel); returns its index.</summary>
+        public int AddFixedValue(double Value)
+        {
+            lock (_Lock)
+            {
+                int i = AddHandle(-1, true);
+                _Fixed[i] = Value;
+                _Values[i] = Value;
+                return i;
+            }
+        }
+
+        protected override int ReadAll()
+        {
+            lock (_Lock)
+            {
+                int result = 0;
+                for (int i = 0; i < _Handles.Count; i++)
+                {
+                    double d;
+                    if (_Fixed.TryGetValue(i, out d)) { _Values[i] = d; continue; }
+                    d = 0;
+                    short rc = RDB.RDBReadDouble(_Handles[i], ref d);
+                    if (rc == 0) _Values[i] = d;
+                    else result = rc;
+                }
+                return result;
+            }
+        }
     }
 }

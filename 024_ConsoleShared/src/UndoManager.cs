@@ -156,11 +156,11 @@ namespace Console.Shared
     /// <summary>Undo step of one property of one object (Name may be a path: "Font.Size").</summary>
     public class UndoPropertyChange : IUndoItemObject
     {
-        private readonly object _Object;
-        private readonly string _PropertyName;
-        private readonly object _OldValue;
-        private readonly object _NewValue;
-        private readonly UndoManager _Assoc;
+        protected object _Object;
+        protected string _PropertyName;
+        protected object _OldValue;
+        protected object _NewValue;
+        protected UndoManager _Assoc;
 
         public UndoPropertyChange(object Object, string PropertyName, object OldValue, object NewValue, UndoManager managerAssoc = null, IUndoItem itemAssoc = null)
         {
@@ -178,6 +178,8 @@ namespace Console.Shared
 
         public object Object { get { return _Object; } }
         public string PropertyName { get { return _PropertyName; } }
+        public object OldValue { get { return _OldValue; } }
+        public object NewValue { get { return _NewValue; } }
 
         public virtual bool UndoRedo(bool Undo)
         {

@@ -771,6 +771,16 @@ namespace Console.Shared
             [Browsable(false)] StdDev = StdDeviation,
         }
 
+        /// <summary>The limit status values of the warning band and of the alarm band.</summary>
+        public enum LimitsState
+        {
+            LIMITS_OK = 0,
+            LIMITS_WARNING_START = 1,
+            LIMITS_WARNING_END = 2,
+            LIMITS_ALARM_START = 3,
+            LIMITS_ALARM_END = 4
+        }
+
         /// <summary>Bands of a channel's limit status: below NOMINAL within limits, below DELTA_HIGH a warning, then an alarm.</summary>
         public enum RTLimit
         {
