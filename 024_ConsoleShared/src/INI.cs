@@ -107,7 +107,7 @@ namespace Console.Shared
                 if (string.IsNullOrEmpty(dir)) continue;
                 string d = Norm(dir), p = Norm(path);
                 if (p.StartsWith(d, StringComparison.OrdinalIgnoreCase))
-                    return m + "\\" + path.Substring(dir.Length).TrimStart('\\', '/');
+                    return m + "\\" + path.Substring(dir.Length).TrimStart('\\', '/').Replace('/', '\\');
             }
             return path;
         }

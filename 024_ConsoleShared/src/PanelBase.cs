@@ -22,6 +22,14 @@ namespace Console.Shared
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        public ConsolePanelBase() : this(true) { }
+
+        /// <summary>DoubleBuffered false for panels that host native windows (charts, browser, video, camera).</summary>
+        public ConsolePanelBase(bool DoubleBuffered)
+        {
+            this.DoubleBuffered = DoubleBuffered;
+        }
+
         [Browsable(false)]
         public ChildForm ChildForm { get; set; }
 
