@@ -177,6 +177,106 @@ namespace Console.Shared
             return CircuitIndex < 0 ? "" : GetCircuitChanStrValue("vsTestName", CircuitIndex);
         }
 
+        #region Circuit calculation files and settings
+        private static string CalcFile(string CircuitID)
+        {
+            return INI.MapFile("$SUPPORTDIR\\Calculations\\10Hz\\CctUser_" + CircuitID + ".dat");
+        }
+
+        /// <summary>True for a circuit's own calculation file (CctUser_&lt;circuit&gt;.dat).</summary>
+        public static bool IsCircuitCalcFile(string FileName)
+        {
+            return FileName != null && FileName.StartsWith("CctUser_", StringComparison.OrdinalIgnoreCase) && FileName.EndsWith(".dat", StringComparison.OrdinalIgnoreCase);
+        }
+
+        public static bool CreateNewCircuitCalculationFile(string CircuitID)
+        {
+            string f = CalcFile(CircuitID);
+            if (File.Exists(f)) return false;
+            Directory.CreateDirectory(Path.GetDirectoryName(f));
+            File.WriteAllText(f, "", Encoding.Default);
+            return true;
+        }
+
+        public static bool DeleteCircuitCalculationFile(string CircuitID)
+        {
+            string f = CalcFile(CircuitID);
+            if (!File.Exists(f)) return false;
+            File.Delete(f);
+            return true;
+        }
+
+        public static bool RenameCircuitCalculationFile(string OldCircuitID, string NewCircuitID)
+        {
+            string from = CalcFile(OldCircuitID), to = CalcFile(NewCircuitID);
+            if (!File.Exists(from) || File.Exists(to)) return false;
+            File.Move(from, to);
+            return true;
+        }
+
+        /// <summary>
+        /// The channel database files holding per-circuit parameters: every file (other than the
+        /// system ones cct, userdefined, p_cct and can) with a circuit array channel; names without
+        /// extension unless FullPath.
+        /// </summary>
+        public static string[] GetBRIRIBEXParameterDBFiles(bool FullPath)
+        {
+            var files = new List<string>();
+            var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            string[] system = { "cct", "userdefined", "p_cct", "can" };
+            foreach (string chan in RDB.ChannelNames)
+            {
+                string db;
+                if (RDB.RDBGetDBFile(chan, out db) != 0 || string.IsNullOrEmpty(db)) continue;
+                string name = Path.GetFileNameWithoutExtension(db);
+                if (name.Length == 0 || Array.IndexOf(system, name.ToLowerInvariant()) >= 0 || names.Contains(name)) continue;
+                if (!IsCircuitArrayChannel(chan)) continue;
+                names.Add(name);
+                files.Add(FullPath ? db : name);
+            }
+            return files.ToArray();
+        }
+
+        /// <summary>Gives a circuit a battery (its previous one is kept in vsBattIDPrev) and, when given, the specimen in the circuit's settings.</summary>
+        public static void SetCircuitBatteryID(string CircuitID, string BatteryID, string Specimen, int CircuitIndex, bool ResetFormFields = true, bool Confirm = false)
+        {
+            SetCircuitChanStr("vsBattIDPrev", CircuitIndex, GetCircuitChanStrValue("vsBattID", CircuitIndex));
+            SetCircuitChanStr("vsBattID", CircuitIndex, BatteryID);
+            string ini = GetCircuitIniPath(CircuitID);
+            INI.Write("", "BatteryID", BatteryID, ini);
+            if (!string.IsNullOrEmpty(Specimen)) INI.Write("", "Specimen", Specimen, ini);
+        }
+
+        /// <summary>Writes the entries of a circuit's settings file to the circuit's channel elements.</summary>
+        public static void ReloadChannelsFromINI(string CircuitID)
+        {
+            int idx = GetCircuitIndex(CircuitID);
+            string ini = GetCircuitIniPath(CircuitID);
+            if (idx < 0 || !File.Exists(ini)) return;
+            foreach (string line in File.ReadAllLines(ini, Encoding.Default))
+            {
+                int eq = line.IndexOf('=');
+                if (eq <= 0 || line.TrimStart().StartsWith(";") || line.TrimStart().StartsWith("[")) continue;
+                string chan = line.Substring(0, eq).Trim(), value = line.Substring(eq + 1).Trim();
+                if (!IsArrayChannel(chan)) continue;
+                double d;
+                if (double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d))
+                    RDB.RDBGetHandleWriteDouble(FormatCirAryChanName(chan, idx), d);
+                else
+                    SetCircuitChanStr(chan, idx, value);
+            }
+        }
+
+        /// <summary>Adds the lines of a pick list file to a combo box.</summary>
+        public static void FillComboboxFromFile(ref DevExpress.XtraEditors.Repository.RepositoryItemComboBox Combo, string FilePath)
+        {
+            string f = INI.MapFile(FilePath);
+            if (!File.Exists(f)) return;
+            foreach (string line in File.ReadAllLines(f, Encoding.Default))
+                if (line.Trim().Length > 0) Combo.Items.Add(line.Trim());
+        }
+        #endregion
+
         /// <summary>Seconds as [d.]hh:mm:ss with the given number of decimals.</summary>
         public static string GetTimeFormat(double Seconds, int Decimals)
         {
