@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 using NordaTec.AD_XPRTS.Utility;
+using NordaTec.VELBELIA.Utility;
 using NordaTec.calneNixRT.Utility.calneNixRTManagementTool.Properties;
 
 namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
@@ -709,7 +710,7 @@ namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
         {
             // The package type is stored in a static member of TargetManager, so it applies to
             // every later target operation.
-            NordaTec.AD_XPRTS.Utility.TargetManager.PackageType = this.btniTest.Checked ? TargetManager.PACKAGE_TYPE.TEST : TargetManager.PACKAGE_TYPE.VIEW;
+            NordaTec.VELBELIA.Utility.TargetManager.PackageType = this.btniTest.Checked ? TargetManager.PACKAGE_TYPE.TEST : TargetManager.PACKAGE_TYPE.VIEW;
         }
 
         private void btniTest_CheckedChanged(object sender, EventArgs e)

@@ -7,6 +7,8 @@ using System.Runtime.Remoting.Messaging;
 using System.Net.NetworkInformation;
 using System.IO;
 using global::NordaTec.AD_XPRTS.Utility;
+using NordaTec.VELBELIA.Utility;
+using NordaTec.calneNixRT.Utility.calneNixXenomaiManagementTool;
 using NordaTec.calneNixRT.Utility.calneNixRTManagementTool.Properties;
 
 namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool

@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using NordaTec.AD_XPRTS;
 using NordaTec.AD_XPRTS.Utility;
+using NordaTec.VELBELIA.Utility;
 
 namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
 {
