@@ -1,0 +1,226 @@
+// Stand-in for DevExpress WinForms (XtraBars.Docking: DockManager, DockPanel; XtraBars.Docking2010: button panels),
+// written from the suite's callers. A dock panel is a panel docked to its side of the form, with a caption strip.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraBars.Docking.Helpers;
+
+namespace DevExpress.XtraBars.Docking
+{
+    public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
+    public enum DockVisibility { Visible, Hidden, AutoHide }
+    public class DockPanelOptions
+    {
+        public bool ShowCloseButton { get; set; } = true;
+        public bool ShowMaximizeButton { get; set; } = true;
+        public bool ShowAutoHideButton { get; set; } = true;
+        public bool AllowFloating { get; set; } = true;
+        public bool FloatOnDblClick { get; set; } = true;
+        public bool AllowDockFill { get; set; } = true;
+        public bool AllowDockTop { get; set; } = true;
+        public bool AllowDockBottom { get; set; } = true;
+        public bool AllowDockLeft { get; set; } = true;
+        public bool AllowDockRight { get; set; } = true;
+        public bool AllowDockAsTabbedDocument { get; set; }
+        public bool ResizeDirection_None { get; set; }
+    }
+
+    public class DockingOptions { public bool ShowCaptionImage { get; set; } public bool HideImmediatelyOnAutoHide { get; set; } public bool FloatOnDblClick { get; set; } = true; public bool ShowCloseButton { get; set; } = true; public bool ShowMaximizeButton { get; set; } = true; public bool ShowAutoHideButton { get; set; } = true; }
+
+    public class ControlContainer : Panel
+    {
+        public ControlContainer() { Dock = System.Windows.Forms.DockStyle.Fill; }
+        public DockPanel Panel => Parent as DockPanel;
+    }
+
+    public class DockPanel : Panel
+    {
+        DockingStyle dock = DockingStyle.Left;
+        DockManager manager;
+        readonly Label caption = new Label { Dock = System.Windows.Forms.DockStyle.Top, Height = 20, TextAlign = ContentAlignment.MiddleLeft, BackColor = SystemColors.ActiveCaption, ForeColor = SystemColors.ActiveCaptionText, Padding = new Padding(4, 0, 0, 0) };
+        readonly Button close = new Button { Text = "x", FlatStyle = FlatStyle.Flat, Dock = System.Windows.Forms.DockStyle.Right, Width = 20 };
+        public DockPanel() : this(true, DockingStyle.Left, null) { }
+        public DockPanel(bool createControlContainer, DockingStyle dock, DockManager dockManager)
+        {
+            close.FlatAppearance.BorderSize = 0;
+            close.Click += (s, e) => Close();
+            caption.Controls.Add(close);
+            Controls.Add(caption);
+            if (createControlContainer) { ControlContainer = new ControlContainer(); Controls.Add(ControlContainer); ControlContainer.BringToFront(); }
+            DockLayout = new DockLayout(dock, this);
+            manager = dockManager;
+            Dock = dock;
+            ID = Guid.NewGuid();
+        }
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            if (e.Control is ControlContainer cc) { ControlContainer = cc; cc.BringToFront(); }
+            else if (e.Control != caption && !(e.Control is ControlContainer)) e.Control.BringToFront();
+        }
+        public ControlContainer ControlContainer { get; private set; }
+        protected DockLayout DockLayout { get => layout; set { layout = value; UpdateCaption(); } }
+        DockLayout layout;
+        internal DockLayout LayoutInfo => layout;
+        public DockPanelOptions Options { get; } = new DockPanelOptions();
+        public DockManager DockManager { get => manager; internal set => manager = value; }
+        public Guid ID { get; set; }
+        public Size OriginalSize { get; set; }
+        public Size FloatSize { get; set; } = new Size(200, 200);
+        public Point FloatLocation { get; set; }
+        public DockingStyle SavedDock { get; set; }
+        public int SavedIndex { get; set; }
+        public string TabText { get; set; }
+        public string Hint { get; set; }
+        public bool Tabbed { get; set; }
+        public Image Image { get; set; }
+        public DockVisibility Visibility { get => Visible ? DockVisibility.Visible : DockVisibility.Hidden; set { Visible = value != DockVisibility.Hidden; } }
+        public DockPanel ParentPanel => Parent as DockPanel;
+        public DockPanel RootPanel { get { var p = this; while (p.ParentPanel != null) p = p.ParentPanel; return p; } }
+        public int Count => Controls.OfType<DockPanel>().Count();
+        public DockPanel this[int index] => Controls.OfType<DockPanel>().ElementAt(index);
+        public bool IsTab => ParentPanel != null && ParentPanel.Tabbed;
+        public int Index => Parent is DockPanel p ? p.Controls.OfType<DockPanel>().ToList().IndexOf(this) : manager?.RootPanels.IndexOf(this) ?? -1;
+        public new DockingStyle Dock
+        {
+            get => dock;
+            set
+            {
+                dock = value;
+                base.Dock = value == DockingStyle.Top ? System.Windows.Forms.DockStyle.Top : value == DockingStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom : value == DockingStyle.Left ? System.Windows.Forms.DockStyle.Left : value == DockingStyle.Right ? System.Windows.Forms.DockStyle.Right : value == DockingStyle.Fill ? System.Windows.Forms.DockStyle.Fill : System.Windows.Forms.DockStyle.None;
+            }
+        }
+        public override string Text { get => base.Text; set { base.Text = value; UpdateCaption(); } }
+        internal void UpdateCaption()
+        {
+            caption.Text = Text;
+            caption.Visible = layout == null || layout.HasCaptionInternal;
+            close.Visible = Options.ShowCloseButton;
+        }
+        public void Close() { var a = new DockPanelCancelEventArgs(this); manager?.RaiseClosing(a); if (a.Cancel) return; Visible = false; manager?.RaiseClosed(this); }
+        public void Show() { Visible = true; }
+        public void HideImmediately() { Visible = false; }
+        public void Restore() { Visible = true; }
+        public void DockTo(DockingStyle style) { Dock = style; }
+        public void DockTo(DockPanel panel) { panel.Controls.Add(this); }
+        public void DockTo(DockManager manager, DockingStyle style, int index) { Dock = style; }
+        public void DockAsTab(DockPanel panel) { DockTo(panel); }
+        public DockPanel AddPanel() { var p = manager != null ? manager.CreatePanel(DockingStyle.Fill, true) : new DockPanel(true, DockingStyle.Fill, null); Controls.Add(p); p.BringToFront(); return p; }
+        protected override void OnVisibleChanged(EventArgs e) { base.OnVisibleChanged(e); UpdateCaption(); }
+    }
+
+    public class DockPanelCollection : CollectionBase, IEnumerable<DockPanel>
+    {
+        public DockPanel this[int index] => (DockPanel)List[index];
+        public DockPanel this[string name] { get { foreach (DockPanel p in List) if (p.Name == name) return p; return null; } }
+        public DockPanel this[Guid id] { get { foreach (DockPanel p in List) if (p.ID == id) return p; return null; } }
+        public int Add(DockPanel p) => List.Contains(p) ? List.IndexOf(p) : List.Add(p);
+        public void AddRange(DockPanel[] ps) { foreach (var p in ps) Add(p); }
+        public void Remove(DockPanel p) { if (List.Contains(p)) List.Remove(p); }
+        public int IndexOf(DockPanel p) => List.IndexOf(p);
+        public bool Contains(DockPanel p) => List.Contains(p);
+        public new IEnumerator<DockPanel> GetEnumerator() { foreach (DockPanel p in List) yield return p; }
+    }
+    public class TopZIndexControlCollection : List<string> { public void AddRange(string[] names) { base.AddRange(names); } }
+
+    public class DockManager : Component, ISupportInitialize
+    {
+        Control form;
+        public DockManager() { }
+        public DockManager(IContainer container) { container?.Add(this); }
+        public Control Form { get => form; set { form = value; } }
+        public DockPanelCollection RootPanels { get; } = new DockPanelCollection();
+        public DockPanelCollection Panels { get { var c = new DockPanelCollection(); foreach (var p in RootPanels) AddAll(c, p); return c; } }
+        static void AddAll(DockPanelCollection c, DockPanel p) { c.Add(p); foreach (var ch in p.Controls.OfType<DockPanel>()) AddAll(c, ch); }
+        public TopZIndexControlCollection TopZIndexControls { get; } = new TopZIndexControlCollection();
+        public object MenuManager { get; set; }
+        public BarAndDockingController Controller { get; set; }
+        public DockingOptions DockingOptions { get; } = new DockingOptions();
+        public object Images { get; set; }
+        public DockPanel ActivePanel { get; set; }
+        public DockPanel this[string name] => Panels[name];
+        public event EndSizingEventHandler EndSizing;
+        public event StartSizingEventHandler StartSizing;
+        public event DockPanelCancelEventHandler StartDocking, ClosingPanel;
+        public event DockPanelEventHandler ClosedPanel, EndDocking, RegisterDockPanel;
+        public event ActivePanelChangedEventHandler ActivePanelChanged;
+        public void BeginInit() { }
+        public void EndInit() { foreach (var p in RootPanels) { p.DockManager = this; if (p.Parent == null && form != null) Attach(p); } }
+        public void BeginUpdate() { }
+        public void EndUpdate() { }
+        public void ForceInitialize() { EndInit(); }
+        public void SaveLayoutToXml(string file) { }
+        public void RestoreLayoutFromXml(string file) { }
+        public void SaveLayoutToStream(System.IO.Stream s) { }
+        public void RestoreLayoutFromStream(System.IO.Stream s) { }
+        public void SaveToXml(string file) { }
+        public void RestoreFromXml(string file) { }
+        protected virtual DockPanel CreateDockPanel(DockingStyle dock, bool createControlContainer) => new DockPanel(createControlContainer, dock, this);
+        internal DockPanel CreatePanel(DockingStyle dock, bool cc) => CreateDockPanel(dock, cc);
+        public DockPanel AddPanel(DockingStyle dock)
+        {
+            var p = CreateDockPanel(dock, true);
+            p.DockManager = this;
+            if (p.Width < 50 && (dock == DockingStyle.Left || dock == DockingStyle.Right)) p.Width = 200;
+            if (p.Height < 50 && (dock == DockingStyle.Top || dock == DockingStyle.Bottom)) p.Height = 200;
+            RootPanels.Add(p);
+            Attach(p);
+            RegisterDockPanel?.Invoke(this, new DockPanelEventArgs(p));
+            return p;
+        }
+        public DockPanel AddPanel(Point floatLocation) { var p = AddPanel(DockingStyle.Float); p.Location = floatLocation; return p; }
+        public DockPanel AddPanel(DockingStyle dock, DockPanel panel) { return AddPanel(dock); }
+        public void RemovePanel(DockPanel panel)
+        {
+            RootPanels.Remove(panel);
+            panel.Parent?.Controls.Remove(panel);
+            panel.Dispose();
+        }
+        public void Clear() { foreach (var p in RootPanels.ToArray()) RemovePanel(p); }
+        void Attach(DockPanel p)
+        {
+            if (form == null) return;
+            form.Controls.Add(p);
+            // docked inside the bar dock controls (the top z-index controls) and outside everything else
+            int min = int.MaxValue;
+            foreach (Control c in form.Controls) if (c is BarDockControl || TopZIndexControls.Contains(c.GetType().FullName)) min = Math.Min(min, form.Controls.GetChildIndex(c));
+            if (min != int.MaxValue) form.Controls.SetChildIndex(p, min);
+        }
+        internal void RaiseClosing(DockPanelCancelEventArgs e) => ClosingPanel?.Invoke(this, e);
+        internal void RaiseClosed(DockPanel p) => ClosedPanel?.Invoke(this, new DockPanelEventArgs(p));
+    }
+    internal static class DockPanelCollectionExt { public static DockPanel[] ToArray(this DockPanelCollection c) { var l = new List<DockPanel>(); foreach (var p in c) l.Add(p); return l.ToArray(); } }
+
+    public class DockPanelEventArgs : EventArgs { public DockPanelEventArgs(DockPanel panel) { Panel = panel; } public DockPanel Panel { get; } }
+    public delegate void DockPanelEventHandler(object sender, DockPanelEventArgs e);
+    public class DockPanelCancelEventArgs : DockPanelEventArgs { public DockPanelCancelEventArgs(DockPanel panel) : base(panel) { } public bool Cancel { get; set; } }
+    public delegate void DockPanelCancelEventHandler(object sender, DockPanelCancelEventArgs e);
+    public class ActivePanelChangedEventArgs : DockPanelEventArgs { public ActivePanelChangedEventArgs(DockPanel panel, DockPanel old) : base(panel) { OldPanel = old; } public DockPanel OldPanel { get; } }
+    public delegate void ActivePanelChangedEventHandler(object sender, ActivePanelChangedEventArgs e);
+    public class StartSizingEventArgs : DockPanelCancelEventArgs { public StartSizingEventArgs(DockPanel panel) : base(panel) { } }
+    public delegate void StartSizingEventHandler(object sender, StartSizingEventArgs e);
+    public class EndSizingEventArgs : DockPanelEventArgs { public EndSizingEventArgs(DockPanel panel) : base(panel) { } }
+    public delegate void EndSizingEventHandler(object sender, EndSizingEventArgs e);
+}
+
+namespace DevExpress.XtraBars.Docking.Helpers
+{
+    /// <summary>The layout of a dock panel: caption and tab strip sizes.</summary>
+    public class DockLayout
+    {
+        public DockLayout(DockingStyle dock, DockPanel panel) { Dock = dock; Panel = panel; }
+        public DockLayout(DockingStyle dock, Size size, DockPanel panel) : this(dock, panel) { Size = size; }
+        public DockingStyle Dock { get; }
+        public DockPanel Panel { get; }
+        public Size Size { get; set; }
+        protected virtual int TabPanelHeight => 22;
+        protected virtual bool HasCaption => true;
+        internal bool HasCaptionInternal => HasCaption;
+        public void UpdateLayoutOnResize() { Panel?.UpdateCaption(); Panel?.PerformLayout(); }
+    }
+}
