@@ -90,11 +90,17 @@ namespace Xil.Tests
         }
 
         [Fact]
-        public void FrameworkLoadsMappingAndNeedsConnectedPort()
+        public void FrameworkLoadsConfiguratorFilesAndNeedsConnectedPort()
         {
+            foreach (string f in new[] { "FrameworkConfiguration.xml", "FrameworkMapping.xml" })
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", f), Path.Combine(m_dir, f));
             IFramework framework = NewFramework();
-            IFrameworkConfig config = framework.LoadConfiguration(WriteConfig(WriteMapping(m_dir)));
-            Assert.NotNull(config.Mapping);
+            IFrameworkConfig config = framework.LoadConfiguration(Path.Combine(m_dir, "FrameworkConfiguration.xml"));
+            Assert.Equal(Path.Combine(m_dir, "FrameworkMapping.xml"), config.MappingFileNames[0].Path);
+            Assert.Equal("AandDMAPort_1", config.PortDefs[0].PortInstanceName);
+            SmartAccess access = ((ASAM.XIL.Implementation.XILSupportLibrary.Framework.MappingInfoAPI.FrameworkMapping)config.Mapping).SmartAccess;
+            Assert.Equal(FrameworkVariableType.FLOAT, access.GetFrameworkVariableType("Speed"));
+            Assert.Equal("Model/speed", access.GetTestbenchLabel("Speed"));
             // Init has not connected the port, so the variable cannot be created.
             Assert.Throws<InvalidOperationException>(() => framework.CreateVariable("Speed"));
         }

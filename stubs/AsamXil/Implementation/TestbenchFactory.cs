@@ -16,7 +16,7 @@ namespace ASAM.XIL.Implementation.TestbenchFactory.Testbench
     {
         private const string k_registryFileName = "TestbenchRegistry.txt";
 
-        private static string LibraryFolder => Path.GetDirectoryName(typeof(TestbenchFactory).Assembly.Location);
+        private static string LibraryFolder => Path.GetDirectoryName(new Uri(typeof(TestbenchFactory).Assembly.CodeBase).LocalPath);
 
         private static IEnumerable<string[]> ReadRegistry()
         {
