@@ -8,6 +8,7 @@
 #include <ctype.h>
 #include <dirent.h>
 #include <dlfcn.h>
+#include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -293,4 +294,33 @@ API int WritePrivateProfileStringA(const char *app, const char *key, const char 
     if (!app || !file) return 0;
     fixpath(file, path, sizeof path);
     return write_key(path, app, key, value) == 0;
+}
+
+/* The UTF-16 form that a CharSet.Unicode declaration calls. */
+static char *from16(const uint16_t *s)
+{
+    if (!s) return NULL;
+    size_t n = 0; while (s[n]) n++;
+    char *o = malloc(n * 3 + 1), *p = o;
+    for (size_t i = 0; i < n; i++) {
+        unsigned c = s[i];
+        if (c < 0x80) *p++ = (char)c;
+        else if (c < 0x800) { *p++ = (char)(0xC0 | c >> 6); *p++ = (char)(0x80 | (c & 63)); }
+        else { *p++ = (char)(0xE0 | c >> 12); *p++ = (char)(0x80 | ((c >> 6) & 63)); *p++ = (char)(0x80 | (c & 63)); }
+    }
+    *p = 0;
+    return o;
+}
+API unsigned GetPrivateProfileStringW(const uint16_t *app, const uint16_t *key, const uint16_t *def, uint16_t *buf, unsigned size, const uint16_t *file)
+{
+    char *a = from16(app), *k = from16(key), *d = from16(def), *f = from16(file), *out = malloc(size * 3 + 4);
+    unsigned n = GetPrivateProfileStringA(a, k, d, out, size * 3 + 4, f), o = 0;
+    for (unsigned i = 0; i < n && o + 1 < size;) { /* UTF-8 back to UTF-16 */
+        unsigned char c = (unsigned char)out[i];
+        unsigned v = c < 0x80 ? (i += 1, c) : c < 0xE0 ? (i += 2, (c & 31u) << 6 | (out[i - 1] & 63)) : (i += 3, (c & 15u) << 12 | (out[i - 2] & 63) << 6 | (out[i - 1] & 63));
+        buf[o++] = (uint16_t)v;
+    }
+    if (buf && size > 0) buf[o] = 0;
+    free(a); free(k); free(d); free(f); free(out);
+    return o;
 }
