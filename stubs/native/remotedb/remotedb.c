@@ -6,6 +6,7 @@
  * Return codes as the callers test them: 0 done, -1 not found / failed. */
 #define _GNU_SOURCE
 #include <ctype.h>
+#include <stddef.h>
 #include <dirent.h>
 #include <dlfcn.h>
 #include <fcntl.h>
@@ -47,7 +48,7 @@ typedef struct {
 
 typedef struct {
     char magic[8];
-    int nch, nconn, nfiles;
+    int layout, nch, nconn, nfiles;
     char files[MAXFILES][STRLEN];
     chan_t ch[MAXCH];
 } db_t;
@@ -118,7 +119,9 @@ static int attach(void)
     if (p == MAP_FAILED) { close(fd); return -1; }
     db = p;
     dbfd = fd;
-    if (memcmp(db->magic, "RDBSTND1", 8) != 0) { memset(db, 0, 64 + sizeof db->files); memcpy(db->magic, "RDBSTND1", 8); }
+    if (memcmp(db->magic, "RDBSTND1", 8) != 0 || db->layout != (int)sizeof(db_t)) { /* new, or made by another build */
+        memset(db, 0, offsetof(db_t, ch)); memcpy(db->magic, "RDBSTND1", 8); db->layout = (int)sizeof(db_t);
+    }
     flock(fd, LOCK_UN);
     return 0;
 }
