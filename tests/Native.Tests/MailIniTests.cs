@@ -31,10 +31,12 @@ namespace NativeTests
                 string from = null, msg = null;
                 Assert.Equal(0, quatetra.mailslot.Check(h, ref from, ref msg));
                 Assert.Equal("LOADCONFIGFILE,a.xml", msg);
+                Assert.Equal("NativeTests", from);
                 Assert.Equal(0, quatetra.mailslot.Check(h, ref from, ref msg));
                 Assert.Equal("DIE", msg);
                 Assert.Equal(0, quatetra.mailslot.Check(h, ref from, ref msg));
                 Assert.Equal("$Restore", msg);
+                Assert.Equal("", from);
                 Assert.Equal(0, quatetra.mailslot.Check(h, ref from, ref msg));
                 Assert.Equal("", msg);
             }

@@ -1,8 +1,9 @@
 /* Stand-in for mailbox.dll / mailboxx64.dll, the suite's Windows mailslot helper. A slot is a folder
  * under $MAILSLOT_DIR (default <temp>/mailslots) named like the slot without its \\.\mailslot\ prefix,
  * lower-cased, '\' and '/' made '_'; a message is one file, written as <name>.tmp and renamed to
- * <UTC ticks, 19 digits>-<pid>-<seq>.msg; the reader takes them in name order and deletes each. The
- * managed Console.Shared Mailbox uses the same folders, so either side reaches the other.
+ * <UTC ticks, 19 digits>-<pid>-<seq>.msg (the sender's name, if any, in <same>.from, written first); the
+ * reader takes them in name order and deletes each. The managed Console.Shared Mailbox uses the same
+ * folders, so either side reaches the other.
  * Codes: 0 ok, 1 bad handle, 2 bad mailslot name, 3 no mailboxes, 4 duplicate name, 6 send error. */
 #define _GNU_SOURCE
 #include <ctype.h>
@@ -74,7 +75,7 @@ API int OpenMailslot(const char *name, void *handle)
     DIR *d = opendir(dir); /* a new slot starts empty, as a Windows mailslot does */
     for (struct dirent *e; d && (e = readdir(d));) {
         size_t l = strlen(e->d_name);
-        if (l > 4 && !strcmp(e->d_name + l - 4, ".msg")) { snprintf(path, sizeof path, "%s/%s", dir, e->d_name); unlink(path); }
+        if (l > 5 && (!strcmp(e->d_name + l - 4, ".msg") || !strcmp(e->d_name + l - 5, ".from"))) { snprintf(path, sizeof path, "%s/%s", dir, e->d_name); unlink(path); }
     }
     if (d) closedir(d);
     snprintf(slots[i].dir, sizeof slots[i].dir, "%s", dir);
@@ -116,11 +117,11 @@ static int oldest(const char *dir, char *name, size_t n, int *count)
     return name[0] != 0;
 }
 
-/* Takes the oldest message: msgLen in the buffer size, out the bytes read (0: none waiting); the sender
- * isn't carried by the transport, so it comes back empty; remaining counts the messages still waiting. */
+/* Takes the oldest message: msgLen in the buffer size, out the bytes read (0: none waiting); senderLen in
+ * the sender buffer size, out its length; remaining counts the messages still waiting. */
 API int CheckMailslot(void *handle, char *sender, int *senderLen, char *msg, int *msgLen, int *remaining)
 {
-    int i = slot_of(handle), count = 0, cap = msgLen ? *msgLen : 0;
+    int i = slot_of(handle), count = 0, cap = msgLen ? *msgLen : 0, scap = senderLen ? *senderLen : 0;
     char name[256], path[1400];
     if (msgLen) *msgLen = 0;
     if (remaining) *remaining = 0;
@@ -139,13 +140,21 @@ API int CheckMailslot(void *handle, char *sender, int *senderLen, char *msg, int
     unlink(path);
     if (msgLen) *msgLen = (int)n;
     if (remaining) *remaining = count - 1;
+    strcpy(path + strlen(path) - 4, ".from");
+    if ((fp = fopen(path, "rb"))) {
+        size_t k = sender && scap > 0 ? fread(sender, 1, scap - 1, fp) : 0;
+        if (sender && scap > 0) sender[k] = 0;
+        if (senderLen) *senderLen = (int)k;
+        fclose(fp);
+        unlink(path);
+    }
     return 0;
 }
 
 /* Sends to a slot that a reader has open; Length counts bytes, and no more than the text holds. */
 API int SendToMailslot(const char *from, const char *to, const char *text, int length, int priority)
 {
-    (void)from; (void)priority;
+    (void)priority;
     char dir[1024], tmp[1400], path[1400];
     struct stat st;
     struct timespec ts;
@@ -157,8 +166,11 @@ API int SendToMailslot(const char *from, const char *to, const char *text, int l
     clock_gettime(CLOCK_REALTIME, &ts);
     unsigned long long ticks = 621355968000000000ULL + (unsigned long long)ts.tv_sec * 10000000ULL + ts.tv_nsec / 100;
     snprintf(path, sizeof path, "%s/%019llu-%d-%u.msg", dir, ticks, (int)getpid(), __sync_fetch_and_add(&seq, 1));
+    snprintf(tmp, sizeof tmp, "%.*s.from", (int)(strlen(path) - 4), path);
+    FILE *fp = from && *from ? fopen(tmp, "wb") : NULL;
+    if (fp) { fputs(from, fp); fclose(fp); }
     snprintf(tmp, sizeof tmp, "%.*s.tmp", (int)(strlen(path) - 4), path);
-    FILE *fp = fopen(tmp, "wb");
+    fp = fopen(tmp, "wb");
     if (!fp) return 6;
     int ok = fwrite(text, 1, n, fp) == n;
     ok &= fclose(fp) == 0;
