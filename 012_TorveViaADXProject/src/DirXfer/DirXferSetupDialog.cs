@@ -218,7 +218,7 @@ namespace TorveVia.ADXProject.DirXfer
                     {
                         // The stored path may be in macro form, so it is made absolute before the
                         // browser starts there.
-                        fbDialog.SelectedPath = TorveVia.Model.FileUtility.GetiTestMacroAbsolutePath(rowList.SourceDirPath);
+                        fbDialog.SelectedPath = global::Model.FileUtility.GetiTestMacroAbsolutePath(rowList.SourceDirPath);
                     }
 
                     if (fbDialog.ShowDialog() == DialogResult.OK)
@@ -253,7 +253,7 @@ namespace TorveVia.ADXProject.DirXfer
 
                     FolderTransferSetting rowList = FileTransferSetup[e.RowIndex];
 
-                    if (TorveVia.Model.FileUtility.IsInvalidFile(formattedValue))
+                    if (global::Model.FileUtility.IsInvalidFile(formattedValue))
                     {
                         MessageBox.Show(
                             "Source folder path contains invalid characters.",
@@ -269,7 +269,7 @@ namespace TorveVia.ADXProject.DirXfer
                     {
                         // The path is stored in macro form, the reverse of the conversion done
                         // before opening the folder browser.
-                        rowList.SourceDirPath = TorveVia.Model.FileUtility.ConvertToiTestMacroPath(formattedValue);
+                        rowList.SourceDirPath = global::Model.FileUtility.ConvertToiTestMacroPath(formattedValue);
                     }
                 }
             }

@@ -40,6 +40,8 @@ namespace TorveVia.ADXProject.ProjXfer
         /// An information file defined user version.(.adxinfo)
         /// </summary>
         InfoFile,
+        // a model report as source (no reader in this library)
+        RTWReport,
     }
 
     internal enum DataKind
@@ -110,7 +112,9 @@ namespace TorveVia.ADXProject.ProjXfer
 	internal enum ParameterType
 	{
 		Model,
-		System
+		System,
+		// the name the parameter definitions use for model (subsystem block) parameters
+		SubSystem = Model
 	}
 
 	internal enum LinkType
@@ -216,6 +220,8 @@ namespace TorveVia.ADXProject.ProjXfer
     {
         Signal = 0,
         Parameter = 1,
+        // the name the header text uses for block IO signals
+        BlockIOSignal = Signal,
     }
 
     internal enum ArrayType

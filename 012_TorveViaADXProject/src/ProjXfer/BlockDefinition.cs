@@ -1,8 +1,6 @@
 using System;
 using System.Text;
 
-using NordaTec.Utility.General.Core;
-using TorveVia.ADXProject.Common;
 using TorveVia.ADXProject.Properties;
 
 namespace TorveVia.ADXProject.ProjXfer

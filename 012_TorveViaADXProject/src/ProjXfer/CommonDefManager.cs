@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using NordaTec.Utility.General.Core;
-using TorveVia.ADXProject.Common;
-using TorveVia.ADXProject.DataInfo;
-using TorveVia.ADXProject.MdrXml;
 
 namespace TorveVia.ADXProject.ProjXfer
 {

@@ -4,22 +4,10 @@ using System.ComponentModel;
 using System.Linq;
 using System.Collections.Specialized;
 
-using NordaTec.Utility.General.Core;
-using TorveVia.ADXProject.Common;
 using TorveVia.ADXProject.Properties;
 
 namespace TorveVia.ADXProject.ProjXfer
 {
-    /// <summary>
-    /// 定義情報に対する親定義を表すインターフェースです。
-    /// </summary>
-    interface IDefinitionManager
-    {
-        ModelDefinition Owner { get; set; }
-
-        UniqueNamer Namer { get; }
-    }
-
     /// <summary>
     /// CADXを含む定義情報(パラメータ、信号、内部)の共通情報です。
     /// </summary>
@@ -268,7 +256,7 @@ namespace TorveVia.ADXProject.ProjXfer
                     if (this.Namer != null)
                     {
                         // 空文字も認める
-                        if (this.Namer.ValidateUniqueName(value) == NameValidity.OK)
+                        if (this.Namer.ValidateUniqueName(value) == UniqueType.Unique)
                         {
                             this.Namer.Remove(this);
 
@@ -1031,7 +1019,7 @@ namespace TorveVia.ADXProject.ProjXfer
 
         #region private property
 
-        private const string K_NAME_DELIMITER = "_";
+        internal const string K_NAME_DELIMITER = "_";
         private const string K_DIMENSIONARRAY_SUFFIX = "[0]";
 
         private bool disposedValue = false; // 重複する呼び出しを検出するには

@@ -1,4 +1,3 @@
-using HWNetLibrary1.Measurement;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Reflection;
 
-using NordaTec.TcNgi.Models;
 using TorveVia.Interface;
 
 namespace TorveVia.ADXProject.ProjXfer

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Text;
 
-using TorveVia.ADXProject.Common;
 using TorveVia.ADXProject.Properties;
 
 namespace TorveVia.ADXProject.ProjXfer

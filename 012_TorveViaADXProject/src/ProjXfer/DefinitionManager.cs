@@ -816,7 +816,7 @@ namespace TorveVia.ADXProject.ProjXfer
       string subsystemPath = string.Empty;
       // Returns an empty string both when the row gives no block name and path and when no block
       // matches them.
-      if(NordaTec.TcNgi.Components.IOSigInfoFileAccessor.IOSigInfoFileAccessorUtil.GetBlockNameSubsystemPath(logicalIOInfoRow, modelIndex, out blockName, out subsystemPath))
+      if(IOSigInfoFileAccessorUtil.GetBlockNameSubsystemPath(logicalIOInfoRow, modelIndex, out blockName, out subsystemPath))
       {
         BlockDefinition blockDef = GetBlockDefinition(modelIndex, blockName, subsystemPath);
         if(blockDef != null)

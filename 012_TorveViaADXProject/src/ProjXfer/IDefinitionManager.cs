@@ -1,7 +1,3 @@
-using Model;
-using TorveVia.Model.Helpers;
-using TorveVia.Model.Syntax;
-
 namespace TorveVia.ADXProject.ProjXfer
 {
     /// <summary>

@@ -5,9 +5,7 @@ using System.IO;
 using System.Linq;
 
 namespace TorveVia.ADXProject.ProjXfer {
-    using ADXProjectLib;
     using TorveVia.calneNixCommon;
-    using CommonUtil = ADXUtil.CommonUtil;
 
     /// <summary>
     /// This class provides the method to Load/Save ParameterDefinition information.

@@ -87,7 +87,7 @@ namespace TorveVia.ADXProject.ProjXfer {
                 // used elsewhere throws ArgumentException and leaves the name unchanged.
                 if (this.Name != value) {
                     if (this.Namer != null) {
-                        if (this.Namer.ValidateUniqueName(value) != CheckUniqueResult.OK) {
+                        if (this.Namer.ValidateUniqueName(value) != UniqueType.Unique) {
                             throw new ArgumentException();
                         }
 

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using NordaTec.TcNgi.Components;
+using IOSigInfoFileAccessor = NordaTec.TcNgi.Components.IOSigInfoFileAccessor;
 using TorveVia.ADXProject;
-using TorveVia.ADXProject.Common;
 using TorveVia.ADXProject.ProjXfer;
 
 namespace TorveVia.ADXProject.ProjXfer

@@ -1,6 +1,5 @@
 using System;
 using TorveVia.ADXProject;
-using TorveVia.ADXProject.Common;
 using TorveVia.ADXProject.ProjXfer;
 
 namespace TorveVia.ADXProject.ProjXfer

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using TorveVia.ADXProject;
-using TorveVia.ADXProject.Common;
 using TorveVia.ADXProject.ProjXfer;
 
 namespace TorveVia.ADXProject.ProjXfer
@@ -281,7 +280,7 @@ namespace TorveVia.ADXProject.ProjXfer
                         // Renaming keeps the namer in step by removing the old name and
                         // registering the new one; a name that clashes throws and leaves the old
                         // name in place.
-                        if (Namer.ValidateUniqueName(value) == UniqueNamer.ValidateResult.Okay)
+                        if (Namer.ValidateUniqueName(value) == UniqueType.Unique)
                         {
                             Namer.Remove(this);
                             base.Name = value;

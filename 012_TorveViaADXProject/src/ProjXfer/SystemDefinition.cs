@@ -149,7 +149,7 @@ namespace TorveVia.ADXProject.ProjXfer
                     {
                         // Removing and re-adding registers the new name with the namer; a name
                         // already in use throws and leaves the old name in place.
-                        if (Namer.ValidateUniqueName(value) == ENameResult.Valid)
+                        if (Namer.ValidateUniqueName(value) == UniqueType.Unique)
                         {
                             Namer.Remove(this);
                             base.Name = value;

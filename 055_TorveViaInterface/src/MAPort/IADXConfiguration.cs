@@ -123,5 +123,10 @@ namespace TorveVia.Interface.MAPort
         /// therefore the MonitorTHData still may be storing data
         /// </summary>
         bool IsVMOnly { get; }
+
+        /// <summary>
+        /// Number of the target's system log lines kept with the target information (0: all)
+        /// </summary>
+        long MaxLogJournalLines { get; }
     }
 }

@@ -6,6 +6,9 @@ namespace TorveVia.Interface.Enum.MAPort
     public enum ErrorProcessTypeEnum
     {
         Stop = 0,
-        Ignore = 1
+        Ignore = 1,
+
+        // the name the calneNix configuration uses: the run ends on the error
+        AbnormalEnd = Stop
     }
 }

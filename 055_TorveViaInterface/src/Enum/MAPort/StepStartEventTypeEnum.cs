@@ -20,6 +20,11 @@ namespace TorveVia.Interface.Enum.MAPort
         /// <summary>
         /// Host continuous sampling.
         /// </summary>
-        FreeRun = 3
+        FreeRun = 3,
+
+        // the names the calneNix configuration (FRONT, REAR) and the port default use
+        FRONT = 4,
+        REAR = 5,
+        StepOutput = 6
     }
 }

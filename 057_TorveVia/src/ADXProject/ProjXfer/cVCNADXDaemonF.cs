@@ -130,6 +130,12 @@ namespace TorveVia.ADXProject.ProjXfer
             this.m_rtProxy = new cVCNADXDaemonProxy();
             this.m_rtProxy.PostInitialize(in_rtSystemInfo.SystemIndex, in_rtSystemInfo.IPAddress);
         }
+
+        public void PostInitialize(int in_systemIndex, string in_rbsIPAddress)
+        {
+            this.m_rtProxy = new cVCNADXDaemonProxy();
+            this.m_rtProxy.PostInitialize(in_systemIndex, in_rbsIPAddress);
+        }
         #endregion
     }
 }

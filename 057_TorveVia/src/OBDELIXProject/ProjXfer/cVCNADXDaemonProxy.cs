@@ -5,7 +5,7 @@ using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using System.Windows.Forms;
 
-namespace TorveVia.OBDELIXProject.ProjXfer 
+namespace TorveVia.ADXProject.ProjXfer 
 {
 	// cVCNADXDaemonProxy
 	internal class cVCNADXDaemonProxy

@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 
-namespace TorveVia.OBDELIXProject.ProjXfer 
+namespace TorveVia.ADXProject.ProjXfer 
 {
 	//  cVCNADXEventSocket
 	

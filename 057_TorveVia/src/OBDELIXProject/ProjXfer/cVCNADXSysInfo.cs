@@ -1,4 +1,4 @@
-namespace TorveVia.OBDELIXProject.ProjXfer 
+namespace TorveVia.ADXProject.ProjXfer 
 {
     // cVCNADXSysInfo
     
