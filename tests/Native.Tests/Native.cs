@@ -65,6 +65,13 @@ namespace NativeTests
                         System.Console.WriteLine(rc + " " + d.ToString(inv));
                         return 0;
                     }
+                case "rdb-field":
+                    {
+                        string v = "";
+                        short rc = new quatetra.remotedbVXIn(".").Get(args[1], args[2], ref v);
+                        System.Console.WriteLine(rc + " " + v);
+                        return 0;
+                    }
                 case "rdb-set":
                     System.Console.WriteLine(new quatetra.remotedbVXIn(".").Set(args[1], double.Parse(args[2], inv)));
                     return 0;
