@@ -52,6 +52,20 @@ namespace Small.Tests
             throw new MissingMethodException(name);
         }
 
+        /// <summary>
+        /// Answers the message boxes that open on this thread from now on with the given result.
+        /// </summary>
+        public static System.Windows.Forms.Timer AnswerMessageBoxes(System.Windows.Forms.DialogResult answer)
+        {
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 200 };
+            t.Tick += (s, e) => {
+                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+                    if (f.GetType().FullName.Contains("MessageBox")) { f.DialogResult = answer; return; }
+            };
+            t.Start();
+            return t;
+        }
+
         /// <summary>Runs a program of out/ under mono and returns its exit code.</summary>
         public static int Run(string exe, string args, int timeoutMs = 60000)
         {

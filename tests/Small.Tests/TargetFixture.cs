@@ -23,8 +23,17 @@ namespace Small.Tests
             Directory.CreateDirectory(Path.Combine(Root, "home/and/tmp"));
             Directory.CreateDirectory(Path.Combine(Root, "home/and/daemon"));
             Script("ismdlload", "echo 'rtmodule.o 102400'");
-            foreach (string c in new[] { "beginrw1", "endrw1", "endrw2" })
+            // the target's own commands; timedatectl and date stay inside the sandbox
+            foreach (string c in new[] { "beginrw1", "endrw1", "endrw2", "timedatectl", "date" })
                 Script(c, "true");
+            // paths printed are the target's own (the sandbox is the target's root), and pgrep does
+            // not see the shell that runs it
+            Script("find", "/usr/bin/find \"$@\" | sed \"s#^$HOME##\"");
+            Script("cat", "/bin/cat \"$@\" | sed \"s#$HOME##g\"");
+            Script("pgrep", "/usr/bin/pgrep \"$@\" | grep -v -x -e $$ -e $PPID");
+            Directory.CreateDirectory(Path.Combine(Root, "etc"));
+            Directory.CreateDirectory(Path.Combine(Root, "usr/share/zoneinfo/Asia"));
+            File.WriteAllText(Path.Combine(Root, "usr/share/zoneinfo/Asia/Tokyo"), "TZif");
             File.WriteAllText(Path.Combine(Root, "home/and/daemon/itestrt_version"), "itestrt 2.1.0\n2026-11-30\n");
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(H.Out, "TcNgiTarget.exe") + "\" --root \"" + Root
                 + "\" --password ROOT_PASSWORD_PLACEHOLDER --cmd-port 0 --evt-port 0");

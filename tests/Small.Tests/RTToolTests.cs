@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using NordaTec.calneNixRT.Utility.calneNixRTManagementTool;
+using Xunit;
+
+namespace Small.Tests
+{
+    [Collection("target")]
+    public class RTToolTests
+    {
+        private readonly TargetFixture m_target;
+
+        public RTToolTests(TargetFixture target)
+        {
+            m_target = target;
+            foreach (string p in new[] { "P1", "P2" }) {
+                Directory.CreateDirectory(Path.Combine(target.Root, "home/and/vcrproject", p));
+                File.WriteAllText(Path.Combine(target.Root, "home/and/vcrproject", p, "vcrpjfile.vcrapf"), "");
+            }
+        }
+
+        private readonly List<string> m_log = new List<string>();
+
+        private App ConnectedApp()
+        {
+            App app = new App(1);
+            app.m_SetLogMessageEvent += (s, e) => m_log.Add(e.LogMessage);
+            app.m_ChangeTargetStatusEvent += (s, e) => { };
+            app.SetTargetName(0, "rt1");
+            app.SetIPAddress(0, "127.0.0.1");
+            Assert.True(app.TargetConnect(0));
+            return app;
+        }
+
+        [Fact]
+        public void StatusListsProjectsAndStartupProjectCanBeSet()
+        {
+            App app = ConnectedApp();
+            app.SetStartupProjectIdx(0, -1);
+            Assert.True(app.ReadStatus(0));
+            List<string> projects = app.GetProjectList(0);
+            Assert.Contains("P1", projects);
+            Assert.Contains("P2", projects);
+            Assert.Equal(-1, app.GetStartupProjectIdx(0));
+            int p2 = projects.IndexOf("P2");
+            app.SetStartupProjectIdx(0, p2);
+            Assert.True(app.ReadStatus(0));
+            Assert.Equal("P2", app.GetProjectList(0)[app.GetStartupProjectIdx(0)]);
+            Assert.True(app.GetIsModelLoad(0));
+        }
+
+        [Fact]
+        public void DeleteProjectRemovesItAfterConfirmation()
+        {
+            Directory.CreateDirectory(Path.Combine(m_target.Root, "home/and/vcrproject/Old"));
+            File.WriteAllText(Path.Combine(m_target.Root, "home/and/vcrproject/Old/vcrpjfile.vcrapf"), "");
+            App app = ConnectedApp();
+            Assert.True(app.ReadStatus(0));
+            using (H.AnswerMessageBoxes(DialogResult.Yes))
+                Assert.True(app.DeleteProject(0, app.GetProjectList(0).IndexOf("Old")), string.Join("\n", m_log));
+            Assert.False(Directory.Exists(Path.Combine(m_target.Root, "home/and/vcrproject/Old")));
+        }
+
+        [Fact]
+        public void IViewPackageReadsTheIViewVersion()
+        {
+            File.WriteAllText(Path.Combine(m_target.Root, "home/and/daemon/iview_version"), "NordaTec iView Runtime ver02.01.000\n20261201\n");
+            App app = ConnectedApp();
+            NordaTec.VELBELIA.Utility.TargetManager.PackageType = NordaTec.VELBELIA.Utility.TargetManager.PACKAGE_TYPE.VIEW;
+            try {
+                Assert.True(app.ReadInfo(0));
+            } finally {
+                NordaTec.VELBELIA.Utility.TargetManager.PackageType = NordaTec.VELBELIA.Utility.TargetManager.PACKAGE_TYPE.TEST;
+            }
+            ListViewItem row = app.GetSoftwareInfoList(0)[0];
+            Assert.Equal("NordaTec iView Runtime", row.SubItems[0].Text);
+            Assert.Equal("2.1.0", row.SubItems[1].Text);
+            Assert.Equal("2026-12-01", row.SubItems[2].Text);
+        }
+
+        [Fact]
+        public void TimeZoneIsAppliedOnTheTarget()
+        {
+            App app = ConnectedApp();
+            using (TimeZoneSelectionForm f = new TimeZoneSelectionForm(app, 0, "UTC"))
+            using (H.AnswerMessageBoxes(DialogResult.OK)) {
+                ((ComboBox)H.Get(f, "comboTimeZone")).Text = "Asia/Tokyo";
+                H.Call(f, "btnApplyTimeZone_Click", null, System.EventArgs.Empty);
+                Assert.True(f.TimeZoneApplied);
+                Assert.Equal("Asia/Tokyo", f.SelectedTimeZone);
+            }
+            Assert.Equal("Asia/Tokyo", File.ReadAllText(Path.Combine(m_target.Root, "etc/timezone")).Trim());
+        }
+
+        [Theory]
+        [InlineData("Asia/Tokyo", true)]
+        [InlineData("../etc/passwd", false)]
+        [InlineData("UTC'; reboot", false)]
+        public void TimeZoneNamesAreChecked(string name, bool valid)
+        {
+            Assert.Equal(valid, TimeZoneSelectionForm.IsValidLinuxTimeZone(name));
+        }
+    }
+}
