@@ -31,6 +31,10 @@ namespace NordaTec.TcNgi.Components.DataLog
       /// <summary>
       /// Stop by reaching the registered time, which is registered when the save time happens.
       /// </summary>
-      SaveTime = 0x10
+      SaveTime = 0x10,
+
+      LogCount = SavePoint,
+
+      LogTime = SaveTime
    }
 }

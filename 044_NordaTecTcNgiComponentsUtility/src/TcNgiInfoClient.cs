@@ -22,7 +22,7 @@ public static class TcNgiInfoClient
             int cmpres = hostIPAdress.CompareTo("127.0.0.1");
             FtpClient ftpClient = new FtpClient(ipaddress);
 
-            string rootDriveName = Path.GetPathRoot(Environment.SystemDirectory);
+            string rootDriveName = Path.GetPathRoot(Environment.SystemDirectory.Length > 0 ? Environment.SystemDirectory : Path.GetTempPath());
 
             string InputFilePath;
             // For loopback, a fixed local file is read instead and it is never deleted.
