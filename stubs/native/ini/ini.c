@@ -2,7 +2,8 @@
  * ... macros expanded) and for the kernel32 profile calls (GetPrivateProfileString/Int, WritePrivateProfile-
  * String), which the assemblies' *.config dllmaps send here because Mono maps kernel32.dll into itself.
  * A macro $NAME takes the environment variable NAME, else the key NAME of the root config file
- * ($ZENRELIA_INI, else Config.ini beside this library); $EXECUTEDIR defaults to this library's folder.
+ * ($ZENRELIA_INI, else Config.ini beside this library; also the file "\zenrelia.app\config.ini" the code names);
+ * $EXECUTEDIR defaults to this library's folder.
  * Paths may use '\'; a file name is matched ignoring case. INI codes: 0 done, 2 buffer overflow, 7 no file. */
 #define _GNU_SOURCE
 #include <ctype.h>
@@ -207,10 +208,12 @@ static void expand(const char *in, char *out, size_t n)
     out[o] = 0;
 }
 
+/* No file, or the "\<name>.app\config.ini" the code names, is the root config file. */
 static void ini_path(const char *file, char *out, size_t n)
 {
     char e[2048];
-    if (!file || !*file) { root_ini(out, n); return; }
+    const char *app = file ? strcasestr(file, ".app\\config.ini") : NULL;
+    if (!file || !*file || (app && file[0] == '\\' && !app[15] && !memchr(file + 1, '\\', app - file - 1))) { root_ini(out, n); return; }
     expand(file, e, sizeof e);
     fixpath(e, out, n);
 }
