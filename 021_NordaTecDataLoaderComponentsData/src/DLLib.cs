@@ -510,7 +510,9 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent
             Phase,
             Running,
             /// <summary>??態??</summary>
-            StatusNumber
+            StatusNumber,
+            /// <summary>Loaded and not running.</summary>
+            Stoped = Loaded
         };
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using NordaTec.DataLoader.Components.DataLoaderComponent;
 using NordaTec.TcNgi.Components.InfoFileAccessor;
 using NordaTec.TcNgi.Components.InfoListAccessor;
 using NordaTec.TcNgi.Components.IOSigInfoFileAccessor;
@@ -96,6 +97,17 @@ namespace TcNgi.Tests
 
             Assert.Equal(-1, IOSigInfoFile.Write(file, null));
             Assert.Null(IOSigInfoFile.Read(Temp(".missing")));
+        }
+
+        [Fact]
+        public void DataLoaderRefusesPatternFilesItCannotRead()
+        {
+            var loader = new DataLoaderComponent();
+            string csv = Temp(".csv");
+            File.WriteAllText(csv, "Time,Ch1\r\n0,1\r\n");
+            Assert.Equal("対応してないファイル形式です。", Assert.Throws<System.Exception>(() => loader.GetPatternFileInfo(csv)).Message);
+            Assert.Equal("ファイルが存在しません。", Assert.Throws<System.Exception>(() => loader.GetPatternFileInfo(Temp(".mat"))).Message);
+            loader.Dispose();
         }
     }
 }

@@ -4,7 +4,7 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using NordaTec.DataLoader.Components.DataLoaderComponent.InfoFile;
-using static DLLib;
+using static NordaTec.DataLoader.Components.DataLoaderComponent.DLLib;
 using System.Runtime.InteropServices;
 
 namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer

@@ -425,7 +425,7 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer
                     log.Add("開始トリガ: ");
                     for (int i = 0; i < 10; i++)
                     {
-                        if (storedParaTrig.t_start[i].en_logic != DLLib.enTriggerLogicTypes.Unknown)
+                        if (storedParaTrig.t_start[i].en_logic != DLLib.enTriggerLogicType.Disable)
                         {
                             log.Add(i.ToString() + ": " + storedParaTrig.t_start[i].en_logic.ToString() + " " +  storedParaTrig.t_start[i].en_src_type.ToString() + " " + storedParaTrig.t_start[i].u32_src_index.ToString() + " " + storedParaTrig.t_start[i].en_condition.ToString() + " " + storedParaTrig.t_start[i].d_threshold.ToString());
                         }
@@ -433,7 +433,7 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer
                     log.Add("停止トリガ: ");
                     for (int i = 0; i < 10; i++)
                     {
-                        if (storedParaTrig.t_stop[i].en_logic != DLLib.enTriggerLogicTypes.Unknown)
+                        if (storedParaTrig.t_stop[i].en_logic != DLLib.enTriggerLogicType.Disable)
                         {
                             log.Add(i.ToString() + ": " + storedParaTrig.t_stop[i].en_logic.ToString() + " " + storedParaTrig.t_stop[i].en_src_type.ToString() + " " + storedParaTrig.t_stop[i].u32_src_index.ToString() + " " + storedParaTrig.t_stop[i].en_condition.ToString() + " " + storedParaTrig.t_stop[i].d_threshold.ToString());
                         }
