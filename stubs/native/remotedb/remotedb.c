@@ -568,7 +568,7 @@ API short RDBWriteDoubleMany(const int *h, const double *v, int n, int *nwritten
 /* Values of several handles into a 4-byte array: ints for INT fields, floats for the others. */
 API short RDBReadMany(const int *h, int n, void *out, short *lenret, short outlen)
 {
-    int k = 0, max = (unsigned short)outlen / 4;
+    int k = 0, max = (unsigned short)outlen; /* the callers pass 256 for up to that many values */
     for (; h && out && k < n && (max == 0 || k < max); k++) {
         int f; chan_t *c = from_handle(h[k], &f);
         double v = c ? num_get(c, f) : 1e30;
