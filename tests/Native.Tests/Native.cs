@@ -22,7 +22,13 @@ namespace NativeTests
                 Environment.SetEnvironmentVariable("SUPPORTDIR", Path.Combine(Dir, "support"));
                 Environment.SetEnvironmentVariable("EXECUTEDIR", "/opt/exec");
                 Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(BinDir, "rdb_channels.txt"));
-                AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Directory.Delete(Dir, true); } catch (IOException) { } };
+                foreach (string old in Directory.GetDirectories(Path.GetTempPath(), "native-tests-*")) // left by earlier runs
+                {
+                    int pid;
+                    if (!int.TryParse(old.Substring(old.LastIndexOf('-') + 1), out pid) || pid == Process.GetCurrentProcess().Id) continue;
+                    try { Process.GetProcessById(pid); }
+                    catch (ArgumentException) { try { Directory.Delete(old, true); } catch (IOException) { } }
+                }
             }
         }
 
