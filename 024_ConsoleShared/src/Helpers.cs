@@ -378,7 +378,7 @@ namespace Console.Shared
     public static class PopupHelper
     {
         /// <summary>Shows a panel's context menu at the mouse (Show false: not shown).</summary>
-        public static void ShowPanelPopupMenu(Control panel, DevExpress.XtraBars.PopupMenu menu, bool Show = true)
+        public static void ShowPanelPopupMenu(object panel, DevExpress.XtraBars.PopupMenu menu, bool Show = true)
         {
             if (!Show || menu == null) return;
             menu.ShowPopup(Control.MousePosition);

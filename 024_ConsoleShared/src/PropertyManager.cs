@@ -276,7 +276,7 @@ namespace Console.Shared
 
         #region Edits
         /// <summary>The old values of the property being edited (taken when its edit starts).</summary>
-        private void PropertyGridControl1_CellValueChanging(object sender, CellValueChangedEventArgs e)
+        private void PropertyGridControl1_CellValueChanging(object sender, DevExpress.XtraVerticalGrid.Events.CellValueChangedEventArgs e)
         {
             string name = e.Row?.Properties?.FieldName;
             if (string.IsNullOrEmpty(name) || name == _PendingName) return;
@@ -292,7 +292,7 @@ namespace Console.Shared
         }
 
         /// <summary>A changed value becomes an undo step (old value per object) and marks the panels dirty.</summary>
-        private void PropertyGridControl1_CellValueChanged(object sender, CellValueChangedEventArgs e)
+        private void PropertyGridControl1_CellValueChanged(object sender, DevExpress.XtraVerticalGrid.Events.CellValueChangedEventArgs e)
         {
             string name = e.Row?.Properties?.FieldName;
             if (string.IsNullOrEmpty(name)) return;
