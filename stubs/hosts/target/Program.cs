@@ -5,6 +5,7 @@
 // The model (parameters and signals) comes from a description file (model.txt beside the exe).
 // Usage: mono TcNgiTarget.exe [--root DIR] [--model FILE] [--bind 127.0.0.1] [--cmd-port 50101]
 //        [--evt-port 50102] [--telnet-port 23] [--ftp-port 21] [--user root] [--password PW]
+//        [--daemon-cmd-port 22034] [--daemon-evt-port 22035] (the ADX daemon, Daemon.cs; off unless given)
 // A port of 0 leaves that service off. Signals: Out1 = Gain * Time + Offset, Time in seconds
 // since the model was started (SetExecMode Execute).
 using System;
@@ -30,6 +31,7 @@ namespace TcNgiTarget
                 ["--model"] = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TcNgiTarget.model.txt"),
                 ["--bind"] = "127.0.0.1", ["--cmd-port"] = "50101", ["--evt-port"] = "50102",
                 ["--telnet-port"] = "23", ["--ftp-port"] = "21", ["--user"] = "root", ["--password"] = "",
+                ["--daemon-cmd-port"] = "0", ["--daemon-evt-port"] = "0",
             };
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
@@ -48,6 +50,9 @@ namespace TcNgiTarget
             Start(bind, opt["--cmd-port"], commands.Serve);
             Start(bind, opt["--telnet-port"], Telnet.Serve);
             Start(bind, opt["--ftp-port"], c => Ftp.Serve(c, bind));
+            var daemon = new Daemon();
+            Start(bind, opt["--daemon-evt-port"], daemon.ServeEvents);
+            Start(bind, opt["--daemon-cmd-port"], daemon.ServeCommands);
             Console.WriteLine("target ready: root " + Root);
             Console.Out.Flush();
             Thread.Sleep(Timeout.Infinite);

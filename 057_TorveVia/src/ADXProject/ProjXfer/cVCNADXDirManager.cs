@@ -292,15 +292,16 @@ namespace TorveVia.ADXProject.ProjXfer
 
             ClearCollection(ref out_rtDirList);
 
-            // Entries are returned relative to the root by cutting its length, so the root must
-            // end with a separator for entries to start without one.
+            // Entries are returned relative to the root by cutting its length, in the form "Sub\X.dat"
+            // (where the platform joins the root and the entry with its own separator, that one
+            // is dropped and the separators are written as backslashes).
             int offset = in_rbsRootPath.Length;
             if (in_eType == eGetDirListType.GDLT_Both | in_eType == eGetDirListType.GDLT_Folder)
             {
                 string[] dirs = System.IO.Directory.GetDirectories(in_rbsRootPath, "*", SearchOption.AllDirectories);
                 foreach (string d in dirs)
                 {
-                    out_rtDirList.Add(d.Substring(offset, d.Length - offset));
+                    out_rtDirList.Add(d.Substring(offset, d.Length - offset).TrimStart(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '\\'));
                 }
             }
             if (in_eType == eGetDirListType.GDLT_Both | in_eType == eGetDirListType.GDLT_File)
@@ -311,7 +312,7 @@ namespace TorveVia.ADXProject.ProjXfer
                     FileAttribute fileAtt = FileSystem.GetAttr(f);
                     // Skips files carrying attribute 64, System or Volume.
                     if ((fileAtt & (FileAttribute)64) == 0 & (fileAtt & FileAttribute.System) == 0 & (fileAtt & FileAttribute.Volume) == 0)
-                    out_rtDirList.Add(f.Substring(offset, f.Length - offset));
+                    out_rtDirList.Add(f.Substring(offset, f.Length - offset).TrimStart(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '\\'));
                 }
             }
         }
