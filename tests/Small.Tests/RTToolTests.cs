@@ -103,3 +103,55 @@ namespace Small.Tests
         }
     }
 }
+
+namespace Small.Tests
+{
+    [Collection("target")]
+    public class RTExplorerTests
+    {
+        private readonly TargetFixture m_target;
+
+        public RTExplorerTests(TargetFixture target)
+        {
+            m_target = target;
+        }
+
+        private void TargetScript(string path, string body)
+        {
+            string file = Path.Combine(m_target.Root, path);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "#!/bin/sh\n" + body + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + file + "\"").WaitForExit();
+        }
+
+        [Fact]
+        public void ExplorerShowsLogsProgramsNetworkAndSolutions()
+        {
+            TargetScript("usr/sbin/calnenix-cmd", "case \"$1\" in eth-ls) echo 'eth0 1 1 127.0.0.1/24 127.0.0.255';; usb-ls) echo 'sdb1,USBSTICK';; esac");
+            TargetScript("usr/sbin/calnenix-rtnet", "true");
+            TargetScript("usr/bin/ps", "echo 'root 100 0.0 0.1 1000 200 ? S 10:00 0:00 /home/and/itestrt/execute/itestlisten_64.xenomai -d'");
+            Directory.CreateDirectory(Path.Combine(m_target.Root, "home/and/itestrt/logs"));
+            File.WriteAllText(Path.Combine(m_target.Root, "home/and/itestrt/logs/rt.log"), "started");
+            string systemDir = H.TempDir();
+            Directory.CreateDirectory(Path.Combine(systemDir, "Bench1"));
+            File.WriteAllText(Path.Combine(systemDir, "Bench1", "powertek.ini"), "");
+            System.Environment.SetEnvironmentVariable("SYSTEMDIR", systemDir);
+
+            App app = new App(1);
+            app.m_SetLogMessageEvent += (s, e) => { };
+            app.m_ChangeTargetStatusEvent += (s, e) => { };
+            app.SetTargetName(0, "rt1");
+            app.SetIPAddress(0, "127.0.0.1");
+            Assert.True(app.TargetConnect(0));
+            using (calneNixExplorer f = new calneNixExplorer()) {
+                f.Init(app, 0);
+                TreeView tv = (TreeView)H.Get(f, "tvExplorer");
+                TreeNode rt = tv.Nodes["RT"];
+                Assert.NotNull(rt.Nodes["Logs"].Nodes["rt.log"]);
+                Assert.NotNull(rt.Nodes["Programs"].Nodes["itestlisten"]);
+                Assert.NotNull(rt.Nodes["Network"].Nodes["eth0"]);
+                Assert.Equal("Bench1", tv.Nodes["SystemDir"].Nodes[0].Text);
+            }
+        }
+    }
+}

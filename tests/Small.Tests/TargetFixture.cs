@@ -35,16 +35,28 @@ namespace Small.Tests
             Directory.CreateDirectory(Path.Combine(Root, "usr/share/zoneinfo/Asia"));
             File.WriteAllText(Path.Combine(Root, "usr/share/zoneinfo/Asia/Tokyo"), "TZif");
             File.WriteAllText(Path.Combine(Root, "home/and/daemon/itestrt_version"), "itestrt 2.1.0\n2026-11-30\n");
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(H.Out, "TcNgiTarget.exe") + "\" --root \"" + Root
-                + "\" --password ROOT_PASSWORD_PLACEHOLDER --cmd-port 0 --evt-port 0");
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.EnvironmentVariables["PATH"] = Path.Combine(Root, "bin") + ":" + Environment.GetEnvironmentVariable("PATH");
-            m_process = Process.Start(psi);
-            for (int i = 0; i < 100; i++) {
-                try { using (new TcpClient("127.0.0.1", 23)) { } using (new TcpClient("127.0.0.1", 21)) { } return; }
-                catch (SocketException) { Thread.Sleep(100); }
+            // The ports are the target's fixed ones (telnet 23, FTP 21); another test run may hold
+            // them for a while, so the stand-in is started again until it has bound them.
+            for (int attempt = 0; attempt < 180 && m_process == null; attempt++) {
+                ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(H.Out, "TcNgiTarget.exe") + "\" --root \"" + Root
+                    + "\" --password ROOT_PASSWORD_PLACEHOLDER --cmd-port 0 --evt-port 0 --daemon-cmd-port 0 --daemon-evt-port 0");
+                psi.UseShellExecute = false;
+                psi.RedirectStandardOutput = true;
+                psi.RedirectStandardError = true;
+                psi.EnvironmentVariables["PATH"] = Path.Combine(Root, "bin") + ":" + Environment.GetEnvironmentVariable("PATH");
+                Process p = Process.Start(psi);
+                p.ErrorDataReceived += (s, e) => { };
+                p.BeginErrorReadLine();
+                string line;
+                while ((line = p.StandardOutput.ReadLine()) != null && !line.StartsWith("target ready")) { }
+                if (line != null)
+                    m_process = p;
+                else {
+                    p.WaitForExit();
+                    Thread.Sleep(1000);
+                }
             }
+            Assert.True(m_process != null, "target stand-in could not bind its ports");
         }
 
         public void Script(string name, string body)
