@@ -83,5 +83,20 @@ namespace TcNgi.Tests
             Assert.Equal(0.01, BitConverter.ToDouble(mdf, data + 24), 6);            // time of record 2
             Assert.Equal(2.0, BitConverter.ToDouble(mdf, data + 32));                // Gain
         }
+    
+        [Fact]
+        public void DataLogClientWritesTargetDataToAMatFile()
+        {
+            byte[] mat = File.ReadAllBytes(Log(FileFormat.Mat, ".mat"));
+            Assert.StartsWith("MATLAB 5.0 MAT-file", System.Text.Encoding.ASCII.GetString(mat, 0, 20));
+            Assert.Equal(14, BitConverter.ToInt32(mat, 128));                          // miMATRIX
+            int rows = BitConverter.ToInt32(mat, 160), cols = BitConverter.ToInt32(mat, 164);
+            Assert.Equal(3, cols);
+            Assert.True(rows >= 10);
+            Assert.Equal("logdata", System.Text.Encoding.ASCII.GetString(mat, 176, 7));
+            int data = 176 + 8 + 8;
+            Assert.Equal(0.01, BitConverter.ToDouble(mat, data + 8), 6);               // Time column, row 2
+            Assert.Equal(2.0, BitConverter.ToDouble(mat, data + 8 * rows));            // Gain column, row 1
+        }
     }
 }
