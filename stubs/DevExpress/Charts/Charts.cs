@@ -399,8 +399,4 @@ namespace DevExpress.XtraCharts
     }
 }
 
-namespace DevExpress.XtraCharts.Native
-{
-    /// <summary>Holds the namespace that callers import.</summary>
-    public static class ChartNativeInfo { }
-}
+namespace DevExpress.XtraCharts.Native { internal static class NamespaceAnchor { } }

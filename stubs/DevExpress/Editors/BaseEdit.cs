@@ -30,6 +30,17 @@ namespace DevExpress.XtraEditors
         public SuperToolTip SuperTip { get { return superTip; } set { superTip = value; UpdateTip(); } }
         public ToolTipController ToolTipController { get { return controller; } set { controller = value; controller?.AddClientControl(this); } }
         public bool AllowHtmlTextInToolTip { get; set; }
+        public bool ShowToolTips { get; set; } = true;
+        /// <summary>The bar manager whose menus the control uses (kept, not used: the stand-in shows its own context menus).</summary>
+        public object MenuManager { get; set; }
+        /// <summary>Size that shows the whole content: the preferred size of the hosted control.</summary>
+        public virtual Size CalcBestSize()
+        {
+            if (Controls.Count == 0) return Size;
+            var s = Controls[0].GetPreferredSize(Size.Empty);
+            var t = TextRenderer.MeasureText(Text ?? "", Font);
+            return new Size(Math.Max(s.Width, t.Width + 8), Math.Max(Height, s.Height));
+        }
         void UpdateTip()
         {
             string t = superTip != null ? superTip.ToolTipText : toolTip;
@@ -193,6 +204,7 @@ namespace DevExpress.XtraEditors
             }
         }
         public Image ErrorIcon { get; set; }
+        public DevExpress.Utils.ImageOptions ErrorImageOptions { get; } = new DevExpress.Utils.ImageOptions();
         public ErrorIconAlignment ErrorIconAlignment { get; set; }
 
         public event EventHandler EditValueChanged { add { properties.EditValueChanged += value; } remove { properties.EditValueChanged -= value; } }

@@ -59,6 +59,7 @@ namespace DevExpress.XtraEditors
             finally { updatingDisplay = false; }
         }
         protected virtual int DropDownRows { get { return 7; } }
+        protected virtual void ApplyPropertiesDraw(ComboBox c) { }
         sealed class ListEntry { readonly string t; public ListEntry(string t) { this.t = t; } public override string ToString() { return t; } }
         protected override void ApplyProperties()
         {
@@ -67,6 +68,7 @@ namespace DevExpress.XtraEditors
             if (SortedList) SortItems();
             RefillList();
             combo.Enabled = Properties.Enabled;
+            ApplyPropertiesDraw(combo);
             combo.FlatStyle = Properties.BorderStyle == BorderStyles.NoBorder ? FlatStyle.Flat : FlatStyle.Standard;
             var ap = Properties.Appearance;
             if (ap.Options.UseBackColor && !ap.BackColor.IsEmpty && ap.BackColor.A == 255) combo.BackColor = ap.BackColor;
@@ -145,6 +147,8 @@ namespace DevExpress.XtraEditors
         protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemMRUEdit(); }
         public new RepositoryItemMRUEdit Properties { get { return (RepositoryItemMRUEdit)base.Properties; } }
         protected override void OnValidated(EventArgs e) { base.OnValidated(e); AddToMRU(EditValue); }
+        public event AddingMRUItemEventHandler AddingMRUItem { add { Properties.AddingMRUItem += value; } remove { Properties.AddingMRUItem -= value; } }
+        public event RemovingMRUItemEventHandler RemovingMRUItem { add { Properties.RemovingMRUItem += value; } remove { Properties.RemovingMRUItem -= value; } }
         void AddToMRU(object v)
         {
             if (v == null || Convert.ToString(v).Length == 0) return;
@@ -203,6 +207,26 @@ namespace DevExpress.XtraEditors
         public int ItemIndex { get { return SelectedIndex; } set { SelectedIndex = value; } }
         public object GetColumnValue(string fieldName) { var r = GetSelectedDataRow(); return RepositoryItemLookUpEditBase.GetMember(r, fieldName); }
         public object GetSelectedDataRow() { int i = SelectedIndex; return i >= 0 ? ListItems[i] : null; }
+        public event DevExpress.XtraEditors.Popup.LookUpCustomDrawCellEventHandler CustomDrawCell { add { Properties.CustomDrawCell += value; } remove { Properties.CustomDrawCell -= value; } }
+        /// <summary>Rows are drawn by the handler of CustomDrawCell when there is one.</summary>
+        protected override void ApplyPropertiesDraw(ComboBox c)
+        {
+            bool custom = Properties.HasCustomDrawCell;
+            c.DrawMode = custom ? DrawMode.OwnerDrawFixed : DrawMode.Normal;
+            if (!custom || drawHooked) return;
+            drawHooked = true;
+            c.DrawItem += (s, e) =>
+            {
+                e.DrawBackground();
+                if (e.Index < 0 || e.Index >= ListItems.Count) return;
+                var row = ListItems[e.Index];
+                var a = new DevExpress.XtraEditors.Popup.LookUpCustomDrawCellArgs(e.Graphics, e.Bounds, row, ItemText(row)) { RowKey = ItemValue(row) };
+                Properties.RaiseCustomDrawCell(this, a);
+                if (!a.Handled) TextRenderer.DrawText(e.Graphics, a.DisplayText, e.Font, e.Bounds, e.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+                e.DrawFocusRectangle();
+            };
+        }
+        bool drawHooked;
     }
 
     /// <summary>Editor whose drop-down lists check items; EditValue is the checked values joined by the separator.</summary>

@@ -21,6 +21,7 @@ namespace DevExpress.XtraEditors
     public enum SearchMode { OnlyInPopup, AutoFilter, AutoComplete, AutoSearch }
     public enum HighlightStyle { Default, Standard, Skinned }
     public enum GroupStyle { Default, Light, Title, Card }
+    public enum PopupCloseMode { Normal, Cancel, Immediate, ButtonClick, CloseUpKey }
 }
 
 namespace DevExpress.XtraEditors.Controls
@@ -32,7 +33,6 @@ namespace DevExpress.XtraEditors.Controls
     public enum CheckStyles { Standard, Radio, Style1, Style2, UserDefined }
     public enum ProgressViewStyle { Solid, Broken }
     public enum ExceptionMode { Default, DisplayError, ThrowException, NoAction, Ignore }
-    public enum PopupCloseMode { Normal, Cancel, Immediate, ButtonClick, CloseUpKey }
     public enum TextEditAutoSizeMode { Default, None }
     public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
     public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
@@ -80,6 +80,7 @@ namespace DevExpress.XtraEditors.Controls
         public SuperToolTip SuperTip { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public DevExpress.Utils.ImageOptions ImageOptions { get; } = new DevExpress.Utils.ImageOptions();
+        public ImageLocation ImageLocation { get; set; }
         public int Index { get { return Collection == null ? -1 : Collection.IndexOf(this); } }
         internal EditorButtonCollection Collection { get; set; }
         internal string DisplayText

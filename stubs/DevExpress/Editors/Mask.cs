@@ -68,4 +68,3 @@ namespace DevExpress.XtraEditors.Mask
     }
 }
 
-namespace DevExpress.Data.Mask { }

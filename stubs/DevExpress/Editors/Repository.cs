@@ -203,6 +203,7 @@ namespace DevExpress.XtraEditors.Repository
         public ComboBoxItemCollection Items { get { return items; } }
         public bool Sorted { get { return sorted; } set { sorted = value; OnChanged(); } }
         public int DropDownRows { get; set; } = 7;
+        public DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
         public bool AutoComplete { get; set; } = true;
         public bool CaseSensitiveSearch { get; set; }
         public bool ImmediatePopup { get; set; }
@@ -259,6 +260,8 @@ namespace DevExpress.XtraEditors.Repository
         public string DisplayMember { get; set; }
         public string ValueMember { get; set; }
         public bool SelectAllItemVisible { get; set; } = true;
+        public bool AllowMultiSelect { get; set; }
+        public DefaultBoolean ShowToolTipForTrimmedText { get; set; }
         public string SelectAllItemCaption { get; set; } = "(Select All)";
         public int DropDownRows { get; set; } = 7;
         public event DevExpress.XtraEditors.Controls.ItemCheckEventHandler ItemCheck;
@@ -273,6 +276,7 @@ namespace DevExpress.XtraEditors.Repository
         public object DataSource { get { return dataSource; } set { dataSource = value; OnChanged(); } }
         public string DisplayMember { get { return displayMember; } set { displayMember = value ?? ""; OnChanged(); } }
         public string ValueMember { get { return valueMember; } set { valueMember = value ?? ""; OnChanged(); } }
+        public DefaultBoolean AcceptEditorTextAsNewValue { get; set; }
         public event ProcessNewValueEventHandler ProcessNewValue;
         protected internal bool RaiseProcessNewValue(object sender, ProcessNewValueEventArgs e) { ProcessNewValue?.Invoke(sender, e); return e.Handled; }
 
@@ -320,6 +324,8 @@ namespace DevExpress.XtraEditors.Repository
         public SearchMode SearchMode { get; set; }
         public int AutoSearchColumnIndex { get; set; }
         public event Popup.LookUpCustomDrawCellEventHandler CustomDrawCell;
+        internal bool HasCustomDrawCell { get { return CustomDrawCell != null; } }
+        internal void RaiseCustomDrawCell(object sender, Popup.LookUpCustomDrawCellArgs e) { CustomDrawCell?.Invoke(sender, e); }
         public void PopulateColumns()
         {
             Columns.Clear();
@@ -352,6 +358,7 @@ namespace DevExpress.XtraEditors.Repository
         public Image PictureChecked { get; set; }
         public Image PictureUnchecked { get; set; }
         public bool FullFocusRect { get; set; }
+        public bool AutoWidth { get; set; }
         public event EventHandler CheckedChanged;
         public event EventHandler CheckStateChanged;
         protected internal void RaiseCheckedChanged(object sender) { CheckedChanged?.Invoke(sender, EventArgs.Empty); CheckStateChanged?.Invoke(sender, EventArgs.Empty); }
@@ -497,6 +504,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowValueToolTip { get; set; }
         public bool ShowLabels { get; set; }
         public bool HighlightSelectedRange { get; set; }
+        public AppearanceObject LabelAppearance { get; } = new AppearanceObject();
         public TrackBarLabelCollection Labels { get; } = new TrackBarLabelCollection();
         public event TrackBarValueToolTipEventHandler BeforeShowValueToolTip;
         protected internal void RaiseBeforeShowValueToolTip(object sender, TrackBarValueToolTipEventArgs e) { BeforeShowValueToolTip?.Invoke(sender, e); }
@@ -579,6 +587,7 @@ namespace DevExpress.XtraEditors.Popup
     public class LookUpCustomDrawCellArgs : EventArgs
     {
         public LookUpCustomDrawCellArgs(Graphics g, Rectangle bounds, object row, string displayText) { Graphics = g; Bounds = bounds; Row = row; DisplayText = displayText; }
+        public object RowKey { get; set; }
         public Graphics Graphics { get; }
         public Rectangle Bounds { get; }
         public object Row { get; }

@@ -21,6 +21,8 @@ namespace DevExpress.XtraEditors
         public DefaultBoolean AllowMdiBar { get; set; }
         public bool ShowMdiChildCaptionInParentTitle { get; set; }
         protected override void OnLoad(EventArgs e) { if (IconOptions.Icon != null) Icon = IconOptions.Icon; base.OnLoad(e); }
+        /// <summary>Brings the form back from minimized and to the front.</summary>
+        public void Restore() { if (WindowState == FormWindowState.Minimized) WindowState = FormWindowState.Normal; Activate(); }
     }
     public class IconOptions
     {
@@ -179,6 +181,12 @@ namespace DevExpress.XtraEditors
         public ToolTipController ToolTipController { get { return controller; } set { controller = value; controller?.AddClientControl(this); } }
         ToolTip tip; SuperToolTip superTip; ToolTipController controller;
         public PaintStyles PaintStyle { get; set; }
+        public bool AutoWidthInLayoutControl { get; set; }
+        BorderStyles buttonStyle = BorderStyles.Default;
+        /// <summary>Look of the button's border; NoBorder draws it flat without a frame.</summary>
+        public BorderStyles ButtonStyle { get { return buttonStyle; } set { buttonStyle = value; FlatStyle = value == BorderStyles.NoBorder || value == BorderStyles.Flat || value == BorderStyles.HotFlat || value == BorderStyles.UltraFlat ? FlatStyle.Flat : FlatStyle.Standard; if (value == BorderStyles.NoBorder) FlatAppearance.BorderSize = 0; } }
+        public BorderStyles BorderStyle { get { return ButtonStyle; } set { ButtonStyle = value; } }
+        public Size CalcBestSize() { var s = GetPreferredSize(Size.Empty); return new Size(Math.Max(s.Width, 20), Math.Max(s.Height, Height)); }
         void ApplyAppearance()
         {
             var a = Appearance;

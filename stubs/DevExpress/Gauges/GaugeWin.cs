@@ -251,5 +251,5 @@ namespace DevExpress.XtraGauges.Win
 }
 
 // namespaces the callers import without using a type from them
-namespace DevExpress.XtraGauges.Core.Styles { public class GaugeStyleName { } }
-namespace DevExpress.XtraGauges.Core.Desing { public class GaugeDesignHelper { } }
+namespace DevExpress.XtraGauges.Core.Styles { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraGauges.Core.Desing { internal static class NamespaceAnchor { } }

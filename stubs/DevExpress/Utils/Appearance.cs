@@ -97,6 +97,14 @@ namespace DevExpress.Utils
         public Color BackColor2 { get { return backColor2; } set { backColor2 = value; OnChanged(); } }
         public Color BorderColor { get { return borderColor; } set { borderColor = value; Options.UseBorderColor = !value.IsEmpty; OnChanged(); } }
         public LinearGradientMode GradientMode { get; set; }
+        public ContentAlignment ImageAlign { get; set; }
+        /// <summary>Style added to the font when drawing (bold for a highlighted cell...).</summary>
+        public FontStyle FontStyleDelta { get; set; }
+        public Font GetFont() { var f = Font; return FontStyleDelta == FontStyle.Regular ? f : new Font(f, f.Style | FontStyleDelta); }
+        public Color GetBackColor() { return backColor.IsEmpty ? SystemColors.Control : backColor; }
+        public Color GetForeColor() { return foreColor.IsEmpty ? SystemColors.ControlText : foreColor; }
+        public Pen GetBackPen(object cache) { return new Pen(GetBackColor()); }
+        public void DrawBackground(object cache, Rectangle bounds) { FillRectangle(cache, bounds); }
         public Image Image { get { return image; } set { image = value; Options.UseImage = value != null; OnChanged(); } }
         public string Name { get; set; }
         internal bool HasFont { get { return font != null; } }
@@ -173,6 +181,11 @@ namespace DevExpress.Utils
 
 namespace DevExpress.Utils.Drawing
 {
+    public static class PaintHelper
+    {
+        public static SizeF CalcTextSize(GraphicsCache cache, string text, Font font, int maxWidth, StringFormat format) { return cache.CalcTextSize(text, font, format, maxWidth); }
+    }
+
     public enum ObjectState { Normal = 0, Hot = 1, Pressed = 2, Disabled = 4, Selected = 8 }
 
     /// <summary>Wraps the Graphics of a paint event.</summary>
@@ -189,6 +202,12 @@ namespace DevExpress.Utils.Drawing
         public void DrawRectangle(Pen p, Rectangle r) { Graphics.DrawRectangle(p, r); }
         public void DrawString(string s, Font f, Brush b, Rectangle r, StringFormat sf) { Graphics.DrawString(s, f, b, r, sf); }
         public void DrawImage(Image img, Rectangle r) { Graphics.DrawImage(img, r); }
+        public void DrawLine(Pen p, Point a, Point b) { Graphics.DrawLine(p, a, b); }
+        public void DrawLine(Pen p, PointF a, PointF b) { Graphics.DrawLine(p, a, b); }
+        public SizeF CalcTextSize(string text, Font font, StringFormat format, int maxWidth) { return Graphics.MeasureString(text ?? "", font, maxWidth, format); }
+        public SizeF CalcTextSize(string text, Font font) { return Graphics.MeasureString(text ?? "", font); }
+        public void DrawFocusRectangle(Rectangle r, Color foreColor, Color backColor) { System.Windows.Forms.ControlPaint.DrawFocusRectangle(Graphics, r, foreColor, backColor); }
+        public void DrawString(string s, Font f, Brush b, RectangleF r, StringFormat sf) { Graphics.DrawString(s, f, b, r, sf); }
         public void Dispose() { }
     }
 }

@@ -37,6 +37,7 @@ namespace DevExpress.Utils
         public Image this[string name] { get { int i = keys.IndexOf(name); return i < 0 ? null : this[i]; } }
         public new Image this[int index] { get { return index >= 0 && index < Count ? base[index] : null; } set { base[index] = value; } }
         public string[] Keys { get { return keys.ToArray(); } }
+        public void SetKeyName(int index, string name) { while (keys.Count <= index) keys.Add(""); keys[index] = name ?? ""; }
     }
 
     /// <summary>Serialized image list of a designer resource: holds a plain list of images.</summary>
@@ -82,6 +83,7 @@ namespace DevExpress.Utils
         public object SvgImage { get; set; }
         public int ImageIndex { get; set; } = -1;
         public object Images { get; set; }
+        public void Reset() { Image = LargeImage = null; SvgImage = null; ImageIndex = -1; Images = null; }
     }
 
     // ---- tool tips ----
@@ -95,6 +97,7 @@ namespace DevExpress.Utils
         public Image Image { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool AllowHtmlText { get; set; }
+        public ImageOptions ImageOptions { get; } = new ImageOptions();
     }
     public class ToolTipItem : BaseToolTipItem { }
     public class ToolTipTitleItem : BaseToolTipItem { }

@@ -1,0 +1,52 @@
+// Stand-in for DevExpress WinForms (small components and the namespaces the suite imports), written from the suite's callers.
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils.Behaviors
+{
+    /// <summary>Component that attaches behaviours to controls; the suite places it on forms without attaching any.</summary>
+    public class BehaviorManager : Component
+    {
+        public BehaviorManager() { }
+        public BehaviorManager(IContainer container) { container?.Add(this); }
+    }
+}
+
+namespace DevExpress.Utils.Animation
+{
+    public abstract class BaseTransition { }
+    public class PushTransition : BaseTransition { }
+}
+
+namespace DevExpress.Utils
+{
+    /// <summary>Keeps the target control and the transition used when layouts (workspaces) change.</summary>
+    public class WorkspaceManager : Component
+    {
+        public WorkspaceManager() { }
+        public WorkspaceManager(IContainer container) { container?.Add(this); }
+        public Control TargetControl { get; set; }
+        public Animation.BaseTransition TransitionType { get; set; }
+    }
+}
+
+// namespaces the callers import without using a type from them
+namespace DevExpress.Utils.ViewInfo { internal static class NamespaceAnchor { } }
+namespace DevExpress.Utils.Text { internal static class NamespaceAnchor { } }
+namespace DevExpress.Utils.DragDrop { internal static class NamespaceAnchor { } }
+namespace DevExpress.Utils.DPI { internal static class NamespaceAnchor { } }
+namespace DevExpress.Utils.Controls { internal static class NamespaceAnchor { } }
+namespace DevExpress.Utils.Extensions { internal static class NamespaceAnchor { } }
+namespace DevExpress.Data.Helpers { internal static class NamespaceAnchor { } }
+namespace DevExpress.Data.Extensions { internal static class NamespaceAnchor { } }
+namespace DevExpress.Data.ExpressionEditor { internal static class NamespaceAnchor { } }
+namespace DevExpress.Data.Mask { internal static class NamespaceAnchor { } }
+namespace DevExpress.Data.Linq.Helpers { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraEditors.ViewInfo { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraEditors.Container { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraEditors.Customization { internal static class NamespaceAnchor { } }
+namespace DevExpress.LookAndFeel.Design { internal static class NamespaceAnchor { } }
+namespace DevExpress.Export { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraPrinting { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraGauges.WinForms { internal static class NamespaceAnchor { } }
