@@ -1,6 +1,12 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml;
 using NordaTec.DataLoader.Components.DataLoaderComponent;
+using NordaTec.TcNgi.Components.CANdbCfgBinFileAccessor;
+using NordaTec.TcNgi.Components.CANdbCfgInfo;
+using NordaTec.TcNgi.Components.Common;
 using NordaTec.TcNgi.Components.InfoFileAccessor;
 using NordaTec.TcNgi.Components.InfoListAccessor;
 using NordaTec.TcNgi.Components.IOSigInfoFileAccessor;
@@ -48,6 +54,41 @@ namespace TcNgi.Tests
             var pars = read.RelayConfigList[0].RelayConfigParameterList;
             Assert.Equal(RelayType.DIG_IN_13, pars[0].RelayType);
             Assert.Equal(RelayType.CAN120OHMResistance, pars[1].RelayType);
+
+            var doc = new XmlDocument();
+            doc.Load(file);
+            doc.SelectSingleNode("/relaycfg/version").InnerText = "0";
+            doc.Save(file);
+            Assert.Equal(1, RelayCfgFile.Read(file, out read));                // older file: read, flagged
+            doc.SelectSingleNode("/relaycfg/version").InnerText = "2";
+            doc.Save(file);
+            Assert.Throws<FileVersionException>(() => RelayCfgFile.Read(file, out read));
+        }
+
+        [Fact]
+        public void CanDbCfgBinFileReadsDevicesChannelsAndMessages()
+        {
+            var ms = new MemoryStream();
+            var w = new BinaryWriter(ms);
+            byte[] Text(string t, int n) { var b = new byte[n]; Encoding.ASCII.GetBytes(t).CopyTo(b, 0); return b; }
+            w.Write(1); w.Write(1);                                   // version 1, one device
+            w.Write(7); w.Write((ushort)2); w.Write(Text("CANBOARD", 32)); w.Write((ushort)1);
+            w.Write((ushort)0);                                       // channel 0
+            w.Write((ushort)1);                                       // one Tx message
+            w.Write((byte)0); w.Write(0x123u); w.Write((byte)8); w.Write(100u); w.Write(-1);
+            w.Write(Text("engine.dbc", 256)); w.Write(Text("EngineData", 32)); w.Write((byte)0);
+            w.Write((ushort)0);                                       // no Rx message
+            string file = Temp(".bin");
+            File.WriteAllBytes(file, ms.ToArray());
+
+            Assert.Equal(1, CANdbCfgBinFileReader.Read(file, out CANdbCfg tx, out CANdbCfg rx));
+            DevInfo dev = Assert.Single(tx.DevList);
+            Assert.Equal("CANBOARD", dev.DeviceName);
+            CANMsgInfo msg = dev.CANChList[0].CANdbList["Tx"].MsgList.Values.Single();
+            Assert.Equal(("EngineData", 0x123u, 100u, CANDirection.Tx), (msg.Name, msg.CANID, msg.CycleTime, msg.Direction));
+            Assert.False(msg.UserDefCalcEnable);
+            Assert.Empty(rx.DevList[0].CANChList[0].CANdbList["Rx"].MsgList);
+            Assert.Equal(-1, CANdbCfgBinFileReader.Read(Temp(".missing"), out tx, out rx));
         }
 
         [Fact]
