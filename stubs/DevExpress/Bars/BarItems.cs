@@ -271,6 +271,7 @@ namespace DevExpress.XtraBars
         public int LeftIndent { get; set; }
         public int RightIndent { get; set; }
         public bool ShowImageInToolbar { get; set; } = true;
+        public Font Font { get => Appearance.Font; set => Appearance.Font = value; }
         internal override ToolStripItem CreatePart(BarItemLink link, bool inMenu)
         {
             var l = new ToolStripLabel();
@@ -434,6 +435,7 @@ namespace DevExpress.XtraBars
         public LinkPersistInfo(BarItem item) { Item = item; }
         public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
         public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, BarItemPaintStyle paintStyle) { Item = item; UserDefine = userDefine; PaintStyle = paintStyle; }
+        public LinkPersistInfo(BarLinkUserDefines userDefine, bool mostRecentlyUsed, BarItem item, bool beginGroup) { UserDefine = userDefine; Item = item; BeginGroup = beginGroup; }
         public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, bool beginGroup, BarItemPaintStyle paintStyle) : this(userDefine, item, paintStyle) { BeginGroup = beginGroup; }
         public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string userCaption, bool beginGroup, bool visible, bool userGlyph, int userWidth, Image glyph, BarItemPaintStyle paintStyle)
             : this(userDefine, item, paintStyle) { BeginGroup = beginGroup; Visible = visible; if ((userDefine & BarLinkUserDefines.Caption) != 0) UserCaption = userCaption; }

@@ -33,6 +33,7 @@ namespace DevExpress.XtraBars
         public BarAndDockingController Controller { get; set; }
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
         public bool ShowScreenTipsInMenus { get; set; }
+        public bool DockingEnabled { get; set; } = true;
         public bool ShowScreenTipsInToolbars { get; set; } = true;
         public bool ShowShortcutInScreenTips { get; set; } = true;
         public bool AllowCustomization { get; set; } = true;
@@ -314,6 +315,8 @@ namespace DevExpress.XtraBars
         public string MenuCaption { get; set; }
         public bool ShowCaption { get; set; }
         public MenuDrawMode MenuDrawMode { get; set; }
+        public int MinWidth { get; set; }
+        public BarMenuAppearance MenuAppearance { get; } = new BarMenuAppearance();
         public bool Visible => shown != null && shown.Visible;
         public event CancelEventHandler BeforePopup;
         public event EventHandler Popup, CloseUp;
@@ -355,6 +358,7 @@ namespace DevExpress.XtraBars
         public void ShowPopup(BarManager manager, Point screenPoint) { if (manager != null) Manager = manager; ShowPopup(screenPoint); }
         public void HidePopup() { if (shown != null && shown.Visible) shown.Close(); }
     }
+    public class BarMenuAppearance { public StateAppearances AppearanceMenu { get; } = new StateAppearances(); public AppearanceObject HeaderItemAppearance { get; } = new AppearanceObject(); public AppearanceObject MenuBar { get; } = new AppearanceObject(); public AppearanceObject SideStrip { get; } = new AppearanceObject(); public AppearanceObject MenuCaption { get; } = new AppearanceObject(); }
     public class PopupMenu : PopupMenuBase
     {
         public PopupMenu() { }

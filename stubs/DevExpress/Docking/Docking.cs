@@ -222,5 +222,8 @@ namespace DevExpress.XtraBars.Docking.Helpers
         protected virtual bool HasCaption => true;
         internal bool HasCaptionInternal => HasCaption;
         public void UpdateLayoutOnResize() { Panel?.UpdateCaption(); Panel?.PerformLayout(); }
+        public bool IsTab => Panel?.ParentPanel != null && Panel.ParentPanel.Tabbed;
+        public bool IsVisible => Panel != null && Panel.Visible && (Panel.Parent == null || Panel.Parent.Visible);
+        public DockLayout ActiveChild => Panel?.Controls.OfType<DockPanel>().FirstOrDefault(p => p.Visible)?.LayoutInfo;
     }
 }

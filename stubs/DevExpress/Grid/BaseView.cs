@@ -38,6 +38,13 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool IsLoading { get; private set; }
         public bool IsDisposing { get; private set; }
         public virtual bool IsFocusedView => GridControl != null && GridControl.ContainsFocus;
+        public bool IsVisible => GridControl != null && GridControl.Visible && GridControl.MainView == this;
+        public object GetRowCellValue(int rowHandle, GridColumn column) => ((ColumnView)this).GetRowCellValue(rowHandle, column);
+        public object GetRowCellValue(int rowHandle, string fieldName) => ((ColumnView)this).GetRowCellValue(rowHandle, fieldName);
+        public object GetRow(int rowHandle) => ((ColumnView)this).GetRow(rowHandle);
+        public int RowCount => ((ColumnView)this).RowCount;
+        public event BaseContainerValidateEditorEventHandler ValidatingEditor;
+        internal void RaiseValidatingEditor(BaseContainerValidateEditorEventArgs e) => ValidatingEditor?.Invoke(this, e);
         public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems => GridControl?.RepositoryItems;
         public event EventHandler Click, DoubleClick, GotFocus, LostFocus, DataSourceChanged, Layout, Invalidated;
         public event MouseEventHandler MouseDown, MouseUp, MouseMove, MouseWheel;
@@ -137,8 +144,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public event FocusedColumnChangedEventHandler FocusedColumnChanged;
         public event CellValueChangedEventHandler CellValueChanged, CellValueChanging;
         public event CancelEventHandler ShowingEditor;
-        public event EventHandler ShownEditor, HiddenEditor, ColumnFilterChanged, RowCountChanged, EndSorting, StartSorting;
-        public event BaseContainerValidateEditorEventHandler ValidatingEditor;
+        public event EventHandler ShownEditor, HiddenEditor, ColumnFilterChanged, RowCountChanged, EndSorting, StartSorting, EndGrouping, StartGrouping;
         public event InvalidValueExceptionEventHandler InvalidValueException;
         public event ValidateRowEventHandler ValidateRow;
         public event InvalidRowExceptionEventHandler InvalidRowException;
@@ -361,7 +367,11 @@ namespace DevExpress.XtraGrid.Views.Base
             return GridControl.InvalidRowHandle;
         }
 
-        public int RowCount => rows.Count;
+        public new int RowCount => rows.Count;
+        public int GroupCount { get; set; }
+        public int GetRowHandleByDataRow(DataRow row) => FindDataRow(row);
+        public void InvalidateRowByIndex(int index) => RefreshRow(index);
+        public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo CalcHitInfo(Point pt) => this is DevExpress.XtraGrid.Views.Grid.GridView g ? g.CalcHitInfo(pt) : new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo { HitPoint = pt, View = this };
         public int DataRowCount => rows.Count;
         public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < rows.Count;
         public bool IsDataRow(int rowHandle) => IsValidRowHandle(rowHandle);
@@ -369,7 +379,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool IsGroupRow(int rowHandle) => false;
         public bool IsFilterRow(int rowHandle) => rowHandle == GridControl.AutoFilterRowHandle;
         public bool IsEmpty => rows.Count == 0;
-        public object GetRow(int rowHandle) { int i = ListIndex(rowHandle); return i < 0 ? null : list[i]; }
+        public new object GetRow(int rowHandle) { int i = ListIndex(rowHandle); return i < 0 ? null : list[i]; }
         public DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as DataRowView)?.Row ?? GetRow(rowHandle) as DataRow;
         public DataRow GetFocusedDataRow() => GetDataRow(focusedRow);
         public object GetFocusedRow() => GetRow(focusedRow);
@@ -379,12 +389,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public object GetFocusedRowCellValue(string fieldName) => GetRowCellValue(focusedRow, fieldName);
         public string GetFocusedRowCellDisplayText(GridColumn column) => GetRowCellDisplayText(focusedRow, column);
         public string GetFocusedRowCellDisplayText(string fieldName) => GetRowCellDisplayText(focusedRow, fieldName);
-        public object GetRowCellValue(int rowHandle, GridColumn column)
+        public new object GetRowCellValue(int rowHandle, GridColumn column)
         {
             if (rowHandle == editRow && column == editColumn && activeEditor != null) return activeEditor.EditValue;
             return GetListValue(ListIndex(rowHandle), column);
         }
-        public object GetRowCellValue(int rowHandle, string fieldName)
+        public new object GetRowCellValue(int rowHandle, string fieldName)
         {
             var c = Columns.ColumnByFieldName(fieldName);
             if (c != null) return GetRowCellValue(rowHandle, c);
@@ -660,7 +670,7 @@ namespace DevExpress.XtraGrid.Views.Base
             var v = GetRowCellValue(h, c);
             bool b = v is bool x && x;
             var e = new BaseContainerValidateEditorEventArgs(!b);
-            ValidatingEditor?.Invoke(this, e);
+            RaiseValidatingEditor(e);
             if (!e.Valid) return;
             SetRowCellValue(h, c, e.Value);
         }
@@ -677,7 +687,7 @@ namespace DevExpress.XtraGrid.Views.Base
             var value = activeEditor.EditValue;
             if (Equals(value, editOriginal) || value is string s && s.Length == 0 && (editOriginal == null || editOriginal is DBNull)) return true;
             var e = new BaseContainerValidateEditorEventArgs(value);
-            ValidatingEditor?.Invoke(this, e);
+            RaiseValidatingEditor(e);
             if (!e.Valid)
             {
                 var ie = new InvalidValueExceptionEventArgs(e.ErrorText, null, value);

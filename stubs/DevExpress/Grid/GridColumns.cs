@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
@@ -105,7 +106,11 @@ namespace DevExpress.XtraGrid.Columns
         public int MinWidth { get; set; } = 20;
         public int MaxWidth { get; set; }
         public int VisibleWidth => Width;
-        public int AbsoluteIndex => view == null ? -1 : view.Columns.IndexOf(this);
+        public int AbsoluteIndex { get => view == null ? -1 : view.Columns.IndexOf(this); set => view?.Columns.Move(this, value); }
+        public int ColumnHandle => AbsoluteIndex;
+        public string FieldNameSortGroup { get; set; }
+        public void ClearFilter() { FilterInfo = new ColumnFilterInfo(); view?.RefreshData(); }
+        public int GetBestWidth() => view?.CalcColumnBestWidth(this) ?? Width;
         public object Tag { get; set; }
         public string ToolTip { get; set; }
         public RepositoryItem ColumnEdit { get; set; }
@@ -165,45 +170,34 @@ namespace DevExpress.XtraGrid.Columns
     }
     public class OptionsField { public bool SortFilterButtonShowMode { get; set; } public DefaultBoolean AllowHotTrack { get; set; } }
 
-    public class GridColumnCollection : IEnumerable<GridColumn>, IList
+    public class GridColumnCollection : CollectionBase, IEnumerable<GridColumn>
     {
-        readonly List<GridColumn> list = new List<GridColumn>();
         readonly ColumnView view;
         internal GridColumnCollection(ColumnView view) { this.view = view; }
-        public int Count => list.Count;
-        public GridColumn this[int index] => list[index];
+        public GridColumn this[int index] => (GridColumn)InnerList[index];
         public GridColumn this[string fieldName] => ColumnByFieldName(fieldName);
-        public GridColumn ColumnByFieldName(string fieldName) => list.Find(c => string.Equals(c.FieldName, fieldName, StringComparison.Ordinal)) ?? list.Find(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase));
-        public GridColumn ColumnByName(string name) => list.Find(c => c.Name == name);
+        IEnumerable<GridColumn> All => InnerList.Cast<GridColumn>();
+        public GridColumn ColumnByFieldName(string fieldName) => All.FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.Ordinal)) ?? All.FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase));
+        public GridColumn ColumnByName(string name) => All.FirstOrDefault(c => c.Name == name);
         public int Add(GridColumn column)
         {
-            if (column == null || list.Contains(column)) return list.IndexOf(column);
-            column.view = view; list.Add(column); view.OnColumnAdded(column); return list.Count - 1;
+            if (column == null || InnerList.Contains(column)) return InnerList.IndexOf(column);
+            column.view = view; InnerList.Add(column); view.OnColumnAdded(column); return InnerList.Count - 1;
         }
         public GridColumn Add() { var c = view.CreateColumn(); Add(c); return c; }
         public void AddRange(GridColumn[] columns) { foreach (var c in columns) Add(c); }
         public GridColumn AddField(string fieldName) { var c = view.CreateColumn(); c.FieldName = fieldName; Add(c); return c; }
         public GridColumn AddVisible(string fieldName) { var c = AddField(fieldName); c.Visible = true; return c; }
         public GridColumn AddVisible(string fieldName, string caption) { var c = AddVisible(fieldName); c.Caption = caption; return c; }
-        public void Insert(int index, GridColumn column) { column.view = view; list.Insert(Math.Min(index, list.Count), column); view.OnColumnAdded(column); }
-        public void Remove(GridColumn column) { if (list.Remove(column)) { column.view = null; view.OnColumnsReset(); } }
-        public void RemoveAt(int index) => Remove(list[index]);
-        public void Clear() { foreach (var c in list) c.view = null; list.Clear(); view.OnColumnsReset(); }
-        public int IndexOf(GridColumn column) => list.IndexOf(column);
-        public bool Contains(GridColumn column) => list.Contains(column);
-        public IEnumerator<GridColumn> GetEnumerator() => list.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
-        int IList.Add(object value) => Add((GridColumn)value);
-        bool IList.Contains(object value) => list.Contains(value as GridColumn);
-        int IList.IndexOf(object value) => list.IndexOf(value as GridColumn);
-        void IList.Insert(int index, object value) => Insert(index, (GridColumn)value);
-        void IList.Remove(object value) => Remove(value as GridColumn);
-        object IList.this[int index] { get => list[index]; set => throw new NotSupportedException(); }
-        bool IList.IsReadOnly => false;
-        bool IList.IsFixedSize => false;
-        void ICollection.CopyTo(Array array, int index) => ((ICollection)list).CopyTo(array, index);
-        object ICollection.SyncRoot => list;
-        bool ICollection.IsSynchronized => false;
+        public void Insert(int index, GridColumn column) { column.view = view; InnerList.Insert(Math.Max(0, Math.Min(index, InnerList.Count)), column); view.OnColumnAdded(column); }
+        public GridColumn Insert(int index) { var c = view.CreateColumn(); Insert(index, c); return c; }
+        public void Remove(GridColumn column) { if (InnerList.Contains(column)) { InnerList.Remove(column); column.view = null; view.OnColumnsReset(); } }
+        public new void RemoveAt(int index) => Remove(this[index]);
+        public new void Clear() { foreach (GridColumn c in InnerList) c.view = null; InnerList.Clear(); view.OnColumnsReset(); }
+        public int IndexOf(GridColumn column) => InnerList.IndexOf(column);
+        public bool Contains(GridColumn column) => InnerList.Contains(column);
+        internal void Move(GridColumn column, int index) { if (!InnerList.Contains(column)) return; InnerList.Remove(column); InnerList.Insert(Math.Max(0, Math.Min(index, InnerList.Count)), column); view.OnColumnsReset(); }
+        public new IEnumerator<GridColumn> GetEnumerator() => All.ToList().GetEnumerator();
     }
 }
 

@@ -52,6 +52,12 @@ namespace DevExpress.XtraGrid
         public RepositoryItemCollection RepositoryItems { get; }
         public RepositoryItemCollection ExternalRepository { get; set; }
         public bool UseEmbeddedNavigator { get; set; }
+        public GridEmbeddedNavigator EmbeddedNavigator { get; } = new GridEmbeddedNavigator();
+        public ViewRepositoryCollection Views => ViewCollection;
+        public DevExpress.Utils.DefaultBoolean AllowRestoreSelectionAndFocusedRow { get; set; }
+        public event KeyEventHandler ProcessGridKey;
+        public event ViewOperationEventHandler ViewRegistered, ViewRemoved;
+        internal void RaiseProcessGridKey(KeyEventArgs e) => ProcessGridKey?.Invoke(this, e);
         public bool ShowOnlyPredefinedDetails { get; set; }
         public bool UseDisabledStatePainter { get; set; } = true;
         public object MenuManager { get; set; }
@@ -94,6 +100,19 @@ namespace DevExpress.XtraGrid
             if (disposing) mainView?.DetachList();
             base.Dispose(disposing);
         }
+    }
+
+    /// <summary>The record navigator under a grid (not shown).</summary>
+    public class GridEmbeddedNavigator
+    {
+        public DevExpress.Utils.DefaultBoolean AllowHtmlTextInToolTip { get; set; }
+        public AnchorStyles Anchor { get; set; }
+        public ImageLayout BackgroundImageLayout { get; set; }
+        public ImeMode ImeMode { get; set; }
+        public Padding Margin { get; set; }
+        public DevExpress.XtraEditors.NavigatorButtonsTextLocation TextLocation { get; set; }
+        public DevExpress.Utils.ToolTipIconType ToolTipIconType { get; set; }
+        public string TextStringFormat { get; set; }
     }
 
     public class ViewRepositoryCollection : CollectionBase
@@ -174,7 +193,7 @@ namespace DevExpress.XtraGrid
         protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); View?.RaiseMouse(2, e); }
         protected override void OnClick(EventArgs e) { base.OnClick(e); View?.RaiseClick(false, e); }
         protected override void OnDoubleClick(EventArgs e) { base.OnDoubleClick(e); View?.RaiseClick(true, e); }
-        protected override void OnKeyDown(KeyEventArgs e) { View?.RaiseKey(e); if (!e.Handled) base.OnKeyDown(e); }
+        protected override void OnKeyDown(KeyEventArgs e) { Owner.RaiseProcessGridKey(e); if (!e.Handled) View?.RaiseKey(e); if (!e.Handled) base.OnKeyDown(e); }
         protected override void OnKeyUp(KeyEventArgs e) { View?.RaiseKeyUp(e); if (!e.Handled) base.OnKeyUp(e); }
         protected override void OnKeyPress(KeyPressEventArgs e) { View?.RaiseKeyPress(e); if (!e.Handled) base.OnKeyPress(e); }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); View?.RaiseFocus(true); }

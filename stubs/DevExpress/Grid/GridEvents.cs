@@ -319,6 +319,8 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public int RowHandle { get; }
         public Rectangle Bounds { get; }
         public Rectangle CellValueRect => Bounds;
+        public object ViewInfo => null;
+        public GridRowInfo RowInfo => new GridRowInfo(RowHandle, Bounds);
     }
     public class GridViewInfo
     {
@@ -328,5 +330,63 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridCellInfo GetGridCellInfo(int rowHandle, GridColumn column) => new GridCellInfo(column, rowHandle, View.GetCellBounds(rowHandle, column));
         public GridCellInfo GetGridCellInfo(GridHitInfo hi) => GetGridCellInfo(hi.RowHandle, hi.Column);
         public int ColumnRowHeight => View.GridControl?.Grid.ColumnHeadersHeight ?? 0;
+        public GridRowInfoCollection RowsInfo
+        {
+            get
+            {
+                var c = new GridRowInfoCollection();
+                var g = View.Dgv;
+                if (g == null) return c;
+                foreach (DataGridViewRow r in g.Rows) if (r.Displayed) c.Add(new GridDataRowInfo(View, r.Index, g.GetRowDisplayRectangle(r.Index, false)));
+                return c;
+            }
+        }
+        public GridColumnsInfo ColumnsInfo
+        {
+            get
+            {
+                var c = new GridColumnsInfo();
+                var g = View.Dgv;
+                if (g == null) return c;
+                foreach (DataGridViewColumn dc in g.Columns) if (dc.Displayed && dc.Tag is GridColumn col) c.Add(new GridColumnInfoArgs(col, g.GetColumnDisplayRectangle(dc.Index, false)));
+                return c;
+            }
+        }
+    }
+    public class GridRowInfo
+    {
+        internal GridRowInfo(int rowHandle, Rectangle bounds) { RowHandle = rowHandle; Bounds = bounds; }
+        public int RowHandle { get; }
+        public Rectangle Bounds { get; }
+        public Rectangle DataBounds => Bounds;
+    }
+    public class GridDataRowInfo : GridRowInfo
+    {
+        readonly Views.Grid.GridView view;
+        internal GridDataRowInfo(Views.Grid.GridView view, int rowHandle, Rectangle bounds) : base(rowHandle, bounds) { this.view = view; }
+        public GridCellInfoCollection Cells => new GridCellInfoCollection(view, RowHandle);
+    }
+    public class GridCellInfoCollection
+    {
+        readonly Views.Grid.GridView view; readonly int row;
+        internal GridCellInfoCollection(Views.Grid.GridView view, int row) { this.view = view; this.row = row; }
+        public GridCellInfo this[GridColumn column] => new GridCellInfo(column, row, view.GetCellBounds(row, column));
+    }
+    public class GridRowInfoCollection : System.Collections.Generic.List<GridRowInfo>
+    {
+        public GridRowInfo FindRow(int rowHandle) => Find(r => r.RowHandle == rowHandle);
+        public GridRowInfo GetInfoByHandle(int rowHandle) => FindRow(rowHandle);
+    }
+    public class GridColumnInfoArgs
+    {
+        internal GridColumnInfoArgs(GridColumn column, Rectangle bounds) { Column = column; Bounds = bounds; }
+        public GridColumn Column { get; }
+        public Rectangle Bounds { get; }
+    }
+    public class GridColumnsInfo : System.Collections.Generic.List<GridColumnInfoArgs>
+    {
+        public GridColumnInfoArgs LastColumnInfo => Count == 0 ? null : this[Count - 1];
+        public GridColumnInfoArgs FirstColumnInfo => Count == 0 ? null : this[0];
+        public GridColumnInfoArgs this[GridColumn column] => Find(c => c.Column == column);
     }
 }

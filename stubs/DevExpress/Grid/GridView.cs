@@ -40,7 +40,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public string GroupPanelText { get; set; } = "";
         public string GroupFormat { get; set; } = "";
         public string NewItemRowText { get; set; } = "";
-        public int GroupCount => 0;
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public ScrollStyleFlags ScrollStyle { get; set; }
         public ScrollVisibility HorzScrollVisibility { get; set; }
@@ -66,7 +65,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal override GridColumn CreateColumn() => new GridColumn();
 
-        public GridHitInfo CalcHitInfo(Point pt)
+        public new GridHitInfo CalcHitInfo(Point pt)
         {
             var hi = new GridHitInfo { HitPoint = pt, View = this };
             var g = Dgv;

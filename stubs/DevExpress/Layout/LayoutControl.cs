@@ -15,7 +15,7 @@ namespace DevExpress.XtraLayout
     public enum TextAlignModeItem { UseParentOptions, AlignInLayoutControl, AlignInGroups, AutoSize, CustomSize }
     public enum TextAlignMode { AlignInLayoutControl, AlignInGroups, AlignInGroupsRecursive, AutoSize, CustomSize }
 
-    public class LayoutControl : Panel, ISupportInitialize
+    public class LayoutControl : Panel, ISupportInitialize, DevExpress.XtraEditors.IStyleController
     {
         LayoutControlGroup root;
         public LayoutControl() { Root = new LayoutControlGroup(); SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer, true); }
@@ -28,6 +28,7 @@ namespace DevExpress.XtraLayout
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
         public object MenuManager { get; set; }
         public LayoutAppearanceCollection Appearance { get; } = new LayoutAppearanceCollection();
+        AppearanceObject DevExpress.XtraEditors.IStyleController.Appearance => Appearance.Control;
         public ReadOnlyItemCollection Items => new ReadOnlyItemCollection(root);
         public void BeginInit() { }
         public void EndInit() { Invalidate(); }
@@ -144,6 +145,7 @@ namespace DevExpress.XtraLayout
         }
     }
     public class EmptySpaceItem : BaseLayoutItem { public EmptySpaceItem() { TextVisible = false; } public EmptySpaceItem(LayoutControlGroup parent) : this() { parent?.Items.Add(this); } }
+    public class SplitterItem : BaseLayoutItem { public bool IsVertical { get; set; } }
     public class SimpleSeparator : BaseLayoutItem { }
     public class SimpleLabelItem : BaseLayoutItem { }
     public class LayoutGroup : BaseLayoutItem

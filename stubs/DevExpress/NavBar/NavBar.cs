@@ -122,6 +122,8 @@ namespace DevExpress.XtraNavBar
     public class NavBarLinkEventArgs : EventArgs { public NavBarLinkEventArgs(NavBarItemLink link) { Link = link; } public NavBarItemLink Link { get; } }
     public delegate void NavBarLinkEventHandler(object sender, NavBarLinkEventArgs e);
     public class NavBarGroupEventArgs : EventArgs { public NavBarGroupEventArgs(NavBarGroup group) { Group = group; } public NavBarGroup Group { get; } }
+    public class NavBarGroupCancelEventArgs : NavBarGroupEventArgs { public NavBarGroupCancelEventArgs(NavBarGroup group) : base(group) { } public bool Cancel { get; set; } }
+    public delegate void NavBarGroupCancelEventHandler(object sender, NavBarGroupCancelEventArgs e);
     public delegate void NavBarGroupEventHandler(object sender, NavBarGroupEventArgs e);
     public class NavBarDragDropEventArgs : DragEventArgs
     {
@@ -167,6 +169,7 @@ namespace DevExpress.XtraNavBar
         }
         public event NavBarLinkEventHandler LinkClicked, LinkPressed;
         public event NavBarGroupEventHandler GroupExpanded, GroupCollapsed;
+        public event NavBarGroupCancelEventHandler GroupExpanding, GroupCollapsing;
         public event SelectedLinkChangedEventHandler SelectedLinkChanged;
         public event CustomDrawNavBarElementEventHandler CustomDrawLink, CustomDrawGroupCaption;
         public event NavBarDragDropEventHandler NavDragDrop, NavDragOver;
@@ -238,6 +241,9 @@ namespace DevExpress.XtraNavBar
             }
             else if (hi.Group != null && e.Button == MouseButtons.Left)
             {
+                var c = new NavBarGroupCancelEventArgs(hi.Group);
+                (hi.Group.Expanded ? GroupCollapsing : GroupExpanding)?.Invoke(this, c);
+                if (c.Cancel) return;
                 hi.Group.Expanded = !hi.Group.Expanded;
                 (hi.Group.Expanded ? GroupExpanded : GroupCollapsed)?.Invoke(this, new NavBarGroupEventArgs(hi.Group));
             }

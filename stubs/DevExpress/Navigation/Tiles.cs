@@ -15,6 +15,7 @@ namespace DevExpress.XtraEditors
 {
     public enum TileControlScrollMode { Default, None, ScrollBar, ScrollButtons }
     public enum TileItemSize { Default, Small, Medium, Wide, Large }
+    public enum TileItemImageScaleMode { Default, NoScale, Stretch, StretchHorizontal, StretchVertical, ZoomInside, ZoomOutside, Squeeze }
     public enum TileItemContentAlignment { Default, TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight, Manual }
     public class TileItemEventArgs : EventArgs
     {
@@ -74,6 +75,11 @@ namespace DevExpress.XtraEditors
         public TileItemAppearances AppearanceItem { get; } = new TileItemAppearances();
         public TileItemImageOptions ImageOptions { get; } = new TileItemImageOptions();
         public TileItemContentAlignment TextAlignment { get; set; }
+        public TileItemContentAlignment ImageAlignment { get => ImageOptions.ImageAlignment; set => ImageOptions.ImageAlignment = value; }
+        public TileItemImageScaleMode ImageScaleMode { get; set; }
+        public Image Image { get => ImageOptions.Image; set { ImageOptions.Image = value; Changed(); } }
+        public bool AllowGlyphSkinning { get; set; }
+        public DefaultBoolean ShowItemShadow { get; set; }
         public bool Visible { get => visible; set { visible = value; Changed(); } }
         public bool Enabled { get => enabled; set { enabled = value; Changed(); } }
         public bool Checked { get => isChecked; set { isChecked = value; Changed(); } }
@@ -145,6 +151,7 @@ namespace DevExpress.XtraEditors
         public int IndentBetweenItems { get; set; } = 8;
         public int ItemSize { get; set; } = 60;
         public int WideTileWidth { get; set; } = 150;
+        public int Position { get; set; }
         public Orientation Orientation { get; set; }
         public bool ShowText { get; set; }
         public bool AllowDrag { get; set; }

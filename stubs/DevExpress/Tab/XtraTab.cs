@@ -17,6 +17,7 @@ namespace DevExpress.XtraTab
     public enum TabHeaderLocation { Top, Bottom, Left, Right }
     public enum ClosePageButtonShowMode { Default, InActiveTabPageHeader, InAllTabPageHeaders, InAllTabPagesAndTabControlHeader, InTabControlHeader, InActiveTabPageAndTabControlHeader, InActiveTabPageHeaderAndOnMouseHover }
     public enum TabPageImagePosition { Near, Center, Far }
+    public enum TabOrientation { Default, Horizontal, Vertical }
     public enum XtraTabHitTest { None, PageHeader, PageHeaderButtons, PageClient }
     public class PageAppearance
     {
@@ -86,6 +87,7 @@ namespace DevExpress.XtraTab
         public PageAppearance Appearance => AppearancePage;
         public TabHeaderLocation HeaderLocation { get => Alignment == TabAlignment.Bottom ? TabHeaderLocation.Bottom : Alignment == TabAlignment.Left ? TabHeaderLocation.Left : Alignment == TabAlignment.Right ? TabHeaderLocation.Right : TabHeaderLocation.Top; set => Alignment = value == TabHeaderLocation.Bottom ? TabAlignment.Bottom : value == TabHeaderLocation.Left ? TabAlignment.Left : value == TabHeaderLocation.Right ? TabAlignment.Right : TabAlignment.Top; }
         public DefaultBoolean ShowTabHeader { get; set; }
+        public TabOrientation HeaderOrientation { get; set; }
         public DefaultBoolean ShowHeaderFocus { get; set; }
         public ClosePageButtonShowMode ClosePageButtonShowMode { get; set; }
         public BorderStyles BorderStyle { get; set; }

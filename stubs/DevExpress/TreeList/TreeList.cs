@@ -153,6 +153,8 @@ namespace DevExpress.XtraTreeList
         public object CellValue => Node?.GetValue(Column);
         public bool Handled { get; set; }
         public bool Focused { get; internal set; }
+        internal Action defaultDraw;
+        public void DefaultDraw() { defaultDraw?.Invoke(); Handled = true; }
     }
     public delegate void CustomDrawNodeCellEventHandler(object sender, CustomDrawNodeCellEventArgs e);
     public class GetCustomNodeCellEditEventArgs : EventArgs { public GetCustomNodeCellEditEventArgs(TreeListColumn column, TreeListNode node, RepositoryItem item) { Column = column; Node = node; RepositoryItem = item; } public TreeListColumn Column { get; } public TreeListNode Node { get; } public RepositoryItem RepositoryItem { get; set; } }
@@ -162,6 +164,8 @@ namespace DevExpress.XtraTreeList
     public class BeforeDragNodeEventArgs : NodeEventArgs { public BeforeDragNodeEventArgs(TreeListNode node) : base(node) { } public bool CanDrag { get; set; } = true; }
     public delegate void BeforeDragNodeEventHandler(object sender, BeforeDragNodeEventArgs e);
     public class AfterDragNodeEventArgs : NodeEventArgs { public AfterDragNodeEventArgs(TreeListNode node, TreeListNode oldParent, TreeListNode newParent) : base(node) { OldParent = oldParent; NewParent = newParent; } public TreeListNode OldParent { get; } public TreeListNode NewParent { get; } public bool IsCopy { get; set; } }
+    public class BeforeDropNodeEventArgs : EventArgs { public BeforeDropNodeEventArgs(TreeListNode source, TreeListNode destination, DragEventArgs e) { SourceNode = source; DestinationNode = destination; DragArgs = e; } public TreeListNode SourceNode { get; } public TreeListNode DestinationNode { get; } public DragEventArgs DragArgs { get; } public bool Cancel { get; set; } public bool IsCopy { get; set; } }
+    public delegate void BeforeDropNodeEventHandler(object sender, BeforeDropNodeEventArgs e);
     public delegate void AfterDragNodeEventHandler(object sender, AfterDragNodeEventArgs e);
     public class CustomColumnDisplayTextEventArgs : EventArgs { public CustomColumnDisplayTextEventArgs(TreeListColumn column, TreeListNode node, object value, string text) { Column = column; Node = node; Value = value; DisplayText = text; } public TreeListColumn Column { get; } public TreeListNode Node { get; } public object Value { get; } public string DisplayText { get; set; } }
     public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
@@ -313,6 +317,7 @@ namespace DevExpress.XtraTreeList
         public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
         public event BeforeDragNodeEventHandler BeforeDragNode;
         public event AfterDragNodeEventHandler AfterDragNode;
+        public event BeforeDropNodeEventHandler BeforeDropNode;
         public event ColumnChangedEventHandler ColumnWidthChanged, ColumnChanged;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
 
@@ -473,6 +478,19 @@ namespace DevExpress.XtraTreeList
         public void ExpandToLevel(int level) { foreach (var n in Walk(Nodes, false)) if (n.Level < level) n.Expanded = true; }
         public void MakeNodeVisible(TreeListNode node) { node?.view?.EnsureVisible(); }
         public void MoveFirst() { if (Nodes.Count > 0) FocusedNode = Nodes[0]; }
+        public void MoveNextVisible() => MoveNext();
+        public void MovePrevVisible() => MovePrev();
+        public void BestFitColumns() { }
+        public void Sort(TreeListNode parent, IComparer<TreeListNode> comparer, bool recursive)
+        {
+            var owner = parent?.Nodes ?? Nodes;
+            var sorted = owner.ToList(); sorted.Sort(comparer);
+            BeginUpdate();
+            foreach (var n in sorted) owner.RemoveCore(n);
+            foreach (var n in sorted) owner.AddCore(n);
+            if (recursive) foreach (var n in sorted) Sort(n, comparer, true);
+            EndUpdate();
+        }
         public void MoveNext() { var n = FocusedNode?.NextVisibleNode; if (n != null) FocusedNode = n; }
         public void MovePrev() { var n = FocusedNode?.PrevVisibleNode; if (n != null) FocusedNode = n; }
 
@@ -564,6 +582,9 @@ namespace DevExpress.XtraTreeList
             var n = (TreeListNode)e.Data.GetData(typeof(TreeListNode));
             var target = tree.GetNodeAt(tree.PointToClient(new Point(e.X, e.Y)))?.Tag as TreeListNode;
             if (n == null || n.TreeList != this || target == n || IsAncestor(n, target)) return;
+            var bd = new BeforeDropNodeEventArgs(n, target, e);
+            BeforeDropNode?.Invoke(this, bd);
+            if (bd.Cancel) return;
             var oldParent = n.ParentNode;
             MoveNode(n, target);
             if (target != null) target.Expanded = true;
@@ -622,6 +643,8 @@ namespace DevExpress.XtraTreeList
                 if (CustomDrawNodeCell != null)
                 {
                     var a = new CustomDrawNodeCellEventArgs(cache, cell, app, c, n, text) { Focused = n == focused };
+                    var cellCopy = cell; var fnt = app.Options.UseFont ? app.Font : tree.Font;
+                    a.defaultDraw = () => TextRenderer.DrawText(e.Graphics, a.CellText, fnt, new Rectangle(cellCopy.X + 2, cellCopy.Y, cellCopy.Width - 4, cellCopy.Height), a.Appearance.Options.UseForeColor ? a.Appearance.ForeColor : tree.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
                     CustomDrawNodeCell(this, a);
                     if (a.Handled) continue;
                     text = a.CellText;

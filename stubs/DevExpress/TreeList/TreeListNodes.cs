@@ -74,6 +74,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public void ExpandAll() { Expanded = true; foreach (var n in Nodes) n.ExpandAll(); }
         public void CollapseAll() { foreach (var n in Nodes) n.CollapseAll(); Expanded = false; }
         public void Remove() => owner?.Remove(this);
+        public void Sort(IComparer<TreeListNode> comparer, bool recursive) => TreeList?.Sort(this, comparer, recursive);
         public void Invalidate() { if (view != null && view.TreeView != null) view.TreeView.Invalidate(view.Bounds); }
         public override string ToString() => GetDisplayText(0);
         internal TreeNode MakeView(TreeList tl)
@@ -170,6 +171,7 @@ namespace DevExpress.XtraTreeList.Columns
         public bool TabStop { get; set; } = true;
         public bool ShowInExpressionEditor { get; set; } = true;
     }
+    public class TreeListOptionsColumnFilter { public bool AllowFilter { get; set; } = true; public bool AllowAutoFilter { get; set; } = true; public DevExpress.XtraGrid.Columns.AutoFilterCondition AutoFilterCondition { get; set; } public DevExpress.XtraGrid.Columns.FilterPopupMode FilterPopupMode { get; set; } public bool ImmediateUpdateAutoFilter { get; set; } = true; public bool ShowEmptyDateFilter { get; set; } }
     public class TreeListColumn : Component
     {
         internal TreeList owner;
@@ -195,6 +197,7 @@ namespace DevExpress.XtraTreeList.Columns
         public string ColumnEditName { get; set; }
         public FormatInfo Format { get; } = new FormatInfo();
         public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
+        public TreeListOptionsColumnFilter OptionsFilter { get; } = new TreeListOptionsColumnFilter();
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public ColumnSortOrder SortOrder { get; set; }
