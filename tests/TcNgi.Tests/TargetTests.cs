@@ -19,15 +19,24 @@ namespace TcNgi.Tests
         public const int TelnetPort = 2323, FtpPort = 2121;
         public const string Password = "ROOT_PASSWORD_PLACEHOLDER";
         public readonly string Root = Path.Combine(Path.GetTempPath(), "tcngi-target-" + Guid.NewGuid().ToString("N"));
-        private readonly Process process;
+        private Process process;
 
         public TargetFixture()
         {
             string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../out/TcNgiTarget.exe"));
             var psi = new ProcessStartInfo("mono", $"\"{exe}\" --root \"{Root}\" --telnet-port {TelnetPort} --ftp-port {FtpPort} --password {Password}")
             { UseShellExecute = false, RedirectStandardOutput = true };
-            process = Process.Start(psi);
-            Assert.StartsWith("target ready", process.StandardOutput.ReadLine());
+            // The command/event ports are fixed by the clients: while another test run holds them
+            // the stand-in cannot listen and ends at once, so it is started again until it can.
+            for (int i = 0; ; i++)
+            {
+                process = Process.Start(psi);
+                string line = process.StandardOutput.ReadLine();
+                if (line != null && line.StartsWith("target ready")) break;
+                process.WaitForExit();
+                Assert.True(i < 120, "target stand-in did not start");
+                Thread.Sleep(1000);
+            }
         }
 
         public ClientController Connect()
