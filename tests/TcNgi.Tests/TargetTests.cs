@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using NordaTec.AD_XPRTS.Utility;
@@ -148,6 +149,37 @@ namespace TcNgi.Tests
             Assert.False(ftp.Get(back, "/home/and/up/missing.txt", false));
             ftp.Disconnect();
             Assert.False(new FileTransfer().Connect("127.0.0.1:1", true));
+        }
+    
+        [Fact]
+        public void TargetDeletesTheIoConfigurationOfARemoteTarget()
+        {
+            // A second target on another loopback address: the code treats 127.0.0.1 as the local
+            // simulator and skips the remote steps (capability file by FTP, shell commands).
+            string root = target.Root + "-remote";
+            Directory.CreateDirectory(Path.Combine(root, "home/and/tmp"));
+            Directory.CreateDirectory(Path.Combine(root, "home/and/rtmodule"));
+            File.WriteAllText(Path.Combine(root, "home/and/tmp/tcngiinfo"), "SystemType,AD5435\r\nDataLog,1\r\nIOCfg,1\r\n");
+            foreach (string f in new[] { "iocfg.tar.gz", "iocfg.tar.gz.md5", "candbcfg.bin", "model.o" })
+                File.WriteAllText(Path.Combine(root, "home/and/rtmodule", f), f);
+            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../out/TcNgiTarget.exe"));
+            var psi = new ProcessStartInfo("mono", $"\"{exe}\" --root \"{root}\" --bind 127.0.0.2 --telnet-port 0 --ftp-port 21")
+            { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process remote = Process.Start(psi))
+            {
+                Assert.StartsWith("target ready", remote.StandardOutput.ReadLine());
+                try
+                {
+                    bool flag = false;
+                    Assert.Equal(NordaTec.TcNgi.Components.Common.ReturnCode.Success, Target.ModelLoaded("127.0.0.2", ref flag));
+                    Assert.True(flag);
+                    Assert.Equal(NordaTec.TcNgi.Components.Common.ReturnCode.Success, Target.Delete("127.0.0.2", ref flag));
+                    Assert.True(flag);
+                    Assert.Equal(new[] { "model.o" }, Directory.GetFiles(Path.Combine(root, "home/and/rtmodule")).Select(Path.GetFileName).ToArray());
+                    Assert.Equal(NordaTec.TcNgi.Components.Common.ReturnCode.sys_Parameter, Target.Delete("not an address", ref flag));
+                }
+                finally { remote.Kill(); }
+            }
         }
     }
 }
