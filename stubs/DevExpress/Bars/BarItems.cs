@@ -200,7 +200,9 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class BarButtonItem : BarItem
+    /// <summary>The common base of button-like items.</summary>
+    public class BarBaseButtonItem : BarItem { }
+    public class BarButtonItem : BarBaseButtonItem
     {
         bool down;
         public BarButtonItem() { }
@@ -237,7 +239,7 @@ namespace DevExpress.XtraBars
         }
     }
     public class BarLargeButtonItem : BarButtonItem { }
-    public class BarCheckItem : BarItem
+    public class BarCheckItem : BarBaseButtonItem
     {
         bool check;
         public BarCheckItem() { }

@@ -138,6 +138,9 @@ namespace DevExpress.XtraBars
         public BarItem this[string name] => list.Find(i => i.Name == name);
         public int Add(BarItem item) { if (!list.Contains(item)) { list.Add(item); item.Manager = manager; if (item.Id < 0) item.Id = manager.GetNewItemId(); } return list.IndexOf(item); }
         public void AddRange(BarItem[] items) { foreach (var i in items) Add(i); }
+        public BarCheckItem CreateCheckItem(string caption, bool check) { var i = new BarCheckItem(manager, check) { Caption = caption }; Add(i); return i; }
+        public BarButtonItem CreateButton(string caption) { var i = new BarButtonItem(manager, caption); Add(i); return i; }
+        public BarSubItem CreateSubItem(string caption) { var i = new BarSubItem(manager, caption); Add(i); return i; }
         public void Remove(BarItem item) { list.Remove(item); }
         public bool Contains(BarItem item) => list.Contains(item);
         public int IndexOf(BarItem item) => list.IndexOf(item);

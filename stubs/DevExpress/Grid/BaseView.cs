@@ -286,7 +286,7 @@ namespace DevExpress.XtraGrid.Views.Base
                     object va = keys[k][a], vb = keys[k][b];
                     if (c.SortMode == ColumnSortMode.Custom && CustomColumnSort != null)
                     {
-                        var e = new CustomColumnSortEventArgs(c, va, vb, a, b, c.SortOrder);
+                        var e = new CustomColumnSortEventArgs(c, va, vb, a, b, c.SortOrder) { RowObject1 = list[a], RowObject2 = list[b] };
                         CustomColumnSort(this, e);
                         r = e.Handled ? e.Result : StyleFormatCondition.Cmp(va, vb);
                     }

@@ -72,6 +72,7 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumnSortInfo Add(GridColumn column, ColumnSortOrder order) { column.SortOrder = order; return new GridColumnSortInfo(column, order); }
         public void AddRange(GridColumnSortInfo[] infos) { foreach (var i in infos) Add(i); }
         public new void Clear() { view.ClearSorting(); }
+        public void ClearSorting() { view.ClearSorting(); }
         internal void Sync(IEnumerable<GridColumn> sorted) { InnerList.Clear(); foreach (var c in sorted) InnerList.Add(new GridColumnSortInfo(c, c.SortOrder)); }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress WinForms (XtraGrid view options and appearances), written from the suite's callers.
 using System;
+using System.Linq;
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Views.Grid;
 
@@ -257,9 +258,48 @@ namespace DevExpress.XtraGrid.Views.Base
     public class ColumnsLayoutOptions { public bool StoreAllOptions { get; set; } public bool StoreAppearance { get; set; } public bool StoreLayout { get; set; } = true; public bool AddNewColumns { get; set; } = true; public bool RemoveOldColumns { get; set; } = true; }
     public class ViewOptionsImageLoad { public bool AsyncLoad { get; set; } public bool CacheThumbnails { get; set; } = true; }
 
+    /// <summary>Writes and reads the colours and fonts of an appearance set, matched by appearance name.</summary>
+    internal static class AppearanceLayout
+    {
+        public static void Save(object set, System.IO.Stream stream)
+        {
+            var w = new System.IO.BinaryWriter(stream);
+            var ps = set.GetType().GetProperties().Where(p => p.PropertyType == typeof(AppearanceObject)).ToList();
+            w.Write(ps.Count);
+            var fc = new System.Drawing.FontConverter();
+            foreach (var p in ps)
+            {
+                var a = (AppearanceObject)p.GetValue(set);
+                w.Write(p.Name);
+                w.Write(a.Options.UseBackColor); w.Write(a.BackColor.ToArgb());
+                w.Write(a.Options.UseForeColor); w.Write(a.ForeColor.ToArgb());
+                w.Write(a.Options.UseFont); w.Write(a.Options.UseFont ? fc.ConvertToInvariantString(a.Font) : "");
+            }
+            w.Flush();
+        }
+        public static void Restore(object set, System.IO.Stream stream)
+        {
+            var r = new System.IO.BinaryReader(stream);
+            int n = r.ReadInt32();
+            var fc = new System.Drawing.FontConverter();
+            for (int i = 0; i < n; i++)
+            {
+                var name = r.ReadString();
+                bool ub = r.ReadBoolean(); int back = r.ReadInt32(); bool uf = r.ReadBoolean(); int fore = r.ReadInt32(); bool ufont = r.ReadBoolean(); var font = r.ReadString();
+                var a = set.GetType().GetProperty(name)?.GetValue(set) as AppearanceObject;
+                if (a == null) continue;
+                if (ub) a.BackColor = System.Drawing.Color.FromArgb(back);
+                if (uf) a.ForeColor = System.Drawing.Color.FromArgb(fore);
+                if (ufont && font.Length > 0) a.Font = (System.Drawing.Font)fc.ConvertFromInvariantString(font);
+            }
+        }
+    }
+
     /// <summary>The named appearances of a grid, card or layout view.</summary>
     public class GridViewAppearances
     {
+        public void SaveLayoutToStream(System.IO.Stream stream) => AppearanceLayout.Save(this, stream);
+        public void RestoreLayoutFromStream(System.IO.Stream stream) => AppearanceLayout.Restore(this, stream);
         public AppearanceObject Row { get; } = new AppearanceObject();
         public AppearanceObject FocusedRow { get; } = new AppearanceObject();
         public AppearanceObject FocusedCell { get; } = new AppearanceObject();

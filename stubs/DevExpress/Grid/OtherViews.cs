@@ -131,10 +131,13 @@ namespace DevExpress.XtraGrid.Views.Layout
     public class LayoutViewField : DevExpress.XtraLayout.LayoutControlItem
     {
         public LayoutViewField() { }
+        public int EditorPreferredWidth { get; set; }
         public LayoutViewColumn Column { get; internal set; }
     }
     public class LayoutViewCard : DevExpress.XtraLayout.LayoutControlGroup
     {
+        public DevExpress.Utils.GroupElementLocation HeaderButtonsLocation { get; set; }
+        public DevExpress.XtraLayout.OptionsItemText OptionsItemText { get; } = new DevExpress.XtraLayout.OptionsItemText();
         public string CustomizationFormText { get; set; }
     }
     /// <summary>A card per record; here the records are shown one per line like the grid view.</summary>

@@ -165,12 +165,12 @@ namespace DevExpress.XtraNavBar
         public NavBarItemLink SelectedLink
         {
             get => selected;
-            set { if (selected == value) return; selected = value; Invalidate(); SelectedLinkChanged?.Invoke(this, new SelectedLinkChangedEventArgs(value?.Group, value)); }
+            set { if (selected == value) return; selected = value; Invalidate(); SelectedLinkChanged?.Invoke(this, new NavBarSelectedLinkChangedEventArgs(value?.Group, value)); }
         }
         public event NavBarLinkEventHandler LinkClicked, LinkPressed;
         public event NavBarGroupEventHandler GroupExpanded, GroupCollapsed;
         public event NavBarGroupCancelEventHandler GroupExpanding, GroupCollapsing;
-        public event SelectedLinkChangedEventHandler SelectedLinkChanged;
+        public event NavBarSelectedLinkChangedEventHandler SelectedLinkChanged;
         public event CustomDrawNavBarElementEventHandler CustomDrawLink, CustomDrawGroupCaption;
         public event NavBarDragDropEventHandler NavDragDrop, NavDragOver;
         public void BeginUpdate() { SuspendLayout(); }
@@ -249,8 +249,8 @@ namespace DevExpress.XtraNavBar
             }
         }
     }
-    public class SelectedLinkChangedEventArgs : EventArgs { public SelectedLinkChangedEventArgs(NavBarGroup group, NavBarItemLink link) { Group = group; Link = link; } public NavBarGroup Group { get; } public NavBarItemLink Link { get; } }
-    public delegate void SelectedLinkChangedEventHandler(object sender, SelectedLinkChangedEventArgs e);
+    public class NavBarSelectedLinkChangedEventArgs : EventArgs { public NavBarSelectedLinkChangedEventArgs(NavBarGroup group, NavBarItemLink link) { Group = group; Link = link; } public NavBarGroup Group { get; } public NavBarItemLink Link { get; } }
+    public delegate void NavBarSelectedLinkChangedEventHandler(object sender, NavBarSelectedLinkChangedEventArgs e);
 }
 
 namespace DevExpress.XtraNavBar.ViewInfo

@@ -105,6 +105,8 @@ namespace DevExpress.XtraTreeList
     public class TreeListOptionsLayout { public bool AddNewColumns { get; set; } = true; public bool RemoveOldColumns { get; set; } = true; public bool StoreAppearance { get; set; } }
     public class TreeListAppearanceCollection
     {
+        public void SaveLayoutToStream(System.IO.Stream stream) => DevExpress.XtraGrid.Views.Base.AppearanceLayout.Save(this, stream);
+        public void RestoreLayoutFromStream(System.IO.Stream stream) => DevExpress.XtraGrid.Views.Base.AppearanceLayout.Restore(this, stream);
         public AppearanceObject Row { get; } = new AppearanceObject();
         public AppearanceObject FocusedRow { get; } = new AppearanceObject();
         public AppearanceObject FocusedCell { get; } = new AppearanceObject();
@@ -172,6 +174,42 @@ namespace DevExpress.XtraTreeList
     public class PopupMenuShowingEventArgs : EventArgs { public PopupMenuShowingEventArgs(DevExpress.Utils.Menu.DXPopupMenu menu, Point point, TreeListHitInfo hi) { Menu = menu; Point = point; HitInfo = hi; } public DevExpress.Utils.Menu.DXPopupMenu Menu { get; } public Point Point { get; } public TreeListHitInfo HitInfo { get; } public bool Allow { get; set; } = true; }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
 
+    public class CustomDrawRowEventArgs : EventArgs
+    {
+        public CustomDrawRowEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListNode node, bool focused) { Cache = cache; Bounds = bounds; Appearance = appearance; Node = node; Info = new RowInfo { IsFocused = focused, Bounds = bounds }; }
+        public GraphicsCache Cache { get; }
+        public Graphics Graphics => Cache.Graphics;
+        public Rectangle Bounds { get; }
+        public AppearanceObject Appearance { get; }
+        public TreeListNode Node { get; }
+        public RowInfo Info { get; }
+        public bool Handled { get; set; }
+        internal Action defaultDraw;
+        public void DefaultDraw() { defaultDraw?.Invoke(); Handled = true; }
+        public class RowInfo { public bool IsFocused { get; set; } public Rectangle Bounds { get; set; } }
+    }
+    public delegate void CustomDrawRowEventHandler(object sender, CustomDrawRowEventArgs e);
+    /// <summary>A drag over a tree list: the dragged node and the node under the mouse.</summary>
+    public class DXDragEventArgs
+    {
+        public DXDragEventArgs(DragEventArgs e, TreeListNode node, TreeListNode targetNode) { Args = e; Node = node; TargetNode = targetNode; }
+        public DragEventArgs Args { get; }
+        public TreeListNode Node { get; }
+        public TreeListNode TargetNode { get; }
+        public IDataObject Data => Args.Data;
+        public DragDropEffects Effect { get => Args.Effect; set => Args.Effect = value; }
+        public Point Location => new Point(Args.X, Args.Y);
+    }
+    public static class TreeListDragExtensions
+    {
+        public static DXDragEventArgs GetDXDragEventArgs(this DragEventArgs e, TreeList treeList)
+        {
+            if (e == null || treeList == null) return null;
+            var node = e.Data?.GetDataPresent(typeof(TreeListNode)) == true ? (TreeListNode)e.Data.GetData(typeof(TreeListNode)) : null;
+            var target = treeList.CalcHitInfo(treeList.PointToClient(new Point(e.X, e.Y))).Node;
+            return new DXDragEventArgs(e, node, target);
+        }
+    }
     public class TreeListHitInfo
     {
         public HitInfoType HitInfoType { get; set; }
@@ -312,6 +350,7 @@ namespace DevExpress.XtraTreeList
         public event BaseContainerValidateEditorEventHandler ValidatingEditor;
         public event InvalidValueExceptionEventHandler InvalidValueException;
         public event CustomDrawNodeCellEventHandler CustomDrawNodeCell;
+        public event CustomDrawRowEventHandler CustomDrawRow;
         public event GetCustomNodeCellEditEventHandler CustomNodeCellEdit, CustomNodeCellEditForEditing;
         public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
         public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
@@ -626,6 +665,7 @@ namespace DevExpress.XtraTreeList
             if (sel) DevExpress.XtraGrid.Views.Base.ColumnView.Merge(rowApp, n == focused ? Appearance.FocusedRow : Appearance.SelectedRow);
             var back = sel ? (rowApp.Options.UseBackColor && (n == focused ? Appearance.FocusedRow : Appearance.SelectedRow).Options.UseBackColor ? rowApp.BackColor : (tree.Focused ? SystemColors.Highlight : SystemColors.ControlLight)) : (rowApp.Options.UseBackColor ? rowApp.BackColor : tree.BackColor);
             using (var b = new SolidBrush(back)) e.Graphics.FillRectangle(b, rowRect);
+            if (CustomDrawRow != null) { var ra = new CustomDrawRowEventArgs(cache, rowRect, rowApp, n, n == focused); CustomDrawRow(this, ra); if (ra.Handled && ra.Appearance.Options.UseBackColor && ra.Appearance.BackColor.A > 0) using (var b2 = new SolidBrush(ra.Appearance.BackColor)) e.Graphics.FillRectangle(b2, rowRect); }
             int x = 0;
             foreach (var c in Columns.VisibleColumnsOrdered)
             {
