@@ -6,6 +6,7 @@
 // Usage: mono TcNgiTarget.exe [--root DIR] [--model FILE] [--bind 127.0.0.1] [--cmd-port 50101]
 //        [--evt-port 50102] [--telnet-port 23] [--ftp-port 21] [--user root] [--password PW]
 //        [--daemon-cmd-port 22034] [--daemon-evt-port 22035] (the ADX daemon, Daemon.cs; off unless given)
+//        [--commd-port 21936] (the ADXPRTS controller daemon of the driver, Commd.cs; off unless given)
 // A port of 0 leaves that service off. Signals: Out1 = Gain * Time + Offset, Time in seconds
 // since the model was started (SetExecMode Execute).
 using System;
@@ -32,6 +33,7 @@ namespace TcNgiTarget
                 ["--bind"] = "127.0.0.1", ["--cmd-port"] = "50101", ["--evt-port"] = "50102",
                 ["--telnet-port"] = "23", ["--ftp-port"] = "21", ["--user"] = "root", ["--password"] = "",
                 ["--daemon-cmd-port"] = "0", ["--daemon-evt-port"] = "0",
+                ["--commd-port"] = "0",
             };
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
@@ -53,6 +55,7 @@ namespace TcNgiTarget
             var daemon = new Daemon();
             Start(bind, opt["--daemon-evt-port"], daemon.ServeEvents);
             Start(bind, opt["--daemon-cmd-port"], daemon.ServeCommands);
+            Start(bind, opt["--commd-port"], c => Commd.Serve(c, model));
             Console.WriteLine("target ready: root " + Root);
             Console.Out.Flush();
             Thread.Sleep(Timeout.Infinite);
