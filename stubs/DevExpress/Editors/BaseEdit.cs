@@ -23,7 +23,7 @@ namespace DevExpress.XtraEditors
         static readonly ToolTip sharedTip = new ToolTip();
         public BaseControl() { LookAndFeel = new UserLookAndFeel(this); }
         public UserLookAndFeel LookAndFeel { get; }
-        public IStyleController StyleController { get; set; }
+        public object StyleController { get; set; }
         public string ToolTip { get { return toolTip; } set { toolTip = value; UpdateTip(); } }
         public string ToolTipTitle { get; set; }
         public ToolTipIconType ToolTipIconType { get; set; }

@@ -35,7 +35,6 @@ namespace DevExpress.XtraEditors.Controls
     public enum ExceptionMode { Default, DisplayError, ThrowException, NoAction, Ignore }
     public enum TextEditAutoSizeMode { Default, None }
     public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
-    public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
 
     /// <summary>A button of a ButtonEdit; a click raises the editor's ButtonClick/ButtonPressed with this button.</summary>
     public class EditorButton

@@ -175,7 +175,7 @@ namespace DevExpress.XtraEditors
         public bool AllowFocus { get { return GetStyle(ControlStyles.Selectable); } set { SetStyle(ControlStyles.Selectable, value); TabStop = value; } }
         public DefaultBoolean AllowGlyphSkinning { get; set; }
         public DefaultBoolean ShowFocusRectangle { get; set; }
-        public IStyleController StyleController { get; set; }
+        public object StyleController { get; set; }
         public string ToolTip { get { return tip?.GetToolTip(this); } set { (tip ?? (tip = new ToolTip())).SetToolTip(this, value); } }
         public SuperToolTip SuperTip { get { return superTip; } set { superTip = value; ToolTip = value?.ToolTipText; } }
         public ToolTipController ToolTipController { get { return controller; } set { controller = value; controller?.AddClientControl(this); } }
