@@ -89,7 +89,10 @@ namespace DevExpress.XtraGauges.Win.Base
         internal GaugeElement HitTest(Point pt)
         {
             if (ModelToControl == null) return null;
-            foreach (var e in Elements.Where(x => x.Renderable && x.HitTestEnabled).OrderBy(x => x.ZOrder))
+            // front to back: the reverse of the painting order
+            var order = Elements.Where(x => x.Renderable && x.HitTestEnabled).OrderByDescending(x => x.ZOrder).ToList();
+            order.Reverse();
+            foreach (var e in order)
                 if (e.CalcHitInfo(pt).IsValid) return e;
             return null;
         }
