@@ -15,7 +15,7 @@ namespace DevExpress.XtraBars
     {
         Control form;
         int initCount, lastId = -1;
-        readonly Dictionary<Control, PopupMenu> contextMenus = new Dictionary<Control, PopupMenu>();
+        readonly Dictionary<Control, PopupMenuBase> contextMenus = new Dictionary<Control, PopupMenuBase>();
         public BarManager() { Bars = new Bars(this); Items = new BarManagerItems(this); DockControls = new BarDockControls(this); }
         public BarManager(IContainer container) : this() { container?.Add(this); }
         public Bars Bars { get; }
@@ -64,18 +64,18 @@ namespace DevExpress.XtraBars
         public void RestoreLayoutFromXml(string file) { }
         public void SaveLayoutToStream(System.IO.Stream s) { }
         public void RestoreLayoutFromStream(System.IO.Stream s) { }
-        public void SetPopupContextMenu(Control control, PopupMenu menu)
+        public void SetPopupContextMenu(Control control, PopupMenuBase menu)
         {
             if (control == null) return;
             if (!contextMenus.ContainsKey(control)) control.MouseUp += Control_MouseUp;
             if (menu == null) { contextMenus.Remove(control); control.MouseUp -= Control_MouseUp; } else contextMenus[control] = menu;
         }
-        public PopupMenu GetPopupContextMenu(Control control) => control != null && contextMenus.TryGetValue(control, out var m) ? m : null;
+        public PopupMenuBase GetPopupContextMenu(Control control) => control != null && contextMenus.TryGetValue(control, out var m) ? m : null;
         void Control_MouseUp(object sender, MouseEventArgs e)
         {
             if (e.Button != MouseButtons.Right || !(sender is Control c) || !contextMenus.TryGetValue(c, out var menu)) return;
             var pos = c.PointToScreen(e.Location);
-            var a = new QueryShowPopupMenuEventArgs(menu, c, pos);
+            var a = new QueryShowPopupMenuEventArgs(menu as PopupMenu, c, pos);
             QueryShowPopupMenu?.Invoke(this, a);
             if (!a.Cancel) menu.ShowPopup(pos);
         }

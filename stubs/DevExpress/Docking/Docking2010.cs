@@ -47,6 +47,8 @@ namespace DevExpress.XtraEditors.ButtonPanel
         public virtual bool IsSeparator => false;
         public SuperToolTip SuperTip { get; set; }
         public override string ToString() => Caption ?? "";
+        public event EventHandler Click;
+        internal void RaiseClick() => Click?.Invoke(this, EventArgs.Empty);
     }
 }
 
@@ -114,6 +116,7 @@ namespace DevExpress.XtraBars.Docking2010
                 btn.Click += (s, e) =>
                 {
                     if (bb.Style == ButtonStyle.CheckButton) { bb.Checked = !bb.Checked; (bb.Checked ? ButtonChecked : ButtonUnchecked)?.Invoke(this, new ButtonEventArgs(bb)); }
+                    bb.RaiseClick();
                     ButtonClick?.Invoke(this, new ButtonEventArgs(bb));
                 };
                 flow.Controls.Add(btn);

@@ -957,7 +957,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void Dgv_HeaderClick(int columnIndex)
         {
             var c = ColumnAt(columnIndex);
-            if (c == null || !c.OptionsColumn.AllowSort || !OptionsCustomization.AllowSort) return;
+            if (c == null || c.OptionsColumn.AllowSort == DefaultBoolean.False || !OptionsCustomization.AllowSort) return;
             var next = c.SortOrder == ColumnSortOrder.Ascending ? ColumnSortOrder.Descending : ColumnSortOrder.Ascending;
             StartSorting?.Invoke(this, EventArgs.Empty);
             BeginUpdate();

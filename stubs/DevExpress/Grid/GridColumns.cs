@@ -18,11 +18,10 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowEdit { get; set; } = true;
         public bool ReadOnly { get; set; }
         public bool AllowFocus { get; set; } = true;
-        public bool AllowSort { get; set; } = true;
-        public DefaultBoolean AllowSortDefault { get; set; }
+        public DefaultBoolean AllowSort { get; set; }
         public bool AllowMove { get; set; } = true;
         public bool AllowSize { get; set; } = true;
-        public bool AllowGroup { get; set; } = true;
+        public DefaultBoolean AllowGroup { get; set; }
         public DefaultBoolean AllowMerge { get; set; }
         public bool FixedWidth { get; set; }
         public bool ShowCaption { get; set; } = true;
@@ -45,6 +44,8 @@ namespace DevExpress.XtraGrid.Columns
         public DevExpress.XtraGrid.Columns.AutoFilterCondition AutoFilterCondition { get; set; }
         public DefaultBoolean ShowEmptyDateFilter { get; set; }
         public FilterPopupMode FilterPopupMode { get; set; }
+        public DefaultBoolean ShowBlanksFilterItems { get; set; }
+        public DefaultBoolean FilterBySortField { get; set; }
     }
     public enum AutoFilterCondition { Default, Like, Equals, Contains, BeginsWith }
     public enum FilterPopupMode { Default, List, CheckedList, Date, DateSmart, DateAlt, Excel }

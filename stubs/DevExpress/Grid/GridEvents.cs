@@ -295,7 +295,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-    public enum GridHitTest { None, Row, RowCell, RowIndicator, Column, ColumnPanel, EmptyRow, GroupPanel, RowDetail, Footer, VScrollBar, HScrollBar, ColumnEdge, ColumnButton, RowPreview, FilterPanel, MasterTabPageHeader }
+    public enum GridHitTest { None, Row, RowBottom, RowCell, RowIndicator, Column, ColumnPanel, EmptyRow, GroupPanel, RowDetail, Footer, VScrollBar, HScrollBar, ColumnEdge, ColumnButton, RowPreview, FilterPanel, MasterTabPageHeader }
     public class GridHitInfo
     {
         public GridHitInfo() { RowHandle = GridControl.InvalidRowHandle; }
@@ -321,6 +321,9 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public int RowHandle { get; }
         public Rectangle Bounds { get; }
         public Rectangle CellValueRect => Bounds;
+        public Rectangle CellButtonRect { get; set; }
+        public object CellValue => Column?.View?.GetRowCellValue(RowHandle, Column);
+        public GridColumnInfoArgs ColumnInfo => new GridColumnInfoArgs(Column, Rectangle.Empty);
         public object ViewInfo => null;
         public GridRowInfo RowInfo => new GridRowInfo(RowHandle, Bounds);
     }

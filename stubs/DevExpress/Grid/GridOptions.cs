@@ -82,6 +82,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public GroupFooterShowMode GroupFooterShowMode { get; set; }
         public GroupDrawMode GroupDrawMode { get; set; }
         public bool ShowEmptyPriorityImage { get; set; }
+        public GridAnimationType AnimationType { get; set; }
         public bool ShowViewCaption { get; set; }
         public DevExpress.XtraGrid.Views.Layout.LayoutViewMode ViewMode { get; set; }
         public bool ShowCardCaption { get; set; } = true;
@@ -133,6 +134,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool ShowSaveLoadLayoutButtons { get; set; } = true;
         public bool UseAdvancedRuntimeCustomization { get; set; }
         public bool AllowMergedGroupSummaries { get; set; }
+        public DefaultBoolean AllowMergedGrouping { get; set; }
     }
     public class ViewOptionsMenu
     {
@@ -175,6 +177,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool ShowAllTableValuesInCheckedFilterPopup { get; set; } = true;
         public bool UseNewCustomFilterDialog { get; set; }
         public bool AllowFilterIncrementalSearch { get; set; } = true;
+        public bool FilterEditorUseMenuForOperandsAndOperators { get; set; } = true;
         public DefaultBoolean ShowCustomFunctions { get; set; }
         public DefaultBoolean AllowAutoFilterConditionChange { get; set; }
         public DevExpress.XtraGrid.Columns.FilterPopupMode ColumnFilterPopupMode { get; set; }
@@ -200,6 +203,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool SmartDetailHeight { get; set; }
         public DefaultBoolean ShowEmbeddedDetailIndent { get; set; }
         public bool EnableDetailToolTip { get; set; }
+        public DevExpress.XtraGrid.Views.Grid.DetailExpandButtonMode SmartDetailExpandButtonMode { get; set; }
         public DevExpress.XtraGrid.Views.Grid.DetailMode DetailMode { get; set; }
     }
     public class ViewOptionsHint

@@ -19,6 +19,7 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 namespace DevExpress.XtraGrid.Views.Grid
 {
     public enum DetailMode { Default, Classic, Embedded }
+    public enum DetailExpandButtonMode { Default, AlwaysEnabled, CheckDefaultDetail, CheckAllDetails }
     public enum EditFormShowMode { Default, Inplace, EditForm, EditFormInplace, EditFormInplaceHideCurrentRow }
 
     public class GridView : ColumnView

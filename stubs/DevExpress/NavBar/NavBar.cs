@@ -226,7 +226,9 @@ namespace DevExpress.XtraNavBar
                     bool sel = a.l == selected && LinkSelectionMode != LinkSelectionModeType.None;
                     var app = !a.l.Enabled ? Appearance.ItemDisabled : sel ? Appearance.ItemPressed : Appearance.Item;
                     if (sel) gr.FillRectangle(SystemBrushes.ControlLight, a.r);
-                    TextRenderer.DrawText(gr, a.l.Caption, F(app), new Rectangle(a.r.X + 20, a.r.Y, a.r.Width - 22, a.r.Height), app.Options.UseForeColor ? app.ForeColor : a.l.Enabled ? SystemColors.ControlText : SystemColors.GrayText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+                    var li = new NavLinkInfoArgs(a.l, a.r, new DevExpress.Utils.Drawing.GraphicsCache(gr)) { CaptionRectangle = new Rectangle(a.r.X + 20, a.r.Y, a.r.Width - 22, a.r.Height) };
+                    if (CustomDrawLink != null) { var cd = new CustomDrawNavBarElementEventArgs(li.Cache, li, a.r, app) { Caption = a.l.Caption }; CustomDrawLink(this, cd); if (cd.Handled) continue; }
+                    TextRenderer.DrawText(gr, a.l.Caption, F(app), li.CaptionRectangle, app.Options.UseForeColor ? app.ForeColor : a.l.Enabled ? SystemColors.ControlText : SystemColors.GrayText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
                 }
             }
         }
@@ -261,7 +263,17 @@ namespace DevExpress.XtraNavBar.ViewInfo
         internal NavBarViewInfo(NavBarControl owner) { this.owner = owner; }
         public void MakeGroupVisible(NavBarGroup group) { var r = owner.GroupBounds(group); if (!r.IsEmpty) owner.AutoScrollPosition = new Point(0, r.Y); }
     }
-    public class NavLinkInfoArgs { public NavLinkInfoArgs(NavBarItemLink link, Rectangle bounds) { Link = link; Bounds = bounds; } public NavBarItemLink Link { get; } public Rectangle Bounds { get; } public string Caption => Link?.Caption; }
+    public class NavLinkInfoArgs
+    {
+        public NavLinkInfoArgs(NavBarItemLink link, Rectangle bounds, DevExpress.Utils.Drawing.GraphicsCache cache) { Link = link; Bounds = bounds; CaptionRectangle = bounds; Cache = cache; }
+        public NavBarItemLink Link { get; }
+        public NavBarItem Item => Link?.Item;
+        public NavBarGroup Group => Link?.Group;
+        public Rectangle Bounds { get; }
+        public Rectangle CaptionRectangle { get; set; }
+        public DevExpress.Utils.Drawing.GraphicsCache Cache { get; }
+        public string Caption => Link?.Caption;
+    }
     public class CustomDrawNavBarElementEventArgs : EventArgs
     {
         public CustomDrawNavBarElementEventArgs(DevExpress.Utils.Drawing.GraphicsCache cache, object info, Rectangle bounds, AppearanceObject appearance) { Cache = cache; ObjectInfo = info; RealBounds = bounds; Appearance = appearance; }

@@ -30,6 +30,7 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Pressed { get; } = new AppearanceObject();
         public AppearanceObject Selected { get; } = new AppearanceObject();
         public AppearanceObject Disabled { get; } = new AppearanceObject();
+        public void Assign(TileItemAppearances source) { Normal.Assign(source.Normal); Hovered.Assign(source.Hovered); Pressed.Assign(source.Pressed); Selected.Assign(source.Selected); Disabled.Assign(source.Disabled); }
     }
     public class TileItemImageOptions
     {
@@ -78,7 +79,7 @@ namespace DevExpress.XtraEditors
         public TileItemContentAlignment ImageAlignment { get => ImageOptions.ImageAlignment; set => ImageOptions.ImageAlignment = value; }
         public TileItemImageScaleMode ImageScaleMode { get; set; }
         public Image Image { get => ImageOptions.Image; set { ImageOptions.Image = value; Changed(); } }
-        public bool AllowGlyphSkinning { get; set; }
+        public DefaultBoolean AllowGlyphSkinning { get; set; }
         public DefaultBoolean ShowItemShadow { get; set; }
         public bool Visible { get => visible; set { visible = value; Changed(); } }
         public bool Enabled { get => enabled; set { enabled = value; Changed(); } }

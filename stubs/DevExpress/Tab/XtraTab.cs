@@ -27,6 +27,13 @@ namespace DevExpress.XtraTab
         public AppearanceObject HeaderDisabled { get; } = new AppearanceObject();
         public AppearanceObject PageClient { get; } = new AppearanceObject();
     }
+    /// <summary>The appearance of a tab control, with the header appearances of its pages.</summary>
+    public class TabControlAppearance : AppearanceObject
+    {
+        public AppearanceObject Header { get; } = new AppearanceObject();
+        public AppearanceObject HeaderActive { get; } = new AppearanceObject();
+        public AppearanceObject PageClient { get; } = new AppearanceObject();
+    }
     public class XtraTabPage : TabPage
     {
         bool visible = true;
@@ -84,7 +91,7 @@ namespace DevExpress.XtraTab
         }
         public int SelectedTabPageIndex { get => TabPages.IndexOf(SelectedTabPage); set { if (value >= 0 && value < TabPages.Count) SelectedTabPage = TabPages[value]; } }
         public PageAppearance AppearancePage { get; } = new PageAppearance();
-        public PageAppearance Appearance => AppearancePage;
+        public TabControlAppearance Appearance { get; } = new TabControlAppearance();
         public TabHeaderLocation HeaderLocation { get => Alignment == TabAlignment.Bottom ? TabHeaderLocation.Bottom : Alignment == TabAlignment.Left ? TabHeaderLocation.Left : Alignment == TabAlignment.Right ? TabHeaderLocation.Right : TabHeaderLocation.Top; set => Alignment = value == TabHeaderLocation.Bottom ? TabAlignment.Bottom : value == TabHeaderLocation.Left ? TabAlignment.Left : value == TabHeaderLocation.Right ? TabAlignment.Right : TabAlignment.Top; }
         public DefaultBoolean ShowTabHeader { get; set; }
         public TabOrientation HeaderOrientation { get; set; }
@@ -223,6 +230,7 @@ namespace DevExpress.XtraTabbedMdi
     public class XtraMdiTabPage
     {
         internal XtraMdiTabPage(Form child) { MdiChild = child; }
+        public XtraMdiTabPage(XtraTabbedMdiManager manager, Form child) { MdiChild = child; }
         public Form MdiChild { get; }
         public string Text { get => MdiChild.Text; set => MdiChild.Text = value; }
         public Image Image { get; set; }

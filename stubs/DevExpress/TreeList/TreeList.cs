@@ -55,6 +55,8 @@ namespace DevExpress.XtraTreeList
         public bool ShowPreview { get; set; }
         public bool AutoCalcPreviewLineCount { get; set; }
         public bool ShowCaption { get; set; }
+        public DefaultBoolean ColumnHeaderAutoHeight { get; set; }
+        public LineStyle TreeLineStyle { get; set; }
     }
     public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
     public class TreeListOptionsBehavior
@@ -97,7 +99,7 @@ namespace DevExpress.XtraTreeList
     }
     public class TreeListOptionsCustomization { public bool AllowColumnMoving { get; set; } = true; public bool AllowColumnResizing { get; set; } = true; public bool AllowSort { get; set; } = true; public bool AllowFilter { get; set; } = true; public bool AllowQuickHideColumns { get; set; } = true; public bool AllowBandMoving { get; set; } = true; public bool AllowBandResizing { get; set; } = true; public bool AllowChangeColumnParent { get; set; } public bool ShowBandsInCustomizationForm { get; set; } = true; }
     public class TreeListOptionsMenu { public bool EnableColumnMenu { get; set; } = true; public bool EnableFooterMenu { get; set; } = true; public bool EnableNodeMenu { get; set; } = true; public bool ShowAutoFilterRowItem { get; set; } = true; public bool ShowExpandCollapseItems { get; set; } = true; }
-    public class TreeListOptionsFind { public bool AllowFindPanel { get; set; } = true; public bool AlwaysVisible { get; set; } public bool ShowCloseButton { get; set; } = true; public bool ShowClearButton { get; set; } = true; public bool ShowFindButton { get; set; } = true; public bool HighlightFindResults { get; set; } = true; public string FindNullPrompt { get; set; } public int FindDelay { get; set; } = 1000; public DevExpress.XtraEditors.FindMode FindMode { get; set; } public bool ExpandNodesOnSearch { get; set; } = true; public string FindFilterColumns { get; set; } = "*"; }
+    public class TreeListOptionsFind { public bool AllowFindPanel { get; set; } = true; public bool AlwaysVisible { get; set; } public bool ShowCloseButton { get; set; } = true; public bool ShowClearButton { get; set; } = true; public bool ShowFindButton { get; set; } = true; public bool HighlightFindResults { get; set; } = true; public string FindNullPrompt { get; set; } public int FindDelay { get; set; } = 1000; public DevExpress.XtraEditors.FindMode FindMode { get; set; } public bool ExpandNodesOnSearch { get; set; } = true; public string FindFilterColumns { get; set; } = "*"; public bool AllowIncrementalSearch { get; set; } }
     public class TreeListOptionsDragAndDrop { public DragNodesMode DragNodesMode { get; set; } public DropNodesMode DropNodesMode { get; set; } public bool AcceptOuterNodes { get; set; } public bool ExpandNodeOnDrag { get; set; } = true; public bool CanCloneNodesOnDrop { get; set; } }
     public class TreeListOptionsFilter { public FilterMode FilterMode { get; set; } public bool AllowFilterEditor { get; set; } = true; public bool AllowColumnMRUFilterList { get; set; } = true; public bool AllowMRUFilterList { get; set; } = true; public bool ShowAllValuesInFilterPopup { get; set; } }
     public class TreeListOptionsNavigation { public bool AutoMoveRowFocus { get; set; } public bool EnterMovesNextColumn { get; set; } public bool AutoFocusNewNode { get; set; } public bool UseTabKey { get; set; } = true; public bool MoveOnEdit { get; set; } = true; }

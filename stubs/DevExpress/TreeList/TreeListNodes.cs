@@ -240,7 +240,12 @@ namespace DevExpress.XtraTreeList.Columns
 }
 namespace DevExpress.XtraTreeList.ViewInfo
 {
-    public class TreeListCellToolTipInfo { public object Node { get; set; } public object Column { get; set; } public string Text { get; set; } }
+    public class TreeListCellToolTipInfo : DevExpress.Utils.ToolTipControlInfo
+    {
+        public TreeListCellToolTipInfo(DevExpress.XtraTreeList.Nodes.TreeListNode node, DevExpress.XtraTreeList.Columns.TreeListColumn column, object obj) : base(obj, "") { Node = node; Column = column; }
+        public DevExpress.XtraTreeList.Nodes.TreeListNode Node { get; }
+        public DevExpress.XtraTreeList.Columns.TreeListColumn Column { get; }
+    }
 }
 namespace DevExpress.XtraTreeList.Data { internal static class NamespaceAnchor { } }
 namespace DevExpress.XtraTreeList.Handler { internal static class NamespaceAnchor { } }
