@@ -152,6 +152,8 @@ namespace DevExpress.XtraEditors
                 if (a.ExceptionMode == ExceptionMode.NoAction || a.ExceptionMode == ExceptionMode.Ignore) e.Cancel = a.ExceptionMode == ExceptionMode.NoAction;
             }
         }
+        /// <summary>Focuses the hosted control.</summary>
+        public new bool Focus() { return Inner != null && Inner.CanFocus ? Inner.Focus() : base.Focus(); }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); if (Inner != null && Inner.CanFocus) Inner.Focus(); }
         protected override void OnBackColorChanged(EventArgs e) { base.OnBackColorChanged(e); if (Inner != null && BackColor.A == 255) Inner.BackColor = BackColor; }
         protected override void OnEnabledChanged(EventArgs e) { base.OnEnabledChanged(e); }
