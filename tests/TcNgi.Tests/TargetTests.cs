@@ -79,6 +79,20 @@ namespace TcNgi.Tests
             Assert.Equal(Status.Success, model.SetExecMode(ExecMode.Execute));
             Assert.True(started.Wait(5000));
             Assert.Equal(ExecMode.Execute, model.GetExecMode());
+
+            // A parameter change reaches the other clients, not the one that made it.
+            ClientController other = target.Connect();
+            other.Type = ClientController.ClientType.VCRADX;
+            var heard = new List<string>();
+            var otherHeard = new ManualResetEventSlim();
+            new ModelAccessClient(other).ModelParameterUpdatedEventHandler += (index, data) => { lock (heard) heard.Add("other " + index[0] + "=" + BitConverter.ToDouble(data, 0)); otherHeard.Set(); };
+            model.ModelParameterUpdatedEventHandler += (index, data) => { lock (heard) heard.Add("self"); };
+            Thread.Sleep(200);      // registrations travel on the event socket
+            model.SetModelParam(new[] { 2 }, BitConverter.GetBytes(4.0));
+            Assert.True(otherHeard.Wait(5000));
+            Thread.Sleep(200);
+            lock (heard) Assert.Equal(new[] { "other 2=4" }, heard);
+            other.DisConnect();
             client.DisConnect();
         }
 
