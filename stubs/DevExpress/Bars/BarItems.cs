@@ -358,15 +358,16 @@ namespace DevExpress.XtraBars
         public int EditWidth { get; set; } = -1;
         public int EditHeight { get; set; } = -1;
         public bool AutoFillWidth { get; set; }
-        public event EventHandler EditValueChanged, ShownEditor, HiddenEditor;
+        public event EventHandler EditValueChanged;
+        public event ItemClickEventHandler ShownEditor, HiddenEditor;
         internal override ToolStripItem CreatePart(BarItemLink link, bool inMenu)
         {
             var ed = (edit ?? new RepositoryItemTextEdit()).CreateEditor();
             ed.EditValue = editValue;
             ed.Width = EditWidth > 0 ? EditWidth : 100;
             ed.EditValueChanged += (s, e) => EditValue = ed.EditValue;
-            ed.Enter += (s, e) => ShownEditor?.Invoke(this, EventArgs.Empty);
-            ed.Leave += (s, e) => HiddenEditor?.Invoke(this, EventArgs.Empty);
+            ed.Enter += (s, e) => ShownEditor?.Invoke(this, new ItemClickEventArgs(this, link));
+            ed.Leave += (s, e) => HiddenEditor?.Invoke(this, new ItemClickEventArgs(this, link));
             return new ToolStripControlHost(ed) { AutoSize = false, Width = ed.Width, Height = ed.Height };
         }
         internal override void ApplyTo(ToolStripItem t, BarItemLink link)

@@ -262,6 +262,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public class GridGroupSummaryItemCollection : List<GridGroupSummaryItem>
     {
         public void AddRange(GridGroupSummaryItem[] items) { base.AddRange(items); }
+        public GridGroupSummaryItem Add(SummaryItemType type, string fieldName) => Add(type, fieldName, null, "");
         public GridGroupSummaryItem Add(SummaryItemType type, string fieldName, GridColumn showIn, string format) { var i = new GridGroupSummaryItem { SummaryType = type, FieldName = fieldName, ShowInGroupColumnFooter = showIn, DisplayFormat = format }; Add(i); return i; }
     }
     public class CustomMasterRowEventArgs : EventArgs

@@ -71,6 +71,8 @@ namespace DevExpress.XtraTreeList.Nodes
         public string GetDisplayText(int columnIndex) => TreeList != null && columnIndex >= 0 && columnIndex < TreeList.Columns.Count ? GetDisplayText(TreeList.Columns[columnIndex]) : "";
         public void Expand() => Expanded = true;
         public void Collapse() => Expanded = false;
+        public void Expand(bool recursive) { if (recursive) ExpandAll(); else Expand(); }
+        public void Collapse(bool recursive) { if (recursive) CollapseAll(); else Collapse(); }
         public void ExpandAll() { Expanded = true; foreach (var n in Nodes) n.ExpandAll(); }
         public void CollapseAll() { foreach (var n in Nodes) n.CollapseAll(); Expanded = false; }
         public void Remove() => owner?.Remove(this);
