@@ -20,20 +20,26 @@ namespace TcNgi.Tests
         public const int TelnetPort = 2323, FtpPort = 2121;
         public const string Password = "ROOT_PASSWORD_PLACEHOLDER";
         public readonly string Root = Path.Combine(Path.GetTempPath(), "tcngi-target-" + Guid.NewGuid().ToString("N"));
-        private Process process;
+        private readonly Process process;
 
         public TargetFixture()
         {
+            process = Start($"--root \"{Root}\" --telnet-port {TelnetPort} --ftp-port {FtpPort} --password {Password}");
+        }
+
+        /// <summary>
+        /// Starts out/TcNgiTarget.exe. Its ports are fixed by the clients: while another test run
+        /// holds one, the stand-in cannot listen and ends at once, so it is started again until it can.
+        /// </summary>
+        public static Process Start(string arguments)
+        {
             string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../out/TcNgiTarget.exe"));
-            var psi = new ProcessStartInfo("mono", $"\"{exe}\" --root \"{Root}\" --telnet-port {TelnetPort} --ftp-port {FtpPort} --password {Password}")
-            { UseShellExecute = false, RedirectStandardOutput = true };
-            // The command/event ports are fixed by the clients: while another test run holds them
-            // the stand-in cannot listen and ends at once, so it is started again until it can.
+            var psi = new ProcessStartInfo("mono", $"\"{exe}\" {arguments}") { UseShellExecute = false, RedirectStandardOutput = true };
             for (int i = 0; ; i++)
             {
-                process = Process.Start(psi);
+                Process process = Process.Start(psi);
                 string line = process.StandardOutput.ReadLine();
-                if (line != null && line.StartsWith("target ready")) break;
+                if (line != null && line.StartsWith("target ready")) return process;
                 process.WaitForExit();
                 Assert.True(i < 120, "target stand-in did not start");
                 Thread.Sleep(1000);
@@ -164,7 +170,7 @@ namespace TcNgi.Tests
             ftp.Disconnect();
             Assert.False(new FileTransfer().Connect("127.0.0.1:1", true));
         }
-    
+
         [Fact]
         public void TargetDeletesTheIoConfigurationOfARemoteTarget()
         {
@@ -176,12 +182,8 @@ namespace TcNgi.Tests
             File.WriteAllText(Path.Combine(root, "home/and/tmp/tcngiinfo"), "SystemType,AD5435\r\nDataLog,1\r\nIOCfg,1\r\n");
             foreach (string f in new[] { "iocfg.tar.gz", "iocfg.tar.gz.md5", "candbcfg.bin", "model.o" })
                 File.WriteAllText(Path.Combine(root, "home/and/rtmodule", f), f);
-            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../out/TcNgiTarget.exe"));
-            var psi = new ProcessStartInfo("mono", $"\"{exe}\" --root \"{root}\" --bind 127.0.0.2 --telnet-port 0 --ftp-port 21")
-            { UseShellExecute = false, RedirectStandardOutput = true };
-            using (Process remote = Process.Start(psi))
+            using (Process remote = TargetFixture.Start($"--root \"{root}\" --bind 127.0.0.2 --telnet-port 0 --ftp-port 21"))
             {
-                Assert.StartsWith("target ready", remote.StandardOutput.ReadLine());
                 try
                 {
                     bool flag = false;
