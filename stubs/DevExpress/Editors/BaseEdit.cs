@@ -235,7 +235,8 @@ namespace DevExpress.XtraEditors
         public TextEdit() { }
         protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemTextEdit(); }
         public new RepositoryItemTextEdit Properties { get { return (RepositoryItemTextEdit)base.Properties; } }
-        protected override Control CreateInner() { return CreateTextPart(); }
+        protected override Control CreateInner() { return textPart = HookMenu(CreateTextPart()); }
+        Control textPart;
         /// <summary>The control that shows and takes the text.</summary>
         protected virtual Control CreateTextPart()
         {
@@ -246,7 +247,44 @@ namespace DevExpress.XtraEditors
             return box;
         }
         public TextBoxMaskBox MaskBox { get { return box; } }
-        protected Control TextPart { get { return (Control)box ?? Inner; } }
+        protected Control TextPart { get { return textPart ?? Inner; } }
+        protected void SetTextPart(Control c) { textPart = HookMenu(c); }
+
+        // ---- context menu: standard text commands plus what BeforeShowMenu handlers add (kept between openings) ----
+        DevExpress.Utils.Menu.DXPopupMenu menu;
+        Control HookMenu(Control c)
+        {
+            if (c is TextBoxBase || c is ComboBox)
+            {
+                c.ContextMenu = new ContextMenu();
+                c.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) ShowTextMenu(c, e.Location); };
+            }
+            return c;
+        }
+        void ShowTextMenu(Control c, Point location)
+        {
+            if (menu == null)
+            {
+                menu = new DevExpress.Utils.Menu.DXPopupMenu();
+                menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Undo", (s, e) => Undo()) { Tag = "Undo" });
+                menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Cut", (s, e) => Cut()) { Tag = "Cut", BeginGroup = true });
+                menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Copy", (s, e) => Copy()) { Tag = "Copy" });
+                menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Paste", (s, e) => Paste()) { Tag = "Paste" });
+                menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Delete", (s, e) => SelectedText = "") { Tag = "Delete" });
+                menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Select All", (s, e) => SelectAll()) { Tag = "SelectAll", BeginGroup = true });
+            }
+            bool editable = !Properties.ReadOnly && (!(Properties is RepositoryItemButtonEdit b) || b.TextEditStyle == TextEditStyles.Standard);
+            foreach (var it in menu.Items)
+                switch (it.Tag as string)
+                {
+                    case "Undo": case "Paste": it.Enabled = editable; break;
+                    case "Cut": case "Delete": it.Enabled = editable && SelectionLength > 0; break;
+                    case "Copy": it.Enabled = SelectionLength > 0; break;
+                }
+            var a = new BeforeShowMenuEventArgs(menu, location);
+            Properties.RaiseBeforeShowMenu(this, a);
+            menu.ShowPopup(c, location);
+        }
 
         protected virtual string PartText
         {
@@ -318,16 +356,17 @@ namespace DevExpress.XtraEditors
             }
         }
         public override string Text { get { return PartText; } set { EditValue = value; } }
-        public int SelectionStart { get { return box != null ? box.SelectionStart : 0; } set { if (box != null) box.SelectionStart = value; } }
-        public int SelectionLength { get { return box != null ? box.SelectionLength : 0; } set { if (box != null) box.SelectionLength = value; } }
-        public string SelectedText { get { return box != null ? box.SelectedText : ""; } set { if (box != null) box.SelectedText = value; } }
-        public override void SelectAll() { box?.SelectAll(); }
+        ComboBox PartCombo { get { return TextPart as ComboBox; } }
+        public int SelectionStart { get { return box != null ? box.SelectionStart : PartCombo?.SelectionStart ?? 0; } set { if (box != null) box.SelectionStart = value; else if (PartCombo != null) PartCombo.SelectionStart = value; } }
+        public int SelectionLength { get { return box != null ? box.SelectionLength : PartCombo?.SelectionLength ?? 0; } set { if (box != null) box.SelectionLength = value; else if (PartCombo != null) PartCombo.SelectionLength = value; } }
+        public string SelectedText { get { return box != null ? box.SelectedText : PartCombo?.SelectedText ?? ""; } set { if (box != null) box.SelectedText = value; else if (PartCombo != null) PartCombo.SelectedText = value; } }
+        public override void SelectAll() { if (box != null) box.SelectAll(); else PartCombo?.SelectAll(); }
         public override void DeselectAll() { box?.DeselectAll(); }
         public void Select(int start, int length) { box?.Select(start, length); }
         public void ScrollToCaret() { box?.ScrollToCaret(); }
-        public void Copy() { box?.Copy(); }
-        public void Cut() { box?.Cut(); }
-        public void Paste() { box?.Paste(); }
+        public void Copy() { if (box != null) box.Copy(); else if (SelectionLength > 0) Clipboard.SetText(SelectedText); }
+        public void Cut() { if (box != null) box.Cut(); else if (SelectionLength > 0) { Clipboard.SetText(SelectedText); SelectedText = ""; } }
+        public void Paste() { if (box != null) box.Paste(); else if (Clipboard.ContainsText()) SelectedText = Clipboard.GetText(); }
         public void Undo() { box?.Undo(); }
         public void AppendText(string text) { EditValue = PartText + text; }
         public new event EventHandler TextChanged { add { base.TextChanged += value; } remove { base.TextChanged -= value; } }
@@ -360,6 +399,7 @@ namespace DevExpress.XtraEditors
         {
             host = new Panel();
             var part = CreateTextPart();
+            SetTextPart(part);
             part.Dock = DockStyle.Fill;
             buttonBar = new Panel { Dock = DockStyle.Right, Width = 0 };
             host.Controls.Add(part);
@@ -377,11 +417,12 @@ namespace DevExpress.XtraEditors
             foreach (var b in shown) b.Dispose();
             shown.Clear();
             buttonBar.Controls.Clear();
-            int w = 0;
+            int w = 0; bool combo = false;
             for (int i = p.Buttons.Count - 1; i >= 0; i--)
             {
                 var eb = p.Buttons[i];
                 if (!eb.Visible || IsBuiltInButton(eb)) continue;
+                if (eb.Kind == ButtonPredefines.Combo) { if (combo) continue; combo = true; }  // the item's own drop button and the designer's are one
                 var img = eb.Image ?? eb.ImageOptions.Image;
                 var btn = new Button { Text = img == null ? eb.DisplayText : "", Image = img, Dock = DockStyle.Right, Enabled = eb.Enabled && p.Enabled, FlatStyle = FlatStyle.System, TabStop = false, Tag = eb };
                 int bw = eb.Width > 0 ? eb.Width : Math.Max(18, TextRenderer.MeasureText(btn.Text, Font).Width + 8);

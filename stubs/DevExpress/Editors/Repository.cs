@@ -129,7 +129,7 @@ namespace DevExpress.XtraEditors.Repository
         public TextEditAutoSizeMode AutoSizeInLayoutControl { get; set; }
         
         public event BeforeShowMenuEventHandler BeforeShowMenu;
-        internal void RaiseBeforeShowMenu(object sender, BeforeShowMenuEventArgs e) { BeforeShowMenu?.Invoke(sender, e); }
+        protected internal void RaiseBeforeShowMenu(object sender, BeforeShowMenuEventArgs e) { BeforeShowMenu?.Invoke(sender, e); }
         public override void Assign(RepositoryItem item)
         {
             base.Assign(item);
