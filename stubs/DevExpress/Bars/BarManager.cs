@@ -171,7 +171,7 @@ namespace DevExpress.XtraBars
         internal BarDockControls(BarManager manager) { this.manager = manager; }
         public BarDockControl this[int index] => (BarDockControl)List[index];
         public BarDockControl this[BarDockStyle side] => manager.DockControlFor(side, false);
-        public int Add(BarDockControl dc) { if (List.Contains(dc)) return List.IndexOf(dc); dc.Manager = manager; return List.Add(dc); }
+        public int Add(BarDockControl dc) { if (List.Contains(dc)) return List.IndexOf(dc); int i = List.Add(dc); dc.Manager = manager; return i; }
         public void AddRange(BarDockControl[] dcs) { foreach (var d in dcs) Add(d); }
         public bool Contains(BarDockControl dc) => List.Contains(dc);
     }

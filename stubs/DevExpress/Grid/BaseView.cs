@@ -506,7 +506,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (list is IBindingList bl && bl.AllowNew) item = bl.AddNew();
                 else
                 {
-                    var t = ListBindingHelper.GetListItemType(list);
+                    var t = DataListHelper.ItemType(list) ?? typeof(object);
                     item = Activator.CreateInstance(t);
                     list.Add(item);
                 }

@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
@@ -84,17 +85,9 @@ namespace DevExpress.XtraGrid
         internal IList ResolveList()
         {
             if (dataSource == null) return null;
-            try { return ListBindingHelper.GetList(dataSource, string.IsNullOrEmpty(dataMember) ? null : dataMember) as IList; }
-            catch (ArgumentException) { return ListBindingHelper.GetList(dataSource) as IList; }
+            return DataListHelper.List(dataSource, dataMember);
         }
-        internal PropertyDescriptorCollection ResolveProperties(IList list)
-        {
-            if (dataSource != null)
-            {
-                try { return ListBindingHelper.GetListItemProperties(dataSource, string.IsNullOrEmpty(dataMember) ? null : dataMember, null); } catch (ArgumentException) { }
-            }
-            return list == null ? PropertyDescriptorCollection.Empty : ListBindingHelper.GetListItemProperties(list);
-        }
+        internal PropertyDescriptorCollection ResolveProperties(IList list) => DataListHelper.Properties(list);
         protected override void Dispose(bool disposing)
         {
             if (disposing) mainView?.DetachList();
@@ -113,6 +106,38 @@ namespace DevExpress.XtraGrid
         public DevExpress.XtraEditors.NavigatorButtonsTextLocation TextLocation { get; set; }
         public DevExpress.Utils.ToolTipIconType ToolTipIconType { get; set; }
         public string TextStringFormat { get; set; }
+    }
+
+    /// <summary>The item properties of a bound list (Mono lacks some ListBindingHelper overloads).</summary>
+    internal static class DataListHelper
+    {
+        public static PropertyDescriptorCollection Properties(IList list)
+        {
+            if (list == null) return PropertyDescriptorCollection.Empty;
+            if (list is ITypedList tl) return tl.GetItemProperties(null);
+            var t = ItemType(list);
+            if (t != null && t != typeof(object)) return TypeDescriptor.GetProperties(t);
+            return list.Count > 0 && list[0] != null ? TypeDescriptor.GetProperties(list[0]) : PropertyDescriptorCollection.Empty;
+        }
+        public static Type ItemType(IList list)
+        {
+            foreach (var i in list.GetType().GetInterfaces())
+                if (i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IList<>)) return i.GetGenericArguments()[0];
+            if (list.GetType().IsArray) return list.GetType().GetElementType();
+            var idx = list.GetType().GetProperty("Item", new[] { typeof(int) });
+            return idx?.PropertyType;
+        }
+        public static IList List(object dataSource, string member)
+        {
+            if (dataSource == null) return null;
+            object ds = dataSource is IListSource ls ? ls.GetList() : dataSource;
+            if (!string.IsNullOrEmpty(member))
+            {
+                if (dataSource is DataSet set && set.Tables.Contains(member)) return ((IListSource)set.Tables[member]).GetList();
+                if (ds is ITypedList typed) { var pd = typed.GetItemProperties(null).Find(member, true); var l = ds as IList; if (pd != null && l != null && l.Count > 0) return pd.GetValue(l[0]) as IList; }
+            }
+            return ds as IList;
+        }
     }
 
     public class ViewRepositoryCollection : CollectionBase

@@ -386,8 +386,8 @@ namespace DevExpress.XtraTreeList
         public void RefreshDataSource()
         {
             if (list is IBindingList obl) obl.ListChanged -= List_ListChanged;
-            list = dataSource == null ? null : ListBindingHelper.GetList(dataSource, string.IsNullOrEmpty(DataMember) ? null : DataMember) as IList;
-            props = list == null ? PropertyDescriptorCollection.Empty : ListBindingHelper.GetListItemProperties(list);
+            list = DevExpress.XtraGrid.DataListHelper.List(dataSource, DataMember);
+            props = DevExpress.XtraGrid.DataListHelper.Properties(list);
             if (list is IBindingList bl) bl.ListChanged += List_ListChanged;
             if (list == null) return;
             if (Columns.Count == 0 && OptionsBehavior.AutoPopulateColumns) PopulateColumns();

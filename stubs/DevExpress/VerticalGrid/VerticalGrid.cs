@@ -105,8 +105,8 @@ namespace DevExpress.XtraVerticalGrid
         public object DataSource { get => dataSource; set { dataSource = value; RefreshDataSource(); } }
         public void RefreshDataSource()
         {
-            list = dataSource == null ? null : ListBindingHelper.GetList(dataSource, string.IsNullOrEmpty(DataMember) ? null : DataMember) as IList;
-            props = list == null ? PropertyDescriptorCollection.Empty : ListBindingHelper.GetListItemProperties(list);
+            list = DevExpress.XtraGrid.DataListHelper.List(dataSource, DataMember);
+            props = DevExpress.XtraGrid.DataListHelper.Properties(list);
             if (Rows.Count == 0 && list != null) RetrieveFields();
             Sync();
         }
