@@ -136,6 +136,18 @@ namespace DevExpress.XtraEditors
         protected override void OnPaint(PaintEventArgs e)
         {
             if (LineVisible && string.IsNullOrEmpty(Text)) { using (var p = new Pen(SystemColors.ControlDark)) e.Graphics.DrawLine(p, 0, Height / 2, Width, Height / 2); return; }
+            if (AllowHtmlString && (Text ?? "").IndexOf('<') >= 0)
+            {
+                // the text's markup tags are dropped, line breaks kept
+                string t = System.Text.RegularExpressions.Regex.Replace(Text, @"<\s*br\s*/?\s*>", "\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                t = System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(t, "<[^>]*>", ""));
+                var flags = TextFormatFlags.WordBreak;
+                int col = ((int)Math.Log((int)TextAlign, 2)) % 4, row = ((int)Math.Log((int)TextAlign, 2)) / 4;
+                flags |= col == 1 ? TextFormatFlags.HorizontalCenter : col == 2 ? TextFormatFlags.Right : TextFormatFlags.Left;
+                flags |= row == 1 ? TextFormatFlags.VerticalCenter : row == 2 ? TextFormatFlags.Bottom : TextFormatFlags.Top;
+                TextRenderer.DrawText(e.Graphics, t, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText, flags);
+                return;
+            }
             base.OnPaint(e);
         }
     }
@@ -168,7 +180,11 @@ namespace DevExpress.XtraEditors
         public AppearanceObject AppearancePressed { get; } = new AppearanceObject();
         public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
         public SimpleButtonImageOptions ImageOptions { get; } = new SimpleButtonImageOptions();
-        public new Image Image { get { return ImageOptions.Image; } set { ImageOptions.Image = value; } }
+        public new virtual Image Image { get { return ImageOptions.Image; } set { ImageOptions.Image = value; } }
+        public DefaultBoolean AllowHtmlDraw { get; set; }
+        public bool ShowToolTips { get; set; } = true;
+        /// <summary>Lays the button out again after its settings changed.</summary>
+        public void LayoutChanged() { ApplyAppearance(); ApplyImage(); PerformLayout(); Invalidate(); }
         public ImageLocation ImageLocation { get { return ImageOptions.Location; } set { ImageOptions.Location = value; } }
         public new int ImageIndex { get { return ImageOptions.ImageIndex; } set { ImageOptions.ImageIndex = value; ApplyImage(); } }
         public new object ImageList { get { return ImageOptions.Images; } set { ImageOptions.Images = value; ApplyImage(); } }
@@ -225,7 +241,7 @@ namespace DevExpress.XtraEditors
         public CheckButton(bool check) { isChecked = check; }
         public int GroupIndex { get; set; } = -1;
         public bool AllowAllUnchecked { get; set; }
-        public bool Checked
+        public virtual bool Checked
         {
             get { return isChecked; }
             set

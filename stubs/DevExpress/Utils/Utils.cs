@@ -76,6 +76,11 @@ namespace DevExpress.Utils
 
     public class HideException : Exception { }
 
+    public static class MouseButtonsExtensions
+    {
+        public static bool IsLeft(this MouseButtons buttons) { return (buttons & MouseButtons.Left) != 0; }
+    }
+
     public class ImageOptions
     {
         public Image Image { get; set; }
