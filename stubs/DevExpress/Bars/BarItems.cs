@@ -276,7 +276,7 @@ namespace DevExpress.XtraBars
         public Font Font { get => Appearance.Font; set => Appearance.Font = value; }
         internal override ToolStripItem CreatePart(BarItemLink link, bool inMenu)
         {
-            var l = new ToolStripLabel();
+            var l = new ToolStripStatusLabel();
             l.Click += (s, e) => OnClick(link);
             return l;
         }

@@ -351,6 +351,7 @@ namespace DevExpress.XtraBars
             BeforePopup?.Invoke(this, a);
             if (a.Cancel) return;
             HidePopup();
+            shown?.Dispose();
             shown = new ContextMenuStrip();
             Fill(shown);
             var m = shown;

@@ -44,7 +44,7 @@ namespace DevExpress.XtraBars.Docking
         DockManager manager;
         readonly Label caption = new Label { Dock = System.Windows.Forms.DockStyle.Top, Height = 20, TextAlign = ContentAlignment.MiddleLeft, BackColor = SystemColors.ActiveCaption, ForeColor = SystemColors.ActiveCaptionText, Padding = new Padding(4, 0, 0, 0) };
         readonly Button close = new Button { Text = "x", FlatStyle = FlatStyle.Flat, Dock = System.Windows.Forms.DockStyle.Right, Width = 20 };
-        public DockPanel() : this(true, DockingStyle.Left, null) { }
+        public DockPanel() : this(false, DockingStyle.Left, null) { }
         public DockPanel(bool createControlContainer, DockingStyle dock, DockManager dockManager)
         {
             close.FlatAppearance.BorderSize = 0;
