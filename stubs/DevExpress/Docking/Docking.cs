@@ -154,12 +154,71 @@ namespace DevExpress.XtraBars.Docking
         public void BeginUpdate() { }
         public void EndUpdate() { }
         public void ForceInitialize() { EndInit(); }
-        public void SaveLayoutToXml(string file) { }
-        public void RestoreLayoutFromXml(string file) { }
-        public void SaveLayoutToStream(System.IO.Stream s) { }
-        public void RestoreLayoutFromStream(System.IO.Stream s) { }
-        public void SaveToXml(string file) { }
-        public void RestoreFromXml(string file) { }
+        // Layout XML: <XtraSerializer><property name="Panels"><property name="ItemN"> with child properties
+        // ID, Name, Text, Dock, Bounds ("X=..@Y=..@Width=..@Height=..") and Visibility, one element a panel.
+        public void SaveLayoutToXml(string file) { using (var s = System.IO.File.Create(file)) SaveLayoutToStream(s); }
+        public void RestoreLayoutFromXml(string file) { using (var s = System.IO.File.OpenRead(file)) RestoreLayoutFromStream(s); }
+        public void SaveToXml(string file) => SaveLayoutToXml(file);
+        public void RestoreFromXml(string file) => RestoreLayoutFromXml(file);
+        public void SaveLayoutToStream(System.IO.Stream stream)
+        {
+            var doc = new System.Xml.XmlDocument();
+            var root = doc.AppendChild(doc.CreateElement("XtraSerializer"));
+            ((System.Xml.XmlElement)root).SetAttribute("version", "1.0");
+            ((System.Xml.XmlElement)root).SetAttribute("application", "DockManager");
+            var panels = (System.Xml.XmlElement)root.AppendChild(doc.CreateElement("property"));
+            panels.SetAttribute("name", "Panels");
+            int i = 0;
+            foreach (var p in RootPanels)
+            {
+                var item = (System.Xml.XmlElement)panels.AppendChild(doc.CreateElement("property"));
+                item.SetAttribute("name", "Item" + (++i));
+                void Prop(string n, string v) { var e = (System.Xml.XmlElement)item.AppendChild(doc.CreateElement("property")); e.SetAttribute("name", n); e.InnerText = v; }
+                Prop("ID", p.ID.ToString());
+                Prop("Name", p.Name);
+                Prop("Text", p.Text);
+                Prop("Dock", p.Dock.ToString());
+                Prop("Bounds", $"X={p.Left}@Y={p.Top}@Width={p.Width}@Height={p.Height}");
+                Prop("Visibility", p.Visibility.ToString());
+            }
+            panels.SetAttribute("value", i.ToString());
+            doc.Save(stream);
+        }
+        public void RestoreLayoutFromStream(System.IO.Stream stream)
+        {
+            var doc = new System.Xml.XmlDocument();
+            doc.Load(stream);
+            var panels = doc.SelectSingleNode("//XtraSerializer/property[@name='Panels']") ?? doc.SelectSingleNode("//property[@name='Panels']");
+            if (panels == null) return;
+            foreach (System.Xml.XmlNode item in panels.SelectNodes("property"))
+            {
+                string Get(string n) => item.SelectSingleNode($"property[@name='{n}']")?.InnerText;
+                if (!Guid.TryParse(Get("ID") ?? "", out var id)) continue;
+                var dock = Enum.TryParse<DockingStyle>(Get("Dock") ?? "", out var d) ? d : DockingStyle.Float;
+                var p = Panels[id];
+                if (p == null)
+                {
+                    p = CreateDockPanel(dock, true);
+                    p.DockManager = this;
+                    p.ID = id;
+                    RootPanels.Add(p);
+                    Attach(p);
+                    RegisterDockPanel?.Invoke(this, new DockPanelEventArgs(p));
+                }
+                p.Dock = dock;
+                if (Get("Name") != null) p.Name = Get("Name");
+                if (Get("Text") != null) p.Text = Get("Text");
+                var b = Get("Bounds");
+                if (b != null)
+                {
+                    int Num(string key) { int k = b.IndexOf(key + "=", StringComparison.Ordinal); if (k < 0) return -1; k += key.Length + 1; int e = b.IndexOf('@', k); return int.TryParse(e < 0 ? b.Substring(k) : b.Substring(k, e - k), out var v) ? v : -1; }
+                    int x = Num("X"), y = Num("Y"), w = Num("Width"), h = Num("Height");
+                    if (w > 0 && h > 0) { p.Size = new Size(w, h); p.OriginalSize = p.Size; }
+                    if (x >= 0 && y >= 0 && dock == DockingStyle.Float) p.Location = new Point(x, y);
+                }
+                if (Enum.TryParse<DockVisibility>(Get("Visibility") ?? "", out var vis)) p.Visibility = vis;
+            }
+        }
         protected virtual DockPanel CreateDockPanel(DockingStyle dock, bool createControlContainer) => new DockPanel(createControlContainer, dock, this);
         internal DockPanel CreatePanel(DockingStyle dock, bool cc) => CreateDockPanel(dock, cc);
         public DockPanel AddPanel(DockingStyle dock)
