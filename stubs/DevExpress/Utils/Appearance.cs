@@ -148,7 +148,7 @@ namespace DevExpress.Utils
             if (c == null) return;
             if (font != null) c.Font = font;
             if (!foreColor.IsEmpty) c.ForeColor = foreColor;
-            if (!backColor.IsEmpty && backColor.A == 255) c.BackColor = backColor;
+            if (!backColor.IsEmpty) { try { c.BackColor = backColor; } catch (ArgumentException) { /* the control takes no transparent colour */ } }
         }
     }
 
