@@ -59,6 +59,31 @@ namespace DevExpress.XtraGrid
         public event KeyEventHandler ProcessGridKey;
         public event ViewOperationEventHandler ViewRegistered, ViewRemoved;
         internal void RaiseProcessGridKey(KeyEventArgs e) => ProcessGridKey?.Invoke(this, e);
+        public override bool AllowDrop { get => base.AllowDrop; set { base.AllowDrop = value; Grid.AllowDrop = value; } }
+        // the cell grid covers the control: its input is the control's input
+        internal void Forward(int kind, EventArgs e)
+        {
+            switch (kind)
+            {
+                case 0: OnMouseDown((MouseEventArgs)e); break;
+                case 1: OnMouseUp((MouseEventArgs)e); break;
+                case 2: OnMouseMove((MouseEventArgs)e); break;
+                case 3: OnClick(e); break;
+                case 4: OnDoubleClick(e); break;
+                case 5: OnKeyDown((KeyEventArgs)e); break;
+                case 6: OnKeyUp((KeyEventArgs)e); break;
+                case 7: OnKeyPress((KeyPressEventArgs)e); break;
+                case 8: OnDragEnter((DragEventArgs)e); break;
+                case 9: OnDragOver((DragEventArgs)e); break;
+                case 10: OnDragDrop((DragEventArgs)e); break;
+                case 11: OnDragLeave(e); break;
+                case 12: OnMouseClick((MouseEventArgs)e); break;
+                case 13: OnMouseDoubleClick((MouseEventArgs)e); break;
+                case 14: OnMouseWheel((MouseEventArgs)e); break;
+                case 15: OnGiveFeedback((GiveFeedbackEventArgs)e); break;
+                case 16: OnQueryContinueDrag((QueryContinueDragEventArgs)e); break;
+            }
+        }
         public bool ShowOnlyPredefinedDetails { get; set; }
         public bool UseDisabledStatePainter { get; set; } = true;
         public object MenuManager { get; set; }
@@ -213,14 +238,23 @@ namespace DevExpress.XtraGrid
             if (v != null && e.Button == MouseButtons.Right) v.Dgv_RightDown(e);
             base.OnMouseDown(e);
             v?.RaiseMouse(0, e);
+            Owner.Forward(0, e);
         }
-        protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); View?.RaiseMouse(1, e); if (e.Button == MouseButtons.Right) View?.Dgv_ShowPopupMenu(e); }
-        protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); View?.RaiseMouse(2, e); }
-        protected override void OnClick(EventArgs e) { base.OnClick(e); View?.RaiseClick(false, e); }
-        protected override void OnDoubleClick(EventArgs e) { base.OnDoubleClick(e); View?.RaiseClick(true, e); }
-        protected override void OnKeyDown(KeyEventArgs e) { Owner.RaiseProcessGridKey(e); if (!e.Handled) View?.RaiseKey(e); if (!e.Handled) base.OnKeyDown(e); }
-        protected override void OnKeyUp(KeyEventArgs e) { View?.RaiseKeyUp(e); if (!e.Handled) base.OnKeyUp(e); }
-        protected override void OnKeyPress(KeyPressEventArgs e) { View?.RaiseKeyPress(e); if (!e.Handled) base.OnKeyPress(e); }
+        protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); View?.RaiseMouse(1, e); Owner.Forward(1, e); if (e.Button == MouseButtons.Right) View?.Dgv_ShowPopupMenu(e); }
+        protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); View?.RaiseMouse(2, e); Owner.Forward(2, e); }
+        protected override void OnMouseClick(MouseEventArgs e) { base.OnMouseClick(e); Owner.Forward(12, e); }
+        protected override void OnMouseDoubleClick(MouseEventArgs e) { base.OnMouseDoubleClick(e); Owner.Forward(13, e); }
+        protected override void OnMouseWheel(MouseEventArgs e) { base.OnMouseWheel(e); Owner.Forward(14, e); }
+        protected override void OnDragEnter(DragEventArgs e) { base.OnDragEnter(e); Owner.Forward(8, e); }
+        protected override void OnDragDrop(DragEventArgs e) { base.OnDragDrop(e); Owner.Forward(10, e); }
+        protected override void OnDragLeave(EventArgs e) { base.OnDragLeave(e); Owner.Forward(11, e); }
+        protected override void OnGiveFeedback(GiveFeedbackEventArgs e) { base.OnGiveFeedback(e); Owner.Forward(15, e); }
+        protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e) { base.OnQueryContinueDrag(e); Owner.Forward(16, e); }
+        protected override void OnClick(EventArgs e) { base.OnClick(e); View?.RaiseClick(false, e); Owner.Forward(3, e); }
+        protected override void OnDoubleClick(EventArgs e) { base.OnDoubleClick(e); View?.RaiseClick(true, e); Owner.Forward(4, e); }
+        protected override void OnKeyDown(KeyEventArgs e) { Owner.RaiseProcessGridKey(e); if (!e.Handled) View?.RaiseKey(e); if (!e.Handled) Owner.Forward(5, e); if (!e.Handled) base.OnKeyDown(e); }
+        protected override void OnKeyUp(KeyEventArgs e) { View?.RaiseKeyUp(e); if (!e.Handled) Owner.Forward(6, e); if (!e.Handled) base.OnKeyUp(e); }
+        protected override void OnKeyPress(KeyPressEventArgs e) { View?.RaiseKeyPress(e); if (!e.Handled) Owner.Forward(7, e); if (!e.Handled) base.OnKeyPress(e); }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); View?.RaiseFocus(true); }
         protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); View?.RaiseFocus(false); }
         protected override bool ProcessDialogKey(Keys keyData)
@@ -231,7 +265,7 @@ namespace DevExpress.XtraGrid
             return base.ProcessDialogKey(keyData);
         }
         protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e) { e.ThrowException = false; }
-        protected override void OnDragOver(DragEventArgs e) { base.OnDragOver(e); }
+        protected override void OnDragOver(DragEventArgs e) { base.OnDragOver(e); Owner.Forward(9, e); }
         internal void SafeSetCurrent(int col, int row)
         {
             try

@@ -290,6 +290,7 @@ namespace DevExpress.XtraTreeList
             tree.DragDrop += Tree_DragDrop;
             tree.DragLeave += (s, e) => OnDragLeave(e);
         }
+        public override bool AllowDrop { get => base.AllowDrop; set { base.AllowDrop = value; if (tree != null) tree.AllowDrop = value; } }
         MouseEventArgs Translate(MouseEventArgs e) { var p = PointToClient(tree.PointToScreen(e.Location)); return new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta); }
 
         public TreeListColumnCollection Columns { get; }
