@@ -64,6 +64,14 @@ namespace Small.Tests
         }
 
         [Fact]
+        public void IniWritesAndReadsKeys()
+        {
+            string file = Path.Combine(H.TempDir(), "bench.ini");
+            Assert.Equal(0, quatetra.ini.INIWrite(file, "SystemDir", "/data/sys"));
+            Assert.Equal("/data/sys", quatetra.ini.INIRead(file, "SystemDir"));
+        }
+
+        [Fact]
         public void UnknownBackEndRefusesToConnect()
         {
             Assert.Equal(-1, new quatetra.remotedb("vxin").Connect("local"));
@@ -109,6 +117,35 @@ namespace Small.Tests
             Assert.Equal(names.Length, ((string[])tb.GetResultUnitsDuringMeas()).Length);
             Assert.Equal(0.001, second - first, 6);
             Assert.Equal(second, ((double[])tb.GetResultValuesAfterMeas())[0]);
+        }
+    }
+}
+
+namespace Small.Tests
+{
+    [Collection("target")]
+    public class QuatetraTargetTests
+    {
+        private readonly TargetFixture m_target;
+
+        public QuatetraTargetTests(TargetFixture target)
+        {
+            m_target = target;
+        }
+
+        [Fact]
+        public void FtpPutsAndGetsFilesOfTheCrate()
+        {
+            string dir = H.TempDir();
+            File.WriteAllText(Path.Combine(dir, "up.txt"), "crate data");
+            quatetra.FTP ftp = new quatetra.FTP();
+            ftp.Connect("127.0.0.1", "and", "pw");
+            ftp.ChangeDir("/home/and/tmp");
+            ftp.PutFile(Path.Combine(dir, "up.txt"), "up.txt");
+            ftp.GetFile("up.txt", Path.Combine(dir, "down.txt"));
+            ftp.Disconnect();
+            Assert.Equal("crate data", File.ReadAllText(Path.Combine(m_target.Root, "home/and/tmp/up.txt")));
+            Assert.Equal("crate data", File.ReadAllText(Path.Combine(dir, "down.txt")));
         }
     }
 }

@@ -30,6 +30,14 @@ typedef struct {
 
 static handle_t g_h[MAX_HANDLES];
 static char g_last[1024];
+static __thread unsigned g_error;
+
+#define ERROR_NO_MORE_FILES 18
+#define ERROR_INTERNET_EXTENDED_ERROR 12003
+#define ERROR_INTERNET_CANNOT_CONNECT 12029
+
+/* a failed call leaves its reason as the last error */
+static int failed(unsigned code) { g_error = code; return 0; }
 
 /* ANSI WIN32_FIND_DATA as the callers lay it out */
 typedef struct {
@@ -151,7 +159,7 @@ EXPORT long InternetConnectA(int hSession, const char *server, int port, const c
 fail:
     if (g_h[h].sock >= 0) close(g_h[h].sock);
     g_h[h].kind = 0;
-    return 0;
+    return failed(ERROR_INTERNET_CANNOT_CONNECT);
 }
 
 EXPORT int InternetCloseHandle(int h)
@@ -172,19 +180,19 @@ EXPORT int InternetCloseHandle(int h)
 EXPORT int FtpCreateDirectoryA(int h, const char *dir)
 {
     handle_t *c = get(h, KIND_CONNECT);
-    return c && cmd(c->sock, "MKD", dir) == 257;
+    return (c && cmd(c->sock, "MKD", dir) == 257) || failed(ERROR_INTERNET_EXTENDED_ERROR);
 }
 
 EXPORT int FtpSetCurrentDirectoryA(int h, const char *dir)
 {
     handle_t *c = get(h, KIND_CONNECT);
-    return c && cmd(c->sock, "CWD", dir) == 250;
+    return (c && cmd(c->sock, "CWD", dir) == 250) || failed(ERROR_INTERNET_EXTENDED_ERROR);
 }
 
 EXPORT int FtpDeleteFileA(int h, const char *name)
 {
     handle_t *c = get(h, KIND_CONNECT);
-    return c && cmd(c->sock, "DELE", name) == 250;
+    return (c && cmd(c->sock, "DELE", name) == 250) || failed(ERROR_INTERNET_EXTENDED_ERROR);
 }
 
 EXPORT int FtpGetCurrentDirectoryA(int h, char *dir, int *len)
@@ -208,15 +216,15 @@ EXPORT int FtpPutFileA(int h, const char *local, const char *remote, int flags, 
     char buf[8192];
     size_t n;
     int d, code;
-    if (!c || !(f = fopen(local, "rb"))) return 0;
-    if (!set_type(c, flags) || (d = pasv(c)) < 0) { fclose(f); return 0; }
+    if (!c || !(f = fopen(local, "rb"))) return failed(2);
+    if (!set_type(c, flags) || (d = pasv(c)) < 0) { fclose(f); return failed(ERROR_INTERNET_EXTENDED_ERROR); }
     code = cmd(c->sock, "STOR", remote);
-    if (code != 150 && code != 125) { close(d); fclose(f); return 0; }
+    if (code != 150 && code != 125) { close(d); fclose(f); return failed(ERROR_INTERNET_EXTENDED_ERROR); }
     while ((n = fread(buf, 1, sizeof buf, f)) > 0)
         if (send(d, buf, n, 0) < 0) break;
     fclose(f);
     close(d);
-    return reply(c->sock) == 226;
+    return reply(c->sock) == 226 || failed(ERROR_INTERNET_EXTENDED_ERROR);
 }
 
 EXPORT int FtpGetFileA(int h, const char *remote, const char *local, int failIfExists, int attrs, int flags, int context)
@@ -227,15 +235,15 @@ EXPORT int FtpGetFileA(int h, const char *remote, const char *local, int failIfE
     ssize_t n;
     int d, code;
     if (!c) return 0;
-    if (failIfExists && access(local, F_OK) == 0) return 0;
-    if (!set_type(c, flags) || (d = pasv(c)) < 0) return 0;
+    if (failIfExists && access(local, F_OK) == 0) return failed(80);
+    if (!set_type(c, flags) || (d = pasv(c)) < 0) return failed(ERROR_INTERNET_EXTENDED_ERROR);
     code = cmd(c->sock, "RETR", remote);
-    if (code != 150 && code != 125) { close(d); return 0; }
-    if (!(f = fopen(local, "wb"))) { close(d); reply(c->sock); return 0; }
+    if (code != 150 && code != 125) { close(d); return failed(ERROR_INTERNET_EXTENDED_ERROR); }
+    if (!(f = fopen(local, "wb"))) { close(d); reply(c->sock); return failed(3); }
     while ((n = recv(d, buf, sizeof buf, 0)) > 0) fwrite(buf, 1, n, f);
     fclose(f);
     close(d);
-    return reply(c->sock) == 226;
+    return reply(c->sock) == 226 || failed(ERROR_INTERNET_EXTENDED_ERROR);
 }
 
 static void fill(find_data_t *fd, const char *name)
@@ -276,7 +284,7 @@ EXPORT long FtpFindFirstFileA(int h, const char *search, find_data_t *fd, int fl
     }
     close(d);
     reply(c->sock);
-    if (g_h[hf].count == 0) { InternetCloseHandle(hf); return 0; }
+    if (g_h[hf].count == 0) { InternetCloseHandle(hf); return failed(ERROR_NO_MORE_FILES); }
     fill(fd, g_h[hf].names[0]);
     g_h[hf].next = 1;
     return hf;
@@ -285,7 +293,7 @@ EXPORT long FtpFindFirstFileA(int h, const char *search, find_data_t *fd, int fl
 EXPORT int InternetFindNextFileA(int hFind, find_data_t *fd)
 {
     handle_t *f = get(hFind, KIND_FIND);
-    if (!f || f->next >= f->count) return 0;
+    if (!f || f->next >= f->count) return failed(ERROR_NO_MORE_FILES);
     fill(fd, f->names[f->next++]);
     return 1;
 }
@@ -305,6 +313,10 @@ EXPORT int InternetGetConnectedState(unsigned *flags, unsigned reserved)
     if (flags) *flags = 0x02; /* LAN */
     return 1;
 }
+
+/* kernel32's last error, which the callers read after each call (libkernel32.so is this library) */
+EXPORT void SetLastError(unsigned code) { g_error = code; }
+EXPORT unsigned GetLastError(void) { return g_error; }
 
 /* the names without the ANSI suffix, as quatetra's FTP binds them */
 EXPORT long InternetOpen(const char *a, int b, const char *c, const char *d, int e) __attribute__((alias("InternetOpenA")));
