@@ -21,6 +21,9 @@ namespace DevExpress.XtraEditors
         public DefaultBoolean AllowMdiBar { get; set; }
         public bool ShowMdiChildCaptionInParentTitle { get; set; }
         protected override void OnLoad(EventArgs e) { if (IconOptions.Icon != null) Icon = IconOptions.Icon; base.OnLoad(e); }
+        /// <summary>Whether the caption shows a close button; taken when the window is created (class style CS_NOCLOSE).</summary>
+        public bool CloseBox { get; set; } = true;
+        protected override CreateParams CreateParams { get { var cp = base.CreateParams; if (!CloseBox) cp.ClassStyle |= 0x200; return cp; } }
         /// <summary>Brings the form back from minimized and to the front.</summary>
         public void Restore() { if (WindowState == FormWindowState.Minimized) WindowState = FormWindowState.Normal; Activate(); }
     }
