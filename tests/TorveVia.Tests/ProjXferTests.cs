@@ -1,0 +1,101 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using TorveVia.ADXProject.ProjXfer;
+using Xunit;
+
+namespace TorveVia.Tests
+{
+    /// <summary>
+    /// The real-time target stand-in (out/TcNgiTarget.exe) with its FTP (21) and ADX daemon
+    /// (22034/22035) on the ports the transfer code uses; started again until it has bound them.
+    /// </summary>
+    public sealed class DaemonTarget : IDisposable
+    {
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "adx-target-" + Guid.NewGuid().ToString("N"));
+        private Process m_process;
+
+        public DaemonTarget()
+        {
+            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../out/TcNgiTarget.exe"));
+            for (int attempt = 0; attempt < 180 && m_process == null; attempt++)
+            {
+                var psi = new ProcessStartInfo("mono", $"\"{exe}\" --root \"{Root}\" --cmd-port 0 --evt-port 0 --telnet-port 0 --ftp-port 21 --daemon-cmd-port 22034 --daemon-evt-port 22035")
+                { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+                Process p = Process.Start(psi);
+                p.ErrorDataReceived += (s, e) => { };
+                p.BeginErrorReadLine();
+                string line = p.StandardOutput.ReadLine();
+                if (line != null && line.StartsWith("target ready")) m_process = p;
+                else { p.WaitForExit(); Thread.Sleep(1000); }
+            }
+            Assert.True(m_process != null, "target stand-in could not bind its ports");
+        }
+
+        public void Dispose()
+        {
+            try { m_process.Kill(); } catch (InvalidOperationException) { }
+        }
+    }
+
+    [CollectionDefinition("adx target")]
+    public class DaemonTargetCollection : ICollectionFixture<DaemonTarget> { }
+
+    [Collection("adx target")]
+    public class ProjXferTests
+    {
+        private readonly DaemonTarget m_target;
+        public ProjXferTests(DaemonTarget target) { m_target = target; }
+
+        private static cVCNADXSysInfo SysInfo(string folder)
+        {
+            return new cVCNADXSysInfo { SystemIndex = 1, IPAddress = "127.0.0.1", AD5430FolderNameNew = folder };
+        }
+
+        [Fact]
+        public void ProjectIsUploadedThenExecutedAndTerminated()
+        {
+            // a project folder as the solution keeps it: <index>.adxapf, and the model folder with
+            // the model definition, a parameter set file and a sub folder
+            string vc = Path.Combine(Path.GetTempPath(), "adx-sln-" + Guid.NewGuid().ToString("N"), "VC");
+            Directory.CreateDirectory(Path.Combine(vc, "Proj", "Sub"));
+            File.WriteAllText(Path.Combine(vc, "1.adxapf"), "apf");
+            File.WriteAllText(Path.Combine(vc, "Proj", "ModelDef.mdf"), "mdf");
+            File.WriteAllText(Path.Combine(vc, "Proj", "VC2SetPrm.spf"), "spf");
+            File.WriteAllText(Path.Combine(vc, "Proj", "Sub", "data.dat"), "dat");
+
+            var xfer = new cVCNADXFileXferF();
+            xfer.PostInitialize("ModelDef.mdf", vc + "\\", false, 0);
+            Assert.False(xfer.UploadProject(SysInfo("Proj"), false));
+
+            string project = Path.Combine(m_target.Root, "home/devuser/vcrproject/Proj");
+            Assert.Equal("apf", File.ReadAllText(Path.Combine(project, "vcrpjfile.vcrapf")));
+            Assert.Equal("mdf", File.ReadAllText(Path.Combine(project, "VC/ModelDef.mdf")));
+            Assert.True(File.Exists(Path.Combine(project, "VC/VC2SetPrm.spf")));
+            Assert.True(File.Exists(Path.Combine(project, "VC/Sub/data.dat")));
+
+            var daemon = new cVCNADXDaemonF();
+            daemon.PostInitialize(SysInfo("Proj"));
+            daemon.ExecuteVCR();
+            daemon.TerminateVCR();
+            // executing again works only after the terminate went through
+            daemon.ExecuteVCR();
+            daemon.TerminateVCR();
+        }
+
+        [Fact]
+        public void TargetThatDoesNotAnswer_FailsTheUploadAndTheExecute()
+        {
+            var sys = new cVCNADXSysInfo { SystemIndex = 1, IPAddress = "127.0.0.2", AD5430FolderNameNew = "Proj" };
+            var xfer = new cVCNADXFileXferF();
+            xfer.PostInitialize("ModelDef.mdf", Path.GetTempPath(), false, 0);
+            Assert.True(xfer.UploadProject(sys, false));
+
+            var daemon = new cVCNADXDaemonF();
+            daemon.PostInitialize(sys);
+            Exception e = Assert.Throws<Exception>(() => daemon.ExecuteVCR());
+            Assert.Contains("ConnectionError", e.Message);
+        }
+    }
+}
