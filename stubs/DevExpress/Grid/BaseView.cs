@@ -163,6 +163,16 @@ namespace DevExpress.XtraGrid.Views.Base
         public event EventHandler DataSourceChanging;
 
         internal virtual GridColumn CreateColumn() => new GridColumn();
+        internal virtual void OnRowsRebuilding() { }
+        // detail relations: the list-valued properties of the rows (DataSet relations, list columns, list properties)
+        internal List<string> RelationNames() => props.Cast<PropertyDescriptor>().Where(p => p.PropertyType != typeof(string) && p.PropertyType != typeof(byte[]) && (typeof(IList).IsAssignableFrom(p.PropertyType) || typeof(IListSource).IsAssignableFrom(p.PropertyType))).Select(p => p.Name).ToList();
+        internal IList ChildList(int rowHandle, string relation)
+        {
+            var item = GetRow(rowHandle);
+            var pd = item == null || relation == null ? null : props.Find(relation, true);
+            var v = pd?.GetValue(item);
+            return v is IListSource ls ? ls.GetList() : v as IList;
+        }
         internal int NextVisibleIndex() => Columns.Count(c => c.Visible && c.VisibleIndex >= 0);
 
         // ---------------- data ----------------
@@ -217,6 +227,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void BuildRows(bool resetFocus)
         {
             if (lockUpdate > 0) return;
+            OnRowsRebuilding();
             object focusedObj = resetFocus ? null : GetRow(focusedRow);
             int oldCount = rows.Count;
             var nr = new List<int>();

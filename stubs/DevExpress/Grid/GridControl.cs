@@ -265,6 +265,8 @@ namespace DevExpress.XtraGrid
             return base.ProcessDialogKey(keyData);
         }
         protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e) { e.ThrowException = false; }
+        protected override void OnRowHeaderMouseClick(DataGridViewCellMouseEventArgs e) { base.OnRowHeaderMouseClick(e); (View as DevExpress.XtraGrid.Views.Grid.GridView)?.Dgv_RowHeaderClick(e.RowIndex); }
+        protected override void OnPaint(PaintEventArgs e) { base.OnPaint(e); (View as DevExpress.XtraGrid.Views.Grid.GridView)?.PlaceDetails(); }
         protected override void OnDragOver(DragEventArgs e) { base.OnDragOver(e); Owner.Forward(9, e); }
         internal void SafeSetCurrent(int col, int row)
         {

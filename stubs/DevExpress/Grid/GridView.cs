@@ -89,16 +89,96 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridViewInfo GetViewInfo() => new GridViewInfo(this);
         public object ViewInfo => GetViewInfo();
 
-        // master-detail: the detail list is shown as its own row list in a window-less view
-        public bool GetMasterRowExpanded(int rowHandle) => false;
+        // master-detail: an expanded row shows the rows of one of its list-valued fields in a detail grid placed
+        // under the row (the row's divider makes the room)
+        readonly Dictionary<int, GridControl> details = new Dictionary<int, GridControl>();
+        public bool GetMasterRowExpanded(int rowHandle) => details.ContainsKey(rowHandle);
         public void ExpandMasterRow(int rowHandle) { ExpandMasterRow(rowHandle, 0); }
-        public void ExpandMasterRow(int rowHandle, int relationIndex) { MasterRowExpanded?.Invoke(this, new CustomMasterRowEventArgs(rowHandle, relationIndex)); }
-        public void CollapseMasterRow(int rowHandle) { MasterRowCollapsed?.Invoke(this, new CustomMasterRowEventArgs(rowHandle, 0)); }
-        public void CollapseAllDetails() { }
+        public void ExpandMasterRow(int rowHandle, int relationIndex) { var r = RelationNames(); if (relationIndex >= 0 && relationIndex < r.Count) ExpandMasterRow(rowHandle, r[relationIndex]); }
+        public void ExpandMasterRow(int rowHandle, string relationName)
+        {
+            if (!CanExpandMasterRow(rowHandle) || !RelationNames().Contains(relationName)) return;
+            CollapseMasterRow(rowHandle);
+            var view = CreateDetailView(relationName);
+            view.ParentView = this; view.SourceRowHandle = rowHandle;
+            var host = new GridControl { Visible = false };
+            host.MainView = view;
+            host.DataSource = ChildList(rowHandle, relationName);
+            details[rowHandle] = host;
+            var g = Dgv;
+            if (g != null && rowHandle < g.RowCount) { g.Controls.Add(host); g.Rows[rowHandle].DividerHeight = Math.Max(60, Math.Min(DetailHeight, 1000)); PlaceDetails(); }
+            MasterRowExpanded?.Invoke(this, new CustomMasterRowEventArgs(rowHandle, RelationNames().IndexOf(relationName)));
+        }
+        public void CollapseMasterRow(int rowHandle)
+        {
+            if (!details.TryGetValue(rowHandle, out var host)) return;
+            details.Remove(rowHandle);
+            var g = Dgv;
+            if (g != null && rowHandle < g.RowCount) g.Rows[rowHandle].DividerHeight = 0;
+            host.Parent?.Controls.Remove(host);
+            host.Dispose();
+            MasterRowCollapsed?.Invoke(this, new CustomMasterRowEventArgs(rowHandle, 0));
+        }
+        public void CollapseAllDetails() { foreach (var h in details.Keys.ToList()) CollapseMasterRow(h); }
+        internal override void OnRowsRebuilding() { if (details.Count > 0) CollapseAllDetails(); }
         public void SetMasterRowExpanded(int rowHandle, bool expanded) { if (expanded) ExpandMasterRow(rowHandle); else CollapseMasterRow(rowHandle); }
-        public BaseView GetVisibleDetailView(int rowHandle) => null;
-        public BaseView GetDetailView(int rowHandle, int relationIndex) => null;
-        public bool CanExpandMasterRow(int rowHandle) => false;
+        public void SetMasterRowExpanded(int rowHandle, int relationIndex, bool expanded) { if (expanded) ExpandMasterRow(rowHandle, relationIndex); else CollapseMasterRow(rowHandle); }
+        public BaseView GetVisibleDetailView(int rowHandle) => details.TryGetValue(rowHandle, out var host) ? host.MainView : null;
+        public BaseView GetDetailView(int rowHandle, int relationIndex) => GetVisibleDetailView(rowHandle);
+        public bool CanExpandMasterRow(int rowHandle)
+        {
+            if (!OptionsDetail.EnableMasterViewMode || !IsValidRowHandle(rowHandle)) return false;
+            var rel = RelationNames();
+            if (rel.Count == 0) return false;
+            if (MasterRowEmpty != null) { var a = new MasterRowCanExpandEventArgs(rowHandle, 0); MasterRowEmpty(this, a); if (a.IsEmpty) return false; }
+            return OptionsDetail.AllowExpandEmptyDetails || rel.Any(r => (ChildList(rowHandle, r)?.Count ?? 0) > 0);
+        }
+        GridView CreateDetailView(string relation)
+        {
+            var template = GridControl?.LevelTree.Nodes[relation]?.LevelTemplate as GridView;
+            var v = template == null ? new GridView() : (GridView)Activator.CreateInstance(template.GetType());
+            if (template == null) return v;
+            v.BeginUpdate();
+            foreach (var c in template.Columns)
+            {
+                var n = v.CreateColumn();
+                n.FieldName = c.FieldName; n.Caption = c.Caption; n.Name = c.Name; n.Width = c.Width; n.ColumnEdit = c.ColumnEdit; n.Tag = c.Tag;
+                n.OptionsColumn.AllowEdit = c.OptionsColumn.AllowEdit; n.OptionsColumn.ReadOnly = c.OptionsColumn.ReadOnly;
+                n.DisplayFormat.FormatType = c.DisplayFormat.FormatType; n.DisplayFormat.FormatString = c.DisplayFormat.FormatString;
+                v.Columns.Add(n);
+                if (c.Visible) n.VisibleIndex = c.VisibleIndex;
+            }
+            v.OptionsBehavior.Editable = template.OptionsBehavior.Editable;
+            v.OptionsView.ShowGroupPanel = template.OptionsView.ShowGroupPanel;
+            v.OptionsView.ShowIndicator = template.OptionsView.ShowIndicator;
+            v.OptionsView.ShowColumnHeaders = template.OptionsView.ShowColumnHeaders;
+            v.OptionsView.ColumnAutoWidth = template.OptionsView.ColumnAutoWidth;
+            v.OptionsSelection.MultiSelect = template.OptionsSelection.MultiSelect;
+            v.OptionsSelection.MultiSelectMode = template.OptionsSelection.MultiSelectMode;
+            v.Name = template.Name;
+            // the pattern view's handlers serve its copies too
+            for (var t = template.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(v, f.GetValue(template));
+            v.CancelUpdate();
+            return v;
+        }
+        internal void PlaceDetails()
+        {
+            var g = Dgv;
+            if (g == null) return;
+            foreach (var kv in details)
+            {
+                if (kv.Key >= g.RowCount) { kv.Value.Visible = false; continue; }
+                var r = g.GetRowDisplayRectangle(kv.Key, false);
+                int dh = g.Rows[kv.Key].DividerHeight;
+                if (r.Height <= 0) { kv.Value.Visible = false; continue; }
+                int x = g.RowHeadersVisible ? g.RowHeadersWidth : 0;
+                kv.Value.Bounds = new Rectangle(x + 12, r.Bottom - dh, Math.Max(g.ClientSize.Width - x - 12, 50), dh - 1);
+                kv.Value.Visible = true;
+            }
+        }
+        internal void Dgv_RowHeaderClick(int rowHandle) { if (GetMasterRowExpanded(rowHandle)) CollapseMasterRow(rowHandle); else if (CanExpandMasterRow(rowHandle)) ExpandMasterRow(rowHandle); }
         public void ExpandAllGroups() { }
         public void CollapseAllGroups() { }
         public bool GetRowExpanded(int rowHandle) => false;
@@ -162,9 +242,17 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
         internal override void Dgv_CellPainting(DataGridViewCellPaintingEventArgs e)
         {
+            if (e.ColumnIndex < 0 && e.RowIndex >= 0 && CustomDrawRowIndicator == null && OptionsView.ShowDetailButtons && RelationNames().Count > 0 && CanExpandMasterRow(e.RowIndex))
+            {
+                e.PaintBackground(e.ClipBounds, false);
+                TextRenderer.DrawText(e.Graphics, GetMasterRowExpanded(e.RowIndex) ? "\u2212" : "+", Dgv.Font, new Rectangle(e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height - Dgv.Rows[e.RowIndex].DividerHeight), SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);
+                e.Handled = true;
+                return;
+            }
             if (e.ColumnIndex < 0 && CustomDrawRowIndicator != null)
             {
                 var info = new IndicatorObjectInfoArgs { Bounds = e.CellBounds, IsRowIndicator = e.RowIndex >= 0, IsFocused = e.RowIndex >= 0 && e.RowIndex == FocusedRowHandle, ImageIndex = e.RowIndex >= 0 && e.RowIndex == FocusedRowHandle ? 0 : -1 };
+                if (e.RowIndex >= 0 && OptionsView.ShowDetailButtons && RelationNames().Count > 0 && CanExpandMasterRow(e.RowIndex)) info.DisplayText = GetMasterRowExpanded(e.RowIndex) ? "\u2212" : "+";
                 var cache = new GraphicsCache(e.Graphics);
                 info.Cache = cache;
                 var a = new RowIndicatorCustomDrawEventArgs(cache, e.RowIndex >= 0 ? e.RowIndex : GridControl.InvalidRowHandle, info);
