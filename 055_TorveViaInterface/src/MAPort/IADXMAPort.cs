@@ -19,8 +19,14 @@ namespace TorveVia.Interface.MAPort
 
     public delegate void DirXferStatusChangedEventHandler(TransferStatusEnum state);
 
-    public interface IADXMAPort : IPort
+    /// <summary>
+    /// The port also reads and writes the model data by index (IADXDSPAccessor) and saves the
+    /// target information over telnet (IADXTelnetAccessor); the driver reaches both through it.
+    /// </summary>
+    public interface IADXMAPort : IPort, IADXDSPAccessor, IADXTelnetAccessor
     {
+        event ConfirmSaveTargetInfoEventHandler ConfirmSaveTargetInfoEvent;
+
         double SimulationStepSize { get; }
 
         IList<string> VariableNames { get; }

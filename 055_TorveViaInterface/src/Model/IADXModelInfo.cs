@@ -1,4 +1,4 @@
-using Model;
+using TorveVia.Interface.Enum.Model;
 
 namespace TorveVia.Interface.Model
 {
@@ -6,7 +6,7 @@ namespace TorveVia.Interface.Model
     {
         string Name { get; }
 
-        Map.eRemoteType Type { get; }
+        eRemoteType Type { get; }
 
         int RemoteIndex { get; set; }
 
@@ -21,7 +21,7 @@ namespace TorveVia.Interface.Model
 
         bool TimeHistory { get; set; }
 
-        Map.MapStatusEnum MapStatus { get; }
+        MapStatusEnum MapStatus { get; }
 
         string ModelDataType { get; set; }
 

@@ -14,6 +14,10 @@ namespace TorveVia.Interface.Enum.Model
         SS_UINT16,
         SS_INT32,
         SS_UINT32,
-        SS_BOOLEAN
+        SS_BOOLEAN,
+
+        // the names the model info gives system parameters: no model data type, or a 32-bit count
+        None = -1,
+        UINT32 = SS_UINT32
     }
 }

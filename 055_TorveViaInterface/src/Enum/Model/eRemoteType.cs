@@ -11,6 +11,13 @@ namespace TorveVia.Interface.Enum.Model
         Signal = 0b_0001,
         Parameter = 0b_0010,
         SystemGet = 0b_0100,
-        SystemSet = 0b_1000
+        SystemSet = 0b_1000,
+
+        // the names the model info uses: system signals are read, system parameters are set
+        NONE = None,
+        SIGNAL = Signal,
+        PARAMETER = Parameter,
+        SYSTEMSIGNAL = SystemGet,
+        SYSTEMPARAMETER = SystemSet
     }
 }
