@@ -729,7 +729,8 @@ namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
             tmrUpdate.Enabled = false;
 
             TreeNode tvN = (TreeNode)(((ToolStripMenuItem)sender).Tag);
-            EthernetProps ep = (EthernetProps)tvN.Tag;
+            // The node keeps the listed properties until the refresh timer replaces them.
+            EthernetProps ep = tvN.Tag as EthernetProps ?? UpdateEthernetProps((string[])tvN.Tag);
 
             SetIPForm ipForm = new SetIPForm();
             ipForm.SetNicName(ep.Device);
@@ -816,7 +817,8 @@ namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
             tmrUpdate.Enabled = false;
 
             TreeNode tvN = (TreeNode)(((ToolStripMenuItem)sender).Tag);
-            EthernetProps ep = (EthernetProps)tvN.Tag;
+            // The node keeps the listed properties until the refresh timer replaces them.
+            EthernetProps ep = tvN.Tag as EthernetProps ?? UpdateEthernetProps((string[])tvN.Tag);
 
             // Only rteth interfaces can be moved back to Linux. Other names are ignored silently.
             if (ep.Device.StartsWith("rteth"))
@@ -838,7 +840,8 @@ namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
             tmrUpdate.Enabled = false;
 
             TreeNode tvN = (TreeNode)(((ToolStripMenuItem)sender).Tag);
-            EthernetProps ep = (EthernetProps)tvN.Tag;
+            // The node keeps the listed properties until the refresh timer replaces them.
+            EthernetProps ep = tvN.Tag as EthernetProps ?? UpdateEthernetProps((string[])tvN.Tag);
 
             // Only native "en" interfaces can be moved to RTnet.
             if (ep.Device.StartsWith("en"))

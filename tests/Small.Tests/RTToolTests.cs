@@ -127,8 +127,9 @@ namespace Small.Tests
         [Fact]
         public void ExplorerShowsLogsProgramsNetworkAndSolutions()
         {
-            TargetScript("usr/sbin/calnenix-cmd", "case \"$1\" in eth-ls) echo 'eth0 1 1 127.0.0.1/24 127.0.0.255';; usb-ls) echo 'sdb1,USBSTICK';; esac");
-            TargetScript("usr/sbin/calnenix-rtnet", "true");
+            TargetScript("usr/sbin/calnenix-cmd", "case \"$1\" in eth-ls) echo 'eth0 1 1 127.0.0.1/24 127.0.0.255'; echo 'rteth0 1 1 10.0.0.1 10.0.0.255';; usb-ls) echo 'sdb1,USBSTICK';; esac");
+            TargetScript("usr/sbin/calnenix-rtnet", "echo \"$@\" >> \"$HOME/rtnet.log\"");
+            TargetScript("bin/calnenix-rtnet", "echo \"$@\" >> \"$HOME/rtnet.log\"");
             TargetScript("usr/bin/ps", "echo 'root 100 0.0 0.1 1000 200 ? S 10:00 0:00 /home/and/itestrt/execute/itestlisten_64.xenomai -d'");
             Directory.CreateDirectory(Path.Combine(m_target.Root, "home/and/itestrt/logs"));
             File.WriteAllText(Path.Combine(m_target.Root, "home/and/itestrt/logs/rt.log"), "started");
@@ -151,7 +152,13 @@ namespace Small.Tests
                 Assert.NotNull(rt.Nodes["Programs"].Nodes["itestlisten"]);
                 Assert.NotNull(rt.Nodes["Network"].Nodes["eth0"]);
                 Assert.Equal("Bench1", tv.Nodes["SystemDir"].Nodes[0].Text);
+
+                // an interface is moved before the refresh timer has read its properties
+                ToolStripMenuItem move = new ToolStripMenuItem { Tag = rt.Nodes["Network"].Nodes["rteth0"] };
+                H.Call(f, "MoveToLinux_Click", move, System.EventArgs.Empty);
+                Assert.Equal("Moved interface to Linux", ((ToolStripStatusLabel)H.Get(f, "tsslStatus")).Text);
             }
+            Assert.Contains("ifdisable rteth0", File.ReadAllText(Path.Combine(m_target.Root, "rtnet.log")));
         }
     }
 }
