@@ -9,10 +9,10 @@ namespace Console.Shared
         public static string Name = "AutomationPanel";
 
         /// <summary>
-        /// Read once when the type initializes; GetEntryAssembly returns null when there is no
-        /// managed entry point, and then this throws.
+        /// Read once when the type initializes; with no managed entry point (a library hosted
+        /// by a native program or a test runner) it is the application name.
         /// </summary>
-        public static string ExeName = Assembly.GetEntryAssembly().GetName().Name;
+        public static string ExeName = Assembly.GetEntryAssembly()?.GetName().Name ?? Name;
 
         public static string RegistryRoot
         { get { return @"HKEY_CURRENT_USER\Software\BRARANIX\CommonInterface"; } }
