@@ -8,6 +8,15 @@ namespace TorveVia.Interface.Enum.MAPort
         eSIMULATION_STOPPED = 0,
         eSIMULATION_RUNNING = 1,
         eDISCONNECTED = 2,
-        eSIMULATION_PAUSED = 3
+        eSIMULATION_PAUSED = 3,
+
+        // names the port and the driver use: a model initialised but not started is stopped
+        Stopped = eSIMULATION_STOPPED,
+        Idle = eSIMULATION_STOPPED,
+        Stopping = eSIMULATION_STOPPED,
+        Running = eSIMULATION_RUNNING,
+        ADXMAPORT_RUNNING_CLOSELOOP = eSIMULATION_RUNNING,
+        Paused = eSIMULATION_PAUSED,
+        Offline = eDISCONNECTED
     }
 }
