@@ -85,7 +85,7 @@ namespace DevExpress.XtraGrid.Views.Base
         }
         internal virtual void RaiseKey(KeyEventArgs e) { KeyDown?.Invoke(this, e); }
         internal void RaiseKeyUp(KeyEventArgs e) { KeyUp?.Invoke(this, e); }
-        internal void RaiseKeyPress(KeyPressEventArgs e) { KeyPress?.Invoke(this, e); }
+        internal virtual void RaiseKeyPress(KeyPressEventArgs e) { KeyPress?.Invoke(this, e); }
         internal void RaiseFocus(bool got) { (got ? GotFocus : LostFocus)?.Invoke(this, EventArgs.Empty); }
         protected override void Dispose(bool disposing) { IsDisposing = true; DetachList(); base.Dispose(disposing); }
     }
@@ -999,6 +999,14 @@ namespace DevExpress.XtraGrid.Views.Base
             if (hi.RowIndex >= 0 && hi.RowIndex != focusedRow && !IsRowSelected(hi.RowIndex)) { var c = ColumnAt(hi.ColumnIndex); if (c != null) focusedColumn = c; FocusedRowHandle = hi.RowIndex; }
         }
         internal virtual void Dgv_ShowPopupMenu(MouseEventArgs e) { }
+        internal override void RaiseKeyPress(KeyPressEventArgs e)
+        {
+            base.RaiseKeyPress(e);
+            // typing on a cell opens its editor with the typed character
+            if (e.Handled || activeEditor != null || char.IsControl(e.KeyChar)) return;
+            ShowEditor();
+            if (activeEditor is TextEdit te && !(activeEditor is DevExpress.XtraEditors.PopupBaseEdit)) { te.EditValue = e.KeyChar.ToString(); te.SelectionStart = 1; e.Handled = true; }
+        }
         internal override void RaiseKey(KeyEventArgs e)
         {
             base.RaiseKey(e);

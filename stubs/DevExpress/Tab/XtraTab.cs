@@ -93,7 +93,9 @@ namespace DevExpress.XtraTab
         public PageAppearance AppearancePage { get; } = new PageAppearance();
         public TabControlAppearance Appearance { get; } = new TabControlAppearance();
         public TabHeaderLocation HeaderLocation { get => Alignment == TabAlignment.Bottom ? TabHeaderLocation.Bottom : Alignment == TabAlignment.Left ? TabHeaderLocation.Left : Alignment == TabAlignment.Right ? TabHeaderLocation.Right : TabHeaderLocation.Top; set => Alignment = value == TabHeaderLocation.Bottom ? TabAlignment.Bottom : value == TabHeaderLocation.Left ? TabAlignment.Left : value == TabHeaderLocation.Right ? TabAlignment.Right : TabAlignment.Top; }
-        public DefaultBoolean ShowTabHeader { get; set; }
+        public DefaultBoolean ShowTabHeader { get => showHeader; set { showHeader = value; if (value == DefaultBoolean.False) { Appearance_ = TabAppearance.FlatButtons; ItemSize = new Size(0, 1); SizeMode = TabSizeMode.Fixed; } } }
+        DefaultBoolean showHeader;
+        TabAppearance Appearance_ { set => base.Appearance = value; }
         public TabOrientation HeaderOrientation { get; set; }
         public DefaultBoolean ShowHeaderFocus { get; set; }
         public ClosePageButtonShowMode ClosePageButtonShowMode { get; set; }
