@@ -17,10 +17,10 @@ using TorveVia.Interface.Enum.Log;
 using TorveVia.Interface.Enum.DirXfer;
 using TorveVia.Interface.Enum.MAPort;
 using TorveVia.Interface.MAPort;
-using TorveVia.Interfaces.TestBench.Common.MetaInfo;
-using TorveVia.Interfaces.TestBench.Common.MetaInfo.Enum;
-using TorveVia.Interfaces.TestBench.Common.ValueContainer;
-using TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum;
+using TorveVia.Interface.Common.MetaInfo;
+using TorveVia.Interface.Enum.MetaInfo;
+using TorveVia.Interface.Common.ValueContainer;
+using TorveVia.Interface.Enum.ValueContainer;
 using TorveVia.Implementation.TestBench.Common.MetaInfo;
 using TorveVia.Implementation.TestBench.Common.Error;
 using TorveVia.Properties;
@@ -350,7 +350,7 @@ namespace TorveVia.MAPort
                         "Canceled connecting to target:" + ex.Message);
                     return false;
                 }
-                catch (TorveVia.Interfaces.TestBench.Common.Error.TestbenchPortException exception)
+                catch (TorveVia.Interface.Common.Error.TestbenchPortException exception)
                 {
                     // 0x402 Code 1026 ui32BitPattern: 0x80040402 Communication error: 'RT
                     // Module not Loaded' "THIS ERROR IS A COMMUNICATION ERROR AND UNDER
@@ -619,7 +619,7 @@ namespace TorveVia.MAPort
                         ADXConfiguration.RemoteServer);
 
                     // Transmit Directory
-                    TransferFolder(TransferTimingEnum.ModelInit);
+                    TransferFolder(TransferTimingEnum.BeforeLoading);
 
                     // Transfere io config file
                     CheckIOConfigFiles(ADXConfiguration.RemoteServer,
@@ -737,7 +737,7 @@ namespace TorveVia.MAPort
 
             // Directories are created before the ModelInit flat-file transfer, because the
             // transfer writes into them.
-            TransferFolder(TransferTimingEnum.ModelInit);
+            TransferFolder(TransferTimingEnum.BeforeLoading);
 
             // Transfere io config file
             if (CheckIOConfigFiles(ADXConfiguration.RemoteServer,
@@ -1694,12 +1694,12 @@ namespace TorveVia.MAPort
         /// </summary>
         void IADXMAPort.StartSimulation()
         {
-            // Flat files with RunInit timing are transferred only on a start from a non-running
+            // Flat files with BeforeExecuting timing are transferred only on a start from a non-running
             // state. A start while already running resends the Run mode without a transfer.
             if (State != MAPortState.Running)
             {
                 //Transmit Directory
-                TransferFolder(TransferTimingEnum.RunInit);
+                TransferFolder(TransferTimingEnum.BeforeExecuting);
             }
 
             // The local state is set right after the command is sent. A later NT_EXECMODECHANGED

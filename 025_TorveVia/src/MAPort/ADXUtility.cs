@@ -5,10 +5,10 @@ using System.Windows.Forms;
 using TorveVia.Implementation.TestBench;
 using TorveVia.Implementation.TestBench.Common.ValueContainer;
 using TorveVia.Interface.MAPort;
-using TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum;
-using TorveVia.Interfaces.TestBench.Common.MetaInfo;
-using TorveVia.Interfaces.TestBench.Common.ValueContainer;
-using TorveVia.Interfaces.TestBench.Common.MetaInfo.Enum;
+using TorveVia.Interface.Enum.ValueContainer;
+using TorveVia.Interface.Common.MetaInfo;
+using TorveVia.Interface.Common.ValueContainer;
+using TorveVia.Interface.Enum.MetaInfo;
 using Model;
 using Map = Model.Map;
 using NordaTec.TcNgi.Components.ModelAccessor;
@@ -226,7 +226,7 @@ namespace TorveVia.MAPort
         /// <summary>
         /// Convert ADXs "IBaseValue" to a list of doubles containing all values.
         /// </summary>
-        internal static List<double> ConvertToDouble(TorveVia.Interfaces.TestBench.Common.ValueContainer.IBaseValue value)
+        internal static List<double> ConvertToDouble(TorveVia.Interface.Common.ValueContainer.IBaseValue value)
         {
             List<double> result = new List<double>();
             switch (value.Type)
