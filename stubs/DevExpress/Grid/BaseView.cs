@@ -370,7 +370,7 @@ namespace DevExpress.XtraGrid.Views.Base
             else text = v == null || v is DBNull ? "" : c.DisplayFormat.FormatType != FormatType.None || !string.IsNullOrEmpty(c.DisplayFormat.FormatString) ? c.DisplayFormat.GetDisplayText(v) : Convert.ToString(v);
             return text;
         }
-        internal int ListIndex(int rowHandle) => rowHandle >= 0 && rowHandle < rows.Count ? rows[rowHandle] : -1;
+        internal int ListIndex(int rowHandle) => rowHandle >= 0 && rowHandle < rows.Count && list != null && rows[rowHandle] < list.Count ? rows[rowHandle] : -1;
         int GetRowHandleOfObject(object o)
         {
             if (list == null) return GridControl.InvalidRowHandle;
