@@ -181,6 +181,20 @@ namespace DevExpress.Utils
 
 namespace DevExpress.Utils.Drawing
 {
+    /// <summary>A graphics (the given one, or one for measuring when none is given) and its cache.</summary>
+    public class GraphicsInfo
+    {
+        Bitmap own;
+        public Graphics Graphics { get; private set; }
+        public GraphicsCache Cache { get; private set; }
+        public Graphics AddGraphics(Graphics g)
+        {
+            if (g == null) { own = new Bitmap(1, 1); g = Graphics.FromImage(own); }
+            Graphics = g; Cache = new GraphicsCache(g); return g;
+        }
+        public void ReleaseGraphics() { if (own != null) { Graphics.Dispose(); own.Dispose(); own = null; } Graphics = null; Cache = null; }
+    }
+
     public static class PaintHelper
     {
         public static SizeF CalcTextSize(GraphicsCache cache, string text, Font font, int maxWidth, StringFormat format) { return cache.CalcTextSize(text, font, format, maxWidth); }
