@@ -537,6 +537,7 @@ namespace Console.Shared
 	/// </summary>
 	public static class  CHAN_ATTRIBUTE
 	{
+		public static int LINE1			= 0x0001;
 		public static int EOSPARAM		= 0x0002;
 		public static int EOSOPERAND	= 0x0004;
 		public static int ASSIGNABLE	= 0x0008;

@@ -394,6 +394,25 @@ namespace Console.Shared
     /// <summary>Copies of lists and objects (for undo).</summary>
     public static class Clonable
     {
+        /// <summary>A copy of one object (Default when it is null).</summary>
+        public static T Clone<T>(T Value, T Default)
+        {
+            if (Value == null) return Default;
+            return Utility.Clone(Value);
+        }
+
+        /// <summary>A copy of one object (ICloneable, else serialized).</summary>
+        public static T Clone<T>(T Value)
+        {
+            return Value == null ? Value : Utility.Clone(Value);
+        }
+
+        /// <summary>A new list of the items (each cloned when it can be).</summary>
+        public static List<T> Clone<T>(List<T> Items)
+        {
+            return Clone((IEnumerable<T>)Items);
+        }
+
         public static List<T> Clone<T>(IEnumerable<T> Items)
         {
             if (Items == null) return null;
@@ -693,8 +712,20 @@ namespace Console.Shared
             return true;
         }
 
-        /// <summary>Refreshes an open channel picker after channels changed (the picker here reads the list when it opens).</summary>
-        public static void RefreshSelectChannelDlg() { }
+        /// <summary>Refreshes an open channel picker after channels changed (the picker here reads the list when it opens,
+        /// so there is none to refresh: -1, as for no open picker).</summary>
+        public static int RefreshSelectChannelDlg() { return -1; }
+
+        /// <summary>The variable (channel) names a formula uses: each name once, in order; numbers and quoted text are skipped.</summary>
+        public static string[] GetFormulaVariables(string Formula)
+        {
+            if (string.IsNullOrEmpty(Formula)) return new string[0];
+            string text = System.Text.RegularExpressions.Regex.Replace(Formula, "\"[^\"]*\"|'[^']*'", " ");
+            var names = new List<string>();
+            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(text, @"(?<![\w.])(?>[A-Za-z_@][\w.@]*)(?!\s*\()"))
+                if (!names.Contains(m.Value)) names.Add(m.Value);
+            return names.ToArray();
+        }
 
         public static string GetHexDisplayFormatString(double Value)
         {

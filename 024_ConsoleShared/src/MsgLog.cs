@@ -23,7 +23,9 @@ namespace Console.Shared
             [Description("WARNING")] MSGLOG_TYPE_WARNING,
             [Description("COMMENT")] MSGLOG_TYPE_COMMENT,
             [Description("ERROR")] MSGLOG_TYPE_ERROR,
-            [Description("SYNTAX")] MSGLOG_TYPE_SYNTAX
+            [Description("SYNTAX")] MSGLOG_TYPE_SYNTAX,
+            [Description("DEBUG")] Debug,
+            [Description("INFO")] Information = MSGLOG_TYPE_INFORMATIONAL
         };
 
         IntPtr _Log = IntPtr.Zero;

@@ -920,7 +920,7 @@ namespace Console.Shared
 				if( ((ChanType.String & nChanType) == ChanType.String ))
 				{
 					if( 0 >= nLongStringMaxLen )
-						RDBRead( iHandle, out retString );
+						RDBRead( iHandle, ref retString );
 					else
 						retString = RDBReadLongString( iHandle, nLongStringMaxLen );
 				}
@@ -1431,8 +1431,27 @@ namespace Console.Shared
 			/// </summary>
 			Duplicate = (-4),
 			IllegalChar = (-5),
-			InvalidFirstChar = (-6)
+			InvalidFirstChar = (-6),
+			// names SolutionData uses
+			RDB_OK = OK,
+			RDB_ERR_DUPLICATE_CHAN = Duplicate,
+			RDB_ERR_MAX_LENGTH = TooLong,
+			TOO_LONG_NAME = TooLong,
+			RDB_ERR_ILLEGAL_CHAR = IllegalChar,
+			RDB_ERR_NOT_ALPHABET = InvalidFirstChar
         };
+
+		/// <summary>Results of IsValidChanName under the names the script checks use.</summary>
+		public static class RDBERR
+		{
+			public const ValidChanNameResult INVALID_NAME = ValidChanNameResult.Invalid;
+		}
+
+		/// <summary>Channel type numbers of the channel database (GetChanTypeIndex).</summary>
+		public enum PTCHANNELTYPE
+		{
+			DIGITAL_CHANNEL = 3
+		}
 
 		/// <summary>
 		/// 
@@ -1550,7 +1569,7 @@ namespace Console.Shared
 		/// <param name="Handle"></param>
 		/// <param name="retValue"></param>
 		/// <returns></returns>
-		public static int RDBRead(int Handle, out string retValue)
+		public static int RDBRead(int Handle, ref string retValue)
         {
             // The capacity is MaxStrLength, which is 0 before a successful connect, so reads
             // before then get a zero-length buffer.
@@ -1704,7 +1723,7 @@ namespace Console.Shared
 				if( 0 < len )
 					Value = RDBReadLongString(handle, len);
 				else
-                    RDBRead(handle, out Value);
+                    RDBRead(handle, ref Value);
 			}
 			return Value;
 		}

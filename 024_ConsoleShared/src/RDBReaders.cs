@@ -31,6 +31,8 @@ namespace Console.Shared
                 r = new RDBStringReader(MaxLength > 0 ? MaxLength : RDB.RDBGetMaxStrLength());
             else if (type == RDB.FieldType.FLOAT_TYPE)
                 r = new RDBFloatReader();
+            else if (type == RDB.FieldType.INT16_TYPE)
+                r = new RDBShortReader();
             else
                 r = new RDBDoubleReader();
             r._ScanRateMultiplier = Math.Max(1, ScanRateMultiplier);
@@ -160,8 +162,8 @@ namespace Console.Shared
                 int result = 0;
                 for (int i = 0; i < _Handles.Count; i++)
                 {
-                    string s;
-                    int rc = RDB.RDBRead(_Handles[i], out s);
+                    string s = "";
+                    int rc = RDB.RDBRead(_Handles[i], ref s);
                     if (rc == 0) _Values[i] = s;
                     else result = rc;
                 }
@@ -203,6 +205,36 @@ namespace Console.Shared
         public float GetValue(int Index)
         {
             lock (_Lock) return Index >= 0 && Index < _Values.Count ? _Values[Index] : (float)RDB.RMISS;
+        }
+
+        public override object Value(int Index) { return GetValue(Index); }
+    }
+
+    public class RDBShortReader : RDBReaderHelper
+    {
+        private readonly List<short> _Values = new List<short>();
+
+        protected override void OnAdded() { _Values.Add(0); }
+
+        protected override int ReadAll()
+        {
+            lock (_Lock)
+            {
+                int result = 0;
+                for (int i = 0; i < _Handles.Count; i++)
+                {
+                    short v = 0, len = 0;
+                    short rc = RDB.RDBRead(_Handles[i], ref v, ref len, 2);
+                    if (rc == 0) _Values[i] = v;
+                    else result = rc;
+                }
+                return result;
+            }
+        }
+
+        public short GetValue(int Index)
+        {
+            lock (_Lock) return Index >= 0 && Index < _Values.Count ? _Values[Index] : (short)0;
         }
 
         public override object Value(int Index) { return GetValue(Index); }

@@ -60,7 +60,7 @@ namespace Console.Shared
 		/// <summary>
 		/// Results are appended to list, which is not cleared first.
 		/// </summary>
-		public static void FindSupportFiles( string SubDir, string Pattern, List<string> list, uint Flags )
+		public static void FindSupportFiles( string SubDir, string Pattern, List<string> list, uint Flags = 0 )
 		{
 			// The handle must be closed after reading; the strings are copied into managed memory
 			// before Close frees them.

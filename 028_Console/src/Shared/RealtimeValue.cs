@@ -133,7 +133,7 @@ namespace Console.Shared
                             string sn = null;
                             if (-1 != ha)
                             {
-                                RDB.RDBRead(ha, out sn);
+                                RDB.RDBRead(ha, ref sn);
                             }
                             if(null != sn)
                             {
@@ -969,7 +969,22 @@ namespace Console.Shared
 
             return oResult;
         }
-        public bool GetFieldValue(RTField field, ref float flValue, bool bUnitsConvert=false)
+        /// <summary>A field as a double (read as whatever number type it has).</summary>
+        public bool GetFieldValue(RTField field, ref double dValue, bool bUnitsConvert = false, bool throwException = false)
+        {
+            dValue = 0.0;
+            var _value = GetFieldValue(field);
+            if (!(_value is float || _value is double || _value is short || _value is int))
+            {
+                if (throwException && _value != null) throw new InvalidCastException();
+                return _value == null;
+            }
+            dValue = Convert.ToDouble(_value);
+            if (bUnitsConvert) dValue = UnitsConvert(dValue);
+            return true;
+        }
+
+        public bool GetFieldValue(RTField field, ref float flValue, bool bUnitsConvert=false, bool throwException=false)
         {
             bool bResult = true;
             flValue = 0.0f;
@@ -990,6 +1005,7 @@ namespace Console.Shared
             }
             catch(InvalidCastException)
             {
+                if (throwException) throw;
                 bResult = false;
             }
             return (bResult);
@@ -1056,7 +1072,7 @@ namespace Console.Shared
                     // does not fall back.
                     if (null == _StringValue)
                     {
-                        RDB.RDBRead(_hStringValue, out _StringValue);
+                        RDB.RDBRead(_hStringValue, ref _StringValue);
                     }
                 }
             }
