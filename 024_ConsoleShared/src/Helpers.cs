@@ -891,6 +891,15 @@ namespace Console.Shared
     /// <summary>Small extension methods of the suite.</summary>
     public static class EnumExtensions
     {
+        /// <summary>The text up to its first white space ("12.5 V" gives "12.5").</summary>
+        public static string BeforeFirstWhitespace(this string s)
+        {
+            if (s == null) return null;
+            int i = 0;
+            while (i < s.Length && !char.IsWhiteSpace(s[i])) i++;
+            return s.Substring(0, i);
+        }
+
         /// <summary>True when the value has at least one of the flags.</summary>
         public static bool HasAnyFlag(this Enum value, params Enum[] flags)
         {

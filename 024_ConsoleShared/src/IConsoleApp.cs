@@ -215,7 +215,12 @@ namespace Console.Shared
         UltraFlat = (int)BorderStyle.FixedSingle + 3,    //4
         Style3D = (int)BorderStyle.FixedSingle + 4,  //5
         Office2003 = (int)BorderStyle.FixedSingle + 5,   //6
-        Default = (int)BorderStyle.FixedSingle + 6   //7
+        Default = (int)BorderStyle.FixedSingle + 6,   //7
+        // names the panels use for the same styles
+        [System.ComponentModel.Browsable(false)] DEFAULT = Default, [System.ComponentModel.Browsable(false)] None = NoBorder, [System.ComponentModel.Browsable(false)] NO_BORDER = NoBorder,
+        [System.ComponentModel.Browsable(false)] SIMPLE = Simple, [System.ComponentModel.Browsable(false)] FLAT = Flat, [System.ComponentModel.Browsable(false)] FlatBorder = Flat,
+        [System.ComponentModel.Browsable(false)] HOT_FLAT = HotFlat, [System.ComponentModel.Browsable(false)] ULTRA_FLAT = UltraFlat, [System.ComponentModel.Browsable(false)] STYLE_3D = Style3D,
+        [System.ComponentModel.Browsable(false)] Sunken = Style3D, [System.ComponentModel.Browsable(false)] OFFICE_2003 = Office2003
     }
 
     #region EventLog
