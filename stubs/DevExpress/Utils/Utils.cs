@@ -201,7 +201,55 @@ namespace DevExpress.Utils
         public ToolTipLocation ToolTipLocation { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public AppearanceObject AppearanceTitle { get; } = new AppearanceObject();
-        public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
+        ToolTipControllerGetActiveObjectInfoEventHandler getActiveObjectInfo;
+        /// <summary>Asks for the tip of the point under the mouse. Controls that only keep this controller in a
+        /// ToolTipController property (grids, tree lists...) are found by watching the mouse while there are handlers.</summary>
+        public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo
+        {
+            add { getActiveObjectInfo += value; if (watch == null) { watch = new Timer { Interval = 300 }; watch.Tick += (s, e) => Watch(); watch.Start(); } }
+            remove { getActiveObjectInfo -= value; if (getActiveObjectInfo == null && watch != null) { watch.Dispose(); watch = null; } }
+        }
+        Timer watch; Point lastMouse; Control lastOwner; string lastText;
+        /// <summary>Finds the control under the mouse whose ToolTipController is this one and shows the tip its handlers give.</summary>
+        void Watch()
+        {
+            var screen = Control.MousePosition;
+            var f = Form.ActiveForm;
+            if (f == null || !f.Bounds.Contains(screen))
+                for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+                    if (Application.OpenForms[i].Visible && Application.OpenForms[i].Bounds.Contains(screen)) { f = Application.OpenForms[i]; break; }
+            if (f == null || screen == lastMouse) return;
+            lastMouse = screen;
+            Control c = f, owner = null;
+            while (true)
+            {
+                if (c != f && UsesThis(c)) owner = c;
+                var child = c.GetChildAtPoint(c.PointToClient(screen), GetChildAtPointSkip.Invisible);
+                if (child == null) break;
+                c = child;
+            }
+            for (var p = c; owner == null && p != null; p = p.Parent) if (UsesThis(p)) owner = p;
+            if (owner == null || hooked.Contains(owner)) { if (lastOwner != null) { tip.Hide(lastOwner); lastOwner = null; lastText = null; } return; }
+            var pt = owner.PointToClient(screen);
+            var args = new ToolTipControllerGetActiveObjectInfoEventArgs(owner, null, null, pt);
+            getActiveObjectInfo?.Invoke(this, args);
+            string text = args.Info == null ? null : (args.Info.SuperTip?.ToolTipText ?? args.Info.Text);
+            if (text != null)
+            {
+                var sa = new ToolTipControllerShowEventArgs { SelectedControl = owner, ToolTip = text, Title = args.Info.Title, SelectedObject = args.Info.Object };
+                BeforeShow?.Invoke(this, sa); text = sa.Show ? sa.ToolTip : null;
+            }
+            if (text == lastText && owner == lastOwner) return;
+            if (lastOwner != null && lastOwner != owner) tip.Hide(lastOwner);
+            lastOwner = owner; lastText = text;
+            if (text == null) tip.Hide(owner); else tip.Show(text, owner, pt.X + 12, pt.Y + 16, tip.AutoPopDelay > 0 ? tip.AutoPopDelay : 5000);
+        }
+        bool UsesThis(Control c)
+        {
+            foreach (var p in c.GetType().GetProperties())
+                if (p.Name == "ToolTipController" && p.PropertyType == typeof(ToolTipController) && p.GetIndexParameters().Length == 0 && ReferenceEquals(p.GetValue(c, null), this)) return true;
+            return false;
+        }
         public event ToolTipControllerBeforeShowEventHandler BeforeShow;
 
         public void SetToolTip(Control c, string text) { if (c != null) tip.SetToolTip(c, text); }
@@ -227,9 +275,9 @@ namespace DevExpress.Utils
             string last = null;
             c.MouseMove += (s, e) =>
             {
-                if (GetActiveObjectInfo == null) return;
+                if (getActiveObjectInfo == null) return;
                 var args = new ToolTipControllerGetActiveObjectInfoEventArgs(c, null, null, e.Location);
-                GetActiveObjectInfo(this, args);
+                getActiveObjectInfo(this, args);
                 string text = args.Info == null ? null : (args.Info.SuperTip?.ToolTipText ?? args.Info.Text);
                 if (text != null)
                 {
@@ -241,7 +289,7 @@ namespace DevExpress.Utils
             c.MouseLeave += (s, e) => { last = null; tip.Hide(c); };
         }
         public void RemoveClientControl(Control c) { hooked.Remove(c); }
-        protected override void Dispose(bool disposing) { if (disposing) tip.Dispose(); base.Dispose(disposing); }
+        protected override void Dispose(bool disposing) { if (disposing) { tip.Dispose(); watch?.Dispose(); watch = null; } base.Dispose(disposing); }
     }
 
     public class SharedImageCollection : Component
