@@ -7,9 +7,6 @@ namespace DevExpress.Data
     public enum ColumnSortOrder { None, Ascending, Descending }
     public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
     public enum SummaryItemType { Sum, Min, Max, Count, Average, Custom, None }
-    public enum SummaryMode { AllRows, Selection, Mixed }
-    public enum CustomSummaryProcess { Start, Calculate, Finalize }
-    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
 
     public class SelectionChangedEventArgs : EventArgs
     {

@@ -20,7 +20,6 @@ namespace DevExpress.XtraEditors
     public enum BestFitMode { Default, BestFit, BestFitResizePopup }
     public enum SearchMode { OnlyInPopup, AutoFilter, AutoComplete, AutoSearch }
     public enum HighlightStyle { Default, Standard, Skinned }
-    public enum GroupStyle { Default, Light, Title, Card }
     public enum PopupCloseMode { Normal, Cancel, Immediate, ButtonClick, CloseUpKey }
 }
 
