@@ -1330,6 +1330,10 @@ namespace Console.Shared
 
 		public enum ERROR { OK = 0, FAIL = -1 }
 
+		/// <summary>Bits of a channel's "User Defined1" field.</summary>
+		[Flags]
+		public enum ChannelProperty { None = 0, UserValueEntry = 1 }
+
 		/// <summary>Length to pass to RDBRead for a calibrated (float) value.</summary>
 		public enum RDBReadOptions { RDBREAD_CAL = 4 }
 
