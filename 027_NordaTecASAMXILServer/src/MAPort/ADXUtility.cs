@@ -1,7 +1,7 @@
 namespace NordaTec.ASAM.XIL.Server.MAPort
 {
-    using TorveVia.Interfaces.TestBench.Common.Error;
-    using TorveVia.Interfaces.TestBench.Common.ValueContainer;
+    using TorveVia.Interface.Common.Error;
+    using TorveVia.Interface.Common.ValueContainer;
     using global::ASAM.XIL.Implementation.Testbench.Common.Error;
     using global::ASAM.XIL.Implementation.Testbench.Common.ValueContainer;
     using global::ASAM.XIL.Interfaces.Testbench.Common.Error;
@@ -55,40 +55,40 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
                 // there and not on the interface.
                 switch (tbBaseValue.Type)
                 {
-                    case TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum.DataType.BOOLEAN:
+                    case TorveVia.Interface.Enum.ValueContainer.DataType.BOOLEAN:
                         baseValue = new BooleanValue(((TorveVia.Implementation.TestBench.Common.ValueContainer.BooleanValue)tbBaseValue).Value);
                         break;
-                    case TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum.DataType.BOOLEAN_VECTOR:
+                    case TorveVia.Interface.Enum.ValueContainer.DataType.BOOLEAN_VECTOR:
                         baseValue = new BooleanVectorValue(((TorveVia.Implementation.TestBench.Common.ValueContainer.BooleanVectorValue)tbBaseValue).Value);
                         break;
-                    case TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum.DataType.BOOLEAN_MATRIX:
+                    case TorveVia.Interface.Enum.ValueContainer.DataType.BOOLEAN_MATRIX:
                         baseValue = new BooleanMatrixValue(((TorveVia.Implementation.TestBench.Common.ValueContainer.BooleanMatrixValue)tbBaseValue).Value);
                         break;
-                    case TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum.DataType.FLOAT:
+                    case TorveVia.Interface.Enum.ValueContainer.DataType.FLOAT:
                         baseValue = new FloatValue(((TorveVia.Implementation.TestBench.Common.ValueContainer.FloatValue)tbBaseValue).Value);
                         break;
-                    case TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum.DataType.FLOAT_VECTOR:
+                    case TorveVia.Interface.Enum.ValueContainer.DataType.FLOAT_VECTOR:
                         baseValue = new FloatVectorValue(((TorveVia.Implementation.TestBench.Common.ValueContainer.FloatVectorValue)tbBaseValue).Value);
                         break;
-                    case TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum.DataType.FLOAT_MATRIX:
+                    case TorveVia.Interface.Enum.ValueContainer.DataType.FLOAT_MATRIX:
                         baseValue = new FloatMatrixValue(((TorveVia.Implementation.TestBench.Common.ValueContainer.FloatMatrixValue)tbBaseValue).Value);
                         break;
-                    case TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum.DataType.INTEGER:
+                    case TorveVia.Interface.Enum.ValueContainer.DataType.INTEGER:
                         baseValue = new IntValue(((TorveVia.Implementation.TestBench.Common.ValueContainer.IntValue)tbBaseValue).Value);
                         break;
-                    case TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum.DataType.INTEGER_VECTOR:
+                    case TorveVia.Interface.Enum.ValueContainer.DataType.INTEGER_VECTOR:
                         baseValue = new IntVectorValue(((TorveVia.Implementation.TestBench.Common.ValueContainer.IntVectorValue)tbBaseValue).Value);
                         break;
-                    case TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum.DataType.INTEGER_MATRIX:
+                    case TorveVia.Interface.Enum.ValueContainer.DataType.INTEGER_MATRIX:
                         baseValue = new IntMatrixValue(((TorveVia.Implementation.TestBench.Common.ValueContainer.IntMatrixValue)tbBaseValue).Value);
                         break;
-                    case TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum.DataType.UNSIGNED_INTEGER:
+                    case TorveVia.Interface.Enum.ValueContainer.DataType.UNSIGNED_INTEGER:
                         baseValue = new UintValue(((TorveVia.Implementation.TestBench.Common.ValueContainer.UintValue)tbBaseValue).Value);
                         break;
-                    case TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum.DataType.UNSIGNED_INTEGER_VECTOR:
+                    case TorveVia.Interface.Enum.ValueContainer.DataType.UNSIGNED_INTEGER_VECTOR:
                         baseValue = new UintVectorValue(((TorveVia.Implementation.TestBench.Common.ValueContainer.UintVectorValue)tbBaseValue).Value);
                         break;
-                    case TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum.DataType.UNSIGNED_INTEGER_MATRIX:
+                    case TorveVia.Interface.Enum.ValueContainer.DataType.UNSIGNED_INTEGER_MATRIX:
                         baseValue = new UintMatrixValue(((TorveVia.Implementation.TestBench.Common.ValueContainer.UintMatrixValue)tbBaseValue).Value);
                         break;
                 }
@@ -174,7 +174,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
         /// Converts the list of TB TaskInfos to API TaskInfos.
         /// </summary>
         /// <param name="tbTaskInfos"></param>
-        internal static System.Collections.Generic.IList<global::ASAM.XIL.Interfaces.Testbench.Common.MetaInfo.ITaskInfo> ConvertTBTaskInfosToAPI(System.Collections.Generic.IList<TorveVia.Interfaces.TestBench.Common.MetaInfo.ITaskInfo> tbTaskInfos)
+        internal static System.Collections.Generic.IList<global::ASAM.XIL.Interfaces.Testbench.Common.MetaInfo.ITaskInfo> ConvertTBTaskInfosToAPI(System.Collections.Generic.IList<TorveVia.Interface.Common.MetaInfo.ITaskInfo> tbTaskInfos)
         {
             System.Collections.Generic.List<global::ASAM.XIL.Interfaces.Testbench.Common.MetaInfo.ITaskInfo> taskInfos = new System.Collections.Generic.List<global::ASAM.XIL.Interfaces.Testbench.Common.MetaInfo.ITaskInfo>();
             // Duplicate task names are passed through unchanged.
@@ -191,7 +191,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
         /// <param name="name"></param>
         /// <param name="tbTaskInfos"></param>
         /// <returns>double</returns>
-        internal static double GetTaskIntervalByName(string name, System.Collections.Generic.IList<TorveVia.Interfaces.TestBench.Common.MetaInfo.ITaskInfo> tbTaskInfos)
+        internal static double GetTaskIntervalByName(string name, System.Collections.Generic.IList<TorveVia.Interface.Common.MetaInfo.ITaskInfo> tbTaskInfos)
         {
             double interval = -1;
             foreach (var tbTaskInfo in tbTaskInfos)
@@ -211,7 +211,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
         /// Wraps a bench exception in the standard exception type. The code, message, vendor code
         /// and vendor description are copied, and the original exception is passed in as well.
         /// </summary>
-        public static global::ASAM.XIL.Interfaces.Testbench.Common.Error.TestbenchPortException ConvertToTestbenchPortException(TorveVia.Interfaces.TestBench.Common.Error.TestbenchPortException ex)
+        public static global::ASAM.XIL.Interfaces.Testbench.Common.Error.TestbenchPortException ConvertToTestbenchPortException(TorveVia.Interface.Common.Error.TestbenchPortException ex)
         {
             return new TestbenchPortException_impl(ex, ex.Code, ex.Message, ex.VendorCode, ex.VendorCodeDescription);
         }

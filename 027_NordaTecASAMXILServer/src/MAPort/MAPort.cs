@@ -25,7 +25,6 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
   using NordaTec.ASAM.XIL.Server.Common.Error;
   using NordaTec.ASAM.XIL.Server.Common.SignalGenerator;
 
-  using TorveVia.Interfaces.TestBench;
   using TorveVia.Interface;
   using TorveVia.Interface.Common;
   using TorveVia.Interface.Enum.Log;
@@ -421,7 +420,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
         // initialize variable info flags
         InitVariables();
       }
-      catch (TorveVia.Interfaces.TestBench.Common.Error.TestbenchPortException te)
+      catch (TorveVia.Interface.Common.Error.TestbenchPortException te)
       {
         // Test bench exceptions are converted to the XIL exception type before they leave the
         // port. Any other exception passes through unchanged.
@@ -487,7 +486,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
           }
         }
       }
-      catch (TorveVia.Interfaces.TestBench.Common.Error.TestbenchPortException te)
+      catch (TorveVia.Interface.Common.Error.TestbenchPortException te)
       {
         m_log?.LogMessage(LogLevel.ERROR, te.Message, false);
         throw ADXUtility.ConvertToTestbenchPortException(te);
@@ -637,7 +636,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
       {
         m_testBenchMAPort?.StartSimulation();
       }
-      catch (TorveVia.Interfaces.TestBench.Common.Error.TestbenchPortException te)
+      catch (TorveVia.Interface.Common.Error.TestbenchPortException te)
       {
         throw ADXUtility.ConvertToTestbenchPortException(te);
       }
@@ -651,7 +650,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
       {
         m_testBenchMAPort?.StopSimulation();
       }
-      catch (TorveVia.Interfaces.TestBench.Common.Error.TestbenchPortException te)
+      catch (TorveVia.Interface.Common.Error.TestbenchPortException te)
       {
         throw ADXUtility.ConvertToTestbenchPortException(te);
       }
@@ -669,7 +668,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
       {
         m_testBenchMAPort?.PauseSimulation();
       }
-      catch (TorveVia.Interfaces.TestBench.Common.Error.TestbenchPortException te)
+      catch (TorveVia.Interface.Common.Error.TestbenchPortException te)
       {
         throw ADXUtility.ConvertToTestbenchPortException(te);
       }
@@ -742,7 +741,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
         return ADXUtility.ConvertTBValueToAPIValue(m_testBenchMAPort?.ReadSimultaneously(variableNames, taskName));
 
       }
-      catch (TorveVia.Interfaces.TestBench.Common.Error.TestbenchPortException te)
+      catch (TorveVia.Interface.Common.Error.TestbenchPortException te)
       {
         throw ADXUtility.ConvertToTestbenchPortException(te);
       }
@@ -815,7 +814,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
         IList<string> variableNames = variableRefs.Select(v => v.VariableName)?.ToList();
         m_testBenchMAPort.WriteSimultaneously(variableNames, ADXUtility.ConvertAPIValueToTBValue(values), taskName);
       }
-      catch (TorveVia.Interfaces.TestBench.Common.Error.TestbenchPortException te)
+      catch (TorveVia.Interface.Common.Error.TestbenchPortException te)
       {
         throw ADXUtility.ConvertToTestbenchPortException(te);
       }

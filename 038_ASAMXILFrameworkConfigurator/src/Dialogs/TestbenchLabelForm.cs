@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using TorveVia.Interfaces.TestBench.Common.ValueContainer.Enum;
+using TorveVia.Interface.Enum.ValueContainer;
 using ASAM.XIL.Implementation.XILSupportLibrary.FullMappingAccess;
 
 namespace ASAMXILFrameworkConfigurator.Dialogs

@@ -16,6 +16,7 @@ using ASAM.XIL.Interfaces.Testbench.Common.MetaInfo;
 using ASAM.XIL.Interfaces.Testbench.Common.VariableRef;
 using ASAM.XIL.Interfaces.Testbench.Common.VariableRef.Enum;
 using ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling;
+using ASAM.XIL.Interfaces.Testbench;
 using Model;
 using System.Diagnostics;
 using TorveVia.Interface.Common;

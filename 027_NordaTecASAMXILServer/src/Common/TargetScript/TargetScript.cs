@@ -122,7 +122,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.TargetScript
         {
             CheckState(ScriptState.Loaded);
 
-            Console.WriteLine("Loading script code onto target...");
+            System.Console.WriteLine("Loading script code onto target...");
             // A successful load to the target moves the script from Loaded to Stopped.
             state = ScriptState.Stopped;
         }
@@ -134,7 +134,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.TargetScript
         {
             CheckState(ScriptState.Running);
 
-            Console.WriteLine("Pausing the script execution...");
+            System.Console.WriteLine("Pausing the script execution...");
             // The call blocks for twice the run duration, 2 seconds with the default of 1000 ms,
             // before it reports Paused.
             Thread.Sleep(2 * scriptRunDuration); // wait for a while before switching to Paused state
@@ -148,7 +148,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.TargetScript
         {
             CheckState(ScriptState.Running, ScriptState.Paused);
 
-            Console.WriteLine("Stopping the script execution...");
+            System.Console.WriteLine("Stopping the script execution...");
             // Stop only sets the Stopping state. Nothing in this class moves on from Stopping, so
             // a wait for Stopped will not see it.
             state = ScriptState.Stopping;
@@ -167,7 +167,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.TargetScript
             if (!(timeout >= 0 || timeout == -1))
                 throw TestbenchPortExceptionFactory.Create_eCOMMON_ARGUMENT_OUT_OF_RANGE("timeout", ">=0");
 
-            Console.WriteLine("Waiting for the script execution to reach one of the states...");
+            System.Console.WriteLine("Waiting for the script execution to reach one of the states...");
 
             // The value -1 maps to the largest DateTime so that the deadline is never reached.
             DateTime stopTime = timeout == -1 ? DateTime.MaxValue : DateTime.Now + TimeSpan.FromSeconds(timeout);
