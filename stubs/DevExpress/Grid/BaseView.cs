@@ -234,13 +234,16 @@ namespace DevExpress.XtraGrid.Views.Base
             int n = list?.Count ?? 0;
             for (int i = 0; i < n; i++) if (RowVisible(i)) nr.Add(i);
             var sorted = SortedColumns;
-            if (sorted.Count > 0) nr = SortRows(nr, sorted);
+            var grp = GroupColumn;
+            if (grp != null) { sorted.Remove(grp); sorted.Insert(0, grp); }
+            if (sorted.Count > 0) nr = SortRows(nr, sorted, grp);
             rows = nr;
+            BuildDisplay(grp);
             SortInfo.Sync(sorted);
             int newFocus = rows.Count == 0 ? GridControl.InvalidRowHandle : 0;
             if (focusedObj != null) { int h = GetRowHandleOfObject(focusedObj); if (h >= 0) newFocus = h; else if (focusedRow >= 0) newFocus = Math.Min(focusedRow, rows.Count - 1); }
             else if (!resetFocus && focusedRow >= 0 && rows.Count > 0) newFocus = Math.Min(focusedRow, rows.Count - 1);
-            selected.RemoveWhere(h => h >= rows.Count);
+            selected.RemoveWhere(h => h >= rows.Count || h < 0 && DgvRow(h) < 0);
             SyncGridRows();
             SetFocusedRowCore(newFocus, true);
             if (oldCount != rows.Count) RowCountChanged?.Invoke(this, EventArgs.Empty);
@@ -284,7 +287,7 @@ namespace DevExpress.XtraGrid.Views.Base
             }
             return true;
         }
-        List<int> SortRows(List<int> nr, List<GridColumn> sorted)
+        List<int> SortRows(List<int> nr, List<GridColumn> sorted, GridColumn grp = null)
         {
             var arr = nr.ToArray();
             var keys = sorted.Select(c => arr.ToDictionary(i => i, i => GetListValue(i, c))).ToList();
@@ -304,6 +307,7 @@ namespace DevExpress.XtraGrid.Views.Base
                     else if (c.SortMode == ColumnSortMode.DisplayText) r = string.Compare(GetListDisplayText(a, c), GetListDisplayText(b, c), StringComparison.CurrentCulture);
                     else r = StyleFormatCondition.Cmp(va, vb);
                     if (r != 0) return c.SortOrder == ColumnSortOrder.Descending ? -r : r;
+                    if (c == grp) continue;
                 }
                 return a.CompareTo(b);
             };
@@ -379,15 +383,71 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         public new int RowCount => rows.Count;
-        public int GroupCount { get; set; }
+        // ---------------- grouping: one level, by the first column with a GroupIndex ----------------
+        internal class GroupInfo { public object Value; public int First, Count; }
+        readonly List<GroupInfo> groups = new List<GroupInfo>();
+        readonly Dictionary<object, bool> groupExpanded = new Dictionary<object, bool>();
+        List<int> disp;                       // display rows: data handles (>= 0) and group handles (< 0)
+        Dictionary<int, int> dispIndex;
+        internal GridColumn GroupColumn => Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).FirstOrDefault();
+        public int GroupCount
+        {
+            get => GroupColumn == null ? 0 : 1;
+            set { if (value == 0) { BeginUpdate(); foreach (var c in Columns) c.GroupIndex = -1; lockUpdate--; OnGroupingChanged(); } }
+        }
+        internal void OnGroupingChanged() { if (list != null && lockUpdate == 0) { StartGrouping?.Invoke(this, EventArgs.Empty); BuildRows(false); EndGrouping?.Invoke(this, EventArgs.Empty); } }
+        void BuildDisplay(GridColumn grp)
+        {
+            groups.Clear();
+            if (grp == null) { disp = null; dispIndex = null; return; }
+            disp = new List<int>(); dispIndex = new Dictionary<int, int>();
+            for (int h = 0; h < rows.Count; h++)
+            {
+                var v = GetListValue(rows[h], grp);
+                if (groups.Count == 0 || StyleFormatCondition.Cmp(groups[groups.Count - 1].Value, v) != 0) groups.Add(new GroupInfo { Value = v, First = h });
+                groups[groups.Count - 1].Count++;
+            }
+            for (int g = 0; g < groups.Count; g++)
+            {
+                int gh = -(g + 1);
+                dispIndex[gh] = disp.Count; disp.Add(gh);
+                if (!GroupExpanded(g)) continue;
+                for (int h = groups[g].First; h < groups[g].First + groups[g].Count; h++) { dispIndex[h] = disp.Count; disp.Add(h); }
+            }
+        }
+        bool GroupExpanded(int g) { var k = groups[g].Value ?? DBNull.Value; return groupExpanded.TryGetValue(k, out var e) ? e : OptionsBehavior.AutoExpandAllGroups; }
+        internal int GroupOf(int rowHandle) => rowHandle < 0 ? -rowHandle - 1 : groups.FindIndex(g => rowHandle >= g.First && rowHandle < g.First + g.Count);
+        internal bool IsGroupHandle(int h) => h < 0 && h != GridControl.InvalidRowHandle && -h - 1 < groups.Count;
+        /// <summary>The cell grid's row of a handle (-1: not shown).</summary>
+        internal int DgvRow(int h) => disp == null ? (h >= 0 && h < rows.Count ? h : -1) : dispIndex.TryGetValue(h, out var i) ? i : -1;
+        internal int HandleAt(int dgvRow) => dgvRow < 0 ? GridControl.InvalidRowHandle : disp == null ? (dgvRow < rows.Count ? dgvRow : GridControl.InvalidRowHandle) : dgvRow < disp.Count ? disp[dgvRow] : GridControl.InvalidRowHandle;
+        internal int DisplayCount => disp?.Count ?? rows.Count;
+        public object GetGroupRowValue(int rowHandle) { int g = GroupOf(rowHandle); return g >= 0 && g < groups.Count ? groups[g].Value : null; }
+        public object GetGroupRowValue(int rowHandle, GridColumn column) => IsGroupHandle(rowHandle) ? GetGroupRowValue(rowHandle) : GetRowCellValue(rowHandle, column);
+        public string GetGroupRowDisplayText(int rowHandle) { var c = GroupColumn; return c == null ? "" : c.Caption + ": " + FormatValue(c, GetGroupRowValue(rowHandle)); }
+        public bool GetRowExpanded(int rowHandle) { int g = GroupOf(rowHandle); return g >= 0 && g < groups.Count && GroupExpanded(g); }
+        public void SetRowExpanded(int rowHandle, bool expanded) => SetRowExpanded(rowHandle, expanded, false);
+        public void SetRowExpanded(int rowHandle, bool expanded, bool recursive)
+        {
+            int g = GroupOf(rowHandle);
+            if (g < 0 || g >= groups.Count || GroupExpanded(g) == expanded) return;
+            groupExpanded[groups[g].Value ?? DBNull.Value] = expanded;
+            BuildDisplay(GroupColumn); SyncGridRows(); SyncGridFocus();
+        }
+        public void ExpandAllGroups() { foreach (var g in groups) groupExpanded[g.Value ?? DBNull.Value] = true; BuildDisplay(GroupColumn); SyncGridRows(); SyncGridFocus(); }
+        public void CollapseAllGroups() { foreach (var g in groups) groupExpanded[g.Value ?? DBNull.Value] = false; BuildDisplay(GroupColumn); SyncGridRows(); SyncGridFocus(); }
+        public int GetChildRowCount(int rowHandle) { int g = IsGroupHandle(rowHandle) ? -rowHandle - 1 : -1; return g >= 0 ? groups[g].Count : 0; }
+        public int GetChildRowHandle(int rowHandle, int childIndex) { int g = IsGroupHandle(rowHandle) ? -rowHandle - 1 : -1; return g >= 0 && childIndex >= 0 && childIndex < groups[g].Count ? groups[g].First + childIndex : GridControl.InvalidRowHandle; }
+        public int GetParentRowHandle(int rowHandle) { int g = rowHandle >= 0 && groups.Count > 0 ? GroupOf(rowHandle) : -1; return g >= 0 ? -(g + 1) : GridControl.InvalidRowHandle; }
+        public int GetRowLevel(int rowHandle) => groups.Count > 0 && rowHandle >= 0 ? 1 : 0;
         public int GetRowHandleByDataRow(DataRow row) => FindDataRow(row);
         public void InvalidateRowByIndex(int index) => RefreshRow(index);
         public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo CalcHitInfo(Point pt) => this is DevExpress.XtraGrid.Views.Grid.GridView g ? g.CalcHitInfo(pt) : new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo { HitPoint = pt, View = this };
         public int DataRowCount => rows.Count;
-        public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < rows.Count;
-        public bool IsDataRow(int rowHandle) => IsValidRowHandle(rowHandle);
+        public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < rows.Count || IsGroupHandle(rowHandle);
+        public bool IsDataRow(int rowHandle) => rowHandle >= 0 && rowHandle < rows.Count;
         public bool IsNewItemRow(int rowHandle) => rowHandle == GridControl.NewItemRowHandle;
-        public bool IsGroupRow(int rowHandle) => false;
+        public bool IsGroupRow(int rowHandle) => IsGroupHandle(rowHandle);
         public bool IsFilterRow(int rowHandle) => rowHandle == GridControl.AutoFilterRowHandle;
         public bool IsEmpty => rows.Count == 0;
         public new object GetRow(int rowHandle) { int i = ListIndex(rowHandle); return i < 0 ? null : list[i]; }
@@ -491,10 +551,10 @@ namespace DevExpress.XtraGrid.Views.Base
             for (int h = Math.Max(0, startRowHandle); h < rows.Count; h++) if (GetRowCellDisplayText(h, column) == text) return h;
             return GridControl.InvalidRowHandle;
         }
-        public int GetVisibleIndex(int rowHandle) => IsValidRowHandle(rowHandle) ? rowHandle : -1;
-        public int GetVisibleRowHandle(int visibleIndex) => visibleIndex >= 0 && visibleIndex < rows.Count ? visibleIndex : GridControl.InvalidRowHandle;
-        public int GetNextVisibleRow(int visibleIndex) => visibleIndex + 1 < rows.Count ? visibleIndex + 1 : GridControl.InvalidRowHandle;
-        public int GetPrevVisibleRow(int visibleIndex) => visibleIndex - 1 >= 0 && visibleIndex - 1 < rows.Count ? visibleIndex - 1 : GridControl.InvalidRowHandle;
+        public int GetVisibleIndex(int rowHandle) => DgvRow(rowHandle);
+        public int GetVisibleRowHandle(int visibleIndex) => HandleAt(visibleIndex);
+        public int GetNextVisibleRow(int visibleIndex) => visibleIndex + 1 < DisplayCount ? visibleIndex + 1 : GridControl.InvalidRowHandle;
+        public int GetPrevVisibleRow(int visibleIndex) => visibleIndex - 1 >= 0 && visibleIndex - 1 < DisplayCount ? visibleIndex - 1 : GridControl.InvalidRowHandle;
         public bool IsLastVisibleRow => focusedRow == rows.Count - 1;
         public bool IsFirstRow => focusedRow == 0;
         public bool IsLastRow => focusedRow == rows.Count - 1;
@@ -592,6 +652,7 @@ namespace DevExpress.XtraGrid.Views.Base
             int prev = focusedRow;
             focusedRow = value;
             if (!OptionsSelection.MultiSelect) { selected.Clear(); if (value >= 0) selected.Add(value); }
+            if (value >= 0 && disp != null && DgvRow(value) < 0) { int gi = GroupOf(value); if (gi >= 0) { groupExpanded[groups[gi].Value ?? DBNull.Value] = true; BuildDisplay(GroupColumn); SyncGridRows(); } }
             SyncGridFocus();
             if (prev != value)
             {
@@ -638,7 +699,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool IsEditorFocused => activeEditor != null && activeEditor.ContainsFocus;
         public virtual RepositoryItem GetRowCellRepositoryItem(int rowHandle, GridColumn column) => column?.ColumnEdit;
         internal bool CanEditCell(int rowHandle, GridColumn column) =>
-            column != null && IsValidRowHandle(rowHandle) && Editable && OptionsBehavior.Editable && column.OptionsColumn.AllowEdit && !column.OptionsColumn.ReadOnly && !(column.ColumnEdit?.ReadOnly ?? false)
+            column != null && IsDataRow(rowHandle) && Editable && OptionsBehavior.Editable && column.OptionsColumn.AllowEdit && !column.OptionsColumn.ReadOnly && !(column.ColumnEdit?.ReadOnly ?? false)
             && (Prop(column) == null ? column.UnboundType != UnboundColumnType.Bound : !Prop(column).IsReadOnly);
         public void ShowEditor()
         {
@@ -653,9 +714,11 @@ namespace DevExpress.XtraGrid.Views.Base
             var dgv = GridControl.Grid;
             int ci = GridColumnIndex(column);
             if (ci < 0) return;
-            dgv.SafeSetCurrent(ci, h);
+            int di = DgvRow(h);
+            if (di < 0) return;
+            dgv.SafeSetCurrent(ci, di);
             Rectangle r;
-            try { r = dgv.GetCellDisplayRectangle(ci, h, false); } catch (ArgumentOutOfRangeException) { return; }
+            try { r = dgv.GetCellDisplayRectangle(ci, di, false); } catch (ArgumentOutOfRangeException) { return; }
             if (r.IsEmpty) return;
             var ed = ri.CreateEditor();
             editRow = h; editColumn = column; editOriginal = GetListValue(ListIndex(h), column);
@@ -788,7 +851,7 @@ namespace DevExpress.XtraGrid.Views.Base
                     g.Columns.Add(dc);
                 }
                 ApplyViewOptions(g);
-                g.RowCount = g.Columns.Count == 0 ? 0 : rows.Count;
+                g.RowCount = g.Columns.Count == 0 ? 0 : DisplayCount;
             }
             finally { syncing = false; }
             SyncGridFocus();
@@ -816,7 +879,7 @@ namespace DevExpress.XtraGrid.Views.Base
             if (g == null) return;
             HideEditor();
             syncing = true;
-            try { g.RowCount = g.Columns.Count == 0 ? 0 : rows.Count; g.Invalidate(); }
+            try { g.RowCount = g.Columns.Count == 0 ? 0 : DisplayCount; g.Invalidate(); }
             finally { syncing = false; }
             SyncGridSelection();
         }
@@ -825,7 +888,7 @@ namespace DevExpress.XtraGrid.Views.Base
             var g = Dgv;
             if (g == null || g.Columns.Count == 0) return;
             bool old = syncing; syncing = true;
-            try { g.SafeSetCurrent(GridColumnIndex(FocusedColumn), focusedRow); }
+            try { g.SafeSetCurrent(GridColumnIndex(FocusedColumn), DgvRow(focusedRow)); }
             finally { syncing = old; }
         }
         void SyncGridSelection()
@@ -836,12 +899,12 @@ namespace DevExpress.XtraGrid.Views.Base
             try
             {
                 if (g.SelectionMode == DataGridViewSelectionMode.FullRowSelect)
-                    for (int h = 0; h < g.RowCount; h++) { bool s = selected.Contains(h); if (g.Rows[h].Selected != s) g.Rows[h].Selected = s; }
+                    for (int i = 0; i < g.RowCount; i++) { bool s = selected.Contains(HandleAt(i)); if (g.Rows[i].Selected != s) g.Rows[i].Selected = s; }
             }
             catch (InvalidOperationException) { }
             finally { syncing = old; }
         }
-        public void RefreshRow(int rowHandle) { var g = Dgv; if (g != null && rowHandle >= 0 && rowHandle < g.RowCount) g.InvalidateRow(rowHandle); }
+        public void RefreshRow(int rowHandle) { var g = Dgv; int i = DgvRow(rowHandle); if (g != null && i >= 0 && i < g.RowCount) g.InvalidateRow(i); }
         public void InvalidateRow(int rowHandle) => RefreshRow(rowHandle);
         public void InvalidateRowCell(int rowHandle, GridColumn column) => RefreshRow(rowHandle);
         public void RefreshRowCell(int rowHandle, GridColumn column) => RefreshRow(rowHandle);
@@ -851,20 +914,26 @@ namespace DevExpress.XtraGrid.Views.Base
         public void MakeRowVisible(int rowHandle, bool invalidate)
         {
             var g = Dgv;
-            if (g == null || rowHandle < 0 || rowHandle >= g.RowCount) return;
-            try { if (!g.Rows[rowHandle].Displayed) g.FirstDisplayedScrollingRowIndex = rowHandle; } catch (InvalidOperationException) { }
+            int i = DgvRow(rowHandle);
+            if (g == null || i < 0 || i >= g.RowCount) return;
+            try { if (!g.Rows[i].Displayed) g.FirstDisplayedScrollingRowIndex = i; } catch (InvalidOperationException) { }
         }
         public int TopRowIndex
         {
             get { var g = Dgv; return g == null || g.RowCount == 0 ? 0 : Math.Max(0, g.FirstDisplayedScrollingRowIndex); }
             set { var g = Dgv; if (g != null && value >= 0 && value < g.RowCount) try { g.FirstDisplayedScrollingRowIndex = value; } catch (InvalidOperationException) { } }
         }
-        public int RowHandleAtPoint(Point p) { var g = Dgv; if (g == null) return GridControl.InvalidRowHandle; var hi = g.HitTest(p.X, p.Y); return hi.RowIndex >= 0 ? hi.RowIndex : GridControl.InvalidRowHandle; }
+        public int TopRowHandle
+        {
+            get => HandleAt(TopRowIndex);
+            set { int i = DgvRow(value); if (i >= 0) TopRowIndex = i; }
+        }
+        public int RowHandleAtPoint(Point p) { var g = Dgv; if (g == null) return GridControl.InvalidRowHandle; var hi = g.HitTest(p.X, p.Y); return HandleAt(hi.RowIndex); }
         internal Rectangle GetCellBounds(int rowHandle, GridColumn c)
         {
-            var g = Dgv; int ci = GridColumnIndex(c);
-            if (g == null || rowHandle < 0 || rowHandle >= g.RowCount) return Rectangle.Empty;
-            try { return ci < 0 ? g.GetRowDisplayRectangle(rowHandle, false) : g.GetCellDisplayRectangle(ci, rowHandle, false); } catch (ArgumentOutOfRangeException) { return Rectangle.Empty; }
+            var g = Dgv; int ci = GridColumnIndex(c); int i = DgvRow(rowHandle);
+            if (g == null || i < 0 || i >= g.RowCount) return Rectangle.Empty;
+            try { return ci < 0 ? g.GetRowDisplayRectangle(i, false) : g.GetCellDisplayRectangle(ci, i, false); } catch (ArgumentOutOfRangeException) { return Rectangle.Empty; }
         }
         internal void BestFitColumn(GridColumn c) { int ci = GridColumnIndex(c); if (ci >= 0) { Dgv.AutoResizeColumn(ci, DataGridViewAutoSizeColumnMode.AllCells); SetWidthSilently(c, Dgv.Columns[ci].Width); } }
         static void SetWidthSilently(GridColumn c, int w) { typeof(GridColumn).GetField("width", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c, w); }
@@ -891,15 +960,18 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             var c = ColumnAt(e.ColumnIndex);
             if (c == null) return;
-            var v = GetListValue(ListIndex(e.RowIndex), c);
+            int h = HandleAt(e.RowIndex);
+            if (h < 0) { e.Value = IsGroupHandle(h) && e.ColumnIndex == Dgv.FirstVisibleColumnIndex() ? GetGroupRowDisplayText(h) : null; return; }
+            var v = GetListValue(ListIndex(h), c);
             e.Value = v is DBNull ? null : v;
         }
         internal virtual void Dgv_CellFormatting(DataGridViewCellFormattingEventArgs e)
         {
             var c = ColumnAt(e.ColumnIndex);
             if (c == null || e.RowIndex < 0) return;
-            int h = e.RowIndex;
+            int h = HandleAt(e.RowIndex);
             var g = Dgv;
+            if (h < 0) { e.Value = e.Value ?? ""; e.FormattingApplied = true; return; }
             if (!(g.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn))
             {
                 e.Value = DisplayText(h, c, GetRowCellValue(h, c));
@@ -954,7 +1026,8 @@ namespace DevExpress.XtraGrid.Views.Base
             if (cell == null) return;
             var c = ColumnAt(cell.ColumnIndex);
             if (c != null && c != focusedColumn) { var prev = focusedColumn; focusedColumn = c; HideEditorIfMoved(); FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(prev, c)); }
-            if (cell.RowIndex != focusedRow) SetFocusedRowCore(cell.RowIndex, false);
+            int ch = HandleAt(cell.RowIndex);
+            if (ch != focusedRow) SetFocusedRowCore(ch, false);
         }
         void HideEditorIfMoved() { if (activeEditor != null && (editColumn != focusedColumn || editRow != focusedRow)) CloseEditor(); }
         internal void Dgv_SelectionChanged()
@@ -962,7 +1035,7 @@ namespace DevExpress.XtraGrid.Views.Base
             if (syncing || !OptionsSelection.MultiSelect) return;
             var g = Dgv;
             selected.Clear();
-            foreach (DataGridViewCell cell in g.SelectedCells) selected.Add(cell.RowIndex);
+            foreach (DataGridViewCell cell in g.SelectedCells) selected.Add(HandleAt(cell.RowIndex));
             RaiseSelectionChanged(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle);
         }
         internal void Dgv_HeaderClick(int columnIndex)
@@ -985,7 +1058,9 @@ namespace DevExpress.XtraGrid.Views.Base
             if (e.RowIndex < 0 || e.ColumnIndex < 0 || e.Button != MouseButtons.Left) return;
             var c = ColumnAt(e.ColumnIndex);
             if (c == null) return;
-            if (Dgv.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn) { if (CanEditCell(e.RowIndex, c)) ShowEditor(); return; }
+            int hh = HandleAt(e.RowIndex);
+            if (IsGroupHandle(hh)) { SetRowExpanded(hh, !GetRowExpanded(hh)); return; }
+            if (Dgv.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn) { if (CanEditCell(hh, c)) ShowEditor(); return; }
             var mode = OptionsBehavior.EditorShowMode;
             if (mode == EditorShowMode.MouseDown || mode == EditorShowMode.MouseUp || mode == EditorShowMode.Click || mode == EditorShowMode.Default && (Control.ModifierKeys & (Keys.Shift | Keys.Control)) == 0 && (e.Clicks > 1 || wasFocusedCell(e)))
                 ShowEditor();
@@ -996,7 +1071,8 @@ namespace DevExpress.XtraGrid.Views.Base
         internal virtual void Dgv_RightDown(MouseEventArgs e)
         {
             var hi = Dgv.HitTest(e.X, e.Y);
-            if (hi.RowIndex >= 0 && hi.RowIndex != focusedRow && !IsRowSelected(hi.RowIndex)) { var c = ColumnAt(hi.ColumnIndex); if (c != null) focusedColumn = c; FocusedRowHandle = hi.RowIndex; }
+            int h = HandleAt(hi.RowIndex);
+            if (hi.RowIndex >= 0 && h != focusedRow && !IsRowSelected(h)) { var c = ColumnAt(hi.ColumnIndex); if (c != null) focusedColumn = c; FocusedRowHandle = h; }
         }
         internal virtual void Dgv_ShowPopupMenu(MouseEventArgs e) { }
         internal override void RaiseKeyPress(KeyPressEventArgs e)

@@ -133,7 +133,8 @@ namespace DevExpress.XtraGrid.Columns
             set { if (value < 0) SortOrder = ColumnSortOrder.None; else if (sortOrder == ColumnSortOrder.None) SortOrder = ColumnSortOrder.Ascending; }
         }
         public ColumnSortMode SortMode { get; set; }
-        public int GroupIndex { get; set; } = -1;
+        public int GroupIndex { get => groupIndex; set { if (groupIndex == value) return; groupIndex = value; view?.OnGroupingChanged(); } }
+        int groupIndex = -1;
         public ColumnFilterMode FilterMode { get; set; }
         public ColumnFilterInfo FilterInfo { get; set; } = new ColumnFilterInfo();
         public UnboundColumnType UnboundType { get; set; }

@@ -279,6 +279,6 @@ namespace DevExpress.XtraGrid
             }
             catch (InvalidOperationException) { }
         }
-        internal int FirstVisibleColumnIndex() { var c = Columns.GetFirstColumn(DataGridViewElementStates.Visible); return c?.Index ?? -1; }
+        internal int FirstVisibleColumnIndex() { DataGridViewColumn first = null; foreach (DataGridViewColumn c in Columns) if (c.Visible && (first == null || c.DisplayIndex < first.DisplayIndex)) first = c; return first?.Index ?? -1; }
     }
 }

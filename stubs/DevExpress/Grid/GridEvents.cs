@@ -342,7 +342,13 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
                 var c = new GridRowInfoCollection();
                 var g = View.Dgv;
                 if (g == null) return c;
-                foreach (DataGridViewRow r in g.Rows) if (r.Displayed) c.Add(new GridDataRowInfo(View, r.Index, g.GetRowDisplayRectangle(r.Index, false)));
+                foreach (DataGridViewRow r in g.Rows)
+                {
+                    if (!r.Displayed) continue;
+                    int h = View.HandleAt(r.Index);
+                    var b = g.GetRowDisplayRectangle(r.Index, false);
+                    c.Add(View.IsGroupRow(h) ? (GridRowInfo)new GridGroupRowInfo(h, View.GroupColumn, View.GetGroupRowValue(h), View.GetGroupRowDisplayText(h), b) : new GridDataRowInfo(View, h, b));
+                }
                 return c;
             }
         }
@@ -357,6 +363,16 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
                 return c;
             }
         }
+    }
+    public class GridGroupRowInfo : GridRowInfo
+    {
+        public GridGroupRowInfo(int rowHandle, GridColumn column, object editValue, string text, Rectangle bounds) : base(rowHandle, bounds) { Column = column; EditValue = editValue; GroupText = text; }
+        public GridColumn Column { get; }
+        public object EditValue { get; }
+        public string GroupText { get; set; }
+        public string GroupValueText => Convert.ToString(EditValue);
+        public int Level => 0;
+        public Rectangle ButtonBounds => new Rectangle(Bounds.X, Bounds.Y, 16, Bounds.Height);
     }
     public class GridRowInfo
     {

@@ -75,8 +75,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             hi.Column = ColumnAt(t.ColumnIndex);
             switch (t.Type)
             {
-                case DataGridViewHitTestType.Cell: hi.HitTest = GridHitTest.RowCell; hi.RowHandle = t.RowIndex; break;
-                case DataGridViewHitTestType.RowHeader: hi.HitTest = GridHitTest.RowIndicator; hi.RowHandle = t.RowIndex; break;
+                case DataGridViewHitTestType.Cell: hi.RowHandle = HandleAt(t.RowIndex); hi.HitTest = IsGroupHandle(hi.RowHandle) ? GridHitTest.Row : GridHitTest.RowCell; break;
+                case DataGridViewHitTestType.RowHeader: hi.HitTest = GridHitTest.RowIndicator; hi.RowHandle = HandleAt(t.RowIndex); break;
                 case DataGridViewHitTestType.ColumnHeader: hi.HitTest = GridHitTest.Column; break;
                 case DataGridViewHitTestType.TopLeftHeader: hi.HitTest = GridHitTest.ColumnPanel; break;
                 case DataGridViewHitTestType.VerticalScrollBar: hi.HitTest = GridHitTest.VScrollBar; break;
@@ -106,7 +106,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             host.DataSource = ChildList(rowHandle, relationName);
             details[rowHandle] = host;
             var g = Dgv;
-            if (g != null && rowHandle < g.RowCount) { g.Controls.Add(host); g.Rows[rowHandle].DividerHeight = Math.Max(60, Math.Min(DetailHeight, 1000)); PlaceDetails(); }
+            int di = DgvRow(rowHandle);
+            if (g != null && di >= 0 && di < g.RowCount) { g.Controls.Add(host); g.Rows[di].DividerHeight = Math.Max(60, Math.Min(DetailHeight, 1000)); PlaceDetails(); }
             MasterRowExpanded?.Invoke(this, new CustomMasterRowEventArgs(rowHandle, RelationNames().IndexOf(relationName)));
         }
         public void CollapseMasterRow(int rowHandle)
@@ -114,7 +115,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (!details.TryGetValue(rowHandle, out var host)) return;
             details.Remove(rowHandle);
             var g = Dgv;
-            if (g != null && rowHandle < g.RowCount) g.Rows[rowHandle].DividerHeight = 0;
+            int di = DgvRow(rowHandle);
+            if (g != null && di >= 0 && di < g.RowCount) g.Rows[di].DividerHeight = 0;
             host.Parent?.Controls.Remove(host);
             host.Dispose();
             MasterRowCollapsed?.Invoke(this, new CustomMasterRowEventArgs(rowHandle, 0));
@@ -169,25 +171,39 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (g == null) return;
             foreach (var kv in details)
             {
-                if (kv.Key >= g.RowCount) { kv.Value.Visible = false; continue; }
-                var r = g.GetRowDisplayRectangle(kv.Key, false);
-                int dh = g.Rows[kv.Key].DividerHeight;
+                int di = DgvRow(kv.Key);
+                if (di < 0 || di >= g.RowCount) { kv.Value.Visible = false; continue; }
+                var r = g.GetRowDisplayRectangle(di, false);
+                int dh = g.Rows[di].DividerHeight;
                 if (r.Height <= 0) { kv.Value.Visible = false; continue; }
                 int x = g.RowHeadersVisible ? g.RowHeadersWidth : 0;
                 kv.Value.Bounds = new Rectangle(x + 12, r.Bottom - dh, Math.Max(g.ClientSize.Width - x - 12, 50), dh - 1);
                 kv.Value.Visible = true;
             }
         }
-        internal void Dgv_RowHeaderClick(int rowHandle) { if (GetMasterRowExpanded(rowHandle)) CollapseMasterRow(rowHandle); else if (CanExpandMasterRow(rowHandle)) ExpandMasterRow(rowHandle); }
-        public void ExpandAllGroups() { }
-        public void CollapseAllGroups() { }
-        public bool GetRowExpanded(int rowHandle) => false;
-        public void SetRowExpanded(int rowHandle, bool expanded) { }
-        public void SetRowExpanded(int rowHandle, bool expanded, bool recursive) { }
-        public object GetGroupRowValue(int rowHandle) => null;
-        public object GetGroupRowValue(int rowHandle, GridColumn column) => GetRowCellValue(rowHandle, column);
-        public int GetParentRowHandle(int rowHandle) => GridControl.InvalidRowHandle;
-        public int GetChildRowCount(int rowHandle) => 0;
+        void PaintGroupRow(DataGridViewCellPaintingEventArgs e, int h)
+        {
+            var g = Dgv;
+            if (e.ColumnIndex != g.FirstVisibleColumnIndex() && e.ColumnIndex >= 0) { e.Handled = true; return; }
+            if (e.ColumnIndex < 0) { e.PaintBackground(e.ClipBounds, false); e.Handled = true; return; }
+            var row = g.GetRowDisplayRectangle(e.RowIndex, false);
+            int x0 = g.RowHeadersVisible ? g.RowHeadersWidth : 0;
+            var r = new Rectangle(x0, row.Y, Math.Max(row.Right - x0, 1), row.Height - 1);
+            bool sel = h == FocusedRowHandle;
+            var info = new GridGroupRowInfo(h, GroupColumn, GetGroupRowValue(h), GetGroupRowDisplayText(h) + " (" + GetChildRowCount(h) + ")", r);
+            var cache = new GraphicsCache(e.Graphics);
+            var app = new AppearanceObject(); Merge(app, Appearance.GroupRow);
+            var a = new RowObjectCustomDrawEventArgs(cache, h, r, app) { Info = info };
+            e.Graphics.SetClip(r);
+            using (var b = new SolidBrush(sel ? SystemColors.Highlight : app.Options.UseBackColor ? app.BackColor : SystemColors.ControlLight)) e.Graphics.FillRectangle(b, r);
+            RaiseCustomDrawGroupRow(a);
+            if (!a.Handled)
+                TextRenderer.DrawText(e.Graphics, (GetRowExpanded(h) ? "\u25BE " : "\u25B8 ") + info.GroupText, app.Options.UseFont ? app.Font : g.Font, new Rectangle(r.X + 4, r.Y, r.Width - 4, r.Height), sel ? SystemColors.HighlightText : app.Options.UseForeColor ? app.ForeColor : SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+            e.Graphics.ResetClip();
+            e.Handled = true;
+        }
+        internal void RaiseCustomDrawGroupRow(RowObjectCustomDrawEventArgs a) => CustomDrawGroupRow?.Invoke(this, a);
+        internal void Dgv_RowHeaderClick(int dgvRow) { int rowHandle = HandleAt(dgvRow); if (IsGroupHandle(rowHandle)) { SetRowExpanded(rowHandle, !GetRowExpanded(rowHandle)); return; } if (GetMasterRowExpanded(rowHandle)) CollapseMasterRow(rowHandle); else if (CanExpandMasterRow(rowHandle)) ExpandMasterRow(rowHandle); }
         public void ShowCustomization() { }
         public void DestroyCustomization() { }
         public void ShowFilterEditor(GridColumn column) { }
@@ -199,20 +215,20 @@ namespace DevExpress.XtraGrid.Views.Grid
             var g = Dgv;
             if (g == null || !OptionsSelection.MultiSelect) return FocusedRowHandle >= 0 && FocusedColumn != null ? new[] { new GridCell(FocusedRowHandle, FocusedColumn) } : new GridCell[0];
             var list = new List<GridCell>();
-            foreach (DataGridViewCell c in g.SelectedCells) { var col = ColumnAt(c.ColumnIndex); if (col != null) list.Add(new GridCell(c.RowIndex, col)); }
+            foreach (DataGridViewCell c in g.SelectedCells) { var col = ColumnAt(c.ColumnIndex); if (col != null && HandleAt(c.RowIndex) >= 0) list.Add(new GridCell(HandleAt(c.RowIndex), col)); }
             return list.OrderBy(c => c.RowHandle).ThenBy(c => c.Column.VisibleIndex).ToArray();
         }
         public GridColumn[] GetSelectedCells(int rowHandle) => GetSelectedCells().Where(c => c.RowHandle == rowHandle).Select(c => c.Column).ToArray();
-        public void SelectCell(int rowHandle, GridColumn column) { var g = Dgv; int ci = GridColumnIndex(column); if (g != null && ci >= 0 && rowHandle >= 0 && rowHandle < g.RowCount) g[ci, rowHandle].Selected = true; }
+        public void SelectCell(int rowHandle, GridColumn column) { var g = Dgv; int ci = GridColumnIndex(column), i = DgvRow(rowHandle); if (g != null && ci >= 0 && i >= 0 && i < g.RowCount) g[ci, i].Selected = true; }
         public void SelectCell(GridCell cell) => SelectCell(cell.RowHandle, cell.Column);
-        public void UnselectCell(int rowHandle, GridColumn column) { var g = Dgv; int ci = GridColumnIndex(column); if (g != null && ci >= 0 && rowHandle >= 0 && rowHandle < g.RowCount) g[ci, rowHandle].Selected = false; }
+        public void UnselectCell(int rowHandle, GridColumn column) { var g = Dgv; int ci = GridColumnIndex(column), i = DgvRow(rowHandle); if (g != null && ci >= 0 && i >= 0 && i < g.RowCount) g[ci, i].Selected = false; }
         public void SelectCells(int startRowHandle, GridColumn startColumn, int endRowHandle, GridColumn endColumn)
         {
             int c1 = GridColumnIndex(startColumn), c2 = GridColumnIndex(endColumn);
             for (int r = Math.Min(startRowHandle, endRowHandle); r <= Math.Max(startRowHandle, endRowHandle); r++)
                 for (int c = Math.Min(c1, c2); c <= Math.Max(c1, c2); c++) if (c >= 0) SelectCell(r, ColumnAt(c));
         }
-        public bool IsCellSelected(int rowHandle, GridColumn column) { var g = Dgv; int ci = GridColumnIndex(column); return g != null && ci >= 0 && rowHandle >= 0 && rowHandle < g.RowCount && g[ci, rowHandle].Selected; }
+        public bool IsCellSelected(int rowHandle, GridColumn column) { var g = Dgv; int ci = GridColumnIndex(column), i = DgvRow(rowHandle); return g != null && ci >= 0 && i >= 0 && i < g.RowCount && g[ci, i].Selected; }
 
         internal override RepositoryItem GetEditingItemCore(int h, GridColumn c)
         {
@@ -242,20 +258,22 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
         internal override void Dgv_CellPainting(DataGridViewCellPaintingEventArgs e)
         {
-            if (e.ColumnIndex < 0 && e.RowIndex >= 0 && CustomDrawRowIndicator == null && OptionsView.ShowDetailButtons && RelationNames().Count > 0 && CanExpandMasterRow(e.RowIndex))
+            int hdl = HandleAt(e.RowIndex);
+            if (e.RowIndex >= 0 && IsGroupHandle(hdl)) { PaintGroupRow(e, hdl); return; }
+            if (e.ColumnIndex < 0 && e.RowIndex >= 0 && CustomDrawRowIndicator == null && OptionsView.ShowDetailButtons && RelationNames().Count > 0 && CanExpandMasterRow(hdl))
             {
                 e.PaintBackground(e.ClipBounds, false);
-                TextRenderer.DrawText(e.Graphics, GetMasterRowExpanded(e.RowIndex) ? "\u2212" : "+", Dgv.Font, new Rectangle(e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height - Dgv.Rows[e.RowIndex].DividerHeight), SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);
+                TextRenderer.DrawText(e.Graphics, GetMasterRowExpanded(hdl) ? "\u2212" : "+", Dgv.Font, new Rectangle(e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height - Dgv.Rows[e.RowIndex].DividerHeight), SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);
                 e.Handled = true;
                 return;
             }
             if (e.ColumnIndex < 0 && CustomDrawRowIndicator != null)
             {
-                var info = new IndicatorObjectInfoArgs { Bounds = e.CellBounds, IsRowIndicator = e.RowIndex >= 0, IsFocused = e.RowIndex >= 0 && e.RowIndex == FocusedRowHandle, ImageIndex = e.RowIndex >= 0 && e.RowIndex == FocusedRowHandle ? 0 : -1 };
-                if (e.RowIndex >= 0 && OptionsView.ShowDetailButtons && RelationNames().Count > 0 && CanExpandMasterRow(e.RowIndex)) info.DisplayText = GetMasterRowExpanded(e.RowIndex) ? "\u2212" : "+";
+                var info = new IndicatorObjectInfoArgs { Bounds = e.CellBounds, IsRowIndicator = e.RowIndex >= 0, IsFocused = e.RowIndex >= 0 && hdl == FocusedRowHandle, ImageIndex = e.RowIndex >= 0 && hdl == FocusedRowHandle ? 0 : -1 };
+                if (e.RowIndex >= 0 && OptionsView.ShowDetailButtons && RelationNames().Count > 0 && CanExpandMasterRow(hdl)) info.DisplayText = GetMasterRowExpanded(hdl) ? "\u2212" : "+";
                 var cache = new GraphicsCache(e.Graphics);
                 info.Cache = cache;
-                var a = new RowIndicatorCustomDrawEventArgs(cache, e.RowIndex >= 0 ? e.RowIndex : GridControl.InvalidRowHandle, info);
+                var a = new RowIndicatorCustomDrawEventArgs(cache, e.RowIndex >= 0 ? hdl : GridControl.InvalidRowHandle, info);
                 a.defaultDraw = () => e.PaintBackground(e.ClipBounds, false);
                 CustomDrawRowIndicator(this, a);
                 if (!a.Handled)
@@ -274,13 +292,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (c == null) return;
             if (CellMerge != null || OptionsView.AllowCellMerge) PaintMerged(e, c);
             if (CustomDrawCell == null) return;
-            var app = CellAppearance(e.RowIndex, c);
+            var app = CellAppearance(hdl, c);
             bool sel = (e.State & DataGridViewElementStates.Selected) != 0;
             if (sel && (OptionsSelection.EnableAppearanceFocusedRow || OptionsSelection.MultiSelect)) { app.BackColor = e.CellStyle.SelectionBackColor; app.ForeColor = e.CellStyle.SelectionForeColor; }
             else { if (!app.Options.UseBackColor) app.BackColor = e.CellStyle.BackColor; if (!app.Options.UseForeColor) app.ForeColor = e.CellStyle.ForeColor; }
             var before = app.BackColor;
             var cache2 = new GraphicsCache(e.Graphics);
-            var args = new RowCellCustomDrawEventArgs(cache2, e.CellBounds, app, e.RowIndex, c, GetRowCellValue(e.RowIndex, c), Convert.ToString(e.FormattedValue));
+            var args = new RowCellCustomDrawEventArgs(cache2, e.CellBounds, app, hdl, c, GetRowCellValue(hdl, c), Convert.ToString(e.FormattedValue));
             args.defaultDraw = () => e.Paint(e.ClipBounds, e.PaintParts);
             CustomDrawCell(this, args);
             if (args.Handled) { e.Handled = true; return; }
@@ -295,9 +313,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         void PaintMerged(DataGridViewCellPaintingEventArgs e, GridColumn c)
         {
             if (e.RowIndex == 0 || c.OptionsColumn.AllowMerge == DefaultBoolean.False) return;
-            var v1 = GetRowCellValue(e.RowIndex - 1, c); var v2 = GetRowCellValue(e.RowIndex, c);
+            int h1 = HandleAt(e.RowIndex - 1), h2 = HandleAt(e.RowIndex); if (h1 < 0 || h2 < 0) return;
+            var v1 = GetRowCellValue(h1, c); var v2 = GetRowCellValue(h2, c);
             bool merge = Equals(v1, v2);
-            if (CellMerge != null) { var a = new CellMergeEventArgs(e.RowIndex - 1, e.RowIndex, c, v1, v2); CellMerge(this, a); if (a.Handled) merge = a.Merge; }
+            if (CellMerge != null) { var a = new CellMergeEventArgs(h1, h2, c, v1, v2); CellMerge(this, a); if (a.Handled) merge = a.Merge; }
             if (!merge) return;
             e.PaintBackground(e.ClipBounds, (e.State & DataGridViewElementStates.Selected) != 0);
             e.Handled = true;
@@ -308,8 +327,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 var c = ColumnAt(e.ColumnIndex);
                 var me = new MouseEventArgs(e.Button, e.Clicks, e.X + CellOrigin(e).X, e.Y + CellOrigin(e).Y, 0);
-                RowClick?.Invoke(this, new RowClickEventArgs(me, e.RowIndex));
-                if (c != null && RowCellClick != null) RowCellClick(this, new RowCellClickEventArgs(me, e.RowIndex, c, GetRowCellValue(e.RowIndex, c)));
+                RowClick?.Invoke(this, new RowClickEventArgs(me, HandleAt(e.RowIndex)));
+                if (c != null && RowCellClick != null) RowCellClick(this, new RowCellClickEventArgs(me, HandleAt(e.RowIndex), c, GetRowCellValue(HandleAt(e.RowIndex), c)));
             }
             base.Dgv_CellMouseClick(e);
         }
@@ -318,8 +337,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (e.RowIndex < 0 || e.Button != MouseButtons.Left) return;
             var c = ColumnAt(e.ColumnIndex);
             var me = new MouseEventArgs(e.Button, 2, e.X + CellOrigin(e).X, e.Y + CellOrigin(e).Y, 0);
-            RowClick?.Invoke(this, new RowClickEventArgs(me, e.RowIndex));
-            if (c != null && RowCellClick != null) RowCellClick(this, new RowCellClickEventArgs(me, e.RowIndex, c, GetRowCellValue(e.RowIndex, c)));
+            RowClick?.Invoke(this, new RowClickEventArgs(me, HandleAt(e.RowIndex)));
+            if (c != null && RowCellClick != null) RowCellClick(this, new RowCellClickEventArgs(me, HandleAt(e.RowIndex), c, GetRowCellValue(HandleAt(e.RowIndex), c)));
         }
         Point CellOrigin(DataGridViewCellMouseEventArgs e)
         {
