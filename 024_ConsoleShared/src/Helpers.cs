@@ -103,13 +103,13 @@ namespace Console.Shared
             foreach (XmlNode n in node.SelectNodes(Name)) node.RemoveChild(n);
         }
 
-        public static string ReadAttribute(XmlNode node, string Name, string Default)
+        public static string ReadAttribute(this XmlNode node, string Name, string Default)
         {
             XmlAttribute a = node?.Attributes?[Name];
             return a != null ? a.Value : Default;
         }
 
-        public static void WriteAttribute(XmlNode node, string Name, string Value)
+        public static void WriteAttribute(this XmlNode node, string Name, string Value)
         {
             XmlDocument doc = node.OwnerDocument;
             XmlAttribute a = node.Attributes[Name];
@@ -241,7 +241,7 @@ namespace Console.Shared
     public static class PanelHelper
     {
         /// <summary>The panel a frame hosts (the frame itself when it is not a ChildForm).</summary>
-        public static Control GetPanelUserControl(Control frame)
+        public static Control GetPanelUserControl(this Control frame)
         {
             ChildForm cf = frame as ChildForm;
             return cf != null ? cf.Panel : frame;
@@ -423,7 +423,7 @@ namespace Console.Shared
     /// <summary>Texts shown to the user, translated by the native translation table.</summary>
     public static class Translate
     {
-        public static string TranslateString(string Text)
+        public static string TranslateString(this string Text)
         {
             if (string.IsNullOrEmpty(Text)) return Text;
             try
@@ -891,6 +891,12 @@ namespace Console.Shared
     /// <summary>Small extension methods of the suite.</summary>
     public static class EnumExtensions
     {
+        /// <summary>A label's channel references ("%&lt;Name&gt;%") replaced by their values.</summary>
+        public static string ReplaceChannelValues(this string Src)
+        {
+            return RDB.ReplaceChannelValues(Src);
+        }
+
         /// <summary>The text up to its first white space ("12.5 V" gives "12.5").</summary>
         public static string BeforeFirstWhitespace(this string s)
         {

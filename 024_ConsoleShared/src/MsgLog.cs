@@ -25,7 +25,10 @@ namespace Console.Shared
             [Description("ERROR")] MSGLOG_TYPE_ERROR,
             [Description("SYNTAX")] MSGLOG_TYPE_SYNTAX,
             [Description("DEBUG")] Debug,
-            [Description("INFO")] Information = MSGLOG_TYPE_INFORMATIONAL
+            [Description("INFO")] Information = MSGLOG_TYPE_INFORMATIONAL,
+            // names other callers use for the same types
+            [Browsable(false)] ERROR = MSGLOG_TYPE_ERROR, [Browsable(false)] MSG_ERROR = MSGLOG_TYPE_ERROR,
+            [Browsable(false)] MSG_MSG = MSGLOG_TYPE_INFORMATIONAL, [Browsable(false)] Normal = MSGLOG_TYPE_INFORMATIONAL
         };
 
         IntPtr _Log = IntPtr.Zero;

@@ -76,7 +76,7 @@ namespace Console.Shared
         }
 
         /// <summary>The innermost item under a screen point that shows properties in the Console ([ConsoleBrowsable] ones), else the panel.</summary>
-        public static object GetConsoleBrowsableObjectAtPoint(Control Panel, Point ScreenPoint)
+        public static object GetConsoleBrowsableObjectAtPoint(this Control Panel, Point ScreenPoint)
         {
             object found = Panel;
             Control c = Panel;

@@ -1012,7 +1012,13 @@ namespace Console.Shared
 		/// <param name="EndDelim"></param>
 		/// <param name="ArrayIndex"></param>
 		/// <returns></returns>
-		public static string ReplaceChannelValues(string Src, string BeginDelim, string EndDelim, int ArrayIndex)
+		/// <summary>A label's channel references ("%&lt;Name&gt;%") replaced by their values.</summary>
+		public static string ReplaceChannelValues(string Src)
+		{
+			return ReplaceChannelValues(Src, "%<", ">%", -1);
+		}
+
+		public static string ReplaceChannelValues(string Src, string BeginDelim, string EndDelim, int ArrayIndex = -1)
 		{
 			return ReplaceChannelValuesEx(Src, BeginDelim, EndDelim,
 				(string Name, ref string Value, object data)=>{
