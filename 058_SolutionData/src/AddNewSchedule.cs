@@ -1,6 +1,5 @@
 namespace SolutionData
 {
-    using ControlsAndDialogs;
     using SolutionData;
 
     /// <summary>

@@ -299,7 +299,7 @@ namespace SolutionData
             if (!BcTS.IsSystemPack()) return;   //No calculation support for this type of pack
             if (!BcTS.CreateNewCircuitCalculationFile(strCirID)) return;
 
-            Script script = this.Solution.Calc10Hz.AddNew("", null) as Script;
+            Script script = Solution.Calc10Hz.AddNew("", null) as Script;
             script.Name = "CctUser_" + strCirID;
         }
 
@@ -311,11 +311,11 @@ namespace SolutionData
             if (!BcTS.IsSystemPack()) return;   //No calculation support for this type of pack
             if (!BcTS.DeleteCircuitCalculationFile(strCirID)) return;
 
-            for (int n=0; n < this.Solution.Calc10Hz.List.Count;n++)
+            for (int n=0; n < Solution.Calc10Hz.List.Count;n++)
             {
-                if (string.Compare(this.Solution.Calc10Hz.List[n].Name, "CctUser_" + strCirID,true)== 0)
+                if (string.Compare(Solution.Calc10Hz.List[n].Name, "CctUser_" + strCirID,true)== 0)
                 {
-                    this.Solution.Calc10Hz.List.RemoveAt(n);
+                    Solution.Calc10Hz.List.RemoveAt(n);
                     return;
                 }
             }
@@ -331,18 +331,18 @@ namespace SolutionData
             if (!BcTS.RenameCircuitCalculationFile(strCirIDOld, strCirIDNew)) return;
 
             bool bFound = false;
-            for (int n = 0; n < this.Solution.Calc10Hz.List.Count; n++)
+            for (int n = 0; n < Solution.Calc10Hz.List.Count; n++)
             {
-                if (string.Compare(this.Solution.Calc10Hz.List[n].Name, "CctUser_" + strCirIDOld, true) == 0)
+                if (string.Compare(Solution.Calc10Hz.List[n].Name, "CctUser_" + strCirIDOld, true) == 0)
                 {
-                    this.Solution.Calc10Hz.List[n].Name= "CctUser_" + strCirIDNew;
+                    Solution.Calc10Hz.List[n].Name= "CctUser_" + strCirIDNew;
                     bFound = true;
                     break;
                 }
             }
             if (bFound == false)
             {
-                Script script = this.Solution.Calc10Hz.AddNew("", null) as Script;
+                Script script = Solution.Calc10Hz.AddNew("", null) as Script;
                 script.Name = "CctUser_" + strCirIDNew;
             }
         }
@@ -356,14 +356,14 @@ namespace SolutionData
         {
             if (strID.Length == 0)
             {
-                Solution.MsgBox(string.Format(Resources.ERR_CIRCUIT_ID_EMPTY, iRow.ToString()));
+                Solution.MsgBox(string.Format(Properties.Resources.ERR_CIRCUIT_ID_EMPTY, iRow.ToString()));
                 return false;
             }
 
             char[] charsInvalid = new char[] { '#', '%', ';', '\\', '/', '-', '&', '(', ')', '.', '@', '$', '~', '!', '\t', ' ', '*' };
             if (strID.IndexOfAny(charsInvalid) != -1)
             {
-                Solution.MsgBox(string.Format(Resources.ERR_CIRCUIT_ID_INVALID, strID, iRow.ToString()));
+                Solution.MsgBox(string.Format(Properties.Resources.ERR_CIRCUIT_ID_INVALID, strID, iRow.ToString()));
                 return false;
             }
 
@@ -373,7 +373,7 @@ namespace SolutionData
             // rejected above.
             if (int.TryParse(strID.Substring(0, 1), out iTmp))
             {
-                Solution.MsgBox(string.Format(Resources.ERR_CIRCUIT_ID_INVALID_CHARS, strID, iRow.ToString()));
+                Solution.MsgBox(string.Format(Properties.Resources.ERR_CIRCUIT_ID_INVALID_CHARS, strID, iRow.ToString()));
                 return false;
             }
 
@@ -388,7 +388,7 @@ namespace SolutionData
             }
             if (!bCharFound)
             {
-                Solution.MsgBox(string.Format(Resources.ERR_CIRCUIT_ID_INVALID_NUM, iRow.ToString()));
+                Solution.MsgBox(string.Format(Properties.Resources.ERR_CIRCUIT_ID_INVALID_NUM, iRow.ToString()));
                 return false;
             }
 
@@ -396,13 +396,13 @@ namespace SolutionData
             // This comparison is case-sensitive, so "cct0" gets through.
             if (string.Compare(strID, "Cct0") == 0)
             {
-                Solution.MsgBox(string.Format(Resources.ERR_CIRCUIT_ID_INVALID_CCT0, iRow.ToString()));
+                Solution.MsgBox(string.Format(Properties.Resources.ERR_CIRCUIT_ID_INVALID_CCT0, iRow.ToString()));
                 return false;
             }
 
             if (strID.Length > 8)
             {
-                Solution.MsgBox(string.Format(Resources.ERR_CIRCUIT_ID_INVALID_TOO_LONG, strID, iRow.ToString()));
+                Solution.MsgBox(string.Format(Properties.Resources.ERR_CIRCUIT_ID_INVALID_TOO_LONG, strID, iRow.ToString()));
                 return false;
             }
 
@@ -415,7 +415,7 @@ namespace SolutionData
                 string strIDOldMatch = strIDOld.ToLower();
                 if (strIDMatch != strIDOldMatch && strIDMatch.IndexOf(strIDOldMatch) != -1)
                 {
-                    Solution.MsgBox(string.Format(Resources.ERR_CIRCUIT_ID_INVALID_NEW, iRow.ToString(), strIDOld,strID));
+                    Solution.MsgBox(string.Format(Properties.Resources.ERR_CIRCUIT_ID_INVALID_NEW, iRow.ToString(), strIDOld,strID));
                     return false;
                 }
             }
@@ -443,7 +443,7 @@ namespace SolutionData
                 {
                     if (string.Compare(_Rows[i].CirID , _Rows[j].CirID,true)==0)
                     {
-                        Solution.MsgBox(string.Format(Resources.ERR_CIRCUIT_ID_INVALID_DUPLICATE, _Rows[i].CirID, (i + 1).ToString(), (j + 1).ToString()));
+                        Solution.MsgBox(string.Format(Properties.Resources.ERR_CIRCUIT_ID_INVALID_DUPLICATE, _Rows[i].CirID, (i + 1).ToString(), (j + 1).ToString()));
                         return false;
                     }
 
@@ -451,7 +451,7 @@ namespace SolutionData
                     // values are compared exactly.
                     if (_Rows[i].Cycler == _Rows[j].Cycler && _Rows[i].CirAddress == _Rows[j].CirAddress)
                     {
-                        Solution.MsgBox(string.Format(Resources.ERR_CIRCUIT_CYCLER_DUPLICATE, (i + 1).ToString(), (j + 1).ToString(), _Rows[i].Cycler, _Rows[i].CirAddress));
+                        Solution.MsgBox(string.Format(Properties.Resources.ERR_CIRCUIT_CYCLER_DUPLICATE, (i + 1).ToString(), (j + 1).ToString(), _Rows[i].Cycler, _Rows[i].CirAddress));
                         return false;
 
                     }
@@ -469,7 +469,7 @@ namespace SolutionData
                     {
                         if (_Rows[i].CanBus1 == _Rows[j].CanBus1 || _Rows[i].CanBus1 == _Rows[j].CanBus2 ||_Rows[i].CanBus1 == _Rows[j].CanBus3)
                         {
-                            Solution.MsgBox(string.Format(Resources.ERR_CIRCUIT_CAN_BUS, _Rows[i].CirID, (i + 1).ToString(), _Rows[j].CirID, (j + 1).ToString(), _Rows[i].CanBus1));
+                            Solution.MsgBox(string.Format(Properties.Resources.ERR_CIRCUIT_CAN_BUS, _Rows[i].CirID, (i + 1).ToString(), _Rows[j].CirID, (j + 1).ToString(), _Rows[i].CanBus1));
                             return false;
                         }
                     }
@@ -477,7 +477,7 @@ namespace SolutionData
                     {
                         if (_Rows[i].CanBus2 == _Rows[j].CanBus1 || _Rows[i].CanBus2 == _Rows[j].CanBus2 || _Rows[i].CanBus2 == _Rows[j].CanBus3)
                         {
-                            Solution.MsgBox(string.Format(Resources.ERR_CIRCUIT_CAN_BUS, _Rows[i].CirID, (i + 1).ToString(), _Rows[j].CirID, (j + 1).ToString(), _Rows[i].CanBus2));
+                            Solution.MsgBox(string.Format(Properties.Resources.ERR_CIRCUIT_CAN_BUS, _Rows[i].CirID, (i + 1).ToString(), _Rows[j].CirID, (j + 1).ToString(), _Rows[i].CanBus2));
                             return false;
                         }
                     }
@@ -485,7 +485,7 @@ namespace SolutionData
                     {
                         if (_Rows[i].CanBus3 == _Rows[j].CanBus1 || _Rows[i].CanBus3 == _Rows[j].CanBus2 || _Rows[i].CanBus3 == _Rows[j].CanBus3)
                         {
-                            Solution.MsgBox(string.Format(Resources.ERR_CIRCUIT_CAN_BUS, _Rows[i].CirID, (i + 1).ToString(), _Rows[j].CirID, (j + 1).ToString(), _Rows[i].CanBus3));
+                            Solution.MsgBox(string.Format(Properties.Resources.ERR_CIRCUIT_CAN_BUS, _Rows[i].CirID, (i + 1).ToString(), _Rows[j].CirID, (j + 1).ToString(), _Rows[i].CanBus3));
                             return false;
                         }
                     }
@@ -527,12 +527,12 @@ namespace SolutionData
                 {
                     // Strips the trailing ", ".
                     badChanNames = badChanNames.Substring(0, badChanNames.Length - 2);
-                    strErr += Resources.ERR_CIRCUIT_INVALID_CHANNAMES.Replace("{0}", badChanNames);
+                    strErr += Properties.Resources.ERR_CIRCUIT_INVALID_CHANNAMES.Replace("{0}", badChanNames);
                 }
                 else if (badAssign.Length > 0)
                 {
                     badAssign = badAssign.Substring(0, badAssign.Length - 2);
-                    strErr += Resources.ERR_CIRCUIT_INVALID_CHANTYPES.Replace("{0}", badAssign);
+                    strErr += Properties.Resources.ERR_CIRCUIT_INVALID_CHANTYPES.Replace("{0}", badAssign);
                 }
                 Solution.MsgBox(strErr);
                 return false;

@@ -1166,7 +1166,7 @@ namespace SolutionData
             string ChanType = GetChannelTypeName(iChanType.ToString());
 
             // Add the channel to RDB
-            UInt32 ret = Console.Shared.RDB.RDBAddChannelByType(ChanName, ChanType);
+            int ret = Console.Shared.RDB.RDBAddChannelByType(ChanName, ChanType);
             //ret == 0 for sucessful
             if (ret != 0)
             {

@@ -107,7 +107,7 @@ namespace SolutionData {
             }
             // The database entry is deleted before the in-memory list is changed, so a failure
             // here leaves the device still listed.
-            db.DeleteHardware(Solution.Dir, Dev.DrvInstanceName, Resources.SOLUTIONBUILDER);
+            db.DeleteHardware(Solution.Dir, Dev.DrvInstanceName, Properties.Resources.SOLUTIONBUILDER);
             db.Delete();
             Devices.Remove(Dev);
         }

@@ -454,7 +454,7 @@ namespace SolutionData
                 }
             }
 
-            if (!Module.Add(fileName: ModuleLocation, ID: NewModuleID, name: ModuleName, registerWithSln: false))
+            if (!Module.Add(ModuleLocation, NewModuleID, ModuleName, false))
             {
                 // A failed add blanks the ID, so no driver matches below and the failure message
                 // is raised.

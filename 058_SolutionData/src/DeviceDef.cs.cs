@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text.RegularExpressions;
 using SolutionData;
+using Console.Shared;
 
 namespace SolutionData {
     public class DeviceSelector {
@@ -240,7 +241,7 @@ namespace SolutionData {
             this.Item = Item;
             this.opt = opt;
             Text = opt.Value;
-            Description = string.Format(SolutionData.Properties.Resources.DEVICE_FIND,
+            Description = string.Format(SolutionData.Resources.DEVICE_FIND,
                 Item.DisplayName,
                 string.IsNullOrEmpty(opt.Label) ? opt.Name : opt.Label);
         }

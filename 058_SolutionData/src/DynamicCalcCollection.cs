@@ -1,5 +1,4 @@
 using Console.Shared;
-using Console.Shared.Extensions;
 using System;
 using System.Collections.Generic;
 using System.IO;

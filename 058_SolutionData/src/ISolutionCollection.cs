@@ -1,12 +1,9 @@
 namespace SolutionData
 {
 	using System.Collections.Generic;
-	using Scripting;
 	using System.Windows.Forms;
 	using Console;
 	using Console.Shared;
-	using Read;
-	using Console.Cyclers;
 
 	public enum FindItemReason
 	{

@@ -9,6 +9,7 @@ using System.IO;
 using System.Drawing;
 using Console;
 using Console.Shared;
+using PropertyManager = Console.Shared.PropertyManager;
 using DevExpress.XtraBars;
 using System.Threading;
 using System.Diagnostics;

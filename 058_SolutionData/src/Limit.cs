@@ -625,7 +625,7 @@ namespace SolutionData
 
             foreach (LimitRow Row in this._Rows)
             {
-                string strFound = Properties.Resources.LIMIT;
+                string strFound = Resources.LIMIT;
 
                 FindHelper(strFound, Row, Params, Found, "CustomerName", Row.CustomerName);
                 FindHelper(strFound, Row, Params, Found, "LowLimit", Row.LowLimit);

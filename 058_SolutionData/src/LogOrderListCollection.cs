@@ -102,7 +102,7 @@ namespace SolutionData
         /// Saves nothing when any row fails a check. All problems are collected first, each kind of
         /// error is shown in its own message box, and then false is returned.
         /// </summary>
-        public override bool Save(string NewFilePath)
+        public override bool Save(string NewFilePath = null)
         {
             if (NewFilePath == null)
                 NewFilePath = FilePath;

@@ -1,5 +1,4 @@
 using Console;
-using Console.Properties;
 using Console.Shared;
 using System;
 using System.Collections.Generic;

@@ -27,6 +27,8 @@ namespace SolutionData
         private string _ModuleName = "";
         private string _ModuleID = "";
 
+        public Lookup1DTable() { }
+
         public Lookup1DTable(Lookup1DTablesCollection Parent, string name)
         {
             Collection = Parent;

@@ -1,5 +1,4 @@
 using Console;
-using Console.Properties;
 using Console.Shared;
 using System;
 using System.Collections.Generic;
@@ -503,14 +502,14 @@ namespace SolutionData
 					for (int col = 0; col < _Rows[row].Count; col++)
 					{
 						string str = _Rows[row][col];
-						List<int> found = FindHelper.FindChanInLine(str, SearchText,
+						List<int> found = Console.Shared.FindHelper.FindChanInLine(str, SearchText,
 							Params.FindType);
 						if (found != null && found.Count > 0)
 						{
 							if (Params.IsReplacing)
 							{
 								int dummy = 0;
-								FindHelper.ReplaceChanInLine(ref str, SearchText, Params.ReplaceText,
+								Console.Shared.FindHelper.ReplaceChanInLine(ref str, SearchText, Params.ReplaceText,
 									found, ref dummy);
 								_Rows[row][col] = str;
 								Params.ReplaceCount += found.Count;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
-using Console.Properties;
 using System.Xml;
 using PanelsResources = Console.PanelsResources;
 using System.Diagnostics;
@@ -112,7 +111,7 @@ namespace SolutionData
 			{
 				Solution.MsgBox(string.Format("{0}: {1}", Name, PanelsResources.MASTER_SCHEDULE_ERROR_CIRCULAR_REFERENCE), MessageBoxButtons.OK, MessageBoxIcon.None, null);
 			}
-			return result == MasterScheduleData.SaveResult.Ok;
+			return result == MasterScheduleData.SaveResult.OK;
 		}
 
 		/// <summary>

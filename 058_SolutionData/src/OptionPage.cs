@@ -224,7 +224,7 @@ namespace SolutionData
         /// Writes only options that are editable and dirty, then saves each cached .drv file. It
         /// keeps going after failures and returns false if any write or save failed.
         /// </summary>
-        public override bool Save(string FilePath)     // FilePath is ignored, as this file path is in Option
+        public override bool Save(string FilePath = null)     // FilePath is ignored, as this file path is in Option
         {
             bool Ret = true;
 

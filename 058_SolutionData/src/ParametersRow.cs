@@ -437,7 +437,7 @@ namespace SolutionData
                 string file = "";
                 // Finds the index of this row's DB file in the database's file list by a
                 // case-insensitive substring match on the file name, and stores it on the channel.
-                for (int i = 0; Console.Shared.RDB.RDBGetDBFileByIndex(i, ref file) == 0; ++i)
+                for (int i = 0; Console.Shared.RDB.RDBGetDBFileByIndex(i, out file) == 0; ++i)
                 {
                     if (file.IndexOf(fileName, StringComparison.InvariantCultureIgnoreCase) >= 0)
                     {

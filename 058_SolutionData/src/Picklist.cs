@@ -94,7 +94,7 @@ namespace SolutionData
 
 
         // save into Picklist Text format
-        public override bool Save(string NewFilePath)
+        public override bool Save(string NewFilePath = null)
         {
 
             if (NewFilePath == null)

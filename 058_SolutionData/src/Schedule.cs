@@ -1,4 +1,4 @@
-using Console.MasterScheduleData;
+using static Console.MasterScheduleData;
 using Console.Shared;
 using SolutionData.Properties;
 using System;
@@ -2470,17 +2470,17 @@ namespace SolutionData
                             strPower = page.gridData.Rows[j].ItemArray[iPower].ToString().ToLower();
                         if ((bCharge && (strCurrent.IndexOf("discharge") != -1 || strCurrent.IndexOf("dischg") != -1))
                             || (bDischarge && strCurrent.IndexOf("charge") != -1 && strCurrent.IndexOf("discharge") == -1))
-                            strError = string.Format(Resources.ERR_MODE_NOT_MATCH, "Current",
+                            strError = string.Format(Properties.Resources.ERR_MODE_NOT_MATCH, "Current",
                                 page.gridData.Rows[j].ItemArray[iCurrent].ToString(),
                                 page.gridData.Rows[j].ItemArray[iMode].ToString(), j, Name, page.PageName);
                         else if ((bCharge && (strVoltage.IndexOf("discharge") != -1 || strVoltage.IndexOf("dischg") != -1))
                             || (bDischarge && strVoltage.IndexOf("charge") != -1 && strVoltage.IndexOf("discharge") == -1))
-                            strError = string.Format(Resources.ERR_MODE_NOT_MATCH, "Voltage",
+                            strError = string.Format(Properties.Resources.ERR_MODE_NOT_MATCH, "Voltage",
                                 page.gridData.Rows[j].ItemArray[iVoltage].ToString(),
                                 page.gridData.Rows[j].ItemArray[iMode].ToString(), j, Name, page.PageName);
                         else if ((bCharge && (strPower.IndexOf("discharge") != -1 || strPower.IndexOf("dischg") != -1))
                            || (bDischarge && strPower.IndexOf("charge") != -1 && strPower.IndexOf("discharge") == -1))
-                            strError = string.Format(Resources.ERR_MODE_NOT_MATCH, "Power",
+                            strError = string.Format(Properties.Resources.ERR_MODE_NOT_MATCH, "Power",
                                page.gridData.Rows[j].ItemArray[iPower].ToString(),
                                page.gridData.Rows[j].ItemArray[iMode].ToString(), j, Name, page.PageName);
                         if (strError.Length > 0)
@@ -2519,7 +2519,7 @@ namespace SolutionData
                         {
                             if (RDB.GetChannelType(strVal) != iVOType)
                             {
-                                Solution.MsgBox(string.Format(Resources.ERR_INVALID_RAMPVALUE, strVal));
+                                Solution.MsgBox(string.Format(Properties.Resources.ERR_INVALID_RAMPVALUE, strVal));
                                 return false;
                             }
                         }
@@ -2584,7 +2584,7 @@ namespace SolutionData
                             // type may be a ", "-separated list.
                             if (RDBGetHandle(page.aryCols[j].Channel, "Channel Name", ref chantype, ref chantype2) == -1)
                             {
-                                strError = string.Format(Resources.ERR_SCHEDULE_COL_PREFIX_FMT, Name, page.PageName) + string.Format(Resources.ERR_SCHEDULE_COLCHAN_FMT, page.aryCols[j].Channel, GetTranslatedCaptionForMessage(page.aryCols[j].Description));
+                                strError = string.Format(Properties.Resources.ERR_SCHEDULE_COL_PREFIX_FMT, Name, page.PageName) + string.Format(Properties.Resources.ERR_SCHEDULE_COLCHAN_FMT, page.aryCols[j].Channel, GetTranslatedCaptionForMessage(page.aryCols[j].Description));
                                 lstError.Add(strError);
                             }
                             else
@@ -2593,7 +2593,7 @@ namespace SolutionData
                                 string strColChanType = RDB.GetChanType(RDB.GetChannelType(page.aryCols[j].Channel)).Replace("Array", "").Trim();
                                 if (strColChanType != strChanTypeRequired && strChanTypeRequired.IndexOf(strColChanType + ",") == -1)
                                 {
-                                    strError = string.Format(Resources.ERR_SCHEDULE_COL_PREFIX_FMT, Name, page.PageName) + string.Format(Resources.ERR_SCHEDULE_COLCHAN_TYPE_FMT, page.aryCols[j].Description, strChanTypeRequired);
+                                    strError = string.Format(Properties.Resources.ERR_SCHEDULE_COL_PREFIX_FMT, Name, page.PageName) + string.Format(Properties.Resources.ERR_SCHEDULE_COLCHAN_TYPE_FMT, page.aryCols[j].Description, strChanTypeRequired);
                                     lstError.Add(strError);
                                 }
                             }
@@ -2609,8 +2609,8 @@ namespace SolutionData
                             strRampType = page.gridData.Rows[j][iColRampType].ToString();
                             if (strRampType == "")
                             {
-                                strError = string.Format(Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j);
-                                strError += string.Format(Resources.ERR_SCHEDULE_RAMPTYPE_FMT, GetTranslatedCaptionForMessage(page.aryCols[iColRampType].Description));
+                                strError = string.Format(Properties.Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j);
+                                strError += string.Format(Properties.Resources.ERR_SCHEDULE_RAMPTYPE_FMT, GetTranslatedCaptionForMessage(page.aryCols[iColRampType].Description));
                                 lstError.Add(strError);
                             }
                         }
@@ -2619,8 +2619,8 @@ namespace SolutionData
                             strRampValue = page.gridData.Rows[j][iColRampValue].ToString();
                             if (strRampValue == "")
                             {
-                                strError = string.Format(Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j);
-                                strError += string.Format(Resources.ERR_SCHEDULE_RAMPVALUE_FMT, GetTranslatedCaptionForMessage(page.aryCols[iColRampValue].Description));
+                                strError = string.Format(Properties.Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j);
+                                strError += string.Format(Properties.Resources.ERR_SCHEDULE_RAMPVALUE_FMT, GetTranslatedCaptionForMessage(page.aryCols[iColRampValue].Description));
                                 lstError.Add(strError);
                             }
                         }
@@ -2633,8 +2633,8 @@ namespace SolutionData
                             if ((bLogChanNone && strLogOnChange.Length > 0)
                                 || (!bLogChanNone && strLogOnChange.Length == 0))
                             {
-                                strError = string.Format(Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j);
-                                strError += string.Format(Resources.ERR_SCHEDULE_LOG_FMT, page.aryCols[iColLogs].Description, page.aryCols[iColLogValue].Description);
+                                strError = string.Format(Properties.Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j);
+                                strError += string.Format(Properties.Resources.ERR_SCHEDULE_LOG_FMT, page.aryCols[iColLogs].Description, page.aryCols[iColLogValue].Description);
                                 lstError.Add(strError);
                             }
                         }
@@ -2649,8 +2649,8 @@ namespace SolutionData
                                 // step time in seconds. For example, a 60 s step allows -60 to 60.
                                 if (dLogOnChange > dTime || dLogOnChange < dTime * -1)
                                 {
-                                    strError = string.Format(Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j); ;
-                                    strError += string.Format(Resources.ERR_SCHEDULE_LOGTIME_FMT, page.aryCols[iColLogValue].Description, page.aryCols[iColTime].Description, dTime.ToString());
+                                    strError = string.Format(Properties.Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j); ;
+                                    strError += string.Format(Properties.Resources.ERR_SCHEDULE_LOGTIME_FMT, page.aryCols[iColLogValue].Description, page.aryCols[iColTime].Description, dTime.ToString());
                                     lstError.Add(strError);
                                 }
                             }
@@ -2665,14 +2665,14 @@ namespace SolutionData
                         {
                             if (dRampTime < 0)
                             {
-                                strError = string.Format(Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j);
-                                strError += Resources.ERR_SCHEDULE_RAMPTIME_NEGATIVE;
+                                strError = string.Format(Properties.Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j);
+                                strError += Properties.Resources.ERR_SCHEDULE_RAMPTIME_NEGATIVE;
                                 lstError.Add(strError);
                             }
                             else if (dRampTime > dTotalTime && dTotalTime > 0)
                             {
-                                strError = string.Format(Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j);
-                                strError += string.Format(Resources.ERR_SCHEDULE_RAMPTIME, strRampValue, strTime);
+                                strError = string.Format(Properties.Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j);
+                                strError += string.Format(Properties.Resources.ERR_SCHEDULE_RAMPTIME, strRampValue, strTime);
                                 lstError.Add(strError);
                             }
                         }
@@ -2684,7 +2684,7 @@ namespace SolutionData
                             string strExprError;
                             if (!(StepConditionHelper.IsSimpleExpressionValid(strCondition, ", ", out strExprError)))
                             {
-                                strError = string.Format(Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j);
+                                strError = string.Format(Properties.Resources.ERR_SCHEDULE_PREFIX_FMT, Name, page.PageName, j);
                                 strError += page.aryCols[iCol].Description + strExprError;
                                 lstError.Add(strError);
                             }
@@ -2713,7 +2713,7 @@ namespace SolutionData
                                 }
                                 if (!bProcExist)
                                 {
-                                    strError = string.Format(Resources.ERR_SCHEDULE_MODEPROC_NOT_FOUND, Name, page.PageName, j, strProcItem);
+                                    strError = string.Format(Properties.Resources.ERR_SCHEDULE_MODEPROC_NOT_FOUND, Name, page.PageName, j, strProcItem);
                                     lstError.Add(strError);
                                 }
                             }
@@ -2742,19 +2742,19 @@ namespace SolutionData
                     }
                     if (bRunnerInternal)
                     {
-                        strError = string.Format(Resources.ERR_SCHEDULE_COL_PREFIX_FMT, Name, page.PageName) + Resources.ERR_SCHEDULE_NEED_INTERNAL;
+                        strError = string.Format(Properties.Resources.ERR_SCHEDULE_COL_PREFIX_FMT, Name, page.PageName) + Properties.Resources.ERR_SCHEDULE_NEED_INTERNAL;
                         lstError.Add(strError);
                     }
                     if (bTestTypeTransient)
                     {
                         if (!bExistStepTime)
                         {
-                            strError = string.Format(Resources.ERR_SCHEDULE_COL_PREFIX_FMT, Name, page.PageName) + Resources.ERR_SCHEDULE_NEED_STEPTIME;
+                            strError = string.Format(Properties.Resources.ERR_SCHEDULE_COL_PREFIX_FMT, Name, page.PageName) + Properties.Resources.ERR_SCHEDULE_NEED_STEPTIME;
                             lstError.Add(strError);
                         }
                         if (!bExistLimits)
                         {
-                            strError = string.Format(Resources.ERR_SCHEDULE_COL_PREFIX_FMT, Name, page.PageName) + Resources.ERR_SCHEDULE_NEED_LIMITS;
+                            strError = string.Format(Properties.Resources.ERR_SCHEDULE_COL_PREFIX_FMT, Name, page.PageName) + Properties.Resources.ERR_SCHEDULE_NEED_LIMITS;
                             lstError.Add(strError);
                         }
                     }

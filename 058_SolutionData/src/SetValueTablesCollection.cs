@@ -9,17 +9,17 @@ namespace SolutionData
     public class SetValueTablesCollection : SolutionFileCollection<SetValueTables>
     {
         public SetValueTablesCollection() : base(
-            subdir: "DigitalOutConds",
-            wildcard:"*.dco",
-            defaultName:"NewSetValueTable",
-            ableToAdd: false,
-            ableToEdit: true,
-            ableToAddDir: false,
-            ableToMove: false,
-            supportsStandardFonts: false,
-            maxRecentItems: -1,
-            filterImagesByImageListIndex: false,
-            decimalMax: int.MaxValue
+            "DigitalOutConds",
+            "*.dco",
+            "NewSetValueTable",
+            false,
+            true,
+            false,
+            false,
+            false,
+            -1,
+            false,
+            int.MaxValue
             )
         {
         }

@@ -16,9 +16,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Console.Shared;
-using Data.Serialization;
-using SharedResources.Strings;
-using SolutionBuilder.Resources;
+using PropertyManager = Console.Shared.PropertyManager;
 
 namespace SolutionData
 {
@@ -178,7 +176,7 @@ namespace SolutionData
 
 			string sIgnoreHash = INI.Read("IgnoreUpgrade", "", "");
 
-			Console.Shared.Debug.DVS("Upgrade Solution - IgnoreHash " + sIgnoreHash, System.Diagnostics.TraceLevel.Info);
+			Logger.Write(System.Diagnostics.TraceLevel.Info.ToString(), "Upgrade Solution - IgnoreHash " + sIgnoreHash);
 
 			if (string.Compare(sIgnoreHash, sNewHash, true) == 0)
 			{
@@ -417,7 +415,7 @@ namespace SolutionData
 			}
 			catch (Exception)
 			{
-				MsgBox(SolutionBuilder.Resources.Resources.INVALID_SOLUTIONBUILDER_XML);
+				MsgBox(Resources.INVALID_SOLUTIONBUILDER_XML);
 			}
 		}
 
@@ -747,7 +745,7 @@ namespace SolutionData
 				xmlFilePath = Path.Combine(Dir, XmlFile);
 				if (!File.Exists(xmlFilePath))
 				{
-					Solution.MsgBox(string.Format(SolutionBuilder.Resources.Resources.ERR_XML_FILE_NOT_FOUND, xmlFilePath));
+					Solution.MsgBox(string.Format(Resources.ERR_XML_FILE_NOT_FOUND, xmlFilePath));
 				}
 			}
 			else
@@ -929,19 +927,19 @@ namespace SolutionData
 			string errMsg;
 			if (SaveAsResult.CopyFailed == result)
 			{
-				errMsg = string.Format(SharedResources.Strings.Resources.ERR_SAVEAS_COPYFAILED, newSolutionName);
+				errMsg = string.Format(Resources.ERR_SAVEAS_COPYFAILED, newSolutionName);
 			}
 			else if (SaveAsResult.Running == result)
 			{
-				errMsg = string.Format(SharedResources.Strings.Resources.ERR_SAVEAS_RUNNING, newSolutionName);
+				errMsg = string.Format(Resources.ERR_SAVEAS_RUNNING, newSolutionName);
 			}
 			else if (SaveAsResult.Editing == result)
 			{
-				errMsg = string.Format(SharedResources.Strings.Resources.ERR_SAVEAS_EDITING, newSolutionName);
+				errMsg = string.Format(Resources.ERR_SAVEAS_EDITING, newSolutionName);
 			}
 			else
 			{
-				errMsg = string.Format(SharedResources.Strings.Resources.ERR_SAVEAS_SAVEFAILED, newSolutionName);
+				errMsg = string.Format(Resources.ERR_SAVEAS_SAVEFAILED, newSolutionName);
 			}
 
 			return errMsg;

@@ -9,7 +9,7 @@ namespace SolutionData
 
 	public static class SolutionCollectionHelper
 	{
-		public static bool GetDirty( ISolutionCollection sc )
+		public static bool GetDirty( this ISolutionCollection sc )
 		{
 			if ( sc.UndoManager != null && sc.UndoManager.IsDirty )
 				return true;
@@ -23,7 +23,7 @@ namespace SolutionData
 			return false;
 		}
 
-		public static void SetDirty( ISolutionCollection sc, bool bDirty )
+		public static void SetDirty( this ISolutionCollection sc, bool bDirty )
 		{
 			if ( sc.UndoManager != null )
 				sc.UndoManager.IsDirty = bDirty;

@@ -30,6 +30,10 @@ namespace SolutionData
             /// Reload is not supported by this item.
             /// </summary>
             Unsupported,
+
+            // names some items return
+            Ok = OK,
+            Success = OK,
         };
 
         /// <summary>

@@ -8,6 +8,7 @@ using System.Drawing;
 
 using Console;
 using Console.Shared;
+using PropertyManager = Console.Shared.PropertyManager;
 
 using System.Runtime.Serialization;
 
@@ -545,7 +546,7 @@ namespace SolutionData
                     if (Params.Cancel)
                         break;
 
-                    UserControl panel = childForm.Panel;
+                    Control panel = childForm.Panel;
                     Layout.FindInObject(this, panel, childForm, Params, Found);
                 }
             }

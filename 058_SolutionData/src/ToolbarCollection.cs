@@ -1,4 +1,3 @@
-using AutomationPanel.Shared;
 using DevExpress.XtraBars.Docking;
 using System;
 using System.Collections.Generic;
@@ -166,8 +165,8 @@ namespace SolutionData
                 if (!bPreserveLayout)
                 {
                     Console.PanelSelect PanelSelect = new Console.PanelSelect(null,
-                        string.Format(Resources.Toolbars_SelectPanelTitle, Name),
-                        Resources.Toolbars_SelectPanelCaption,
+                        string.Format(Properties.Resources.Toolbars_SelectPanelTitle, Name),
+                        Properties.Resources.Toolbars_SelectPanelCaption,
                         false,
                         null);
                     if (PanelSelect.ShowDialog() != DialogResult.OK)

@@ -278,7 +278,7 @@ namespace SolutionData
 
         public override void Find(FindParams Params, List<FindItem> Found)
         {
-            Func<object, string, string, FindItem> createFindItem = (Item, Field, Value) => { return new FieldFindItem() { Item = this, Field = Field, Description = string.Format(Properties.Resources.TOPBAR_FIND, Item.ToString(), Field), Text = Value }; };
+            Func<object, string, string, FindItem> createFindItem = (Item, Field, Value) => { return new FieldFindItem() { Item = this, Field = Field, Description = string.Format(Resources.TOPBAR_FIND, Item.ToString(), Field), Text = Value }; };
 
             MailMsg mailMsg = Item as MailMsg;
             if(mailMsg != null)

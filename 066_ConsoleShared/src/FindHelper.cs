@@ -77,7 +77,7 @@ namespace Console.Shared
       return Ret;
     }
 
-    public static void ReplaceChanInLine(ref string FullText, string OldName, string NewName, List<int> Found, out int Tweak)
+    public static void ReplaceChanInLine(ref string FullText, string OldName, string NewName, List<int> Found, ref int Tweak)
     {
       Tweak = 0;
       for (int nInst = 0; nInst < Found.Count; nInst++)
@@ -91,8 +91,8 @@ namespace Console.Shared
 
     public static void ReplaceChanInLine(ref string FullText, string OldName, string NewName, List<int> Found)
     {
-      int Tweak;
-      ReplaceChanInLine(ref FullText, OldName, NewName, Found, out Tweak);
+      int Tweak = 0;
+      ReplaceChanInLine(ref FullText, OldName, NewName, Found, ref Tweak);
     }
   }
 }

@@ -129,6 +129,29 @@ namespace Console.Shared
         return nSecurityLimit != 4156;
       }
     }
+
+    static bool? _AllowDevelopmentFeatures;
+
+    /// <summary>Development features (editing the solution's system files) need the full licence; asked once, again after ResetDevelopmentFeaturesCache.</summary>
+    public static bool AllowDevelopmentFeatures
+    {
+      get
+      {
+        if (_AllowDevelopmentFeatures == null)
+        {
+          int nSecurityKeyCode = 0;
+          int nSecurityLimit = 0;
+          _AllowDevelopmentFeatures = SecurityKey.calneNixLicensed(false, ref nSecurityKeyCode, ref nSecurityLimit)
+            && nSecurityLimit != 4122 && nSecurityLimit != 4140 && nSecurityLimit != 4155 && nSecurityLimit != 4156;
+        }
+        return _AllowDevelopmentFeatures.Value;
+      }
+    }
+
+    public static void ResetDevelopmentFeaturesCache()
+    {
+      _AllowDevelopmentFeatures = null;
+    }
     #endregion
   }
 }
