@@ -85,7 +85,7 @@ namespace DevExpress.XtraBars
             foreach (var item in Items.ToArray())
             {
                 if (!item.ItemShortcut.IsExist || item.ItemShortcut.Key != e.KeyData || !item.Enabled || item.Visibility == BarItemVisibility.Never) continue;
-                if (item.parts.Any(p => p is ToolStripMenuItem mi && mi.ShortcutKeys == e.KeyData && mi.Owner != null)) return; // the menu strip handles it
+                // a menu strip that takes the key itself stops it before KeyDown
                 var a = new ShortcutItemClickEventArgs(item, item.ItemShortcut);
                 ShortcutItemClick?.Invoke(this, a);
                 if (!a.Cancel) item.PerformClick();
