@@ -27,6 +27,7 @@ namespace Small.Tests
                 t.Start();
                 Thread.Sleep(300);
                 t.Stop();
+                Thread.Sleep(50); // a tick already running when Stop came may still finish
                 int stopped = ticks;
                 Thread.Sleep(100);
                 Assert.True(stopped >= 5);
