@@ -193,6 +193,19 @@ namespace Console.Shared
             _Type = type;
         }
 
+        /// <summary>The field of an enum value: of several names for it, the one with a description, else the first declared.</summary>
+        public static FieldInfo DeclaredField(object value)
+        {
+            FieldInfo first = null;
+            foreach (FieldInfo fi in value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static).OrderBy(f => f.MetadataToken))
+            {
+                if (!fi.GetValue(null).Equals(value)) continue;
+                if (Attribute.IsDefined(fi, typeof(DescriptionAttribute))) return fi;
+                if (first == null) first = fi;
+            }
+            return first ?? value.GetType().GetField(value.ToString());
+        }
+
         public static string GetDescription(object value)
         {
             if (value == null) return "";

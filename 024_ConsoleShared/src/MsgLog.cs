@@ -72,7 +72,7 @@ namespace Console.Shared
         {
             string sRetVal = "";
 
-            object[] Attribs = eType.GetType().GetField(eType.ToString()).
+            object[] Attribs = EnumDescriptionConverter.DeclaredField(eType).
                 GetCustomAttributes(typeof(DescriptionAttribute), false);
 
             if (Attribs.Length > 0)

@@ -171,7 +171,7 @@ namespace Console.Shared
         {
             string sResult = "";
 
-            object[] namesArray = idx.GetType().GetField(idx.ToString()).GetCustomAttributes(typeof(DescriptionAttribute), false);
+            object[] namesArray = EnumDescriptionConverter.DeclaredField(idx).GetCustomAttributes(typeof(DescriptionAttribute), false);
             
             if (namesArray.Length > 0)
             {
