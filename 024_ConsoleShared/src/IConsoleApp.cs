@@ -206,6 +206,7 @@ namespace Console.Shared
     /// The first two values match WinForms BorderStyle; the values from 2 upward continue past
     /// FixedSingle, so a cast to BorderStyle is only meaningful for 0 and 1.
     /// </summary>
+    [TypeConverter(typeof(EnumDescriptionConverter))]
     public enum BorderStyles
     {
         NoBorder = (int)BorderStyle.None,        //0
