@@ -18,7 +18,11 @@ namespace Console.Shared
     public enum MessageOrderType
     {
         BOTTOM = 0,
-        TOP = 1
+        TOP = 1,
+        // the names MessagesPanel uses: new messages appended at the bottom, prepended at the top, or the view left where it is
+        NewAppend = BOTTOM,
+        NewPrepend = TOP,
+        NewScroll = 2
     }
 
     [TypeConverterAttribute(typeof(EnumDescriptionConverter))]

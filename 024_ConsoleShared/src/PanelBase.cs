@@ -124,6 +124,20 @@ namespace Console.Shared
                 lf.IsDirty = true;
         }
 
+        /// <summary>Asks the layout (or the security stand-in) for a user permission.</summary>
+        public bool HasPermission(string Name)
+        {
+            return ControlHelper.HasPermission(this, Name);
+        }
+
+        /// <summary>True when items inside this panel are selected (design mode).</summary>
+        [Browsable(false)]
+        public bool HasSelection { get { return new SelectionMgr().GetSelection(this).Count > 0; } }
+
+        /// <summary>Channel limits may be edited from this panel's menu (not when it is read-only).</summary>
+        [Browsable(false)]
+        public bool AllowEditLimits { get { return !((this as IConsolePanel)?.ReadOnly ?? false); } }
+
         /// <summary>Opens the limits of a channel for editing (the host's channel limit editor); false when there is none.</summary>
         public virtual bool EditChannelLimits(string ChannelName)
         {
@@ -202,6 +216,9 @@ namespace Console.Shared
     {
         public BarManagerEx() { }
         public BarManagerEx(IContainer container) : base(container) { }
+
+        /// <summary>Large menu and tool bar icons (touch screens); the bars take it on RefreshBars.</summary>
+        public bool LargeIcons { get; set; }
     }
 }
 
@@ -436,6 +453,18 @@ namespace Console
         [ConsoleBrowsable(true, false), Category("Behavior")]
         public bool AllowColumnResizing { get; set; } = true;
 
+        [ConsoleBrowsable(true, false), Category("Appearance")]
+        public Color EvenRowBackColor { get; set; } = Color.White;
+
+        [ConsoleBrowsable(true, false), Category("Appearance")]
+        public Color EvenRowForeColor { get; set; } = Color.Black;
+
+        [ConsoleBrowsable(true, false), Category("Appearance")]
+        public Color OddRowBackColor { get; set; } = Color.WhiteSmoke;
+
+        [ConsoleBrowsable(true, false), Category("Appearance")]
+        public Color OddRowForeColor { get; set; } = Color.Black;
+
         private static readonly string[] _GridProperties = { "ShowGridLines", "ShowColumnHeaders", "GridFont", "AllowColumnResizing" };
 
         /// <summary>Reads or writes the grid properties.</summary>
@@ -445,6 +474,10 @@ namespace Console
             Xml.ReadWritePropertyElement(Read, node, this, "ShowColumnHeaders", true);
             Xml.ReadWritePropertyElement(Read, node, this, "AllowColumnResizing", true);
             Xml.ReadWritePropertyElement<Font>(Read, node, this, "GridFont", null);
+            Xml.ReadWritePropertyElement(Read, node, this, "EvenRowBackColor", Color.White);
+            Xml.ReadWritePropertyElement(Read, node, this, "EvenRowForeColor", Color.Black);
+            Xml.ReadWritePropertyElement(Read, node, this, "OddRowBackColor", Color.WhiteSmoke);
+            Xml.ReadWritePropertyElement(Read, node, this, "OddRowForeColor", Color.Black);
         }
 
         /// <summary>Applies a changed grid property (all of them when e is null) to a grid view.</summary>

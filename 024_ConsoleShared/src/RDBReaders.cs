@@ -72,6 +72,18 @@ namespace Console.Shared
 
         protected abstract void OnAdded();
 
+        /// <summary>The RDB handle added at Index (-1 when there is none).</summary>
+        public int Handle(int Index)
+        {
+            lock (_Lock) return Index >= 0 && Index < _Handles.Count ? _Handles[Index] : -1;
+        }
+
+        /// <summary>Drops all handles; the reader can be filled again.</summary>
+        public void Free()
+        {
+            lock (_Lock) _Handles.Clear();
+        }
+
         /// <summary>Reads all handles (on this reader's cycles); 0 = all read.</summary>
         public int ReadMany()
         {

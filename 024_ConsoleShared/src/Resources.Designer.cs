@@ -21,6 +21,8 @@ namespace Console.Shared
         public static System.Globalization.CultureInfo Culture { get { return resourceCulture; } set { resourceCulture = value; } }
 
         public static string ADD_PANEL_FAILED { get { return ResourceManager.GetString("ADD_PANEL_FAILED", resourceCulture); } }
+        public static string OK { get { return ResourceManager.GetString("OK", resourceCulture); } }
+        public static string CANCEL { get { return ResourceManager.GetString("CANCEL", resourceCulture); } }
         public static string APID { get { return ResourceManager.GetString("APID", resourceCulture); } }
         public static string APID_DESC { get { return ResourceManager.GetString("APID_DESC", resourceCulture); } }
         public static string AUTO { get { return ResourceManager.GetString("AUTO", resourceCulture); } }
