@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Linq;
+using ASAM.XIL.Implementation.TestbenchFactory.Testbench;
+using ASAM.XIL.Interfaces.Testbench.Common.Error;
+using ASAM.XIL.Interfaces.Testbench.Common.Signal;
+using ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator;
+using ASAM.XIL.Interfaces.Testbench.EESPort;
+using ASAM.XIL.Interfaces.Testbench.EESPort.Enum;
+using NordaTec.ASAM.XIL.Server.Common.SignalGenerator;
+using NordaTec.ASAM.XIL.Server.EESPort;
+using Xunit;
+
+namespace XilServer.Tests
+{
+    public class ServerTests
+    {
+        private static string Data(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", name);
+
+        [Fact]
+        public void TestbenchFactoryReachesTheLicenceRefusal()
+        {
+            var e = Assert.ThrowsAny<TestbenchPortException>(() => new TestbenchFactory().CreateVendorSpecificTestbench("NordaTec", "XIL Server", "1.0"));
+            Assert.Equal(1050ul, e.Code);
+            Assert.Contains("calneNix.DC.Option.XILAPI", e.VendorCodeDescription);
+        }
+
+        [Fact]
+        public void StiFileBecomesSignalDescriptionSet()
+        {
+            new SignalGeneratorFactory().CreateSignalGeneratorSTIReaderByFileName(Data("Ramp.sti")).Load(out ISignalGenerator generator);
+            var description = (ISegmentSignalDescription)generator.SignalDescriptionSet.Single();
+            Assert.Equal("Speed", description.Name);
+            Assert.Equal(5.0, description.GetValueAt(0.5, null));
+            Assert.Equal(5.0, description.GetValueAt(2.0, null));
+        }
+
+        [Fact]
+        public void StiReaderRefusesMissingFile()
+        {
+            ISignalGenerator generator = null;
+            Assert.ThrowsAny<TestbenchPortException>(() => new SignalGeneratorFactory().CreateSignalGeneratorSTIReaderByFileName(Data("none.sti")).Load(out generator));
+        }
+
+        [Fact]
+        public void EesPortBuildsAndStepsThroughErrorSets()
+        {
+            var factory = new EESPortFactory();
+            IEESPort port = factory.CreateEESPort("EES1");
+            port.Configure(port.LoadConfiguration(Data("EESPortConfig.xml")));
+            Assert.Equal(new[] { "IgnitionLine", "SensorSupply" }, port.SignalInfos.Select(s => s.Name));
+            Assert.Equal(1, port.PotentialInfos.Single().PotentialType);
+
+            IErrorConfiguration configuration = factory.CreateErrorConfiguration("Errors");
+            IErrorSet first = configuration.CreateErrorSet("ToGround", default(TriggerType));
+            first.AddError(configuration.GetErrorFactory().CreateErrorToGround("IgnitionLine", default(LoadType)).AsSimple().Create());
+            IErrorSet second = configuration.CreateErrorSet("Interrupt", default(TriggerType));
+            second.AddError(configuration.GetErrorFactory().CreateInterruptError("SensorSupply").AsDynamic(500).Create());
+            configuration.AddErrorSet(first);
+            configuration.AddErrorSet(second);
+
+            port.SetErrorConfiguration(configuration);
+            port.Download();
+            port.Activate();
+            port.Trigger();
+            Assert.Equal(ErrorCategory.EC_ToGnd, port.GetActiveErrorSet().Errors.Single().ErrorCategory);
+            port.Trigger();
+            Assert.Equal(new[] { "SensorSupply" }, port.GetActiveErrorSet().Errors.Single().SignalList);
+        }
+
+        [Fact]
+        public void EesPortWithoutConfigFileHasNoSignalInfos()
+        {
+            IEESPort port = new EESPortFactory().CreateEESPort("EES1");
+            port.Configure(port.LoadConfiguration(Data("none.xml")));
+            Assert.Null(port.SignalInfos);
+            Assert.Equal(EESPortState.PORT_CONFIGURED, port.State);
+        }
+    }
+}
