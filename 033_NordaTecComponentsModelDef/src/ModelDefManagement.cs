@@ -13,7 +13,7 @@ namespace NordaTec.Components.ModelDef
     using NordaTec.TcNgi.Components.InfoListAccessor;
     using ModelDef.calneNixInformation;
 
-    public class ModelDefManagement
+    public partial class ModelDefManagement
     {
         public const string EditMode_VSATesting = "VSATesting";
 

@@ -69,6 +69,7 @@ namespace NordaTec.TcNgi.Components.InfoFileAccessor
                 }
             }
             public TRow this[int index] => (TRow)Rows[index];
+            public int Count => Rows.Count;
             public new TRow NewRow() => (TRow)base.NewRow();
             protected override Type GetRowType() => typeof(TRow);
             protected TRow AddRow(object[] values)

@@ -8,5 +8,9 @@ namespace NordaTec.TcNgi.Components.InfoListAccessor
     {
         STANDARD_INFO = 0, // 通常の情報（インフォメータ）を意味する
         SIGNAL_INFO = 1, // 信号情報を意味する
+
+        // the names Model (043) reads the infolist.def entries by
+        INFOLIST_TYPE_STANDARD = STANDARD_INFO,
+        INFOLIST_TYPE_IOSIGNALINFO = SIGNAL_INFO,
     }
 }
