@@ -218,10 +218,13 @@ namespace CycleManager
             {
                 // Debug Mode
                 string iniPath = files.iniRead(cmmngFilesPath, "CycleManager", "DebugOutputFile");
-                // Debug output turns on when the DebugOutputFile key has any non-empty value. The
-                // value itself is not used here.
+                // Debug output turns on when the DebugOutputFile key has any non-empty value; it
+                // names the file the regression writes its debug lines to.
                 if (iniPath != "")
+                {
                     MainMDI.bDebugMode = true;
+                    MainMDI.strDebugOutputFile = iniPath;
+                }
 
                 // Active Mode
                 MainMDI.ActiveMode = files.iniRead(cmmngFilesPath, "CycleManager", "ActiveMode");
@@ -505,12 +508,6 @@ namespace CycleManager
             // Keeps the second previous-filename box the same as the first, so both are saved to
             // the ini with the same value.
             txtPreviousFilename2.Text = txtPreviousFilename.Text;
-        }
-
-
-        private enum IniOption : int
-        {
-            READ, WRITE
         }
 
     }

@@ -131,7 +131,7 @@ namespace CycleManager
 			// below can still throw on bad text.
 			if (text != "" && !MainMDI.bAutoGenSc2File)
 			{
-				UTT.MsgBox("Apply cycle options FAILED due to:\r\n" + text, UTT.MsgType.Error);
+				MsgBox("Apply cycle options FAILED due to:\r\n" + text, UTT.MsgType.Error);
 				this.Cursor = Cursors.Arrow;
 				return;
 			}
@@ -310,8 +310,8 @@ namespace CycleManager
 			this.NormalizedUNCol4 = functions.GetLoggedData(this.txtNormalizedFilename.Text, this.UNColTitle4, ref num4, ref num5, ref num6);
 			if (this.DEBUG_MODE)
 			{
-				UTT.WriteArray(".\\NormalizedSpeed_PRE.ary", this.NormalizedSpeed);
-				UTT.WriteArray(".\\NormalizedTorque_PRE.ary", this.NormalizedTorque);
+				WriteArray(".\\NormalizedSpeed_PRE.ary", this.NormalizedSpeed);
+				WriteArray(".\\NormalizedTorque_PRE.ary", this.NormalizedTorque);
 			}
 			num13 = this.OutputFileFrequency / num;
 			// Integer ratio of output rate to normalized rate, used later to map output indices
@@ -332,8 +332,8 @@ namespace CycleManager
 			}
 			if (this.DEBUG_MODE)
 			{
-				UTT.WriteArray(".\\NormalizedSpeed.ary", this.NormalizedSpeed);
-				UTT.WriteArray(".\\NormalizedTorque.ary", this.NormalizedTorque);
+				WriteArray(".\\NormalizedSpeed.ary", this.NormalizedSpeed);
+				WriteArray(".\\NormalizedTorque.ary", this.NormalizedTorque);
 			}
 			this.NumOutputItems = this.NormalizedSpeed.Length;
 			double num18 = 100.0;
@@ -574,8 +574,8 @@ namespace CycleManager
 			Array.Copy(this.DeNormalizedTorque, this.TorqueReferenceArray, this.TorqueReferenceArray.Length);
 			if (this.DEBUG_MODE)
 			{
-				UTT.WriteArray(".\\SpeedReferenceArray.ary", this.SpeedReferenceArray);
-				UTT.WriteArray(".\\TorqueReferenceArray.ary", this.TorqueReferenceArray);
+				WriteArray(".\\SpeedReferenceArray.ary", this.SpeedReferenceArray);
+				WriteArray(".\\TorqueReferenceArray.ary", this.TorqueReferenceArray);
 			}
 			this.IdleArray = new double[this.DeNormalizedSpeed.Length];
 			for (int num34 = 1; num34 < this.NumOutputItems; num34++)
@@ -705,8 +705,8 @@ namespace CycleManager
 			}
 			if (this.DEBUG_MODE)
 			{
-				UTT.WriteArray(".\\DenormalizedSpeed.ary", this.DeNormalizedSpeed);
-				UTT.WriteArray(".\\DenormalizedTorque.ary", this.DeNormalizedTorque);
+				WriteArray(".\\DenormalizedSpeed.ary", this.DeNormalizedSpeed);
+				WriteArray(".\\DenormalizedTorque.ary", this.DeNormalizedTorque);
 			}
 			// The idle flags are rebuilt because the delay shifts can change both the length and
 			// the values. This pass also covers index 0.
@@ -724,7 +724,7 @@ namespace CycleManager
 			}
 			if (this.DEBUG_MODE)
 			{
-				UTT.WriteArray(".\\IdleArray.ary", this.IdleArray);
+				WriteArray(".\\IdleArray.ary", this.IdleArray);
 			}
 			if (flag)
 			{
@@ -791,7 +791,7 @@ namespace CycleManager
 			{
 				functions.ClearChart(ref this.chart_PreviousCycleTorque);
 				functions.ClearChart(ref this.chart_PreviousCycleSpeed);
-				UTT.MsgBox(this.resources.GetString("$this.PrevNotExist.Text") + "\r\n" + this.resources.GetString("$this.PrevNotExist2.Text"), UTT.MsgType.Error);
+				MsgBox(this.resources.GetString("$this.PrevNotExist.Text") + "\r\n" + this.resources.GetString("$this.PrevNotExist2.Text"), UTT.MsgType.Error);
 				this.Cursor = Cursors.Arrow;
 			}
 			else

@@ -36,7 +36,7 @@ namespace CycleManager
                     if (!MainMDI.bAutoGenSc2File)
                         this.MsgBox(this.resources.GetString("$this.MapNotExist.Text") + "\r\n" + this.resources.GetString("$this.MapNotExist2.Text"), UTT.MsgType.Error);
                     this.Cursor = Cursors.Arrow;
-                    this.SetVOChannel(MainMDI.AutoSc2StatusChan, -1);
+                    SetVOChannel(MainMDI.AutoSc2StatusChan, -1);
                 }
                 else
                 {
@@ -48,7 +48,7 @@ namespace CycleManager
                     functions.ClearChart(ref this.chart_PreviousCycleSpeed);
                     this.GenerateOutputFileWithoutMap();
                     this.Cursor = Cursors.Default;
-                    this.SetVOChannel(MainMDI.AutoSc2StatusChan, -1);
+                    SetVOChannel(MainMDI.AutoSc2StatusChan, -1);
                 }
             }
             else if (this.txtOutputFilename.Text.Trim() == "")
@@ -56,7 +56,7 @@ namespace CycleManager
                 if (!MainMDI.bAutoGenSc2File)
                     this.MsgBox(this.resources.GetString("$this.NoOutputName.Text"), UTT.MsgType.Information);
                 this.Cursor = Cursors.Default;
-                this.SetVOChannel(MainMDI.AutoSc2StatusChan, -1);
+                SetVOChannel(MainMDI.AutoSc2StatusChan, -1);
             }
             else
             {
@@ -348,7 +348,7 @@ namespace CycleManager
                         this.ConvertFileToAnsi(strOutputFileName);
                         this.GenerateLookupTable();
                         this.Cursor = Cursors.Default;
-                        this.SetVOChannel(MainMDI.AutoSc2StatusChan, 0);
+                        SetVOChannel(MainMDI.AutoSc2StatusChan, 0);
                     }
                     else
                     {
@@ -436,7 +436,7 @@ namespace CycleManager
                         // reopens it by name.
                         this.ConvertFileToAnsi(strOutputFileName);
                         this.Cursor = Cursors.Default;
-                        this.SetVOChannel(MainMDI.AutoSc2StatusChan, 0);
+                        SetVOChannel(MainMDI.AutoSc2StatusChan, 0);
                         // For this test format, the finished file may also be copied to the remote
                         // controller. Every missing setting ends the method quietly, after success
                         // has already been signalled.
@@ -445,7 +445,7 @@ namespace CycleManager
                             // config.ini is looked up in the parent of the current working
                             // directory, not next to the executable.
                             string strConfigFile = Directory.GetCurrentDirectory();
-                            int slashIndex = strConfigFile.LastIndexOf("\\");
+                            int slashIndex = strConfigFile.LastIndexOf(Path.DirectorySeparatorChar);
                             strConfigFile = strConfigFile.Substring(0, slashIndex) + "\\config.ini";
                             // The setting is read first without a section and then from the ADT
                             // section. An empty result at both is treated as not configured.

@@ -615,7 +615,7 @@ namespace CycleManager
 			{
 				// RichTextBox text uses bare "\n" line breaks. They are widened to "\r\n" so the
 				// plain file has Windows line endings.
-				files.WriteFile(txtReportFilename.Text, Report.Text.Replace("\n", "\r\n"), bOverWrite: true);
+				files.WriteFile(txtReportFilename.Text, Report.Text.Replace("\n", "\r\n"), true);
 			}
 			Cursor = Cursors.Default;
 		}

@@ -1,0 +1,192 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CycleManager;
+using Xunit;
+
+namespace Tools.Tests
+{
+    /// <summary>CycleManager jobs on the sample files of 034_CycleManager/samples (run with MONO_IOMAP=all under xvfb).</summary>
+    public class CycleManagerTests : IDisposable
+    {
+        readonly string dir, oldDir;
+
+        public CycleManagerTests()
+        {
+            oldDir = Directory.GetCurrentDirectory();
+            dir = Path.Combine(Path.GetTempPath(), "cmtests-" + Guid.NewGuid().ToString("N"));
+            string samples = Path.Combine(Root(), "034_CycleManager", "samples");
+            foreach (string f in Directory.GetFiles(samples, "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(dir, f.Substring(samples.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+            Directory.CreateDirectory(Path.Combine(dir, "slots", "data_engine"));
+            Environment.SetEnvironmentVariable("MAILSLOT_DIR", Path.Combine(dir, "slots"));
+            Directory.SetCurrentDirectory(dir);
+            MainMDI.bSPMode = MainMDI.bSPDelMode = MainMDI.bAutoGenSc2File = MainMDI.bDebugMode = false;
+            MainMDI.AutoSc2StatusChan = "";
+            MainMDI.idxEndFreeIdle = -1;
+            MainMDI.CycleManagerIniEncoding = null;
+            new functions();
+            MainMDI.LoadChannels();
+        }
+
+        public void Dispose()
+        {
+            Directory.SetCurrentDirectory(oldDir);
+            Directory.Delete(dir, true);
+        }
+
+        internal static string Root()
+        {
+            string d = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(d, "034_CycleManager"))) d = Path.GetDirectoryName(d);
+            return d;
+        }
+
+        static object Call(object o, string method, params object[] args)
+        {
+            return o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args.Length == 0 ? new object[] { null, EventArgs.Empty } : args);
+        }
+
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        string[] Mail()
+        {
+            return Directory.GetFiles(Path.Combine(dir, "slots", "data_engine"), "*.msg").OrderBy(f => f).Select(File.ReadAllText).ToArray();
+        }
+
+        static UTT Open()
+        {
+            UTT utt = new UTT();
+            utt.Show();
+            Application.DoEvents();
+            return utt;
+        }
+
+        [Fact]
+        public void StartReadsIniChannelsAndPowerMap()
+        {
+            Assert.Equal("fbkSpeed", MainMDI.channels.SpeedFeedback);
+            Assert.Equal("specRatedSpeed", MainMDI.channels.RatedSpecSpeed);
+            using (UTT utt = Open())
+            {
+                Assert.Equal("normalized.csv", Field<TextBox>(utt, "txtNormalizedFilename").Text);
+                // peak power 1800 rpm * 700 Nm / 9549.3 = 131.947 kW; 98 %: 129.308 kW, only 1900 rpm (130.138) is above it
+                Assert.Equal(131.947, UTT.powermap.PeakPower);
+                Assert.Equal(1800, UTT.powermap.PeakPowerRPM);
+                Assert.Equal(700, UTT.powermap.PeakTorque);
+                Assert.Equal(1900, UTT.powermap.High98Speed);
+                // 950 rpm lies between the 900 rpm (450 Nm) and 1000 rpm (500 Nm) samples
+                Assert.Equal(475, UTT.powermap.TorqueCurve[950], 6);
+                Assert.Equal("1800", Field<Label>(utt, "lblPeakPowerRPM").Text);
+            }
+        }
+
+        [Fact]
+        public void ModeAndCycleTypeAreKeptInIni()
+        {
+            using (UTT utt = Open())
+            {
+                Field<RadioButton>(utt, "rdoEU").Checked = true;
+                Field<RadioButton>(utt, "rdoRampedModal").Checked = true;
+                Assert.Equal("EU", MainMDI.ActiveMode);
+                Assert.Equal("Ramped Modal", MainMDI.CycleType);
+                utt.Close();
+            }
+            Assert.Equal("EU", files.iniRead(dir + "\\CycleManager.ini", "CycleManager", "ActiveMode"));
+            Assert.Equal("Ramped Modal", files.iniRead(dir + "\\CycleManager.ini", "CycleManager", "CycleType"));
+        }
+
+        [Fact]
+        public void DenormalisesCycleAndWritesOutputFile()
+        {
+            using (UTT utt = Open())
+            {
+                Call(utt, "btnApplyCycleOptions_Click");
+                double[] speed = Field<double[]>(utt, "DeNormalizedSpeed");
+                double[] torque = Field<double[]>(utt, "DeNormalizedTorque");
+                // idle 600, rated 2000: speed = 600 + 1400 * n%; torque = curve(speed) * t%
+                Assert.Equal(1300, speed[3], 6);   // 50 %
+                Assert.Equal(325, torque[3], 6);   // 50 % of 650 Nm
+                Assert.Equal(2000, speed[4], 6);   // 100 %
+                Assert.Equal(150, torque[4], 6);   // 25 % of 600 Nm
+                Assert.Equal(950, speed[5], 6);    // 25 %
+                Assert.Equal(475, torque[5], 6);   // 100 % of 475 Nm
+
+                Call(utt, "btnWriteOutputFile_Click");
+                string sc2 = File.ReadAllText(Path.Combine(dir, "cycle.sc2"));
+                Assert.Contains("definitionname= US Transient Schedule", sc2);
+                Assert.Contains("[DATA]", sc2);
+                Assert.Matches(@"\t1300\t325\b", sc2);
+            }
+        }
+
+        [Fact]
+        public void SteadyStateWritesLookupTableAndAsksDataEngineToLoadIt()
+        {
+            using (UTT utt = Open())
+            {
+                MainMDI.bAutoGenSc2File = true;   // no message boxes; the status goes to the channel
+                MainMDI.AutoSc2StatusChan = "stsCycleManager";
+                Field<RadioButton>(utt, "rdoSteadyState").Checked = true;
+                Call(utt, "btnWriteOutputFile_Click");
+            }
+            string table = File.ReadAllText(Path.Combine(dir, "vxi", "tables.cfg"));
+            Assert.Contains("$TABLE Other type=0 xparam=spdLookup", table);
+            Assert.Contains("$TABLE SSTable type=0 xparam=spdLookup", table);
+            Assert.Contains("650 1300", table.Split('\r', '\n'));
+            Assert.Equal(new[] { "Load Tables.Cfg", "SET VO stsCycleManager 0" }, Mail());
+        }
+
+        [Fact]
+        public void AnalysesPreviousCycleAndSavesReport()
+        {
+            using (UTT utt = Open())
+            {
+                Field<CheckBox>(utt, "chkShiftTracking").Checked = false;
+                Call(utt, "btnAnalyzePreviousCycle_Click");
+                Call(utt, "btnSaveReport_Click");
+            }
+            string report = File.ReadAllText(Path.Combine(dir, "report.txt"));
+            Assert.Contains("Regression Analysis Summary Report", report);
+        }
+
+        [Fact]
+        public void SpModeRunsRegressionWithShiftTrackingAndReports()
+        {
+            MainMDI.bSPMode = true;
+            Directory.SetCurrentDirectory(Path.Combine(dir, "sp"));
+            MainMDI.CycleManagerIniEncoding = null;
+            UTT utt = new UTT();
+            Assert.Throws<ObjectDisposedException>(() => utt.Show());   // Load runs it and ends the application
+            // the feedback of previous.log lags its reference by 3 samples (0.3 s at 10 Hz): only the -0.3 s shift fits exactly
+            string[] mail = Mail();
+            Assert.Equal("SET VS vsSysCmStatus Complete", mail[0]);
+            Assert.StartsWith("SET VO numSysCmPass ", mail[1]);
+            Assert.Equal("SET VO timSysCmPwrR2Max -0.3", mail[2]);
+            Assert.Contains("Max R2 Power @: -0.3 sec", File.ReadAllText(Path.Combine(dir, "sp", "sp_report.txt")));
+        }
+
+        [Fact]
+        public void ChannelConfigurationSavesNamesTheCycleReads()
+        {
+            using (ChannelConfiguration cc = new ChannelConfiguration())
+            {
+                cc.Show();
+                Field<TextBox>(cc, "txtSpeedFeedbackName").Text = "nSpeed";
+                cc.OKBtn.PerformClick();
+            }
+            MainMDI.LoadChannels();
+            Assert.Equal("nSpeed", MainMDI.channels.SpeedFeedback);
+            Assert.Equal("fbkTorque", MainMDI.channels.TorqueFeedback);
+        }
+    }
+}
