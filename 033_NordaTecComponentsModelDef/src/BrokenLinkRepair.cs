@@ -668,32 +668,38 @@ namespace NordaTec.Components.ModelDef
         /// </summary>
         private void buttonOK_Click(object sender, EventArgs e)
         {
+            // Set before asking: where the runtime closes a modal form as soon as DialogResult is
+            // set, that close comes from this code too.
+            this._IsClosingInCode = true;
             if (this.DoAccept())
             {
-                this._IsClosingInCode = true;
                 Close();
-                this._IsClosingInCode = false;
             }
+            this._IsClosingInCode = false;
         }
 
         private void buttonCancel_Click(object sender, EventArgs e)
         {
+            // Set before asking: where the runtime closes a modal form as soon as DialogResult is
+            // set, that close comes from this code too.
+            this._IsClosingInCode = true;
             if (this.DoCancel())
             {
-                this._IsClosingInCode = true;
                 Close();
-                this._IsClosingInCode = false;
             }
+            this._IsClosingInCode = false;
         }
 
         private void buttonSkip_Click(object sender, EventArgs e)
         {
+            // Set before asking: where the runtime closes a modal form as soon as DialogResult is
+            // set, that close comes from this code too.
+            this._IsClosingInCode = true;
             if (this.DoSkip())
             {
-                this._IsClosingInCode = true;
                 Close();
-                this._IsClosingInCode = false;
             }
+            this._IsClosingInCode = false;
         }
 
         /// <summary>

@@ -68,14 +68,11 @@ namespace TorveVia.Tests
             Assert.Contains("missing", err);
         }
 
-        [Fact]
-        public void ModelInfoEditor_ChangesASignalAndSavesIt()
+        // the user picks the signal in the list (ticking it when enable is set), types a unit in
+        // the grid and presses OK
+        private static void EditUnit(string sln, string unit, bool enable = false)
         {
-            string sln = MakeSolution();
             string err = null;
-            Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
-
-            // the user picks the signal in the list, types a unit in the grid and presses OK
             var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
@@ -86,16 +83,73 @@ namespace TorveVia.Tests
                 var list = (ListView)form.Controls.Find("listViewSig", true)[0];
                 var grid = (PropertyGrid)form.Controls.Find("propertyGridSig", true)[0];
                 tree.SelectedNode = tree.Nodes.Find("m1.root", true)[0];
-                list.Items.Cast<ListViewItem>().First(i => i.Text.Contains("speed")).Selected = true;
+                list.Items[0].Selected = true;
+                if (enable) list.Items[0].Checked = true;
                 object signal = grid.SelectedObjects.Single();
-                TypeDescriptor.GetProperties(signal)["Unit"].SetValue(signal, "rpm");
+                TypeDescriptor.GetProperties(signal)["Unit"].SetValue(signal, unit);
                 ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
             };
             timer.Start();
             Assert.True(new ModelDefManagement().ShowModelInfoEditor(sln, ref err), err);
             timer.Dispose();
+        }
 
-            string mdr = File.ReadAllText(Path.Combine(sln, "AD-XPRTS", "ModelDef", "ModelDef.mdr"));
+        private static string Mdr(string sln)
+        {
+            return File.ReadAllText(Path.Combine(sln, "AD-XPRTS", "ModelDef", "ModelDef.mdr"));
+        }
+
+        [Fact]
+        public void ModelInfoEditor_ChangesASignalAndSavesIt()
+        {
+            string sln = MakeSolution();
+            string err = null;
+            Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
+            EditUnit(sln, "rpm");
+            Assert.Contains("rpm", Mdr(sln));
+        }
+
+        [Fact]
+        public void RenamedSignal_IsLinkedToItsFormerDefinition_WhenTheModelIsUpdated()
+        {
+            string sln = MakeSolution();
+            string err = null;
+            Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
+            EditUnit(sln, "rpm", true);
+
+            // the model is rebuilt with the signal renamed: its former definition has no match
+            string model = Path.Combine(sln, "AD-XPRTS", "1Model");
+            File.WriteAllText(Path.Combine(model, "demo.info"), File.ReadAllText(Path.Combine(model, "demo.info")).Replace("speed", "velocity"));
+            File.SetLastWriteTime(Path.Combine(model, "demo.rtmodule"), System.DateTime.Now.AddMinutes(2));
+
+            // the repair dialog opens: the user links the new signal to the former one and
+            // confirms
+            bool linked = false;
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+                if (box != null)
+                {
+                    box.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                    return;
+                }
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "BrokenLinkRepair");
+                if (form == null || linked) return;
+                linked = true;
+                // the user clicks the selected former signal, then Link
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(form.Controls.Find("listViewRefSig", true)[0], new object[] { System.EventArgs.Empty });
+                ((Button)form.Controls.Find("buttonAdaptSig", true)[0]).PerformClick();
+                form.BeginInvoke(new System.Action(() => ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick()));
+            };
+            timer.Start();
+            Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
+            timer.Dispose();
+
+            Assert.True(linked);
+            string mdr = Mdr(sln);
+            Assert.Contains("velocity", mdr);
             Assert.Contains("rpm", mdr);
         }
     }
