@@ -363,11 +363,13 @@ namespace DevExpress.XtraBars
         public void HidePopup() { if (shown != null && shown.Visible) shown.Close(); }
     }
     public class BarMenuAppearance { public StateAppearances AppearanceMenu { get; } = new StateAppearances(); public AppearanceObject HeaderItemAppearance { get; } = new AppearanceObject(); public AppearanceObject MenuBar { get; } = new AppearanceObject(); public AppearanceObject SideStrip { get; } = new AppearanceObject(); public AppearanceObject MenuCaption { get; } = new AppearanceObject(); }
-    public class PopupMenu : PopupMenuBase
+    public class PopupMenu : PopupMenuBase, ISupportInitialize
     {
         public PopupMenu() { }
         public PopupMenu(IContainer container) { container?.Add(this); }
         public PopupMenu(BarManager manager) { Manager = manager; }
+        public void BeginInit() { }
+        public void EndInit() { }
     }
     public class PopupControlContainer : Panel
     {

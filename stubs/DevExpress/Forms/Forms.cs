@@ -195,7 +195,7 @@ namespace DevExpress.XtraEditors
         public DefaultBoolean AllowGlyphSkinning { get; set; }
         public DefaultBoolean ShowFocusRectangle { get; set; }
         public object StyleController { get; set; }
-        public string ToolTip { get { return tip?.GetToolTip(this); } set { (tip ?? (tip = new ToolTip())).SetToolTip(this, value); } }
+        public string ToolTip { get { return tip?.GetToolTip(this) ?? ""; } set { (tip ?? (tip = new ToolTip())).SetToolTip(this, value); } }
         public SuperToolTip SuperTip { get { return superTip; } set { superTip = value; ToolTip = value?.ToolTipText; } }
         public ToolTipController ToolTipController { get { return controller; } set { controller = value; controller?.AddClientControl(this); } }
         ToolTip tip; SuperToolTip superTip; ToolTipController controller;
@@ -206,7 +206,15 @@ namespace DevExpress.XtraEditors
         public BorderStyles ButtonStyle { get { return buttonStyle; } set { buttonStyle = value; FlatStyle = value == BorderStyles.NoBorder || value == BorderStyles.Flat || value == BorderStyles.HotFlat || value == BorderStyles.UltraFlat ? FlatStyle.Flat : FlatStyle.Standard; if (value == BorderStyles.NoBorder) FlatAppearance.BorderSize = 0; } }
         public BorderStyles BorderStyle { get { return ButtonStyle; } set { ButtonStyle = value; } }
         public Size CalcBestSize() { var s = GetPreferredSize(Size.Empty); return new Size(Math.Max(s.Width, 20), Math.Max(s.Height, Height)); }
+        bool applyingAppearance;
         void ApplyAppearance()
+        {
+            // a BackColor/ForeColor override that writes Appearance back must not come round again
+            if (applyingAppearance) return;
+            applyingAppearance = true;
+            try { ApplyAppearanceCore(); } finally { applyingAppearance = false; }
+        }
+        void ApplyAppearanceCore()
         {
             var a = Appearance;
             if (a.HasFont) Font = a.Font;
