@@ -82,6 +82,14 @@ namespace Console.Shared
             }
         }
 
+        /// <summary>ParentVisible under the name the panels keep in their properties.</summary>
+        [Browsable(false)]
+        public bool VisibleEx
+        {
+            get { return ParentVisible; }
+            set { ParentVisible = value; }
+        }
+
         /// <summary>Selected in the layout editor (drawn with a selection frame).</summary>
         [Browsable(false)]
         public virtual bool Selected
