@@ -604,7 +604,7 @@ namespace Console
                         try
                         {
                             float fMin = (linearGauge1.Scales[0] as LinearScaleComponent).MinValue;
-                            float fDispMin = (Scaling == Panels.SCALING_TYPE.CHANNEL_VALUE) ? (float)_rvCurrent.GetDisplayValue(RealtimeValue.RTField.DISPLAY_MIN) : ScaleMin;
+                            float fDispMin = (Scaling == Panels.SCALING_TYPE.AUTO) ? (float)_rvCurrent.GetDisplayValue(RealtimeValue.RTField.DISPLAY_MIN) : ScaleMin;
                             if (BigInt)
                             {
                                 if (Integer)
@@ -641,7 +641,7 @@ namespace Console
                             }
 
                             float fMax = (linearGauge1.Scales[0] as LinearScaleComponent).MaxValue;
-                            float fDispMax = (Scaling == Panels.SCALING_TYPE.CHANNEL_VALUE) ? (float)_rvCurrent.GetDisplayValue(RealtimeValue.RTField.DISPLAY_MAX) : ScaleMax;
+                            float fDispMax = (Scaling == Panels.SCALING_TYPE.AUTO) ? (float)_rvCurrent.GetDisplayValue(RealtimeValue.RTField.DISPLAY_MAX) : ScaleMax;
                             if (_rvCurrent.IsBigInt)
                             {
                                 if (Integer)

@@ -547,7 +547,7 @@ namespace Console
             // Panel-wide appearance is pushed onto the bar first. A pasted node read afterwards
             // then overrides these values with the copied bar's own settings.
             bar.Orientation = Orientation;
-            bar.BackgroundShapeType = BackgroundStyle;
+            bar.BackgroundShapeType = (DevExpress.XtraGauges.Core.Model.BackgroundLayerShapeType)BackgroundStyle;
             bar.LevelShapeType = LevelStyle;
             bar.MarkerShapeType = MarkerStyle;
             bar.MarkerSize = MarkerSize;
@@ -662,7 +662,7 @@ namespace Console
                 foreach (Control c in tableLayoutPanel1.Controls)
                 {
                     Bar b = c as Bar;
-                    b.BackgroundShapeType = _BackgroundStyle;
+                    b.BackgroundShapeType = (DevExpress.XtraGauges.Core.Model.BackgroundLayerShapeType)_BackgroundStyle;
                 }
                 _Dirty = true;
             }

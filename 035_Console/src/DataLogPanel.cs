@@ -362,17 +362,17 @@ namespace Console {
                     // columns gives cols = -2, so old grid column 4 maps to new index 2.
                     int cols = _OldHiddenColumns - _HiddenColumns;
                     OldWidths = new Dictionary<int, int>();
-                    for (int i = 0; i < m_grid.Columns.Count; i++) {
-                        if (0 == i && Checkboxes) {
+                    for (int iCol = 0; iCol < m_grid.Columns.Count; iCol++) {
+                        if (0 == iCol && Checkboxes) {
                             continue;
                         }
-                        var col = m_grid.Columns[i];
+                        var col = m_grid.Columns[iCol];
                         if (col.Visible) {
                             // When the checkbox column is present it is counted in i, so this
                             // index is off by one from the new grid's data columns. Widths that
                             // map to the wrong column or out of range are only applied if that key
                             // exists.
-                            int ioldindex = i + cols;
+                            int ioldindex = iCol + cols;
                             OldWidths.Add(ioldindex, col.Width);
                         }
                     }

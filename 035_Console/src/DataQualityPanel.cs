@@ -12,7 +12,6 @@ using System.Xml;
 using Console.Shared;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
-using DirectShowLib;
 
 namespace Console
 {

@@ -1386,7 +1386,7 @@ namespace Console
                     if (rvChannels[i] != null)
                     {
                         rvChannels[i].OnUpdateData();
-                        if (rvChannels[i].GetDisplayValue(out dTemp) == true)
+                        if (rvChannels[i].GetDisplayValue(ref dTemp) == true)
                             dChannelValues[i] = dTemp;
                         else
                             dChannelValues[i] = 1e+30;
@@ -1414,7 +1414,7 @@ namespace Console
                 // Drains every message waiting in the mailslot on each data cycle, not just one.
                 // The out parameters are reset before each Check, so a failed read never carries
                 // over the previous sender or text.
-                for (string sender = "", message = ""; this._Mailslot.Check(out sender, out message); sender = "", message = "")
+                for (string sender = "", message = ""; this._Mailslot.Check(ref sender, ref message); sender = "", message = "")
                 {
                     // Invoke runs the handler synchronously on the UI thread and blocks until it
                     // returns. This call is made while chart._lockPaint is held, so the handler

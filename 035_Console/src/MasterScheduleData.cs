@@ -116,7 +116,7 @@ namespace Console
                 // A task with no condition shows as empty, whatever its action.
                 if(condition == null)
                     return "";
-                string str = condition.label + "\n" + Console.Shared.EnumDescriptionConverter.GetEnumDescription(action);
+                string str = condition.label + "\n" + Console.Shared.EnumDescriptionConverter.GetDescription(action);
                 if(!string.IsNullOrEmpty(args))
                     str += ": " + args;
                 return str;

@@ -1294,7 +1294,7 @@ namespace Console
 		#endregion
 
 		#region Properties
-		public event ColumnWidthChangedEventHandler ColumnWidthChanged;
+		public event ColumnChangedEventHandler ColumnWidthChanged;
 		public bool AutoWidth 
 		{
 			get { return treeList1.OptionsView.AutoWidth; }
@@ -1961,7 +1961,7 @@ namespace Console
 			if (string.IsNullOrEmpty(FilePath))
 				return;
 			result = _data.Save(FilePath, rename ? NewName : null, true);
-			if (MasterScheduleData.SaveResult.Success == result)
+			if (MasterScheduleData.SaveResult.OK == result)
 			{
 				RefreshFiles();
 			}

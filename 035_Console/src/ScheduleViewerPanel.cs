@@ -1783,7 +1783,7 @@ namespace Console
 
             short type = 0;
             double dVal = 0.0;
-            Shared.RDB.RDBRead(m_MSStatusHandle, ref dVal, ref type);
+            Shared.RDB.RDBRead(m_MSStatusHandle, ref dVal, ref type, (short)8);
             bool bMasterSchRunning = false;
             if (2.0 == dVal)
                 bMasterSchRunning = true;

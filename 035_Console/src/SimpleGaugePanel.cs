@@ -354,7 +354,7 @@ namespace Console
                     _changes |= CHANGE_TYPE.CF_UNITS;
 
                 // UPDATE RANGE VALUES.
-                if (this._Scaling == Panels.SCALING_TYPE.USE_REMOTE)
+                if (this._Scaling == Panels.SCALING_TYPE.AUTO)
                 {
                     _rvFeedback?.GetFieldValue(RealtimeValue.RTField.ENG_UNIT_LO, ref _flLowEU, true);
                     _rvFeedback?.GetFieldValue(RealtimeValue.RTField.ENG_UNIT_HI, ref _flHighEU, true);
@@ -896,7 +896,7 @@ namespace Console
             // 
             this.gaugeControl1.BackColor = Color.Black;
             this.gaugeControl1.BackgroundImageLayout = ImageLayout.Stretch;
-            this.gaugeControl1.BorderStyle = BorderStyles.NoBorder;
+            this.gaugeControl1.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
             this.gaugeControl1.Dock = DockStyle.Fill;
             this.gaugeControl1.Gauges.AddRange(new IGauge[] { this.circularGauge1 });
             this.gaugeControl1.LayoutPadding = new Thickness(10);

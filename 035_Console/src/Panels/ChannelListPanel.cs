@@ -173,7 +173,7 @@ namespace Console.Panels
             }
         }
 
-        private HORIZONTAL_ALIGNMENT _ValueAlignment = HORIZONTAL_ALIGNMENT.RIGHT;
+        private HORIZONTAL_ALIGNMENT _ValueAlignment = HORIZONTAL_ALIGNMENT.Right;
 
         [CategoryLocalized(typeof(Resources), "CATEGORY_APPEARANCE")]
         [DisplayNameLocalized(typeof(PanelsResources), "EVEN_ROW_COLOR")]
@@ -455,7 +455,7 @@ namespace Console.Panels
         {
             Xml.ReadWritePropertyElement<string>(Read, node, this, "APID", "");  // [added at 4.2.53.50]
             Xml.ReadWritePropertyElement<bool>(Read, node, this, "ShowOrderColumn", true);
-            Xml.ReadWritePropertyElement<HORIZONTAL_ALIGNMENT>(Read, node, this, "ValueAlignment", HORIZONTAL_ALIGNMENT.RIGHT);
+            Xml.ReadWritePropertyElement<HORIZONTAL_ALIGNMENT>(Read, node, this, "ValueAlignment", HORIZONTAL_ALIGNMENT.Right);
             Xml.ReadWritePropertyElement<Color>(Read, node, this, "SeparatorTextColor", SeparatorTextColor);
             Xml.ReadWritePropertyElement<Color>(Read, node, this, "SeparatorBackColor", SeparatorBackColor);
             Xml.ReadWritePropertyElement<bool>(Read, node, this, "DisplayHex", false);
@@ -2754,7 +2754,7 @@ namespace Console.Panels
                 }
 
                 Focus();
-                SetValueDlg dlgSetValue = new SetValueDlg(rec.Name, strFormat, rec.Label, bHex, Units);
+                SetValueDlg dlgSetValue = new SetValueDlg(rec.Name, strFormat, rec.Label, bHex, Units, "");
                 dlgSetValue.ShowDialog();
             }
         }

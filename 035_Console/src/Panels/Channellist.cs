@@ -337,7 +337,7 @@ namespace Console.Panels
          for (int i = 0; i < RDB.ChannelNames.Length; i++)
          {
             string chan = RDB.ChannelNames[i];
-            RDB.RDBGetDBFile(chan, ref dir);
+            RDB.RDBGetDBFile(chan, out dir);
             string fileName = System.IO.Path.GetFileName(dir);
             if (!dbNames.ContainsKey(fileName))
             {
@@ -346,7 +346,7 @@ namespace Console.Panels
 
             if(RDB.RDBGetHandleRead(chan, "Module Name", moduleName) == 0 && !String.IsNullOrEmpty(moduleName.ToString()))
             {
-               RDB.RDBGetDBFile(moduleName.ToString(), ref dir);
+               RDB.RDBGetDBFile(moduleName.ToString(), out dir);
                fileName = System.IO.Path.GetFileName(dir);
                if (!dbNames.ContainsKey(fileName))
                {
@@ -708,7 +708,7 @@ namespace Console.Panels
          string db = null;
          for (int i = 0; i < RDB.ChannelNames.Length; i++)
          {
-            RDB.RDBGetDBFile(RDB.ChannelNames[i], ref db);
+            RDB.RDBGetDBFile(RDB.ChannelNames[i], out db);
             string fileName = System.IO.Path.GetFileName(db);
             if (_Parameter == fileName)
             {
@@ -854,7 +854,7 @@ namespace Console.Panels
             else
             {
                string db = null;
-               int retval = RDB.RDBGetDBFile(chan, ref db);
+               int retval = RDB.RDBGetDBFile(chan, out db);
                string fileName = System.IO.Path.GetFileNameWithoutExtension(db);
                // The database name is compared without its extension and ignoring case, and only
                // circuit array channels qualify.

@@ -42,7 +42,7 @@ namespace Console.Panels
         bool _ShowWaterMarks = true;
         SmartCollection<Gauge> _Gauges = new SmartCollection<Gauge>();
         bool _ShowGrid = true;
-        Gauge.GRID_MODE _GridMode = Gauge.GRID_MODE.CIRCULAR;
+        Gauge.GRID_MODE _GridMode = Gauge.GRID_MODE.CHANNELS;
         Color _ErrorColor = Color.Purple;
 
         public GaugePanel()
@@ -499,12 +499,12 @@ namespace Console.Panels
             gauge.AuxTextColor = AuxTextColor;
             gauge.AuxBackColor = AuxBackColor;
 
-            gauge.ShapeType = ShapeType;
+            gauge.ShapeType = (DevExpress.XtraGauges.Core.Model.BackgroundLayerShapeType)ShapeType;
             // NONE is not passed on as an inner shape. It only turns the inner layer off, and the
             // gauge keeps whatever inner type it already had.
             gauge.ShowShapeInner = (ValidInnerBackgroundLayerShapeType.NONE != ShapeTypeInner);
             if (gauge.ShowShapeInner)
-                gauge.ShapeTypeInner = ShapeTypeInner;
+                gauge.ShapeTypeInner = (DevExpress.XtraGauges.Core.Model.BackgroundLayerShapeType)ShapeTypeInner;
             gauge.ScaleColor = ScaleColor;
             gauge.LabelColor = LabelColor;
             gauge.LabelFont = LabelFont;
@@ -808,7 +808,7 @@ namespace Console.Panels
             {
                 _ShapeType = value;
                 foreach (Control c in tableLayoutPanel1.Controls)
-                    ((Gauge)c).ShapeType = value;
+                    ((Gauge)c).ShapeType = (DevExpress.XtraGauges.Core.Model.BackgroundLayerShapeType)value;
                 _Dirty = true;
             }
         }
@@ -828,7 +828,7 @@ namespace Console.Panels
                 {
                     ((Gauge)c).ShowShapeInner = show;
                     if (show)
-                        ((Gauge)c).ShapeTypeInner = value;
+                        ((Gauge)c).ShapeTypeInner = (DevExpress.XtraGauges.Core.Model.BackgroundLayerShapeType)value;
                 }
                 _Dirty = true;
             }

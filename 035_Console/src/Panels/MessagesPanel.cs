@@ -26,7 +26,6 @@ using DevExpress.XtraTab;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 using Console.Panels.Properties;
-using Console.Panels.Events;
 
 namespace Console.Panels
 {
@@ -1915,7 +1914,7 @@ namespace Console.Panels
                 // read across all sections.
                 for (int i = 0; i < (int)(uint)SysLog.Info.dwNumSections; ++i) // Use SysLog info, otherwise when query events only SysLog.Info is updated and mNumSections would be zero. 
                 {
-                    SYSLOGEVENTHANDLE eventHandle = SysLog.GetFirstEventHandle(i);
+                    IntPtr eventHandle = SysLog.GetFirstEventHandle(i);
 
                     for (SysLogEvent evt = new SysLogEvent();
                         count < (int)(uint)SysLog.Info.dwNumEvents && SysLog.GetNextEvent (ref eventHandle, ref evt); 

@@ -1006,7 +1006,7 @@ namespace Console.Panels
         {
             bool ret = false;
             List<int> findings = null;
-            findings = FindHelper.FindChanInLine(this.Name, Name, PropertyManager.FindTypeEnum.Whole);
+            findings = FindHelper.FindChanInLine(this.Name, Name, global::Console.Shared.PropertyManager.FindTypeEnum.Whole);
             if (findings != null && findings.Count > 0)
             {
                 string nameToEdit = this.Name;
@@ -1016,7 +1016,7 @@ namespace Console.Panels
             }
             // The label is searched separately, because it may contain the channel name even when
             // Name does not.
-            findings = FindHelper.FindChanInLine(this._Label, Name, PropertyManager.FindTypeEnum.Whole);
+            findings = FindHelper.FindChanInLine(this._Label, Name, global::Console.Shared.PropertyManager.FindTypeEnum.Whole);
             if (findings != null && findings.Count > 0)
             {
                 string nameToEdit = this._Label;

@@ -8,7 +8,6 @@ using Console.Shared;
 using System.Xml;
 using System.ComponentModel;
 using System.Drawing.Design;
-using Console.UITypeEditors;
 using Console.Panels.Components;
 
 namespace Console.Panels

@@ -150,10 +150,10 @@ namespace Console.Panels
         [ConsoleBrowsable(true)]
         public BorderStyles BorderStyleEx
         {
-            get { return this.BorderStyle; }
+            get { return (BorderStyles)Enum.Parse(typeof(BorderStyles), this.BorderStyle.ToString()); }
             set
             {
-                this.BorderStyle = value;
+                this.BorderStyle = (DevExpress.XtraEditors.Controls.BorderStyles)Enum.Parse(typeof(DevExpress.XtraEditors.Controls.BorderStyles), value.ToString());
                 IsDirty = true;
             }
         }

@@ -770,7 +770,7 @@ namespace Console.Panels
                         {
                             IConsolePanelItem cpi = item as IConsolePanelItem;
                             if (null != cpi)
-                                cpi.BorderStyleEx = bs;
+                                cpi.BorderStyleEx = (BorderStyles)bs;
                         }
                     }
                 }

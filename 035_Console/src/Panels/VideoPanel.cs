@@ -10,7 +10,7 @@ namespace Console.Panels
 	/// <summary>
 	/// Panel that plays a video file.
 	/// </summary>
-	[ConsolePanel, DisplayNameLocalized(typeof(Console.Panels.PanelsResources), "VIDEO_PANEL")]
+	[ConsolePanel, DisplayNameLocalized(typeof(Console.PanelsResources), "VIDEO_PANEL")]
 	public class VideoPanel : ConsolePanelBase, IConsolePanel, IXmlNodeSerialize, IUpdateHandles, IAutomationSupport
 	{
 		// Members
@@ -272,8 +272,8 @@ namespace Console.Panels
 
         #region Public Properties
         [ConsoleBrowsable(true, false)]
-        [DisplayNameLocalized(typeof(Console.Panels.PanelsResources), "FILEPATH")]
-        [DescriptionLocalized(typeof(Console.Panels.PanelsResources), "FILEPATH_DESC")]
+        [DisplayNameLocalized(typeof(Console.PanelsResources), "FILEPATH")]
+        [DescriptionLocalized(typeof(Console.PanelsResources), "FILEPATH_DESC")]
         [Editor(typeof(Console.Shared.FilePathEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public string FilePath
         {
@@ -289,8 +289,8 @@ namespace Console.Panels
             get { return _FilePath; }
         }
         [ConsoleBrowsable(true, false)]
-        [DisplayNameLocalized(typeof(Console.Panels.PanelsResources), "POSITIONCHANNELNAME")]
-        [DescriptionLocalized(typeof(Console.Panels.PanelsResources), "POSITIONCHANNELNAME_DESC")]
+        [DisplayNameLocalized(typeof(Console.PanelsResources), "POSITIONCHANNELNAME")]
+        [DescriptionLocalized(typeof(Console.PanelsResources), "POSITIONCHANNELNAME_DESC")]
         [Editor(typeof(Console.Shared.ChannelEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public string PositionChannelName
         {

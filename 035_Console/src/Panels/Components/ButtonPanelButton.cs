@@ -191,12 +191,12 @@ namespace Console.Panels.Components
         [ConsoleBrowsable(true)]
         public new BorderStyles BorderStyleEx 
         {
-            get { return base.BorderStyle; }
+            get { return (BorderStyles)Enum.Parse(typeof(BorderStyles), base.BorderStyle.ToString()); }
             set
             {
                 // Without a border the button cannot take focus at runtime, and the form's active
                 // control is cleared so Enter does not click it.
-                base.BorderStyle = value;
+                base.BorderStyle = (DevExpress.XtraEditors.Controls.BorderStyles)Enum.Parse(typeof(DevExpress.XtraEditors.Controls.BorderStyles), value.ToString());
                 bool allowFocus = !AppInfo.DesignMode;
 
                 if (value == BorderStyles.NoBorder && !AppInfo.DesignMode)
@@ -912,7 +912,7 @@ namespace Console.Panels.Components
             }
         }
 
-        public HotKeyType _HotKey = HotKeyType.HotKeyNone;
+        public HotKeyType _HotKey = HotKeyType.None;
         [CategoryLocalized(typeof(Resources), "CATEGORY_BEHAVIOR")]
         [DisplayNameLocalized(typeof(PanelsResources), "BUTTON_HOTKEY")]
         [DescriptionLocalized(typeof(PanelsResources), "BUTTON_HOTKEY_DESC")]
@@ -1927,7 +1927,7 @@ namespace Console.Panels.Components
             Xml.ReadWritePropertyElement(Read, node, this, "WidthMultiplier", 1);
             Xml.ReadWritePropertyElement(Read, node, this, "HeightMultiplier", 1);
             Xml.ReadWritePropertyElement(Read, node, this, "BorderStyleEx", BorderStyles.Sunken);
-            Xml.ReadWritePropertyElement(Read, node, this, "HotKey", HotKeyType.HotKeyNone);
+            Xml.ReadWritePropertyElement(Read, node, this, "HotKey", HotKeyType.None);
             Xml.ReadWritePropertyElement(Read, node, this, "BitmapDisabledPath", "");
             Xml.ReadWritePropertyElement(Read, node, this, "DrawTextOverImage", false);
 
@@ -2125,6 +2125,9 @@ namespace Console.Panels.Components
         /// Disabled or read-only buttons ignore presses. A left press marks the click and checks
         /// push and radio buttons immediately; toggles change on mouse up through the base Click.
         /// </summary>
+        /// <summary>True while the left mouse button is held down.</summary>
+        private bool isMouseDown { get { return (MouseButtons & MouseButtons.Left) != 0; } }
+
         protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
         {
             if (!IsEnabled() || IsReadOnly)

@@ -521,7 +521,7 @@ namespace Console.Panels.Components
                 ((ArcScale)circularGauge1.Scales[0]).MajorTickmark.FormatString = "{0:" + format + "}";
             }
         }
-        private SCALING_TYPE _Scaling = SCALING_TYPE.AUTOMATIC;
+        private SCALING_TYPE _Scaling = SCALING_TYPE.AUTO;
 
         [ConsoleBrowsable(true, false)]
         [CategoryLocalized(typeof(Shared.Resources), "CATEGORY_SCALE")]
@@ -884,11 +884,11 @@ namespace Console.Panels.Components
                             float oldMin = ((ArcScale)circularGauge1.Scales[0]).MinValue;
                             // Automatic scaling takes the range from the channel's
                             // SCALE_MIN/SCALE_MAX fields. Manual scaling uses ScaleMin/ScaleMax.
-                            float min = (Scaling == SCALING_TYPE.AUTOMATIC) ?
+                            float min = (Scaling == SCALING_TYPE.AUTO) ?
                                 (float)_rvCurrent.GetDisplayValue(RealtimeValue.RTField.SCALE_MIN) : ScaleMin;
                             if (min != oldMin) changes |= CHANGE_TYPE.CH_SCALE;
                             float oldMax = ((ArcScale)circularGauge1.Scales[0]).MaxValue;
-                            float max = (Scaling == SCALING_TYPE.AUTOMATIC) ?
+                            float max = (Scaling == SCALING_TYPE.AUTO) ?
                                 (float)_rvCurrent.GetDisplayValue(RealtimeValue.RTField.SCALE_MAX) : ScaleMax;
                             if (max != oldMax) changes |= CHANGE_TYPE.CH_SCALE;
 

@@ -15,11 +15,9 @@ using DevExpress.XtraBars;
 using DevExpress.XtraGauges.Core.Drawing;
 
 using Console.Shared;
-using Console.Panels.Interface;
 using Console.Panels;
 using DevExpress.XtraBars.Docking;
 using System.Xml;
-using DirectShowLib;
 
 namespace Console.Panels.Components
 {
@@ -66,8 +64,8 @@ namespace Console.Panels.Components
         [CategoryLocalized(typeof(Console.Shared.Resources), "CATEGORY_APPEARANCE"), DisplayNameLocalized(typeof(PanelsResources), "BUTTON_BORDER_STYLE"), DescriptionLocalized(typeof(PanelsResources), "BUTTON_BORDER_STYLE_DESC"), ConsoleBrowsable(true, false)]
         public BorderStyles BorderStyleEx
         {
-            get { return base.BorderStyle; }
-            set { base.BorderStyle = value; IsDirty = true; }
+            get { return (BorderStyles)Enum.Parse(typeof(BorderStyles), base.BorderStyle.ToString()); }
+            set { base.BorderStyle = (DevExpress.XtraEditors.Controls.BorderStyles)Enum.Parse(typeof(DevExpress.XtraEditors.Controls.BorderStyles), value.ToString()); IsDirty = true; }
         }
 
         [AutomationEnabled]
