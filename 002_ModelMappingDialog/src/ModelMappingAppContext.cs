@@ -6,7 +6,6 @@ using System.Threading;
 using System.Windows.Forms;
 using Console;
 using Model;
-using Model.Code;
 using Model.Properties;
 
 namespace ModelMappingDialog

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TorveVia.Interfaces.TestBench;
 using TorveVia.Implementation.TestBench;
 using NordaTec.Components.ModelDef;
 using NordaTec.Components;

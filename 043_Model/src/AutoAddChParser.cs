@@ -66,9 +66,9 @@ namespace Model
         {
             AutoAddChParser autoAddChP = null;
 
-            // A 64-bit process gets no parser, so callers must handle null here and CreateCore
+            // A process without the native DLLs gets no parser, so callers must handle null here and CreateCore
             // then passes a null parser to Core.
-            if(Environment.Is64BitProcess == true)
+            if(ImportedAPI.NoNativeDlls == true)
             {
                 return null;
             }

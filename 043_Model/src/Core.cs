@@ -1289,7 +1289,7 @@ namespace Model
                             var signalRow = ModelBasicInfo.GetSignalParamDataRow(foundSettings) as SignalInfoRow;
                             if (signalRow != null)
                             {
-                                si.ModelDataType = signalRow.DataType;
+                                si.ModelDataType = signalRow.DataType.ToString();
                             }
                         }
                         linkageList.Add(si);
@@ -1372,7 +1372,7 @@ namespace Model
                             var paramRow = ModelBasicInfo.GetSignalParamDataRow(foundSettings) as ParameterInfoRow;
                             if (paramRow != null)
                             {
-                                si.ModelDataType = paramRow.DataType;
+                                si.ModelDataType = paramRow.DataType.ToString();
                             }
                         }
                         linkageList.Add(si);
@@ -2349,14 +2349,14 @@ namespace Model
                     row = ModelBasicInfo.GetSignalParamDataRow(settingInfo);
                     if (row != null)
                     {
-                        result = ((SignalInfoRow)row).DataType;
+                        result = ((SignalInfoRow)row).DataType.ToString();
                     }
                     break;
                 case Map.eRemoteType.Parameter:
                     row = ModelBasicInfo.GetSignalParamDataRow(settingInfo);
                     if (row != null)
                     {
-                        result = ((ParameterInfoRow)row).DataType;
+                        result = ((ParameterInfoRow)row).DataType.ToString();
                     }
                     break;
                 default:

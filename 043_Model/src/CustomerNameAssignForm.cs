@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using BaseManager;
-using Map;
+using static Model.BaseManager;
+using static Model.Map;
 using System.Linq;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
@@ -175,7 +175,7 @@ namespace Model
 					return checkResult;
 				}
 
-				if ((MapStatusEnum)gridView.GetRowCellValue(rowHandle, gridView.Columns[COLUMN_MAPSTATUS]) == MapStatusEnum.Disconnected)
+				if ((MapStatusEnum)gridView.GetRowCellValue(rowHandle, gridView.Columns[COLUMN_MAPSTATUS]) == MapStatusEnum.None)
 				{
 					items.Add(value);
 					continue;
@@ -420,7 +420,7 @@ namespace Model
 
 					// A Disconnected row gets a new aka entry and a new alias entry. A connected
 					// row only gets an alias entry, and only when its alias changed.
-					if (row.MapStatus == MapStatusEnum.Disconnected)
+					if (row.MapStatus == MapStatusEnum.None)
 					{
 						AkaItems.Add(new FileItem(row.ChannelName, string.Empty, row.CustomerName, string.Empty));
 						AliasItems.Add(new FileItem(row.ChannelName, string.Empty, row.Alias, string.Empty));
@@ -431,7 +431,7 @@ namespace Model
 					}
 
 					// Accepting the dialog connects every previously disconnected setting.
-					if (targetSettingInfo.MapStatus == MapStatusEnum.Disconnected)
+					if (targetSettingInfo.MapStatus == MapStatusEnum.None)
 					{
 						targetSettingInfo.MapStatus = MapStatusEnum.Connected;
 					}
@@ -617,7 +617,7 @@ namespace Model
 						// CustomerName can only be pasted into Disconnected rows, matching the
 						// edit rule in GridView_ShowingEditor.
 						if ((MapStatusEnum)m_assignGridView.GetRowCellValue(rowHandle, 
-							m_assignGridView.Columns[COLUMN_MAPSTATUS]) != MapStatusEnum.Disconnected)
+							m_assignGridView.Columns[COLUMN_MAPSTATUS]) != MapStatusEnum.None)
                         {
 							checkResult = "It doesn't allow to paste to uneditable CustomerName columns.";
 						}
@@ -688,7 +688,7 @@ namespace Model
 
             // Dark grey marks cells the user cannot edit. CustomerName is editable only on
             // Disconnected rows.
-            if ((MapStatusEnum)view.GetRowCellValue(e.RowHandle, view.Columns[COLUMN_MAPSTATUS]) == MapStatusEnum.Disconnected)
+            if ((MapStatusEnum)view.GetRowCellValue(e.RowHandle, view.Columns[COLUMN_MAPSTATUS]) == MapStatusEnum.None)
             {
                 if (e.Column == view.Columns[COLUMN_MAPSTATUS])
                     e.Appearance.BackColor = Color.DarkGray;
@@ -716,7 +716,7 @@ namespace Model
             GridColumn focusedColumn = view.FocusedColumn;
             // The CustomerName editor opens only for Disconnected rows.
             if (focusedColumn == view.Columns[COLUMN_CUSTOMER])
-                e.Cancel = (MapStatusEnum)view.GetFocusedRowCellValue(view.Columns[COLUMN_MAPSTATUS]) != MapStatusEnum.Disconnected;
+                e.Cancel = (MapStatusEnum)view.GetFocusedRowCellValue(view.Columns[COLUMN_MAPSTATUS]) != MapStatusEnum.None;
             else if (focusedColumn == view.Columns[COLUMN_TH])
 			{
                 // For an editable row, opening the time-history editor flips the value directly.

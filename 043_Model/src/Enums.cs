@@ -53,7 +53,16 @@ namespace Model
         /// <summary>配列</summary>
         Array = 13,
         /// <summary>仮想出力（配列）</summary>
-        VirtualOutputArray = 14
+        VirtualOutputArray = 14,
+
+        // the further RDB channel types the driver (029) reads
+        String = 15,
+        IntArray = 16,
+        FloatArray = 17,
+        VariantArray = 18,
+        VariantStaticArray = 19,
+        Result = 20,
+        UserDefinedStructureParameter = 21
     }
 
     #endregion    

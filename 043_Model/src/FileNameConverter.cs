@@ -1,4 +1,3 @@
-using AutomationPanel.Shared;
 using System;
 using System.ComponentModel;
 using System.Text;

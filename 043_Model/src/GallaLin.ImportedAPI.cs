@@ -39,6 +39,13 @@ namespace Model
         private static string m_dataDir = "$DATADIR\\";
         private static string m_executeDir = "$EXECUTEDIR\\";
 
+        /// <summary>
+        /// True where the suite's native DLLs behind the RDB and INI calls can't be loaded: they are 32-bit Windows
+        /// DLLs, so a 64-bit Windows process goes without them. Elsewhere their stand-ins (stubs/native) load in a
+        /// process of any width.
+        /// </summary>
+        internal static bool NoNativeDlls => Environment.Is64BitProcess && Environment.OSVersion.Platform == PlatformID.Win32NT;
+
         #region PRTS API
         [DllImport("ADXPRTSComm.tdaddin", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
         public static extern bool GetLocalChannels(int deviceID, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR)] out string[] localNames);
@@ -233,7 +240,7 @@ namespace Model
                 {
                     // 64-bit processes do not reach the native database, so a fixed limit is
                     // returned instead of the shared constant.
-                    if (System.Environment.Is64BitProcess)
+                    if (NoNativeDlls)
                     {
                         // valueをstringのままで返却するからRDBの仕様とは厳密には違う
                         return 256;
@@ -245,10 +252,10 @@ namespace Model
 
             public static short RDBConnectEx(string MachineName)
             {
-                // Every RDB wrapper below returns -1, an empty string, an empty array or false on
-                // 64-bit instead of calling the 32-bit native database. A -1 return therefore also
+                // Every RDB wrapper below returns -1, an empty string, an empty array or false
+                // without the native database (NoNativeDlls) instead of calling it. A -1 return therefore also
                 // means "not available in this process".
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -257,7 +264,7 @@ namespace Model
 
             public static short RDBDisconnect()
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -271,7 +278,7 @@ namespace Model
             {
                 get
                 {
-                    if (System.Environment.Is64BitProcess)
+                    if (NoNativeDlls)
                     {
                         return new string[0];
                     }
@@ -344,7 +351,7 @@ namespace Model
             public static short RDBGetHandle(string ChanName, string FieldName,
                             ref short returnType, ref int rdbHandle)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -353,7 +360,7 @@ namespace Model
 
             public static short RDBGetHandleRead(string ChanName, string FieldName, ref double Value)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -362,7 +369,7 @@ namespace Model
 
             public static short RDBGetHandleRead(string ChanName, string FieldName, StringBuilder Value)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -371,19 +378,20 @@ namespace Model
 
             public static int RDBRead(int Handle, out string retValue)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     // The out parameter has to be assigned on every path, so 64-bit callers get an
                     // empty string together with -1.
                     retValue = string.Empty;
                     return -1;
                 }
-                return Shared.RDB.RDBRead(Handle, out retValue);
+                retValue = string.Empty;
+                return Shared.RDB.RDBRead(Handle, ref retValue);
             }
 
             public static short RDBRead(int Handle, IntPtr Value, ref short retLength, short lenBuffer)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -392,7 +400,7 @@ namespace Model
 
             public static short RDBRead(int Handle, ref short Value, ref short retLength, short lenBuffer)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -401,7 +409,7 @@ namespace Model
 
             public static short RDBRead(int Handle, ref int Value, ref short retLength, short lenBuffer)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -410,7 +418,7 @@ namespace Model
 
             public static short RDBRead(int Handle, ref float Value, ref short retLength, short lenBuffer)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -419,7 +427,7 @@ namespace Model
 
             public static short RDBRead(int Handle, ref UInt64 Value, ref short retLength, short lenBuffer)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -428,7 +436,7 @@ namespace Model
 
             public static short RDBRead(int Handle, ref Int64 Value, ref short retLength, short lenBuffer)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -437,7 +445,7 @@ namespace Model
 
             public static short RDBReadDouble(int iFieldHandle, ref double pDbl)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -446,7 +454,7 @@ namespace Model
 
             public static short RDBWrite(int rdbHandle, ref short Value, short Len)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -455,7 +463,7 @@ namespace Model
 
             public static short RDBWrite(int rdbHandle, ref int Value, short Len)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -464,7 +472,7 @@ namespace Model
 
             public static short RDBWrite(int rdbHandle, ref float Value, short Len)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -473,7 +481,7 @@ namespace Model
 
             public static short RDBWrite(int rdbHandle, ref UInt64 Value, short Len)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -482,7 +490,7 @@ namespace Model
 
             public static short RDBWrite(int rdbHandle, ref Int64 Value, short Len)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -491,7 +499,7 @@ namespace Model
 
             public static short RDBWriteDouble(int rdbHandle, ref double Value)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -500,7 +508,7 @@ namespace Model
 
             public static short RDBWriteString(int rdbHandle, string strVal)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -509,7 +517,7 @@ namespace Model
 
             public static short RDBGetChanTypeNum(string chanType)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -518,7 +526,7 @@ namespace Model
 
             public static short GetChannelType(string channelName)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -527,7 +535,7 @@ namespace Model
 
             public static string GetChanType(int ChanType)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return string.Empty;
                 }
@@ -536,7 +544,7 @@ namespace Model
 
             public static void RDBUpdateAliasFields()
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return;
                 }
@@ -545,7 +553,7 @@ namespace Model
 
             public static bool IsChanString(string channelName)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return false;
                 }
@@ -554,7 +562,7 @@ namespace Model
 
             public static short GetHandleWriteStr(string channelName, string value)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return -1;
                 }
@@ -563,7 +571,7 @@ namespace Model
 
             public static string GetHandleReadStr(string channelName)
             {
-                if (System.Environment.Is64BitProcess)
+                if (NoNativeDlls)
                 {
                     return string.Empty;
                 }
@@ -628,13 +636,14 @@ namespace Model
 
         private static int SetMacro(string macroName, string newVal)
         {
-            // Macros are registered only in 32-bit processes. On 64-bit this returns -1, and the
-            // SUPPORTDIR setter discards that result.
-            if (Environment.Is64BitProcess)
+            // Macros are registered only where the native INI DLL loads; otherwise this returns -1,
+            // and the SUPPORTDIR setter discards that result.
+            if (NoNativeDlls)
             {
                 return -1;
             }
-            return Shared.INI.SetMacro(macroName, newVal);
+            Shared.INI.SetMacro(macroName, newVal);
+            return 0;
         }
 
         /// <summary>
@@ -845,7 +854,7 @@ namespace Model
                 else
                 {
                     // Powertek.iniのある場所が不明なので被測定の作法に従う。
-                    if (Environment.Is64BitProcess)
+                    if (NoNativeDlls)
                     {
                         return -1;
                     }

@@ -393,7 +393,7 @@ namespace Model
 
         [ XmlIgnore ]
         [ Browsable( false ) ]
-        public TorveVia.Interfaces.TestBench.Common.ValueContainer.IBaseValue BaseValue { get; private set; }
+        public TorveVia.Interface.Common.ValueContainer.IBaseValue BaseValue { get; private set; }
 
         /// <summary>
         /// These as-casts give null when BaseValue is not of that kind, so at most the accessor
@@ -401,15 +401,15 @@ namespace Model
         /// </summary>
         [ XmlIgnore ]
         [ Browsable( false ) ]
-        public TorveVia.Interfaces.TestBench.Common.ValueContainer.IFloatValue FloatValue { get { return BaseValue as TorveVia.Interfaces.TestBench.Common.ValueContainer.IFloatValue; } }
+        public TorveVia.Interface.Common.ValueContainer.IFloatValue FloatValue { get { return BaseValue as TorveVia.Interface.Common.ValueContainer.IFloatValue; } }
 
         [ XmlIgnore ]
         [ Browsable( false ) ]
-        public TorveVia.Interfaces.TestBench.Common.ValueContainer.IIntValue IntValue { get { return BaseValue as TorveVia.Interfaces.TestBench.Common.ValueContainer.IIntValue; } }
+        public TorveVia.Interface.Common.ValueContainer.IIntValue IntValue { get { return BaseValue as TorveVia.Interface.Common.ValueContainer.IIntValue; } }
 
         [ XmlIgnore ]
         [ Browsable( false ) ]
-        public TorveVia.Interfaces.TestBench.Common.ValueContainer.IUintValue UIntValue { get { return BaseValue as TorveVia.Interfaces.TestBench.Common.ValueContainer.IUintValue; } }
+        public TorveVia.Interface.Common.ValueContainer.IUintValue UIntValue { get { return BaseValue as TorveVia.Interface.Common.ValueContainer.IUintValue; } }
 
         /// <summary>
         /// Only Length decides this; Dimensions is not consulted.

@@ -6,8 +6,6 @@ using System.Text;
 
 using NordaTec.TcNgi.Components.InfoListAccessor;
 using System.Windows.Forms;
-using AutomationPanel.Shared;
-using AutomationPanel.Shared.Entities;
 
 namespace Model
 {

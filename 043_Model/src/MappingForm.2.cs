@@ -6,7 +6,6 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraTreeList.Nodes;
-using ModelDefManagement;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -15,14 +14,10 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using UserMessageWindow = AutomationPanel.Shared.MessageWnd.MessageWindow;
 
 #region "NameSpace Alias"
 using Data = System.Data;
 using DB_SchemaDataSet = NordaTec.TcNgi.Components.InfoFileAccessor.ModelInfoDataSet;
-using Msg = AutomationPanel.Shared.MessageWnd.MessageWindow;
-using PAM = NordaTec.TcNgi.Components.InfoFileAccessor.PropertyAccessManager;
-using SIG = Map.Common.SignalHistoryAccesser;
 using SRC = Model.Properties.Resources;
 #endregion "NameSpace Alias"
 

@@ -15,7 +15,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
-using Map;
+using static Model.Map;
 using Model.Properties;
 
 namespace Model

@@ -1,7 +1,7 @@
 using NordaTec.TcNgi.Components.InfoFileAccessor;
 using DevExpress.Data;
 using DevExpress.XtraGrid.Views.Grid;
-using Map;
+using static Model.Map;
 using Model.Properties;
 using System;
 using System.Collections.Generic;
@@ -11,7 +11,6 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
-using NordaTec.TcNgi.Utilities;
 
 namespace Model
 {
@@ -433,7 +432,7 @@ namespace Model
                                 // are not seen as outside changes. The finally block turns it back
                                 // on on every path, including the early return.
                                 MonitorFiles(false);
-                                Dictionary<string, List<SettingInfo>> allSettingInfoDic = ModelCoreList.GetSetingInfoListDictionary(appliedList);
+                                allSettingInfoDic = ModelCoreList.GetSetingInfoListDictionary(appliedList);
                                 foreach (string key in allSettingInfoDic.Keys)
                                 {
                                     Core modelCore = ModelCoreList[key];
@@ -518,7 +517,7 @@ namespace Model
                         try
                         {
                             MonitorFiles(false);
-                            Dictionary<string, List<SettingInfo>> allSettingInfoDic = ModelCoreList.GetSetingInfoListDictionary(ModelCoreList.AllSigParamSettingInfoList);
+                            allSettingInfoDic = ModelCoreList.GetSetingInfoListDictionary(ModelCoreList.AllSigParamSettingInfoList);
                             foreach (string key in allSettingInfoDic.Keys)
                             {
                                 Core modelCore = ModelCoreList[key];

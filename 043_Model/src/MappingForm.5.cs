@@ -26,7 +26,6 @@ using DevExpress.XtraTreeList.ViewInfo;
 
 using DevExpress.Utils;
 
-using AutomationPanel.Shared;
 using DevExpress.XtraLayout.Utils;
 
 namespace Model
@@ -665,7 +664,7 @@ namespace Model
 
             var errorList = Core.GetModelErrorList(coreTemp);
             
-            if (this.ShowRemappingDialog(coreTemp, errorList, selectedItemName) == System.Windows.Forms.DialogResult.OK)
+            if (ShowRemappingDialog(coreTemp, errorList, selectedItemName) == System.Windows.Forms.DialogResult.OK)
             {
                 // After remapping, model-error rows whose names the core recorded as deleted are
                 // removed. The loop runs from last to first so the remaining row handles stay

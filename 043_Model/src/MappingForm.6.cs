@@ -1,5 +1,3 @@
-using AutomationPanel;
-using AutomationPanel.Shared;
 using DevExpress.Data;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
@@ -11,9 +9,8 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using DevExpress.XtraTab;
-using Map;
+using static Model.Map;
 using Model.Properties;
-using ModelDefManagement;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -3,15 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using NordaTec.AmlPanelAutomation.Data;
 using NordaTec.TcNgi.Components.InfoFileAccessor;
 using NordaTec.TcNgi.Components.InfoListAccessor;
-using AutomationPanel.Dialogs;
-using AutomationPanel.Shared;
-using AutomationPanel.Shared.Utils;
 using Model.Properties;
-using ModelDefManagement;
-using AutomationPanel.Shared.Base;
 using DevExpress.Data;
 using DevExpress.Data.Helpers;
 using DevExpress.XtraEditors;
@@ -28,7 +22,6 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Handler;
 using DevExpress.XtraTreeList.Nodes;
-using log4net;
 
 namespace Model
 {
@@ -947,7 +940,7 @@ namespace Model
 			this.MainMenuStrip = this.menuStrip1;
 			this.Name = "MappingForm";
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MappingDialog_FormClosing);
-			this.Shown += new System.EventHandler(this.MappingForm_Shown);
+			this.Shown += new System.EventHandler(this.MappingForm_Load);
 			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.MappingForm_KeyDown);
 			((System.ComponentModel.ISupportInitialize)(this.m_subSystemTreeList)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_blockGridControl)).EndInit();

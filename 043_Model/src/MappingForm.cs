@@ -1,7 +1,4 @@
-using NordaTec.CommonEditor;
 using NordaTec.TcNgi.Components.InfoFileAccessor;
-using RendaRia.TcNgi.Components.InfoListAccessor.DataTable;
-using AutomationPanel.Shared;
 using DevExpress.Data;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
@@ -21,9 +18,9 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Model.Properties;
+using Resources = Model.Properties.Resources;
 using Console.Shared;
 using TorveVia.Implementation.TestBench;
-using TorveVia.Interfaces.TestBench;
 using DevExpress.XtraGrid.Columns;
 
 namespace Model

@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using NordaTec.TcNgi.Components.InfoFileAccessor;
 using NordaTec.TcNgi.Components.IOSigInfoFileAccessor;
-using ModelDefManagement;
-using TorveVia.Interfaces.TestBench;
 using DevExpress.XtraEditors;
 using DevExpress.XtraSplashScreen;
 using DevExpress.XtraTreeList;
@@ -50,7 +48,14 @@ namespace Model
             /// <summary>スカラー機能</summary>
             k_func_hideScalar = 0x0100,
             /// <summary>デバッグ機能</summary>
-            k_func_enableDebug = 0x0200    //デバッグ用
+            k_func_enableDebug = 0x0200,    //デバッグ用
+
+            // the names the drivers and the stand-alone dialog pass
+            NOP = k_func_enableAll,
+            FunctionAndVariable = k_func_enableAll,
+            DispApplyButton = k_func_hideApply,
+            Debug = k_func_enableDebug,
+            EnableDebug = k_func_enableDebug,
         }
 
         /// <summary>
@@ -66,6 +71,11 @@ namespace Model
             k_pane_hideSystemParamGet = 0x0004,
             k_pane_hideSystemParamSet = 0x0008,
             k_pane_showSearch = 0x0200,
+
+            // data log item selection: model signals and parameters only
+            Inport = k_pane_hideSystemParamGet,
+            Outport = k_pane_hideSystemParamSet,
+            Model = k_pane_hideSystemParamGet | k_pane_hideSystemParamSet,
         }
 
         public enum DialogModeEnum
@@ -74,6 +84,11 @@ namespace Model
             Explicit, // 指定（明示的指定）モード
             Implicit, // 指定（暗示的指定）モード
             Modeless,	// TC再生（モードレス）モード
+
+            // a mode none of the above: never set, laid out like Implicit
+            None = Modeless + 1,
+            Unknown = None,
+            Default = None,
         }
 
         private enum ProcessMoveTypeEnum

@@ -344,7 +344,7 @@ namespace Model
 
         private static ModelInfoDataSet CreateNewDataSet(string infoFilePath, string name, ref int sysOffset, ref int subSysOffset, ref int blockOffset, int rootSubSysIndex, List<ModelInfoDataSet.BlockInfoRow> refBlockRowList)
         {
-            ModelInfoDataSet dataSet = StandardInfoFile.Read(infoFilePath);
+            ModelInfoDataSet dataSet = IODevInfoFile.Read(infoFilePath);
             // Only the first file read (the main model) sets NameVersion, and ReplaceSLName uses
             // that version for all files loaded later.
             if (NameVersion < 0)
@@ -1949,6 +1949,23 @@ namespace Model
             SS_INT64,
             SS_UINT64,
             Null = -1,
+
+            // the kinds of calibration parameter the driver (029) flags on their channels
+            DYNAMIC_CALIBRATION_PARAM = SS_UINT64 + 1,
+            RESTART_CALIBRATION_PARAM,
+
+            // the names the driver (029) uses
+            Double = SS_DOUBLE,
+            Single = SS_SINGLE,
+            INT8 = SS_INT8,
+            UINT8 = SS_UINT8,
+            INT16 = SS_INT16,
+            UINT16 = SS_UINT16,
+            INT32 = SS_INT32,
+            Int32 = SS_INT32,
+            UINT32 = SS_UINT32,
+            UInt32 = SS_UINT32,
+            Boolean = SS_BOOLEAN,
         }
 
         public const string k_fileName_SystemParameters = "SystemParameters.xml";

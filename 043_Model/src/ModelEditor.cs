@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using Console.Shared;
-using Map;
+using static Model.Map;
 
 namespace Model
 {

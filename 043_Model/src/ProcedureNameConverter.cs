@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.IO;
-using NordaTec.TcNgi.Util;
 using System;
 using System.Windows.Forms.Design;
 

@@ -1,0 +1,40 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Model.Tests
+{
+    [Collection("solution")]
+    public class RemappingTests
+    {
+        /// <summary>A mapping whose model item is gone is moved to another item with the re-mapping dialog and saved.</summary>
+        [Fact]
+        public void LostMappingIsRemappedAndSaved()
+        {
+            using (var sol = new SampleSolution())
+            {
+                File.WriteAllText(Path.Combine(sol.Dir, "AD-XPRTS", "M1Model", "Model.setting"),
+                    "<?xml version=\"1.0\"?><ArrayOfSettingInfo><SettingInfo><l>EngTorque</l><r>Model/Control/OldGain/Gain</r><t>Parameter</t></SettingInfo></ArrayOfSettingInfo>");
+                Core core = sol.LoadCore();
+                var lost = Core.GetModelErrorList(core);
+                Assert.Equal("Model/Control/OldGain/Gain", Assert.Single(lost).Key);
+
+                var form = new ReMappingForm(core, lost, lost.Keys.First());
+                form.Shown += (s, e) =>
+                {
+                    var grid = (DataGridView)form.Controls.Find("m_grid", true).Single();
+                    grid.Rows[0].Cells[2].Value = "Model/Control/Gain/Gain";
+                    ((Button)form.Controls.Find("buttonOK", true).Single()).PerformClick();
+                };
+                Assert.Equal(DialogResult.OK, form.ShowDialog());
+                Assert.True(MappingForm.ApplyRemapping(core));
+
+                SettingInfo saved = Assert.Single(sol.LoadCore().SettingInfoList.Values);
+                Assert.Equal("Model/Control/Gain/Gain", saved.Name);
+                Assert.Equal("EngTorque", saved.ChannelName);
+                Assert.Equal(Map.MapStatusEnum.Connected, saved.MapStatus);
+            }
+        }
+    }
+}
