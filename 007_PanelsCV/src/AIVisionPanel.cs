@@ -244,7 +244,7 @@ namespace Panels.CV
                         nameLabel.Text = _regions[i].Name;
                         channelsTableLayoutPanel.Controls.Add(nameLabel, 0, i);
 
-                        if (region.RegionType == VisionRegion.TYPE_GUAGE)
+                        if (region.RegionType == VisionRegion.VisionRegionType.Gauge)
                         {
                             Label angleLabel = new Label();
                             angleLabel.Text = string.Format(Resources.OUTPUT_ANGLE, "N/A");
@@ -276,7 +276,7 @@ namespace Panels.CV
                 for (int i = 0; i < _regions.Count; i++)
                 {
                     VisionRegion region = _regions[i];
-                    if (region.RegionType == VisionRegion.TYPE_GUAGE)
+                    if (region.RegionType == VisionRegion.VisionRegionType.Gauge)
                     {
                         // Each gauge row holds four cells (name, angle, setpoint, error) and each
                         // other row holds three (name, state, colour). Controls are added row by

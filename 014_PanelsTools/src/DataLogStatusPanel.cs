@@ -275,7 +275,7 @@ namespace Panels.Tools
         {
             set
             {
-                _ReadOnly = false;
+                _ReadOnly = value;
                 UpdateButtons();
             }
             get

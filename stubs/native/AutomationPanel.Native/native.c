@@ -14,9 +14,20 @@
 static int put(char *buf, int len, const char *text);
 static int fits(char *buf, int len, const char *text) { return put(buf, len, text); }
 
-/* ---- devices, drivers, hardware: none here ---- */
-API int GetNumDevices(void) { return 0; }
-API int GetDeviceInfo(int i, int *id, char *sb, int n) { (void)i; (void)id; if (sb && n > 0) sb[0] = 0; return 0; }
+/* ---- devices: the names under the key "Devices" of the root config (comma-separated); drivers, hardware: none ---- */
+static int device_name(int i, char *out, size_t n)
+{
+    char list[4096], *save = NULL; int k = 0;
+    INIRead(NULL, "Devices", "", list, sizeof list, "");
+    for (char *d = strtok_r(list, ",", &save); d; d = strtok_r(NULL, ",", &save)) {
+        while (*d == ' ') d++;
+        if (!*d) continue;
+        if (k++ == i) { if (out) snprintf(out, n, "%s", d); return 1; }
+    }
+    return i < 0 ? k : 0;
+}
+API int GetNumDevices(void) { return device_name(-1, NULL, 0); }
+API int GetDeviceInfo(int i, int *id, char *sb, int n) { if (sb && n > 0) sb[0] = 0; if (id) *id = i; return i >= 0 && sb && n > 0 && device_name(i, sb, n); }
 API int GetDeviceStartupInfo(const char *dev, int *en, char *a, int an, char *b, int bn) { (void)dev; if (en) *en = 0; if (a && an > 0) a[0] = 0; if (b && bn > 0) b[0] = 0; return 0; }
 API void ClearDevices(void) {}
 API void *DriverDB_Create(void) { return calloc(1, 16); }
