@@ -6,7 +6,7 @@ using Xunit;
 namespace Model.Tests
 {
     [Collection("solution")]
-    public class RemappingTests
+    public class DialogTests
     {
         /// <summary>A mapping whose model item is gone is moved to another item with the re-mapping dialog and saved.</summary>
         [Fact]
@@ -34,6 +34,20 @@ namespace Model.Tests
                 Assert.Equal("Model/Control/Gain/Gain", saved.Name);
                 Assert.Equal("EngTorque", saved.ChannelName);
                 Assert.Equal(Map.MapStatusEnum.Connected, saved.MapStatus);
+            }
+        }
+
+        /// <summary>The channel editor lists the RDB channels and OK hands back the channel it was opened on.</summary>
+        [Fact]
+        public void ChannelEditorReturnsTheChosenChannel()
+        {
+            using (var sol = new SampleSolution())
+            {
+                Core core = sol.LoadCore();
+                var form = new SelectiTestChannelForm(core.AllSigParamSettingInfoList.Values.ToList(), "EngTorque", false);
+                form.Shown += (s, e) => form.BeginInvoke((MethodInvoker)(() => ((Button)form.Controls.Find("m_okButton", true).Single()).PerformClick()));
+                Assert.Equal(DialogResult.OK, form.ShowDialog());
+                Assert.Equal("EngTorque", form.SelectedChannels);
             }
         }
     }
