@@ -14,6 +14,13 @@ namespace ADXPRTSCommIF
         LogFileOpen = 1,    // ログファイルがオープンされた
         LogFileClose = 2,   // ログファイルがクローズされた
         ParamChanged = 3,   // Paramが変更された
+
+        // 呼び出し側の名前
+        Disposing = ServerTerm,
+        COM_DATALOG_FILE_OPEN_EVENT = LogFileOpen,
+        COM_DATALOG_FILE_CLOSE_EVENT = LogFileClose,
+        COM_NOTIFY_PARAM_CHANGED = ParamChanged,
+        Send = ParamChanged,
     }
 
     //-------------------------------------------------------------------

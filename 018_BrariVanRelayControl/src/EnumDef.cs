@@ -38,6 +38,18 @@ namespace BrariVan.RelayControl
 
             /** @brief 動的に追加 */
             RAM_Dynamic,
+
+            /** @brief 静的に追加(行固定) */
+            RAM_None = RAM_Static,
         };
+    }
+
+    /** @brief アプリケーションの信号受信状態(送信状態信号の値) */
+    public enum eTxStatus
+    {
+        Plugin = 1,
+        Indicating = 2,
+        Frame = 3,
+        Preview = 4,
     }
 }

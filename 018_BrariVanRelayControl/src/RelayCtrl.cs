@@ -1492,7 +1492,7 @@ namespace BrariVan.RelayControl
         row.Tag = new Dictionary<string, object> { { key, obj } };
         return;
       }
-      else if (!(row.Tag is Dictionary<string, object> tags))
+      if (!(row.Tag is Dictionary<string, object> tags))
       {
         row.Tag = new Dictionary<string, object> { { key, obj } };
         return;

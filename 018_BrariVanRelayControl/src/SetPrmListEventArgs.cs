@@ -3,6 +3,9 @@ using System.Collections.Generic;
 
 namespace BrariVan.RelayControl
 {
+    /** @brief 変更PRMリストの通知イベント */
+    public delegate void SetPrmListDelegate(object sender, SetPrmListEventArgs e);
+
     /**
      * @brief [SetPrmEvent]イベントで使用するデータをカプセル化したクラス
      */

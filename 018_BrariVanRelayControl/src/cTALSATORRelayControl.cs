@@ -32,6 +32,11 @@ namespace BrariVan.RelayControl
             Error,
             WrongVer,
             Disabled,
+
+            // 呼び出し側(BrariVan)の名前
+            OK = Success,
+            NotExist = NoCfg,
+            OlderRelayConfigExist = WrongVer,
         }
 
         const String k_bsFileExtension = ".udd";

@@ -9,7 +9,7 @@ using NordaTec.TcNgi.Components.RelayCfgInfo;
 using TorveVia.Interface.Common;
 using BrariVan.RelayControl.Properties;
 using Model;
-using BrariVanIF;
+using ADXPRTSCommIF;
 
 namespace BrariVan.RelayControl
 {
@@ -727,7 +727,7 @@ namespace BrariVan.RelayControl
 							m_sigNameColFromIndexCol.Add( currentSystemIndex, limitCol );
 						}
 						string sigName = string.Empty;
-						if( m_iMainForm.GetSignalNameByIndex( valueType, ref sigName ) > -1 ) limitCol.Add( valueType, sigName );
+						if( m_iMainForm.GetSignalNameByIndex( valueType, out sigName ) > -1 ) limitCol.Add( valueType, sigName );
 					}
 				}
 
@@ -769,7 +769,7 @@ namespace BrariVan.RelayControl
 							m_prmNameColFromIndexCol.Add( currentSystemIndex, limitCol );
 						}
 						string prmName = string.Empty;
-						if( m_iMainForm.GetParamNameByIndex( remoteIndex, ref prmName ) > -1 ) limitCol.Add( remoteIndex, prmName );
+						if( m_iMainForm.GetParamNameByIndex( remoteIndex, out prmName ) > -1 ) limitCol.Add( remoteIndex, prmName );
 					}
 				}
 
@@ -1373,7 +1373,7 @@ namespace BrariVan.RelayControl
 						// The notification payload is read as a one-based two-dimensional array:
 						// column 1 holds the parameter index and column 2 its value, so row i of
 						// the loop is element i + 1.
-						if( m_iMainForm.GetParamNameByIndex( (int)prmArray.GetValue( i + 1, 1 ), ref name ) > -1 )
+						if( m_iMainForm.GetParamNameByIndex( (int)prmArray.GetValue( i + 1, 1 ), out name ) > -1 )
 						{
 							// A later row with the same name replaces the earlier one, so Add
 							// below cannot throw on a duplicate name.

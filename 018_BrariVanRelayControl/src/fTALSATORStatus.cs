@@ -9,7 +9,7 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Columns;
 
-using BrariVanIF;
+using ADXPRTSCommIF;
 using TorveVia.Interface.Enum.Log;
 using TorveVia.Interface.Common;
 using NordaTec.TcNgi.Components.RelayCfgInfo;
