@@ -323,7 +323,7 @@ namespace DevExpress.XtraTreeList
         public object RootValue { get; set; } = 0;
         public string DataMember { get; set; }
         public string ActiveFilterString { get; set; } = "";
-        public object ActiveFilter => null;
+        public TreeListFilter ActiveFilter => new TreeListFilter(this);
         public bool UseDisabledStatePainter { get; set; } = true;
         public object SelectImageList { get => imageList; set { imageList = value; tree.ImageList = ToImageList(value); } }
         public object StateImageList { get => stateImageList; set { stateImageList = value; tree.StateImageList = ToImageList(value); } }
@@ -816,5 +816,12 @@ namespace DevExpress.XtraTreeList
             protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); var c = EdgeAt(e.X); if (c != null && owner.OptionsCustomization.AllowColumnResizing) { resizing = owner.Columns.IndexOf(c); startX = e.X; startW = c.Width; } }
             protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); if (resizing >= 0) { owner.RaiseColumnWidth(owner.Columns[resizing]); resizing = -1; } }
         }
+    }
+    /// <summary>The tree list's active filter: Clear empties the filter string.</summary>
+    public class TreeListFilter
+    {
+        readonly TreeList tree;
+        internal TreeListFilter(TreeList tree) { this.tree = tree; }
+        public void Clear() { tree.ActiveFilterString = ""; }
     }
 }
