@@ -39,7 +39,19 @@ namespace DevExpress.Utils.DPI { internal static class NamespaceAnchor { } }
 namespace DevExpress.Utils.Controls { internal static class NamespaceAnchor { } }
 namespace DevExpress.Utils.Extensions { internal static class NamespaceAnchor { } }
 namespace DevExpress.Data.Helpers { internal static class NamespaceAnchor { } }
-namespace DevExpress.Data.Extensions { internal static class NamespaceAnchor { } }
+namespace DevExpress.Data.Extensions
+{
+    public static class ListExtensions
+    {
+        /// <summary>The item at index, or false when the index is outside the list.</summary>
+        public static bool TryGetValue<T>(this System.Collections.Generic.IList<T> list, int index, out T value)
+        {
+            bool ok = index >= 0 && index < list.Count;
+            value = ok ? list[index] : default(T);
+            return ok;
+        }
+    }
+}
 namespace DevExpress.Data.ExpressionEditor { internal static class NamespaceAnchor { } }
 namespace DevExpress.Data.Mask { internal static class NamespaceAnchor { } }
 namespace DevExpress.Data.Linq.Helpers { internal static class NamespaceAnchor { } }
