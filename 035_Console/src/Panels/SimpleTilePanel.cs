@@ -103,11 +103,10 @@ namespace Console.Panels
             }
             else
             {
-                // Locking on _tile throws if it is null, so the null check inside never returns
-                // early.
+                // A panel without a tile drops the message.
+                if (_tile == null) return;
                 lock (_tile)
                 {
-                    if (_tile == null) return;
                     if ((_tile as Control) == null) return;
                     // Messages are dropped until the item's handle exists.
                     if (!((_tile as Control).IsHandleCreated)) return;

@@ -150,10 +150,10 @@ namespace Console.Panels
         [ConsoleBrowsable(true)]
         public BorderStyles BorderStyleEx
         {
-            get { return (BorderStyles)Enum.Parse(typeof(BorderStyles), this.BorderStyle.ToString()); }
+            get { return Components.BorderStylesConvert.FromEdit(this.BorderStyle); }
             set
             {
-                this.BorderStyle = (DevExpress.XtraEditors.Controls.BorderStyles)Enum.Parse(typeof(DevExpress.XtraEditors.Controls.BorderStyles), value.ToString());
+                this.BorderStyle = Components.BorderStylesConvert.ToEdit(value);
                 IsDirty = true;
             }
         }

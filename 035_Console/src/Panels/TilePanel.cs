@@ -729,15 +729,14 @@ namespace Console.Panels
                 if (null == nItems)
                     nItems = node.SelectSingleNode(Type + "s");
                 // An existing Items element is used; otherwise the old "<Type>s" list. If both are
-                // missing, nItems is null and the Count check throws.
+                // missing, the panel loads no items.
                 _Items.Clear();
-                if (0 < nItems.ChildNodes.Count)
+                if (null != nItems && 0 < nItems.ChildNodes.Count)
                 {
                     foreach (XmlNode nItem in nItems)
                     {
                         Control ctl = null;
-                        // Unknown node names leave ctl null, and the cast below then throws a
-                        // NullReferenceException when it dereferences it.
+                        // Unknown node names leave ctl null, and such an item is skipped.
                         if (nItem.Name == ButtonPanelButton._NodeName)
                             ctl = new ButtonPanelButton(this);
                         else if (nItem.Name == IndicatorPanelIndicator._NodeName)
@@ -751,6 +750,8 @@ namespace Console.Panels
                         else if (nItem.Name == DigitalMeter._NodeName)
                             ctl = new DigitalMeter(this);
 
+                        if (null == ctl)
+                            continue;
                         (ctl as IConsolePanelItem).ReadWrite(Read, nItem);
                         // AddItem still applies the 48-item cap while loading, so extra items in a
                         // file are skipped without notice.

@@ -191,12 +191,12 @@ namespace Console.Panels.Components
         [ConsoleBrowsable(true)]
         public new BorderStyles BorderStyleEx 
         {
-            get { return (BorderStyles)Enum.Parse(typeof(BorderStyles), base.BorderStyle.ToString()); }
+            get { return Components.BorderStylesConvert.FromEdit(base.BorderStyle); }
             set
             {
                 // Without a border the button cannot take focus at runtime, and the form's active
                 // control is cleared so Enter does not click it.
-                base.BorderStyle = (DevExpress.XtraEditors.Controls.BorderStyles)Enum.Parse(typeof(DevExpress.XtraEditors.Controls.BorderStyles), value.ToString());
+                base.BorderStyle = Components.BorderStylesConvert.ToEdit(value);
                 bool allowFocus = !AppInfo.DesignMode;
 
                 if (value == BorderStyles.NoBorder && !AppInfo.DesignMode)

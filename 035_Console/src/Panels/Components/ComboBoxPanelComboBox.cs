@@ -150,10 +150,10 @@ namespace Console.Panels.Components
         [ConsoleBrowsable(true)]
         public BorderStyles BorderStyleEx
         {
-            get { return (BorderStyles)Enum.Parse(typeof(BorderStyles), Properties.BorderStyle.ToString()); }
+            get { return Components.BorderStylesConvert.FromEdit(Properties.BorderStyle); }
             set
             {
-                Properties.BorderStyle = (DevExpress.XtraEditors.Controls.BorderStyles)Enum.Parse(typeof(DevExpress.XtraEditors.Controls.BorderStyles), value.ToString());
+                Properties.BorderStyle = Components.BorderStylesConvert.ToEdit(value);
                 IsDirty = true;
             }
         }

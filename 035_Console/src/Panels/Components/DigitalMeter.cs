@@ -115,7 +115,7 @@ namespace Console.Panels.Components
         [ConsoleBrowsable(true, false)]
         public BorderStyles BorderStyleEx
         {
-            get { return (BorderStyles)Enum.Parse(typeof(BorderStyles), _BorderStyle.ToString()); }
+            get { return Components.BorderStylesConvert.FromEdit(_BorderStyle); }
             set
             {
                 // The DevExpress border styles are mapped onto the three WinForms border styles.
@@ -137,7 +137,7 @@ namespace Console.Panels.Components
                         base.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
                         break;
                 }
-                _BorderStyle = (DevExpress.XtraEditors.Controls.BorderStyles)Enum.Parse(typeof(DevExpress.XtraEditors.Controls.BorderStyles), value.ToString());
+                _BorderStyle = Components.BorderStylesConvert.ToEdit(value);
                 this.IsDirty = true;
             }
 

@@ -64,8 +64,8 @@ namespace Console.Panels.Components
         [CategoryLocalized(typeof(Console.Shared.Resources), "CATEGORY_APPEARANCE"), DisplayNameLocalized(typeof(PanelsResources), "BUTTON_BORDER_STYLE"), DescriptionLocalized(typeof(PanelsResources), "BUTTON_BORDER_STYLE_DESC"), ConsoleBrowsable(true, false)]
         public BorderStyles BorderStyleEx
         {
-            get { return (BorderStyles)Enum.Parse(typeof(BorderStyles), base.BorderStyle.ToString()); }
-            set { base.BorderStyle = (DevExpress.XtraEditors.Controls.BorderStyles)Enum.Parse(typeof(DevExpress.XtraEditors.Controls.BorderStyles), value.ToString()); IsDirty = true; }
+            get { return Components.BorderStylesConvert.FromEdit(base.BorderStyle); }
+            set { base.BorderStyle = Components.BorderStylesConvert.ToEdit(value); IsDirty = true; }
         }
 
         [AutomationEnabled]

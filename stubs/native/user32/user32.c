@@ -1,0 +1,37 @@
+/* Stand-in for user32.dll, for the calls Mono's own window system does not answer. Only
+ * RegisterWindowMessage (the indicator tile asks for its mouse-enter message): one id from
+ * 0xC000 up for each distinct name, the same id when the same name is asked again. */
+#include <stdlib.h>
+#include <string.h>
+#include <pthread.h>
+#define API __attribute__((visibility("default")))
+
+static char *names[0x4000];
+static unsigned count;
+static pthread_mutex_t mx = PTHREAD_MUTEX_INITIALIZER;
+
+static unsigned reg(const char *name)
+{
+    unsigned id = 0;
+    if (!name || !*name) return 0;
+    pthread_mutex_lock(&mx);
+    for (unsigned i = 0; i < count && !id; i++)
+        if (!strcmp(names[i], name)) id = 0xC000 + i;
+    if (!id && count < 0x4000) { names[count] = strdup(name); id = 0xC000 + count++; }
+    pthread_mutex_unlock(&mx);
+    return id;
+}
+
+/* UTF-16 names (the W form) folded to ASCII for the comparison */
+static unsigned regw(const unsigned short *w)
+{
+    char buf[256]; int n = 0;
+    if (!w) return 0;
+    while (w[n] && n < 255) { buf[n] = (char)(w[n] < 128 ? w[n] : '?'); n++; }
+    buf[n] = 0;
+    return reg(buf);
+}
+
+API unsigned RegisterWindowMessageA(const char *name) { return reg(name); }
+API unsigned RegisterWindowMessage(const char *name) { return reg(name); }
+API unsigned RegisterWindowMessageW(const unsigned short *name) { return regw(name); }

@@ -1,0 +1,108 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using Console;
+using Console.Shared;
+using Xunit;
+
+namespace Panels.Tests
+{
+    /// <summary>Each panel family made the way the panel picker and a layout make it (type name), writing and reading its properties.</summary>
+    public class PanelFamilyTests
+    {
+        public PanelFamilyTests() { Env.Init(); }
+
+        static Control Create(string TypeName)
+        {
+            Type t = PanelItem.GetPanelType(TypeName + ", AutomationPanel.Panels");
+            Assert.NotNull(t);
+            return (Control)Activator.CreateInstance(t);
+        }
+
+        static XmlElement Write(Control panel)
+        {
+            var doc = new XmlDocument();
+            var node = doc.CreateElement("Properties");
+            doc.AppendChild(node);
+            ((IXmlNodeSerialize)panel).ReadWrite(false, node);
+            return node;
+        }
+
+        [Theory]
+        [InlineData("Console.Panels.TilePanel")]
+        [InlineData("Console.Panels.SimpleButtonPanel")]
+        [InlineData("Console.Panels.SimpleChannelPanel")]
+        [InlineData("Console.Panels.SimpleComboBoxPanel")]
+        [InlineData("Console.Panels.SimpleDigitalMeterPanel")]
+        [InlineData("Console.Panels.SimpleIndicatorPanel")]
+        [InlineData("Console.Panels.SimpleTextPanel")]
+        [InlineData("Console.Panels.ChannelListPanel")]
+        [InlineData("Console.Panels.GaugePanel")]
+        [InlineData("Console.BarPanel")]
+        [InlineData("Console.SimpleGaugePanel")]
+        [InlineData("Console.SimpleMeterPanel")]
+        [InlineData("Console.DriversAidPanel")]
+        [InlineData("Console.ScheduleViewerPanel")]
+        [InlineData("Console.DataLogPanel")]
+        [InlineData("Console.DataQualityPanel")]
+        [InlineData("Console.HTMLPanel")]
+        [InlineData("Console.Panels.BrowserPanel")]
+        [InlineData("Console.ImagePanel")]
+        [InlineData("Console.Panels.VideoPanel")]
+        [InlineData("Console.Panels.CameraPanel")]
+        public void PanelWritesItsPropertiesAndReadsThemBack(string TypeName)
+        {
+            // a panel may settle a default on the first read (a setting its solution does not offer), so
+            // what a loaded panel writes must load into the same panel again
+            using (Control first = Create(TypeName))
+            using (Control second = Create(TypeName))
+            using (Control third = Create(TypeName))
+            {
+                ((IXmlNodeSerialize)second).ReadWrite(true, Write(first));
+                XmlElement saved = Write(second);
+                ((IXmlNodeSerialize)third).ReadWrite(true, saved);
+                Assert.Equal(saved.OuterXml, Write(third).OuterXml);
+            }
+        }
+
+        /// <summary>The panels of the sample layout keep their channels through a write and a read.</summary>
+        [Fact]
+        public void SampleLayoutPanelsKeepTheirChannels()
+        {
+            var doc = new XmlDocument();
+            doc.Load(Env.Sample);
+            foreach (XmlNode p in doc.SelectNodes("Layout/Panels/Panel"))
+            {
+                using (Control panel = (Control)Activator.CreateInstance(PanelItem.GetPanelType(p.SelectSingleNode("Type").InnerText)))
+                {
+                    ((IXmlNodeSerialize)panel).ReadWrite(true, p.SelectSingleNode("Properties"));
+                    string xml = Write(panel).OuterXml;
+                    foreach (XmlNode ch in p.SelectNodes("Properties//Channel[text()] | Properties//CH | Properties//CurrentValue"))
+                        Assert.Contains(">" + ch.InnerText + "<", xml);
+                }
+            }
+        }
+
+        /// <summary>A tile panel loads its known items and skips an item it does not know; a saved list without items loads none.</summary>
+        [Fact]
+        public void TilePanelSkipsUnknownItemsAndMissingItemList()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><Items><Text><Text>Hello</Text></Text><Unknown/><Channel><Channel>Speed</Channel></Channel></Items></Properties>");
+            using (var tile = (Console.Panels.TilePanel)Create("Console.Panels.TilePanel"))
+            {
+                ((IXmlNodeSerialize)tile).ReadWrite(true, doc.DocumentElement);
+                XmlElement items = (XmlElement)Write(tile).SelectSingleNode("Items");
+                Assert.Equal(new[] { "Text", "Channel" }, items.ChildNodes.Cast<XmlNode>().Select(n => n.Name).ToArray());
+
+            }
+            doc.LoadXml("<Properties><ItemWidth>90</ItemWidth></Properties>");
+            using (var tile = (Console.Panels.TilePanel)Create("Console.Panels.TilePanel"))
+            {
+                ((IXmlNodeSerialize)tile).ReadWrite(true, doc.DocumentElement);
+                Assert.Equal(0, Write(tile).SelectSingleNode("Items").ChildNodes.Count);
+            }
+        }
+    }
+}
