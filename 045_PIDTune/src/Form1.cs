@@ -10,7 +10,6 @@ using DevExpress.XtraBars;
 using System.Collections.Generic;
 using System.Drawing;
 using PIDTune;
-using PIDTune.Properties;
 using System.Text.RegularExpressions;
 using Console.Shared;
 using System.Threading;
