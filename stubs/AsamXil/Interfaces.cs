@@ -857,7 +857,16 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.ValueContainer
 namespace ASAM.XIL.Interfaces.Testbench.Common.ValueContainer.Enum
 {
     public enum ContainerDataType { eSCALAR = 0, enumVALUE = 0, eVECTOR, eMATRIX, eCURVE, eMAP, eSIGNAL, eSIGNAL_GROUP }
-    public enum DataType { eBOOLEAN, eBOOLEAN_VECTOR, eBOOLEAN_MATRIX, eFLOAT, enumFLOAT64 = eFLOAT, eFLOAT_VECTOR, eFLOAT_MATRIX, eINT, eINT_VECTOR, eINT_MATRIX, eUINT, eUINT_VECTOR, eUINT_MATRIX, eSTRING, eSTRING_VECTOR, eSTRING_MATRIX, eCURVE, eMAP, eSIGNAL, eSIGNAL_GROUP }
+    /// <summary>Numbered as the suite's TorveVia test-bench DataType, which the server casts to it.</summary>
+    public enum DataType
+    {
+        eNO_TYPE = 0,
+        eBOOLEAN = 1, eINT = 2, eUINT = 3, eFLOAT = 4, enumFLOAT64 = eFLOAT, eSTRING = 5,
+        eINT_VECTOR = 6, eFLOAT_VECTOR = 7, eSTRING_VECTOR = 8, eBOOLEAN_VECTOR = 9,
+        eINT_MATRIX = 10, eFLOAT_MATRIX = 11, eSTRING_MATRIX = 12, eBOOLEAN_MATRIX = 13,
+        eMAP = 14, eCURVE = 15, eXYVALUE = 16, eUINT_VECTOR = 17, eUINT_MATRIX = 18,
+        eSIGNALVALUE = 19, eSIGNAL = eSIGNALVALUE, eSIGNALGROUPVALUE = 20, eSIGNAL_GROUP = eSIGNALGROUPVALUE
+    }
     public enum LoadingType {  }
     public enum PrimitiveDataType { eBOOLEAN, eFLOAT, enumFLOAT64 = eFLOAT, eINTEGER, eUNSIGNEDINTEGER, eSTRING }
 }

@@ -519,7 +519,7 @@ namespace NordaTec.ASAM.XIL.Server.MAPort
     {
       CheckState(MAPortState.eSIMULATION_STOPPED, MAPortState.eSIMULATION_PAUSED, MAPortState.eSIMULATION_RUNNING);
 
-      return m_testBenchMAPort.GetDataType(variableName);
+      return (DataType)m_testBenchMAPort.GetDataType(variableName);
     }
 
     /// <summary>
