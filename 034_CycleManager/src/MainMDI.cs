@@ -95,16 +95,11 @@ namespace CycleManager
 			new functions();
 			LoadChannels();
 			Application.EnableVisualStyles();
-			if (bSPMode || bSPDelMode)
-			{
-				// The regression runs in the form's Load, which ends the application before the
-				// form shows (Mono then finds the form disposed when it would show it).
-				UTT utt = new UTT();
-				try { Application.Run(utt); }
-				catch (ObjectDisposedException) when (utt.IsDisposed) { }
-			}
-			else
-				Application.Run(new MainMDI());
+			Form main = (bSPMode || bSPDelMode) ? (Form)new UTT() : new MainMDI();
+			// The SP modes run in the cycle form's Load and AUTOSC2 in its Shown; they end the
+			// application before the main form shows (Mono then finds it disposed).
+			try { Application.Run(main); }
+			catch (ObjectDisposedException) when (main.IsDisposed) { }
 		}
 	}
 }
