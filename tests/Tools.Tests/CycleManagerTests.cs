@@ -149,6 +149,8 @@ namespace Tools.Tests
         [Fact]
         public void AnalysesPreviousCycleAndSavesReport()
         {
+            // a DebugOutputFile in the ini turns debug mode on: one shift, its points written to that file
+            files.iniWrite(dir + "\\CycleManager.ini", "CycleManager", "DebugOutputFile", "regression.dbg");
             using (UTT utt = Open())
             {
                 Field<CheckBox>(utt, "chkShiftTracking").Checked = false;
@@ -157,6 +159,9 @@ namespace Tools.Tests
             }
             string report = File.ReadAllText(Path.Combine(dir, "report.txt"));
             Assert.Contains("Regression Analysis Summary Report", report);
+            string debug = File.ReadAllText(Path.Combine(dir, "regression.dbg"));
+            Assert.Contains("Points shift = 0 seconds", debug);
+            Assert.Contains("The following are points for power regression", debug);
         }
 
         [Fact]
