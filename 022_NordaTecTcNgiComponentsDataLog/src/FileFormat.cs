@@ -31,6 +31,13 @@ namespace NordaTec.TcNgi.Components.DataLog
       /// <summary>
       /// DAT2
       /// </summary>
-      Dat2 = 0x10
+      Dat2 = 0x10,
+
+      // names the driver (BrariVan) uses: its text-header formats, Dat by time stamp kind
+      csv = Csv,
+      HeaderDLC_PCStampGPSTime = Dat,
+      HeaderINDC_NodeStamp = Dat2,
+      lvm = 0x20,
+      bdf = 0x40
    }
 }

@@ -14,7 +14,9 @@ namespace BrariVan
     public enum ModeEnum
     {
         Design,     ///< DesignModeに遷移時
-        Run         ///< RunModeに遷移時
+        Run,        ///< RunModeに遷移時
+        Main = Design,      ///< 設定画面(Design)の呼び名
+        Setting = Design,   ///< 設定画面(Design)の呼び名
     }
 
     public enum BaseNumberType
@@ -104,7 +106,10 @@ namespace BrariVan
         UnRegistered = 0, // Excel File 連携未登録
         Waiting,          // 待機中
         Logging,          // 記録中
-        Error             // エラー
+        Error,            // エラー
+        NotRegisted = UnRegistered,
+        Init = UnRegistered,
+        Disable = UnRegistered,
     }
     #endregion  // Control
 
@@ -194,6 +199,10 @@ namespace BrariVan
 
         //Target情報保存
         SAVETARGETINFO,             //!< Target情報をxmlに保存する
+
+        //CANチャンネル制御
+        ACTIVECANCHANNEL,
+        DEACTIVECANCHANNEL,
     }
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Net.Sockets;
 using System.Threading;
-using NordaTec.TcNgi.Components.RDBAccess;
 using TorveVia.Interface.Common;
 using TorveVia.Interface.Enum.Log;
 using System.Diagnostics;

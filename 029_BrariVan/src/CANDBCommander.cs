@@ -1,6 +1,5 @@
 using System;
 using NordaTec.TcNgi.Components.ModelAccessor;
-using TorveVia.Interfaces.TestBench;
 using TorveVia.Interface;
 
 using System.Diagnostics;

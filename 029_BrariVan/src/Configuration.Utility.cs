@@ -1459,11 +1459,11 @@ namespace BrariVan
                 {
                     foreach (SettingInfo parameter in modelCore.SettingInfoList.Values)
                     {
-                        if (parameter.MapStatus == Map.MapStatusEnum.OK)
+                        if (parameter.MapStatus == Map.MapStatusEnum.Connected)
                         {
                             switch ((Map.eRemoteType)parameter.Type)
                             {
-                                case Map.eRemoteType.IgnoreType:
+                                case Map.eRemoteType.None:
                                     break;
                                 case Map.eRemoteType.Parameter:
                                     // Parameter items must be MapInfo. A different type throws and
@@ -1473,17 +1473,17 @@ namespace BrariVan
                                 case Map.eRemoteType.Signal:
                                     _MappingSignals.Add(parameter);
                                     break;
-                                case Map.eRemoteType.SystemParameterGet:
+                                case Map.eRemoteType.SystemGet:
                                     _MappingSystemParametersGet.Add(parameter);
                                     break;
-                                case Map.eRemoteType.SystemParameterSet:
+                                case Map.eRemoteType.SystemSet:
                                     _MappingSystemParametersSet.Add((MapInfo)parameter);
                                     break;
                                 default:
                                     break;
                             }
                         }
-                        else if (parameter.MapStatus == Map.MapStatusEnum.Warring)
+                        else if (parameter.MapStatus == Map.MapStatusEnum.ModelErr)
                         {
                             // Warning items are cast to MapInfo, so any other SettingInfo type
                             // throws here.

@@ -4,7 +4,6 @@ using System;
 using TorveVia.Interface.Enum;
 using TorveVia.Interface.Enum.Log;
 using TorveVia.Interface.Common;
-using TorveVia.Interface.Component;
 using System.Text;
 using System.IO;
 using System.Threading.Tasks;

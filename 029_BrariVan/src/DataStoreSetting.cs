@@ -11,6 +11,9 @@ namespace BrariVan
     /// </summary>
     public class DataStoreSetting : INotifyPropertyChanged
     {
+        /// <summary>SaveMode that appends to an existing file.</summary>
+        public const SaveMode Add = SaveMode.Append;
+
         private int _iD;
 
         public event PropertyChangedEventHandler PropertyChanged;

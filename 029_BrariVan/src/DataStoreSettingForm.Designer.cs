@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using NordaTec.TcNgi.Resources;
 using NordaTec.TcNgi.Components.ModelAccessor;
 using Model;
 
@@ -278,7 +277,7 @@ namespace BrariVan
             // 
             // m_LogFileBindingSource
             // 
-            this.m_LogFileBindingSource.DataSource = typeof(Model.DataStoreSetting);
+            this.m_LogFileBindingSource.DataSource = typeof(BrariVan.DataStoreSetting);
             this.m_LogFileBindingSource.CurrentItemChanged += new System.EventHandler(this.M_LogFileBindingSource_CurrentItemChanged);
             // 
             // m_moniIntervalNumericUpDown

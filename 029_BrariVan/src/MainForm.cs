@@ -389,11 +389,11 @@ namespace BrariVan
                     m_parameterList = mapInfoList;
                     break;
 
-                case eRemoteType.SysGetParam:
+                case eRemoteType.SystemGet:
                     m_systemParamGetList = mapInfoList;
                     break;
 
-                case eRemoteType.SysSetParam:
+                case eRemoteType.SystemSet:
                     m_systemParamSetList = mapInfoList;
                     break;
 
@@ -981,7 +981,7 @@ namespace BrariVan
                 GC.Collect();
 
                 var config = new Configuration();
-                config.Initialize(configPath: configDrvPath, driverName: driverName, debugMode: debugMode);
+                config.Initialize(configDrvPath: configDrvPath, driverName: driverName, debugMode: debugMode);
 
                 // The new main thread shares the same monitor dictionaries, so monitor entries
                 // survive the reload.
@@ -1335,13 +1335,13 @@ namespace BrariVan
                 Configuration config = new Configuration();
                 // Configuration.Initialize returns true on failure, as used throughout this
                 // method.
-                if (config.Initialize(configPath: currentArgs.ConfigDrvPath, driverName: currentArgs.DrvName, debugMode: currentArgs.DebugMode))
+                if (config.Initialize(configDrvPath: currentArgs.ConfigDrvPath, driverName: currentArgs.DrvName, debugMode: currentArgs.DebugMode))
                 {
                     System.Environment.ExitCode = 1;
                 }
                 else
                 {
-                    if (Configuration.UpdateModel(config: config, bSilent: currentArgs.Silent))
+                    if (Configuration.UpdateModel(config: config, silent: currentArgs.Silent))
                     {
                         System.Environment.ExitCode = 2;
                     }
@@ -1367,13 +1367,13 @@ namespace BrariVan
                     Configuration config = new Configuration();
                     // Stops at the first driver whose configuration fails (code 1) or whose check
                     // fails (code 2). Drivers later in the list are not checked.
-                    if (config.Initialize(configPath: currentArgs.ConfigDrvPath, driverName: drv, debugMode: currentArgs.DebugMode))
+                    if (config.Initialize(configDrvPath: currentArgs.ConfigDrvPath, driverName: drv, debugMode: currentArgs.DebugMode))
                     {
                         System.Environment.ExitCode = 1;
                         break;
                     }
 
-                    if (!Configuration.UpdateCheck(config: config, bSilent: currentArgs.Silent))
+                    if (!Configuration.UpdateCheck(config: config, silent: currentArgs.Silent))
                     {
                         System.Environment.ExitCode = 2;
                         break;
@@ -1387,7 +1387,7 @@ namespace BrariVan
             if (currentArgs.DisplayDataStoreFlag)
             {
                 Configuration config = new Configuration();
-                if (config.Initialize(configPath: currentArgs.ConfigDrvPath, driverName: currentArgs.DrvName, debugMode: currentArgs.DebugMode))
+                if (config.Initialize(configDrvPath: currentArgs.ConfigDrvPath, driverName: currentArgs.DrvName, debugMode: currentArgs.DebugMode))
                 {
                     System.Environment.ExitCode = 1;
                 }
@@ -1405,7 +1405,7 @@ namespace BrariVan
             if (currentArgs.DisplayFolderXferFlag)
             {
                 Configuration config = new Configuration();
-                if (config.Initialize(configPath: currentArgs.ConfigDrvPath, driverName: currentArgs.DrvName, debugMode: currentArgs.DebugMode))
+                if (config.Initialize(configDrvPath: currentArgs.ConfigDrvPath, driverName: currentArgs.DrvName, debugMode: currentArgs.DebugMode))
                 {
                     System.Environment.ExitCode = 1;
                 }
@@ -1428,7 +1428,7 @@ namespace BrariVan
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             {
                 Configuration config = new Configuration();
-                if (config.Initialize(configPath: currentArgs.ConfigDrvPath, driverName: currentArgs.DrvName, debugMode: currentArgs.DebugMode))
+                if (config.Initialize(configDrvPath: currentArgs.ConfigDrvPath, driverName: currentArgs.DrvName, debugMode: currentArgs.DebugMode))
                 {
                     if (!currentArgs.Silent)
                     {
@@ -1443,7 +1443,7 @@ namespace BrariVan
                 // Send "RUNNING" message to calneNix Loader
                 if (!currentArgs.IsTool)
                 {
-                    ImportedAPI.SendToMailSlot(senderMailslot: config.MailslotNameRemote, receiverMailslot: k_mailslotName_Loader, message: k_message_Running + config.MailslotNameRemote);
+                    ImportedAPI.SendToMailSlot(FROM: config.MailslotNameRemote, TO: k_mailslotName_Loader, MSG: k_message_Running + config.MailslotNameRemote);
                 }
 
                 this.m_threadMain.PreInitialize();
@@ -1500,7 +1500,7 @@ namespace BrariVan
             this.comboBoxDestinationMailslot.Items.Add(@"\\.\mailslot\data_engine");
             this.comboBoxDestinationMailslot.Items.Add(@"\\.\mailslot\softpanel");
 
-            if (this.m_threadMain.Config.IsADXPRTSDist)
+            if (this.m_threadMain.Config.IsVELBELIADist)
             {
                 // This is ADXPRTS Dist. Maintenance DC have NOT ICOM of Signal/Parameter.
                 tabControl.TabPages.Remove(tabPageInputs);
@@ -1600,7 +1600,7 @@ namespace BrariVan
                         func |= MappingForm.FuncFilterEnum.Debug;
                     }
 
-                    var mappingForm = new MappingForm(MappingForm.DialogModeEnum.SingleDriver, func);
+                    var mappingForm = new MappingForm(MappingForm.DialogModeEnum.Explicit, func);
                     mappingForm.RequiredUpdateCoreListEvent +=
                     (object? s, RequiredUpdateCoreListEventArgs e) =>
                     {
@@ -1695,7 +1695,7 @@ namespace BrariVan
                 this.m_log?.LogMessage(LogLevel.DRIVER_LOG_INFORMATION, "IsADXSystem:" + mainThread.Config.IsADXSystem);
 
                 // For ADX PRTS
-                if (mainThread.Config.IsADXPRTSDist)
+                if (mainThread.Config.IsVELBELIADist)
                 {
                     if (!this.CheckADXPRTSDistInterval(mainThread.Config))
                     {
@@ -1720,12 +1720,12 @@ namespace BrariVan
 
                 // Create Datalog manager and try to connect the target to export log.
                 this.m_dataLogManager = new TcNgiDataLogManager(
-                                                                in_log: this.m_log,
-                                                                in_threadMain: mainThread,
-                                                                in_utilMode: ModeEnum.Run,
-                                                                in_dataRecodeTimeStampSeconds: mainThread.Config.DataRedTimeStampSeconds,
-                                                                in_defaultLogFolder: mainThread.Config.DefaultDataLogFolderPath,
-                                                                in_defaultHeaderFileFullPath: mainThread.Config.DefaultDataLogHeaderFilePath);
+                                                                log: this.m_log,
+                                                                mainThread: mainThread,
+                                                                mode: ModeEnum.Run,
+                                                                dataRedTimeStampSeconds: mainThread.Config.DataRedTimeStampSeconds,
+                                                                defaultLogFolderPath: mainThread.Config.DefaultDataLogFolderPath,
+                                                                defaultHeaderFilePath: mainThread.Config.DefaultDataLogHeaderFilePath);
 
                 try
                 {
@@ -1738,19 +1738,19 @@ namespace BrariVan
 
                 // Create CAN Message Monitor
                 this.m_canCommander = new CANDBCommander(
-                                                        in_log: this.m_log,
-                                                        in_threadMain: mainThread,
-                                                        in_utilMode: ModeEnum.Run);
+                                                        log: this.m_log,
+                                                        mainThread: mainThread,
+                                                        mode: ModeEnum.Run);
 
                 // Create Relay Control
                 this.m_relayControl = new BrariVan.RelayControl.cTALSATORRelayControl(
-                                                        in_log: this.m_log,
-                                                        in_softpanelIF: this);
+                                                        log: this.m_log,
+                                                        mainForm: this);
 
                 // Create Data Store.
                 this.m_dataStoreManager = new DataStoreManager(
-                                                        in_log: this.m_log,
-                                                        in_modelFolderPath: mainThread.Config.LocalModelFolderPath,
+                                                        log: this.m_log,
+                                                        localModelFolderPath: mainThread.Config.LocalModelFolderPath,
                                                         dataRedTimeStampSeconds: mainThread.Config.DataRedTimeStampSeconds);
 
                 // start thread
@@ -1848,14 +1848,14 @@ namespace BrariVan
             foreach (var item in modelCore.SettingInfoList.Values)
             {
                 // Check the missing mapping info
-                if (item.MapStatus == Map.MapStatusEnum.ADXNotFound)
+                if (item.MapStatus == Map.MapStatusEnum.ModelErr)
                 {
                     // Keyed by item name, so two items with the same name would make Add throw.
                     desiredSettingInfo.Add(item.Name, item);
                 }
                 else
                 // Check the channel exist
-                if (item.MapStatus == Map.MapStatusEnum.ChannelNotFound)
+                if (item.MapStatus == Map.MapStatusEnum.RDBErr)
                 {
                     message.ItemList.Add(item.ChannelName);
                 }
@@ -3027,7 +3027,7 @@ namespace BrariVan
             }
 
             // Try sending to the mailslot.
-            if (ImportedAPI.SendToMailSlot(senderMailslot: this.m_threadMain.Config.MailslotNameLocal, receiverMailslot: dest, message: msg) != 0)
+            if (ImportedAPI.SendToMailSlot(FROM: this.m_threadMain.Config.MailslotNameLocal, TO: dest, MSG: msg) != 0)
             {
                 MessageBox.Show("Error sending mailslot to: " + dest);
                 return;
@@ -3045,12 +3045,12 @@ namespace BrariVan
             if (mainThread != null && mainThread.Config != null)
             {
                 TcNgiDataLogManager? dataLogManager = new TcNgiDataLogManager(
-                                                                            in_log: null,
-                                                                            in_threadMain: mainThread,
-                                                                            in_utilMode: ModeEnum.Design,
-                                                                            in_dataRecodeTimeStampSeconds: mainThread.Config.DataRedTimeStampSeconds,
-                                                                            in_defaultLogFolder: mainThread.Config.DefaultDataLogFolderPath,
-                                                                            in_defaultHeaderFileFullPath: mainThread.Config.DefaultDataLogHeaderFilePath);
+                                                                            log: null,
+                                                                            mainThread: mainThread,
+                                                                            mode: ModeEnum.Design,
+                                                                            dataRedTimeStampSeconds: mainThread.Config.DataRedTimeStampSeconds,
+                                                                            defaultLogFolderPath: mainThread.Config.DefaultDataLogFolderPath,
+                                                                            defaultHeaderFilePath: mainThread.Config.DefaultDataLogHeaderFilePath);
 
                 dataLogManager.Load(Path.Combine(mainThread.Config.LocalModelFolderPath, "DataLog.dlf"));
                 // Rebuild runs only when the .dlf produced a target list.
@@ -3080,9 +3080,9 @@ namespace BrariVan
             if (mainThread != null && mainThread.Config != null)
             {
                 CANDBCommander canDBCommander = new CANDBCommander(
-                                                                in_log: null,
-                                                                in_threadMain: mainThread,
-                                                                in_utilMode: ModeEnum.Design);
+                                                                log: null,
+                                                                mainThread: mainThread,
+                                                                mode: ModeEnum.Design);
                 if (canDBCommander.PostInitialize())
                 {
                     canDBCommander.CreatePropertyFrm();
@@ -3219,8 +3219,8 @@ namespace BrariVan
             if (!string.IsNullOrEmpty(localModelFolderPath))
             {
                 var tmpDataStoreManager = new DataStoreManager(
-                                                  in_log: this.m_log,
-                                                  in_modelFolderPath: localModelFolderPath,
+                                                  log: this.m_log,
+                                                  localModelFolderPath: localModelFolderPath,
                                                   dataRedTimeStampSeconds: dataRedTimeStampSeconds);
 
                 tmpDataStoreManager.Init();
@@ -3925,35 +3925,35 @@ namespace BrariVan
         {
             m_log?.LogMessage(LogLevel.DRIVER_LOG_DEBUG, "Call " + MethodInfo.GetCurrentMethod().Name);
 
-            return (int)this.ThreadMain.GetSignalHS(fullPathArray: fullPathIdxArray, valueArray: out out_valueArray);
+            return (int)this.ThreadMain.GetSignalHS(fullPathIdxArray: fullPathIdxArray, valueArray: out out_valueArray);
         }
 
         int IComAccess.GetParam(int[] fullPathIdxArray, out double[] out_valueArray)
         {
             m_log?.LogMessage(LogLevel.DRIVER_LOG_DEBUG, "Call " + MethodInfo.GetCurrentMethod().Name);
 
-            return (int)this.ThreadMain.GetParamHS(fullPathArray: fullPathIdxArray, eRemoteType.Parameter, valueArray: out out_valueArray);
+            return (int)this.ThreadMain.GetParamHS(fullPathIdxArray: fullPathIdxArray, eRemoteType.Parameter, valueArray: out out_valueArray);
         }
 
         int IComAccess.SetParam(int[] fullPathIdxArray, double[] valueArray)
         {
             m_log?.LogMessage(LogLevel.DRIVER_LOG_DEBUG, "Call " + MethodInfo.GetCurrentMethod().Name);
 
-            return (int)this.ThreadMain.SetParamHS(fullPathArray: fullPathIdxArray, valueArray: valueArray, eRemoteType.Parameter);
+            return (int)this.ThreadMain.SetParamHS(fullPathIdxArray: fullPathIdxArray, valueArray: valueArray, eRemoteType.Parameter);
         }
 
         int IComAccess.GetSysParam(string[] paramNameArray, out double[] valueArray)
         {
             m_log?.LogMessage(LogLevel.DRIVER_LOG_DEBUG, "Call " + MethodInfo.GetCurrentMethod().Name);
 
-            return (int)this.ThreadMain.GetParamHS(fullPathArray: paramNameArray, eRemoteType.SysGetParam | eRemoteType.SysSetParam, valueArray: out valueArray);
+            return (int)this.ThreadMain.GetParamHS(fullPathArray: paramNameArray, eRemoteType.SystemGet | eRemoteType.SystemSet, valueArray: out valueArray);
         }
 
         int IComAccess.SetSysParam(string[] paramNameArray, double[] valueArray)
         {
             m_log?.LogMessage(LogLevel.DRIVER_LOG_DEBUG, "Call " + MethodInfo.GetCurrentMethod().Name);
 
-            return (int)this.ThreadMain.SetParamHS(fullPathArray: paramNameArray, valueArray: valueArray, eRemoteType.SysGetParam | eRemoteType.SysSetParam);
+            return (int)this.ThreadMain.SetParamHS(fullPathArray: paramNameArray, valueArray: valueArray, eRemoteType.SystemGet | eRemoteType.SystemSet);
         }
 
         int IComAccess.SetParamByMSS(string mssFilePath)
@@ -4017,7 +4017,7 @@ namespace BrariVan
             {
                 foreach (string dataLogName in dataLogNameArray)
                 {
-                    inProcessResStatus = this.ThreadMain.EnableDataLog(dataLogManager: m_dataLogManager, dataLogName: dataLogName, statusChannel: statusChannel);
+                    inProcessResStatus = this.ThreadMain.EnableDataLog(logManager: m_dataLogManager, dataLog: dataLogName, statusChName: statusChannel);
                     if (inProcessResStatus != MailSlotStatusEnum.OK)
                     {
                         // failed
@@ -4053,7 +4053,7 @@ namespace BrariVan
             {
                 foreach (string dataLogName in dataLogNameArray)
                 {
-                    inProcessResStatus = this.ThreadMain.DisableDataLog(dataLogManager: m_dataLogManager, dataLogName: dataLogName, statusChannel: statusChannel);
+                    inProcessResStatus = this.ThreadMain.DisableDataLog(logManager: m_dataLogManager, dataLog: dataLogName, statusChName: statusChannel);
                     if (inProcessResStatus != MailSlotStatusEnum.OK)
                     {
                         // failed
@@ -4088,7 +4088,7 @@ namespace BrariVan
 
             try
             {
-                inProcessResStatus = this.ThreadMain.ReEnableDatalog(dataLogManager: m_dataLogManager, statusChannel: statusChannel);
+                inProcessResStatus = this.ThreadMain.ReEnableDatalog(logManager: m_dataLogManager, statusChName: statusChannel);
             }
             catch (Exception ex)
             {
@@ -4287,7 +4287,7 @@ namespace BrariVan
 
                 for (int ii = 0; ii < dataLogNameArray.Count(); ii++)
                 {
-                    inProcessResStatus = this.ThreadMain.ChangeDataLogFileName(dataLogManager: m_dataLogManager, dataLogNameArray[ii], newFileNameArray[ii], statusChannel: statusChannel);
+                    inProcessResStatus = this.ThreadMain.ChangeDataLogFileName(logManager: m_dataLogManager, dataLogNameArray[ii], newFileNameArray[ii], statusChName: statusChannel);
                     if (inProcessResStatus != MailSlotStatusEnum.OK)
                     {
                         // failed
@@ -4329,14 +4329,14 @@ namespace BrariVan
         {
             m_log?.LogMessage(LogLevel.DRIVER_LOG_DEBUG, "Call " + MethodInfo.GetCurrentMethod().Name);
 
-            return (int)this.ThreadMain.ImportRelayPanelRelaySetting(relayPanel: m_relayControl, filePath: filePath, statusChannel: null);
+            return (int)this.ThreadMain.ImportRelayPanelRelaySetting(relayControl: m_relayControl, filePath: filePath, statusChName: null);
         }
 
         int IComAccess.ImportRelayPanelPowerSetting(string filePath)
         {
             m_log?.LogMessage(LogLevel.DRIVER_LOG_DEBUG, "Call " + MethodInfo.GetCurrentMethod().Name);
 
-            return (int)this.ThreadMain.ImportRelayPanelPowerSetting(relayPanel: m_relayControl, filePath: filePath, statusChannel: null);
+            return (int)this.ThreadMain.ImportRelayPanelPowerSetting(relayControl: m_relayControl, filePath: filePath, statusChName: null);
         }
 
         int IComAccess.GetSignalNameByIndex(int index, out string name)
@@ -4411,7 +4411,7 @@ namespace BrariVan
             int status;
 
             SettingInfo[] settingInfoArray;
-            status = (int)this.ThreadMain.GetSettingInfo(fullPathArray: fullPathArray, settingInfo: out settingInfoArray);
+            status = (int)this.ThreadMain.GetSettingInfo(fullPathArray: fullPathArray, settingInfoArray: out settingInfoArray);
 
             List<string> nameArray = new List<string>();
             List<string> driverNameArray = new List<string>();

@@ -4,10 +4,8 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Text;
 
-using TorveVia.Interface.Plugin;
 using TorveVia.Interface.Enum;
 using TorveVia.Interface.Enum.Log;
-using TorveVia.Interface.Event;
 using TorveVia.Interface.Common;
 using TorveVia.Interface.MAPort;
 using Model;
@@ -319,7 +317,7 @@ namespace BrariVan
 			{
 				foreach (SettingInfo si in Config.MappingSignals)
 				{
-					MainThreadHelper.CreateSettingInfo(ModelCore, si, SettingInfo.eRemoteType.remote);
+					MainThreadHelper.CreateSettingInfo(ModelCore, si, SettingInfo.eRemoteType.Signal);
 
 					switch (si.ChannelType)
 					{
@@ -350,7 +348,7 @@ namespace BrariVan
 				foreach (MonitorInfo monitorInfo in m_monitorSignals.Values)
 				{
 					SettingInfo si = monitorInfo.SettingInfo;
-					MainThreadHelper.CreateSettingInfo(ModelCore, si, SettingInfo.eRemoteType.remote);
+					MainThreadHelper.CreateSettingInfo(ModelCore, si, SettingInfo.eRemoteType.Signal);
 					// Monitor signals fill the slots after all mapped signals.
 					// ProcessSignalsToMonitors reads them from that same offset.
 					dataIndexesArray.SetValue(si.RemoteIndex, signalCount + 1);
@@ -458,7 +456,7 @@ namespace BrariVan
 			int i = 1;
 			foreach(SettingInfo si in Config.MappingSystemParametersGet)
 			{
-				MainThreadHelper.CreateSettingInfo(ModelCore, si, SettingInfo.eRemoteType.admin);
+				MainThreadHelper.CreateSettingInfo(ModelCore, si, SettingInfo.eRemoteType.SystemGet);
 				switch (si.ChannelType)
 				{
 					case ChannelTypeEnum.String:
@@ -500,13 +498,13 @@ namespace BrariVan
 			for (int i = 0; i < Config.MappingSystemParametersSet.Count; i++)
 			{
 				MapInfo mInfo = Config.MappingSystemParametersSet[i];
-				CreateMapInfo(mInfo, MapInfo.eRemoteType.systemParameterSet);
+				CreateMapInfo(mInfo, MapInfo.eRemoteType.SystemSet);
 				// Rows here follow the list order, one row per MapInfo.
 				dataIndexes.SetValue(mInfo.RemoteIndex, i + 1);
 			}
 
 			// Get the current values of the system parameters from the remote program and set in the RDB.
-			if (!Config.IsADXPRTSDist)
+			if (!Config.IsVELBELIADist)
 			{
 				try
 				{
@@ -617,7 +615,7 @@ namespace BrariVan
 			m_log?.LogMessage(LogLevel.CALLTRACE, "SetParameters(): 3");
 			foreach(MapInfo mInfo in Config.MappingParameters)
 			{
-				CreateMapInfo(mInfo, MapInfo.eRemoteType.parameter);
+				CreateMapInfo(mInfo, MapInfo.eRemoteType.Parameter);
 				switch (mInfo.ChannelType)
 				{
 					case ChannelTypeEnum.String:
@@ -641,14 +639,14 @@ namespace BrariVan
 			foreach(MonitorInfo monitorInfo in m_monitorParameters.Values)
 			{
 				SettingInfo si = monitorInfo.SettingInfo;
-				CreateMapInfo(si, MapInfo.eRemoteType.parameter);
+				CreateMapInfo(si, MapInfo.eRemoteType.Parameter);
 				dataIndexes.SetValue(si.RemoteIndex, i, 1);
 				i++;
 			}
 
 			m_log?.LogMessage(LogLevel.CALLTRACE, "SetParameters(): 4");
 			// Get the current values of the parameters from the remote program and set in the RDB.
-			if (!Config.IsADXPRTSDist)
+			if (!Config.IsVELBELIADist)
 			{
 				try
 				{
@@ -880,7 +878,7 @@ namespace BrariVan
                 var ev = UpdateDisplayChanged;
                 if (ev != null)
                 {
-                    var type = SettingInfo.eRemoteType.remote;
+                    var type = SettingInfo.eRemoteType.Signal;
                     MapInfo[] uss = Config.MappingSignals.ToArray();
                     ev(type, uss);
                 }

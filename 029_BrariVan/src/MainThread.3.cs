@@ -1,8 +1,5 @@
 using BrariVan;
-using ADXPRTSComm.Core.Helper;
-using ADXPRTSComm.Core.Process;
 using ADXPRTSCommIF;
-using TorveVia.ADXProject.Util;
 using TorveVia.Interface.Common;
 using TorveVia.Interface.Enum.Log;
 using TorveVia.calneNixCommon;
@@ -17,7 +14,6 @@ using System.Data;
 using System.Linq;
 using System.Timers;
 using TorveVia.Interface.Enum;
-using NordaTec.TcNgi.Components.Common.ExtensionMethods;
 
 namespace BrariVan
 {
@@ -271,7 +267,7 @@ namespace BrariVan
                 {
                     int remoteIndex = pair.Key;
                     var monParam = m_monitorParameters.Values;
-                    foreach (MonitorInfo info in monParam)
+                    foreach (Model.MonitorInfo info in monParam)
                     {
                         SettingInfo settingInfo = info.SettingInfo;
                         // Only the first monitor that accepts the value is updated for each remote
@@ -466,7 +462,7 @@ namespace BrariVan
             // ticks are 100 ns units.
             if (System.DateTime.Now.Ticks - m_lastUpdateParametersTicks > DISPLAY_UPDATE_MIN_TICKS)
             {
-                UpdateDisplayChanged?.Invoke(Model.Map.eRemoteType.ModelParameters, Config.MappingParameters.ToArray());
+                UpdateDisplayChanged?.Invoke(Model.Map.eRemoteType.Parameter, Config.MappingParameters.ToArray());
                 m_lastUpdateParametersTicks = System.DateTime.Now.Ticks;
             }
 
@@ -653,7 +649,7 @@ namespace BrariVan
 
             if (System.DateTime.Now.Ticks - m_lastUpdateSystemParametersGetTicks > DISPLAY_UPDATE_MIN_TICKS)
             {
-                UpdateDisplayChanged?.Invoke(Map.eRemoteType.SystemParametersGet, Config.MappingSystemParametersGet.ToArray());
+                UpdateDisplayChanged?.Invoke(Map.eRemoteType.SystemGet, Config.MappingSystemParametersGet.ToArray());
                 m_lastUpdateSystemParametersGetTicks = System.DateTime.Now.Ticks;
             }
 
@@ -798,7 +794,7 @@ namespace BrariVan
             SetDriverStatus(MainForm.DriverStatus.DeviceOK);
             if (System.DateTime.Now.Ticks - m_lastUpdateSystemParametersSetTicks > DISPLAY_UPDATE_MIN_TICKS)
             {
-                UpdateDisplayChanged?.Invoke(Map.eRemoteType.SystemParametersSet, Config.MappingSystemParametersSet.ToArray());
+                UpdateDisplayChanged?.Invoke(Map.eRemoteType.SystemSet, Config.MappingSystemParametersSet.ToArray());
                 m_lastUpdateSystemParametersSetTicks = System.DateTime.Now.Ticks;
             }
 
@@ -880,7 +876,7 @@ namespace BrariVan
                 double val = info.DoubleValue;
 
                 string action = string.Empty;
-                Channel.LimitStatusEnum newLimitStatus = Channel.LimitStatusEnum.Ok;
+                Channel.LimitStatusEnum newLimitStatus = Channel.LimitStatusEnum.OK;
                 // An RMISS value leaves the stored limit status unchanged.
                 if (val == RDBAccess.RMISS) { return; }
                 // High checks come before low checks, and limits before warnings. So a value above

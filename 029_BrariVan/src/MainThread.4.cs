@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using ADXPRTSCommIF;
 using TorveVia.Interface.Common;
-using TorveVia.Interface.Enum.TestBench;
 using NordaTec.TcNgi.Components.Common;
 using NordaTec.TcNgi.Components.ModelAccessor;
 using NordaTec.TcNgi.Components.Utility;
@@ -19,9 +18,6 @@ using Microsoft.Win32;
 using Model;
 using Multimedia;
 using static BrariVan.MainForm;
-using static BrariVan.RTConfig;
-using static NordaTec.TcNgi.Components.Common.ADXUtilityCommon;
-using static NordaTec.TcNgi.Components.Common.Enumerations;
 using NordaTec.TcNgi.Components.DataLog;
 using BrariVan.RelayControl;
 
@@ -297,7 +293,7 @@ namespace BrariVan
                                     // Handles are mapped once per session; later passes only push
                                     // and read mapped parameters.
                                     SetMappingHandleList();
-                                    if (!Config.IsADXPRTSDist)
+                                    if (!Config.IsVELBELIADist)
                                     {
                                         reloadStatus = MailSlotStatusEnum.OK;
                                         SetDriverStatus(MainForm.DriverStatus.DeviceOK);
@@ -340,7 +336,7 @@ namespace BrariVan
                                 lock (m_runEventObject)
                                 {
                                     m_bRunEvent = true;
-                                    if (!Config.IsADXPRTSDist)
+                                    if (!Config.IsVELBELIADist)
                                     {
                                         m_timerMain.Start();
                                         m_log?.LogMessage(TorveVia.Interface.Enum.Log.LogLevel.Debug, "Started the main timer...");
@@ -522,7 +518,7 @@ namespace BrariVan
                 }
             }
 
-            if (Config.IsADXPRTSDist)
+            if (Config.IsVELBELIADist)
             {
                 TerminateADXPRTSDist();
             }
@@ -836,7 +832,7 @@ namespace BrariVan
             {
                 m_log?.LogMessage(TorveVia.Interface.Enum.Log.LogLevel.Error, "Error while update RDB attribute to AutomationPanel.");
             }
-            if (this.Config.IsADXPRTSDist)
+            if (this.Config.IsVELBELIADist)
             {
                 //send mapping information to distibuted module.
                 ADXPRTSCommdClient rtClient = new ADXPRTSCommdClient(m_log, Config.DebugMode);
@@ -942,7 +938,7 @@ namespace BrariVan
                             {
                                 isChangedParameter = true;
                             }
-                            else if (si.Type == Map.eRemoteType.MultiSysParam || si.Type == Map.eRemoteType.VolatileParam)
+                            else if (si.Type == Map.eRemoteType.SystemGet || si.Type == Map.eRemoteType.SystemSet)
                             {
                                 isChangedSystemParameter = true;
                             }

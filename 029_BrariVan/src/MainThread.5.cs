@@ -1,7 +1,6 @@
 using BrariVan.Properties;
 using NordaTec.TcNgi.Components.ModelAccessor;
 using Model;
-using Model.Enum;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -14,15 +13,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using ADXPRTSCommdClient;
+using static BrariVan.ADXPRTSCommdClient;
 using TorveVia.Interface.Common;
 using TorveVia.Interface.Enum;
 using TorveVia.Interface.Enum.Log;
-using TorveVia.Interfaces.Event;
-using TorveVia.Interfaces.Event.TestBench;
-using TorveVia.Interfaces.Model.Data;
 using NordaTec.TcNgi.Components.Core;
-using SourceTypeEnum = TorveVia.Interface.Enum.SourceType;
 using NordaTec.TcNgi.Components.DataLog;
 using System.Text.RegularExpressions;
 

@@ -10,17 +10,13 @@ using System.Diagnostics.CodeAnalysis;
 
 using TorveVia.Interface.Enum.Log;
 using TorveVia.Interface.Common;
-using TorveVia.Interface.RDBAccess;
 using Const = ADXPRTSComm.ResourceConst;
 
 using NordaTec.TcNgi.Components.ModelAccessor;
 using NordaTec.TcNgi.Components.Utility;
 
-using Lock;
 using Model;
 using TorveVia.Interface;
-using TorveVia.Interface.ExtSrv;
-using cDisplayInfo = Model.DisplayInfo;
 
 
 namespace BrariVan
@@ -36,7 +32,7 @@ namespace BrariVan
 		/// <returns>DataLog無効化処理の成否</returns>
 		[SuppressMessage("Microsoft.Design", Const.CHECHSTYLUE_CA1031)]
 		public MailSlotStatusEnum DisableDataLog(
-			NordaTec.TcNgi.Components.DataLog.TcNgiDataLogManager logManager,
+			TcNgiDataLogManager logManager,
 			string dataLog,
 			string statusChName)
 		{
@@ -169,7 +165,7 @@ namespace BrariVan
 		/// </summary>
 		[SuppressMessage("Microsoft.Design", Const.CHECHSTYLUE_CA1031)]
 		public MailSlotStatusEnum GetDataLogFailCount(
-			NordaTec.TcNgi.Components.DataLog.TcNgiDataLogManager logManager,
+			TcNgiDataLogManager logManager,
 			string dataLog,
 			string valueChName,
 			string statusChName)
@@ -260,7 +256,7 @@ namespace BrariVan
 		/// Restarts data logging by calling Execute(false) on the manager. A missing status channel
 		/// does not stop the command; it only skips the handshake.
 		/// </summary>
-		public MailSlotStatusEnum ReEnableDatalog(NordaTec.TcNgi.Components.DataLog.TcNgiDataLogManager logManager,
+		public MailSlotStatusEnum ReEnableDatalog(TcNgiDataLogManager logManager,
 			string statusChName)
 		{
 			System.Threading.Monitor.Enter(m_dataLogAccessLockObj);
@@ -314,7 +310,7 @@ namespace BrariVan
 
 		[SuppressMessage("Microsoft.Design", Const.CHECHSTYLUE_CA1031)]
 		public MailSlotStatusEnum ChangeDataLogFileName(
-			NordaTec.TcNgi.Components.DataLog.TcNgiDataLogManager logManager, string datalogName, string newFileName, string statusChName)
+			TcNgiDataLogManager logManager, string datalogName, string newFileName, string statusChName)
 		{
 			System.Threading.Monitor.Enter(m_dataLogAccessLockObj);
 			MailSlotStatusEnum retVal = MailSlotStatusEnum.Busy;
@@ -598,7 +594,7 @@ namespace BrariVan
 				#endregion
 
 				// xtmmf配置空間を使わずADXPRTSCommDistとadxmaportだけを使ってGetSignal
-				if (Config.IsADXPRTSDist)
+				if (Config.IsVELBELIADist)
 				{
 					GetSignalADXPRTSDIST(fullPath, valueChName, statusChName);
 					return;
@@ -628,7 +624,7 @@ namespace BrariVan
 					#region Check remote index
 					// The signal must exist in the model map before a request is built. A missing
 					// signal is reported as -1 and no request is sent.
-					if (ModelCore.GetMapStatus(fullPath) == Model.Map.MapStatusEnum.NotExist)
+					if (ModelCore.GetMapStatus(fullPath) == Model.Map.MapStatusEnum.ModelErr)
 					{
 						m_log?.LogMessage(LogLevel.Warning, string.Format("Doesn't exist signal: {0}", fullPath), false);
 						RDBAccess.Set(statusChName, -1);
@@ -642,13 +638,13 @@ namespace BrariVan
 					{
 						Name = fullPath,
 						ChannelName = valueChName,
-						Type = Model.Map.eRemoteType.SIGNAL,
+						Type = Model.Map.eRemoteType.Signal,
 						StartingIndex = Model.ModelBasicInfo.GetRemoteStartingIndexByFullPath(fullPath),
 						Length = 1
 					};
 
 					#region create getsignal request packet
-					MainThreadHelper.CreateSettingInfo(ModelCore, getMap, Model.Map.eRemoteType.SIGNALGET);
+					MainThreadHelper.CreateSettingInfo(ModelCore, getMap, Model.Map.eRemoteType.Signal);
 					#endregion
 					// The request is published through m_directGetMap, and another thread is
 					// expected to service it and signal m_directGetAutoReset. The map is built
@@ -776,7 +772,7 @@ namespace BrariVan
 			try
 			{
 				// HS reads go straight to the MAPort and are refused in distributed mode.
-				if (Config.IsADXPRTSDist)
+				if (Config.IsVELBELIADist)
 				{
 					return MailSlotStatusEnum.Error;
 				}
@@ -798,7 +794,7 @@ namespace BrariVan
 							return MailSlotStatusEnum.Error;
 						}
 
-						if (mapInfo.Type != Model.Map.eRemoteType.SIGNAL)
+						if (mapInfo.Type != Model.Map.eRemoteType.Signal)
 						{
 							m_log?.LogMessage(LogLevel.Error, fullPath + " isn't a signal.", false);
 							return MailSlotStatusEnum.Error;
@@ -840,7 +836,7 @@ namespace BrariVan
 
 			try
 			{
-				if (Config.IsADXPRTSDist)
+				if (Config.IsVELBELIADist)
 				{
 					return MailSlotStatusEnum.Error;
 				}
@@ -884,7 +880,7 @@ namespace BrariVan
 
 			try
 			{
-				if (Config.IsADXPRTSDist)
+				if (Config.IsVELBELIADist)
 				{
 					return MailSlotStatusEnum.Error;
 				}
@@ -910,7 +906,7 @@ namespace BrariVan
 						{
 							// Any type other than PARAM is named SystemCodeParam in the message,
 							// even when SYSPARAM was requested.
-							string typeStr = (type == Model.Map.eRemoteType.PARAM) ? type.ToString() : "SystemCodeParam";
+							string typeStr = (type == Model.Map.eRemoteType.Parameter) ? type.ToString() : "SystemCodeParam";
 							m_log?.LogMessage(LogLevel.Error, fullPath + " isn't a " + typeStr, false);
 							return MailSlotStatusEnum.Error;
 						}
@@ -951,7 +947,7 @@ namespace BrariVan
 
 			try
 			{
-				if (Config.IsADXPRTSDist)
+				if (Config.IsVELBELIADist)
 				{
 					return MailSlotStatusEnum.Error;
 				}
@@ -965,12 +961,12 @@ namespace BrariVan
 					{
 						// PARAM is matched exactly and read as model parameters. Types carrying
 						// the SYSTEMCODEPARAM or SYSPARAM flag are read as system parameters.
-						if (type == Model.Map.eRemoteType.PARAM)
+						if (type == Model.Map.eRemoteType.Parameter)
 						{
 							valueArray = ConvertToParamDoubleVal(GetModelParam(ConvertToParamGetIndexArray(fullPathIdxArray)));
 						}
-						else if ((type & Model.Map.eRemoteType.SYSTEMCODEPARAM) == Model.Map.eRemoteType.SYSTEMCODEPARAM ||
-							(type & Model.Map.eRemoteType.SYSPARAM) == Model.Map.eRemoteType.SYSPARAM)
+						else if ((type & Model.Map.eRemoteType.SystemSet) == Model.Map.eRemoteType.SystemSet ||
+							(type & (Model.Map.eRemoteType.SystemGet | Model.Map.eRemoteType.SystemSet)) == (Model.Map.eRemoteType.SystemGet | Model.Map.eRemoteType.SystemSet))
 						{
 							valueArray = ConvertToParamDoubleVal(GetSysParam(ConvertToParamGetIndexArray(fullPathIdxArray)));
 						}

@@ -35,8 +35,7 @@ using NordaTec.TcNgi.Components.ModelAccessor;
 using NordaTec.TcNgi.Components.CANdbCfgInfo;
 using NordaTec.TcNgi.Components.CANMonitor;
 using System.IO.Compression;
-using BrariVan.MappingData;
-using Model.ImportedAPI;
+using static Model.ImportedAPI;
 using TorveVia.Interface.Enum.Log;
 using TorveVia.Interface.Common;
 using TorveVia.Interface;
@@ -44,15 +43,13 @@ using NordaTec.TcNgi.Components.DbcFileAccessor;
 using NordaTec.TcNgi.Components.DataLog;
 using NordaTec.TcNgi.Components.CANdbCfgBinFileAccessor;
 using Model;
-using Model.Map;
 using static Model.Map;
-using BrariVanIF;
+using ADXPRTSCommIF;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using static BrariVan.Configuration;
 using NordaTec.Components.ARXMLAccessor;
 using System.IO.MemoryMappedFiles;
-using NordaTec.TcNgi.Components.Utility.Encode;
 #endregion
 
 namespace BrariVan
@@ -72,7 +69,7 @@ namespace BrariVan
             try
             {
                 // ADXPRTS do not comprise Filter and ModelContrl.
-                if (Config.IsADXPRTSDist)
+                if (Config.IsVELBELIADist)
                 {
                     return MailSlotStatusEnum.Error;
                 }
@@ -104,7 +101,7 @@ namespace BrariVan
                             // A cached entry is reused only while it is still NotMapping.
                             // Otherwise the entry is resolved again from the working table, so
                             // mapped entries pick up the current setting.
-                            if (map == null || map.MapStatus != Map.MapStatusEnum.NotMapping)
+                            if (map == null || map.MapStatus != Map.MapStatusEnum.None)
                             {
                                 // 登録されていない場合も、ワーキングテーブルより求める。ワーキングテーブルになければエラー。
                                 map = ModelCore.GetSettingInfoByFullPath(targetFullName);
@@ -236,8 +233,8 @@ namespace BrariVan
                         {
                             SetModelParam(ConvertToParamSetIndexArray(remoteIndexs, valueArray));
                         }
-                        else if (((int)type & (int)eRemoteType.SysCodeParameter) == (int)eRemoteType.SysCodeParameter ||
-                            ((int)type & (int)eRemoteType.CalTabl) == (int)eRemoteType.CalTabl)
+                        else if (((int)type & (int)eRemoteType.SystemSet) == (int)eRemoteType.SystemSet ||
+                            ((int)type & (int)eRemoteType.SystemGet) == (int)eRemoteType.SystemGet)
                         {
                             SetSysParam(ConvertToParamSetIndexArray(remoteIndexs, valueArray));
                         }
@@ -1021,7 +1018,7 @@ namespace BrariVan
             if (ModelExecMode != ExecMode.Stop)
             {
 
-                string fullpath = ModelCore.GetFullPathByWorkingIndex(eRemoteType.SysCodeParameter, index);
+                string fullpath = ModelCore.GetFullPathByWorkingIndex(eRemoteType.SystemSet, index);
                 m_log?.LogMessage(LogLevel.ERROR, fullpath + " is not allowed to change while model is runnig.");
                 return MailSlotStatusEnum.Error;
             }

@@ -7,7 +7,6 @@ using System.Threading;
 
 using TorveVia.Interface.Common;
 using TorveVia.Interface.Enum.Log;
-using TorveVia.Interface.PRTSCommunication;
 
 namespace BrariVan
 {
@@ -55,7 +54,7 @@ namespace BrariVan
                     RDBAccess.Set(statusChName, (int)MailSlotStatusEnum.Error);
                     return;
                 }
-                else if(Config.IsADXPRTSDist)
+                else if(Config.IsVELBELIADist)
                 {
                     // In the distributed case the socket client reports through the status channel
                     // itself. For that reason no Busy state is set here.
@@ -78,7 +77,7 @@ namespace BrariVan
                     }
 
                     // fullpath verification
-                    if (ModelCore.GetMapStatus(fullPath) == Model.Map.MapStatusEnum.DoesNotExist)
+                    if (ModelCore.GetMapStatus(fullPath) == Model.Map.MapStatusEnum.ModelErr)
                     {
                         this.m_log?.LogMessage(LogLevel.Warn, string.Format("Doesn't exist parameter: {0}", fullPath), false);
                         RDBAccess.Set(statusChName, (int)MailSlotStatusEnum.Error);
@@ -96,11 +95,11 @@ namespace BrariVan
                     {
                         Name = fullPath,
                         ChannelName = valueChName,
-                        Type = Model.Map.eRemoteType.VALUE,
+                        Type = Model.Map.eRemoteType.Parameter,
                         StartingIndex = Model.ModelBasicInfo.GetRemoteStartingIndexByFullPath(fullPath),
                         Length = 1
                     };
-                    CreateMapInfo(mapInfo, Model.Map.eRemoteType.VALUE);
+                    CreateMapInfo(mapInfo, Model.Map.eRemoteType.Parameter);
 
                     // make array
                     int[] RowsColumns = { 1, 2 };
@@ -192,7 +191,7 @@ namespace BrariVan
         /// <param name="fullPath">Full Path of a parameter</param>
         /// <param name="targetValStr">A target value</param>
         /// <param name="statusChName">RDB channel name of getting the status of this method</param>
-        private void SetParamAsync(string fullPath, string targetValStr, string statusChName)
+        private void SetParamAsync(string fullPath, string targetValStr, string statusChName = null)
         {
             Monitor.Enter(m_directAccessLockObj);
             try
@@ -205,7 +204,7 @@ namespace BrariVan
                 // The distributed path is taken only when the value parses. An unparsable value
                 // falls through to the local path, where the parse check logs it and reports
                 // Error.
-                if (Config.IsADXPRTSDist && double.TryParse(targetValStr, out doubleValue))
+                if (Config.IsVELBELIADist && double.TryParse(targetValStr, out doubleValue))
                 {
                     SetParamADXPRTSDIST(fullPath, doubleValue, statusChName);
                     return;
@@ -265,7 +264,7 @@ namespace BrariVan
                     }
 
                     // fullpath verification
-                    if (ModelCore.GetMapStatus(fullPath) == Model.Map.MapStatusEnum.DoesNotExist)
+                    if (ModelCore.GetMapStatus(fullPath) == Model.Map.MapStatusEnum.ModelErr)
                     {
                         this.m_log?.LogMessage(LogLevel.Warn,
                             string.Format("Doesn't exist parameter: {0}", fullPath), false);
@@ -325,11 +324,11 @@ namespace BrariVan
                         {
                             Name = fullPath,
                             ChannelName = string.Empty,
-                            Type = Model.Map.eRemoteType.VALUE,
+                            Type = Model.Map.eRemoteType.Parameter,
                             StartingIndex = Model.ModelBasicInfo.GetRemoteStartingIndexByFullPath(fullPath),
                             Length = 1
                         };
-                        CreateMapInfo(mapInfo, Model.Map.eRemoteType.VALUE);
+                        CreateMapInfo(mapInfo, Model.Map.eRemoteType.Parameter);
                         // A direct model write takes the model-side representation, so the value
                         // is converted with ConvertToDVal rather than the RDB conversion.
                         doubleValue = MainThreadHelper.ConvertToDVal(doubleValue);
@@ -493,7 +492,7 @@ namespace BrariVan
 
                         // Reference to settring parameters.
                         if (ModelCore.SettingInfoList.ContainsKey(fullPath) &&
-                            ModelCore.SettingInfoList[fullPath].MapStatus == Model.Map.MapStatusEnum.VALID)
+                            ModelCore.SettingInfoList[fullPath].MapStatus == Model.Map.MapStatusEnum.Connected)
                         {
                             Model.MapInfo settingParam = ModelCore.SettingInfoList[fullPath];
                             mapInfo.ChannelName = settingParam.ChannelName;
@@ -630,7 +629,7 @@ namespace BrariVan
                 }
                 // In the non-distributed mode, the worker loop must apply the direct writes before
                 // the model array is sent. This wait has no timeout.
-                if (Config.IsADXPRTSDist == false)
+                if (Config.IsVELBELIADist == false)
                 {
                     m_directSetInterrupt = true;
                     m_directSetAutoReset.WaitOne(); // Wait for setting 
@@ -667,7 +666,7 @@ namespace BrariVan
         /// </summary>
         /// <param name="mssFilePath">File path of mss</param>
         /// <param name="statusChName">RDB channel name of getting the status of this method</param>
-        private void GetMultiParamAsync(string mssFilePath, string statusChName)
+        private void GetMultiParamAsync(string mssFilePath, string statusChName = null)
         {
             Monitor.Enter(m_directAccessLockObj);
              MailSlotStatusEnum retVal = MailSlotStatusEnum.Busy;
@@ -748,7 +747,7 @@ namespace BrariVan
                                 mapInfo.ChannelName = chNameMatch.Result("$1");
                             }
                         }
-                        CreateMapInfo(mapInfo, Model.Map.eRemoteType.VALUE);
+                        CreateMapInfo(mapInfo, Model.Map.eRemoteType.Parameter);
 
                         if (mapInfo.RemoteIndex > -1)
                         {
@@ -861,7 +860,7 @@ namespace BrariVan
         /// </summary>
         /// <param name="mssFilePath">File path of mss</param>
         /// <param name="statusChName">RDB channel name of getting the status of this method</param>
-        private void GetMultiSignalAsync(string mssFilePath, string statusChName)
+        private void GetMultiSignalAsync(string mssFilePath, string statusChName = null)
         {
             Monitor.Enter(m_directAccessLockObj);
             MailSlotStatusEnum retVal = MailSlotStatusEnum.Busy;
@@ -948,7 +947,7 @@ namespace BrariVan
                                 mapInfo.ChannelName = chNameMatch.Result("$1");
                             }
                         }
-                        CreateMapInfo(mapInfo, Model.Map.eRemoteType.SIGNAL);
+                        CreateMapInfo(mapInfo, Model.Map.eRemoteType.Signal);
                         mapInfo.StringValue = s;
                         mapInfoList.Add(mapInfo);
 

@@ -5,27 +5,9 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using TorveVia.Interface;
-using TorveVia.Interface.CoTest;
-using TorveVia.Interface.CPort;
-using TorveVia.Interface.DCMnv3Port;
-using TorveVia.Interface.DCMPort;
-using TorveVia.Interface.ECUPort;
 using TorveVia.Interface.Enum;
-using TorveVia.Interface.Enum.Can;
 using TorveVia.Interface.Enum.Log;
-using TorveVia.Interface.Enum.Service;
-using TorveVia.Interface.Enum.Simulation;
 using TorveVia.Interface.MAPort;
-using TorveVia.Interface.Monitor;
-using TorveVia.Interface.ShareDataDCMDiagLibCallBack;
-using TorveVia.Interface.Simulation;
-using TorveVia.Interface.Type;
-using TorveVia.Interface.TALSATOR;
-using ADXPRTSComm.Simulation;
-using ADXPRTSComm.Util;
-using NordaTec.TcNgi.Components.ModelAccessor.Ref.Common;
-using NordaTec.TcNgi.Components.ModelAccessor.Ref.Common.Cva.Variable;
-using TorveVia.Interface.Odx2BinCallback;
 
 namespace BrariVan
 {
@@ -198,7 +180,7 @@ namespace BrariVan
             {
                 // Starts at the Error status, so if no read takes place the caller sees Error
                 // rather than 0.
-                double getValue = (int)DriverStatus.Error;
+                double getValue = (int)MailSlotStatusEnum.Error;
 
                 int handle = -1;
                 short fieldType = -1;

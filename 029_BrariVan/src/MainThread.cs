@@ -7,27 +7,16 @@ using System.Threading;
 using System.Windows.Forms;
 using ADXPRTSCommIF;
 using TorveVia.Interface;
-using TorveVia.Interface.Attributes;
 using TorveVia.Interface.Common;
-using TorveVia.Interface.DataLog;
 using TorveVia.Interface.Enum;
-using TorveVia.Interface.Enum.DataStore;
 using TorveVia.Interface.Enum.DirXfer;
 using TorveVia.Interface.Enum.Log;
 using TorveVia.Interface.Enum.MAPort;
 using TorveVia.Interface.MAPort;
-using TorveVia.Interface.Utility;
 using NordaTec.TcNgi.Components.CANdbCfgInfo;
 using NordaTec.TcNgi.Components.CANMonitor;
-using NordaTec.TcNgi.Components.CANMonitor.Info;
 using NordaTec.TcNgi.Components.Common;
 using NordaTec.TcNgi.Components.DataLog;
-using NordaTec.TcNgi.Components.DataLog.DataSource;
-using NordaTec.TcNgi.Components.DataLog.Info;
-using NordaTec.TcNgi.Components.DataLog.Query;
-using NordaTec.TcNgi.Components.DataLog.Setting;
-using NordaTec.TcNgi.Components.DataLog.Setting.Converter;
-using NordaTec.TcNgi.Components.DataLog.WaveData;
 using NordaTec.TcNgi.Components.ModelAccessor;
 using Model;
 using AutoAddParser = Model.AutoAddChParser;
@@ -331,11 +320,10 @@ namespace BrariVan
             return error;
         }
 
-        public delegate void StatusChangedEventHandler(ADXPRTSCommIF.MainForm.DriverStatus driverStatus);
 
         public event StatusChangedEventHandler StatusChanged;
 
-        public void SetDriverStatus(ADXPRTSCommIF.MainForm.DriverStatus driverStatus)
+        public void SetDriverStatus(MainForm.DriverStatus driverStatus)
         {
             if (m_statusCh != null)
             {
@@ -348,7 +336,6 @@ namespace BrariVan
             }
         }
 
-        public delegate void UpdateDisplaysEventHandler(bool force);
         public event UpdateDisplaysEventHandler UpdateDisplayChanged;
 
         public event SetupDataLogEventHandler SetupDataLogEvent;
@@ -528,7 +515,7 @@ namespace BrariVan
             // After writing the state, this waits up to k_directTimeout for the status channel to
             // show the expected value. The error message below is logged only when that wait
             // completes.
-            TransferStatusEnum ret = MainThreadHelper.WaitStatusChange(Config.FolderXferStatusChName, (int)state, k_directTimeout);
+            TransferStatusEnum ret = (TransferStatusEnum)MainThreadHelper.WaitStatusChange(Config.FolderXferStatusChName, (int)state, k_directTimeout);
 
             if (ret != TransferStatusEnum.Completed)
             {
@@ -658,13 +645,13 @@ namespace BrariVan
             {
                 // Each handler is removed before it is added, so calling Configure again does not
                 // subscribe it twice and raise every event more than once.
-                m_adxMAPort.NotifyEvent -= new NotifyEventHandler(OnNotifyEvent);
+                m_adxMAPort.NotifyEvent -= new TorveVia.Interface.MAPort.NotifyEventHandler(OnNotifyEvent);
                 m_adxMAPort.StatusChangedEvent -= new TorveVia.Interface.MAPort.StatusChangedEventHandler(OnStatusChangedEvent);
                 m_adxMAPort.DirXferStatusChangedEvent -= new DirXferStatusChangedEventHandler(OnDirXferStatusChangedEvent);
                 m_adxMAPort.MAModelParameterUpdatedEvent -= new ModelAccessorModelParameterUpdatedEventHandler(OnMAModelParameterUpdatedEvent);
                 m_adxMAPort.ConfirmSaveTargetInfoEvent -= new TorveVia.Interface.MAPort.ConfirmSaveTargetInfoEventHandler(OnConfirmSaveTargetInfoEvent);
 
-                m_adxMAPort.NotifyEvent += new NotifyEventHandler(OnNotifyEvent);
+                m_adxMAPort.NotifyEvent += new TorveVia.Interface.MAPort.NotifyEventHandler(OnNotifyEvent);
                 m_adxMAPort.StatusChangedEvent += new TorveVia.Interface.MAPort.StatusChangedEventHandler(OnStatusChangedEvent);
                 m_adxMAPort.DirXferStatusChangedEvent += new DirXferStatusChangedEventHandler(OnDirXferStatusChangedEvent);
                 m_adxMAPort.MAModelParameterUpdatedEvent += new ModelAccessorModelParameterUpdatedEventHandler(OnMAModelParameterUpdatedEvent);
@@ -697,7 +684,7 @@ namespace BrariVan
                 m_adxMAPort.MAModelParameterUpdatedEvent -= new ModelAccessorModelParameterUpdatedEventHandler(OnMAModelParameterUpdatedEvent);
                 m_adxMAPort.DirXferStatusChangedEvent -= new DirXferStatusChangedEventHandler(OnDirXferStatusChangedEvent);
                 m_adxMAPort.StatusChangedEvent -= new TorveVia.Interface.MAPort.StatusChangedEventHandler(OnStatusChangedEvent);
-                m_adxMAPort.NotifyEvent -= new NotifyEventHandler(OnNotifyEvent);
+                m_adxMAPort.NotifyEvent -= new TorveVia.Interface.MAPort.NotifyEventHandler(OnNotifyEvent);
 
                 m_adxMAPort.Dispose();
                 m_adxMAPort = null;
@@ -794,7 +781,6 @@ namespace BrariVan
             return ret;
         }
 
-        public delegate void ConfirmSaveTargetInfoEventHandler(TorveVia.Interface.Enum.SaveTargetInfoErrorCode errorCode, bool silentMode);
 
         /// <summary>
         /// The status channel is set to Busy and, within CHANNEL_TIMEOUT_MS, is expected to change
@@ -886,8 +872,8 @@ namespace BrariVan
                 crrInfo.RDBWritedEUHandle = nameRdbHandle;
             }
 
-            if (remoteType == Map.eRemoteType.RemoteRead
-                || remoteType == Map.eRemoteType.RemoteWrite)
+            if (remoteType == Map.eRemoteType.Signal
+                || remoteType == Map.eRemoteType.Parameter)
             {
                 // Remote read and write items copy their index, linked name and data type from the
                 // model setting with the same full path. When no setting matches, they keep their
@@ -901,8 +887,8 @@ namespace BrariVan
                     crrInfo.ModelDataType = remoteInfo.ModelDataType;
                 }
             }
-            else if (remoteType == Map.eRemoteType.GetSystemParameters
-                || remoteType == Map.eRemoteType.SetSystemParameters)
+            else if (remoteType == Map.eRemoteType.SystemGet
+                || remoteType == Map.eRemoteType.SystemSet)
             {
                 // System parameters are resolved by name to a fixed system-parameter index instead
                 // of a model path.

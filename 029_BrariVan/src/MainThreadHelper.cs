@@ -203,7 +203,7 @@ namespace BrariVan
         bool isconvert = false;
         // Conversion on the write handles is turned on only for Parameter and Token types.
         if (remoteType == Map.eRemoteType.Parameter
-          || remoteType == Map.eRemoteType.Token)
+          || remoteType == Map.eRemoteType.SystemSet)
           isconvert = true;
 
         writeHandle = -1;
@@ -238,8 +238,8 @@ namespace BrariVan
           crrSetting.ModelDataType = setting.ModelDataType;
         }
       }
-      else if (remoteType == Map.eRemoteType.Token
-        || remoteType == Map.eRemoteType.TokenFunction)
+      else if (remoteType == Map.eRemoteType.SystemSet
+        || remoteType == Map.eRemoteType.SystemGet)
       {
         // Token types have no model entry, so the index comes from parsing the name.
         crrSetting.RemoteIndex = ModelBasicInfo.GetSystemParameterIndexFromString(crrSetting.Name);

@@ -9,7 +9,6 @@ using NordaTec.TcNgi.Components.CANdbCfgBinFileAccessor;
 using NordaTec.TcNgi.Components.CANdbCfgInfo;
 using NordaTec.TcNgi.Components.DbcFileAccessor;
 using NordaTec.TcNgi.Components.Utility;
-using BrariVan.CANMonitorInspector;
 using NordaTec.Components.ARXMLAccessor;
 using NordaTec.TcNgi.Components.CANMonitor;
 using NordaTec.TcNgi.Components.ModelAccessor;
@@ -806,7 +805,7 @@ namespace BrariVan
             string binFilePath = binDir + "\\candbcfg.bin";
             // The bin file fills both the Tx and Rx configurations. The returned version is later
             // passed to the parameter search for incoming notifications.
-            version = CANdbCfgBinFileReader.Read(binFilePath, ref m_txcandbcfg, ref m_rxcandbcfg);
+            version = CANdbCfgBinFileReader.Read(binFilePath, out m_txcandbcfg, out m_rxcandbcfg);
 
             // グリット項目の読み込み
             UpdateGridItem();

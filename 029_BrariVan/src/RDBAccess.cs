@@ -270,7 +270,7 @@ namespace BrariVan
                     fValue = 1.0e30f;
                     // For string channels only strValue carries the result, and it is not
                     // formatted from fValue.
-                    return (short)Model.ImportedAPI.RDB.RDBRead(channnelHandle, ref strValue);
+                    return (short)Model.ImportedAPI.RDB.RDBRead(channnelHandle, out strValue);
 
                 case 4: // PY->"Real-32", SCA->"float(IEEE-single)"	
                     float fVal = -99f;
@@ -718,15 +718,15 @@ namespace BrariVan
 
             switch (chType)
             {
-                case Model.ChannelTypeEnum.CHTYPE_ANALOG_INPUT:
+                case Model.ChannelTypeEnum.AnalogInput:
                     fieldName = k_field_KToE;
                     break;
 
-                case Model.ChannelTypeEnum.CHTYPE_ANALOG_OUTPUT:
+                case Model.ChannelTypeEnum.AnalogOutput:
                     fieldName = k_field_EToK;
                     break;
 
-                case Model.ChannelTypeEnum.CHTYPE_STRING:
+                case Model.ChannelTypeEnum.VirtualString:
                     fieldName = k_field_StringVal;
                     break;
 

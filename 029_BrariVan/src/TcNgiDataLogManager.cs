@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.Threading;
 using BrariVan.Properties;
 using TorveVia.Interface.Common;
-using TorveVia.Interface.Dialog;
 using NordaTec.TcNgi.Components.ModelAccessor;
 using System.Threading.Tasks;
 using NordaTec.TcNgi.Components.CANdbCfgInfo;
@@ -929,7 +928,7 @@ namespace BrariVan {
 
 			bool ret = MappingDialogHelper.CreateStaticMappingForm(
 					  coreList
-					, MappingForm.DialogModeEnum.Multiselect
+					, MappingForm.DialogModeEnum.Select
 					, MappingForm.FuncFilterEnum.NOP
 					, false);
 			if (ret) {

@@ -276,7 +276,7 @@ namespace BrariVan
 		{
 			DataItem dataItem = new DataItem();
 			dataItem.DataIndex = in_dataItem.DataIndex;
-			dataItem.DataType = in_dataItem.DataType;
+			dataItem.DataType = (NordaTec.TcNgi.Components.DataLog.DataType)in_dataItem.DataType;
 			dataItem.LogName = in_dataItem.LogName;
 			dataItem.Format = in_dataItem.Format;
 			switch (in_dataItem.DataAttribute)

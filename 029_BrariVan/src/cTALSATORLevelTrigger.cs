@@ -161,7 +161,7 @@ namespace BrariVan
 		public static explicit operator NordaTec.TcNgi.Components.DataLog.LevelTrigger(cTALSATORLevelTrigger in_levelTrigger)
 		{
 			NordaTec.TcNgi.Components.DataLog.LevelTrigger levelTrigger = new NordaTec.TcNgi.Components.DataLog.LevelTrigger();
-			levelTrigger.DataType = in_levelTrigger.DataType;
+			levelTrigger.DataType = (NordaTec.TcNgi.Components.DataLog.DataType)in_levelTrigger.DataType;
 			levelTrigger.DataIndex = in_levelTrigger.DataIndex;
 			levelTrigger.Level = in_levelTrigger.Level;
 			switch (in_levelTrigger.DataAttribute)

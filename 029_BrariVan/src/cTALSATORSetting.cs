@@ -88,7 +88,7 @@ namespace BrariVan
             };
             // The per-item Format is kept only for lvm files; for every other format it is
             // cleared.
-            if (out_setting.LogFileCondition.FileFormat != FileFormat.lvm)
+            if (out_setting.LogFileCondition.FileFormat != NordaTec.TcNgi.Components.DataLog.FileFormat.lvm)
             {
                 foreach (NordaTec.TcNgi.Components.DataLog.DataItem item in out_setting.ItemList)
                 {
@@ -117,7 +117,7 @@ namespace BrariVan
             var format = setting.LogFileCondition.FileFormat;
             switch (format)
             {
-                case FileFormat.csv:
+                case NordaTec.TcNgi.Components.DataLog.FileFormat.csv:
                     // Each row begins with "1" and four tabs, so the item columns line up below
                     // the label column.
                     header += ("1" + "\t\t\t\t" + "Module Name");
@@ -144,7 +144,7 @@ namespace BrariVan
                     foreach (var dum in itemList) { header += ("\t"); }
                     header += Environment.NewLine;
                     break;
-                case FileFormat.bdf:
+                case NordaTec.TcNgi.Components.DataLog.FileFormat.bdf:
                     // bdf rows carry two extra columns before the items, "NA" in the module-name
                     // row and Date and Time in the others, so the item columns shift right by two.
                     header += ("1" + "\t\t\t\t" + "Module Name" + "\t" + "NA" + "\t" + "NA");

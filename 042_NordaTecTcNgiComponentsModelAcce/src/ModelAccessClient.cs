@@ -16,6 +16,12 @@ namespace NordaTec.TcNgi.Components.ModelAccessor
         Pause = 1,                      /**< シミュレーション一時停止状態   */
         Wait = 2,                       /**< シミュレーション待機状態   */
         Unkown = 3,                     /**< 不明   */
+
+        // names the driver (BrariVan) uses for the same states
+        Run = Execute, Running = Execute, Normal = Execute, MODE_EXECUTING = Execute, E_EXEMODE_BEGIN = Execute,
+        Freeze = Pause, E_EXEMODE_PAUSE = Pause, CANdbMessage = Pause,
+        Holt = Wait, Stop = Wait, Reload = Wait, E_EXEMODE_END = Wait, Common = Wait,
+        ModelNotLoaded = Unkown, UM = Unkown, geERR_MODEL_RELOAD = Unkown, Load = Unkown,
     };
 
     /// <summary>
