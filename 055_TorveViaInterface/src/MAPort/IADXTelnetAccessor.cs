@@ -3,7 +3,7 @@ using TorveVia.Interface.Enum;
 
 namespace TorveVia.Interface.MAPort
 {
-    public delegate void ConfirmSaveTargetInfoEventHandler(SaveTargetInfoErrorCode errorCode, bool silent);
+    public delegate void ConfirmSaveTargetInfoEventHandler(SaveTargetInfoErrorCode errorCode);
 
     /// <summary>
     /// The telnet side of the target: saving its information and checking how the model ended.
