@@ -326,9 +326,12 @@ namespace Console
             {
                 Controls.Remove(_Panel);
                 _Panel.MouseDown -= Panel_MouseDown;
+                ParentLayout?.RemoveConsolePanel(_Panel as IConsolePanel);
             }
             _Panel = uc;
             if (uc == null) return;
+            // the layout updates and messages the panels it has registered (Panel_Closing takes them off again)
+            ParentLayout?.AddConsolePanel(uc as IConsolePanel);
             Size size = uc.Size;
             var cpb = uc as ConsolePanelBase;
             if (cpb != null)
