@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using Console;
+using Console.Shared;
+using DspDrv_AP;
+using Xunit;
+
+namespace Panels.Tests
+{
+    /// <summary>The standalone viewer: its program start and its layout with the RDB and the mailslots.</summary>
+    public class DspDrvTests
+    {
+        public DspDrvTests() { Env.Init(); }
+
+        static IConsoleApp NewApp()
+        {
+            return (IConsoleApp)Activator.CreateInstance(typeof(MyLayout).Assembly.GetType("DspDrv_AP.MyApp"), true);
+        }
+
+        static IEnumerable<string> Texts(Control c)
+        {
+            yield return c.Text;
+            foreach (Control child in c.Controls)
+                foreach (string s in Texts(child))
+                    yield return s;
+        }
+
+
+
+        static string PanelsXml(LayoutForm lf)
+        {
+            var doc = new XmlDocument();
+            var layout = doc.AppendChild(doc.CreateElement("Layout"));
+            lf.ReadWrite(false, layout);
+            return string.Join("\n", layout.SelectNodes("Panels/Panel").Cast<XmlNode>().Select(p => p.SelectSingleNode("Type").InnerText + p.SelectSingleNode("Properties").OuterXml));
+        }
+
+        [Fact]
+        public void NoArgumentsExitsMinusOne()
+        {
+            MethodInfo main = typeof(MyLayout).Assembly.GetType("DspDrv_AP.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.Equal(-1, main.Invoke(null, new object[] { new string[0] }));
+        }
+
+        [Fact]
+        public void LayoutShowsRdbValuesAnswersHandshakeSavesLoadsBackAndExits()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "dspdrv-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, "viewer.layout");
+            File.Copy(Env.Sample, file);
+            var lf = new MyLayout(NewApp());
+            IntPtr h = lf.Handle;
+            // a leading '/' starts a switch, so the file is given relative to the working folder
+            Environment.CurrentDirectory = dir;
+            Assert.True(lf.Init(new[] { "viewer.layout", "-StatusChan", "DspStatus" }));
+            Assert.Equal(0, Env.Read("DspStatus"));
+            Assert.Equal(4, lf.Panels.Count);
+
+            lf.Show();
+            Application.DoEvents();
+            // one cycle of the viewer's update timer, after another program wrote the channel
+            Env.Write("Speed", 3150);
+            RealtimeValue.SharedDoubleReader.ReadMany();
+            RealtimeValue.SharedStringReader.ReadMany();
+            lf.OnUpdateData();
+            lf.OnUpdateUI();
+            Assert.Contains(Texts(lf), t => t != null && t.Contains("3150"));
+
+            string from = @"\\.\mailslot\dspdrvtest";
+            Mailbox.Send(from, @"\\.\mailslot\viewer", "$HANDSHAKE?");
+            string sender, reply = null;
+            for (int i = 0; i < 100 && !Mailbox.Receive(from, out sender, out reply); i++)
+                Thread.Sleep(50);
+            Assert.Equal("$HANDSHAKE!", reply);
+
+            string saved = Path.Combine(dir, "saved.layout");
+            Assert.True(lf.Save(saved));
+            var back = new MyLayout(NewApp());
+            var doc = new XmlDocument();
+            doc.Load(saved);
+            back.LoadFromXml(doc.SelectSingleNode("Layout"));
+            Assert.Equal(PanelsXml(lf), PanelsXml(back));
+            back.Dispose();
+
+            Mailbox.Send(from, @"\\.\mailslot\viewer", "$EXIT");
+            for (int i = 0; i < 100 && !lf.IsDisposed; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Assert.False(MyLayout._MailslotThread.IsAlive);
+            Assert.True(lf.IsDisposed);
+        }
+    }
+}
