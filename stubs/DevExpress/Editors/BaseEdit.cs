@@ -51,8 +51,10 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>Base of all editors: EditValue, its events (held by Properties), validation.</summary>
-    public class BaseEdit : BaseControl
+    public class BaseEdit : BaseControl, ISupportInitialize
     {
+        public virtual void BeginInit() { }
+        public virtual void EndInit() { }
         RepositoryItem properties;
         object editValue, oldEditValue;
         string errorText;

@@ -341,8 +341,10 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>Component that lends its appearance to the editors that name it.</summary>
-    public class StyleController : Component, IStyleController
+    public class StyleController : Component, IStyleController, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public StyleController() { }
         public StyleController(IContainer c) { c?.Add(this); }
         public AppearanceObject Appearance { get; } = new AppearanceObject();

@@ -89,8 +89,10 @@ namespace DevExpress.XtraLayout
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
-    public class BaseLayoutItem : Component
+    public class BaseLayoutItem : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         string text = "";
         public BaseLayoutItem() { }
         public string Name { get; set; } = "";
