@@ -333,7 +333,7 @@ namespace Panels.Tools.Engine
             internal bool Modify(string GroupName)
             {
                 string sSoftpanel = "\\\\.\\mailslot\\softpanel";
-                string sDataEngine = "\\\\mailslot\\data_engine";
+                string sDataEngine = "\\\\.\\mailslot\\data_engine";
                 string msg = String.Format("PID Modify {0} {1}", GroupName, this._FileName);
                 return (0 == Mailbox.Send(sSoftpanel, sDataEngine, msg));
             }

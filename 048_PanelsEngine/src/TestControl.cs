@@ -249,7 +249,7 @@ namespace Panels.Engine
             {
                 foreach (FileInfo file in dir.GetFiles("*.bar"))
                 {
-                    string filename = path + @"\" + file;
+                    string filename = path + @"\" + file.Name;
 
                     XmlDocument doc = new XmlDocument();
 
