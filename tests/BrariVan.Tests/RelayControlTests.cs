@@ -138,5 +138,23 @@ namespace BrariVan.Tests
             Assert.Equal(1, drv.Values["P101"]);
             Assert.Equal(1, drv.Values["P102"]);
         }
+            [Fact]
+        public void RelayCfgStatusTellsMissingDisabledAndNewerFilesAndLeavesThePanelOff()
+        {
+            var relay = new cTALSATORRelayControl(null, drv.Com);
+            Assert.Equal(cTALSATORRelayControl.RelayCfgStatus.NotExist, relay.SetRelayCfg(dir, "Other"));
+
+            string file = Path.Combine(dir, "Bench.relaycfg");
+            var doc = new System.Xml.XmlDocument();
+            doc.Load(file);
+            doc.SelectSingleNode("/relaycfg/version").InnerText = "2";
+            doc.Save(file);
+            Assert.Equal(cTALSATORRelayControl.RelayCfgStatus.OlderRelayConfigExist, relay.SetRelayCfg(dir, "Bench"));
+
+            Assert.Equal(0, RelayCfgFile.Write(file, new RelayCfg { Enable = false }));
+            Assert.Equal(cTALSATORRelayControl.RelayCfgStatus.Disabled, relay.SetRelayCfg(dir, "Bench"));
+            Assert.False(relay.PostInitialize(new IndexBounds(0, 9), new IndexBounds(100, 109), dir, "drv"));
+            Assert.Empty(drv.Sets);
+        }
     }
 }
