@@ -106,3 +106,38 @@ namespace Panels.Tests
         }
     }
 }
+
+namespace Panels.Tests
+{
+    /// <summary>Duplicating an item of a panel, as the panels' Duplicate menus do.</summary>
+    public class DuplicateTests
+    {
+        public DuplicateTests() { Env.Init(); }
+
+        static System.Collections.Generic.IEnumerable<Control> Items(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                yield return child;
+                foreach (Control x in Items(child))
+                    yield return x;
+            }
+        }
+
+        [Fact]
+        public void DuplicatedGaugeKeepsItsChannel()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><Gauges><Gauge><CurrentValue>Speed</CurrentValue><Label>Engine speed</Label></Gauge></Gauges></Properties>");
+            using (var panel = new Console.Panels.GaugePanel())
+            {
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                var gauge = Items(panel).OfType<Console.Panels.Components.Gauge>().Single(g => g.CurrentValue == "Speed");
+                Console.Panels.Components.Gauge copy = Clonable.Clone(gauge, null);
+                Assert.NotSame(gauge, copy);
+                Assert.Equal("Speed", copy.CurrentValue);
+                Assert.Equal("Engine speed", copy.Label);
+            }
+        }
+    }
+}
