@@ -114,7 +114,7 @@ namespace Panels.Tests
     {
         public DuplicateTests() { Env.Init(); }
 
-        static System.Collections.Generic.IEnumerable<Control> Items(Control c)
+        internal static System.Collections.Generic.IEnumerable<Control> Items(Control c)
         {
             foreach (Control child in c.Controls)
             {
@@ -137,6 +137,41 @@ namespace Panels.Tests
                 Assert.NotSame(gauge, copy);
                 Assert.Equal("Speed", copy.CurrentValue);
                 Assert.Equal("Engine speed", copy.Label);
+            }
+        }
+    }
+}
+
+namespace Panels.Tests
+{
+    /// <summary>The combo box tile: picking an entry writes its value to the channel, and the list follows the channel.</summary>
+    public class ComboBoxTileTests
+    {
+        public ComboBoxTileTests() { Env.Init(); }
+
+        [Fact]
+        public void PickedEntryIsWrittenAndChannelValueIsShown()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><Items><ComboBox><Channel>Pump</Channel><PicklistItemsExtra>" +
+                "<Item Label=\"Off\" Value=\"0\" Message=\"\" /><Item Label=\"On\" Value=\"1\" Message=\"\" /></PicklistItemsExtra></ComboBox></Items></Properties>");
+            using (var form = new Form())
+            using (var tile = new Console.Panels.TilePanel())
+            {
+                ((IXmlNodeSerialize)tile).ReadWrite(true, doc.DocumentElement);
+                form.Controls.Add(tile);
+                form.Show();
+                var combo = DuplicateTests.Items(tile).OfType<Console.Panels.Components.ComboBoxPanelComboBox>().Single();
+                Assert.Equal(2, combo.Properties.Items.Count);
+
+                combo.SelectedIndex = 1;
+                Assert.Equal(1, Env.Read("Pump"));
+
+                Env.Write("Pump", 0);
+                RealtimeValue.SharedDoubleReader.ReadMany();
+                combo.OnUpdateData();
+                combo.OnUpdateUI();
+                Assert.Equal(0, combo.SelectedIndex);
             }
         }
     }
