@@ -1283,7 +1283,7 @@ namespace TorveVia.Model
                     string fullPath = GetFullPath(ioSigInfo, paramInfoRow);
 
                     // 追加
-                    dataSet.ParameterInfo.AddParameterInfoRow(paramInfoRow.Index, paramInfoRow.Name, paramInfoRow.Identifier, sysInfoRow, blockInfoRow, 1, 1, "[1, 1]", name, (byte)SimDataType.None, string.Empty, -1, -1, 0, fullPath, 0, 0, 0, 0, 0, 0);
+                    dataSet.ParameterInfo.AddParameterInfoRow(paramInfoRow.Index, paramInfoRow.Name, paramInfoRow.Identifier, sysInfoRow, blockInfoRow, 1, 1, "[1, 1]", name, (int)SimDataType.None, string.Empty, -1, -1, 0, fullPath, 0, 0, 0, 0, 0, 0);
                 }
             }
             return dataSet;
