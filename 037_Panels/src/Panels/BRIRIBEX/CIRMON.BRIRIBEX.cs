@@ -1,6 +1,5 @@
 using System;
 using Console.Shared;
-using AutomationPanel.Shared;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;

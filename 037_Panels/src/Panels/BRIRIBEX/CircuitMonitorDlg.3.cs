@@ -16,10 +16,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Localization;
 using DevExpress.Skins;
 
-using SharedWinLib;
-using Console.Services;
 using Console.Shared;
-using Console.SharedWin;
 
 namespace Panels.BRIRIBEX
 {

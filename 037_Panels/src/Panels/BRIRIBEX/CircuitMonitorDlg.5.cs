@@ -7,21 +7,11 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraCharts;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.Utils;
-using AutomationPanel.Distributions;
-using AutomationPanel.Panels;
-using AutomationPanel.BATool;
-using AutomationPanel.Devices;
 
 namespace Panels.BRIRIBEX
 {
     public partial class CircuitMonitorDlg : XtraForm
     {
-        public CircuitMonitorDlg()
-        {
-            // Must run first, since every control field stays null until it returns.
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds every control and wires its handlers; the chart's Y axis is fixed at 0 to 1 with
         /// auto range off, and timer1 ticks every 500 ms.

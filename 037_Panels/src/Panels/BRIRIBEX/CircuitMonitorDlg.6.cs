@@ -4,10 +4,6 @@ using System.Windows;
 
 using Console;
 using Console.Shared;
-using Console.Utility;
-using Console.Application;
-using Console.Setup;
-using Console.Setup.Panel;
 
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;

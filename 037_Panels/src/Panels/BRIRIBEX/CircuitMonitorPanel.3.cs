@@ -11,17 +11,8 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using Automation;
 using Console;
-using Console.DataModel.Panel;
 using Console.Shared;
-using AutomationPanel.Shared;
-using Console.Support;
-using static Console.Shared.ControlSupport;
-using static Console.Support.CmboBoxOptions;
-using static Console.Support.SupportedChannel;
-using static Console.Shared.MsgID;
-using _Shared.RPC;
 
 namespace Panels.BRIRIBEX
 {

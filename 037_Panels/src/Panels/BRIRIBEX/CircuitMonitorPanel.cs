@@ -10,15 +10,11 @@ using Console;
 using Console.Shared;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
-using Console.RDBUtility;
-using Console.LocalizedResources;
-using Console.Drawing.Resources;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraGrid.Views.Grid;
-using RDBLibrary;
 
 namespace Panels.BRIRIBEX
 {
