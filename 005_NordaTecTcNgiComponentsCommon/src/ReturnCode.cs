@@ -19,6 +19,9 @@ namespace NordaTec.TcNgi.Components.Common
         sys_file = ErrorNoFile,
         sys_Otherwise = ErrorFTP,
         sys_Parameter = ErrorInvalidIPAddress,
-        sys_NotSupported = ErrorNotSupported
+        sys_NotSupported = ErrorNotSupported,
+        // the names the TorveVia port (025) compares a transfer's result with
+        ReturnCode_Success = Success,
+        ReturnCode_NotImplementedError = ErrorNotSupported
     }
 }

@@ -22,6 +22,8 @@ namespace NordaTec.TcNgi.Components.ModelAccessor
         Freeze = Pause, E_EXEMODE_PAUSE = Pause, CANdbMessage = Pause,
         Holt = Wait, Stop = Wait, Reload = Wait, E_EXEMODE_END = Wait, Common = Wait,
         ModelNotLoaded = Unkown, UM = Unkown, geERR_MODEL_RELOAD = Unkown, Load = Unkown,
+        // names the TorveVia port (025) uses for the DSP's modes: halted, initialised, and no model system to ask
+        Halt = Wait, Init = Unkown, Error = -1,
     };
 
     /// <summary>

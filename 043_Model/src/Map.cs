@@ -94,6 +94,7 @@ namespace Model
             Connected,  // channel has been initialized with its CTP channel
             ModelErr,   // channel model error
             RDBErr,     // initialized with its CTP channel, but RDB does not contain it anymore
+            Excluded,   // left out of the port's variable list (TorveVia 025)
         }
 
         public enum eRemoteType

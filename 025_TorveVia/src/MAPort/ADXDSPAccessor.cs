@@ -162,6 +162,28 @@ namespace TorveVia.MAPort
         #region Method
 
         /// <summary>
+        /// Creates the DSP server's repository object and takes its system collection.
+        /// </summary>
+        public void ConstructSMIORep()
+        {
+            m_ioRep = new AD7100RTLSIMIO0100.OSMIORep();
+            m_tIORep = (CIMSSMLib.ISMIORepDisp)m_ioRep;
+            m_modelSystems = (AD7100RTLSIMIO0100.ISMSystemCollectionDisp)m_tIORep.Systems;
+        }
+
+        /// <summary>
+        /// Releases the DSP server's repository object and what was taken from it.
+        /// </summary>
+        public void DestructSMIORep()
+        {
+            m_simModel = null;
+            m_modelSystem = null;
+            m_modelSystems = null;
+            m_tIORep = null;
+            m_ioRep = null;
+        }
+
+        /// <summary>
         /// Connect to target for ADX and ADXTB.
         /// </summary>
         /// <returns></returns>
@@ -885,7 +907,7 @@ namespace TorveVia.MAPort
             bool ret = false;
 
             m_ClientController = new ClientController();
-            m_ClientController.Type = ADXConfiguration.PortNum;
+            m_ClientController.Type = (ClientController.ClientType)ADXConfiguration.PortNum;
             if (IPAddress.TryParse(ADXConfiguration.RemoteServer, out IPAddress ip))
             {
                 m_ClientController.Connect(ip);

@@ -13,7 +13,6 @@ using Model;
 using Map = Model.Map;
 using NordaTec.TcNgi.Components.ModelAccessor;
 using ModelDataType = Model.ModelBasicInfo.SimDataType;
-using NordaTec.TcNgi.Components.Common.ExceptionHandling;
 
 namespace TorveVia.MAPort
 {
@@ -231,29 +230,29 @@ namespace TorveVia.MAPort
             List<double> result = new List<double>();
             switch (value.Type)
             {
-                case Interfaces.TestBench.Common.ValueContainer.Enum.DataType.Float:
+                case DataType.Float:
                     result.Add(((FloatValue)value).Value);
                     break;
-                case Interfaces.TestBench.Common.ValueContainer.Enum.DataType.FloatVector:
+                case DataType.FloatVector:
                     result.AddRange(((FloatVectorValue)value).Value);
                     break;
-                case Interfaces.TestBench.Common.ValueContainer.Enum.DataType.FloatMatrix:
+                case DataType.FloatMatrix:
                     foreach (var row in ((FloatMatrixValue)value).Value)
                     {
                         result.AddRange(row);
                     }
                     break;
 
-                case Interfaces.TestBench.Common.ValueContainer.Enum.DataType.Int:
+                case DataType.Int:
                     result.Add(((IntValue)value).Value);
                     break;
-                case Interfaces.TestBench.Common.ValueContainer.Enum.DataType.IntVector:
+                case DataType.IntVector:
                     foreach (var val in ((IntVectorValue)value).Value)
                     {
                         result.Add(val);
                     }
                     break;
-                case Interfaces.TestBench.Common.ValueContainer.Enum.DataType.IntMatrix:
+                case DataType.IntMatrix:
                     foreach (var row in ((IntMatrixValue)value).Value)
                     {
                         foreach (var val in row)
@@ -263,16 +262,16 @@ namespace TorveVia.MAPort
                     }
                     break;
 
-                case Interfaces.TestBench.Common.ValueContainer.Enum.DataType.Uint:
+                case DataType.Uint:
                     result.Add(((UintValue)value).Value);
                     break;
-                case Interfaces.TestBench.Common.ValueContainer.Enum.DataType.UintVector:
+                case DataType.UintVector:
                     foreach (var val in ((UintVectorValue)value).Value)
                     {
                         result.Add(val);
                     }
                     break;
-                case Interfaces.TestBench.Common.ValueContainer.Enum.DataType.UintMatrix:
+                case DataType.UintMatrix:
                     foreach (var row in ((UintMatrixValue)value).Value)
                     {
                         foreach (var val in row)
@@ -282,16 +281,16 @@ namespace TorveVia.MAPort
                     }
                     break;
 
-                case Interfaces.TestBench.Common.ValueContainer.Enum.DataType.Boolean:
+                case DataType.Boolean:
                     result.Add(Convert.ToDouble(((BooleanValue)value).Value));
                     break;
-                case Interfaces.TestBench.Common.ValueContainer.Enum.DataType.BooleanVector:
+                case DataType.BooleanVector:
                     foreach (var val in ((BooleanVectorValue)value).Value)
                     {
                         result.Add(Convert.ToDouble(val));
                     }
                     break;
-                case Interfaces.TestBench.Common.ValueContainer.Enum.DataType.BooleanMatrix:
+                case DataType.BooleanMatrix:
                     foreach (var row in ((BooleanMatrixValue)value).Value)
                     {
                         foreach (var val in row)
@@ -360,8 +359,8 @@ namespace TorveVia.MAPort
             IBaseValue result;
             int index = 0;
 
-            ulong x = varInfo.DataTypeInfo.GetSize(Interfaces.TestBench.Common.MetaInfo.Enum.Dimension.X);
-            ulong y = varInfo.DataTypeInfo.GetSize(Interfaces.TestBench.Common.MetaInfo.Enum.Dimension.Y);
+            ulong x = varInfo.DataTypeInfo.GetSize(Dimension.X);
+            ulong y = varInfo.DataTypeInfo.GetSize(Dimension.Y);
 
             switch (varInfo.DataType)
             {

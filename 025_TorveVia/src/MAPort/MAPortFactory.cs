@@ -1,7 +1,6 @@
 using TorveVia.Interface.Common;
 using TorveVia.Interface.Enum.Log;
 using TorveVia.Interface.MAPort;
-using TorveVia.Interface.TestBench;
 
 namespace TorveVia.MAPort
 {

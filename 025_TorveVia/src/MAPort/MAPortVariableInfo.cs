@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using TorveVia.Implementation.TestBench.Common.MetaInfo;
+using TorveVia.Interface.Common.MetaInfo;
 using TorveVia.Interface.Enum.MAPort;
 using TorveVia.Interface.MAPort;
 
@@ -17,6 +18,10 @@ namespace TorveVia.MAPort
         }
 
         public IList<string> AvailableTasks { get; }
+
+        public IDataTypeInfo DataTypeInfo { get; set; }
+
+        public UnitInfo UnitInfo { get; set; }
 
         /// <summary>
         /// A running closed loop refuses reads whatever the stored Readable flag says.

@@ -13,5 +13,6 @@ namespace TorveVia.Interface.MAPort
         bool IsReadable(MAPortState state);
         bool IsWriteable(MAPortState state);
         IList<string> AvailableTasks { get; }
+        IDataTypeInfo DataTypeInfo { get; }
     }
 }

@@ -5,7 +5,7 @@ using TorveVia.Interface.Enum.MetaInfo;
 
 namespace TorveVia.Implementation.TestBench.Common.MetaInfo
 {
-    internal class TaskInfo : ITaskInfo
+    public class TaskInfo : ITaskInfo
     {
         public string Name { get; }
         public double Period { get; }

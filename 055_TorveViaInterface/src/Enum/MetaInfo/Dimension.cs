@@ -1,0 +1,8 @@
+namespace TorveVia.Interface.Enum.MetaInfo
+{
+    public enum Dimension
+    {
+        X,
+        Y
+    }
+}
