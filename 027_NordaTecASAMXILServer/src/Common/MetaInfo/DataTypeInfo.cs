@@ -3,7 +3,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.MetaInfo
     using System;
     using System.Linq;
 
-    using TestBenchMetaInfo = TorveVia.Interfaces.TestBench.Common.MetaInfo;
+    using TestBenchMetaInfo = TorveVia.Interface.Common.MetaInfo;
     using PortMetaInfo = global::ASAM.XIL.Interfaces.Testbench.Common.MetaInfo;
     using Error = global::ASAM.XIL.Implementation.Testbench.Common.Error;
     using ValueContainer = global::ASAM.XIL.Interfaces.Testbench.Common.ValueContainer;
@@ -47,8 +47,8 @@ namespace NordaTec.ASAM.XIL.Server.Common.MetaInfo
             ContainerType = (ValueContainer.Enum.ContainerDataType)(int)(long)(int)info.ContainerType;
             ElementType = (ValueContainer.Enum.PrimitiveDataType)(int)(long)(int)info.ElementType;
 
-            this.xDimension = info.GetSize(TestBenchMetaInfo.Enum.Dimension.X);
-            this.yDimension = info.GetSize(TestBenchMetaInfo.Enum.Dimension.Y);
+            this.xDimension = info.GetSize(TorveVia.Interface.Enum.MetaInfo.Dimension.X);
+            this.yDimension = info.GetSize(TorveVia.Interface.Enum.MetaInfo.Dimension.Y);
         }
         #endregion CTor
 

@@ -57,13 +57,13 @@ namespace NordaTec.ASAM.XIL.Server.Common.MetaInfo
         /// Copies name, data type and element unit from the bench-side description; Data and Init
         /// stay null.
         /// </summary>
-        internal VariableInfo(TorveVia.Interfaces.TestBench.Common.MetaInfo.IVariableInfo variableInfo)
+        internal VariableInfo(TorveVia.Interface.MAPort.IADXMAPortVariableInfo variableInfo)
         {
             Name = variableInfo.Name;
             dataTypeInfo = new DataTypeInfo(variableInfo.DataTypeInfo);
             UnitInfo = new UnitInfo
             {
-                ElementUnit = variableInfo.UnitInfo?.ElementUnit
+                ElementUnit = (variableInfo as global::TorveVia.MAPort.MAPortVariableInfo)?.UnitInfo?.Unit
             };
         }
 
