@@ -116,7 +116,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridViewAppearances Appearance { get; } = new GridViewAppearances();
         public GridViewAppearances AppearancePrint { get; } = new GridViewAppearances();
         public GridViewAppearances PaintAppearance => Appearance;
-        public ViewOptionsBehavior OptionsBehavior { get; } = new ViewOptionsBehavior();
+        public ViewOptionsBehavior OptionsBehavior { get; } = new ColumnViewOptionsBehavior();
         public ViewOptionsSelection OptionsSelection { get; } = new ViewOptionsSelection();
         public ViewOptionsView OptionsView { get; } = new ViewOptionsView();
         public ViewOptionsCustomization OptionsCustomization { get; } = new ViewOptionsCustomization();

@@ -13,7 +13,7 @@ using DevExpress.XtraGrid.Views.Base;
 
 namespace DevExpress.XtraGrid
 {
-    public class GridControl : UserControl, ISupportInitialize
+    public class GridControl : DevExpress.XtraEditors.Container.EditorContainer, ISupportInitialize
     {
         public const int InvalidRowHandle = -2147483648;
         public const int NewItemRowHandle = -2147483647;
@@ -50,7 +50,6 @@ namespace DevExpress.XtraGrid
         public BaseView FocusedView { get => mainView; set { } }
         public ViewRepositoryCollection ViewCollection { get; }
         public GridLevelNode LevelTree { get; }
-        public RepositoryItemCollection RepositoryItems { get; }
         public RepositoryItemCollection ExternalRepository { get; set; }
         public bool UseEmbeddedNavigator { get; set; }
         public GridEmbeddedNavigator EmbeddedNavigator { get; } = new GridEmbeddedNavigator();

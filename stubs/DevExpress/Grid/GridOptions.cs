@@ -6,6 +6,8 @@ using DevExpress.XtraGrid.Views.Grid;
 
 namespace DevExpress.XtraGrid.Views.Base
 {
+    public class ColumnViewOptionsBehavior : ViewOptionsBehavior { }
+
     public class ViewOptionsBehavior
     {
         public bool Editable { get; set; } = true;
