@@ -26,6 +26,17 @@ namespace XilServer.Tests
         }
 
         [Fact]
+        public void FrameworkInitStopsAtTheTestbenchLicenceCheck()
+        {
+            var framework = (ASAM.XIL.Interfaces.Framework.IFramework)Activator.CreateInstance(typeof(IxbeMex.Configuration.FrameworkConfiguration).Assembly.GetType("IxbeMex.Framework"), true);
+            var config = framework.LoadConfiguration(Data("FrameworkConfiguration.xml"));
+            var e = Assert.ThrowsAny<Exception>(() => framework.Init(config));
+            while (e.InnerException != null && !(e is TestbenchPortException)) e = e.InnerException;
+            Assert.Equal(1050ul, ((TestbenchPortException)e).Code);
+            Assert.Null(framework.Configuration);
+        }
+
+        [Fact]
         public void StiFileBecomesSignalDescriptionSet()
         {
             new SignalGeneratorFactory().CreateSignalGeneratorSTIReaderByFileName(Data("Ramp.sti")).Load(out ISignalGenerator generator);
