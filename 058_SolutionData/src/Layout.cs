@@ -291,7 +291,7 @@ namespace SolutionData
                 bFormFake = true;
                 // With no open form, a hidden child form is built from Xml only to draw the
                 // thumbnail.
-                f = new LayoutForm(new FindConsoleApp()) { Visible = true, TopLevel = false };
+                f = new LayoutForm(new FindConsoleApp()) { TopLevel = false, Visible = true };   // child first: a top-level window shown and then made a child waits for its unmap under X11
                 f.LoadFromXml(Xml);
             }
             lock (_PreviewLock)

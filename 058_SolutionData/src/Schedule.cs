@@ -189,7 +189,7 @@ namespace SolutionData
                 return true;
             if (strScheduleFile == "" || string.Compare(strScheduleFile, "None", true) == 0)
                 return false;
-            if (strScheduleFile.IndexOf("\\") == -1)
+            if (strScheduleFile.IndexOf("\\") == -1 && strScheduleFile.IndexOf('/') == -1)
             {
                 if (strScheduleType == "Battery")
                 {

@@ -542,13 +542,13 @@ namespace SolutionData
 		{
 			// Paths outside Dir are returned unchanged. Example: Dir "C:\S" and "C:\S\Test\a.vcl"
 			// gives "Test\a.vcl".
-			if (!FullPath.StartsWith(Dir + "\\", StringComparison.InvariantCultureIgnoreCase))
+			if (!FullPath.StartsWith(Dir + "\\", StringComparison.InvariantCultureIgnoreCase) && !FullPath.StartsWith(Dir + "/", StringComparison.InvariantCultureIgnoreCase))
 			{
 				return FullPath;
 			}
 
 			string relPath = FullPath.Substring(Dir.Length + 1);
-			while (relPath.Length > 0 && '\\' == relPath[0])
+			while (relPath.Length > 0 && ('\\' == relPath[0] || '/' == relPath[0]))
 			{
 				relPath = relPath.Substring(1);
 			}

@@ -133,7 +133,7 @@ namespace SolutionData
             foreach (var SubDir in Directory.GetDirectories(Console.Shared.INI.Read("", "$SUPPORTDIR\\Test", "")))
             {
                 string fileName = SubDir;
-                int index = SubDir.LastIndexOf('\\');
+                int index = SubDir.LastIndexOfAny(new[] { '\\', '/' });
 
 
                 if (index != -1)
@@ -373,7 +373,7 @@ namespace SolutionData
                 foreach (string s in _AllProcSubDirs)
                 {
                     // Substring match on "\name\" so the folder can sit anywhere in the path.
-                    if (FilePath.IndexOf(s, StringComparison.OrdinalIgnoreCase) >= 0)
+                    if (FilePath.Replace('/', '\\').IndexOf(s, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                         b = false;
                         break;
@@ -400,7 +400,7 @@ namespace SolutionData
         /// <returns></returns>
         private bool IsProcInSubFolder(string FilePath)
         {
-            string s = Solution.GetRelativePath(FilePath);
+            string s = Solution.GetRelativePath(FilePath).Replace('/', '\\');
             string paramTestDirPath = _dirName + "\\";
             if (s.StartsWith(paramTestDirPath, StringComparison.OrdinalIgnoreCase))
             {

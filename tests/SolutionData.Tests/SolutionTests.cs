@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Console.Shared;
+using SolutionData;
+using Xunit;
+
+namespace SolutionData.Tests
+{
+    /// <summary>The sample solution (samples/solution), opened from a fresh copy, as SolutionBuilder opens it behind its licence check.</summary>
+    [Collection("solution")]
+    public class SolutionTests : IDisposable
+    {
+        readonly string _Root = Path.Combine(Path.GetTempPath(), "solutiondata-tests-" + Guid.NewGuid().ToString("N"));
+        readonly string _Dir;
+
+        public SolutionTests()
+        {
+            _Dir = Path.Combine(_Root, "Sample");
+            Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "solution"), _Dir);
+            Environment.SetEnvironmentVariable("ZENRELIA_INI", Path.Combine(_Dir, "zenrelia.ini"));
+            Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(_Root, "rdb"));
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(_Dir, "DB", "Channels.fil"));   // the channels the database serves
+            AppInfo.DesignMode = true;   // as SolutionBuilder's MainForm sets it: Open connects to the channel database
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+        }
+
+        public void Dispose()
+        {
+            Solution.Reset();
+            Environment.SetEnvironmentVariable("ZENRELIA_INI", null);
+            Environment.SetEnvironmentVariable("RDB_DIR", null);
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", null);
+            try { Directory.Delete(_Root, true); } catch (IOException) { }
+        }
+
+        static void Copy(string From, string To)
+        {
+            Directory.CreateDirectory(To);
+            foreach (string f in Directory.GetFiles(From)) File.Copy(f, Path.Combine(To, Path.GetFileName(f)));
+            foreach (string d in Directory.GetDirectories(From)) Copy(d, Path.Combine(To, Path.GetFileName(d)));
+        }
+
+        static T Item<T>(SolutionFileCollection<T> c, string Name) where T : SolutionFile, new()
+        {
+            return c.List.Single(x => x.Name == Name);
+        }
+
+        [Fact]
+        public void ChangesInEachCollectionAreSavedAndReadBack()
+        {
+            var db = Item(Solution.DBFiles, "Channels");
+            Assert.True(db.ModifyChan("Voltage", DBFile.DESCRIPTION, "Battery voltage"));
+            var sc = Item(Solution.Schedules, "Charge");
+            Assert.True(sc.Load(null));
+            sc.aryPages[0].gridData.Rows[1][2] = "Charge slowly";
+            sc.IsDirty = true;
+            var layout = Item(Solution.Layouts, "Main");
+            layout.Xml["DisplayName"].InnerText = "Overview";
+            layout.IsDirty = true;
+            var proc = Item(Solution.VCLScripts, "Startup");
+            proc.Text = proc.Text + "Voltage = 3.6;\r\n";
+            proc.Collection.UndoManager.Add(new UndoItemNull(false, proc, null, null));   // an edit leaves an undo step for the script
+            var pkl = Item(Solution.Picklists, "Modes");
+            Assert.True(pkl.Load(null));
+            pkl.Rows[0].Label = "FastCharge";
+            pkl.IsDirty = true;
+            Assert.True(Solution.IsDirty);
+
+            Assert.True(Solution.Save());
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir, "", true));
+
+            db = Item(Solution.DBFiles, "Channels");
+            Assert.Contains("Description=Battery voltage", File.ReadAllText(db.FilePath));
+            sc = Item(Solution.Schedules, "Charge");
+            Assert.True(sc.Load(null));
+            Assert.Equal("Charge slowly", sc.aryPages[0].gridData.Rows[1][2]);
+            Assert.Equal("Overview", Item(Solution.Layouts, "Main").Xml["DisplayName"].InnerText);
+            Assert.Contains("Voltage = 3.6;", Item(Solution.VCLScripts, "Startup").Text);
+            pkl = Item(Solution.Picklists, "Modes");
+            Assert.True(pkl.Load(null));
+            Assert.Equal("FastCharge", pkl.Rows[0].Label);
+            Assert.Equal("1", pkl.Rows[0].Value);
+        }
+
+        [Fact]
+        public void SaveAsCopiesTheWholeSolution()
+        {
+            string newDir = Path.Combine(_Root, "Copy");
+            Assert.Equal(Solution.SaveAsResult.OK, Solution.SaveAs(newDir));
+            foreach (string f in Directory.GetFiles(_Dir, "*", SearchOption.AllDirectories).Where(f => !f.Contains("/logs/")))
+                Assert.True(File.Exists(Path.Combine(newDir, f.Substring(_Dir.Length + 1))), f);
+        }
+
+        [Fact]
+        public void FindFindsAChannelInSchedulesAndReplaceRenamesIt()
+        {
+            var p = new FindParams();
+            p.AddSearchText("Voltage");
+            var found = new List<FindItem>();
+            Solution.Find(p, found);
+            Assert.Contains(found, f => f.Item is Schedule && f.Item.Name == "Charge");
+            Assert.Contains(found, f => f.Item is Script && f.Item.Name == "Startup");
+
+            // renaming the channel: every use is replaced, the items are marked for saving, the DB file renames it
+            p.ReplaceText = "PackVoltage";
+            Solution.Find(p, new List<FindItem>());
+            var sc = Item(Solution.Schedules, "Charge");
+            Assert.Equal("PackVoltage", sc.aryPages[0].gridData.Rows[1][3]);
+            Assert.Equal("CellTemp", sc.aryPages[0].gridData.Rows[2][3]);
+            Assert.True(sc.IsDirty);
+            Assert.Contains("PackVoltage = 0;", Item(Solution.VCLScripts, "Startup").Text);
+            var db = Item(Solution.DBFiles, "Channels");
+            Assert.True(db.HasChannel("PackVoltage"));
+            Assert.False(db.HasChannel("Voltage"));
+        }
+    }
+}
