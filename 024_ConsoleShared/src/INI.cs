@@ -420,9 +420,10 @@ namespace Console.Shared
             return ReadBOOL("ShowGreenLimit", true);
         }
 
+        /// <summary>The development switch ENABLE_1KHZ (1 kHz rates without the 1 kHz licence); Support1KHz is the solution's own setting.</summary>
         public static bool IsEnable1KHz()
         {
-            return ReadBOOL("Support1KHz", false);
+            return ReadBOOL("ENABLE_1KHZ", false);
         }
 
         /// <summary>

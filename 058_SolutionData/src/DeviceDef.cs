@@ -20,7 +20,10 @@ namespace SolutionData
         public enum DeviceTypeEnum {
             Unknown,
             Driver,
-			Module
+			Module,
+            // names SolutionEditors uses: a device made by a module, and a virtual device (found by its module ID)
+            DEVICE_MODULE_TYPE = Module,
+            DEVICE_VIRTUAL_TYPE = 4
         }
 
         private string _DeviceClass;

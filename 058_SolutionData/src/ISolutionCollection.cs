@@ -8,7 +8,12 @@ namespace SolutionData
 	public enum FindItemReason
 	{
 		Find,
-		NameInUse
+		NameInUse,
+		// names SolutionEditors uses: a name check for a new item, a look-up by file name, a
+		// procedure looked up for the build
+		ByName = NameInUse,
+		FileName = Find,
+		Compile = Find
 	}
 
 	public interface ISolutionCollection

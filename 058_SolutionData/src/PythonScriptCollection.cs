@@ -22,7 +22,7 @@ namespace SolutionData
       foreach (var script in _Items)
       {
         if (script != null && !Console.Shared.SolutionBuilderLock.AllowDevelopmentFeatures &&
-            script.FilePath.IndexOf("\\user", StringComparison.CurrentCultureIgnoreCase) == -1)
+            script.FilePath.Replace('/', '\\').IndexOf("\\user", StringComparison.CurrentCultureIgnoreCase) == -1)
         {
           script.ReadOnly = true;
         }

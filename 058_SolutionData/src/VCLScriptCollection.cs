@@ -446,7 +446,7 @@ namespace SolutionData
                 }
                 if (!Console.Shared.SolutionBuilderLock.AllowDevelopmentFeatures)
                 {
-                    if (script.FilePath.IndexOf("\\user", StringComparison.CurrentCultureIgnoreCase) == -1)
+                    if (script.FilePath.Replace('/', '\\').IndexOf("\\user", StringComparison.CurrentCultureIgnoreCase) == -1)
                         script.ReadOnly = true;
 
                 }

@@ -35,7 +35,7 @@ namespace SolutionData.Tests
             try { Directory.Delete(_Root, true); } catch (IOException) { }
         }
 
-        static void Copy(string From, string To)
+        internal static void Copy(string From, string To)
         {
             Directory.CreateDirectory(To);
             foreach (string f in Directory.GetFiles(From)) File.Copy(f, Path.Combine(To, Path.GetFileName(f)));
