@@ -26,7 +26,7 @@ namespace SolutionData.Tests
 
         public void Dispose()
         {
-            Solution.Reset();
+            if (Solution.Dir == _Dir) Solution.Reset();   // drops the editing lock
             Environment.SetEnvironmentVariable("ZENRELIA_INI", null);
             Environment.SetEnvironmentVariable("RDB_DIR", null);
             Environment.SetEnvironmentVariable("RDB_CHANNELS", null);
@@ -68,6 +68,34 @@ namespace SolutionData.Tests
             Assert.True(Solution.Support1KHz);
             Assert.False(BaseCalculationCollection.RateInfo.Rates.ContainsKey("1000Hz"));
             Assert.True(BaseCalculationCollection.RateInfo.Rates.ContainsKey("100Hz"));
+        }
+    
+        [Fact]
+        public void UpgradeMergeTakesTheirChangesAndMergesFilesBothChanged()
+        {
+            string mine = Path.Combine(_Root, "Mine"), theirs = Path.Combine(_Root, "Theirs");
+            SolutionTests.Copy(_Dir, mine);
+            SolutionTests.Copy(_Dir, theirs);
+            File.AppendAllText(Path.Combine(theirs, "Schedules", "Charge.sc2"), "\r\n");
+            File.AppendAllText(Path.Combine(theirs, "Test", "User", "Startup.tsc"), "Current = 1;\r\n");
+            File.AppendAllText(Path.Combine(mine, "Test", "User", "Startup.tsc"), "Current = 2;\r\n");
+            File.AppendAllText(Path.Combine(mine, "DB", "Channels.fil"), "Power, Virtual Output\r\n");
+            File.WriteAllText(Path.Combine(theirs, "Layouts", "Second.layout"), "<Layout />");
+            File.Delete(Path.Combine(theirs, "Picklist", "Modes.pkl"));
+
+            var m = new ThreeWayMerge();
+            m._Base.Source = _Dir;
+            m._Mine.Source = mine;
+            m._Theirs.Source = theirs;
+            Assert.Equal(ThreeWayMerge.OpenError.OK, m.Open());
+            var actions = m.Actions.ToDictionary(a => a.FilePath.Replace('\\', '/'), a => a.ActionType);
+            Assert.Equal(3, actions.Count);
+            Assert.Equal(ThreeWayMerge.ActionEnum.Replacing, actions["Schedules/Charge.sc2"]);
+            Assert.Equal(ThreeWayMerge.ActionEnum.Merging, actions["Test/User/Startup.tsc"]);
+            Assert.Equal(ThreeWayMerge.ActionEnum.Adding, actions["Layouts/Second.layout"]);
+
+            m._Theirs.Source = Path.Combine(_Root, "Missing");
+            Assert.Equal(ThreeWayMerge.OpenError.InvalidTheirs, m.Open());
         }
     }
 }

@@ -28,7 +28,7 @@ namespace SolutionData.Tests
 
         public void Dispose()
         {
-            Solution.Reset();
+            if (Solution.Dir == _Dir) Solution.Reset();   // drops the editing lock
             Environment.SetEnvironmentVariable("ZENRELIA_INI", null);
             Environment.SetEnvironmentVariable("RDB_DIR", null);
             Environment.SetEnvironmentVariable("RDB_CHANNELS", null);
