@@ -86,7 +86,7 @@ namespace TorveVia.Model
 
             foreach (var settingInfo in settingInfoList)
             {
-                if ((settingInfo.Type == global::Model.Map.eRemoteType.I) && (settingInfo.TimeHistory == true))
+                if ((settingInfo.Type == global::Model.Map.eRemoteType.Signal) && (settingInfo.TimeHistory == true))
                 {
                     historyNum += 1;
                 }

@@ -103,13 +103,7 @@ namespace Model
             Signal = 1,
             Parameter = 2,
             SystemGet = 4,
-            SystemSet = 8,
-
-            // the names the TorveVia port (025) and model (039) use: no type yet, a signal read out, a system parameter set
-            Unknown = None,
-            I = Signal,
-            SignalOut = Signal,
-            SystemParameter = SystemSet
+            SystemSet = 8
         }
 
         /// <summary>

@@ -1966,12 +1966,6 @@ namespace Model
             UINT32 = SS_UINT32,
             UInt32 = SS_UINT32,
             Boolean = SS_BOOLEAN,
-
-            // the names the TorveVia port (025) uses, and the model info's type names it parses
-            Invalid = Null,
-            Int8 = SS_INT8, UInt8 = SS_UINT8, Int16 = SS_INT16, UInt16 = SS_UINT16, Int64 = SS_INT64, UInt64 = SS_UINT64,
-            float64 = SS_DOUBLE, float32 = SS_SINGLE, sint8 = SS_INT8, uint8 = SS_UINT8, sint16 = SS_INT16, uint16 = SS_UINT16,
-            sint32 = SS_INT32, uint32 = SS_UINT32, boolean = SS_BOOLEAN,
         }
 
         public const string k_fileName_SystemParameters = "SystemParameters.xml";

@@ -427,7 +427,7 @@ namespace TorveVia.MAPort
                             {
                                 var dim = (int)sdi.GetValue(i + 1);
 
-                                var dt = ModelBasicInfo.SimDataType.Invalid;
+                                var dt = ModelBasicInfo.SimDataType.Null;
                                 if (ModelCore.AllSignalSettingInfoIndexList.TryGetValue(dim, out SettingInfo sg))
                                 {
                                     dt = ((Map)sg).SimDataType;
@@ -513,7 +513,7 @@ namespace TorveVia.MAPort
                         ret2 = new object[di];
                         for (int i = 0; i < di; i++)
                         {
-                            var dt = ModelBasicInfo.SimDataType.Invalid;
+                            var dt = ModelBasicInfo.SimDataType.Null;
                             if (ModelCore.AllParamSettingInfoIndexList.TryGetValue(dis[i], out SettingInfo sg))
                             {
                                 dt = ((Map)sg).SimDataType;
@@ -566,7 +566,7 @@ namespace TorveVia.MAPort
                         dis[i] = (int)dataIndexes.GetValue(i + 1, 1);
                         var d = dataIndexes.GetValue(i + 1, 2);
 
-                        var dt = ModelBasicInfo.SimDataType.Invalid;
+                        var dt = ModelBasicInfo.SimDataType.Null;
                         if (ModelCore.AllParamSettingInfoIndexList.TryGetValue(dis[i], out SettingInfo sg))
                         {
                             dt = ((Map)sg).SimDataType;
@@ -616,10 +616,10 @@ namespace TorveVia.MAPort
                 case ModelBasicInfo.SimDataType.Single:
                     ret = (double)BitConverter.ToSingle(data, 0);
                     break;
-                case ModelBasicInfo.SimDataType.Int64:
+                case ModelBasicInfo.SimDataType.SS_INT64:
                     ret = BitConverter.ToInt64(data, 0);
                     break;
-                case ModelBasicInfo.SimDataType.UInt64:
+                case ModelBasicInfo.SimDataType.SS_UINT64:
                     ret = BitConverter.ToUInt64(data, 0);
                     break;
                 case ModelBasicInfo.SimDataType.Int32:
@@ -628,16 +628,16 @@ namespace TorveVia.MAPort
                 case ModelBasicInfo.SimDataType.UInt32:
                     ret = (double)BitConverter.ToUInt32(data, 0);
                     break;
-                case ModelBasicInfo.SimDataType.Int16:
+                case ModelBasicInfo.SimDataType.SS_INT16:
                     ret = (double)BitConverter.ToInt16(data, 0);
                     break;
-                case ModelBasicInfo.SimDataType.UInt16:
+                case ModelBasicInfo.SimDataType.SS_UINT16:
                     ret = (double)BitConverter.ToUInt16(data, 0);
                     break;
-                case ModelBasicInfo.SimDataType.Int8:
+                case ModelBasicInfo.SimDataType.SS_INT8:
                     ret = (double)(sbyte)data[0];
                     break;
-                case ModelBasicInfo.SimDataType.UInt8:
+                case ModelBasicInfo.SimDataType.SS_UINT8:
                     ret = (double)data[0];
                     break;
                 case ModelBasicInfo.SimDataType.Boolean:
@@ -664,12 +664,12 @@ namespace TorveVia.MAPort
 
             switch (dataType)
             {
-                case ModelBasicInfo.SimDataType.Int64:
+                case ModelBasicInfo.SimDataType.SS_INT64:
                     // The unboxing casts need value to be boxed as exactly Int64, UInt64 or
                     // double. Any other boxed type throws InvalidCastException.
                     bs = BitConverter.GetBytes((Int64)value);
                     break;
-                case ModelBasicInfo.SimDataType.UInt64:
+                case ModelBasicInfo.SimDataType.SS_UINT64:
                     bs = BitConverter.GetBytes((UInt64)value);
                     break;
                 default:
@@ -691,10 +691,10 @@ namespace TorveVia.MAPort
 
             switch (dataType)
             {
-                case ModelBasicInfo.SimDataType.Int64:
+                case ModelBasicInfo.SimDataType.SS_INT64:
                     ret = BitConverter.ToInt64(data, 0);
                     break;
-                case ModelBasicInfo.SimDataType.UInt64:
+                case ModelBasicInfo.SimDataType.SS_UINT64:
                     ret = BitConverter.ToUInt64(data, 0);
                     break;
                 default:
@@ -719,20 +719,20 @@ namespace TorveVia.MAPort
                 case ModelBasicInfo.SimDataType.Single:
                     return 4;
 
-                case ModelBasicInfo.SimDataType.Int64:
-                case ModelBasicInfo.SimDataType.UInt64:
+                case ModelBasicInfo.SimDataType.SS_INT64:
+                case ModelBasicInfo.SimDataType.SS_UINT64:
                     return 8;
 
                 case ModelBasicInfo.SimDataType.Int32:
                 case ModelBasicInfo.SimDataType.UInt32:
                     return 4;
 
-                case ModelBasicInfo.SimDataType.Int16:
-                case ModelBasicInfo.SimDataType.UInt16:
+                case ModelBasicInfo.SimDataType.SS_INT16:
+                case ModelBasicInfo.SimDataType.SS_UINT16:
                     return 2;
 
-                case ModelBasicInfo.SimDataType.Int8:
-                case ModelBasicInfo.SimDataType.UInt8:
+                case ModelBasicInfo.SimDataType.SS_INT8:
+                case ModelBasicInfo.SimDataType.SS_UINT8:
                 case ModelBasicInfo.SimDataType.Boolean:
                     return 1;
 

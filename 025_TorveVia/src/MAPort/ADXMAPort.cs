@@ -1747,7 +1747,7 @@ namespace TorveVia.MAPort
             {
                 // This reads Type without a null check. A name that only resolves through its
                 // parent array makes this line throw, so callers pass the parent's name.
-                if (variableInfo.Type != Map.eRemoteType.Unknown)
+                if (variableInfo.Type != Map.eRemoteType.None)
                 {
                     isReadable = true;
                 }
@@ -1772,7 +1772,7 @@ namespace TorveVia.MAPort
             {
                 writable = true;
             }
-            else if (info.Type == Map.eRemoteType.SystemParameter &&
+            else if (info.Type == Map.eRemoteType.SystemSet &&
                 State == MAPortState.Idle)
             {
                 writable = true;
@@ -1921,7 +1921,7 @@ namespace TorveVia.MAPort
             var values = new List<IBaseValue>();
             var indexes = new List<int>();
             var units = new List<string>();
-            Map.eRemoteType remoteType = Map.eRemoteType.Unknown;
+            Map.eRemoteType remoteType = Map.eRemoteType.None;
 
             // Converts variables into indexes.
             foreach (string item in variableNames)
@@ -1989,14 +1989,14 @@ namespace TorveVia.MAPort
                 // Convert index array and Read values
                 switch (remoteType)
                 {
-                    case Map.eRemoteType.SignalOut:
+                    case Map.eRemoteType.Signal:
                         currentDataArray = GetCurrentData(indexes.ToArray());
                         break;
                     case Map.eRemoteType.Parameter:
                         modelParamArray = GetModelParam(indexes.ToArray());
                         break;
                     case Map.eRemoteType.SystemGet:
-                    case Map.eRemoteType.SystemParameter:
+                    case Map.eRemoteType.SystemSet:
                         modelParamArray = GetSysParam(indexes.ToArray());
                         break;
                 }
@@ -2234,7 +2234,7 @@ namespace TorveVia.MAPort
                     @"The count of variables and values is not equal.");
             }
 
-            Map.eRemoteType remoteType = Map.eRemoteType.Unknown;
+            Map.eRemoteType remoteType = Map.eRemoteType.None;
             for (int i = 0; i < variableNames.Count; i++)
             {
                 string name = variableNames[i];
@@ -2246,7 +2246,7 @@ namespace TorveVia.MAPort
                     // Vector or Scalar
                     remoteType = info.Type;
 
-                    if (remoteType == Map.eRemoteType.SignalOut ||
+                    if (remoteType == Map.eRemoteType.Signal ||
                         remoteType == Map.eRemoteType.SystemGet)
                     {
                         throw TestbenchPortExceptionFactory.
@@ -2285,7 +2285,7 @@ namespace TorveVia.MAPort
                         }
 
                         remoteType = arrayInfo.Type;
-                        if (remoteType == Map.eRemoteType.SignalOut ||
+                        if (remoteType == Map.eRemoteType.Signal ||
                             remoteType == Map.eRemoteType.SystemGet)
                         {
                             throw TestbenchPortExceptionFactory.
@@ -2322,13 +2322,13 @@ namespace TorveVia.MAPort
             {
                 switch (remoteType)
                 {
-                    case Map.eRemoteType.SignalOut:
+                    case Map.eRemoteType.Signal:
                         break;
                     case Map.eRemoteType.Parameter:
                         SetModelParam(indexes.ToArray(), valueArray.ToArray());
                         break;
                     case Map.eRemoteType.SystemGet:
-                    case Map.eRemoteType.SystemParameter:
+                    case Map.eRemoteType.SystemSet:
                         SetSysParam(indexes.ToArray(), valueArray.ToArray());
                         break;
                 }

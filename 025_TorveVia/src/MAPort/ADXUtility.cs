@@ -73,24 +73,24 @@ namespace TorveVia.MAPort
             {
                 switch (mdataType)
                 {
-                    case ModelDataType.float32:
-                    case ModelDataType.float64:
+                    case ModelDataType.SS_SINGLE:
+                    case ModelDataType.SS_DOUBLE:
                         result = PrimitiveDataType.Float;
                         break;
 
-                    case ModelDataType.sint16:
-                    case ModelDataType.sint32:
-                    case ModelDataType.sint8:
+                    case ModelDataType.SS_INT16:
+                    case ModelDataType.SS_INT32:
+                    case ModelDataType.SS_INT8:
                         result = PrimitiveDataType.Int;
                         break;
 
-                    case ModelDataType.uint16:
-                    case ModelDataType.uint32:
-                    case ModelDataType.uint8:
+                    case ModelDataType.SS_UINT16:
+                    case ModelDataType.SS_UINT32:
+                    case ModelDataType.SS_UINT8:
                         result = PrimitiveDataType.Uint;
                         break;
 
-                    case ModelDataType.boolean:
+                    case ModelDataType.SS_BOOLEAN:
                         result = PrimitiveDataType.Boolean;
                         break;
 
@@ -126,8 +126,8 @@ namespace TorveVia.MAPort
             {
                 switch (mdataType)
                 {
-                    case ModelDataType.float32:
-                    case ModelDataType.float64:
+                    case ModelDataType.SS_SINGLE:
+                    case ModelDataType.SS_DOUBLE:
                         switch (direction)
                         {
                             case DataDirectionType.Scalar:
@@ -145,9 +145,9 @@ namespace TorveVia.MAPort
                         }
                         break;
 
-                    case ModelDataType.sint16:
-                    case ModelDataType.sint32:
-                    case ModelDataType.sint8:
+                    case ModelDataType.SS_INT16:
+                    case ModelDataType.SS_INT32:
+                    case ModelDataType.SS_INT8:
                         switch (direction)
                         {
                             case DataDirectionType.Scalar:
@@ -165,9 +165,9 @@ namespace TorveVia.MAPort
                         }
                         break;
 
-                    case ModelDataType.uint16:
-                    case ModelDataType.uint32:
-                    case ModelDataType.uint8:
+                    case ModelDataType.SS_UINT16:
+                    case ModelDataType.SS_UINT32:
+                    case ModelDataType.SS_UINT8:
                         switch (direction)
                         {
                             case DataDirectionType.Scalar:
@@ -187,7 +187,7 @@ namespace TorveVia.MAPort
 
                     // The assignment before the inner switch is overwritten in every branch of
                     // that switch.
-                    case ModelDataType.boolean:
+                    case ModelDataType.SS_BOOLEAN:
                         result = DataType.Boolean;
                         switch (direction)
                         {
