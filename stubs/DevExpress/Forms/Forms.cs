@@ -53,8 +53,10 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>Panel with a border style and appearance.</summary>
-    public class PanelControl : Panel
+    public class PanelControl : Panel, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         BorderStyles borderStyle = BorderStyles.Default;
         public PanelControl() { LookAndFeel = new UserLookAndFeel(this); Appearance.Changed += (s, e) => { Appearance.ApplyTo(this); Invalidate(); }; SetStyle(ControlStyles.ResizeRedraw, true); }
         public UserLookAndFeel LookAndFeel { get; }
