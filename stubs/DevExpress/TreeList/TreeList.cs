@@ -314,6 +314,7 @@ namespace DevExpress.XtraTreeList
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
         public object MenuManager { get; set; }
         public int TreeLevelWidth { get => tree.Indent; set => tree.Indent = Math.Max(value, 5); }
+        public int MinWidth { get; set; }
         public LineStyle TreeLineStyle { get; set; }
         public int RowHeight { get => tree.ItemHeight; set { if (value > 0) tree.ItemHeight = value; } }
         public int ColumnPanelRowHeight { get => header.Height; set { if (value > 0) header.Height = value; } }

@@ -24,6 +24,7 @@ namespace DevExpress.Utils
         public void AddImage(Image image) { Images.Add(image); }
         public void AddImage(Image image, string name) { Images.Add(image, name); }
         public void InsertImage(Image image, string name, Type t, string resName, int index) { Images.Add(image, name); }
+        public void InsertImage(Image image, string name, Type t, int index) { Images.Add(image, name); }
         public void InsertGalleryImage(string name, string path, Image image, int index) { Images.Add(image, name); }
         public void BeginInit() { }
         public void EndInit() { }
@@ -42,6 +43,20 @@ namespace DevExpress.Utils
 
     /// <summary>Serialized image list of a designer resource: holds a plain list of images.</summary>
     [Serializable]
+    /// <summary>Made from a resource text: the number of blank images it holds (the images are art the suite does not ship).</summary>
+    public class ImageCollectionStreamerConverter : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) => sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+        public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+        {
+            if (!(value is string s)) return base.ConvertFrom(context, culture, value);
+            var st = new ImageCollectionStreamer(null);
+            for (int i = 0, n = int.Parse(s.Trim()); i < n; i++) st.Images.Add(new Bitmap(16, 16));
+            return st;
+        }
+    }
+
+    [TypeConverter(typeof(ImageCollectionStreamerConverter))]
     public class ImageCollectionStreamer
     {
         public ImageCollectionStreamer(ImageCollection owner) { if (owner != null) Images.AddRange(owner.Images); }
