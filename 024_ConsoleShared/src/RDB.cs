@@ -1448,7 +1448,11 @@ namespace Console.Shared
 			RDB_ERR_MAX_LENGTH = TooLong,
 			TOO_LONG_NAME = TooLong,
 			RDB_ERR_ILLEGAL_CHAR = IllegalChar,
-			RDB_ERR_NOT_ALPHABET = InvalidFirstChar
+			RDB_ERR_NOT_ALPHABET = InvalidFirstChar,
+			// names SolutionEditors uses
+			NameEmpty = Empty,
+			NameExceedsMaxlengthTM = TooLong,
+			NameInvalid = Invalid
         };
 
 		/// <summary>Results of IsValidChanName under the names the script checks use.</summary>
