@@ -103,6 +103,31 @@ namespace SolutionData
 
         public const string DQ_HANDLER_DEFAULT = "DQHandlerDefault";
 
+        /// <summary>The field names of a channel, under the names the editors use.</summary>
+        public static class CFields
+        {
+            public const string Alias = ALIAS;
+            public const string ChannelType = CHANNEL_TYPE;
+            public const string DataQualityActive = DATA_QUALITY_ACTIVE;
+            public const string DataSource = DATA_SOURCE;
+            public const string DecimalPoint = DECIMAL_POINT;
+            public const string Description = DESCRIPTION;
+            public const string HardwareConfiguration = HARDWARE_CONFIGURATION;
+            public const string HighEU = HIGH_EU;
+            public const string HighLimit = HIGH_LIMIT;
+            public const string HighWarning = HIGH_WARNING;
+            public const string LimitsActive = LIMITS_ACTIVE;
+            public const string Linearization = LINEARIZATION;
+            public const string LowEU = LOW_EU;
+            public const string LowLimit = LOW_LIMIT;
+            public const string LowWarning = LOW_WARNING;
+            public const string Name = CHANNEL_NAME;
+            public const string PhysicalChannel = PHYSICAL_CHANNEL;
+            public const string RangeSelection = RANGE_SELECTION;
+            public const string ScanRate = SCAN_RATE;
+            public const string StatisticsAvailable = STATISTICS_AVAILABLE;
+        }
+
         private Console.Shared.DataDef _DataDef;
 
         #region field type lookup
@@ -2026,6 +2051,17 @@ namespace SolutionData
             ICONNECT_Q_AO16 = 60,
             ICONNECT_Q_DI4_DO4_F4 = 61,
             ICONNECT_Q_DI16_DO16 = 62,
+            // names the channel editor uses for the module kinds it picks linearizations by
+            A1 = EBLOXX_A1,
+            A2 = EBLOXX_A2,
+            VTHERM = QBLOXX_A103,
+            DCVoltInput = EBLOXX_A5,
+            DCVoltRead = QBLOXX_A101,
+            TcInput = QBLOXX_A104,
+            DCVoltDigRead = QBLOXX_A108,
+            DigSerialInput = QBLOXX_A107,
+            Field1 = FIELDIO_TEMP,
+            Field2 = FIELDIO_RTD,
         }
 
         public class ChannelValues : Dictionary<string, string>

@@ -454,6 +454,15 @@ namespace SolutionData
         /// Columns follow the public properties of T except "Parent"; nullable types are stored as
         /// their underlying type and null values become DBNull.
         /// </summary>
+        /// <summary>The table as text for the log: one line a row, the cells separated by tabs.</summary>
+        public static string ConvertToString(ref System.Data.DataTable data)
+        {
+            var sb = new System.Text.StringBuilder();
+            foreach (System.Data.DataRow row in data.Rows)
+                sb.AppendLine(string.Join("\t", row.ItemArray));
+            return sb.ToString();
+        }
+
         public static System.Data.DataTable ConvertToDataTable<T>(IList<T> data)
         {
             var properties = System.ComponentModel.TypeDescriptor.GetProperties(typeof(T));
