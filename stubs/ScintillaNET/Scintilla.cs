@@ -1,0 +1,132 @@
+// Stand-in for the ScintillaNET text editor control (not served on NuGet for net48 here): a multi-line WinForms
+// text box with the line, marker, selection and undo members the suite calls.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ScintillaNET
+{
+    public enum PopupMode { Never, All, Text }
+
+    public class Line
+    {
+        readonly Scintilla owner;
+        public Line(Scintilla owner, int index) { this.owner = owner; Index = index; }
+        public int Index { get; private set; }
+        public int Position { get { return owner.GetFirstCharIndexFromLine(Index); } }
+        public int EndPosition { get { return Position + Text.Length; } }
+        public int Length { get { return Text.Length; } }
+        public string Text
+        {
+            get
+            {
+                string[] l = owner.LinesText();
+                if (Index < 0 || Index >= l.Length) return "";
+                // the line with its break, as the editor hands it out
+                return Index < l.Length - 1 ? l[Index] + "\n" : l[Index];
+            }
+        }
+        // markers of this line, one bit per marker number
+        public uint MarkerGet() { uint m; return owner.markers.TryGetValue(Index, out m) ? m : 0; }
+        public void MarkerAdd(int marker) { owner.markers[Index] = MarkerGet() | (1u << marker); owner.Invalidate(); }
+        public void MarkerDelete(int marker)
+        {
+            if (marker < 0) owner.markers.Remove(Index);
+            else owner.markers[Index] = MarkerGet() & ~(1u << marker);
+            owner.Invalidate();
+        }
+        public int MarkerNext(uint mask) { return owner.MarkerFind(Index, mask, 1); }
+        public int MarkerPrevious(uint mask) { return owner.MarkerFind(Index, mask, -1); }
+        public void Goto() { owner.SelectionStart = Position; owner.SelectionLength = 0; owner.ScrollToCaret(); }
+    }
+
+    public class LineCollection
+    {
+        readonly Scintilla owner;
+        public LineCollection(Scintilla owner) { this.owner = owner; }
+        public int Count { get { return owner.LinesText().Length; } }
+        public Line this[int index] { get { return new Line(owner, index); } }
+    }
+
+    public class Scintilla : TextBox
+    {
+        protected internal readonly Dictionary<int, uint> markers = new Dictionary<int, uint>();
+        string savedText = "";
+
+        public Scintilla()
+        {
+            Multiline = true;
+            AcceptsTab = true;
+            AcceptsReturn = true;
+            WordWrap = false;
+            ScrollBars = ScrollBars.Both;
+            HideSelection = false;
+        }
+
+        protected internal string[] LinesText() { return Text.Replace("\r\n", "\n").Split('\n'); }
+
+        public new LineCollection Lines { get { return new LineCollection(this); } }
+
+        public int CurrentLine { get { return GetLineFromCharIndex(SelectionStart); } }
+        public int CurrentPosition { get { return SelectionStart; } set { SelectionStart = value; SelectionLength = 0; } }
+        public int LineFromPosition(int pos) { return GetLineFromCharIndex(pos); }
+        public int TextLength { get { return Text.Length; } }
+
+        public void UsePopup(PopupMode mode)
+        {
+            if (mode == PopupMode.Never) ContextMenu = new ContextMenu();
+            else ContextMenu = null;
+        }
+
+        public void SetSelection(int caret, int anchor)
+        {
+            int start = Math.Max(0, Math.Min(caret, anchor));
+            int end = Math.Min(Text.Length, Math.Max(caret, anchor));
+            Select(start, Math.Max(0, end - start));
+            ScrollToCaret();
+        }
+
+        public void SetSel(int start, int end) { SetSelection(start, end); }
+
+        public void EmptyUndoBuffer() { ClearUndo(); }
+
+        // The text box knows one undo step; redo is the undo of that undo.
+        bool undoing;
+        public bool CanRedo { get; private set; }
+        public new void Undo() { undoing = true; base.Undo(); undoing = false; CanRedo = true; }
+        public void Redo() { if (!CanRedo) return; undoing = true; base.Undo(); undoing = false; CanRedo = false; }
+        protected override void OnTextChanged(EventArgs e) { if (!undoing) CanRedo = false; base.OnTextChanged(e); }
+
+        // Modified compares against the text of the last save point.
+        public void SetSavePoint() { savedText = Text; base.Modified = false; }
+        public new bool Modified { get { return Text != savedText; } set { if (!value) SetSavePoint(); } }
+
+        public bool ViewWhitespace { get; set; }
+
+        public void ReplaceSelection(string text) { SelectedText = text; }
+
+        protected internal int MarkerFind(int fromLine, uint mask, int step)
+        {
+            int n = LinesText().Length;
+            for (int i = fromLine; i >= 0 && i < n; i += step)
+            {
+                uint m;
+                if (markers.TryGetValue(i, out m) && (m & mask) != 0) return i;
+            }
+            return -1;
+        }
+
+        public int CharPositionFromPoint(int x, int y) { return GetCharIndexFromPosition(new Point(x, y)); }
+
+        public string GetWordFromPosition(int pos)
+        {
+            string t = Text;
+            if (pos < 0 || pos > t.Length) return "";
+            int s = pos, e = pos;
+            while (s > 0 && (char.IsLetterOrDigit(t[s - 1]) || t[s - 1] == '_' || t[s - 1] == '$')) s--;
+            while (e < t.Length && (char.IsLetterOrDigit(t[e]) || t[e] == '_' || t[e] == '$')) e++;
+            return t.Substring(s, e - s);
+        }
+    }
+}
