@@ -257,7 +257,19 @@ namespace Console.Shared
         public static Control GetPanelUserControl(this Control frame)
         {
             ChildForm cf = frame as ChildForm;
-            return cf != null ? cf.Panel : frame;
+            if (cf != null) return cf.Panel;
+            // a dock panel (toolbar) or a window hosting one panel: the panel it holds
+            if (frame is DevExpress.XtraBars.Docking.DockPanel dp)
+            {
+                Control host = dp.ControlContainer != null && dp.ControlContainer.Controls.Count > 0 ? dp.ControlContainer : dp;
+                foreach (Control c in host.Controls)
+                    if (c is UserControl || c is Form) return c;
+                return null;
+            }
+            if (frame is Form)
+                foreach (Control c in frame.Controls)
+                    if (c is UserControl) return c;
+            return frame;
         }
 
         /// <summary>The folder of the panel plug-ins and system panel templates: "Panels" beside the program.</summary>
