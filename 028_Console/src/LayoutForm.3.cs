@@ -696,8 +696,9 @@ namespace Console
 				}
 				break;
 			case 0x18:  /*WM_SHOWWINDOW*/
-				// ignore requests to hide the window
-				if (IntPtr.Zero == msg.WParam)
+				// ignore requests to hide the window that come from its owner (LParam: the reason);
+				// a hide of the window itself (LParam 0) goes on, as Mono waits for it to finish
+				if (IntPtr.Zero == msg.WParam && IntPtr.Zero != msg.LParam)
 				{
 					return;
 				}
