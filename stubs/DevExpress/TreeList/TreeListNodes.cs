@@ -31,7 +31,9 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeList TreeList => owner?.TreeList;
         public int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
         public int Index => owner?.IndexOf(this) ?? -1;
-        public bool HasChildren => Nodes.Count > 0;
+        bool hasChildren;
+        /// <summary>Set before the children are known (loaded in BeforeExpand): the node shows its expand button.</summary>
+        public bool HasChildren { get => hasChildren || Nodes.Count > 0; set { hasChildren = value; if (value && view != null && view.Nodes.Count == 0) view.Nodes.Add(new TreeNode()); } }
         public bool HasAsParent(TreeListNode node) { for (var p = ParentNode; p != null; p = p.ParentNode) if (p == node) return true; return false; }
         public bool Expanded
         {
@@ -85,6 +87,7 @@ namespace DevExpress.XtraTreeList.Nodes
             if (stateImageIndex >= 0) view.StateImageIndex = stateImageIndex;
             view.Text = tl.Columns.Count > 0 && tl.FirstColumn != null ? GetDisplayText(tl.FirstColumn) : " ";
             foreach (var c in Nodes) view.Nodes.Add(c.MakeView(tl));
+            if (hasChildren && Nodes.Count == 0) view.Nodes.Add(new TreeNode());
             if (expanded) view.Expand();
             return view;
         }
@@ -130,6 +133,7 @@ namespace DevExpress.XtraTreeList.Nodes
             var tl = TreeList;
             if (tl == null) return;
             var target = ParentNode == null ? tl.tree.Nodes : ParentNode.view?.Nodes;
+            if (target != null && list.Count == 1 && target.Count == 1 && target[0].Tag == null) target.Clear(); // the HasChildren placeholder
             if (target != null) target.Insert(Math.Min(index, target.Count), n.MakeView(tl));
         }
         internal void RemoveCore(TreeListNode n)
