@@ -40,7 +40,7 @@ namespace SolutionEditors
         public CalcEditor()
         {
             InitializeComponent();
-            _HelperBar = new HelperBarCtrl(HelperBarCtrl.TextEditorType.NexusBarTextEditor);
+            _HelperBar = new HelperBarCtrl(HelperBarCtrl.HELPERBAR_SCRIPT);
             _HelperBar.Top = 0;
             _HelperBar.Left = 0;
             // The helper bar is sized from Panel1 before being added, so the anchors keep that

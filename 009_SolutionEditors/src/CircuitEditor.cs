@@ -17,6 +17,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using Console.Shared;
 using SolutionData;
 using SolutionEditors.Properties;
+using Resources = SolutionEditors.Properties.Resources;
 
 namespace SolutionEditors
 {
@@ -1322,7 +1323,7 @@ namespace SolutionEditors
             string strDBFile = "";
             for (i = 0; i < channam.Length; i++)
             {
-                if (RDB.RDBGetDBFile(channam[i], ref strDBFile) == 0 && string.Compare(Path.GetFileName(strDBFile), "can.fil", true) == 0)
+                if (RDB.RDBGetDBFile(channam[i], out strDBFile) == 0 && string.Compare(Path.GetFileName(strDBFile), "can.fil", true) == 0)
                 {
                     lstToBeDeleteChan.Add(channam[i]);
                 }

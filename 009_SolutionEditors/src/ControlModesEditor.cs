@@ -7,6 +7,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using SolutionEditors.Properties;
+using Resources = SolutionEditors.Properties.Resources;
 using System;
 using System.ComponentModel;
 using System.IO;

@@ -1144,7 +1144,7 @@ namespace SolutionEditors
         foreach (SolutionData.DBFile.DQType dqType in Enum.GetValues(typeof(SolutionData.DBFile.DQType)))
         {
           var value = ((int)dqType).ToString();
-          string display = EnumDescriptionConverter.GetEnumDescription(dqType);
+          string display = EnumDescriptionConverter.GetDescription(dqType);
 
           _listDataQualityType.Add(new LookUpEditValue(value, display));
         }
@@ -1807,7 +1807,7 @@ namespace SolutionEditors
 
     public int EditChannelCallback(string ChannelName)
     {
-      return (SolutionData.Solution.DBFiles.HasChannel(ChannelName) ? 1 : 0);
+      return (SolutionData.Solution.DBFiles.HasChannel(ChannelName, null) ? 1 : 0);
     }
 
     private bool CheckChannelMaximumsWithValues(SolutionData.DBFile.ChannelValues channelValues, int numChans = 1)
@@ -1913,7 +1913,7 @@ namespace SolutionEditors
         string strB = NewValues.GetField(SolutionData.DBFile.CFields.LowWarning);
         string strC = NewValues.GetField(SolutionData.DBFile.CFields.HighWarning);
         string strD = NewValues.GetField(SolutionData.DBFile.CFields.HighLimit);
-        if (!SolutionData.DBFile.AreFourLimitValuesValid(strA, strB, strC, strD, ref msg))
+        if (!SolutionData.DBFile.AreFourLimitValuesValid(strA, strB, strC, strD, out msg))
         {
           Messages.Add(msg);
         }

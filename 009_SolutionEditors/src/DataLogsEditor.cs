@@ -20,7 +20,6 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraBars;
 using DevExpress.XtraSplashScreen;
 
-using AutomationPanel.Shared;
 using Microsoft.Win32;
 
 using Console.Shared;

@@ -5,6 +5,7 @@ using System.Data;
 using System.Text;
 using System.Drawing;
 using Console;
+using Shared = Console.Shared;
 using DevExpress.XtraGrid.Views.Grid;
 
 

@@ -1,4 +1,5 @@
 using SolutionData;
+using Console.Shared;
 using System;
 using System.Data;
 using System.Windows.Forms;

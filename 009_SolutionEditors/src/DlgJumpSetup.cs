@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
 using SolutionEditors.Properties;
+using Resources = SolutionEditors.Properties.Resources;
 using System;
 namespace SolutionEditors
 {

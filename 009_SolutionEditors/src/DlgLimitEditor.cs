@@ -24,7 +24,7 @@ namespace SolutionEditors
         private DevExpress.XtraEditors.LabelControl labelControl7;
         private DevExpress.XtraEditors.ComboBoxEdit comboAction;
 
-        public DlgLimitEditor(SolutionData.LimitRow Row, System.Collections.Generic.IEnumerable<Console.Shared.LookUpEditValue> Procedures)
+        public DlgLimitEditor(SolutionData.LimitRow Row, System.Collections.Generic.IEnumerable<LookUpEditValue> Procedures)
         {
             this._Row = Row;
             InitializeComponent();

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Console.Shared;
 using SolutionEditors;
 using SolutionEditors.Properties;
+using Resources = SolutionEditors.Properties.Resources;
 
 namespace SolutionEditors
 {

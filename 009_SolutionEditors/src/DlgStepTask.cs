@@ -67,7 +67,7 @@ namespace SolutionEditors
         {
             // The parameter and operand lists must be filled before the grid editors are built in
             // InitializeBuiltInCondGrid, because those editors are created from these lists.
-            SolutionData.StepConditionHelper.GetStepCondParamsAndOperands(ref lstParams, ref lstOperands, out mapChanNames);
+            SolutionData.StepConditionHelper.GetStepCondParamsAndOperands(ref lstParams, ref lstOperands, ref mapChanNames);
 
             FillStepCondListCbo();
             FillActionListCbo();
@@ -833,7 +833,7 @@ namespace SolutionEditors
                 BuiltInVCLExpr = "";
 
                 DataTable dt = gridBuiltInCond.DataSource as DataTable;
-                SolutionData.StepConditionHelper.GetExpressions(ref dt, out BuiltInExpr, out BuiltInVCLExpr, ref mapChanNames);
+                SolutionData.StepConditionHelper.GetExpressions(ref dt, ref BuiltInExpr, ref BuiltInVCLExpr, ref mapChanNames);
             }
 
             // The description is regenerated after the built-in expressions are read, so with auto

@@ -19,27 +19,6 @@ namespace SolutionEditors
 {
     public class DynamicCalcEditor : DevExpress.XtraEditors.XtraUserControl, ISolutionEditor
     {
-        class DynamicCalcEditorUndoListRowMove : IUndoItem
-        {
-            DynamicCalcRow _MoveRow;
-            DynamicCalcRow _MoveToRow;
-            int _FromRowHandle;
-            int _MoveRowOffset;
-
-            public DynamicCalcEditorUndoListRowMove(DynamicCalcRow clsMoveRow, DynamicCalcRow clsMoveToRow, int iFromRowHandle, int iMoveRowOffset)
-            {
-                _MoveRow = clsMoveRow;
-                _MoveToRow = clsMoveToRow;
-                _FromRowHandle = iFromRowHandle;
-                _MoveRowOffset = iMoveRowOffset;
-            }
-
-            public int MovedRowIdx => _FromRowHandle;
-            public int MoveRowOffset => _MoveRowOffset;
-            public DynamicCalcRow MovedRow => _MoveRow;
-            public DynamicCalcRow MovedToRow => _MoveToRow;
-        }
-
         private SolutionData.DynamicCalc _DynamicCalc = null;
         private object _OldValue = null;
         UndoManager _UndoManager = null;

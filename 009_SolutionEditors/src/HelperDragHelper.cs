@@ -13,7 +13,7 @@ namespace SolutionEditors
         System.Collections.IList _List;
         object _Row;
         object _Before;
-        public UndoListAdd(System.Collections.IList List, object Row, object Before)
+        public UndoListAdd(System.Collections.IList List, object Row, object Before = null)
         {
             _List = List;
             _Row = Row;

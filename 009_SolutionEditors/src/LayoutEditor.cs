@@ -11,8 +11,9 @@ using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraVerticalGrid.Events;
 using Console;
 using Console.Shared;
-using Console.ConnectorDraw;
+using static Console.ConnectorDraw;
 using System.Drawing;
+using PropertyManager = Console.Shared.PropertyManager;
 
 namespace SolutionEditors
 {

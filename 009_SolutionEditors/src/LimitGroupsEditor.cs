@@ -18,7 +18,7 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraEditors.DXErrorProvider;
 using Console.Shared;
 using SolutionData;
-using Console.MasterScheduleData;
+using static Console.MasterScheduleData;
 
 namespace SolutionEditors
 {

@@ -9,7 +9,6 @@ using DevExpress.XtraGrid.Columns;
 using SolutionData;
 using Console.Shared;
 using System.Xml.Serialization;
-using Console.Shared.UserVariableList;
 using System.Windows.Forms;
 using System.Text;
 using System.Text.RegularExpressions;

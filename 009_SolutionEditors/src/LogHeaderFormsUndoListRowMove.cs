@@ -2,17 +2,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using Console.Shared;
 using SolutionData;
-using SolutionData.Data;
 using System.Windows.Forms;
-using AutomationPanel.Shared;
-using AutomationPanel.Shared.Controls;
-using SolutionData.Engine;
-using AutomationPanel.Framework.FilesExplorer;
-using SolutionBuilder.Components;
-using AutomationPanel.Panels.Output;
-using SolutionEditors.Common;
-using SolutionData.Editors;
-using SolutionBuilder.Editors.WiX;
 
 namespace SolutionEditors
 {

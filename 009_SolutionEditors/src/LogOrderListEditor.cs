@@ -20,7 +20,7 @@ using System.Reflection;
 using Console.Shared;
 using SolutionData;
 using SolutionEditors.Properties;
-using SolutionEditors.Utils;
+using Resources = SolutionEditors.Properties.Resources;
 
 namespace SolutionEditors
 {
@@ -165,7 +165,7 @@ namespace SolutionEditors
             string s = "\tV";
             // All rows from one drop are grouped into a single batch, so one undo removes the
             // whole drop.
-            _UndoManager.BatchBegin(addInitialEvent: false);
+            _UndoManager.BatchBegin(false);
             for (int j = 0; j < items.Count; j++)
             {
                 // Re-checked on every pass because each insert raises the count. The warning shown
@@ -627,7 +627,7 @@ namespace SolutionEditors
             string s = "\tV";
             // Adding picked channels is one undo batch. Rows are inserted at a fixed Index, so
             // each new one lands before the target row.
-            _UndoManager.BatchBegin(addInitialEvent: false);
+            _UndoManager.BatchBegin(false);
             for (int i = 0; i < items.Length; i++)
             {
 

@@ -14,14 +14,9 @@ using DevExpress.XtraEditors.Repository;
 using SolutionData;
 using Console.Shared;
 using static DevExpress.XtraEditors.Mask.MaskSettings;
-using Resource = SolutionBuilder.ConsoleCommonControls.Resource1;
+using Resource = SolutionEditors.Resource1;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using static Console.Shared.Tmpl_IncludeLib;
-using AutomationPanel.Shared;
-using static Console.Shared.Scintilla;
 using DevExpress.XtraEditors.Controls;
-using AutomationPanel.Panels.Renderers.Database;
-using AutomationPanel.Panels;
 
 
 namespace SolutionEditors

@@ -13,6 +13,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Console.Shared;
 using SolutionData;
+using PropertyManager = Console.Shared.PropertyManager;
 
 namespace SolutionEditors
 {

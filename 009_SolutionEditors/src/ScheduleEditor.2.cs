@@ -228,7 +228,7 @@ namespace SolutionEditors
       if (!this._DoingUndoRedo)
         this._UndoManager.Add((IUndoItem) new ScheduleEditorUndoDropColumn(this.schdata, page, columnAbsoluteIndex, col.AbsoluteIndex, columnVisibleIndex, col.VisibleIndex));
       // Runs after the move in every case, so editor column names follow the new order.
-      this.AdjustEditorColumnNamesAfterOrderChange(ref page, (SchedulePage) null);
+      this.AdjustEditorColumnNamesAfterOrderChange(ref page, (GridView) null);
     }
 
     /// <summary>

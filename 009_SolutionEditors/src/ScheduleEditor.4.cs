@@ -239,7 +239,7 @@ public partial class ScheduleEditor : XtraUserControl, ISolutionEditor
 
 
 
-    private void GridMatrixView_CellValueChanged(object sender, CellValueChangedEventArgs e)
+    private void GridMatrixView_CellValueChanged(object sender, DevExpress.XtraGrid.Views.Base.CellValueChangedEventArgs e)
     {
         // The page is marked modified before the paste check, so pasted rows still flag the editor
         // as changed.

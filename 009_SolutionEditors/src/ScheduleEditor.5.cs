@@ -427,7 +427,7 @@ namespace SolutionEditors
         {
             // Jump columns are laid out as jump-to at iJumpToCol, jump count at +1 and jump
             // counter at +2; the counter pick list comes from the +2 column type.
-            List<string> aryCounters = schdata.GetPickListItems(schdata.GetColumnTypeValue(view.Name, iJumpToCol + 2));
+            string[] aryCounters = schdata.GetPickListItems(schdata.GetColumnTypeValue(view.Name, iJumpToCol + 2), 0);
 
             DlgJumpSetup jumpDlg = new DlgJumpSetup();
             jumpDlg.FormBorderStyle = FormBorderStyle.FixedDialog;

@@ -21,7 +21,6 @@ using DevExpress.XtraVerticalGrid.Rows;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.ViewInfo;
-using AutomationPanel.Shared;
 
 namespace SolutionEditors
 {

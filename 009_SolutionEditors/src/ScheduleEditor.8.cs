@@ -17,7 +17,6 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraVerticalGrid.Rows;
 using SolutionData;
-using SolutionData.Models;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -22,7 +22,6 @@ using System.Runtime.InteropServices;
 using System.ComponentModel.Design;
 using ScintillaNET;
 using Console.Shared;
-using SolutionData.Data.BRIRIBEX;
 using Microsoft.VisualBasic;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraVerticalGrid;

@@ -36,7 +36,7 @@ namespace SolutionEditors
         SolutionData.Schedule _SchData;
         SchStepCondition _BuiltinStepCondOld;
 
-        public ScheduleEditorUndoPropertyChange(SolutionData.Schedule SchData, object Object, string PropertyName, object OldValue, object NewValue, int PageTabIdx, int UndoType)
+        public ScheduleEditorUndoPropertyChange(SolutionData.Schedule SchData, object Object, string PropertyName, object OldValue, object NewValue, int PageTabIdx, int UndoType = 0)
         {
             _Object = Object;
             _PropertyName = PropertyName;

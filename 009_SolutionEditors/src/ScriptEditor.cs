@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using SolutionData;
 using SolutionEditors.Properties;
+using Resources = SolutionEditors.Properties.Resources;
 
 namespace SolutionEditors
 {

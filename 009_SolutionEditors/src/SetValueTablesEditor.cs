@@ -13,6 +13,8 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Console.Shared;
 using SolutionData;
 using SolutionEditors.Properties;
+using Resources = SolutionEditors.Properties.Resources;
+using PropertyManager = Console.Shared.PropertyManager;
 
 namespace SolutionEditors
 {

@@ -12,6 +12,7 @@ using SolutionData;
 using Console.Shared;
 using System.Data;
 using SolutionEditors.Properties;
+using Resources = SolutionEditors.Properties.Resources;
 
 namespace SolutionEditors
 {

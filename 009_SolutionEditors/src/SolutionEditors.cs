@@ -23,7 +23,6 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraWizard.Controls;
 using SolutionData;
-using SolutionTypes;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraVerticalGrid.Rows;
 using DevExpress.XtraVerticalGrid.Utils;
@@ -32,10 +31,7 @@ using DevExpress.Data.Helpers;
 using System.Drawing.Drawing2D;
 using System.Data.Odbc;
 using System.Data.OleDb;
-using Console.Shared.SolutionFiles;
-using SolutionEditors.UserControls;
 using System.Reflection.Emit;
-using Console.Shared.SolutionTypes;
 
 namespace SolutionEditors
 {

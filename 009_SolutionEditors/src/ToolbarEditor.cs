@@ -239,7 +239,7 @@ namespace SolutionEditors
             _UndoManager = pm.UndoManager;
 
             XtraForm propertyForm = new XtraForm();
-            propertyForm.Text = Resources.PropertyManager;
+            propertyForm.Text = global::Console.Shared.Resources.PropertyManager;
             propertyForm.KeyPreview = true;
 
             propertyForm.Controls.Add(pm);
@@ -333,9 +333,36 @@ namespace SolutionEditors
         /// <summary>
         /// IsLayoutFloating
         /// </summary>
-        public bool IsLayoutFloating(Console.LayoutForm lf)
+        public bool IsLayoutFloating(global::Console.LayoutForm lf)
         {
             return false;
+        }
+
+        public void DuplicatePanel(global::Console.LayoutForm lf, object p, Rectangle Bounds, String DisplayName)
+        {
+        }
+
+        public void FillDuplicateMenu(BarSubItem menuDuplicate, ItemClickEventHandler Handler, global::Console.LayoutForm Layout)
+        {
+        }
+
+        public bool HandleHotKey(ref Message msg, Keys keyData)
+        {
+            return false;
+        }
+
+        public void LayoutClosed(global::Console.LayoutForm lf, bool Dirty = true)
+        {
+        }
+
+        public DialogResult Toolbar_ExportBeforeImport()
+        {
+            return DialogResult.None;
+        }
+
+        public void _MsgNotify(string sMessage, MsgLog.eMsgType eType = MsgLog.eMsgType.Information)
+        {
+            Solution.MsgBox(sMessage, MessageBoxButtons.OK, MessageBoxIcon.None);
         }
 
         #endregion
@@ -620,6 +647,22 @@ namespace SolutionEditors
             }
 
             #region IConsolePanelHost Members
+
+            /// <summary>
+            /// UpdatePanel: the frame shows the given panel in place of the one it held
+            /// </summary>
+            public void UpdatePanel(Control uc, System.Xml.XmlNode n)
+            {
+                if (_panel != null)
+                    Controls.Remove(_panel);
+                _panel = uc;
+                if (uc == null)
+                    return;
+                ConsolePanelBase cpb = uc as ConsolePanelBase;
+                if (cpb != null)
+                    cpb.MainFrame = _main;
+                Controls.Add(uc);
+            }
 
             /// <summary>
             /// SubObjectsSelected
