@@ -40,7 +40,10 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent
     public enum TriggerSources
     {
         Signal			= 0,
-        Parameter		= 1
+        Parameter		= 1,
+        // the XIL server's names: a host variable is set as a parameter, a target one is monitored
+        C_MonitorHost	= Parameter,
+        C_MonitorTarget	= Signal
     }
 
     /// <summary>
@@ -56,7 +59,10 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent
         GreaterThan		= 2,
         LessThanOrEqual	= 3,
         GreaterThanOrEqual = 4,
-        NotEqual = 5
+        NotEqual = 5,
+        // the XIL server's names
+        C_LessThanEqual = LessThanOrEqual,
+        C_GreaterThanEqual = GreaterThanOrEqual
     }
 
     /// <summary>
@@ -69,7 +75,8 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent
         /// </summary>
         Disable		= 0,
         And			= 1,
-        Or			= 2
+        Or			= 2,
+        C_And		= And
     }
 
     /// <summary>
@@ -87,6 +94,8 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent
     public enum OperationTypes
     {
         Numerical	= 0,
-        Formula		= 1
+        Formula		= 1,
+        // the XIL server's name: a plain gain/offset map
+        C_SimpleMap	= Numerical
     }
 }

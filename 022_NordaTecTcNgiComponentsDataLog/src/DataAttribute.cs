@@ -15,6 +15,9 @@ namespace NordaTec.TcNgi.Components.DataLog
       /// <summary>
       /// Gets signal
       /// </summary>
-      Signal = 0x02
+      Signal = 0x02,
+
+      // the XIL server's name for a monitored signal
+      Monitor = Signal
    }
 }

@@ -38,6 +38,12 @@ namespace NordaTec.TcNgi.Components.DataLog
       HeaderDLC_PCStampGPSTime = Dat,
       HeaderINDC_NodeStamp = Dat2,
       lvm = 0x20,
-      bdf = 0x40
+      bdf = 0x40,
+
+      // names the XIL server's capture uses; other is a format without a log file writer
+      mdf = Mdf,
+      mat = Mat,
+      dat = Dat,
+      other = 0x80
    }
 }

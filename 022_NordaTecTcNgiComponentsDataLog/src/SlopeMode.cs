@@ -16,6 +16,10 @@ namespace NordaTec.TcNgi.Components.DataLog
       /// <summary>
       /// Go down slope
       /// </summary>
-      Minus = 0x02
+      Minus = 0x02,
+
+      // names the XIL server's capture uses
+      Rising = Plus,
+      Falling = Minus
    }
 }

@@ -24,6 +24,10 @@ namespace NordaTec.TcNgi.Components.DataLog
       /// <summary>
       /// Start logging after generation conditions, such as setting the threshold trigger is invoked or want to determine a forward event, can start the log only if something that can be defined as a class user, you can define as a condition start trigger.
       /// </summary>
-      Trigger = 0x04
+      Trigger = 0x04,
+
+      // names the XIL server's capture uses: start at the API call, start on a channel level trigger
+      Immediately = Manual,
+      ChannelConditionLevelTrigger = Trigger
    }
 }

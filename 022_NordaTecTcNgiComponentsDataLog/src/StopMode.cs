@@ -35,6 +35,10 @@ namespace NordaTec.TcNgi.Components.DataLog
 
       LogCount = SavePoint,
 
-      LogTime = SaveTime
+      LogTime = SaveTime,
+
+      // names the XIL server's capture uses: stop after the duration, stop on a channel level trigger
+      Timed = SaveTime,
+      ChannelConditionLevelTrigger = Trigger
    }
 }

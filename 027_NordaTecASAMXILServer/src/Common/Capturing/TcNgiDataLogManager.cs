@@ -907,7 +907,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
 
             // Point-type entries are logged as parameters. Every other remote type is logged as a
             // monitor.
-            if (in_settingInfo.Type == Map.eRemoteType.ePoint)
+            if (in_settingInfo.Type == Map.eRemoteType.Parameter)
             {
                 item.DataAttribute = DataAttribute.Parameter;
             }
@@ -936,7 +936,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
             // defined in DataType.
             trigger.DataType = (DataType)Enum.Parse(typeof(DataType), CoreData.GetDataType(in_settingInfo), true);
             trigger.DataIndex = CoreData.GetSignalParamWorkingIndexByFullPath(in_settingInfo.Name);
-            if (in_settingInfo.Type == Map.eRemoteType.ePoint)
+            if (in_settingInfo.Type == Map.eRemoteType.Parameter)
             {
                 trigger.DataAttribute = DataAttribute.Parameter;
             }
@@ -953,7 +953,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
             LevelTrigger trigger = in_config.Setting.StopCondition.LevelTrigger;
             trigger.DataType = (DataType)Enum.Parse(typeof(DataType), CoreData.GetDataType(in_settingInfo), true);
             trigger.DataIndex = CoreData.GetSignalParamWorkingIndexByFullPath(in_settingInfo.Name);
-            if (in_settingInfo.Type == Map.eRemoteType.ePoint)
+            if (in_settingInfo.Type == Map.eRemoteType.Parameter)
             {
                 trigger.DataAttribute = DataAttribute.Parameter;
             }
@@ -974,7 +974,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
 
             CoreList coreList = new CoreList();
             coreList.Add(m_mainThread.CalneNixConfig.DriverName,this.CoreData);
-            if (MappingDialogHelper.CreateStaticMappingForm(coreList, MappingForm.DialogModeEnum.Single, MappingForm.FuncFilterEnum.FunctionAndVariable, false))
+            if (MappingDialogHelper.CreateStaticMappingForm(coreList, MappingForm.DialogModeEnum.Select, MappingForm.FuncFilterEnum.FunctionAndVariable, false))
             {
                 selectedNames = MappingDialogHelper.DisplayStaticMappingForm(string.Empty,specifiedItemFullName, true, MappingForm.PaneFilterEnum.Model);
             }

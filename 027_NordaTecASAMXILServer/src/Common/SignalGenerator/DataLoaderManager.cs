@@ -488,7 +488,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
                             break;
 
                         case InterpolationTypes.ForwardInterpolation:
-                            iTypes = IpolTypes.C_Forward;
+                            iTypes = IpolTypes.Step;
                             break;
 
                         default:
@@ -690,7 +690,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
                     {
                         setting = m_mainThread.ModelCore.GetParentSettingInfoByFullPath(trigFormula);
                     }
-                    stopTrigger.Source = setting.Type == Model.Map.eRemoteType.HOST ? TriggerSources.C_MonitorHost : TriggerSources.C_MonitorTarget;
+                    stopTrigger.Source = setting.Type == Model.Map.eRemoteType.Parameter ? TriggerSources.C_MonitorHost : TriggerSources.C_MonitorTarget;
 
                     // StopTrigger timeout is StopTime
                     stopCondition.StopTime = condition.TimeOut;

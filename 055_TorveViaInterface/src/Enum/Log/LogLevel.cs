@@ -23,6 +23,12 @@ namespace TorveVia.Interface.Enum.Log
         DebugMid1 = Information2, Detailed_Information = Information2, DRIVER_LOG_DEBUG = Information2,
         INFO3 = Information3, Trace = Information3, TRACE = Information3, Verbose = Information3,
         VERBOSE = Information3, CALLTRACE = Information3, COMMTRACE = Information3, TRACEFLOW = Information3,
-        DebugMid2 = Information3, NonOperational = Information3
+        DebugMid2 = Information3, NonOperational = Information3,
+        // names the XIL server uses: its message levels, and the levels its port configuration
+        // picks (Info and Warning always, User, Component and Common each one more detailed)
+        NORMAL = Information1, DETAIL = Information2, DEBUG_LOW = Information2, DEBUG_MIDDLE = Information3,
+        Method = Information3,
+        LogLevel_Info = Error | Information1, LogLevel_Warning = Warning, LogLevel_User = Information2,
+        LogLevel_Component = Information3, LogLevel_Common = DRIVER_LOG_HIGH_FREQ
     }
 }

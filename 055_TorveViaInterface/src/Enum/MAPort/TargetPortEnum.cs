@@ -16,6 +16,8 @@ namespace TorveVia.Interface.Enum.MAPort
         /// <summary>
         /// ADX Deployment Control in Model Access
         /// </summary>
-        eOther = 4
+        eOther = 4,
+        // the XIL server's MA port
+        MAPort = eXILAPI
     }
 }

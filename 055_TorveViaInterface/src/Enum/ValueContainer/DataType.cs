@@ -41,6 +41,11 @@ namespace TorveVia.Interface.Enum.ValueContainer
         BOOLEAN = eBOOLEAN, INTEGER = eINT, UNSIGNED_INTEGER = eUINT, FLOAT = eFLOAT,
         BOOLEAN_VECTOR = eBOOLEAN_VECTOR, INTEGER_VECTOR = eINT_VECTOR, UNSIGNED_INTEGER_VECTOR = eUINT_VECTOR, FLOAT_VECTOR = eFLOAT_VECTOR,
         None = eNO_TYPE, Boolean = eBOOLEAN, BooleanVector = eBOOLEAN_VECTOR, BooleanMatrix = eBOOLEAN_MATRIX,
-        BOOLEAN_MATRIX = eBOOLEAN_MATRIX, INTEGER_MATRIX = eINT_MATRIX, UNSIGNED_INTEGER_MATRIX = eUINT_MATRIX, FLOAT_MATRIX = eFLOAT_MATRIX
+        BOOLEAN_MATRIX = eBOOLEAN_MATRIX, INTEGER_MATRIX = eINT_MATRIX, UNSIGNED_INTEGER_MATRIX = eUINT_MATRIX, FLOAT_MATRIX = eFLOAT_MATRIX,
+        // the testbench label types the framework configurator tells apart; the sized and byte
+        // types have numbers of their own after the container types
+        Int32 = eINT, String = eSTRING, BooleanArray = eBOOLEAN_VECTOR, Int32Array = eINT_VECTOR,
+        FloatArray = eFLOAT_VECTOR, StringArray = eSTRING_VECTOR,
+        Double = 21, DoubleArray = 22, Int16 = 23, Int16Array = 24, Int8 = 25, ByteArray = 26, ByteString = 27
     }
 }
