@@ -64,6 +64,8 @@ namespace Model.Tests
                 Assert.Equal("EngSpeed", mapped.ChannelName);
                 Assert.True(mapped.TimeHistory);
                 Assert.Equal(Map.MapStatusEnum.Connected, read.AllSigParamSettingInfoList[speed.Name].MapStatus);
+                // the dialog's grids and property grid show these names
+                Assert.Equal("Connected Signal None", read.AllSigParamSettingInfoList[speed.Name].MapStatus + " " + mapped.Type + " " + Item(read, "Torque").MapStatus);
             }
         }
 
