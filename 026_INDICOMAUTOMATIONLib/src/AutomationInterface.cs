@@ -1,7 +1,7 @@
 using System;
 
 namespace INDICOMAUTOMATIONLib {
-    public class AutomationInterface : IAutomationInterface, IIAutomationInterface, IAutomationEvents_Event, IMeasurement, IApplicationSystem, ITestbed {
+    public partial class AutomationInterface : IAutomationInterface, IIAutomationInterface, IAutomationEvents_Event, IMeasurement, IApplicationSystem, ITestbed {
 
         /// <summary>
         /// Channel names. This array, units and values are parallel: index i of each describes the
@@ -23,8 +23,8 @@ namespace INDICOMAUTOMATIONLib {
         #region IAutomationEvents_Event Members
         /// <summary>
         /// Every event accessor here discards the handler. Subscribing and unsubscribing succeed
-        /// but no handler is ever stored or called, so code that waits for one of these events will
-        /// wait forever.
+        /// but no handler is ever stored or called; the events reach the sinks advised at the
+        /// connection point (AutomationInterface.ConnectionPoint.cs).
         /// </summary>
         event IAutomationEvents_IsClientAliveEventHandler IAutomationEvents_Event.IsClientAlive {
             add { }
@@ -228,6 +228,7 @@ namespace INDICOMAUTOMATIONLib {
         /// <param name="strFilePath">string parameter</param>
         /// <returns>System.Void return type</returns>
         public void LoadParFile(string strFilePath) {
+            RaiseEvent(s => s.LoadParFileDone());
         }
 
         /// <summary>
@@ -236,6 +237,7 @@ namespace INDICOMAUTOMATIONLib {
         /// <param name="strScriptPath">string parameter</param>
         /// <returns>System.Void return type</returns>
         public void ExecuteScript(string strScriptPath) {
+            RaiseEvent(s => s.ExecuteScriptDone());
         }
 
         /// <summary>
@@ -245,6 +247,7 @@ namespace INDICOMAUTOMATIONLib {
         /// <param name="strContent">string parameter</param>
         /// <returns>System.Void return type</returns>
         public void SetParameter(string strKey, string strContent) {
+            RaiseEvent(s => s.SetParameterDone());
         }
 
         /// <summary>
@@ -267,6 +270,7 @@ namespace INDICOMAUTOMATIONLib {
         /// <param name="timeStamp">double parameter</param>
         /// <returns>System.Void return type</returns>
         public void StartMeasurement(double timeStamp) {
+            RaiseEvent(s => s.MeasurementStarted());
         }
 
         /// <summary>
@@ -274,6 +278,7 @@ namespace INDICOMAUTOMATIONLib {
         /// </summary>
         /// <returns>System.Void return type</returns>
         public void StartContinuousMeasurement() {
+            RaiseEvent(s => s.MeasurementStarted());
         }
 
         /// <summary>
@@ -282,6 +287,7 @@ namespace INDICOMAUTOMATIONLib {
         /// <param name="timeStamp">double parameter</param>
         /// <returns>System.Void return type</returns>
         public void StopMeasurement(double timeStamp) {
+            RaiseEvent(s => s.MeasurementStopped());
         }
 
         /// <summary>
@@ -296,6 +302,7 @@ namespace INDICOMAUTOMATIONLib {
         /// </summary>
         /// <returns>System.Void return type</returns>
         public void Break() {
+            RaiseEvent(s => s.BreakDone());
         }
 
         /// <summary>
@@ -304,6 +311,7 @@ namespace INDICOMAUTOMATIONLib {
         /// <param name="strFilePath">string parameter</param>
         /// <returns>System.Void return type</returns>
         public void SaveFile(string strFilePath) {
+            RaiseEvent(s => s.SaveFileDone());
         }
 
         /// <summary>
@@ -318,6 +326,7 @@ namespace INDICOMAUTOMATIONLib {
         /// </summary>
         /// <returns>System.Void return type</returns>
         public void AverageData() {
+            RaiseEvent(s => s.AverageDataDone());
         }
         #endregion
         #region IIApplicationSystem Members (dispid: 22000, relevant dispids: )
@@ -412,6 +421,7 @@ namespace INDICOMAUTOMATIONLib {
         /// </summary>
         /// <returns>System.Void return type</returns>
         public void Recalculate2ndStep() {
+            RaiseEvent(s => s.Recalculate2ndStepDone());
         }
 
         /// <summary>
@@ -419,7 +429,7 @@ namespace INDICOMAUTOMATIONLib {
         /// </summary>
         /// <returns>System.Void return type</returns>
         public void Recalculate() {
-
+            RaiseEvent(s => s.RecalculateDone());
         }
         #endregion
 
@@ -543,10 +553,11 @@ namespace INDICOMAUTOMATIONLib {
         }
 
         /// <summary>
-        /// Explicit no-op. ITestbed.Recalculate is satisfied by the public Recalculate method,
-        /// which is also a no-op.
+        /// Reports the 2nd step done at once. ITestbed.Recalculate is satisfied by the public
+        /// Recalculate method.
         /// </summary>
         void ITestbed.Recalculate2ndStep() {
+            Recalculate2ndStep();
         }
     }
 }

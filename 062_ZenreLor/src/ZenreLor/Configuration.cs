@@ -384,7 +384,7 @@ namespace ZenreLor
                                     name = DeviceString.Substring(7);
 
                                     // MapStatus =1  INDIWRONLY
-                                    var addrow = new MapInfo(new Model.Map(channelname, name, measType, -1, offset, bSimple, Map.MapStatusEnum.INDIWRONLY, ""));
+                                    var addrow = new MapInfo(new Model.Map(channelname, name, (Map.eRemoteType)measType, -1, offset, bSimple, Map.MapStatusEnum.INDIWRONLY, ""));
 
                                     int handle2 = -1;
                                     short type2 = -1;
@@ -403,7 +403,7 @@ namespace ZenreLor
                                     // 6 is the length of "AFTER,".
                                     name = DeviceString.Substring(6);
 
-                                    var addrow = new MapInfo(new Model.Map(channelname, name, measType, -1, offset, bSimple, Map.MapStatusEnum.INDIWRONLY, ""));
+                                    var addrow = new MapInfo(new Model.Map(channelname, name, (Map.eRemoteType)measType, -1, offset, bSimple, Map.MapStatusEnum.INDIWRONLY, ""));
 
                                     int handle2 = -1;
                                     short type2 = -1;
@@ -424,7 +424,7 @@ namespace ZenreLor
                                     // 7 is the length of "SECOND,".
                                     name = DeviceString.Substring(7);
 
-                                    var addrow = new MapInfo(new Model.Map(channelname, name, measType, -1, offset, bSimple, Map.MapStatusEnum.INDIWRONLY, ""));
+                                    var addrow = new MapInfo(new Model.Map(channelname, name, (Map.eRemoteType)measType, -1, offset, bSimple, Map.MapStatusEnum.INDIWRONLY, ""));
 
                                     int handle2 = -1;
                                     short type2 = -1;
@@ -698,6 +698,19 @@ namespace ZenreLor
         public string StatusChannel
         {
             get { return m_statusChannel; }
+        }
+
+        /// <summary>
+        /// Only simple mapping (one IndiCom result to one channel) is supported.
+        /// </summary>
+        public enum eMappingMode
+        {
+            Simple = 0
+        }
+
+        public eMappingMode MappingMode
+        {
+            get { return eMappingMode.Simple; }
         }
 
         public int PollingIntervalMs

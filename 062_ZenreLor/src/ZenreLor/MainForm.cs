@@ -1024,6 +1024,15 @@ namespace ZenreLor
         public void LogAddItem(string message)
         {
             this.listBoxLogs.Items.Add(message);
+            try
+            {
+                // Scrolled here, on the UI thread (the worker thread logs through Invoke), and any
+                // exception is swallowed so a scroll failure never stops logging.
+                this.listBoxLogs.TopIndex = this.listBoxLogs.Items.Count - 1;
+            }
+            catch (Exception)
+            {
+            }
         }
 
         public void LogMessage(Log.LogLevel logLevel, string message)
@@ -1047,16 +1056,6 @@ namespace ZenreLor
                         this.listBoxLogs.Invoke(new AddItemCallback(LogAddItem), new object[] { formattedMessage });
                     else
                         LogAddItem(formattedMessage);
-                    try
-                    {
-                        // This line runs on whichever thread called LogMessage, not only the UI
-                        // thread, and any exception it throws is swallowed so a scroll failure
-                        // never stops logging.
-                        this.listBoxLogs.TopIndex = this.listBoxLogs.Items.Count - 1;
-                    }
-                    catch (Exception)
-                    {
-                    }
                 }
             }
         }

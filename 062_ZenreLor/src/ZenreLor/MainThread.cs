@@ -250,8 +250,8 @@ namespace ZenreLor
             try
             {
                 // get result names
-                duringNames = pITestbed.GetResultNamesDuringMeas();
-                duringUnits = pITestbed.GetResultUnitsDuringMeas();
+                duringNames = (string[])pITestbed.GetResultNamesDuringMeas();
+                duringUnits = (string[])pITestbed.GetResultUnitsDuringMeas();
 
 
                 // let's log the channel names
@@ -313,8 +313,8 @@ namespace ZenreLor
             try
             {
                 // get result names
-                afterNames = pITestbed.GetResultNamesAfterMeas();
-                afterUnits = pITestbed.GetResultUnitsAfterMeas();
+                afterNames = (string[])pITestbed.GetResultNamesAfterMeas();
+                afterUnits = (string[])pITestbed.GetResultUnitsAfterMeas();
 
                 // let's log the channel names
                 LogMessage(Log.LogLevel.Information1, "");
@@ -380,7 +380,7 @@ namespace ZenreLor
                 }
 
                 // get result values
-                double[] values = pITestbed.GetResultValuesAfterMeas();
+                double[] values = (double[])pITestbed.GetResultValuesAfterMeas();
 
                 LogMessage(Log.LogLevel.Information1, values.Length.ToString() + " after values");
 
@@ -429,8 +429,8 @@ namespace ZenreLor
             try
             {
                 // get result names
-                secondNames = pITestbed.GetResultNames2ndStep();
-                secondUnits = pITestbed.GetResultUnits2ndStep();
+                secondNames = (string[])pITestbed.GetResultNames2ndStep();
+                secondUnits = (string[])pITestbed.GetResultUnits2ndStep();
 
                 // let's log the channel names
                 LogMessage(Log.LogLevel.Information1, "");
@@ -488,6 +488,7 @@ namespace ZenreLor
         /// <returns>bool</returns>
         private bool GetSecondValues()
         {
+            double[] values;
             try
             {
                 // switch to solve issue #2303
@@ -506,7 +507,7 @@ namespace ZenreLor
 
                 LogMessage(Log.LogLevel.Information1, "GetResultValues2ndStep");
                 // get result values
-                double[] values = pITestbed.GetResultValues2ndStep();
+                values = (double[])pITestbed.GetResultValues2ndStep();
 
                 LogMessage(Log.LogLevel.Information1, values.Length.ToString() + " second values");
 
@@ -550,7 +551,7 @@ namespace ZenreLor
             SetDriverStatus(MainForm.DriverStatus.DeviceOK);
 
             // Update the Second values in the RDB
-            int index = 1;
+            int index = 0;
             try
             {
                 foreach (MapInfo info in Config.MappingSecond)
@@ -561,7 +562,7 @@ namespace ZenreLor
                             info.StringValue = "";
                             for (int i = 0; i < info.Length; i++)
                             {
-                                if (index > values.Length)
+                                if (index >= values.Length)
                                     return false;
                                 char c = (char)Convert.ToDouble(values.GetValue(index));
                                 info.StringValue = info.StringValue + c;
@@ -575,7 +576,7 @@ namespace ZenreLor
                                 info.ArrayValues = new float[info.Length];
                             for (int i = 0; i < info.Length; i++)
                             {
-                                if (index > values.Length)
+                                if (index >= values.Length)
                                     return false;
                                 double d = Convert.ToDouble(values.GetValue(index));
                                 info.ArrayValues[i] = (float)d;
@@ -586,7 +587,7 @@ namespace ZenreLor
                                 
                             break;
                         default:
-                            if (index > values.Length)
+                            if (index >= values.Length)
                                 return false;
                             m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)info.DoubleValue);
                             LogMessage(Log.LogLevel.Information1, info.ChannelName + " = " + info.DoubleValue.ToString()); // 2018/12 added for more informative logging
@@ -982,7 +983,7 @@ namespace ZenreLor
                 }
 
                 // Get sampled measurements
-                valuesDuring = pITestbed.GetResultValuesDuringMeas();
+                valuesDuring = (double[])pITestbed.GetResultValuesDuringMeas();
 
                 // if no values 
                 LogMessage(Log.LogLevel.Information2, "valuesDuring = " + valuesDuring.Length.ToString());
@@ -1050,7 +1051,7 @@ namespace ZenreLor
 
             // Update the sampled values into the RDB
 
-            int index = 1;
+            int index = 0;
             
             foreach (MapInfo info in Config.MappingDuring)
             {
@@ -1060,7 +1061,7 @@ namespace ZenreLor
                         info.StringValue = "";
                         for (int i = 0; i < info.Length; i++)
                         {
-                            if (index > valuesDuring.Length)
+                            if (index >= valuesDuring.Length)
                                 return false;
                             char c = (char)Convert.ToDouble(valuesDuring.GetValue(index));
                             info.StringValue = info.StringValue + c;
@@ -1074,7 +1075,7 @@ namespace ZenreLor
                             info.ArrayValues = new float[info.Length];
                         for (int i = 0; i < info.Length; i++)
                         {
-                            if (index > valuesDuring.Length)
+                            if (index >= valuesDuring.Length)
                                 return false;
                             double d = Convert.ToDouble(valuesDuring.GetValue(index));
                             info.ArrayValues[i] = (float)d;
@@ -1084,7 +1085,7 @@ namespace ZenreLor
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, ref fltArray, info.ArrayValues.Length);
                         break;
                     default:
-                        if (index > valuesDuring.Length)
+                        if (index >= valuesDuring.Length)
                             return false;                        
                         
                         // NOTE!! There appears to be a bug in the RDB interface where if you write more than
@@ -1178,7 +1179,7 @@ namespace ZenreLor
                 }
 
                 // Read in the after measurements now
-                valuesAfter = pITestbed.GetResultValuesAfterMeas();
+                valuesAfter = (double[])pITestbed.GetResultValuesAfterMeas();
 
                 LogMessage(Log.LogLevel.Information2, "valuesAfter = " + valuesAfter.Length.ToString());
 
@@ -1235,7 +1236,7 @@ namespace ZenreLor
 
             // Update the accepted values into the RDB
 
-            int index = 1;
+            int index = 0;
             foreach (MapInfo info in Config.MappingAfter)
             {
                 switch (info.RDBChannelType)
@@ -1244,7 +1245,7 @@ namespace ZenreLor
                         info.StringValue = "";
                         for (int i = 0; i < info.Length; i++)
                         {
-                            if (index > valuesAfter.Length)
+                            if (index >= valuesAfter.Length)
                                 return false;
                             char c = (char)Convert.ToDouble(valuesAfter.GetValue(index));
                             info.StringValue = info.StringValue + c;
@@ -1258,7 +1259,7 @@ namespace ZenreLor
                             info.ArrayValues = new float[info.Length];
                         for (int i = 0; i < info.Length; i++)
                         {
-                            if (index > valuesAfter.Length)
+                            if (index >= valuesAfter.Length)
                                 return false;
                             double d = Convert.ToDouble(valuesAfter.GetValue(index));
                             info.ArrayValues[i] = (float)d;
@@ -1268,7 +1269,7 @@ namespace ZenreLor
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, ref fltArray, info.ArrayValues.Length);
                         break;
                     default:
-                        if (index > valuesAfter.Length)
+                        if (index >= valuesAfter.Length)
                         {
                             LogMessage(Log.LogLevel.Information2, "ReadAfter(): 8.2");
                             return false;
@@ -1364,7 +1365,7 @@ namespace ZenreLor
                 }
 
                 // Read in the second-step measurements now
-                valuesSecond = pITestbed.GetResultValues2ndStep();
+                valuesSecond = (double[])pITestbed.GetResultValues2ndStep();
 
                 LogMessage(Log.LogLevel.Information2, "valuesSecond = " + valuesSecond.Length.ToString());
 
@@ -1415,7 +1416,7 @@ namespace ZenreLor
             // Update the accepted values into the RDB
 
 
-            int index = 1;
+            int index = 0;
             foreach (MapInfo info in Config.MappingSecond)
             {
                 switch (info.RDBChannelType)
@@ -1424,7 +1425,7 @@ namespace ZenreLor
                         info.StringValue = "";
                         for (int i = 0; i < info.Length; i++)
                         {
-                            if (index > valuesSecond.Length)
+                            if (index >= valuesSecond.Length)
                                 return false;
                             char c = (char)Convert.ToDouble(valuesSecond.GetValue(index));
                             info.StringValue = info.StringValue + c;
@@ -1438,7 +1439,7 @@ namespace ZenreLor
                             info.ArrayValues = new float[info.Length];
                         for (int i = 0; i < info.Length; i++)
                         {
-                            if (index > valuesSecond.Length)
+                            if (index >= valuesSecond.Length)
                                 return false;
                             double d = Convert.ToDouble(valuesSecond.GetValue(index));
                             info.ArrayValues[i] = (float)d;
@@ -1448,7 +1449,7 @@ namespace ZenreLor
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, ref fltArray, info.ArrayValues.Length);
                         break;
                     default:
-                        if (index > valuesSecond.Length)
+                        if (index >= valuesSecond.Length)
                         {
                             LogMessage(Log.LogLevel.Information2, "ReadSecond(): 8.2");
                             return false;
@@ -1801,7 +1802,7 @@ namespace ZenreLor
                             {
                                 measType = MapInfo.eMeasType.During;
 
-		                        MapInfo mapInfo = new MapInfo(new Model.Map(channelName, channelParam, measType, -1, m_index, m_used, Map.MapStatusEnum.OK));
+		                        MapInfo mapInfo = new MapInfo(new Model.Map(channelName, channelParam, (Map.eRemoteType)measType, -1, m_index, m_used, Map.MapStatusEnum.OK));
                                 m_config.MappingDuring.Add(mapInfo);
                                 LogMessage(Log.LogLevel.Information1, channelName + " - '" + channelParam + "'" );
                             }
@@ -1809,7 +1810,7 @@ namespace ZenreLor
                             {
                                 measType = MapInfo.eMeasType.After;
 
-                                MapInfo mapInfo = new MapInfo(new Model.Map(channelName, channelParam, measType, -1, m_index, m_used, Map.MapStatusEnum.OK));                               
+                                MapInfo mapInfo = new MapInfo(new Model.Map(channelName, channelParam, (Map.eRemoteType)measType, -1, m_index, m_used, Map.MapStatusEnum.OK));                               
                                 m_config.MappingAfter.Add(mapInfo);
                                 LogMessage(Log.LogLevel.Information1, channelName + " - '" + channelParam + "'");
                             }
@@ -1817,7 +1818,7 @@ namespace ZenreLor
                             {
                                 measType = MapInfo.eMeasType.SecondStep;
 
-                                MapInfo mapInfo = new MapInfo(new Model.Map(channelName, channelParam, measType, -1, m_index, m_used, Map.MapStatusEnum.OK));
+                                MapInfo mapInfo = new MapInfo(new Model.Map(channelName, channelParam, (Map.eRemoteType)measType, -1, m_index, m_used, Map.MapStatusEnum.OK));
                                 m_config.MappingSecond.Add(mapInfo);
                                 LogMessage(Log.LogLevel.Information1, channelName + " - '" + channelParam + "'");
                             }
@@ -1899,7 +1900,7 @@ namespace ZenreLor
                 int remoteId_Size = BufferRemote_Id.Capacity;
                 int NumOfMessages = 0;
 
-                Model.ImportedAPI.CheckMailslot(ref m_mailslotHandleRemote, BufferRemote, ref remoteSize, BufferRemote_Id, ref remoteId_Size, ref NumOfMessages);
+                Model.ImportedAPI.CheckMailslot(ref m_mailslotHandleRemote, BufferRemote_Id, ref remoteId_Size, BufferRemote, ref remoteSize, ref NumOfMessages);
                 string strRemoteMsg = BufferRemote.ToString();
                 if (strRemoteMsg.Length == 0)
                     return;

@@ -32,7 +32,7 @@ namespace ZenreLor
         public MapInfo(string localName, string remoteName,
            eMeasType remoteType, int remoteStartingIndex, int remoteLength, bool timeHistory,
                            Model.Map.MapStatusEnum remoteNameExists) : base(
-                                                localName, remoteName, remoteType, remoteStartingIndex,
+                                                localName, remoteName, (Model.Map.eRemoteType)remoteType, remoteStartingIndex,
                                                               remoteLength, timeHistory, remoteNameExists, "")
         {
             m_remoteIndex = -1;

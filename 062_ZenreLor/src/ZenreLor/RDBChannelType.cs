@@ -27,5 +27,12 @@ namespace ZenreLor
         /// </summary>
         Array = 13,
         VirtualOutputArray = 14,
+        /// <summary>
+        /// The names the driver's copy loops and list views use for the two array kinds.
+        /// </summary>
+        AnalogInputArray = Array,
+        AnalogOutputArray = VirtualOutputArray,
+        VirtualArray1Float = Array,
+        VirtualArray2Float = VirtualOutputArray,
     }
 }

@@ -1,0 +1,95 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Threading;
+using Xunit;
+
+namespace Small.Tests
+{
+    /// <summary>The RDB and mailslot stand-ins, as the drivers reach them.</summary>
+    internal static class Native
+    {
+        [DllImport("remotedb.dll")] public static extern short RDBConnect(string machine);
+        [DllImport("remotedb.dll")] public static extern short RDBGetHandle(string chan, string field, out short type, out int handle);
+        [DllImport("remotedb.dll")] public static extern short RDBReadDouble(int h, out double v);
+        [DllImport("remotedb.dll")] public static extern short RDBWriteDouble(int h, ref double v);
+        [DllImport("mailbox.dll")] public static extern int SendToMailslot(string from, string to, string text, int length, int priority);
+
+        public static int Handle(string chan)
+        {
+            RDBGetHandle(chan, "dEU", out short t, out int h);
+            return h;
+        }
+
+        public static double Read(string chan)
+        {
+            RDBReadDouble(Handle(chan), out double v);
+            return v;
+        }
+
+        public static void Write(string chan, double v) => RDBWriteDouble(Handle(chan), ref v);
+
+        public static void Send(string to, string text) => SendToMailslot(@"\\.\mailslot\tester", to, text, text.Length, 0);
+
+        /// <summary>Starts a driver of out/ on fresh stand-in folders, with the given channel file of samples/.</summary>
+        public static Process Start(string exe, string args, string dir, string channels, string supportDir)
+        {
+            Environment.SetEnvironmentVariable("MAILSLOT_DIR", Path.Combine(dir, "ms"));
+            Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(dir, "rdb"));
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(H.Out, "rdb_channels.txt") + ":" + channels);
+            Environment.SetEnvironmentVariable("SUPPORTDIR", supportDir);
+            Directory.CreateDirectory(Path.Combine(dir, "ms"));
+            Directory.CreateDirectory(Path.Combine(dir, "rdb"));
+            Directory.CreateDirectory(Path.Combine(supportDir, "logs"));
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(H.Out, exe) + "\" " + args);
+            psi.UseShellExecute = false;
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            Process p = Process.Start(psi);
+            RDBConnect(".");
+            return p;
+        }
+
+        /// <summary>Waits until the condition holds, advancing the data engine's CLOCK_TIME meanwhile.</summary>
+        public static bool WaitFor(Func<bool> condition, int seconds = 30)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (sw.Elapsed.TotalSeconds < seconds) {
+                Write("CLOCK_TIME", sw.Elapsed.TotalSeconds);
+                if (condition()) return true;
+                Thread.Sleep(100);
+            }
+            return false;
+        }
+    }
+
+    [Collection("stand-ins")]
+    public class ZenreLorTests
+    {
+        [Fact]
+        public void DriverCopiesIndiComResultsIntoMappedChannelsAndObeysItsMailslot()
+        {
+            string samples = Path.GetFullPath(Path.Combine(H.Out, "../samples/ZenreLor"));
+            string dir = H.TempDir(), support = Path.Combine(dir, "support");
+            Directory.CreateDirectory(Path.Combine(support, "RemoteMaps"));
+            File.Copy(Path.Combine(samples, "RemoteMaps/indicom.map"), Path.Combine(support, "RemoteMaps/indicom.map"));
+            using (Process p = Native.Start("ZenreLor.exe", "\"" + Path.Combine(samples, "config.drv") + "\" ZenreLor", dir,
+                       Path.Combine(samples, "channels.txt"), support)) {
+                try {
+                    // during-measurement results of the simulator (RPM01 from 1.0 upwards) reach the mapped channel
+                    Assert.True(Native.WaitFor(() => Native.Read("ZlRpm") > 1.0), "no during value");
+                    Assert.Equal(3.0, Native.Read("ZlStatus")); // DeviceOK
+                    Assert.Equal(0.0, Native.Read("ZlImepSecond"));
+                    Native.Send(@"\\.\mailslot\ZenreLor", "GET_SECOND"); // waits for Recalculate2ndStepDone
+                    Assert.True(Native.WaitFor(() => Native.Read("ZlImepSecond") > 2.0), "no 2nd step value");
+                    Native.Send(@"\\.\mailslot\ZenreLor", "GET_AFTER");
+                    Assert.True(Native.WaitFor(() => Native.Read("ZlRpmAfter") > 1.0), "no after value");
+                    Native.Send(@"\\.\mailslot\ZenreLor", "DIE");
+                    Assert.True(p.WaitForExit(20000), "DIE did not end the driver");
+                } finally {
+                    if (!p.HasExited) p.Kill();
+                }
+            }
+        }
+    }
+}
