@@ -225,7 +225,7 @@ namespace DevExpress.XtraGrid
         protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e) { base.OnCellFormatting(e); View?.Dgv_CellFormatting(e); }
         protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e) { base.OnCellPainting(e); if (!e.Handled) View?.Dgv_CellPainting(e); }
         protected override void OnCurrentCellChanged(EventArgs e) { base.OnCurrentCellChanged(e); View?.Dgv_CurrentCellChanged(); }
-        protected override void OnSelectionChanged(EventArgs e) { base.OnSelectionChanged(e); View?.Dgv_SelectionChanged(); }
+        protected override void OnSelectionChanged(EventArgs e) { base.OnSelectionChanged(e); if (!Owner.Disposing && !Owner.IsDisposed) View?.Dgv_SelectionChanged(); }
         protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e) { base.OnColumnHeaderMouseClick(e); if (e.Button == MouseButtons.Left) View?.Dgv_HeaderClick(e.ColumnIndex); }
         protected override void OnColumnWidthChanged(DataGridViewColumnEventArgs e) { base.OnColumnWidthChanged(e); View?.Dgv_ColumnWidthChanged(e.Column); }
         protected override void OnScroll(ScrollEventArgs e) { View?.EndEditing(true); base.OnScroll(e); View?.Dgv_Scrolled(); }
