@@ -170,13 +170,15 @@ namespace DevExpress.XtraGrid.Views.Base
     }
     public class DragObjectOverEventArgs : EventArgs
     {
-        public DragObjectOverEventArgs(object dragObject, object dropInfo) { DragObject = dragObject; DropInfo = dropInfo; }
+        public DragObjectOverEventArgs(object dragObject, DevExpress.XtraGrid.Dragging.PositionInfo dropInfo) { DragObject = dragObject; DropInfo = dropInfo; }
         public object DragObject { get; }
-        public object DropInfo { get; }
+        public DevExpress.XtraGrid.Dragging.PositionInfo DropInfo { get; }
     }
+    public delegate void DragObjectOverEventHandler(object sender, DragObjectOverEventArgs e);
+    public delegate void DragObjectDropEventHandler(object sender, DragObjectDropEventArgs e);
     public class DragObjectDropEventArgs : DragObjectOverEventArgs
     {
-        public DragObjectDropEventArgs(object dragObject, object dropInfo) : base(dragObject, dropInfo) { }
+        public DragObjectDropEventArgs(object dragObject, DevExpress.XtraGrid.Dragging.PositionInfo dropInfo) : base(dragObject, dropInfo) { }
     }
     public class GridCell
     {
@@ -324,14 +326,14 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public Rectangle CellButtonRect { get; set; }
         public object CellValue => Column?.View?.GetRowCellValue(RowHandle, Column);
         public GridColumnInfoArgs ColumnInfo => new GridColumnInfoArgs(Column, Rectangle.Empty);
-        public object ViewInfo => null;
+        public object ViewInfo => Column?.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit be && Column.View is Views.Grid.GridView gv ? gv.ButtonEditInfo(RowHandle, Column, be) : null;
         public GridRowInfo RowInfo => new GridRowInfo(RowHandle, Bounds);
     }
     public class GridViewInfo
     {
         internal GridViewInfo(Views.Grid.GridView view) { View = view; }
         public Views.Grid.GridView View { get; }
-        public Rectangle ViewRects => View.GridControl?.ClientRectangle ?? Rectangle.Empty;
+        public GridViewRects ViewRects => new GridViewRects(View);
         public GridCellInfo GetGridCellInfo(int rowHandle, GridColumn column) => new GridCellInfo(column, rowHandle, View.GetCellBounds(rowHandle, column));
         public GridCellInfo GetGridCellInfo(GridHitInfo hi) => GetGridCellInfo(hi.RowHandle, hi.Column);
         public int ColumnRowHeight => View.GridControl?.Grid.ColumnHeadersHeight ?? 0;
@@ -363,6 +365,18 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
                 return c;
             }
         }
+    }
+    // the areas of a grid view: the client area and the width the column headers can take (without the row indicator)
+    public class GridViewRects
+    {
+        internal GridViewRects(Views.Grid.GridView view)
+        {
+            Bounds = view.GridControl?.ClientRectangle ?? Rectangle.Empty;
+            var g = view.Dgv;
+            ColumnPanelWidth = g == null ? Bounds.Width : g.DisplayRectangle.Width - (g.RowHeadersVisible ? g.RowHeadersWidth : 0);
+        }
+        public Rectangle Bounds { get; }
+        public int ColumnPanelWidth { get; }
     }
     public class GridGroupRowInfo : GridRowInfo
     {
@@ -409,5 +423,15 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridColumnInfoArgs LastColumnInfo => Count == 0 ? null : this[Count - 1];
         public GridColumnInfoArgs FirstColumnInfo => Count == 0 ? null : this[0];
         public GridColumnInfoArgs this[GridColumn column] => Find(c => c.Column == column);
+    }
+}
+
+namespace DevExpress.XtraGrid.Dragging
+{
+    /// <summary>Where a dragged column would drop (its visible index) and whether it may.</summary>
+    public class PositionInfo
+    {
+        public int Index { get; set; }
+        public bool Valid { get; set; } = true;
     }
 }

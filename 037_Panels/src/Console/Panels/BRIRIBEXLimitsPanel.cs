@@ -579,7 +579,7 @@ namespace Console.Panels
 
                 // Read the globals
                 short iStatus = 0;
-                RDB.RDBRead(LimitStatusHandle, ref LimitStatusValue, ref iStatus);
+                RDB.RDBRead(LimitStatusHandle, ref LimitStatusValue, ref iStatus, 8);
 
                 // An empty or missing collection is skipped, but the grid is still refreshed.
                 if (null != Records && Records.Count > 0)

@@ -26,7 +26,7 @@ namespace Console.Panels
 
         bool bFirstReadTime = true;
 
-        UNITSYSTEM _UnitSystem = UNITSYSTEM.CURRENT;
+        UNITSYSTEM _UnitSystem = UNITSYSTEM.SI;
         internal Dictionary<string, RDBReaderHelper> _Readers = new Dictionary<string, RDBReaderHelper>();
 
 

@@ -124,7 +124,7 @@ namespace Panels.BRIRIBEX
                 float value = 0;
                 // If the system setting cannot be read, the channel's label field is left as it
                 // was.
-                if (RDB.RDBGetHandleRead("voSysDisplayLabelType", "EU", ref value) != (Int32)EU_PERFORMANCE.EU_SUCCESSFUL)
+                if (RDB.RDBGetHandleRead("voSysDisplayLabelType", "EU", ref value) != (Int32)RDB.ERROR.OK)
                     return;
                 // The setting is read as a float, so it is floored before being cast to the enum.
                 RealtimeValue.LABEL_FIELD_TYPE valType = (Console.Shared.RealtimeValue.LABEL_FIELD_TYPE)(Math.Floor(value));

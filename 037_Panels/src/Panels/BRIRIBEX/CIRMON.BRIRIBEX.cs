@@ -98,7 +98,7 @@ namespace Panels.BRIRIBEX
 
     // --------------------------------------------------- AddRowItem
 
-    void AddRowItem(string strLabel, string strChan, int iType, ref List<CIRMON_ROW_ITEM> aryItems, bool bLabelAlias, bool bPackItem)
+    void AddRowItem(string strLabel, string strChan, int iType, ref List<CIRMON_ROW_ITEM> aryItems, bool bLabelAlias = false, bool bPackItem = false)
     {
       // Each call adds one new item, so calling twice with the same channel gives two rows.
       CIRMON_ROW_ITEM item = new CIRMON_ROW_ITEM();

@@ -140,7 +140,7 @@ namespace Panels.BRIRIBEX
 			{
 				// The next-step button is live only while the circuit status is RUN, outside
 				// supervisor mode and with no manual or cell balancing panel open.
-				if (BcTS.GetCircuitChanIntValue("CctStatus", idxCirID) != (int)HardwareInterface.DeviceCctStatus.DEV_CCT_STATUS_RUN || bSupervisorMode == true)
+				if (BcTS.GetCircuitChanIntValue("CctStatus", idxCirID) != 1 || bSupervisorMode == true)
 				{
 					e.RepositoryItem = btnNextStepDisabled;
 				}

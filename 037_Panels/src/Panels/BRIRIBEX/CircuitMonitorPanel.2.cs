@@ -271,13 +271,13 @@ namespace Panels.BRIRIBEX
             
             switch (result)
             {
-                case Console.MasterScheduleRestartDlg.RestartResult.Abort:
+                case Console.MasterScheduleRestartDlg.RestartResult.Restart:
                     // Start the test from start
                     StartMasterSchedule(false, CircuitIndex);
                     break;
 
-                case Console.MasterScheduleRestartDlg.RestartResult.Continue:
-                case Console.MasterScheduleRestartDlg.RestartResult.Resume:
+                case Console.MasterScheduleRestartDlg.RestartResult.ResumeMasterSchedule:
+                case Console.MasterScheduleRestartDlg.RestartResult.ResumeSchedule:
                     // "continue" the test
                     StartMasterSchedule(true, CircuitIndex);
                     break;

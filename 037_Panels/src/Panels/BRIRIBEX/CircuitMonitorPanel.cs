@@ -125,10 +125,10 @@ namespace Panels.BRIRIBEX
         {
             m_strLabSchedulerFolder = INI.Read("", "$SystemDir\\LabScheduler\\", "");
             // Manual reset, so once it is signalled every waiter is released until it is reset. It
-            // starts unsignalled and with the Ignore result until a master schedule restart answer
+            // starts unsignalled and with the Cancel result until a master schedule restart answer
             // arrives.
             _MSStartWait = new EventWaitHandle(false, EventResetMode.ManualReset);
-            _MSStartResult = Console.MasterScheduleRestartDlg.RestartResult.Ignore;
+            _MSStartResult = Console.MasterScheduleRestartDlg.RestartResult.Cancel;
             aryCirChan = new List<CI_CIRCUIT_CHAN>();
             aryCirData = new List<CI_CIRCUIT_DATA>();
             aryCirMonRows = new List<CIRCUIT_MON_ROW>();
