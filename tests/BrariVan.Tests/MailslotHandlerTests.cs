@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Reflection;
+using Model;
+using Xunit;
+
+namespace BrariVan.Tests
+{
+    /// <summary>
+    /// The mailslot commands EXISTS, GETDRVPROP, RELOADPARAM and LOADTOTABLE as the main thread runs them, on the sample
+    /// model with no target connected; answers go to the sample's RDB channels adxM1_0 (value) and adxM1_1 (status).
+    /// </summary>
+    public class MailslotHandlerTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "brarivan-" + Guid.NewGuid().ToString("N"), "Solution");
+        readonly MainThread mt;
+
+        public MailslotHandlerTests()
+        {
+            string sample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../043_Model/sample"));
+            foreach (string f in Directory.GetFiles(Path.Combine(sample, "Solution"), "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(dir, f.Substring(sample.Length + "/Solution/".Length));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+            Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(dir, "rdb"));
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(sample, "rdb_channels.txt"));
+            ImportedAPI.SUPPORTDIR = dir;
+            mt = new MainThread(new MainThreadArgs { MonitorSignals = new ConcurrentDictionary<string, MonitorInfo>(), MonitorParameters = new ConcurrentDictionary<string, MonitorInfo>() });
+            mt.PreInitialize();
+            var config = new Configuration();
+            Assert.False(config.Initialize(configDrvPath: Path.Combine(dir, "config.drv"), driverName: "ADXPRTSComm1", debugMode: false));
+            Assert.False(mt.Initialize(config));
+        }
+
+        public void Dispose()
+        {
+            Console.Shared.RDB.RDBDisconnect();
+            try { Directory.Delete(Path.GetDirectoryName(dir), true); } catch (IOException) { }
+        }
+
+        void Call(string handler, params object[] args) =>
+            typeof(MainThread).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mt, args);
+
+        static double Read(string channel)
+        {
+            short type = 0; int handle = -1; double value = double.NaN;
+            Console.Shared.RDB.RDBGetHandle(channel, "dEU", ref type, ref handle);
+            Console.Shared.RDB.RDBReadDouble(handle, ref value);
+            return value;
+        }
+
+        static void Write(string channel, double value)
+        {
+            short type = 0; int handle = -1;
+            Console.Shared.RDB.RDBGetHandle(channel, "dEU", ref type, ref handle);
+            Console.Shared.RDB.RDBWriteDouble(handle, ref value);
+        }
+
+        [Fact]
+        public void Exists_AnswersWhetherTheModelHasTheVariable()
+        {
+            Call("CheckSigParamExists", "Model/Speed/o0", "adxM1_0", "adxM1_1");
+            Assert.Equal(1, Read("adxM1_0"));
+            Assert.Equal(0, Read("adxM1_1"));
+            Call("CheckSigParamExists", "Model/NoSuch", "adxM1_0", "adxM1_1");
+            Assert.Equal(0, Read("adxM1_0"));
+        }
+
+        [Fact]
+        public void GetDrvProp_AnswersAConfigurationProperty_UnknownNameIsAnError()
+        {
+            Call("GetDrvProp", "SamplingInterval", "adxM1_0", "adxM1_1");
+            Assert.Equal(mt.Config.SamplingInterval, Read("adxM1_0"), 6);
+            Assert.Equal(0, Read("adxM1_1"));
+            Call("GetDrvProp", "NoSuchProperty", "adxM1_0", "adxM1_1");
+            Assert.Equal(-1, Read("adxM1_1"));
+        }
+
+        [Fact]
+        public void ReloadParam_WithoutTarget_ReportsError()
+        {
+            Write("adxM1_1", 1);
+            Call("ReloadParam", "adxM1_1");
+            Assert.Equal(-1, Read("adxM1_1"));
+        }
+
+        [Fact]
+        public void LoadToTable_ListsTheModelsParametersInTheTable()
+        {
+            string table = Path.Combine(dir, "params.tbl");
+            Call("LoadToTable", table, "adxM1_1", "true", null);
+            string[] lines = File.ReadAllLines(table);
+            Assert.Contains("Model/Control/Gain/Gain\t", lines);
+            Assert.DoesNotContain(lines, l => l.StartsWith("Model/Speed"));
+            Assert.Equal(-1, Read("adxM1_1"));
+        }
+    }
+}
