@@ -19,6 +19,7 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraVerticalGrid.Events;
+using PropertyManager = Console.Shared.PropertyManager;
 
 namespace Console
 {
@@ -45,7 +46,7 @@ namespace Console
         /// Clears the main window's default layout when it is among the selected objects and
         /// LoadOnStartup is now false. Other selected layouts are not checked.
         /// </summary>
-        private void PropertyGridControl1_CellValueChanged(object sender, CellValueChangedEventArgs e)
+        private void PropertyGridControl1_CellValueChanged(object sender, DevExpress.XtraVerticalGrid.Events.CellValueChangedEventArgs e)
         {
             if (e.Row.Properties.FieldName == "LoadOnStartup")
             {

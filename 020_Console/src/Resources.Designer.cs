@@ -192,6 +192,18 @@ namespace Console {
             }
         }
         
+        public static string MailslotMessage {
+            get {
+                return ResourceManager.GetString("MailslotMessage", resourceCulture);
+            }
+        }
+        
+        public static string Ticker {
+            get {
+                return ResourceManager.GetString("Ticker", resourceCulture);
+            }
+        }
+        
         public static string Indicator {
             get {
                 return ResourceManager.GetString("Indicator", resourceCulture);

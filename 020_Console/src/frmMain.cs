@@ -1,0 +1,682 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using Console.Shared;
+using DevExpress.XtraBars;
+using DevExpress.XtraBars.Docking;
+using DevExpress.XtraEditors;
+using PropertyManager = Console.Shared.PropertyManager;
+
+namespace Console
+{
+    /// <summary>
+    /// The Console's main window: the layouts (MDI children, or floating), the toolbars docked
+    /// around them (MyDockManager, kept in $SUPPORTDIR\AutomationPanel.xml with the status bar
+    /// items), the property manager and the Softpanel mailslot.
+    /// </summary>
+    public class frmMain : XtraForm, IConsoleApp, IPropertiesRoot, IMessageBox
+    {
+        /// <summary>A request that reports its progress in a status channel.</summary>
+        public class StatusChanArgs
+        {
+            public string sChan = "";
+            public StatusChanArgs(string sChan) { this.sChan = sChan ?? ""; }
+        }
+
+        /// <summary>The settings of the toolbars as a whole.</summary>
+        public class ToolbarSettings
+        {
+            public bool ShowBorders { get; set; }
+        }
+
+        public const string MailslotName = @"\\.\mailslot\Softpanel";
+
+        public readonly List<LayoutForm> Layouts = new List<LayoutForm>();
+        public readonly UnopenedLayouts UnopenedLayouts = new UnopenedLayouts();
+        public readonly ToolbarSettings _cpsToolbars = new ToolbarSettings();
+        public LayoutForm DefaultLayout { get; set; }
+        [DisplayNameLocalized(typeof(Resources), "LockToolbars"), DescriptionLocalized(typeof(Resources), "LockToolbars_Desc"), ConsoleBrowsable(true, false)]
+        public bool LockToolbars { get; set; }
+        [DisplayNameLocalized(typeof(Resources), "ShowToolbarBorders"), DescriptionLocalized(typeof(Resources), "ShowToolbarBorders_Desc"), ConsoleBrowsable(true, false)]
+        public bool ShowToolbarBorders { get; set; }
+        public bool ReadOnly { get; set; }
+        public bool SkipSelectSupport { get; private set; }
+
+        public BarManager barManager1;
+        public MyDockManager _DockManager;
+        public Bar StatusBar;
+        public readonly List<object> StatusItems = new List<object>();
+        private readonly List<IConsolePanel> _ToolbarPanels = new List<IConsolePanel>();
+        private readonly UndoManager _UndoManager = new UndoManager();
+        private System.Windows.Forms.Timer _UpdateTimer;
+        private XtraForm _PropertyForm;
+        private ConsolePropertyManager _PropertyManager;
+
+        private Thread _MailslotThread;
+        private readonly ManualResetEvent _eventStop = new ManualResetEvent(false);
+        private MailslotHelper _Mailslot;
+        private bool _FinishExit = false;
+
+        public frmMain(string[] Args)
+        {
+            foreach (string a in Args ?? new string[0])
+                if (a.TrimStart('/', '-').Equals("skipselectsupport", StringComparison.OrdinalIgnoreCase))
+                    SkipSelectSupport = true;
+
+            Text = AppInfo.Name;
+            IsMdiContainer = true;
+            Size = new Size(1024, 768);
+            StartPosition = FormStartPosition.WindowsDefaultLocation;
+
+            barManager1 = new BarManager();
+            barManager1.BeginInit();
+            Bar menu = new Bar(barManager1, "Main Menu");
+            barManager1.MainMenu = menu;
+            BarSubItem file = new BarSubItem(barManager1, "File");
+            AddMenu(file, "New Layout", (s, e) => ShowLayout(NewLayout(), true));
+            AddMenu(file, "Open Layout...", (s, e) => OpenLayoutDlg());
+            AddMenu(file, "Save Layout", (s, e) => (ActiveMdiChild as LayoutForm)?.Save());
+            AddMenu(file, "Close Layout", (s, e) => ActiveMdiChild?.Close());
+            AddMenu(file, "Exit", (s, e) => Close());
+            BarSubItem view = new BarSubItem(barManager1, "View");
+            AddMenu(view, Resources.PropertiesTitle, (s, e) => PanelProperties(null));
+            AddMenu(view, "Build Errors...", (s, e) => new BuildErrDlg().ShowDialog(this));
+            menu.AddItems(new BarItem[] { file, view });
+            StatusBar = new Bar(barManager1, "Status Bar");
+            StatusBar.DockStyle = BarDockStyle.Bottom;
+            barManager1.StatusBar = StatusBar;
+            barManager1.Form = this;
+            barManager1.EndInit();
+
+            _DockManager = new MyDockManager();
+            _DockManager.Form = this;
+
+            Load += frmMain_Load;
+            FormClosing += frmMain_FormClosing;
+        }
+
+        private void AddMenu(BarSubItem sub, string Caption, ItemClickEventHandler Click)
+        {
+            BarButtonItem b = new BarButtonItem(barManager1, Caption);
+            b.ItemClick += Click;
+            sub.AddItem(b);
+        }
+
+        private void frmMain_Load(object sender, EventArgs e)
+        {
+            if (!SkipSelectSupport)
+                TORSANORUtil.SelectSupport();
+            ReadWriteSettings(true);
+            OpenStartupLayouts();
+
+            _UpdateTimer = new System.Windows.Forms.Timer { Interval = 250 };
+            _UpdateTimer.Tick += (s, a) => OnUpdate();
+            _UpdateTimer.Start();
+
+            _Mailslot = new MailslotHelper(MailslotName);
+            if (!_Mailslot.Open())
+                _MsgNotify(Resources.ERROR_ALREADY_RUNNING_CONSOLE);
+            else
+            {
+                _MailslotThread = new Thread(ProcessMail) { IsBackground = true };
+                _MailslotThread.Start(_eventStop);
+            }
+        }
+
+        private void frmMain_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // the layouts themselves close without asking when the main window closes
+            foreach (LayoutForm lf in Layouts.ToList())
+            {
+                if (_FinishExit || !lf.IsDirty)
+                    continue;
+                lf.Activate();
+                DialogResult r = XtraMessageBox.Show(string.Format(Resources.PROMPT_SAVE_LAYOUT, lf.DisplayName), MessageBoxTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                if (r == DialogResult.Cancel)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                if (r == DialogResult.Yes)
+                    lf.Save();
+            }
+            _UpdateTimer?.Stop();
+            _eventStop.Set();
+            _MailslotThread?.Join();
+            _Mailslot?.Close();
+            ReadWriteSettings(false);
+            UnopenedLayouts.Unload();
+        }
+
+        #region Layouts
+        public LayoutForm NewLayout()
+        {
+            return new LayoutForm(this);
+        }
+
+        /// <summary>Hosts a layout in the main window (or floating when it is not dockable).</summary>
+        public void ShowLayout(LayoutForm lf, bool Activate)
+        {
+            if (!Layouts.Contains(lf))
+                Layouts.Add(lf);
+            if (lf.Dockable)
+                lf.MdiParent = this;
+            else
+                lf.Owner = this;
+            lf.FixupPanelBorders();
+            lf.Show();
+            if (Activate)
+                lf.Activate();
+        }
+
+        /// <summary>Opens the layout file (a name in $SUPPORTDIR\Layouts or a path); an open one is activated.</summary>
+        public LayoutForm OpenLayout(string NameOrPath, bool Activate = true)
+        {
+            string FilePath = File.Exists(NameOrPath) ? NameOrPath : LayoutForm.NameToFilePath(true, NameOrPath);
+            string Name = Path.GetFileNameWithoutExtension(FilePath);
+            LayoutForm lf = FindLayoutByFileName(Name);
+            if (lf == null)
+            {
+                XmlDocument doc = new XmlDocument();
+                try
+                {
+                    doc.Load(FilePath);
+                }
+                catch (Exception ex)
+                {
+                    _MsgNotify(string.Format("{0}: {1}", FilePath, ex.Message));
+                    return null;
+                }
+                XmlNode Layout = doc.SelectSingleNode("Layout");
+                if (!LayoutForm.CanOpen(this, Name, Layout))
+                    return null;
+                lf = NewLayout();
+                lf.FileName = Name;
+                lf.OriginalFileName = Name;
+                lf.External = LayoutForm.IsExternalFilePath(FilePath);
+                lf.LoadFromXml(Layout);
+                if (lf.DisplayName.Length == 0)
+                    lf.DisplayName = Name;
+                // placing the panels on the shown form counts as part of the load
+                ShowLayout(lf, Activate);
+                lf.IsDirty = false;
+                return lf;
+            }
+            ShowLayout(lf, Activate);
+            return lf;
+        }
+
+        private void OpenStartupLayouts()
+        {
+            string SupportDir = INI.Read(null, "$SUPPORTDIR", "");
+            string Default = LayoutForm.ReadWriteDefaultLayout(true, SupportDir);
+            string Dir = INI.Read(null, "$SUPPORTDIR\\Layouts", "");
+            if (!Directory.Exists(Dir))
+                return;
+            var names = Directory.EnumerateFiles(Dir, "*.layout").ToList();
+            names.Sort(StringComparer.OrdinalIgnoreCase);
+            foreach (string f in names)
+            {
+                bool open = LayoutForm.DefaultLoadOnStartup;
+                try
+                {
+                    XmlDocument d = new XmlDocument();
+                    d.Load(f);
+                    open = Xml.ReadChildElement(d.SelectSingleNode("Layout"), "LoadOnStartup", open);
+                }
+                catch (Exception) { continue; }
+                bool IsDefault = string.Equals(Path.GetFileName(f), Path.GetFileName(Default), StringComparison.OrdinalIgnoreCase);
+                if (open || IsDefault)
+                {
+                    LayoutForm lf = OpenLayout(f, false);
+                    if (lf != null && (DefaultLayout == null || IsDefault))
+                        DefaultLayout = lf;
+                }
+            }
+            DefaultLayout?.Activate();
+        }
+
+        public LayoutForm FindLayoutByFileName(string Name)
+        {
+            return Layouts.FirstOrDefault(l => string.Equals(l.FileName, Name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        private void OpenLayoutDlg()
+        {
+            using (LayoutOpenDlg dlg = new LayoutOpenDlg(true))
+            {
+                if (dlg.ShowDialog(this) == DialogResult.OK && !string.IsNullOrEmpty(dlg.SelectedLayoutFile))
+                    OpenLayout(dlg.SelectedLayoutFile);
+            }
+        }
+
+        /// <summary>Closes the layout (without asking) and opens it again from its file; a standalone one is started as DspDrv_AP.</summary>
+        internal void ReloadLayout(OpenLayoutArgs args)
+        {
+            if (args.Standalone)
+            {
+                Process.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DspDrv_AP.exe"), args.GetStandaloneCmdLine());
+                return;
+            }
+            LayoutForm old = FindLayoutByFileName(args.FileName);
+            bool Active = old != null && old == ActiveMdiChild;
+            bool WasDefault = old != null && old == DefaultLayout;
+            if (old != null)
+            {
+                old.IsDirty = false;
+                old.SkipCloseMessage = true;
+                old.Close();
+            }
+            LayoutForm lf = OpenLayout(args.FileName, old == null || Active);
+            if (lf != null)
+            {
+                lf.OpenedByMessage = old == null;
+                lf.IsModal = args.IsModal;
+                args.Apply(lf);
+                if (WasDefault)
+                    DefaultLayout = lf;
+            }
+            if (!string.IsNullOrEmpty(args.sChan))
+                RDB.RDBGetHandleWriteDouble(args.sChan, lf != null ? 0 : -1);
+        }
+
+        /// <summary>
+        /// Splits "name[,status channel[,modal]]" (the name field of a layout request).
+        /// </summary>
+        public static void GetLayoutNameStatusChanNameIsModal(string s, ref string FileName, ref string StatusChan, ref bool IsModal)
+        {
+            string[] f = (s ?? "").Split(',');
+            FileName = f[0].Trim();
+            if (f.Length > 1)
+                StatusChan = f[1].Trim();
+            if (f.Length > 2)
+                IsModal = f[2].Trim() == "1" || f[2].Trim().Equals("true", StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>The toolbar (dock panel) hosting a control, or null.</summary>
+        public static DockPanel GetControlPanel(Control fo)
+        {
+            for (Control c = fo; c != null; c = c.Parent)
+                if (c is ToolbarPanel tp)
+                    return tp;
+            return null;
+        }
+
+        public void UpdateLayoutScrollbars()
+        {
+            foreach (LayoutForm lf in Layouts)
+                lf.PerformLayout();
+        }
+        #endregion
+
+        #region Settings (AutomationPanel.xml)
+        public static string SettingsPath => INI.Read(null, @"$SUPPORTDIR\AutomationPanel.xml", "");
+
+        /// <summary>Reads or writes the toolbars, their docking and the status bar items.</summary>
+        public void ReadWriteSettings(bool Read)
+        {
+            XmlDocument doc = new XmlDocument();
+            try
+            {
+                doc.Load(SettingsPath);
+            }
+            catch (Exception)
+            {
+                if (Read) return;
+            }
+            XmlNode Console = Xml.CreateSelectNode(Read, doc, "Console");
+            if (Console == null) return;
+            Xml.ReadWritePropertyElement(Read, Console, this, "LockToolbars", false);
+            Xml.ReadWritePropertyElement(Read, Console, this, "ShowToolbarBorders", false);
+            if (Read)
+            {
+                foreach (XmlNode n in Console.SelectNodes("Toolbars/Toolbar"))
+                    LoadToolbar(n);
+                XmlNode dock = Console.SelectSingleNode("DockManager/XtraSerializer");
+                if (dock != null)
+                {
+                    using (var ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(dock.OuterXml)))
+                        _DockManager.RestoreLayoutFromStream(ms);
+                }
+                foreach (XmlNode n in Console.SelectNodes("StatusBar/*"))
+                    AddStatusItem(n);
+            }
+            else
+            {
+                XmlNode Toolbars = Xml.CreateSelectNode(false, Console, "Toolbars");
+                Toolbars.RemoveAll();
+                foreach (DockPanel dp in _DockManager.Panels)
+                {
+                    if (dp is ToolbarPanel tp && tp.Panel != null)
+                    {
+                        XmlElement t = doc.CreateElement("Toolbar");
+                        tp.WriteToXml(t);
+                        Toolbars.AppendChild(t);
+                    }
+                }
+                XmlNode dm = Xml.CreateSelectNode(false, Console, "DockManager");
+                dm.RemoveAll();
+                using (var ms = new MemoryStream())
+                {
+                    _DockManager.SaveLayoutToStream(ms);
+                    XmlDocument d = new XmlDocument();
+                    ms.Position = 0;
+                    d.Load(ms);
+                    dm.AppendChild(doc.ImportNode(d.DocumentElement, true));
+                }
+                XmlNode sb = Xml.CreateSelectNode(false, Console, "StatusBar");
+                sb.RemoveAll();
+                foreach (object o in StatusItems)
+                {
+                    XmlElement n = doc.CreateElement(o.GetType().Name);
+                    (o as IXmlNodeSerialize)?.ReadWrite(false, n);
+                    sb.AppendChild(n);
+                }
+                try
+                {
+                    doc.Save(SettingsPath);
+                }
+                catch (Exception ex)
+                {
+                    _MsgNotify(ex.Message);
+                }
+            }
+        }
+
+        /// <summary>A toolbar: a panel of the given Type, or a layout when it names none.</summary>
+        private void LoadToolbar(XmlNode n)
+        {
+            Control c;
+            string Type = Xml.ReadChildElement(n, "Type", "");
+            if (string.IsNullOrEmpty(Type))
+            {
+                LayoutForm lf = NewLayout();
+                lf.IsToolbar = true;
+                lf.TopLevel = false;
+                lf.FormBorderStyle = FormBorderStyle.None;
+                c = lf;
+            }
+            else
+            {
+                Type t = PanelItem.GetPanelType(Type);
+                if (t == null) return;
+                c = Activator.CreateInstance(t) as Control;
+            }
+            XmlNode Properties = n.SelectSingleNode("Properties");
+            if (c is LayoutForm l && Properties != null)
+                l.LoadFromXml(Properties);
+            else if (Properties != null)
+                (c as IXmlNodeSerialize)?.ReadWrite(true, Properties);
+
+            ToolbarPanel tp = _DockManager.AddPanel(DockingStyle.Top) as ToolbarPanel;
+            tp.Module = Xml.ReadAttribute(n, "module", "");
+            tp.OriginalID = Xml.ReadChildElement(n, "ID", "");
+            Guid id;
+            if (Guid.TryParse(tp.OriginalID, out id)) tp.ID = id;
+            tp.DisplayName = Xml.ReadChildElement(n, "DisplayName", "");
+            tp.UpdatePanel(c, n);
+            if (c is LayoutForm) c.Show();
+            if (Xml.ReadChildElement(n, "ShowTabs", true) == false && tp.GetTabLayout() is ToolbarLayout tl)
+                tl.ShowTabs = false;
+        }
+
+        private void AddStatusItem(XmlNode n)
+        {
+            object item;
+            switch (n.Name)
+            {
+                case nameof(MailMsg):
+                    MailMsg m = new MailMsg();
+                    m.ReadWrite(true, n);
+                    BarButtonItem b = new BarButtonItem(barManager1, m.Text);
+                    b.Hint = m.ToolTip;
+                    b.ItemClick += (s, e) => MessageHelper.Send(m.Message);
+                    StatusBar.AddItem(b);
+                    item = m;
+                    break;
+                case nameof(Ticker):
+                case nameof(Indicator):
+                    Indicator i = n.Name == nameof(Ticker) ? new Ticker() : new Indicator();
+                    if (i is Ticker t) t.ReadWrite(true, n); else i.ReadWrite(true, n);
+                    i.CreateStaticItem(barManager1);
+                    i.CreateRealtimeValue();
+                    barManager1.Items.Add(i.bsi);
+                    StatusBar.AddItem(i.bsi);
+                    item = i;
+                    break;
+                default:
+                    return;
+            }
+            StatusItems.Add(item);
+        }
+        #endregion
+
+        #region Updates and messages
+        private bool _Updating = false;
+
+        private void OnUpdate()
+        {
+            if (_Updating) return;
+            _Updating = true;
+            try
+            {
+                RealtimeValue.SharedDoubleReader.ReadMany();
+                RealtimeValue.SharedStringReader.ReadMany();
+                AutomatedProperties.Update();
+                foreach (LayoutForm lf in Layouts.ToList())
+                {
+                    lf.OnUpdateData();
+                    lf.OnUpdateUI();
+                }
+                foreach (IConsolePanel p in _ToolbarPanels.ToList())
+                {
+                    p.OnUpdateData();
+                    p.OnUpdateUI();
+                }
+                foreach (Indicator i in StatusItems.OfType<Indicator>())
+                {
+                    i.OnUpdateData();
+                    i.Tick();
+                    i.bsi.Caption = i.GetValue();
+                }
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ex.Message);
+            }
+            _Updating = false;
+        }
+
+        /// <summary>Reads the Softpanel mailslot until the stop event; the commands run on the UI thread.</summary>
+        private void ProcessMail(object o)
+        {
+            ManualResetEvent stop = o as ManualResetEvent;
+            while (!stop.WaitOne(1))
+            {
+                string sender = "", msg = "";
+                if (!_Mailslot.Check(ref sender, ref msg))
+                    continue;
+                if (msg.Equals("$HANDSHAKE?", StringComparison.OrdinalIgnoreCase))
+                {
+                    _Mailslot.Send(sender, "$HANDSHAKE!");
+                    continue;
+                }
+                string s = sender, m = msg;
+                BeginInvoke(new Action(() => OnMessage(s, m)));
+                if (msg.Equals("$EXIT", StringComparison.OrdinalIgnoreCase))
+                    return;
+            }
+        }
+
+        public void OnMessage(string Sender, string Message)
+        {
+            string[] parts = Message.Split(';');
+            string cmd = parts[0].ToUpperInvariant();
+            switch (cmd)
+            {
+                case "$EXIT":
+                    Close();
+                    break;
+                case "$FINISHEXIT":
+                    _FinishExit = true;
+                    break;
+                case "$RELOADLAYOUT":
+                    OpenLayoutArgs args = new OpenLayoutArgs();
+                    args.Init(parts);
+                    ReloadLayout(args);
+                    break;
+                case "$SETITEMPROPERTY":
+                case "$GETITEMPROPERTY":
+                    for (int n = 1; n < parts.Length; n++)
+                    {
+                        string[] pw = parts[n].Split('=');
+                        if (pw.Length == 2)
+                            AutomatedProperties.GetSet(pw[0], pw[1], cmd == "$SETITEMPROPERTY");
+                    }
+                    break;
+                case "$SHOWGROUP":
+                case "$HIDEGROUP":
+                    foreach (LayoutForm lf in Layouts.ToList())
+                        lf.OnShowHideGroup(Message);
+                    break;
+                case "$NOTIFY":
+                    Dictionary<string, string> f = null;
+                    Mailbox.ParseMessageFields(Message, ref f);
+                    string text, level;
+                    f.TryGetValue("TEXT", out text);
+                    int lv = f.TryGetValue("LEVEL", out level) && int.TryParse(level, out lv) ? lv : 3;
+                    MsgLog.eMsgType t = lv >= 3 ? MsgLog.eMsgType.MSGLOG_TYPE_ERROR : lv == 2 ? MsgLog.eMsgType.MSGLOG_TYPE_WARNING : MsgLog.eMsgType.MSGLOG_TYPE_INFORMATIONAL;
+                    _MsgNotify(text ?? "", t);
+                    break;
+                default:
+                    foreach (LayoutForm lf in Layouts.ToList())
+                        lf.OnMessage(Message);
+                    foreach (IConsolePanel p in _ToolbarPanels.ToList())
+                        p.OnMessage(Message);
+                    break;
+            }
+        }
+        #endregion
+
+        #region IConsoleApp
+        public string MessageBoxTitle => Text;
+        public UndoManager UndoManager => _UndoManager;
+
+        public void MessageBox(string Message)
+        {
+            XtraMessageBox.Show(Message, MessageBoxTitle);
+        }
+
+        public void _MsgNotify(string sMessage, MsgLog.eMsgType eType = MsgLog.eMsgType.MSGLOG_TYPE_ERROR)
+        {
+            SoftpanelMsg.MSG_TYPE t = eType == MsgLog.eMsgType.MSGLOG_TYPE_ERROR ? SoftpanelMsg.MSG_TYPE.MSG_TYPE_ERROR
+                : eType == MsgLog.eMsgType.MSGLOG_TYPE_WARNING ? SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING : SoftpanelMsg.MSG_TYPE.MSG_TYPE_OTHER;
+            MessageQueues.Softpanel.Add(new SoftpanelMsg(t, AppInfo.Name, sMessage) { _id = MessageQueues.Softpanel.LastID + 1 });
+        }
+
+        public void AddConsolePanel(IConsolePanel cp)
+        {
+            if (cp != null && !_ToolbarPanels.Contains(cp)) _ToolbarPanels.Add(cp);
+        }
+
+        public void RemoveConsolePanel(IConsolePanel cp)
+        {
+            _ToolbarPanels.Remove(cp);
+        }
+
+        public void SubObjectsSelected(IEnumerable<object> SubObjects)
+        {
+            if (_PropertyManager != null && _PropertyForm != null && _PropertyForm.Visible)
+                _PropertyManager.SelectSubItems(SubObjects);
+        }
+
+        public void PanelActivated(object uc, object subobject)
+        {
+            if (_PropertyManager != null && _PropertyForm != null && _PropertyForm.Visible && uc != null)
+                _PropertyManager.ShowProperties(uc, null, subobject);
+        }
+
+        public bool HandleHotKey(ref Message msg, Keys keyData) => false;
+
+        public void DuplicatePanel(LayoutForm lf, object p, Rectangle Bounds, string DisplayName)
+        {
+            lf.CopyPanels(new List<object> { p });
+            lf.PastePanels();
+        }
+
+        public void LayoutClosed(LayoutForm lf, bool Dirty = true)
+        {
+            Layouts.Remove(lf);
+            if (DefaultLayout == lf)
+                DefaultLayout = null;
+        }
+
+        public bool CanAddPanel(string strPanelType, bool Precheck) => LayoutForm.CanAddPanel(strPanelType, Precheck, this);
+
+        public void UpdatePanelBackground(object o) { }
+
+        public bool CanClosePanel() => true;
+
+        /// <summary>Shows the property manager (one window, made once), with uc selected (null: the whole tree).</summary>
+        public void PanelProperties(object uc, string DisplayName = null)
+        {
+            if (_PropertyForm == null || _PropertyForm.IsDisposed)
+            {
+                _PropertyForm = new XtraForm();
+                _PropertyForm.Text = Resources.PropertiesTitle;
+                _PropertyForm.Owner = this;
+                _PropertyForm.StartPosition = FormStartPosition.Manual;
+                _PropertyForm.Bounds = new Rectangle(DesktopLocation + new Size(50, 50), new Size(720, 480));
+                _PropertyManager = new ConsolePropertyManager(this);
+                _PropertyManager._ap = this;
+                _PropertyManager.Dock = DockStyle.Fill;
+                _PropertyForm.Controls.Add(_PropertyManager);
+                _PropertyForm.FormClosing += (s, e) =>
+                {
+                    if (e.CloseReason == CloseReason.UserClosing) { e.Cancel = true; _PropertyForm.Hide(); }
+                };
+            }
+            _PropertyForm.Show();
+            _PropertyManager.ShowProperties(uc, DisplayName);
+        }
+
+        public void ShowAllProperties(PropertyManager pm)
+        {
+            pm.AddObject(this, null, Resources.PM_Global, false, IconType.Other);
+            foreach (LayoutForm lf in Layouts)
+                pm.AddObject(lf, null, lf.DisplayName, false, IconType.Other);
+            foreach (DockPanel dp in _DockManager.Panels)
+                if (dp is ToolbarPanel tp && tp.Panel != null)
+                    pm.AddObject(tp.Panel, null, tp.DisplayName, false, IconType.Other);
+            var n = pm.AddObject(UnopenedLayouts, null, Resources.PM_UnopenedLayouts, false, IconType.Other);
+            n.HasChildren = true;
+        }
+
+        public void FillDuplicateMenu(BarSubItem menuDuplicate, ItemClickEventHandler Handler, LayoutForm Layout) { }
+
+        public bool IsLayoutFloating(LayoutForm lf) => lf != null && !lf.IsToolbar && !lf.IsMdiChild;
+
+        public DialogResult Toolbar_ExportBeforeImport() => DialogResult.No;
+
+        public void OnPanelAdded(object ucPanelAdded)
+        {
+            if (ucPanelAdded is IAutomationSupport a) AutomatedProperties.Add(a);
+        }
+
+        public void OnPanelRemoved(object ucPanelRemoved)
+        {
+            if (ucPanelRemoved is IAutomationSupport a) AutomatedProperties.Remove(a);
+        }
+
+        public bool IsPanelToHide(string strPanelType) => false;
+
+        public bool IsPropertyToHide(string strType, string strPropName, object[] objects) => false;
+        #endregion
+    }
+}
