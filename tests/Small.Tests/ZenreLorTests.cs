@@ -39,15 +39,16 @@ namespace Small.Tests
             Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(dir, "rdb"));
             Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(H.Out, "rdb_channels.txt") + ":" + channels);
             Environment.SetEnvironmentVariable("SUPPORTDIR", supportDir);
-            Directory.CreateDirectory(Path.Combine(dir, "ms"));
-            Directory.CreateDirectory(Path.Combine(dir, "rdb"));
             Directory.CreateDirectory(Path.Combine(supportDir, "logs"));
+            RDBConnect(".");
+            // this process keeps the RDB it attached to first: the driver is pointed at that one
+            foreach (string line in File.ReadAllLines("/proc/self/maps"))
+                if (line.EndsWith("/rdb.db"))
+                    Environment.SetEnvironmentVariable("RDB_DIR", Path.GetDirectoryName(line.Substring(line.IndexOf('/'))));
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(H.Out, exe) + "\" " + args);
             psi.UseShellExecute = false;
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-            Process p = Process.Start(psi);
-            RDBConnect(".");
-            return p;
+            return Process.Start(psi);
         }
 
         /// <summary>Waits until the condition holds, advancing the data engine's CLOCK_TIME meanwhile.</summary>
@@ -86,6 +87,34 @@ namespace Small.Tests
                     Assert.True(Native.WaitFor(() => Native.Read("ZlRpmAfter") > 1.0), "no after value");
                     Native.Send(@"\\.\mailslot\ZenreLor", "DIE");
                     Assert.True(p.WaitForExit(20000), "DIE did not end the driver");
+                } finally {
+                    if (!p.HasExited) p.Kill();
+                }
+            }
+        }
+    }
+}
+
+namespace Small.Tests
+{
+    [Collection("stand-ins")]
+    public class TelsaTraTests
+    {
+        [Fact]
+        public void SimulatedMeterRampsItsInputChannelsResetsTheWatchdogAndDiesOnRequest()
+        {
+            string samples = Path.GetFullPath(Path.Combine(H.Out, "../samples/TelsaTra"));
+            string dir = H.TempDir();
+            using (Process p = Native.Start("TelsaTra.exe", "\"" + Path.Combine(samples, "config.drv") + "\" TelsaTra", dir,
+                       Path.Combine(samples, "channels.txt"), Path.Combine(dir, "support"))) {
+                try {
+                    // the channels with Hardware Configuration 9 and Item=FlowMass / Item=Temp are found and written
+                    Assert.True(Native.WaitFor(() => Native.Read("TtFlowMass") >= 2.0), "FlowMass not ramped");
+                    Assert.True(Native.Read("TtTemp") > 20.0);
+                    Assert.Equal(0.0, Native.Read("TtWatchdog")); // 1 in the channel file
+                    Native.Send(@"\\.\mailslot\TelsaTra", "DIE");
+                    Assert.True(p.WaitForExit(20000), "DIE did not end the driver");
+                    Assert.Equal(0, p.ExitCode);
                 } finally {
                     if (!p.HasExited) p.Kill();
                 }

@@ -74,11 +74,11 @@ namespace TelsaTra
 			int handle = 0;
             Model.ImportedAPI.RDB.RDBGetHandle(this.Name, "Device Options", ref type, ref handle);
 			if (handle != -1)
-                Model.ImportedAPI.RDB.RDBRead(handle, ref this.DeviceOptions);
+                Model.ImportedAPI.RDB.RDBRead(handle, out this.DeviceOptions);
 
             Model.ImportedAPI.RDB.RDBGetHandle(this.Name, "Description", ref type, ref handle);
 			if (handle != -1)
-                Model.ImportedAPI.RDB.RDBRead(handle, ref this.Description);
+                Model.ImportedAPI.RDB.RDBRead(handle, out this.Description);
 
             Model.ImportedAPI.RDB.RDBReadDouble(hdEU, ref dEU);
 		}

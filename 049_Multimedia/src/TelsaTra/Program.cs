@@ -1094,7 +1094,7 @@ namespace TelsaTra
 			}
 			catch (Exception ex)
 			{
-				LogMessage(Model.Log.LogLevel.Error, "timerMain_Tick() - exception: " + ex.Message);
+				LogMessage(Log.LogLevel.Error, "timerMain_Tick() - exception: " + ex.Message);
 			}
 		}
 
@@ -1160,7 +1160,7 @@ namespace TelsaTra
 				}
 				catch (Exception ex)
 				{
-					Console.WriteLine(ex.Message);
+					System.Console.WriteLine(ex.Message);
 				}
 			}
 		}
