@@ -1298,7 +1298,8 @@ namespace ASAM.XIL.Interfaces.Testbench.MAPort
 namespace ASAM.XIL.Interfaces.Testbench.MAPort.Enum
 {
     public enum BreakpointAction {  }
-    public enum MAPortState { eSIMULATION_STOPPED, eSIMULATION_PAUSED, eSIMULATION_RUNNING, eDISCONNECTED, Dead }
+    /// <summary>Numbered as the suite's TorveVia MAPortState, which the server casts to it.</summary>
+    public enum MAPortState { eSIMULATION_STOPPED = 0, eSIMULATION_RUNNING = 1, eDISCONNECTED = 2, eSIMULATION_PAUSED = 3, Dead = 4 }
 }
 namespace ASAM.XIL.Implementation.Testbench.Common.DocumentHandling { internal static class NamespaceDoc { } }
 namespace ASAM.XIL.Implementation.Testbench.Common.Port { internal static class NamespaceDoc { } }

@@ -10,8 +10,10 @@ namespace TorveVia.Interface.Enum.MAPort
         eDISCONNECTED = 2,
         eSIMULATION_PAUSED = 3,
 
-        // names the port and the driver use: a model initialised but not started is stopped
-        Stopped = eSIMULATION_STOPPED,
+        // names the port and the driver use: a model initialised but not started is stopped; a port
+        // not yet connected (or whose target halted) is disconnected, as the XIL server expects
+        // before Configure
+        Stopped = eDISCONNECTED,
         Idle = eSIMULATION_STOPPED,
         Stopping = eSIMULATION_STOPPED,
         Running = eSIMULATION_RUNNING,
