@@ -62,6 +62,7 @@ namespace Console
         private readonly ManualResetEvent _eventStop = new ManualResetEvent(false);
         private MailslotHelper _Mailslot;
         private bool _FinishExit = false;
+        private PrompterDlg _Prompter;
 
         public frmMain(string[] Args)
         {
@@ -112,8 +113,17 @@ namespace Console
         {
             if (!SkipSelectSupport)
                 TORSANORUtil.SelectSupport();
-            ReadWriteSettings(true);
-            OpenStartupLayouts();
+            WaitForm1.Message = Resources.WaitingForMainWindow;
+            DevExpress.XtraSplashScreen.SplashScreenManager.ShowForm(this, typeof(WaitForm1), false, false, false);
+            try
+            {
+                ReadWriteSettings(true);
+                OpenStartupLayouts();
+            }
+            finally
+            {
+                DevExpress.XtraSplashScreen.SplashScreenManager.CloseForm(false);
+            }
 
             _UpdateTimer = new System.Windows.Forms.Timer { Interval = 250 };
             _UpdateTimer.Tick += (s, a) => OnUpdate();
@@ -553,6 +563,17 @@ namespace Console
                     int lv = f.TryGetValue("LEVEL", out level) && int.TryParse(level, out lv) ? lv : 3;
                     MsgLog.eMsgType t = lv >= 3 ? MsgLog.eMsgType.MSGLOG_TYPE_ERROR : lv == 2 ? MsgLog.eMsgType.MSGLOG_TYPE_WARNING : MsgLog.eMsgType.MSGLOG_TYPE_INFORMATIONAL;
                     _MsgNotify(text ?? "", t);
+                    break;
+                case "PROMPT":
+                    // an operator prompt: text [$BUTTON|$STRING|$CHANNEL|$DBSTRING|$INPUT ...], answered to the sender
+                    if (_Prompter == null || _Prompter.IsDisposed)
+                    {
+                        _Prompter = PrompterDlg.Create();
+                        if (_Prompter != null)
+                            _Prompter.Owner = this;
+                    }
+                    if (_Prompter != null && _Prompter.SetPromptText(parts.Skip(1).ToList(), Sender))
+                        _Prompter.Visible = true;
                     break;
                 default:
                     foreach (LayoutForm lf in Layouts.ToList())
