@@ -96,10 +96,11 @@ namespace Model
             RDBErr,     // initialized with its CTP channel, but RDB does not contain it anymore
             Excluded,   // left out of the port's variable list (TorveVia 025)
 
-            // the names the ZenreLor driver (062) uses: not checked yet, IndiCom channel only written, mapped
-            NOT_CHECKED = None,
-            INDIWRONLY = Defined,
-            OK = Connected,
+            // the states the ZenreLor driver (062) gives its IndiCom mappings: not checked yet, IndiCom channel
+            // only written, mapped
+            NOT_CHECKED,
+            INDIWRONLY,
+            OK,
         }
 
         public enum eRemoteType
