@@ -51,7 +51,27 @@ namespace Panels.Tests
         [InlineData("Console.ImagePanel")]
         [InlineData("Console.Panels.VideoPanel")]
         [InlineData("Console.Panels.CameraPanel")]
+        [InlineData("Console.Panels.DeviceMonitorPanel")]
+        [InlineData("Console.Panels.MessagesPanel")]
         public void PanelWritesItsPropertiesAndReadsThemBack(string TypeName)
+        {
+            RoundTrip(TypeName);
+        }
+
+        /// <summary>The master schedule panel asks for the builder licence as it is made; the stand-in refuses and the
+        /// refusal box is answered, then the panel works unlicensed.</summary>
+        [Fact]
+        public void MasterSchedulePanelWorksPastTheRefusedLicence()
+        {
+            using (var answer = new Timer { Interval = 100 })
+            {
+                answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+                answer.Start();
+                RoundTrip("Console.MasterSchedulePanel");
+            }
+        }
+
+        static void RoundTrip(string TypeName)
         {
             // a panel may settle a default on the first read (a setting its solution does not offer), so
             // what a loaded panel writes must load into the same panel again

@@ -326,14 +326,14 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public Rectangle CellButtonRect { get; set; }
         public object CellValue => Column?.View?.GetRowCellValue(RowHandle, Column);
         public GridColumnInfoArgs ColumnInfo => new GridColumnInfoArgs(Column, Rectangle.Empty);
-        public object ViewInfo => null;
+        public object ViewInfo => Column?.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit be && Column.View is Views.Grid.GridView gv ? gv.ButtonEditInfo(RowHandle, Column, be) : null;
         public GridRowInfo RowInfo => new GridRowInfo(RowHandle, Bounds);
     }
     public class GridViewInfo
     {
         internal GridViewInfo(Views.Grid.GridView view) { View = view; }
         public Views.Grid.GridView View { get; }
-        public Rectangle ViewRects => View.GridControl?.ClientRectangle ?? Rectangle.Empty;
+        public GridViewRects ViewRects => new GridViewRects(View);
         public GridCellInfo GetGridCellInfo(int rowHandle, GridColumn column) => new GridCellInfo(column, rowHandle, View.GetCellBounds(rowHandle, column));
         public GridCellInfo GetGridCellInfo(GridHitInfo hi) => GetGridCellInfo(hi.RowHandle, hi.Column);
         public int ColumnRowHeight => View.GridControl?.Grid.ColumnHeadersHeight ?? 0;
@@ -365,6 +365,18 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
                 return c;
             }
         }
+    }
+    // the areas of a grid view: the client area and the width the column headers can take (without the row indicator)
+    public class GridViewRects
+    {
+        internal GridViewRects(Views.Grid.GridView view)
+        {
+            Bounds = view.GridControl?.ClientRectangle ?? Rectangle.Empty;
+            var g = view.Dgv;
+            ColumnPanelWidth = g == null ? Bounds.Width : g.DisplayRectangle.Width - (g.RowHeadersVisible ? g.RowHeadersWidth : 0);
+        }
+        public Rectangle Bounds { get; }
+        public int ColumnPanelWidth { get; }
     }
     public class GridGroupRowInfo : GridRowInfo
     {

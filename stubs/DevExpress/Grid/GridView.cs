@@ -90,6 +90,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridHitInfo CalcHitInfo(int x, int y) => CalcHitInfo(new Point(x, y));
         public GridViewInfo GetViewInfo() => new GridViewInfo(this);
         public object ViewInfo => GetViewInfo();
+        // the drawn state of each button-edit cell, kept from one draw to the next
+        readonly Dictionary<(int, GridColumn), DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo> buttonEditInfos = new Dictionary<(int, GridColumn), DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo>();
+        internal DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo ButtonEditInfo(int rowHandle, GridColumn column, RepositoryItemButtonEdit item)
+        {
+            if (!buttonEditInfos.TryGetValue((rowHandle, column), out var info) || info.Item != item)
+                buttonEditInfos[(rowHandle, column)] = info = new DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo(item);
+            return info;
+        }
 
         // master-detail: an expanded row shows the rows of one of its list-valued fields in a detail grid placed
         // under the row (the row's divider makes the room)

@@ -55,7 +55,28 @@ namespace DevExpress.Data.Extensions
 namespace DevExpress.Data.ExpressionEditor { internal static class NamespaceAnchor { } }
 namespace DevExpress.Data.Mask { internal static class NamespaceAnchor { } }
 namespace DevExpress.Data.Linq.Helpers { internal static class NamespaceAnchor { } }
-namespace DevExpress.XtraEditors.ViewInfo { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraEditors.ViewInfo
+{
+    // the drawn state of a button edit (a grid cell's editor): one entry per button of the editor, right-side buttons apart
+    public class ButtonEditViewInfo
+    {
+        public ButtonEditViewInfo(DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit item)
+        {
+            Item = item;
+            foreach (DevExpress.XtraEditors.Controls.EditorButton b in item.Buttons)
+                (b.IsLeft ? LeftButtons : RightButtons).Add(new EditorButtonObjectInfoArgs(b));
+        }
+        public DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit Item { get; }
+        public System.Collections.Generic.List<EditorButtonObjectInfoArgs> LeftButtons { get; } = new System.Collections.Generic.List<EditorButtonObjectInfoArgs>();
+        public System.Collections.Generic.List<EditorButtonObjectInfoArgs> RightButtons { get; } = new System.Collections.Generic.List<EditorButtonObjectInfoArgs>();
+    }
+    public class EditorButtonObjectInfoArgs
+    {
+        public EditorButtonObjectInfoArgs(DevExpress.XtraEditors.Controls.EditorButton button) { Button = button; State = button.Enabled ? DevExpress.Utils.Drawing.ObjectState.Normal : DevExpress.Utils.Drawing.ObjectState.Disabled; }
+        public DevExpress.XtraEditors.Controls.EditorButton Button { get; }
+        public DevExpress.Utils.Drawing.ObjectState State { get; set; }
+    }
+}
 namespace DevExpress.XtraEditors.Container { internal static class NamespaceAnchor { } }
 namespace DevExpress.XtraEditors.Customization { internal static class NamespaceAnchor { } }
 namespace DevExpress.LookAndFeel.Design { internal static class NamespaceAnchor { } }
