@@ -12,6 +12,7 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraEditors;
 using PropertyManager = Console.Shared.PropertyManager;
+using Console.Shared.TopBar;
 
 namespace Console
 {
@@ -87,6 +88,7 @@ namespace Console
             AddMenu(file, "Exit", (s, e) => Close());
             BarSubItem view = new BarSubItem(barManager1, "View");
             AddMenu(view, Resources.PropertiesTitle, (s, e) => PanelProperties(null));
+            AddMenu(view, "Status Bar...", (s, e) => EditStatusBar());
             AddMenu(view, "Build Errors...", (s, e) => new BuildErrDlg().ShowDialog(this));
             menu.AddItems(new BarItem[] { file, view });
             StatusBar = new Bar(barManager1, "Status Bar");
@@ -356,6 +358,7 @@ namespace Console
                 }
                 foreach (XmlNode n in Console.SelectNodes("StatusBar/*"))
                     AddStatusItem(n);
+                UpdateStatusBar();
             }
             else
             {
@@ -385,7 +388,9 @@ namespace Console
                 foreach (object o in StatusItems)
                 {
                     XmlElement n = doc.CreateElement(o.GetType().Name);
-                    (o as IXmlNodeSerialize)?.ReadWrite(false, n);
+                    if (o is MailMsg m) m.ReadWrite(false, n);
+                    else if (o is Ticker t) t.ReadWrite(false, n);
+                    else (o as Indicator)?.ReadWrite(false, n);
                     sb.AppendChild(n);
                 }
                 try
@@ -441,29 +446,54 @@ namespace Console
             object item;
             switch (n.Name)
             {
-                case nameof(MailMsg):
-                    MailMsg m = new MailMsg();
-                    m.ReadWrite(true, n);
+                case nameof(MailMsg): item = new MailMsg(); break;
+                case nameof(Ticker): item = new Ticker(); break;
+                case nameof(Indicator): item = new Indicator(); break;
+                default: return;
+            }
+            // each hides the base ReadWrite: called through its own type
+            if (item is MailMsg m) m.ReadWrite(true, n);
+            else if (item is Ticker t) t.ReadWrite(true, n);
+            else ((Indicator)item).ReadWrite(true, n);
+            StatusItems.Add(item);
+        }
+
+        /// <summary>Builds the status bar from StatusItems.</summary>
+        public void UpdateStatusBar()
+        {
+            StatusBar.ClearLinks();
+            foreach (object item in StatusItems)
+            {
+                if (item is MailMsg m)
+                {
                     BarButtonItem b = new BarButtonItem(barManager1, m.Text);
                     b.Hint = m.ToolTip;
                     b.ItemClick += (s, e) => MessageHelper.Send(m.Message);
                     StatusBar.AddItem(b);
-                    item = m;
-                    break;
-                case nameof(Ticker):
-                case nameof(Indicator):
-                    Indicator i = n.Name == nameof(Ticker) ? new Ticker() : new Indicator();
-                    if (i is Ticker t) t.ReadWrite(true, n); else i.ReadWrite(true, n);
+                }
+                else if (item is Indicator i)
+                {
                     i.CreateStaticItem(barManager1);
                     i.CreateRealtimeValue();
                     barManager1.Items.Add(i.bsi);
                     StatusBar.AddItem(i.bsi);
-                    item = i;
-                    break;
-                default:
-                    return;
+                }
             }
-            StatusItems.Add(item);
+        }
+
+        /// <summary>Edits the status bar items in the list dialog.</summary>
+        public void EditStatusBar()
+        {
+            using (ListPropertiesForm dlg = new ListPropertiesForm())
+            {
+                dlg.Objects = new List<object>(StatusItems);
+                dlg.AddTypes = new List<Type> { typeof(Indicator), typeof(Ticker), typeof(MailMsg) };
+                if (dlg.ShowDialog(this) != DialogResult.OK)
+                    return;
+                StatusItems.Clear();
+                StatusItems.AddRange(dlg.Objects);
+                UpdateStatusBar();
+            }
         }
         #endregion
 

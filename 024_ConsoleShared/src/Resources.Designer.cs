@@ -147,5 +147,13 @@ namespace Console.Shared
         public static Bitmap syslog_img_security { get { return (Bitmap)ResourceManager.GetObject("syslog_img_security", resourceCulture); } }
         public static Bitmap syslog_img_security_checked { get { return (Bitmap)ResourceManager.GetObject("syslog_img_security_checked", resourceCulture); } }
         public static Bitmap syslog_img_security_unchecked { get { return (Bitmap)ResourceManager.GetObject("syslog_img_security_unchecked", resourceCulture); } }
+        public static string Image { get { return ResourceManager.GetString("Image", resourceCulture); } }
+        public static string Indicator { get { return ResourceManager.GetString("Indicator", resourceCulture); } }
+        public static string MailslotMessage { get { return ResourceManager.GetString("MailslotMessage", resourceCulture); } }
+        public static string Message { get { return ResourceManager.GetString("Message", resourceCulture); } }
+        public static string Text { get { return ResourceManager.GetString("Text", resourceCulture); } }
+        public static string Ticker { get { return ResourceManager.GetString("Ticker", resourceCulture); } }
+        public static string ToolTip { get { return ResourceManager.GetString("ToolTip", resourceCulture); } }
+        public static string Width { get { return ResourceManager.GetString("Width", resourceCulture); } }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 
@@ -11,6 +12,9 @@ namespace Console
     /// </summary>
     public class StepTaskDlg : PanelDialogBase
     {
+        // the solution's procedure reader, handed in by SolutionData, that a procedure action is checked with
+        public static Console.Shared.ConsoleNativeUtil.GetProcedureLinesCallback GetProcedureLines;
+
         readonly MasterScheduleData _data;
         readonly MasterScheduleData.StepTask _task;
         readonly ComboBoxEdit comboCondition = new ComboBoxEdit();
@@ -43,6 +47,16 @@ namespace Console
             base.OnFormClosing(e);
             if (DialogResult != DialogResult.OK || _task == null)
                 return;
+            if (GetProcedureLines != null && MasterScheduleData.StepTask.ACTION_TYPE.Procedure.Equals(comboAction.EditValue))
+            {
+                StringBuilder err = new StringBuilder(1024);
+                if (Console.Shared.ConsoleNativeUtil.ValidateStartProcedure(GetProcedureLines, textArgs.Text, err) != 0)
+                {
+                    XtraMessageBox.Show(this, err.ToString());
+                    e.Cancel = true;
+                    return;
+                }
+            }
             string cond = comboCondition.Text.Trim();
             MasterScheduleData.Condition c;
             if (!MasterScheduleData.Conditions.TryGetValue(cond, out c))

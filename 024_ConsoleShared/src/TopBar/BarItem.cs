@@ -13,11 +13,31 @@ using DevExpress.XtraBars.Painters;
 using Console.Shared;
 
 
-namespace Console
+namespace Console.Shared.TopBar
 {
     public class BaseBarItem
     {
         string _Module = "";
+
+        // the modules the item belongs to, as the solution's top bar collection reads and sets them
+        public string ModuleName { get { return _Module; } set { _Module = value; } }
+
+        // the element name an item is saved under is its type name (MailMsg, Ticker, Indicator)
+        public static BaseBarItem Create(string Name)
+        {
+            switch (Name)
+            {
+                case nameof(MailMsg): return new MailMsg();
+                case nameof(Ticker): return new Ticker();
+                case nameof(Indicator): return new Indicator();
+            }
+            return null;
+        }
+
+        public static string GetName(BaseBarItem Item)
+        {
+            return Item == null ? null : Item.GetType().Name;
+        }
 
         public void ReadWrite( bool Read, XmlNode node )
         {
