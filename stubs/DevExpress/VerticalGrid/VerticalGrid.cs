@@ -272,7 +272,7 @@ namespace DevExpress.XtraVerticalGrid
     }
 
     /// <summary>The WinForms property grid, with the vertical-grid members its callers use.</summary>
-    public class PropertyGridControl : PropertyGrid
+    public class PropertyGridControl : PropertyGrid, ISupportInitialize
     {
         BaseRow focusedRowCache;
         public PropertyGridControl() { Rows = new VGridRows(null); ToolbarVisible = false; HelpVisible = false; }
