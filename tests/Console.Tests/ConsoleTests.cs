@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Console;
 using Console.Shared;
+using Console.Shared.TopBar;
 using Xunit;
 
 namespace Console.Tests
@@ -171,6 +172,29 @@ namespace Console.Tests
 
             Assert.Equal(new[] { "A:rpm", "B:rpm2" }, pm.SearchResults.Where(r => r.Name == "Caption").Select(r => r.LayoutName + ":" + r.Text).OrderBy(s => s));
             Assert.Null(main.FindLayoutByFileName("B"));
+        }
+
+        [Fact]
+        public void StatusBarItemsEditedInTheListDialogAreShownAndSaved()
+        {
+            var main = Start();
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var dlg = Application.OpenForms.OfType<ListPropertiesForm>().FirstOrDefault();
+                if (dlg == null) return;
+                timer.Stop();
+                dlg.Objects.Add(new Ticker { Name = "Speed", Width = 80 });
+                dlg.DialogResult = DialogResult.OK;
+            };
+            timer.Start();
+            main.EditStatusBar();
+
+            Assert.Equal(1, main.StatusBar.ItemLinks.Count);
+            main.ReadWriteSettings(false);
+            var doc = new XmlDocument();
+            doc.Load(Path.Combine(_Dir, "AutomationPanel.xml"));
+            Assert.Equal("80", doc.SelectSingleNode("Console/StatusBar/Ticker/Width").InnerText);
         }
     }
 }
