@@ -166,7 +166,7 @@ namespace Console
             if (Message == "DisplayLabelTypeChanged")
             {
                 float displayLabelType = 0;
-                if (RDBGetHandleRead("voSysDisplayLabelType", "EU", ref displayLabelType) == RDBError.NORMAL)
+                if (RDBGetHandleRead("voSysDisplayLabelType", "EU", ref displayLabelType) == RDBReturnCodes.RDB_SUCCESS)
                 {
                     // The read value is used directly as an index into LabelFields and as the
                     // label field type.
@@ -529,7 +529,7 @@ namespace Console
         {
             //Parameter# 1
             double dTimeSeconds = 0;
-            _rvX.GetDisplayValue(out dTimeSeconds);
+            _rvX.GetDisplayValue(ref dTimeSeconds);
 
             // -1 marks "no origin yet"; ClearChartData sets it back so the next sample becomes
             // time zero.
@@ -541,7 +541,7 @@ namespace Console
             double dValue = 0;
             // A failed read is plotted as 0 rather than skipped, so each tick adds exactly one
             // point.
-            if (!_rvChannel.GetDisplayValue(out dValue))
+            if (!_rvChannel.GetDisplayValue(ref dValue))
                 dValue = 0;
 
             if (Y1Min > dValue)

@@ -18,7 +18,7 @@ namespace Panels.Tests
             string tmp = Path.Combine(Path.GetTempPath(), "panels-tests-" + System.Diagnostics.Process.GetCurrentProcess().Id);
             Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(tmp, "rdb"));
             Environment.SetEnvironmentVariable("MAILSLOT_DIR", Path.Combine(tmp, "ms"));
-            Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(Root, "samples/DspDrv_AP/sample_channels.txt"));
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(Root, "stubs/native/remotedb/rdb_channels.txt") + ":" + Path.Combine(Root, "samples/DspDrv_AP/sample_channels.txt"));
             Directory.CreateDirectory(Path.Combine(tmp, "rdb"));
             RDB.RDBConnect(".");
         }

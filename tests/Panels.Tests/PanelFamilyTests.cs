@@ -53,6 +53,7 @@ namespace Panels.Tests
         [InlineData("Console.Panels.CameraPanel")]
         [InlineData("Console.Panels.DeviceMonitorPanel")]
         [InlineData("Console.Panels.MessagesPanel")]
+        [InlineData("Console.SimpleChartPanel")]
         public void PanelWritesItsPropertiesAndReadsThemBack(string TypeName)
         {
             RoundTrip(TypeName);
@@ -101,6 +102,28 @@ namespace Panels.Tests
                     foreach (XmlNode ch in p.SelectNodes("Properties//Channel[text()] | Properties//CH | Properties//CurrentValue"))
                         Assert.Contains(">" + ch.InnerText + "<", xml);
                 }
+            }
+        }
+
+        /// <summary>A chart panel plots the value its channel holds in the RDB and shows it in its title.</summary>
+        [Fact]
+        public void SimpleChartPanelPlotsTheChannelValue()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><ChartChannel>Torque</ChartChannel><ShowChannelValue>True</ShowChannelValue></Properties>");
+            using (var form = new Form())
+            {
+                var panel = Create("Console.SimpleChartPanel");
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                form.Controls.Add(panel);
+                form.Show();
+                Env.Write("Torque", 123.4);
+                RealtimeValue.SharedDoubleReader.ReadMany();
+                ((IConsolePanel)panel).OnUpdateData();
+                ((IConsolePanel)panel).OnUpdateUI();
+                var chart = DuplicateTests.Items(panel).OfType<Arction.WinForms.Charting.LightningChartUltimate>().Single();
+                Assert.Contains("123.4", chart.Title.Text);
+                Assert.Equal(123.4, chart.ViewXY.AreaSeries[0].Points.Last().Y, 3);
             }
         }
 

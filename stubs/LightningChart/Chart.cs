@@ -1,0 +1,288 @@
+// Stand-in for Arction LightningChart (WinForms XY chart control), written from the chart panels' callers (064_Console):
+// a Control that draws with GDI+ the view's background, axes, grid and the series the panels set, and the title.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Linq;
+using System.Windows.Forms;
+using Arction.WinForms.Charting.Axes;
+using Arction.WinForms.Charting.SeriesXY;
+using Arction.WinForms.Charting.Views.ViewXY;
+
+namespace Arction.WinForms.Charting
+{
+    public enum ChartTitleAlignment { TopCenter, TopLeft, TopRight, BottomCenter, BottomLeft, BottomRight, Center }
+    public enum GradientFill { Solid, Linear, Radial, Cylindrical }
+    public enum AxisValueType { Number, Time, DateTime, DateTimeStamp }
+    public enum XAxisScrollMode { None, Scrolling, Stepping, Sweeping, Triggering }
+    public enum MouseOverHighlight { None, Simple, Blink }
+
+    public class PointIntXY
+    {
+        public PointIntXY() { }
+        public PointIntXY(int x, int y) { X = x; Y = y; }
+        public int X;
+        public int Y;
+    }
+
+    public class Fill
+    {
+        public Color Color { get; set; } = Color.Black;
+        public Color GradientColor { get; set; } = Color.Black;
+        public GradientFill GradientFill { get; set; } = GradientFill.Solid;
+        internal Brush Brush(Rectangle r) => GradientFill == GradientFill.Solid || r.Width <= 0 || r.Height <= 0
+            ? (Brush)new SolidBrush(Color) : new LinearGradientBrush(r, Color, GradientColor, LinearGradientMode.Vertical);
+    }
+
+    public class LineStyle
+    {
+        public Color Color { get; set; } = Color.Yellow;
+        public float Width { get; set; } = 1;
+    }
+
+    public class ChartTitle
+    {
+        public string Text { get; set; } = "";
+        public bool Visible { get; set; } = true;
+        public Color Color { get; set; } = Color.White;
+        public Font Font { get; set; } = new Font(FontFamily.GenericSansSerif, 12);
+        public bool MoveByMouse { get; set; }
+        public ChartTitleAlignment Align { get; set; } = ChartTitleAlignment.TopCenter;
+        public PointIntXY Offset { get; set; } = new PointIntXY();
+    }
+
+    /// <summary>The chart control: one XY view, a title; BeginUpdate/EndUpdate batch changes into one redraw.</summary>
+    public class LightningChartUltimate : Control
+    {
+        int _Updating;
+        public LightningChartUltimate()
+        {
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.ResizeRedraw, true);
+            ViewXY = new ViewXY(this);
+        }
+        public ViewXY ViewXY { get; }
+        public ChartTitle Title { get; } = new ChartTitle();
+        public object ChartManager { get; set; }
+        public void BeginUpdate() { _Updating++; }
+        public void EndUpdate() { if (_Updating > 0 && --_Updating == 0) Invalidate(); }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            Graphics g = e.Graphics;
+            g.Clear(BackColor);
+            ViewXY.Draw(g, ClientRectangle);
+            if (Title.Visible && !string.IsNullOrEmpty(Title.Text))
+            {
+                SizeF s = g.MeasureString(Title.Text, Title.Font);
+                float x = (Width - s.Width) / 2, y = 2;
+                switch (Title.Align)
+                {
+                    case ChartTitleAlignment.TopLeft: case ChartTitleAlignment.BottomLeft: x = 2; break;
+                    case ChartTitleAlignment.TopRight: case ChartTitleAlignment.BottomRight: x = Width - s.Width - 2; break;
+                }
+                if (Title.Align == ChartTitleAlignment.Center) y = (Height - s.Height) / 2;
+                else if (Title.Align >= ChartTitleAlignment.BottomCenter) y = Height - s.Height - 2;
+                using (var b = new SolidBrush(Title.Color))
+                    g.DrawString(Title.Text, Title.Font, b, x + Title.Offset.X, Math.Max(0, Math.Min(Height - s.Height, y + Title.Offset.Y)));
+            }
+        }
+    }
+}
+
+namespace Arction.WinForms.Charting.Views.ViewXY
+{
+    public class LegendBoxXY
+    {
+        public bool Visible { get; set; } = true;
+    }
+
+    /// <summary>The XY view: axes, series, legend boxes and the graph area's background.</summary>
+    public class ViewXY
+    {
+        internal readonly LightningChartUltimate Owner;
+        internal ViewXY(LightningChartUltimate owner)
+        {
+            Owner = owner;
+            XAxes.Add(new AxisX(this));
+            YAxes.Add(new AxisY(this));
+            LegendBoxes.Add(new LegendBoxXY());
+        }
+        public List<AxisX> XAxes { get; } = new List<AxisX>();
+        public List<AxisY> YAxes { get; } = new List<AxisY>();
+        public List<AreaSeries> AreaSeries { get; } = new List<AreaSeries>();
+        public List<LegendBoxXY> LegendBoxes { get; } = new List<LegendBoxXY>();
+        public Fill GraphBackground { get; } = new Fill();
+        public Padding Margins { get; set; } = new Padding(60, 20, 20, 40);
+
+        internal IEnumerable<SeriesBaseXY> AllSeries => AreaSeries.Cast<SeriesBaseXY>();
+
+        internal void Draw(Graphics g, Rectangle client)
+        {
+            var r = new Rectangle(client.X + Margins.Left, client.Y + Margins.Top, client.Width - Margins.Horizontal, client.Height - Margins.Vertical);
+            if (r.Width <= 2 || r.Height <= 2) return;
+            using (Brush b = GraphBackground.Brush(r)) g.FillRectangle(b, r);
+            foreach (AxisX x in XAxes) if (x.Visible) x.Draw(g, r);
+            foreach (AxisY y in YAxes) if (y.Visible) y.Draw(g, r);
+            var clip = g.Clip;
+            g.SetClip(r);
+            foreach (SeriesBaseXY s in AllSeries) if (s.Visible) s.Draw(g, r);
+            g.Clip = clip;
+        }
+    }
+}
+
+namespace Arction.WinForms.Charting.Axes
+{
+    public class AxisTitle
+    {
+        public string Text { get; set; } = "";
+        public bool Visible { get; set; } = true;
+        public Color Color { get; set; } = Color.White;
+        public Font Font { get; set; } = new Font(FontFamily.GenericSansSerif, 9);
+    }
+
+    public class GridOptions
+    {
+        public bool Visible { get; set; } = true;
+        public Color Color { get; set; } = Color.FromArgb(60, 128, 128, 128);
+    }
+
+    /// <summary>What X and Y axes share: a range mapped onto the graph area, a title, labels and a grid.</summary>
+    public abstract class AxisBase
+    {
+        internal readonly ViewXY View;
+        internal AxisBase(ViewXY view) { View = view; }
+        public AxisTitle Title { get; } = new AxisTitle();
+        public double Minimum { get; set; }
+        public double Maximum { get; set; } = 10;
+        public AxisValueType ValueType { get; set; }
+        public bool Visible { get; set; } = true;
+        public GridOptions MajorGrid { get; } = new GridOptions();
+        public Color AxisColor { get; set; } = Color.White;
+        public Color LabelsColor { get; set; } = Color.White;
+        public Font LabelsFont { get; set; } = new Font(FontFamily.GenericSansSerif, 8);
+        public object Tag { get; set; }
+        public void SetRange(double minimum, double maximum) { Minimum = minimum; Maximum = maximum; }
+        internal abstract float ToCoord(double value, Rectangle area);
+
+        internal IEnumerable<double> Ticks(int count)
+        {
+            double span = Maximum - Minimum;
+            if (!(span > 0) || double.IsInfinity(span)) yield break;
+            double step = Math.Pow(10, Math.Floor(Math.Log10(span / count)));
+            foreach (double m in new[] { 1, 2, 5, 10 }) if (span / (step * m) <= count) { step *= m; break; }
+            for (double v = Math.Ceiling(Minimum / step) * step; v <= Maximum + step * 1e-9; v += step) yield return v;
+        }
+    }
+
+    public class AxisX : AxisBase
+    {
+        public AxisX(ViewXY view) : base(view) { }
+        public XAxisScrollMode ScrollMode { get; set; }
+        /// <summary>In scrolling mode the range follows this position at its right end, keeping its width.</summary>
+        public double ScrollPosition
+        {
+            get { return Maximum; }
+            set { double w = Maximum - Minimum; if (ScrollMode == XAxisScrollMode.Scrolling && value > Maximum) SetRange(value - w, value); }
+        }
+        internal override float ToCoord(double value, Rectangle a) => (float)(a.Left + (value - Minimum) / (Maximum - Minimum) * a.Width);
+        internal void Draw(Graphics g, Rectangle a)
+        {
+            using (var pen = new Pen(AxisColor)) g.DrawLine(pen, a.Left, a.Bottom, a.Right, a.Bottom);
+            using (var grid = new Pen(MajorGrid.Color))
+            using (var b = new SolidBrush(LabelsColor))
+                foreach (double v in Ticks(Math.Max(2, a.Width / 80)))
+                {
+                    float x = ToCoord(v, a);
+                    if (MajorGrid.Visible) g.DrawLine(grid, x, a.Top, x, a.Bottom);
+                    g.DrawString(v.ToString("G6"), LabelsFont, b, x - 10, a.Bottom + 2);
+                }
+            if (Title.Visible && Title.Text != "")
+                using (var b = new SolidBrush(Title.Color)) g.DrawString(Title.Text, Title.Font, b, a.Left + a.Width / 2 - g.MeasureString(Title.Text, Title.Font).Width / 2, a.Bottom + 16);
+        }
+    }
+
+    public class AxisY : AxisBase
+    {
+        public AxisY(ViewXY view) : base(view) { }
+        internal override float ToCoord(double value, Rectangle a) => (float)(a.Bottom - (value - Minimum) / (Maximum - Minimum) * a.Height);
+        internal void Draw(Graphics g, Rectangle a)
+        {
+            using (var pen = new Pen(AxisColor)) g.DrawLine(pen, a.Left, a.Top, a.Left, a.Bottom);
+            using (var grid = new Pen(MajorGrid.Color))
+            using (var b = new SolidBrush(LabelsColor))
+                foreach (double v in Ticks(Math.Max(2, a.Height / 40)))
+                {
+                    float y = ToCoord(v, a);
+                    if (MajorGrid.Visible) g.DrawLine(grid, a.Left, y, a.Right, y);
+                    string s = v.ToString("G6");
+                    g.DrawString(s, LabelsFont, b, a.Left - 4 - g.MeasureString(s, LabelsFont).Width, y - 6);
+                }
+            if (Title.Visible && Title.Text != "")
+                using (var b = new SolidBrush(Title.Color))
+                {
+                    var st = g.Save();
+                    g.TranslateTransform(2, a.Top + a.Height / 2 + g.MeasureString(Title.Text, Title.Font).Width / 2);
+                    g.RotateTransform(-90);
+                    g.DrawString(Title.Text, Title.Font, b, 0, 0);
+                    g.Restore(st);
+                }
+        }
+    }
+}
+
+namespace Arction.WinForms.Charting.SeriesXY
+{
+    public struct AreaSeriesPoint
+    {
+        public AreaSeriesPoint(double x, double y) { X = x; Y = y; }
+        public double X;
+        public double Y;
+    }
+
+    /// <summary>A series drawn against one X and one Y axis of the view.</summary>
+    public abstract class SeriesBaseXY
+    {
+        protected SeriesBaseXY(ViewXY view, AxisX axisX, AxisY axisY) { View = view; AxisX = axisX; AxisY = axisY; }
+        internal ViewXY View;
+        internal AxisX AxisX;
+        internal AxisY AxisY;
+        public bool Visible { get; set; } = true;
+        public string Title { get; set; } = "";
+        public MouseOverHighlight MouseHighlight { get; set; } = MouseOverHighlight.Simple;
+        public object Tag { get; set; }
+        internal abstract void Draw(Graphics g, Rectangle area);
+    }
+
+    /// <summary>Points joined by a line, the area between the line and the base value filled.</summary>
+    public class AreaSeries : SeriesBaseXY
+    {
+        readonly List<AreaSeriesPoint> _Points = new List<AreaSeriesPoint>();
+        public AreaSeries(ViewXY view, AxisX axisX, AxisY axisY) : base(view, axisX, axisY) { }
+        public LineStyle LineStyle { get; } = new LineStyle();
+        public Fill Fill { get; } = new Fill();
+        public double BaseValue { get; set; }
+        public AreaSeriesPoint[] Points => _Points.ToArray();
+        public int PointCount => _Points.Count;
+        public void AddValues(AreaSeriesPoint[] points) { _Points.AddRange(points); }
+        public void Clear() { _Points.Clear(); }
+
+        internal override void Draw(Graphics g, Rectangle a)
+        {
+            var pts = _Points.Where(p => p.X >= AxisX.Minimum && p.X <= AxisX.Maximum)
+                .Select(p => new PointF(AxisX.ToCoord(p.X, a), Clamp(AxisY.ToCoord(p.Y, a), a))).ToList();
+            if (pts.Count < 2) return;
+            float baseY = Clamp(AxisY.ToCoord(BaseValue, a), a);
+            var poly = new List<PointF> { new PointF(pts[0].X, baseY) };
+            poly.AddRange(pts);
+            poly.Add(new PointF(pts[pts.Count - 1].X, baseY));
+            using (Brush b = Fill.Brush(a)) g.FillPolygon(b, poly.ToArray());
+            using (var pen = new Pen(LineStyle.Color, LineStyle.Width)) g.DrawLines(pen, pts.ToArray());
+        }
+        static float Clamp(float y, Rectangle a) => Math.Max(a.Top - 1, Math.Min(a.Bottom + 1, float.IsNaN(y) ? a.Bottom : y));
+    }
+}
+
+namespace Arction.WinForms.Charting.LabelsAndMarkers { internal static class NamespaceAnchor { } }
