@@ -594,6 +594,18 @@ namespace Console
                     MsgLog.eMsgType t = lv >= 3 ? MsgLog.eMsgType.MSGLOG_TYPE_ERROR : lv == 2 ? MsgLog.eMsgType.MSGLOG_TYPE_WARNING : MsgLog.eMsgType.MSGLOG_TYPE_INFORMATIONAL;
                     _MsgNotify(text ?? "", t);
                     break;
+                case "$SHOWTOOL":
+                case "$SENDTOOL":
+                    // $ShowTool;<panel class> or $SendTool;<panel class>;<message for it>
+                    if (parts.Length > 1)
+                    {
+                        IConsoleToolPanel tool = GetTool(parts[1]);
+                        if (tool != null && parts.Length > 2)
+                            tool.OnMessage(string.Join(";", parts.Skip(2)));
+                        if (tool != null && (cmd == "$SHOWTOOL" || parts.Length > 2) && tool.CanShow)
+                            (tool as Control).FindForm()?.Show();
+                    }
+                    break;
                 case "PROMPT":
                     // an operator prompt: text [$BUTTON|$STRING|$CHANNEL|$DBSTRING|$INPUT ...], answered to the sender
                     if (_Prompter == null || _Prompter.IsDisposed)
@@ -614,6 +626,35 @@ namespace Console
             }
         }
         #endregion
+
+        private readonly Dictionary<string, IConsoleToolPanel> _Tools = new Dictionary<string, IConsoleToolPanel>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// The tool panel (IConsoleToolPanel among the panels of the panel libraries) of that class
+        /// name, made once in its own dialog: sizable unless it says [ResizableDialog(false)].
+        /// </summary>
+        public IConsoleToolPanel GetTool(string Name)
+        {
+            IConsoleToolPanel tool;
+            if (_Tools.TryGetValue(Name, out tool) && !(tool as Control).IsDisposed)
+                return tool;
+            PanelItem item = PanelSelect.GetPanels().FirstOrDefault(p => p.TypePanel != null && p.TypePanel.Name.Equals(Name, StringComparison.OrdinalIgnoreCase)
+                && typeof(IConsoleToolPanel).IsAssignableFrom(p.TypePanel));
+            if (item == null)
+                return null;
+            tool = Activator.CreateInstance(item.TypePanel) as IConsoleToolPanel;
+            Control c = (Control)tool;
+            var r = Attribute.GetCustomAttribute(item.TypePanel, typeof(ResizableDialogAttribute)) as ResizableDialogAttribute;
+            XtraForm dlg = new XtraForm { Text = item.DisplayName, Owner = this, ClientSize = c.Size, ShowInTaskbar = false, MaximizeBox = false, MinimizeBox = false };
+            dlg.FormBorderStyle = r != null && !r.ResizableDialog ? FormBorderStyle.FixedDialog : FormBorderStyle.Sizable;
+            c.Dock = DockStyle.Fill;
+            dlg.Controls.Add(c);
+            dlg.FormClosing += (s, e) => { if (e.CloseReason == CloseReason.UserClosing) { e.Cancel = true; dlg.Hide(); } };
+            tool.ReadOnly = ReadOnly;
+            AddConsolePanel(tool);
+            _Tools[Name] = tool;
+            return tool;
+        }
 
         #region IConsoleApp
         public string MessageBoxTitle => Text;
