@@ -48,6 +48,8 @@ namespace DevExpress.XtraTab
         public DefaultBoolean ShowCloseButton { get; set; }
         public XtraTabControl TabControl => owner;
         public int TabPageWidth { get; set; }
+        // a disposed page leaves its tab control's pages
+        protected override void Dispose(bool disposing) { if (disposing) owner?.TabPages.Remove(this); base.Dispose(disposing); }
     }
     public class XtraTabPageImageOptions { public Image Image { get; set; } public int ImageIndex { get; set; } = -1; public TabPageImagePosition Position { get; set; } }
     public class XtraTabPageCollection : IEnumerable<XtraTabPage>

@@ -77,6 +77,7 @@ static const field_t FIELDS[] = {
     {"User Defined2", FLOAT_TYPE, K_NUM, 19}, {"Channel Inactive", FLOAT_TYPE, K_NUM, 20},
     {"Hardware Configuration", FLOAT_TYPE, K_NUM, 21}, {"Maximum Elements", INT16_TYPE, K_NUM, 22},
     {"Channel DB File Index", INT16_TYPE, K_NUM, 23}, {"Scan Rate", FLOAT_TYPE, K_NUM, 24},
+    {"Physical Channel", FLOAT_TYPE, K_NUM, 25},
 };
 #define NFIELDS ((int)(sizeof FIELDS / sizeof FIELDS[0]))
 #define F_MAXELEM 38
