@@ -18,7 +18,7 @@ namespace Console
 {
         [ConsolePanel()]
         [DisplayNameLocalized(typeof(PanelsResources), "SIMPLE_BAR")]
-        public class SimpleBarPanel : ConsolePanelBase, IConsolePanel, IXmlNodeSerialize, IUpdateHandles, IAutomationSupport
+        public partial class SimpleBarPanel : ConsolePanelBase, IConsolePanel, IXmlNodeSerialize, IUpdateHandles, IAutomationSupport
         {
             /// <summary>
             /// Per-channel state for one gauge. Block is the highest lit segment from the latest

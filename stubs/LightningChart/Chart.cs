@@ -18,6 +18,30 @@ namespace Arction.WinForms.Charting
     public enum XAxisScrollMode { None, Scrolling, Stepping, Sweeping, Triggering }
     public enum MouseOverHighlight { None, Simple, Blink }
 
+    public enum RectFillStyle { None, Plain, Bitmap }
+    public enum CoordinateSystem { AxisValues, ScreenCoordinates, RelativeCoordinatesToTarget }
+    public enum AlignmentVertical { Top, Center, Bottom }
+
+    public struct PointDouble2D
+    {
+        public PointDouble2D(double x, double y) { X = x; Y = y; }
+        public double X;
+        public double Y;
+    }
+
+    public class PointDoubleXY
+    {
+        public PointDoubleXY() { }
+        public PointDoubleXY(double x, double y) { X = x; Y = y; }
+        public double X { get; set; }
+        public double Y { get; set; }
+    }
+
+    public class ChartOptions
+    {
+        public bool MouseInteraction { get; set; } = true;
+    }
+
     public class PointIntXY
     {
         public PointIntXY() { }
@@ -31,6 +55,7 @@ namespace Arction.WinForms.Charting
         public Color Color { get; set; } = Color.Black;
         public Color GradientColor { get; set; } = Color.Black;
         public GradientFill GradientFill { get; set; } = GradientFill.Solid;
+        public RectFillStyle Style { get; set; } = RectFillStyle.Plain;
         internal Brush Brush(Rectangle r) => GradientFill == GradientFill.Solid || r.Width <= 0 || r.Height <= 0
             ? (Brush)new SolidBrush(Color) : new LinearGradientBrush(r, Color, GradientColor, LinearGradientMode.Vertical);
     }
@@ -64,6 +89,7 @@ namespace Arction.WinForms.Charting
         public ViewXY ViewXY { get; }
         public ChartTitle Title { get; } = new ChartTitle();
         public object ChartManager { get; set; }
+        public ChartOptions Options { get; } = new ChartOptions();
         public void BeginUpdate() { _Updating++; }
         public void EndUpdate() { if (_Updating > 0 && --_Updating == 0) Invalidate(); }
 
@@ -112,11 +138,13 @@ namespace Arction.WinForms.Charting.Views.ViewXY
         public List<AxisX> XAxes { get; } = new List<AxisX>();
         public List<AxisY> YAxes { get; } = new List<AxisY>();
         public List<AreaSeries> AreaSeries { get; } = new List<AreaSeries>();
+        public List<PolygonSeries> PolygonSeries { get; } = new List<PolygonSeries>();
+        public List<Annotations.AnnotationXY> Annotations { get; } = new List<Annotations.AnnotationXY>();
         public List<LegendBoxXY> LegendBoxes { get; } = new List<LegendBoxXY>();
         public Fill GraphBackground { get; } = new Fill();
         public Padding Margins { get; set; } = new Padding(60, 20, 20, 40);
 
-        internal IEnumerable<SeriesBaseXY> AllSeries => AreaSeries.Cast<SeriesBaseXY>();
+        internal IEnumerable<SeriesBaseXY> AllSeries => PolygonSeries.Cast<SeriesBaseXY>().Concat(AreaSeries);
 
         internal void Draw(Graphics g, Rectangle client)
         {
@@ -127,7 +155,9 @@ namespace Arction.WinForms.Charting.Views.ViewXY
             foreach (AxisY y in YAxes) if (y.Visible) y.Draw(g, r);
             var clip = g.Clip;
             g.SetClip(r);
+            foreach (PolygonSeries p in PolygonSeries) p.Owner = this;
             foreach (SeriesBaseXY s in AllSeries) if (s.Visible) s.Draw(g, r);
+            foreach (Annotations.AnnotationXY a in Annotations) if (a.Visible) a.Draw(g, r);
             g.Clip = clip;
         }
     }
@@ -249,11 +279,31 @@ namespace Arction.WinForms.Charting.SeriesXY
         internal ViewXY View;
         internal AxisX AxisX;
         internal AxisY AxisY;
+        internal AxisX X(ViewXY v) => AxisX ?? v.XAxes[0];
+        internal AxisY Y(ViewXY v) => AxisY ?? v.YAxes[0];
         public bool Visible { get; set; } = true;
         public string Title { get; set; } = "";
         public MouseOverHighlight MouseHighlight { get; set; } = MouseOverHighlight.Simple;
         public object Tag { get; set; }
         internal abstract void Draw(Graphics g, Rectangle area);
+    }
+
+    /// <summary>A filled polygon in axis values.</summary>
+    public class PolygonSeries : SeriesBaseXY
+    {
+        public PolygonSeries() : base(null, null, null) { }
+        public PolygonSeries(ViewXY view, AxisX axisX, AxisY axisY) : base(view, axisX, axisY) { }
+        public PointDouble2D[] Points { get; set; } = new PointDouble2D[0];
+        public Fill Fill { get; } = new Fill();
+        internal ViewXY Owner;
+        internal override void Draw(Graphics g, Rectangle a)
+        {
+            if (Points == null || Points.Length < 3) return;
+            AxisX x = X(Owner); AxisY y = Y(Owner);
+            var pts = Points.Select(p => new PointF(x.ToCoord(p.X, a), y.ToCoord(p.Y, a))).ToArray();
+            using (Brush b = Fill.Brush(Rectangle.Round(new RectangleF(pts.Min(p => p.X), pts.Min(p => p.Y), pts.Max(p => p.X) - pts.Min(p => p.X) + 1, pts.Max(p => p.Y) - pts.Min(p => p.Y) + 1))))
+                g.FillPolygon(b, pts);
+        }
     }
 
     /// <summary>Points joined by a line, the area between the line and the base value filled.</summary>
@@ -282,6 +332,58 @@ namespace Arction.WinForms.Charting.SeriesXY
             using (var pen = new Pen(LineStyle.Color, LineStyle.Width)) g.DrawLines(pen, pts.ToArray());
         }
         static float Clamp(float y, Rectangle a) => Math.Max(a.Top - 1, Math.Min(a.Bottom + 1, float.IsNaN(y) ? a.Bottom : y));
+    }
+}
+
+namespace Arction.WinForms.Charting.Annotations
+{
+    public enum AnnotationStyle { Rectangle, RoundedRectangle, Arrow, Plain }
+    public enum AnnotationXYSizing { Automatic, AxisValuesBoundaries, ScreenCoordinates, FreeText }
+
+    public class TextStyle
+    {
+        public Color Color { get; set; } = Color.Black;
+        public Font Font { get; set; } = new Font(FontFamily.GenericSansSerif, 9);
+        public AlignmentVertical VerticalAlign { get; set; } = AlignmentVertical.Center;
+    }
+
+    public class BoundsDoubleXY
+    {
+        public double XMin { get; set; }
+        public double XMax { get; set; }
+        public double YMin { get; set; }
+        public double YMax { get; set; }
+    }
+
+    /// <summary>A text placed in the view, at axis values (or at screen coordinates).</summary>
+    public class AnnotationXY
+    {
+        readonly ViewXY _View; readonly AxisX _X; readonly AxisY _Y;
+        public AnnotationXY(ViewXY view, AxisX axisX, AxisY axisY) { _View = view; _X = axisX; _Y = axisY; }
+        public bool Visible { get; set; } = true;
+        public string Text { get; set; } = "";
+        public AnnotationStyle Style { get; set; }
+        public Fill Fill { get; } = new Fill { Color = Color.White };
+        public bool BorderVisible { get; set; } = true;
+        public TextStyle TextStyle { get; } = new TextStyle();
+        public AnnotationXYSizing Sizing { get; set; }
+        public CoordinateSystem LocationCoordinateSystem { get; set; }
+        public BoundsDoubleXY AxisValuesBoundaries { get; } = new BoundsDoubleXY();
+        public PointDoubleXY LocationAxisValues { get; set; } = new PointDoubleXY();
+        public PointDoubleXY LocationScreenCoords { get; set; } = new PointDoubleXY();
+
+        internal void Draw(Graphics g, Rectangle a)
+        {
+            if (string.IsNullOrEmpty(Text)) return;
+            PointF c = LocationCoordinateSystem == CoordinateSystem.AxisValues
+                ? new PointF((_X ?? _View.XAxes[0]).ToCoord(LocationAxisValues.X, a), (_Y ?? _View.YAxes[0]).ToCoord(LocationAxisValues.Y, a))
+                : new PointF((float)LocationScreenCoords.X, (float)LocationScreenCoords.Y);
+            SizeF s = g.MeasureString(Text, TextStyle.Font);
+            var r = new RectangleF(c.X - s.Width / 2, c.Y - s.Height / 2, s.Width, s.Height);
+            if (Fill.Style != RectFillStyle.None && Fill.Color.A > 0) using (var b = new SolidBrush(Fill.Color)) g.FillRectangle(b, r);
+            if (BorderVisible) g.DrawRectangle(Pens.Gray, r.X, r.Y, r.Width, r.Height);
+            using (var b = new SolidBrush(TextStyle.Color)) g.DrawString(Text, TextStyle.Font, b, r.Location);
+        }
     }
 }
 

@@ -54,6 +54,7 @@ namespace Panels.Tests
         [InlineData("Console.Panels.DeviceMonitorPanel")]
         [InlineData("Console.Panels.MessagesPanel")]
         [InlineData("Console.SimpleChartPanel")]
+        [InlineData("Console.SimpleBarPanel")]
         public void PanelWritesItsPropertiesAndReadsThemBack(string TypeName)
         {
             RoundTrip(TypeName);
@@ -124,6 +125,30 @@ namespace Panels.Tests
                 var chart = DuplicateTests.Items(panel).OfType<Arction.WinForms.Charting.LightningChartUltimate>().Single();
                 Assert.Contains("123.4", chart.Title.Text);
                 Assert.Equal(123.4, chart.ViewXY.AreaSeries[0].Points.Last().Y, 3);
+            }
+        }
+
+        /// <summary>A bar panel lights the segments up to its channel's value on the panel's scale and shows the value.</summary>
+        [Fact]
+        public void SimpleBarPanelLightsSegmentsUpToTheChannelValue()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><Channel>Torque</Channel><Scaling>Fixed</Scaling><ScaleMin>0</ScaleMin><ScaleMax>100</ScaleMax></Properties>");
+            using (var form = new Form())
+            {
+                var panel = Create("Console.SimpleBarPanel");
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                form.Controls.Add(panel);
+                form.Show();
+                Env.Write("Torque", 50);
+                RealtimeValue.SharedDoubleReader.ReadMany();
+                ((IConsolePanel)panel).OnUpdateData();
+                ((IConsolePanel)panel).OnUpdateUI();
+                var view = DuplicateTests.Items(panel).OfType<Arction.WinForms.Charting.LightningChartUltimate>().Single().ViewXY;
+                Assert.StartsWith("50", view.Annotations[0].Text);
+                var lit = view.PolygonSeries.Select(p => p.Fill.Color).ToList();
+                int n = lit.Count(c => c == lit[0]);
+                Assert.InRange(n, lit.Count * 4 / 10, lit.Count * 6 / 10);
             }
         }
 
