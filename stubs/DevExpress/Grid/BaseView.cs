@@ -345,7 +345,8 @@ namespace DevExpress.XtraGrid.Views.Base
             }
             return typeof(object);
         }
-        PropertyDescriptor Prop(GridColumn c) => string.IsNullOrEmpty(c.FieldName) || c.UnboundType != UnboundColumnType.Bound ? null : props.Find(c.FieldName, true);
+        // columns typed with UnboundType over an UnboundSource stay bound to its property of that name
+        PropertyDescriptor Prop(GridColumn c) => string.IsNullOrEmpty(c.FieldName) || (c.UnboundType != UnboundColumnType.Bound && !(GridControl?.DataSource is DevExpress.Data.UnboundSource)) ? null : props.Find(c.FieldName, true);
         internal object GetListValue(int listIndex, GridColumn c)
         {
             if (list == null || listIndex < 0 || listIndex >= list.Count || c == null) return null;
@@ -494,7 +495,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public void SetRowCellValue(int rowHandle, GridColumn column, object value)
         {
             if (column == null) return;
-            int li = rowHandle == GridControl.NewItemRowHandle ? newItemIndex : ListIndex(rowHandle);
+            // the new item row: the row AddNewRow added (committed at once here, and focused)
+            int li = rowHandle == GridControl.NewItemRowHandle ? (newItemIndex >= 0 ? newItemIndex : ListIndex(focusedRow)) : ListIndex(rowHandle);
             if (li < 0 || list == null) return;
             var item = list[li];
             var pd = Prop(column);
