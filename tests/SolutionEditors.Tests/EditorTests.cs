@@ -1,0 +1,166 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Console.Shared;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using SolutionData;
+using Xunit;
+
+namespace SolutionEditors.Tests
+{
+    /// <summary>
+    /// The editors on the sample solution's items: a value changed through the editor's own handlers is
+    /// in the file after the solution is saved. (The editors are made directly, as SolutionBuilder does
+    /// behind its licence check.)
+    /// </summary>
+    public class EditorTests : IDisposable
+    {
+        readonly string _Root = Path.Combine(Path.GetTempPath(), "solutioneditors-" + Guid.NewGuid().ToString("N"));
+        readonly string _Dir;
+        readonly Form _Form = new Form();
+
+        public EditorTests()
+        {
+            _Dir = Path.Combine(_Root, "Sample");
+            Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "solution"), _Dir);
+            // a limit group (limits version 3.2) and a log order list beside the sample's items
+            File.AppendAllText(Path.Combine(_Dir, "zenrelia.ini"), "LimitsVer=3.2\r\n");
+            Directory.CreateDirectory(Path.Combine(_Dir, "Limits"));
+            File.WriteAllText(Path.Combine(_Dir, "Limits", "default.lim"), "Voltage\t2.5\t2.8\t4.2\t4.3\t0.0\t0.0\tNone\tNone\tNone\tNone\t0\t1\r\n");
+            File.WriteAllText(Path.Combine(_Dir, "Limits", "Hot.LIM"), "Voltage\t2.5\t2.8\t4.2\t4.3\t0.0\t0.0\tNone\tNone\tNone\tNone\t0\t1\r\n");
+            Directory.CreateDirectory(Path.Combine(_Dir, "DATA"));
+            File.WriteAllText(Path.Combine(_Dir, "DATA", "Main.lol"), "Voltage\tV\r\nCurrent\tV\r\n");
+            Environment.SetEnvironmentVariable("ZENRELIA_INI", Path.Combine(_Dir, "zenrelia.ini"));
+            Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(_Root, "rdb"));
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(_Dir, "DB", "Channels.fil"));
+            AppInfo.DesignMode = true;
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+        }
+
+        public void Dispose()
+        {
+            _Form.Dispose();
+            Solution.Reset();
+            Environment.SetEnvironmentVariable("ZENRELIA_INI", null);
+            Environment.SetEnvironmentVariable("RDB_DIR", null);
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", null);
+            try { Directory.Delete(_Root, true); } catch (IOException) { }
+        }
+
+        static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string d in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
+                Directory.CreateDirectory(to + d.Substring(from.Length));
+            foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+                File.Copy(f, to + f.Substring(from.Length));
+        }
+
+        static T Item<T>(SolutionFileCollection<T> c, string name) where T : SolutionFile, new()
+        {
+            return c.List.Single(x => string.Compare(x.Name, name, true) == 0);
+        }
+
+        /// <summary>Shows the editor on a form, as SolutionBuilder's view host does.</summary>
+        T Show<T>(T editor, object item) where T : Control, ISolutionEditor
+        {
+            editor.Dock = DockStyle.Fill;
+            _Form.Controls.Add(editor);
+            _Form.Show();
+            editor.Item = item;
+            Application.DoEvents();
+            return editor;
+        }
+
+        static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        /// <summary>Clicks one of the editor's bar buttons.</summary>
+        static void Click(object editor, string button)
+        {
+            ((DevExpress.XtraBars.BarItem)Field(editor, button)).PerformClick();
+        }
+
+        string Saved(params string[] path)
+        {
+            Assert.True(Solution.Save());
+            return File.ReadAllText(Path.Combine(_Dir, Path.Combine(path)));
+        }
+
+        [Fact]
+        public void ScheduleEditorWritesAnEditedCellToTheSchedule()
+        {
+            var sc = Item(Solution.Schedules, "Charge");
+            var editor = Show(new ScheduleEditor(), sc);
+            GridView view = ControlsOf(editor).OfType<GridControl>().Select(g => g.MainView).OfType<GridView>().Single(v => v.Name == "Steps");
+            view.SetRowCellValue(1, view.Columns[2], "Rest");
+            Assert.Contains("60\t3.60\tRest\tVoltage", Saved("Schedules", "Charge.sc2"));
+        }
+
+        [Fact]
+        public void DBFileEditorWritesAnEditedChannelFieldToTheDBFile()
+        {
+            var db = Item(Solution.DBFiles, "Channels");
+            var editor = Show(new DBFileEditor(), db);
+            GridView view = (GridView)Field(editor, "gridView1");
+            var sb = new System.Text.StringBuilder(256);
+            int row = Enumerable.Range(0, db.GetNumChannels()).Single(r => db.GetChannelName(r, sb) && sb.ToString() == "Current");
+            view.SetRowCellValue(row, view.Columns[DBFile.CFields.Description], "Charge current");
+            Assert.Contains("Description=Charge current", Saved("DB", "Channels.fil"));
+            // undo through the editor puts the old text back
+            Click(editor, "btnUndo");
+            Assert.Contains("Description=Pack current", Saved("DB", "Channels.fil"));
+        }
+
+        [Fact]
+        public void LimitGroupsEditorWritesAnEditedLimitToTheGroup()
+        {
+            var lim = Item(Solution.Limits, "Hot");
+            var editor = Show(new LimitGroupsEditor(), lim);
+            GridView view = (GridView)Field(editor, "gridView1");
+            int row = Enumerable.Range(0, view.RowCount).Single(r => ((LimitRow)view.GetRow(r)).Label == "Voltage");
+            view.SetRowCellValue(row, view.Columns["HighLimit"], "4.35");
+            Assert.StartsWith("Voltage\t2.5\t2.8\t4.2\t4.35\t", Saved("Limits", "Hot.LIM"));
+        }
+
+        [Fact]
+        public void LogOrderListEditorMovesAChannelDown()
+        {
+            var lol = Item(Solution.LogOrderLists, "Main");
+            var editor = Show(new LogOrderListEditor(), lol);
+            GridView view = (GridView)Field(editor, "gridView1");
+            view.FocusedRowHandle = 0;
+            Click(editor, "barMoveDown");
+            Assert.StartsWith("Current\tV\nVoltage\tV", Saved("DATA", "Main.lol").Replace("\r", ""));
+        }
+
+        [Fact]
+        public void ScriptEditorShowsTheScriptAndWithoutTheLicenceRefusesEdits()
+        {
+            var script = Item(Solution.VCLScripts, "Startup");
+            var editor = Show(new ScriptEditor(script), script);
+            TextEditorControl text = ControlsOf(editor).OfType<TextEditorControl>().Single();
+            Assert.Contains("Voltage = 0;", text.Text);
+            Assert.False(SolutionBuilderLock.AllowDevelopmentFeatures);
+            Assert.True(text.ReadOnly);
+            Click(editor, "btnComment");
+            Assert.False(editor.Modified);
+            Assert.DoesNotContain("*Voltage", Saved("Test", "User", "Startup.tsc"));
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> ControlsOf(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                yield return child;
+                foreach (Control d in ControlsOf(child))
+                    yield return d;
+            }
+        }
+    }
+}
