@@ -37,6 +37,9 @@ namespace Arction.WinForms.Charting
         public double Y { get; set; }
     }
 
+    public enum AxisMouseWheelAction { None, Zoom, Pan }
+    public enum MouseButtonAction { None, Zoom, Pan, UnZoom }
+
     public class ChartOptions
     {
         public bool MouseInteraction { get; set; } = true;
@@ -75,6 +78,7 @@ namespace Arction.WinForms.Charting
         public bool MoveByMouse { get; set; }
         public ChartTitleAlignment Align { get; set; } = ChartTitleAlignment.TopCenter;
         public PointIntXY Offset { get; set; } = new PointIntXY();
+        public bool MouseInteraction { get; set; } = true;
     }
 
     /// <summary>The chart control: one XY view, a title; BeginUpdate/EndUpdate batch changes into one redraw.</summary>
@@ -119,6 +123,25 @@ namespace Arction.WinForms.Charting
 
 namespace Arction.WinForms.Charting.Views.ViewXY
 {
+    public enum BarsGrouping { ByIndex, ByLocation, ByIndexFitWidth }
+    public enum BarsOrientation { Vertical, Horizontal }
+
+    public class BarViewOptions
+    {
+        public BarsGrouping Grouping { get; set; }
+        public int BarSpacing { get; set; } = 10;
+        public BarsOrientation Orientation { get; set; }
+        public int IndexGroupingFitSideMargins { get; set; }
+    }
+
+    public class ZoomPanOptions
+    {
+        public AxisMouseWheelAction AxisMouseWheelAction { get; set; } = AxisMouseWheelAction.Zoom;
+        public MouseButtonAction LeftMouseButtonAction { get; set; } = MouseButtonAction.Zoom;
+        public MouseButtonAction MiddleMouseButtonAction { get; set; }
+        public MouseButtonAction RightMouseButtonAction { get; set; } = MouseButtonAction.Pan;
+    }
+
     public class LegendBoxXY
     {
         public bool Visible { get; set; } = true;
@@ -139,12 +162,18 @@ namespace Arction.WinForms.Charting.Views.ViewXY
         public List<AxisY> YAxes { get; } = new List<AxisY>();
         public List<AreaSeries> AreaSeries { get; } = new List<AreaSeries>();
         public List<PolygonSeries> PolygonSeries { get; } = new List<PolygonSeries>();
+        public List<BarSeries> BarSeries { get; } = new List<BarSeries>();
+        public List<ConstantLine> ConstantLines { get; } = new List<ConstantLine>();
+        public BarViewOptions BarViewOptions { get; } = new BarViewOptions();
+        public ZoomPanOptions ZoomPanOptions { get; } = new ZoomPanOptions();
+        /// <summary>The graph area inside the margins, in the chart's pixels.</summary>
+        public Rectangle GetMarginsRect() { Rectangle c = Owner.ClientRectangle; return new Rectangle(c.X + Margins.Left, c.Y + Margins.Top, Math.Max(0, c.Width - Margins.Horizontal), Math.Max(0, c.Height - Margins.Vertical)); }
         public List<Annotations.AnnotationXY> Annotations { get; } = new List<Annotations.AnnotationXY>();
         public List<LegendBoxXY> LegendBoxes { get; } = new List<LegendBoxXY>();
         public Fill GraphBackground { get; } = new Fill();
         public Padding Margins { get; set; } = new Padding(60, 20, 20, 40);
 
-        internal IEnumerable<SeriesBaseXY> AllSeries => PolygonSeries.Cast<SeriesBaseXY>().Concat(AreaSeries);
+        internal IEnumerable<SeriesBaseXY> AllSeries => PolygonSeries.Cast<SeriesBaseXY>().Concat(AreaSeries).Concat(BarSeries).Concat(ConstantLines);
 
         internal void Draw(Graphics g, Rectangle client)
         {
@@ -155,7 +184,7 @@ namespace Arction.WinForms.Charting.Views.ViewXY
             foreach (AxisY y in YAxes) if (y.Visible) y.Draw(g, r);
             var clip = g.Clip;
             g.SetClip(r);
-            foreach (PolygonSeries p in PolygonSeries) p.Owner = this;
+            foreach (SeriesBaseXY p in AllSeries) p.Owner = this;
             foreach (SeriesBaseXY s in AllSeries) if (s.Visible) s.Draw(g, r);
             foreach (Annotations.AnnotationXY a in Annotations) if (a.Visible) a.Draw(g, r);
             g.Clip = clip;
@@ -171,6 +200,20 @@ namespace Arction.WinForms.Charting.Axes
         public bool Visible { get; set; } = true;
         public Color Color { get; set; } = Color.White;
         public Font Font { get; set; } = new Font(FontFamily.GenericSansSerif, 9);
+        public bool MouseInteraction { get; set; } = true;
+    }
+
+    public class FormatValueLabelEventArgs : EventArgs
+    {
+        public FormatValueLabelEventArgs(double value) { Value = value; }
+        public double Value { get; }
+    }
+    public delegate string FormatValueLabelEventHandler(object sender, FormatValueLabelEventArgs e);
+
+    public class CustomAxisTick
+    {
+        public double AxisValue { get; set; }
+        public string LabelText { get; set; }
     }
 
     public class GridOptions
@@ -195,10 +238,29 @@ namespace Arction.WinForms.Charting.Axes
         public Font LabelsFont { get; set; } = new Font(FontFamily.GenericSansSerif, 8);
         public object Tag { get; set; }
         public void SetRange(double minimum, double maximum) { Minimum = minimum; Maximum = maximum; }
+        public bool MouseInteraction { get; set; } = true;
+        public bool ZoomingEnabled { get; set; } = true;
+        public bool PanningEnabled { get; set; } = true;
+        public bool AutoFormatLabels { get; set; } = true;
+        /// <summary>With AutoDivSpacing off, the labels stand every MajorDiv from the minimum.</summary>
+        public bool AutoDivSpacing { get; set; } = true;
+        public double MajorDiv { get; set; } = 1;
+        public int MajorDivCount { get; set; } = 10;
+        public int MinorDivCount { get; set; } = 1;
+        public GridOptions MinorGrid { get; } = new GridOptions { Visible = false };
+        public string LabelsNumberFormat { get; set; } = "G6";
+        public List<CustomAxisTick> CustomTicks { get; } = new List<CustomAxisTick>();
+        public event FormatValueLabelEventHandler FormatValueLabel;
+        internal string Label(double v) => FormatValueLabel != null ? FormatValueLabel(this, new FormatValueLabelEventArgs(v)) : v.ToString(LabelsNumberFormat);
         internal abstract float ToCoord(double value, Rectangle area);
 
         internal IEnumerable<double> Ticks(int count)
         {
+            if (!AutoDivSpacing && MajorDiv > 0)
+            {
+                for (double v = Minimum; v <= Maximum + MajorDiv * 1e-9; v += MajorDiv) yield return v;
+                yield break;
+            }
             double span = Maximum - Minimum;
             if (!(span > 0) || double.IsInfinity(span)) yield break;
             double step = Math.Pow(10, Math.Floor(Math.Log10(span / count)));
@@ -227,7 +289,7 @@ namespace Arction.WinForms.Charting.Axes
                 {
                     float x = ToCoord(v, a);
                     if (MajorGrid.Visible) g.DrawLine(grid, x, a.Top, x, a.Bottom);
-                    g.DrawString(v.ToString("G6"), LabelsFont, b, x - 10, a.Bottom + 2);
+                    g.DrawString(Label(v), LabelsFont, b, x - 10, a.Bottom + 2);
                 }
             if (Title.Visible && Title.Text != "")
                 using (var b = new SolidBrush(Title.Color)) g.DrawString(Title.Text, Title.Font, b, a.Left + a.Width / 2 - g.MeasureString(Title.Text, Title.Font).Width / 2, a.Bottom + 16);
@@ -247,7 +309,7 @@ namespace Arction.WinForms.Charting.Axes
                 {
                     float y = ToCoord(v, a);
                     if (MajorGrid.Visible) g.DrawLine(grid, a.Left, y, a.Right, y);
-                    string s = v.ToString("G6");
+                    string s = Label(v);
                     g.DrawString(s, LabelsFont, b, a.Left - 4 - g.MeasureString(s, LabelsFont).Width, y - 6);
                 }
             if (Title.Visible && Title.Text != "")
@@ -279,6 +341,7 @@ namespace Arction.WinForms.Charting.SeriesXY
         internal ViewXY View;
         internal AxisX AxisX;
         internal AxisY AxisY;
+        internal ViewXY Owner;
         internal AxisX X(ViewXY v) => AxisX ?? v.XAxes[0];
         internal AxisY Y(ViewXY v) => AxisY ?? v.YAxes[0];
         public bool Visible { get; set; } = true;
@@ -288,6 +351,83 @@ namespace Arction.WinForms.Charting.SeriesXY
         internal abstract void Draw(Graphics g, Rectangle area);
     }
 
+    public enum BarsTitleVerticalAlign { Inside, Outside, Center }
+
+    public class BarLabelStyle
+    {
+        public float Angle { get; set; }
+        public BarsTitleVerticalAlign VerticalAlign { get; set; }
+        public int Distance { get; set; }
+        public Color Color { get; set; } = Color.White;
+        public Font Font { get; set; } = new Font(FontFamily.GenericSansSerif, 8);
+    }
+
+    public struct BarSeriesValue
+    {
+        public BarSeriesValue(double location, double value, string text) { Location = location; Value = value; Text = text; }
+        public double Location;
+        public double Value;
+        public string Text;
+    }
+
+    /// <summary>Bars from 0 to each value at its location on the X axis, with the value's text.</summary>
+    public class BarSeries : SeriesBaseXY
+    {
+        readonly List<BarSeriesValue> _Values = new List<BarSeriesValue>();
+        public BarSeries() : base(null, null, null) { }
+        public BarSeries(ViewXY view, AxisX axisX, AxisY axisY) : base(view, axisX, axisY) { }
+        public Fill Fill { get; } = new Fill { Color = Color.SteelBlue };
+        public BarLabelStyle LabelStyle { get; } = new BarLabelStyle();
+        public int BarThickness { get; set; } = 10;
+        public BarSeriesValue[] Values => _Values.ToArray();
+        public int ValuesCount => _Values.Count;
+        /// <summary>Adds a value; with sort the values stay in location order.</summary>
+        public void AddValue(double location, double value, string text, bool sort)
+        {
+            _Values.Add(new BarSeriesValue(location, value, text));
+            if (sort) _Values.Sort((p, q) => p.Location.CompareTo(q.Location));
+        }
+        public void SetValue(int index, double location, double value, string text, bool sort)
+        {
+            _Values[index] = new BarSeriesValue(location, value, text);
+            if (sort) _Values.Sort((p, q) => p.Location.CompareTo(q.Location));
+        }
+        public void Clear() { _Values.Clear(); }
+
+        internal override void Draw(Graphics g, Rectangle a)
+        {
+            AxisX x = X(Owner); AxisY y = Y(Owner);
+            float y0 = y.ToCoord(0, a);
+            using (Brush b = new SolidBrush(Fill.Color))
+            using (var tb = new SolidBrush(LabelStyle.Color))
+                foreach (BarSeriesValue v in _Values)
+                {
+                    float cx = x.ToCoord(v.Location, a), cy = y.ToCoord(v.Value, a);
+                    var r = RectangleF.FromLTRB(cx - BarThickness / 2f, Math.Min(y0, cy), cx + BarThickness / 2f, Math.Max(y0, cy));
+                    g.FillRectangle(b, r);
+                    if (!string.IsNullOrEmpty(v.Text))
+                    {
+                        SizeF s = g.MeasureString(v.Text, LabelStyle.Font);
+                        g.DrawString(v.Text, LabelStyle.Font, tb, cx - s.Width / 2, cy < y0 ? cy + 2 : cy - s.Height - 2);
+                    }
+                }
+        }
+    }
+
+    /// <summary>A horizontal line across the graph at a Y value.</summary>
+    public class ConstantLine : SeriesBaseXY
+    {
+        public ConstantLine(ViewXY view, AxisX axisX, AxisY axisY) : base(view, axisX, axisY) { }
+        public double Value { get; set; }
+        public LineStyle LineStyle { get; } = new LineStyle();
+        public bool MouseInteraction { get; set; } = true;
+        internal override void Draw(Graphics g, Rectangle a)
+        {
+            float cy = Y(Owner).ToCoord(Value, a);
+            using (var pen = new Pen(LineStyle.Color, LineStyle.Width)) g.DrawLine(pen, a.Left, cy, a.Right, cy);
+        }
+    }
+
     /// <summary>A filled polygon in axis values.</summary>
     public class PolygonSeries : SeriesBaseXY
     {
@@ -295,7 +435,6 @@ namespace Arction.WinForms.Charting.SeriesXY
         public PolygonSeries(ViewXY view, AxisX axisX, AxisY axisY) : base(view, axisX, axisY) { }
         public PointDouble2D[] Points { get; set; } = new PointDouble2D[0];
         public Fill Fill { get; } = new Fill();
-        internal ViewXY Owner;
         internal override void Draw(Graphics g, Rectangle a)
         {
             if (Points == null || Points.Length < 3) return;
@@ -388,3 +527,14 @@ namespace Arction.WinForms.Charting.Annotations
 }
 
 namespace Arction.WinForms.Charting.LabelsAndMarkers { internal static class NamespaceAnchor { } }
+
+namespace Arction.WinForms.Charting.Layouting { internal static class NamespaceAnchor { } }
+namespace Arction.WinForms.Charting.LegendBoxItems { internal static class NamespaceAnchor { } }
+namespace Arction.WinForms.Charting.MarkerItems { internal static class NamespaceAnchor { } }
+namespace Arction.WinForms.Charting.RangeAnnotations { internal static class NamespaceAnchor { } }
+namespace Arction.WinForms.Charting.RangeBands { internal static class NamespaceAnchor { } }
+namespace Arction.WinForms.Charting.Titles { internal static class NamespaceAnchor { } }
+namespace Arction.WinForms.Charting.ToolArrows { internal static class NamespaceAnchor { } }
+namespace Arction.WinForms.Charting.Tools { internal static class NamespaceAnchor { } }
+namespace Arction.WinForms.Charting.Views { internal static class NamespaceAnchor { } }
+namespace Arction.WinForms.Charting.Views.ViewPolar { internal static class NamespaceAnchor { } }

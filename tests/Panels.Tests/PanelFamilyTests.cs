@@ -55,6 +55,7 @@ namespace Panels.Tests
         [InlineData("Console.Panels.MessagesPanel")]
         [InlineData("Console.SimpleChartPanel")]
         [InlineData("Console.SimpleBarPanel")]
+        [InlineData("Console.ArrayChartPanel")]
         public void PanelWritesItsPropertiesAndReadsThemBack(string TypeName)
         {
             RoundTrip(TypeName);
@@ -149,6 +150,28 @@ namespace Panels.Tests
                 var lit = view.PolygonSeries.Select(p => p.Fill.Color).ToList();
                 int n = lit.Count(c => c == lit[0]);
                 Assert.InRange(n, lit.Count * 4 / 10, lit.Count * 6 / 10);
+            }
+        }
+
+        /// <summary>An array chart panel draws one bar an element of its array channel, each at the element's value.</summary>
+        [Fact]
+        public void ArrayChartPanelShowsABarPerElement()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><ValueChannel>vCellPack</ValueChannel><ShowChannelValue>True</ShowChannelValue></Properties>");
+            using (var form = new Form())
+            {
+                var panel = Create("Console.ArrayChartPanel");
+                form.Controls.Add(panel);
+                form.Show();
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                Env.Write("vCellPack[3]", 3.75);
+                RealtimeValue.SharedDoubleReader.ReadMany();
+                ((IConsolePanel)panel).OnUpdateData();
+                ((IConsolePanel)panel).OnUpdateUI();
+                var bars = DuplicateTests.Items(panel).OfType<Arction.WinForms.Charting.LightningChartUltimate>().Single().ViewXY.BarSeries[0];
+                Assert.Equal(16, bars.ValuesCount);
+                Assert.Equal(3.75, bars.Values[3].Value, 3);
             }
         }
 
