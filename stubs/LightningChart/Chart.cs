@@ -18,6 +18,22 @@ namespace Arction.WinForms.Charting
     public enum XAxisScrollMode { None, Scrolling, Stepping, Sweeping, Triggering }
     public enum MouseOverHighlight { None, Simple, Blink }
 
+    public enum LineAntialias { None, Normal }
+    public enum YAxisTitleAlignmentHorizontal { Left, Center, Right }
+    public enum YAxisTitleAlignmentVertical { Top, Center, Bottom }
+
+    /// <summary>Colour helpers of the chart.</summary>
+    public static class ChartTools
+    {
+        /// <summary>The colour that lies the given percent of the way from one colour to the other.</summary>
+        public static Color CalcGradient(Color from, Color to, double percent)
+        {
+            double f = Math.Max(0, Math.Min(100, percent)) / 100;
+            Func<int, int, int> mix = (a, b) => (int)Math.Round(a + (b - a) * f);
+            return Color.FromArgb(mix(from.A, to.A), mix(from.R, to.R), mix(from.G, to.G), mix(from.B, to.B));
+        }
+    }
+
     public enum RectFillStyle { None, Plain, Bitmap }
     public enum CoordinateSystem { AxisValues, ScreenCoordinates, RelativeCoordinatesToTarget }
     public enum AlignmentVertical { Top, Center, Bottom }
@@ -59,6 +75,7 @@ namespace Arction.WinForms.Charting
         public Color GradientColor { get; set; } = Color.Black;
         public GradientFill GradientFill { get; set; } = GradientFill.Solid;
         public RectFillStyle Style { get; set; } = RectFillStyle.Plain;
+        public double GradientDirection { get; set; } = 270;
         internal Brush Brush(Rectangle r) => GradientFill == GradientFill.Solid || r.Width <= 0 || r.Height <= 0
             ? (Brush)new SolidBrush(Color) : new LinearGradientBrush(r, Color, GradientColor, LinearGradientMode.Vertical);
     }
@@ -67,6 +84,7 @@ namespace Arction.WinForms.Charting
     {
         public Color Color { get; set; } = Color.Yellow;
         public float Width { get; set; } = 1;
+        public LineAntialias AntiAliasing { get; set; } = LineAntialias.Normal;
     }
 
     public class ChartTitle
@@ -94,6 +112,9 @@ namespace Arction.WinForms.Charting
         public ChartTitle Title { get; } = new ChartTitle();
         public object ChartManager { get; set; }
         public ChartOptions Options { get; } = new ChartOptions();
+        public Fill Background { get; } = new Fill { Color = Color.Black, GradientColor = Color.Black };
+        /// <summary>This stand-in draws with GDI+ on every machine.</summary>
+        public static bool IsHardwareRenderingSupported() => true;
         public void BeginUpdate() { _Updating++; }
         public void EndUpdate() { if (_Updating > 0 && --_Updating == 0) Invalidate(); }
 
@@ -102,6 +123,7 @@ namespace Arction.WinForms.Charting
             base.OnPaint(e);
             Graphics g = e.Graphics;
             g.Clear(BackColor);
+            if (Background.GradientFill != GradientFill.Solid) using (Brush b = Background.Brush(ClientRectangle)) g.FillRectangle(b, ClientRectangle);
             ViewXY.Draw(g, ClientRectangle);
             if (Title.Visible && !string.IsNullOrEmpty(Title.Text))
             {
@@ -164,6 +186,7 @@ namespace Arction.WinForms.Charting.Views.ViewXY
         public List<PolygonSeries> PolygonSeries { get; } = new List<PolygonSeries>();
         public List<BarSeries> BarSeries { get; } = new List<BarSeries>();
         public List<ConstantLine> ConstantLines { get; } = new List<ConstantLine>();
+        public List<LineCollection> LineCollections { get; } = new List<LineCollection>();
         public BarViewOptions BarViewOptions { get; } = new BarViewOptions();
         public ZoomPanOptions ZoomPanOptions { get; } = new ZoomPanOptions();
         /// <summary>The graph area inside the margins, in the chart's pixels.</summary>
@@ -173,7 +196,7 @@ namespace Arction.WinForms.Charting.Views.ViewXY
         public Fill GraphBackground { get; } = new Fill();
         public Padding Margins { get; set; } = new Padding(60, 20, 20, 40);
 
-        internal IEnumerable<SeriesBaseXY> AllSeries => PolygonSeries.Cast<SeriesBaseXY>().Concat(AreaSeries).Concat(BarSeries).Concat(ConstantLines);
+        internal IEnumerable<SeriesBaseXY> AllSeries => PolygonSeries.Cast<SeriesBaseXY>().Concat(AreaSeries).Concat(BarSeries).Concat(LineCollections).Concat(ConstantLines);
 
         internal void Draw(Graphics g, Rectangle client)
         {
@@ -216,6 +239,23 @@ namespace Arction.WinForms.Charting.Axes
         public string LabelText { get; set; }
     }
 
+    public class AxisUnits
+    {
+        public string Text { get; set; } = "";
+        public bool Visible { get; set; }
+        public float Angle { get; set; }
+        public bool MoveByMouse { get; set; }
+        public Color Color { get; set; } = Color.White;
+        public Font Font { get; set; } = new Font(FontFamily.GenericSansSerif, 9);
+        public YAxisTitleAlignmentHorizontal HorizontalAlign { get; set; }
+        public YAxisTitleAlignmentVertical VerticalAlign { get; set; }
+    }
+
+    public class TickStyle
+    {
+        public Color Color { get; set; } = Color.White;
+    }
+
     public class GridOptions
     {
         public bool Visible { get; set; } = true;
@@ -251,6 +291,9 @@ namespace Arction.WinForms.Charting.Axes
         public string LabelsNumberFormat { get; set; } = "G6";
         public List<CustomAxisTick> CustomTicks { get; } = new List<CustomAxisTick>();
         public event FormatValueLabelEventHandler FormatValueLabel;
+        public bool CustomTicksEnabled { get; set; }
+        public TickStyle MajorDivTickStyle { get; } = new TickStyle();
+        public TickStyle MinorDivTickStyle { get; } = new TickStyle();
         internal string Label(double v) => FormatValueLabel != null ? FormatValueLabel(this, new FormatValueLabelEventArgs(v)) : v.ToString(LabelsNumberFormat);
         internal abstract float ToCoord(double value, Rectangle area);
 
@@ -273,6 +316,7 @@ namespace Arction.WinForms.Charting.Axes
     {
         public AxisX(ViewXY view) : base(view) { }
         public XAxisScrollMode ScrollMode { get; set; }
+        public bool MouseScrolling { get; set; } = true;
         /// <summary>In scrolling mode the range follows this position at its right end, keeping its width.</summary>
         public double ScrollPosition
         {
@@ -299,6 +343,24 @@ namespace Arction.WinForms.Charting.Axes
     public class AxisY : AxisBase
     {
         public AxisY(ViewXY view) : base(view) { }
+        public AxisUnits Units { get; } = new AxisUnits();
+        public bool AllowAutoYFit { get; set; } = true;
+        public bool KeepDivCountOnRangeChange { get; set; }
+        /// <summary>Sets the range to the Y extent of the view's series on this axis, with marginPercent of it added
+        /// above and below; changed tells whether the range moved.</summary>
+        public bool Fit(double marginPercent, out bool changed, bool throwChangedEvent, bool fitAllSeries)
+        {
+            double lo = double.MaxValue, hi = double.MinValue;
+            foreach (SeriesBaseXY s in View.AllSeries)
+                if (s.Y(View) == this) foreach (double y in s.YValues()) { lo = Math.Min(lo, y); hi = Math.Max(hi, y); }
+            changed = false;
+            if (lo > hi) return false;
+            double m = (hi - lo) * marginPercent / 100;
+            if (m == 0) m = 0.5;
+            changed = Minimum != lo - m || Maximum != hi + m;
+            SetRange(lo - m, hi + m);
+            return true;
+        }
         internal override float ToCoord(double value, Rectangle a) => (float)(a.Bottom - (value - Minimum) / (Maximum - Minimum) * a.Height);
         internal void Draw(Graphics g, Rectangle a)
         {
@@ -345,10 +407,45 @@ namespace Arction.WinForms.Charting.SeriesXY
         internal AxisX X(ViewXY v) => AxisX ?? v.XAxes[0];
         internal AxisY Y(ViewXY v) => AxisY ?? v.YAxes[0];
         public bool Visible { get; set; } = true;
-        public string Title { get; set; } = "";
+        public SeriesTitle Title { get; } = new SeriesTitle();
+        public bool MouseInteraction { get; set; } = true;
+        public bool Behind { get; set; }
+        internal virtual IEnumerable<double> YValues() { yield break; }
         public MouseOverHighlight MouseHighlight { get; set; } = MouseOverHighlight.Simple;
         public object Tag { get; set; }
         internal abstract void Draw(Graphics g, Rectangle area);
+    }
+
+    public class SeriesTitle
+    {
+        public string Text { get; set; } = "";
+        public bool Visible { get; set; } = true;
+        public Color Color { get; set; } = Color.White;
+    }
+
+    public struct SegmentLine
+    {
+        public SegmentLine(double aX, double aY, double bX, double bY) { AX = aX; AY = aY; BX = bX; BY = bY; }
+        public double AX;
+        public double AY;
+        public double BX;
+        public double BY;
+    }
+
+    /// <summary>Separate line segments in axis values, drawn with one line style.</summary>
+    public class LineCollection : SeriesBaseXY
+    {
+        public LineCollection(ViewXY view, AxisX axisX, AxisY axisY) : base(view, axisX, axisY) { }
+        public SegmentLine[] Lines { get; set; } = new SegmentLine[0];
+        public LineStyle LineStyle { get; } = new LineStyle();
+        internal override IEnumerable<double> YValues() => (Lines ?? new SegmentLine[0]).SelectMany(l => new[] { l.AY, l.BY });
+        internal override void Draw(Graphics g, Rectangle a)
+        {
+            if (Lines == null) return;
+            AxisX x = X(Owner); AxisY y = Y(Owner);
+            using (var pen = new Pen(LineStyle.Color, LineStyle.Width))
+                foreach (SegmentLine l in Lines) g.DrawLine(pen, x.ToCoord(l.AX, a), y.ToCoord(l.AY, a), x.ToCoord(l.BX, a), y.ToCoord(l.BY, a));
+        }
     }
 
     public enum BarsTitleVerticalAlign { Inside, Outside, Center }
@@ -435,6 +532,8 @@ namespace Arction.WinForms.Charting.SeriesXY
         public PolygonSeries(ViewXY view, AxisX axisX, AxisY axisY) : base(view, axisX, axisY) { }
         public PointDouble2D[] Points { get; set; } = new PointDouble2D[0];
         public Fill Fill { get; } = new Fill();
+        public LineStyle Border { get; } = new LineStyle { Width = 0 };
+        internal override IEnumerable<double> YValues() => (Points ?? new PointDouble2D[0]).Select(p => p.Y);
         internal override void Draw(Graphics g, Rectangle a)
         {
             if (Points == null || Points.Length < 3) return;
@@ -442,6 +541,7 @@ namespace Arction.WinForms.Charting.SeriesXY
             var pts = Points.Select(p => new PointF(x.ToCoord(p.X, a), y.ToCoord(p.Y, a))).ToArray();
             using (Brush b = Fill.Brush(Rectangle.Round(new RectangleF(pts.Min(p => p.X), pts.Min(p => p.Y), pts.Max(p => p.X) - pts.Min(p => p.X) + 1, pts.Max(p => p.Y) - pts.Min(p => p.Y) + 1))))
                 g.FillPolygon(b, pts);
+            if (Border.Width > 0) using (var pen = new Pen(Border.Color, Border.Width)) g.DrawPolygon(pen, pts);
         }
     }
 
@@ -538,3 +638,5 @@ namespace Arction.WinForms.Charting.ToolArrows { internal static class Namespace
 namespace Arction.WinForms.Charting.Tools { internal static class NamespaceAnchor { } }
 namespace Arction.WinForms.Charting.Views { internal static class NamespaceAnchor { } }
 namespace Arction.WinForms.Charting.Views.ViewPolar { internal static class NamespaceAnchor { } }
+namespace Arction.WinForms.Charting.ChartManager { internal static class NamespaceAnchor { } }
+namespace Arction.WinForms.Charting.Markers { internal static class NamespaceAnchor { } }

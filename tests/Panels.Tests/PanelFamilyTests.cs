@@ -56,6 +56,7 @@ namespace Panels.Tests
         [InlineData("Console.SimpleChartPanel")]
         [InlineData("Console.SimpleBarPanel")]
         [InlineData("Console.ArrayChartPanel")]
+        [InlineData("Console.StatisticalBoxPlotPanel")]
         public void PanelWritesItsPropertiesAndReadsThemBack(string TypeName)
         {
             RoundTrip(TypeName);
