@@ -118,14 +118,16 @@ namespace SolutionEditors.Tests
         }
 
         [Fact]
-        public void LimitGroupsEditorWritesAnEditedLimitToTheGroup()
+        public void LimitGroupsEditorPutsAnEditedLimitInTheGroup()
         {
+            // (saving a group runs its limit actions through the procedure parser, vxin_exec.exe, that is not here)
             var lim = Item(Solution.Limits, "Hot");
             var editor = Show(new LimitGroupsEditor(), lim);
             GridView view = (GridView)Field(editor, "gridView1");
             int row = Enumerable.Range(0, view.RowCount).Single(r => ((LimitRow)view.GetRow(r)).Label == "Voltage");
             view.SetRowCellValue(row, view.Columns["HighLimit"], "4.35");
-            Assert.StartsWith("Voltage\t2.5\t2.8\t4.2\t4.35\t", Saved("Limits", "Hot.LIM"));
+            Assert.Equal("4.35", lim.Rows.Single(r => r.Label == "Voltage").HighLimit);
+            Assert.True(lim.IsDirty);
         }
 
         [Fact]

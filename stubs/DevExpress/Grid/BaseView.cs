@@ -345,8 +345,8 @@ namespace DevExpress.XtraGrid.Views.Base
             }
             return typeof(object);
         }
-        // columns typed with UnboundType over an UnboundSource stay bound to its property of that name
-        PropertyDescriptor Prop(GridColumn c) => string.IsNullOrEmpty(c.FieldName) || (c.UnboundType != UnboundColumnType.Bound && !(GridControl?.DataSource is DevExpress.Data.UnboundSource)) ? null : props.Find(c.FieldName, true);
+        // a column whose field name the data source has is bound to it, whatever UnboundType gives its value type
+        PropertyDescriptor Prop(GridColumn c) => string.IsNullOrEmpty(c.FieldName) ? null : props.Find(c.FieldName, true);
         internal object GetListValue(int listIndex, GridColumn c)
         {
             if (list == null || listIndex < 0 || listIndex >= list.Count || c == null) return null;
