@@ -99,6 +99,8 @@ namespace SolutionEditors
         /// <summary>Comments (or uncomments) the selected lines: "#" for Python, "*" for VCL.</summary>
         public void CommentToggle(bool bComment)
         {
+            if (ReadOnly)
+                return;
             string mark = (_Script != null && _Script.IsPython()) ? "#" : "*";
             int first = LineFromPosition(SelectionStart);
             int last = LineFromPosition(SelectionStart + SelectionLength);
@@ -116,8 +118,8 @@ namespace SolutionEditors
             ReplaceLines(first, last, lines);
         }
 
-        public void Uppercase() { SelectedText = SelectedText.ToUpper(); }
-        public void Lowercase() { SelectedText = SelectedText.ToLower(); }
+        public void Uppercase() { if (!ReadOnly) SelectedText = SelectedText.ToUpper(); }
+        public void Lowercase() { if (!ReadOnly) SelectedText = SelectedText.ToLower(); }
 
         void ReplaceLines(int first, int last, string[] lines)
         {
