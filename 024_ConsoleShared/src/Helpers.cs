@@ -911,6 +911,41 @@ namespace System.Windows.Forms
             if (global::Console.Shared.NativeMethods.IsIconic(hWnd)) global::Console.Shared.NativeMethods.ShowWindowAsync(hWnd, global::Console.Shared.NativeMethods.SW_RESTORE);
             global::Console.Shared.NativeMethods.SetForegroundWindow(hWnd);
         }
+
+        /// <summary>The window that has the keyboard focus (of this program); IntPtr.Zero when none.</summary>
+        public static IntPtr GetFocus()
+        {
+            Form f = Form.ActiveForm;
+            Control c = f;
+            // the innermost focused control, through the containers' active controls
+            while (c is ContainerControl cc && cc.ActiveControl != null) c = cc.ActiveControl;
+            return c != null && c.IsHandleCreated ? c.Handle : IntPtr.Zero;
+        }
+
+        /// <summary>
+        /// Sends a message to a window of this program: WM_CUT, WM_COPY, WM_PASTE, WM_CLEAR and WM_UNDO act
+        /// on a text box; other messages are handed to the window procedure.
+        /// </summary>
+        public static IntPtr SendMessage(this IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam)
+        {
+            Control c = Control.FromChildHandle(hWnd);
+            if (c == null) return IntPtr.Zero;
+            TextBoxBase t = c as TextBoxBase;
+            if (t != null)
+            {
+                switch (Msg)
+                {
+                    case 0x0300: t.Cut(); return IntPtr.Zero;
+                    case 0x0301: t.Copy(); return IntPtr.Zero;
+                    case 0x0302: t.Paste(); return IntPtr.Zero;
+                    case 0x0303: t.SelectedText = ""; return IntPtr.Zero;
+                    case 0x0304: t.Undo(); return IntPtr.Zero;
+                }
+            }
+            object[] args = { Message.Create(hWnd, Msg, wParam, lParam) };
+            typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(c, args);
+            return ((Message)args[0]).Result;
+        }
     }
 }
 
