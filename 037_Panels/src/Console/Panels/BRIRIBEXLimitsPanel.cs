@@ -440,6 +440,7 @@ namespace Console.Panels
             }
 
             AddLimitFields();
+            tabRename.Renamed += new EventHandler(tabRename_TabRenamed);
             Load += new EventHandler(BRIRIBEXLimitsPanel_Load);
 
             // Set after the tabs exist, so the Load handler sees ReadOnly and hides the close

@@ -176,5 +176,30 @@ namespace Panels.BRIRIBEX
             List<int> rows = CheckedCircuitRows;
             return rows.Count == 1 && !IsBatteryRunning(rows[0]) && IdleCircuits.Any(i => i != rows[0]);
         }
+
+        /// <summary>
+        /// Builds the monitor once the layout's settings are read: the circuit channels and
+        /// circuits, then one data and grid column per ColNames slot, then a row per circuit.
+        /// </summary>
+        private void CircuitMonitorPanel_Load(object sender, System.EventArgs e)
+        {
+            if (idxColMode >= 0) return;
+            LoadAllCircuitChannels();
+            LoadAllCircuitData();
+            LoadDisplayChannels();
+            for (int i = 0; i < ColNames.Count; i++)
+            {
+                data.Columns.Add(ColNames[i], typeof(string));
+                AddColumn(i, true);
+            }
+            foreach (CI_CIRCUIT_DATA cd in aryCirData)
+            {
+                iRebuildTestList.Add(0);
+                iRebuildBatteryList.Add(0);
+            }
+            SetupGrid();
+            ShowSelectTRCol = _ShowSelectTRCol;
+            ShowScanCol = _ShowScanCol;
+        }
     }
 }

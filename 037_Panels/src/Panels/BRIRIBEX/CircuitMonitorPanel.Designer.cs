@@ -151,6 +151,7 @@ namespace Panels.BRIRIBEX
             this.Controls.Add(this.barDockControlBottom);
             this.Controls.Add(this.barDockControlTop);
             this.Name = "CircuitMonitorPanel";
+            this.Load += new System.EventHandler(this.CircuitMonitorPanel_Load);
             this.Size = new System.Drawing.Size(800, 400);
             this.ResumeLayout(false);
         }

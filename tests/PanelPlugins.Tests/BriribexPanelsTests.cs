@@ -1,0 +1,119 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Console.Shared;
+using Panels.BRIRIBEX;
+using Xunit;
+
+namespace PanelPlugins.Tests
+{
+    /// <summary>The BRIRIBEX panels (Panels.dll) against the two sample circuits of samples/Briribex.</summary>
+    public class BriribexPanelsTests
+    {
+        static BriribexPanelsTests()
+        {
+            string src = Path.Combine(Env.Root, "samples/Briribex");
+            foreach (string f in Directory.GetFiles(Path.Combine(src, "support"), "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(Env.Dir, f.Substring(src.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to, true);
+            }
+            File.AppendAllText(Path.Combine(Env.Dir, "Config.ini"), File.ReadAllText(Path.Combine(src, "Config.ini")));
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Environment.GetEnvironmentVariable("RDB_CHANNELS") + ":" + Path.Combine(src, "channels.txt"));
+            RDB.RDBConnect(".");
+        }
+
+        const string Props = "<Properties><sort><column></column><ascending>true</ascending></sort></Properties>";
+
+        [Fact]
+        public void CircuitMonitor_StartStopPauseNextStep()
+        {
+            var p = Env.Create<CircuitMonitorPanel>("Panels.dll", Props);
+            using (Env.Show(p))
+            {
+                var grid = Env.Field<DevExpress.XtraGrid.Views.Grid.GridView>(p, "gridView1");
+                Assert.Equal(2, grid.RowCount);
+                Assert.Equal("Cct1", grid.GetRowCellValue(0, grid.Columns[CircuitMonitorPanel.IDX_CIRCUIT_ID]));
+                IConsolePanel cp = p;
+                BcTS.SetCircuitChanStr("vsBattID", 1, "B-001");
+                Env.Drain("Data_Engine");
+
+                cp.OnMessage("$StartCircuit;Cct1");
+                Assert.Equal("sequence start CctControl(1, \"Charge\")", Env.Mail("data_engine"));
+                Assert.Equal(1, Env.Read("CctControl[1]"));
+
+                BcTS.SetCircuitChanInt("CctStatus", 1, 1);   // running
+                cp.OnUpdateData();
+                cp.OnMessage("$PauseCircuit;Cct1");
+                Assert.Equal(2, Env.Read("CctControl[1]"));
+                cp.OnMessage("$StopCircuit;Cct1");
+                Assert.Equal(3, Env.Read("CctControl[1]"));
+                Assert.Equal("sequence start CctStop(1)", Env.Mail("data_engine"));
+
+                // next step asks first; OK sets the circuit's NextStepStatus
+                var t = new Timer { Interval = 200 };
+                t.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                    if (box != null) { t.Stop(); box.DialogResult = DialogResult.OK; }
+                };
+                t.Start();
+                p.GridButtonClicked(0, grid.Columns[CircuitMonitorPanel.IDX_BTN_NEXT]);
+                t.Stop();
+                Assert.Equal(1, Env.Read("NextStepStatus[1]"));
+
+                // a circuit without test and battery is not started
+                Env.Drain("Data_Engine");
+                BcTS.SetCircuitChanStr("vsBattID", 2, "B-002");
+                cp.OnMessage("$StartCircuit;Cct2");
+                Assert.Null(Env.Mail("data_engine", "sequence", 300));
+            }
+        }
+
+        [Fact]
+        public void CellVoltage_ChartPerCircuitWithABarPerCell()
+        {
+            RDB.RDBGetHandleWriteDouble("vCellPack1CAN[2]", 3.71);
+            var p = Env.Create<CellVoltagePanel>("Panels.dll");
+            using (Env.Show(p))
+            {
+                BcTS.SetCircuitChanInt("numCellPack", 1, 4);
+                Env.Until(() => Env.Field<System.Data.DataTable[]>(p, "chartData")?[0]?.Rows.Count == 4, 5000);
+                var data = Env.Field<System.Data.DataTable[]>(p, "chartData");
+                Assert.Equal(2, data.Length);
+                ((IConsolePanel)p).OnUpdateUI();
+                Assert.Equal(3.71, (double)data[0].Rows[1]["Value"], 3);
+            }
+        }
+
+        [Fact]
+        public void Limits_SavedListsBecomeTabsAndRename()
+        {
+            var p = Env.Create<Console.Panels.BRIRIBEXLimitsPanel>("Panels.dll",
+                "<Properties><ChannelLists><ChannelList><Label>Pack A</Label><Type>USER</Type><TypeParam /><RDBFields /></ChannelList>" +
+                "<ChannelList><Label>Pack B</Label><Type>USER</Type><TypeParam /><RDBFields /></ChannelList></ChannelLists></Properties>");
+            using (Env.Show(p))
+            {
+                var tabs = Env.Field<DevExpress.XtraTab.XtraTabControl>(p, "xtraTabCtrl1");
+                Assert.Equal(new[] { "Pack A", "Pack B" }, tabs.TabPages.Cast<DevExpress.XtraTab.XtraTabPage>().Select(t => t.Text));
+
+                var t2 = new Timer { Interval = 200 };
+                t2.Tick += (s, e) =>
+                {
+                    var dlg = Application.OpenForms.OfType<DlgText>().FirstOrDefault();
+                    if (dlg == null) return;
+                    t2.Stop();
+                    Env.Field<DevExpress.XtraEditors.TextEdit>(dlg, "textEdit1").Text = "Cells";
+                    dlg.DialogResult = DialogResult.OK;
+                };
+                t2.Start();
+                // the tab menu's Rename
+                p.GetType().GetMethod("menuTabEditRename_ItemClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(p, new object[] { null, null });
+                Assert.Equal("Cells", tabs.TabPages[0].Text);
+                Assert.True(p.IsDirty);
+            }
+        }
+    }
+}
