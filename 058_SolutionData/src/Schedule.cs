@@ -228,12 +228,13 @@ namespace SolutionData
             {
                 string strLine = sr.ReadLine();
                 // Only exact marker lines switch the parser state. Lines inside a definition go to
-                // ReadHeader and lines inside a page go to ReadPage, but only after the marker
-                // checks below.
+                // ReadHeader and lines inside a page go to ReadPage.
                 if (strLine == "[STARTDEFINITION]")
                 {
                     bInDefinition = true;
                     bInPage = false;
+                    // the marker itself is no header line: Save writes it before the header lines
+                    continue;
                 }
                 else if (strLine == "[ENDDEFINITION]")
                 {

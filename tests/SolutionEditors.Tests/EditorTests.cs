@@ -99,7 +99,9 @@ namespace SolutionEditors.Tests
             var editor = Show(new ScheduleEditor(), sc);
             GridView view = ControlsOf(editor).OfType<GridControl>().Select(g => g.MainView).OfType<GridView>().Single(v => v.Name == "Steps");
             view.SetRowCellValue(1, view.Columns[2], "Rest");
-            Assert.Contains("60\t3.60\tRest\tVoltage", Saved("Schedules", "Charge.sc2"));
+            string saved = Saved("Schedules", "Charge.sc2");
+            Assert.Contains("60\t3.60\tRest\tVoltage", saved);
+            Assert.Equal(saved.IndexOf("[STARTDEFINITION]"), saved.LastIndexOf("[STARTDEFINITION]"));
         }
 
         [Fact]
