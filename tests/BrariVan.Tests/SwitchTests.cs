@@ -100,12 +100,35 @@ namespace BrariVan.Tests
         }
 
         [Fact]
-        public void UpdateCheck_ModelInfoUpToDate_ExitsWithZero()
+        public void UpdateCheck_AfterUpdateModel_ModelUpToDate()
         {
             var shown = new List<string>();
-            Environment.ExitCode = 5;
             Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/updatecheck", "/silent"));
-            Assert.Equal(5, Environment.ExitCode);
+            Assert.Equal(2, Environment.ExitCode);
+            Environment.ExitCode = 0;
+            Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/updatemodel", "/silent"));
+            Assert.Equal(0, Environment.ExitCode);
+            Assert.True(File.Exists(Path.Combine(dir, "AD-XPRTS/M1Model/engine.rtmodule")));
+            Assert.Equal(File.ReadAllText(Path.Combine(dir, "RT/M1/engine.info")), File.ReadAllText(Path.Combine(dir, "AD-XPRTS/M1Model/engine.info")));
+            Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/updatecheck", "/silent"));
+            Assert.Equal(0, Environment.ExitCode);
+        }
+
+        [Fact]
+        public void DisplayCanMonitor_NoCanDatabase_SaysSo()
+        {
+            var shown = new List<string>();
+            Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/displaycanmonitor"));
+            Assert.Contains(shown, s => s.Contains("There is no '.tar.gz' file"));
+        }
+
+        [Fact]
+        public void DisplayRemapping_NothingLost_EndsWithoutPrompt()
+        {
+            var shown = new List<string>();
+            Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/displayremapping"));
+            Assert.Equal(0, Environment.ExitCode);
+            Assert.Empty(shown);
         }
     }
 }
