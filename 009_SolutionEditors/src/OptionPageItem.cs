@@ -1051,7 +1051,7 @@ namespace SolutionEditors
 
             // One character is kept back from the buffer's capacity for the terminating null. A
             // return value of 1 means a channel was chosen.
-            int retval = Console.Shared.Displays.SelectChannelNameEx(oldValue, buf, buf.Capacity - 1, 4, Solution.IsBRIRIBEX);
+            int retval = Console.Shared.Displays.SelectChannelNameEx(oldValue, buf, buf.Capacity - 1, 4, Solution.IsBRIRIBEX, "");
 
             if (1 == retval)
             {

@@ -8,6 +8,10 @@ namespace SolutionData
 		xlarge,
 		large,
 		normal,
-		small
+		small,
+		// names the option page rows (SolutionEditors.OptionPageItem) use
+		Small = small,
+		Larger = large,
+		Largest = xlarge
 	}
 }

@@ -13,7 +13,9 @@ namespace SolutionData
 		// procedure looked up for the build
 		ByName = NameInUse,
 		FileName = Find,
-		Compile = Find
+		Compile = Find,
+		// a picklist looked up by its name (OptionPageItem)
+		Name = Find
 	}
 
 	public interface ISolutionCollection

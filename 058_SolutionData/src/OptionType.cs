@@ -22,6 +22,23 @@ namespace SolutionData
 		IMAGE,
 		TEXT,
 		CMD,
-		TDADDIN_FUNC
+		TDADDIN_FUNC,
+		// names the option page rows (SolutionEditors.OptionPageItem) use
+		CheckBox = CHECKBOX,
+		FileName = FILE,
+		Folder = FOLDER,
+		Channel = CHANNEL,
+		Picklist = PKL,
+		ComboBox = COMBO,
+		LinkLabel = LINK,
+		SpinEdit = SPIN,
+		RadioButton = RADIO,
+		SliderControl = SLIDER,
+		ToggleSwitch = ONOFF,
+		Picture = IMAGE,
+		Button = CMD,
+		Button_DLL_Function1 = TDADDIN_FUNC,
+		MetaData = IPADDRESS,
+		Separator = TEXT
 	}
 }
