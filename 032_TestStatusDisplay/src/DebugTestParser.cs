@@ -114,6 +114,11 @@ namespace TestStatusDisplay
                 INTERVAR,
                 LOCAL,
                 ARGUMENT,
+                // names the procedure window uses: a channel is a database value, a local variable
+                // and a constant (argument) are set within the script's scope
+                CHANNEL = DATABASE,
+                LOCALVAR = LOCAL,
+                CONSTANT = ARGUMENT,
             };
             private RealtimeValue _rtv;
 

@@ -110,7 +110,7 @@ namespace TestStatusDisplay
                 // Both file names and write times are watched, including subdirectories.
                 // _fswTest_Changed only sets a flag, and DoUpdate rereads the test info under the
                 // list lock.
-                _fswTest = new System.IO.FileSystemWatcher(System.IO.Path.Combine(Program.SupportDir, "test"))
+                _fswTest = new System.IO.FileSystemWatcher(Console.Shared.INI.FixPath(System.IO.Path.Combine(Program.SupportDir, "test")))
                 {
                     NotifyFilter = System.IO.NotifyFilters.FileName | System.IO.NotifyFilters.LastWrite,
                     IncludeSubdirectories = true

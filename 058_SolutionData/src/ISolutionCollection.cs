@@ -9,13 +9,19 @@ namespace SolutionData
 	{
 		Find,
 		NameInUse,
+		// names SolutionBuilder uses: a look-up of an item to select, and the name check of a rename
+		FindToSelect = Find,
+		Rename = NameInUse,
+		RenameError = NameInUse,
 		// names SolutionEditors uses: a name check for a new item, a look-up by file name, a
 		// procedure looked up for the build
 		ByName = NameInUse,
 		FileName = Find,
 		Compile = Find,
 		// a picklist looked up by its name (OptionPageItem)
-		Name = Find
+		Name = Find,
+		// a look-up by name that changes nothing (TestStatusDisplay)
+		Inquire = Find
 	}
 
 	public interface ISolutionCollection

@@ -117,8 +117,10 @@ namespace DevExpress.XtraBars
     }
     public class BarManagerCategoryCollection : List<BarManagerCategory> { public void AddRange(BarManagerCategory[] c) { base.AddRange(c); } }
     public class BarManagerCategory { public BarManagerCategory() { } public BarManagerCategory(string name, Guid guid) { Name = name; Guid = guid; } public string Name { get; set; } public Guid Guid { get; set; } }
-    public class BarAndDockingController : Component
+    public class BarAndDockingController : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public BarAndDockingController() { }
         public BarAndDockingController(IContainer c) { c?.Add(this); }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);

@@ -6,8 +6,10 @@ using System.Windows.Forms;
 namespace DevExpress.Utils.Behaviors
 {
     /// <summary>Component that attaches behaviours to controls; the suite places it on forms without attaching any.</summary>
-    public class BehaviorManager : Component
+    public class BehaviorManager : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public BehaviorManager() { }
         public BehaviorManager(IContainer container) { container?.Add(this); }
     }

@@ -289,8 +289,10 @@ namespace DevExpress.XtraBars.Navigation
     public class NavigationPageProperties { public bool AllowBorderColorBlending { get; set; } }
     public class TabNavigationPage : NavigationPageBase { public string PageText { get => Text; set => Text = value; } }
     public class NavigationPage : NavigationPageBase { public string PageText { get => Text; set => Text = value; } }
-    public class TabPane : TabControl
+    public class TabPane : TabControl, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public TabPane() { Pages = new NavigationPageCollection(this); }
         public NavigationPageCollection Pages { get; }
         public NavigationPageBase SelectedPage { get => SelectedTab as NavigationPageBase; set { if (value != null && !TabPages.Contains(value)) TabPages.Add(value); SelectedTab = value; } }

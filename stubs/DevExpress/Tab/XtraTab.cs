@@ -246,16 +246,18 @@ namespace DevExpress.XtraTabbedMdi
         public DevExpress.XtraTab.PageAppearance Appearance { get; } = new DevExpress.XtraTab.PageAppearance();
     }
     /// <summary>Shows the MDI children of its form as tabs above the MDI area; a tab activates its child.</summary>
-    public class XtraTabbedMdiManager : Component
+    public class XtraTabbedMdiManager : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         Form mdiParent;
         TabControl strip;
         int update;
-        readonly List<XtraMdiTabPage> pages = new List<XtraMdiTabPage>();
+        readonly XtraMdiTabPageCollection pages = new XtraMdiTabPageCollection();
         public XtraTabbedMdiManager() { }
         public XtraTabbedMdiManager(IContainer container) { container?.Add(this); }
         public Form MdiParent { get => mdiParent; set { if (mdiParent != null) mdiParent.MdiChildActivate -= Parent_MdiChildActivate; mdiParent = value; if (value != null) { value.MdiChildActivate += Parent_MdiChildActivate; EnsureStrip(); } } }
-        public List<XtraMdiTabPage> Pages => pages;
+        public XtraMdiTabPageCollection Pages => pages;
         public XtraMdiTabPage SelectedPage { get => mdiParent?.ActiveMdiChild == null ? null : pages.FirstOrDefault(p => p.MdiChild == mdiParent.ActiveMdiChild); set => value?.MdiChild.Activate(); }
         public object MenuManager { get; set; }
         public object Controller { get; set; }
@@ -298,6 +300,7 @@ namespace DevExpress.XtraTabbedMdi
             strip.Visible = pages.Count > 0;
         }
     }
+    public class XtraMdiTabPageCollection : List<XtraMdiTabPage> { public XtraMdiTabPage this[Form child] => Find(p => p.MdiChild == child); }
     public class MdiTabPageEventArgs : EventArgs { public MdiTabPageEventArgs(XtraMdiTabPage page) { Page = page; } public XtraMdiTabPage Page { get; } }
     public delegate void MdiTabPageEventHandler(object sender, MdiTabPageEventArgs e);
 }

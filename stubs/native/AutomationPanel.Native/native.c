@@ -400,18 +400,17 @@ API int TestInfo_hashid(const char *s)
     for (; s && *s; s++) { h ^= (unsigned char)tolower((unsigned char)*s); h *= 16777619u; }
     return (int)(h & 0x7fffffff);
 }
-API int TestInfo_Read(const char *supportdir)
+/* The procedures of a folder and its subfolders (Test\System, Test\User, ...). */
+static int tests_read(const char *dir)
 {
-    char dir[2048], p[2400];
-    for (int i = 0; i < ntests; i++) free(tests[i].code);
-    free(tests); tests = NULL; ntests = 0;
-    snprintf(p, sizeof p, "%s/Test", supportdir ? supportdir : "");
-    fixpath(p, dir, sizeof dir);
+    char p[2400];
     struct dirent **ents; int n = scandir(dir, &ents, NULL, alphasort);
     for (int i = 0; i < n; i++) {
         const char *d = ents[i]->d_name, *dot = strrchr(d, '.');
-        if (dot && !strcasecmp(dot, ".tsc")) {
-            snprintf(p, sizeof p, "%s/%s", dir, d);
+        struct stat st;
+        snprintf(p, sizeof p, "%s/%s", dir, d);
+        if (d[0] != '.' && stat(p, &st) == 0 && S_ISDIR(st.st_mode)) tests_read(p);
+        else if (dot && !strcasecmp(dot, ".tsc")) {
             FILE *fp = fopen(p, "r");
             if (fp) {
                 tests = realloc(tests, sizeof(test_t) * (ntests + 1));
@@ -431,7 +430,16 @@ API int TestInfo_Read(const char *supportdir)
     if (n > 0) free(ents);
     return n >= 0;
 }
-API int TestInfo_GetHandle(int hash) { for (int i = 0; i < ntests; i++) if (tests[i].hash == hash) return i + 1; return 0; }
+API int TestInfo_Read(const char *supportdir)
+{
+    char dir[2048], p[2400];
+    for (int i = 0; i < ntests; i++) free(tests[i].code);
+    free(tests); tests = NULL; ntests = 0;
+    snprintf(p, sizeof p, "%s/Test", supportdir ? supportdir : "");
+    fixpath(p, dir, sizeof dir);
+    return tests_read(dir);
+}
+API int TestInfo_GetHandle(int hash) { for (int i = 0; i < ntests; i++) if (tests[i].hash == hash) return i + 1; return -1; }
 static test_t *test_of(int h) { return h > 0 && h <= ntests ? &tests[h - 1] : NULL; }
 /* With no buffer: the length; with one: the text (0 when it fits). */
 static int test_text(const char *s, char *sb, int n) { if (!s) return 0; if (!sb || n <= 0) return (int)strlen(s); return put(sb, n, s); }
