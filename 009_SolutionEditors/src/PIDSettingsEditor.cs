@@ -4,7 +4,7 @@ using SolutionData;
 
 namespace SolutionEditors {
   /// <summary>
-  /// The solution's PID settings (solution INI): the two heat sink labels and the template command,
+  /// The solution's PID settings (solution INI): the HS1 and HS2 labels and the template command,
   /// internal PID and soft panel slider switches. Like the black box editor it edits the single
   /// settings object of its collection, whose setters record the undo steps.
   /// </summary>
@@ -17,8 +17,8 @@ namespace SolutionEditors {
 
     public PIDSettingsEditor () {
       int y = 16;
-      editHS1Label = AddText ( "Heat sink 1 label", ref y );
-      editHS2Label = AddText ( "Heat sink 2 label", ref y );
+      editHS1Label = AddText ( "HS1 label", ref y );
+      editHS2Label = AddText ( "HS2 label", ref y );
       checkTemplateCommandVisibility = AddCheck ( "Show template commands", ref y );
       checkInternalPIDs = AddCheck ( "Internal PIDs", ref y );
       checkDisableSoftpanelSlider = AddCheck ( "Disable soft panel slider", ref y );
