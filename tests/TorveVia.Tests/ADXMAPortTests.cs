@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Linq;
+using Model;
+using TorveVia.calneNixCommon;
+using TorveVia.Common;
+using TorveVia.Implementation.TestBench.Common.ValueContainer;
+using TorveVia.Interface.Common.ValueContainer;
+using TorveVia.Interface.Enum.MAPort;
+using TorveVia.Interface.MAPort;
+using TorveVia.MAPort;
+using Xunit;
+
+namespace TorveVia.Tests
+{
+    /// <summary>The ADX port on the sample model of samples/Xil, against the DSP-access stand-in.</summary>
+    public class ADXMAPortTests : IDisposable
+    {
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "adx-maport-" + Guid.NewGuid().ToString("N"));
+
+        public ADXMAPortTests()
+        {
+            string sample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../samples/Xil/Support"));
+            foreach (string f in Directory.GetFiles(sample, "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(m_dir, f.Substring(sample.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+            Directory.CreateDirectory(Path.Combine(m_dir, "logs"));
+        }
+
+        public void Dispose() => Directory.Delete(m_dir, true);
+
+        /// <summary>The port as the driver (BrariVan MainThread) joins it: configuration, model core, Init, Configure.</summary>
+        private IADXMAPort ConfiguredPort()
+        {
+            string drv = Path.Combine(m_dir, "Config.drv");
+            var config = new CalneNixConfiguration();
+            Assert.True(config.LoadConfiguration(drv, "ADXPRTSComm1"));
+            var log = new Log();
+            log.Open(Path.Combine(m_dir, "logs"), "MAPort", false);
+            IADXMAPort port = new MAPortFactory().CreateMAPort("ADXPRTSComm1");
+            port.Init(log, MappingDialogHelper.CreateCore(drv, "ADXPRTSComm1", true));
+            port.Configure(config, false);
+            return port;
+        }
+
+        [Fact]
+        public void ConfiguredPortWritesParametersRunsTheModelAndReadsSignals()
+        {
+            IADXMAPort port = ConfiguredPort();
+            Assert.Equal(MAPortState.Idle, port.State);
+            Assert.Contains("Model/Torque/o0", port.VariableNames);
+
+            port.Write("Model/Control/Gain/Gain", new FloatValue(3));
+            port.Write("Model/Control/Offset/Value", new FloatValue(1.5));
+            Assert.Equal(3, ((IFloatValue)port.Read("Model/Control/Gain/Gain")).Value);
+
+            port.StartSimulation();
+            Assert.Equal(MAPortState.Running, port.State);
+            System.Threading.Thread.Sleep(200);
+            // the model on the board: Torque = Gain * time + Offset, time being the first signal (Speed)
+            var values = port.ReadSimultaneously(new[] { "Model/Speed/o0", "Model/Torque/o0" }, "Read")
+                .Cast<IFloatValue>().Select(v => v.Value).ToArray();
+            Assert.True(values[0] >= 0.2, "time " + values[0]);
+            Assert.Equal(3 * values[0] + 1.5, values[1], 3);
+
+            port.StopSimulation();
+            Assert.Equal(MAPortState.Idle, port.State);
+            Assert.Equal(1.5, ((IFloatValue)port.Read("Model/Torque/o0")).Value, 3);
+            // a signal is read only
+            Assert.ThrowsAny<Exception>(() => port.Write("Model/Torque/o0", new FloatValue(1)));
+            port.Dispose();
+        }
+
+        [Fact]
+        public void ModelBasicInfoLoadsTheSignalsAndParametersOfTheModelInfo()
+        {
+            string model = Path.Combine(m_dir, "AD-XPRTS", "ADX1Model");
+            var info = new TorveVia.Model.ADXModelBasicInfo(Path.Combine(model, "engine.info"),
+                Path.Combine(model, "Model.setting"), false, string.Empty);
+            info.Init();
+            Assert.Equal(new[] { "Model/Speed/o0", "Model/Torque/o0" },
+                info.SignalDataTable.Rows.Cast<System.Data.DataRow>().Select(info.GetFullPath));
+            Assert.Equal(new[] { "Model/Control/Gain/Gain", "Model/Control/Offset/Value" },
+                info.ParamDataTable.Rows.Cast<System.Data.DataRow>().Select(info.GetFullPath));
+            // the system code parameters of SystemParameters.xml, with their target indexes
+            Assert.Equal("1034701003", info.SystemCodeParamsDataTable.Rows[0][0].ToString());
+            Assert.Equal("engine", info.ModelInfoDataTable.Rows[0]["Name"]);
+        }
+    }
+}
