@@ -9,9 +9,7 @@ using System.ComponentModel;
 
 using Console.Panels;
 using Console.Shared;
-using Console.Shared.Forms;
 using static Console.Shared.RDB;
-using Console.Shared.Helpers;
 
 using DevExpress.XtraBars;
 using Arction.WinForms.Charting;
@@ -230,7 +228,7 @@ namespace Console
                     {
                         foreach (PanelSeries series in axis._seriesCollection)
                         {
-                            if (series.DataSource == SELLAVIA.Client.Common.DataSource.RDB)
+                            if (series.DataSource == PanelSeries.CHART_DATA_SOURCE.RDB)
                             {
                                 bFound = true;
                                 break;
@@ -285,7 +283,7 @@ namespace Console
             {
                 // Stationary Y axes go back to their configured range. Other range modes keep
                 // their current range.
-                if (panelAxis.RangeOptions == PanelAxis.AXIS_RANGE_OPTIONS.STATIONARY)
+                if (panelAxis.RangeOptions == PanelAxis.AXIS_RANGE_OPTIONS.FIXED)
                 {
                     ((AxisBase)panelAxis._axisBase).SetRange(panelAxis.MinimumValue, panelAxis.MaximumValue);
                 }
@@ -476,7 +474,7 @@ namespace Console
 
                     IList<PointLineSeriesBase> lineseries = _chart.ViewXY.GetAllLineSeries();
 
-                    if (AxisX.MajorTickType == AXIS_TICK_OPTION.TIME)
+                    if (AxisX.MajorTickType == PanelAxis.AXIS_MAJOR_TICK_TYPE.SPACING)
                     {
                         // Limits time ticks to about 100 divisions across the visible range. For
                         // example, a 50 s span gives a minimum spacing of 0.5, so a configured
@@ -536,7 +534,7 @@ namespace Console
                         {
                             _AxisX.axisChartX.SetRange(minX, maxX);
                         }
-                        else if (AxisX.RangeOptions == PanelAxis.AXIS_RANGE_OPTIONS.STATIONARY && AxisX.IsTime)
+                        else if (AxisX.RangeOptions == PanelAxis.AXIS_RANGE_OPTIONS.FIXED && AxisX.IsTime)
                         {
                             double mnX = minX;
                             double mxX = maxX;
@@ -729,7 +727,7 @@ namespace Console
                 }
             }
 
-            uint ScanStopWatchStart = AxisX.StopwatchStartTime;
+            PanelSamplePoint ScanStopWatchStart = AxisX.StopwatchStartTime;
 
             double axisvalue = 0;
             if (updateSource != null)

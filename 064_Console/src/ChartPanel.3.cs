@@ -1,3 +1,4 @@
+using System;
 namespace Console
 {
     using Arction.WinForms.Charting;
@@ -11,16 +12,13 @@ namespace Console
     using Arction.WinForms.Charting.Views.View2D;
     using Arction.WinForms.Charting.Views.View3D;
     using Arction.WinForms.Charting.Views.ViewXY;
-    using Console.RDB;
     using Console.Shared;
-    using Console.Shared.Logging;
-    using Console.Shared.RDB;
-    using Console.Shared.RealtimeValue;
+    using static Console.Shared.RDB;
+    using static Console.Shared.RealtimeValue;
     using DevExpress.XtraBars;
     using global::System.Drawing;
     using global::System.Runtime.InteropServices;
     using global::System.Threading;
-    using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.ComponentModel;
@@ -134,7 +132,7 @@ namespace Console
                 // Y axis realtime values and the label palette are left alone.
                 if (AxisX._rvStopWatch != null)
                 {
-                    ResetChartEx(bUpdateYAxesRV:false, bForceUpdateLabelPalette:false);
+                    ResetChartEx(false, false);
                 }
                 Monitor.Exit(lockChart);
             }

@@ -27,7 +27,7 @@ namespace Console
 		{
 			get
 			{
-				return _chart.ViewXY.AxisLayout.YAxesLayout;
+				return (YAxesLayout)_chart.ViewXY.AxisLayout.YAxesLayout;
 			}
 			set
 			{
@@ -35,7 +35,7 @@ namespace Console
 				// code holding that lock uses the view.
 				lock (_chart.ViewXY)
 				{
-					_chart.ViewXY.AxisLayout.YAxesLayout = value;
+					_chart.ViewXY.AxisLayout.YAxesLayout = (Arction.WinForms.Charting.Views.ViewXY.YAxesLayout)value;
 				}
 				IsDirty = true;
 			}
@@ -187,7 +187,7 @@ namespace Console
 			}
 			set
 			{
-				_chart.ViewXY.AxisLayout.YAxisAutoPlacement = value;
+				_chart.ViewXY.AxisLayout.YAxisAutoPlacement = (YAxisAutoPlacement)value;
 				_YAxesPlacement = value;
 				UpdateLegend();
 				IsDirty = true;
@@ -311,7 +311,7 @@ namespace Console
 		private void btnAutoFit_Click(object sender, EventArgs e)
 		{
 			// Auto-fit reuses the non-forced refresh.
-			RefreshChart(force: false);
+			RefreshChart(false);
 		}
 
 		private void Print(bool bQuick)
@@ -374,7 +374,7 @@ namespace Console
 
 		private void menuItemRestore_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
-			RefreshChart(force: false);
+			RefreshChart(false);
 		}
 
 		private void menuItemPrint_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)

@@ -25,7 +25,6 @@ using Arction.WinForms.Charting.LineStyles;
 using Arction.WinForms.Charting.Tools;
 using Arction.WinForms.Charting.EventMarkers;
 using Arction.WinForms.Charting.Titles;
-using ImportExport;
 
 namespace Console
 {

@@ -12,7 +12,7 @@ using Arction.WinForms.Charting.Markers;
 using Arction.WinForms.Charting.SeriesXY;
 using DevExpress.XtraBars;
 using Console.Shared;
-using Console.Shared.RDB;
+using static Console.Shared.RDB;
 
 namespace Console
 {
@@ -519,7 +519,7 @@ namespace Console
 
             /// <summary>
             /// Sets the Y range from the range option. CHANNEL uses the union of the series channel
-            /// ranges, MANUAL uses the stored minimum and maximum, and any other option fits the
+            /// ranges, FIXED uses the stored minimum and maximum, and any other option fits the
             /// range to the live data.
             /// </summary>
             public override void ApplyRange(bool bFitIncrementChanged = false)
@@ -547,18 +547,18 @@ namespace Console
                         }
                         axisChartY.SetRange(min, max);
 
-                        if (AXIS_INTERVAL.AUTO == MajorTickType)
+                        if (AXIS_MAJOR_TICK_TYPE.COUNT == MajorTickType)
                         {
                             // Keeps the division count between 1 and 100.
                             axisChartY.MajorDivCount = SysLimits.Enforce(axisChartY.MajorDivCount, 1, 100);    // Default (4) will cause too few gridlines
                         }
                     }
                 }
-                else if (AXIS_RANGE_OPTIONS.MANUAL == _RangeOptions)
+                else if (AXIS_RANGE_OPTIONS.FIXED == _RangeOptions)
                 {
                     axisChartY.SetRange(MinimumValue, MaximumValue);
 
-                    if (AXIS_INTERVAL.MANUAL == MajorTickType)
+                    if (AXIS_MAJOR_TICK_TYPE.SPACING == MajorTickType)
                     {
                         // NOTE: Seems like a reasonable course of action...
                         axisChartY.MajorDiv = MajorTickSpacing;
@@ -629,7 +629,7 @@ namespace Console
                         // tick interval changed.
                         axisChartY.Fit(_FitPadding, out bool autoIntervalChanged, false, false);
 
-                        if (AXIS_INTERVAL.AUTO == MajorTickType)
+                        if (AXIS_MAJOR_TICK_TYPE.COUNT == MajorTickType)
                         {
                             if (autoIntervalChanged || priorTickCount != _axisBase.MajorDivCount)
                             {

@@ -326,7 +326,8 @@ namespace Console
                 Xml.ReadWritePropertyElement(Read, nodeAxis, this, "TimeFormat", _eTimeFormat);
 
                 // Stationary is read after the base axis settings and left out of that group. Keep
-                // this order when adding elements.
+                // this order when adding elements. Only the X axis has a stopwatch channel.
+                Xml.ReadWritePropertyElement(Read, nodeAxis, this, "StopWatchChannel", "");
                 base.ReadWrite(Read, nodeAxis);
                 Xml.ReadWritePropertyElement(Read, nodeAxis, this, "Stationary", _Stationary);
 

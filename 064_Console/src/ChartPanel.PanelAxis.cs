@@ -8,7 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Console.Shared;
-using Console.Shared.RDB;
+using static Console.Shared.RDB;
 using Arction.WinForms.Charting;
 using Arction.WinForms.Charting.Axes;
 using Arction.WinForms.Charting.MarkerTools;
@@ -324,7 +324,6 @@ namespace Console
             public virtual void ReadWrite(bool Read, XmlNode nodeAxis)
             {
                 ColorConverter cc = new ColorConverter();
-                Xml.ReadWritePropertyElement(Read, nodeAxis, this, "StopWatchChannel", "");
                 // Read/write XML axis data.
                 Xml.ReadWritePropertyElement(Read, nodeAxis, this, "MajorTickType", _MajorTickType);
                 if (Read)

@@ -303,7 +303,7 @@ namespace Console
                     // toward the limit checked above.
                     if (RDB.IsChanString(asChan[i]))
                         continue; // 9311
-                    axis.AddChannel(asChan[i], AutoColor: true);
+                    axis.AddChannel(asChan[i], true);
                 }
             }
         }

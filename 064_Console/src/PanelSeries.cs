@@ -11,10 +11,9 @@ using Arction.WinForms.Charting;
 using Arction.WinForms.Charting.Axes;
 using Arction.WinForms.Charting.LabelPlacement;
 using Arction.WinForms.Charting.SeriesXY;
-using Arction.WinForms.Charting.ViewXY;
 
 using Console.Shared;
-using Console.Shared.RDB;
+using static Console.Shared.RDB;
 
 using DevExpress.XtraBars;
 
@@ -174,7 +173,7 @@ namespace Console
                 set
                 {
                     // Thickness is clamped to 0..24, and 0 is allowed.
-                    _LineThickness = value.Enforce(0, 24);
+                    _LineThickness = SysLimits.Enforce(value, 0, 24);
 
                     if (_seriesChart != null)
                     {
@@ -210,8 +209,6 @@ namespace Console
                     IsDirty = true;
                 }
             }
-
-            bool _PointsVisible = false;
 
             [DisplayNameLocalized(typeof(PanelsResources), "CHART_SERIES_POINT_VISIBLE")]
             [DescriptionLocalized(typeof(PanelsResources), "CHART_SERIES_POINT_VISIBLE_DESC")]
@@ -249,7 +246,7 @@ namespace Console
                 set
                 {
                     // The stored size is clamped to 1..32.
-                    _PointSize = value.Enforce(1, 32);
+                    _PointSize = SysLimits.Enforce(value, 1, 32);
 
                     if (_seriesChart != null)
                     {
@@ -557,7 +554,7 @@ namespace Console
                     if (x == null ||
                         _yVals == null ||
                         _rvChannel == null ||
-                        CHART_DATA_SOURCE.CHANNEL != DataSource
+                        CHART_DATA_SOURCE.RDB != DataSource
                        )
                         return;
 
@@ -606,7 +603,7 @@ namespace Console
                     return 0;
                 }
 
-                if (CHART_DATA_SOURCE.CHANNEL != DataSource)
+                if (CHART_DATA_SOURCE.RDB != DataSource)
                     return 0;
 
                 if (nPoints == 0)
@@ -690,7 +687,7 @@ namespace Console
 
                         _bFileUpdateChart = false;
                     }
-                    else if (CHART_DATA_SOURCE.CHANNEL == DataSource)
+                    else if (CHART_DATA_SOURCE.RDB == DataSource)
                     {
                         // X values are aligned to the newest Y samples by dropping the oldest
                         // surplus. For example, 10 x values and 4 queued samples skip the first 6
