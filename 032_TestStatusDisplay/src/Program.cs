@@ -81,7 +81,7 @@ namespace TestStatusDisplay
 			var path = files.Length > 0 ? files[0] : "";
 			if (string.IsNullOrEmpty(path))
 				return null;
-			var test_dir = Solution.Dir + @"\Test\";
+			var test_dir = System.IO.Path.Combine(Solution.Dir, "Test") + System.IO.Path.DirectorySeparatorChar;   // the separator the found path carries
 			if (path.StartsWith(test_dir, StringComparison.OrdinalIgnoreCase))
 				path = path.Remove(0, test_dir.Length);
 			var sub_dir = System.IO.Path.GetDirectoryName(path);

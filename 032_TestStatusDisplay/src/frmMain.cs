@@ -680,7 +680,7 @@ namespace TestStatusDisplay
                 // current tab.
                 if (string.IsNullOrEmpty(sProcName) || !sProcName.Equals(bp.Name, System.StringComparison.OrdinalIgnoreCase))
                 {
-                    object[] argsVPNI = { tsr };
+                    object[] argsVPNI = { tsr, System.EventArgs.Empty };   // both arguments: Mono does not fill in e for an EventHandler
                     Invoke(new System.EventHandler(this.ViewProcedure), argsVPNI);
                 }
 

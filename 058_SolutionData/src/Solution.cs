@@ -1328,7 +1328,7 @@ namespace SolutionData
 		{
 			if (FilePaths == null)
 			{
-				return Directory.GetFiles(Folder, Pattern, so);
+				return Directory.GetFiles(INI.FixPath(Folder), Pattern, so);   // folder names in any case, as Windows finds them
 			}
 
 			Folder = _FixFolder(Folder);
