@@ -251,7 +251,7 @@ namespace AD7100RTLSIMIO0100
                 {
                     double time = m_clock.Elapsed.TotalSeconds;
                     double gain = Param(0), offset = Param(1);
-                    Array indexes = (Array)DataIndexes;
+                    Array indexes = (Array)DataIndexes ?? new int[0];
                     Array result = Array.CreateInstance(typeof(double), new[] { indexes.Length }, new[] { 1 });
                     int i = 1;
                     foreach (object index in indexes)
