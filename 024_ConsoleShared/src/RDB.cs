@@ -1452,7 +1452,9 @@ namespace Console.Shared
 			// names SolutionEditors uses
 			NameEmpty = Empty,
 			NameExceedsMaxlengthTM = TooLong,
-			NameInvalid = Invalid
+			NameInvalid = Invalid,
+			// name SolutionBuilder uses
+			Valid = OK
         };
 
 		/// <summary>Results of IsValidChanName under the names the script checks use.</summary>

@@ -731,7 +731,7 @@ namespace Console.Shared
         /// Returns null when neither browser exists. The legacy path runs synchronously and is
         /// wrapped in a completed task.
         /// </summary>
-        public Task<object> InvokeScriptAsync(string Name, object[] Args)
+        public Task<object> InvokeScriptAsync(string Name, params object[] Args)
         {
             Task<object> result = null;
             if (webBrowser1 != null)

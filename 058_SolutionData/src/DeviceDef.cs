@@ -23,7 +23,9 @@ namespace SolutionData
 			Module,
             // names SolutionEditors uses: a device made by a module, and a virtual device (found by its module ID)
             DEVICE_MODULE_TYPE = Module,
-            DEVICE_VIRTUAL_TYPE = 4
+            DEVICE_VIRTUAL_TYPE = 4,
+            // a device type SolutionBuilder names: its devices get no instance number
+            PIN = 3
         }
 
         private string _DeviceClass;

@@ -14,7 +14,9 @@ namespace SolutionData
         {
             OK,
             NoServer,
-            NoSource
+            NoSource,
+            // name SolutionBuilder uses
+            Success = OK
         }
 
         public delegate void OnFileInfoCallback(IntPtr lParam, [MarshalAs(UnmanagedType.LPStr)]string Id);

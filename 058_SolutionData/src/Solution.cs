@@ -226,6 +226,9 @@ namespace SolutionData
 			OK = 0,
 			AlreadyOpen = 1,
 			IsModule = 2,
+			// names SolutionBuilder uses
+			Success = OK,
+			ModuleInPath = IsModule,
 		}
 
 		public enum SaveAsResult
@@ -235,6 +238,10 @@ namespace SolutionData
 			CopyFailed = -2,
 			SaveFailed = -3,
 			Editing = -4,
+			// names SolutionBuilder uses
+			NoError = OK,
+			SolutionIsActive = Running,
+			SolutionBeingEdited = Editing,
 		}
 
 		public enum ValidateDirectoryResult
@@ -242,6 +249,9 @@ namespace SolutionData
 			OK = 0,
 			Empty = -1,
 			Invalid = -2,
+			// names SolutionBuilder uses
+			SOLUTIONDIR_IS_EMPTY = Empty,
+			SOLUTIONDIR_IS_INVALID = Invalid,
 		}
 
         public delegate DialogResult HandleMsgBoxDelegate(String Text, MessageBoxButtons Buttons, MessageBoxIcon Icon, IWin32Window Parent);

@@ -34,6 +34,7 @@ namespace SolutionData
             // names some items return
             Ok = OK,
             Success = OK,
+            FileNotFound = NoFile,
         };
 
         /// <summary>

@@ -192,6 +192,8 @@ namespace SolutionData
             InvalidBase,    //1
             InvalidMine,    //2
             InvalidTheirs,  //3
+            // name SolutionBuilder uses
+            NO_ERROR = OK,
         }
 
         public class FileList : List<File>
@@ -447,7 +449,10 @@ namespace SolutionData
             Merging,
             Adding,
             Replacing,
-            Ignoring
+            Ignoring,
+            // names the simple upgrade uses: a file changed on both sides, which it copies from theirs
+            Unknown = Merging,
+            Copy = Replacing
         }
 
         public class Action : IAction

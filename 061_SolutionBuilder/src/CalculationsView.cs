@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO.Compression;
 using System.Linq;
-using SolutionBuilder.Console;
-using SolutionBuilder.SolutionData;
+using Console;
+using SolutionData;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using SolutionBuilder.SolutionEditors;
+using SolutionEditors;
 
 namespace SolutionBuilder
 {
@@ -64,7 +64,7 @@ namespace SolutionBuilder
                 // The original colour is restored after drawing so the shared appearance does not
                 // carry red into later cells.
                 var oc = e.Appearance.ForeColor;
-                if (Shared.BuildErrors.ScriptHasBuildError(oo.Name))
+                if (Console.Shared.BuildErrors.ScriptHasBuildError(oo.Name))
                 {
                     e.Appearance.ForeColor = Color.Red;
                 }

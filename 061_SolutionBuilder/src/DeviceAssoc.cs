@@ -1,6 +1,5 @@
 using DevExpress.XtraBars.Navigation;
 using System.Windows.Forms;
-using Base;
 using Console;
 using DevExpress.XtraEditors;
 

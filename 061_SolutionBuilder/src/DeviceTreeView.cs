@@ -16,6 +16,7 @@ using SolutionData;
 using SolutionEditors;
 
 using Console.Shared;
+using Module = SolutionData.Module;
 
 namespace SolutionBuilder
 {

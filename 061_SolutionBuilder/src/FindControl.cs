@@ -12,6 +12,7 @@ using DevExpress.XtraGrid.Views.Base.ViewInfo;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using SolutionData;
+using PropertyManager = Console.Shared.PropertyManager;
 
 namespace SolutionBuilder {
    public partial class FindControl : UserControl {

@@ -554,7 +554,7 @@ namespace SolutionBuilder
             AddNew("", null);
         }
 
-        protected void AddNew(string SubDir, object o)
+        protected void AddNew(string SubDir, object o = null)
         { 
             var nsi = _Collection.AddNew(SubDir, o);
             if (null != nsi)

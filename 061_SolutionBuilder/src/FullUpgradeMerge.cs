@@ -6,7 +6,6 @@ using System.Linq;
 
 using Console.Shared;
 using SolutionData;
-using SolutionData.ThreeWayMerge;
 
 namespace SolutionBuilder
 {

@@ -950,7 +950,7 @@ namespace SolutionBuilder
         }
         private void btnRename_ItemClick(object sender, ItemClickEventArgs e)
         {
-            DlgText dlg = new DlgText(Resources.RENAME_TITLE, Resources.RENAME_DESCRIPTION);
+            DlgText dlg = new DlgText(Resources.RENAME_TITLE, Resources.RENAME_DESCRIPTION, "");
 
             if (_ContextItem != null)
             {
@@ -1285,7 +1285,7 @@ namespace SolutionBuilder
                 return;
             }
 
-            DlgText dlg = new DlgText(Resources.ADD_GROUP, Resources.ADD_GROUP_DESC);
+            DlgText dlg = new DlgText(Resources.ADD_GROUP, Resources.ADD_GROUP_DESC, "");
             // Validation runs while the dialog closes, so an invalid name keeps it open instead of
             // being rejected afterwards.
             dlg.FormClosing += btnAddGroup_FormClosing;

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using SolutionBuilder.Console;
-using SolutionBuilder.SolutionData;
+using Console;
+using SolutionData;
 using DevExpress.XtraBars;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using SolutionBuilder.SolutionEditors;
+using SolutionEditors;
 
 namespace SolutionBuilder
 {

@@ -12,7 +12,6 @@ using System.Drawing;
 using SolutionData;
 using Console.Shared;
 using DevExpress.XtraLayout;
-using AutomationPanel;
 using SolutionEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;

@@ -1,8 +1,8 @@
 using System.Windows.Forms;
-using SolutionBuilder.Console;
-using SolutionBuilder.SolutionData;
+using Console;
+using SolutionData;
 using DevExpress.XtraBars;
-using SolutionBuilder.SolutionEditors;
+using SolutionEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 

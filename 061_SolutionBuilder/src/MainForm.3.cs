@@ -8,9 +8,6 @@ using System.Reflection;
 using System.Threading;
 using System.Text;
 using System.Windows.Forms;
-using AutomationPanel.Shared;
-using Console.SecurityProvider.Business.Entities;
-using Console.SecurityProvider.Business.Provider;
 using Console.Shared;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Alerter;
@@ -22,12 +19,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 using SolutionBuilder.Properties;
 using SolutionData;
-using SolutionData.Converter;
-using SolutionData.Tests;
-using SolutionData.Converter.Generators;
 using SolutionEditors;
-using SolutionEditors.Commands;
-using SolutionEditors.Popup;
 
 namespace SolutionBuilder
 {
@@ -513,7 +505,7 @@ namespace SolutionBuilder
 			bool rv = (nOpenResult == Solution.OpenResult.Success);
 			if (rv)
 			{
-				Console.Shared.RDB.RDBConnect();
+				Console.Shared.RDB.RDBConnect("LOCAL");
 
 				SolutionItem item = null;
 				SolutionEditors.ISolutionEditor editor = null;
@@ -534,9 +526,9 @@ namespace SolutionBuilder
 				else if (string.Equals(strNameExt, ".sc2", StringComparison.OrdinalIgnoreCase))
 				{
 					string strExt = null, strDir1 = null;
-					SolutionFile.SplitPathReverse(Solution.GetRelativePath(sSolutionFilePath), ref strDir1, ref strExt);
+					SolutionFile.SplitPathReverse(Solution.GetRelativePath(sSolutionFilePath), out strDir1, out strExt);
 					string strDir2 = null;
-					SolutionFile.SplitPathReverse(strDir1, ref strDir1, ref strDir2);
+					SolutionFile.SplitPathReverse(strDir1, out strDir1, out strDir2);
 					// A parent folder named Schedules is dropped, and any other parent folder
 					// stays as a prefix of the item name. The extension is removed.
 					if (!string.Equals("Schedules", strDir2, StringComparison.OrdinalIgnoreCase))
@@ -557,7 +549,7 @@ namespace SolutionBuilder
 					bNew = string.IsNullOrEmpty(sFindName);
 					if (bNew)
 					{
-						item = Solution.MasterSchedules.AddNew("") as MasterSchedule;
+						item = Solution.MasterSchedules.AddNew("", null) as MasterSchedule;
 					}
 					else
 					{

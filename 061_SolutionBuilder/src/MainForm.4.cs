@@ -17,8 +17,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using AutomationPanel.Shared.Util;
-using SolutionData.ScriptEngine.Parser;
 
 namespace SolutionBuilder
 {

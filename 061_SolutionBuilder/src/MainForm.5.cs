@@ -233,7 +233,7 @@ namespace SolutionBuilder
                 _View.GetType().Name == "CircuitCalcGroupView")
             {
                 TreeView tv = this._View as TreeView;
-                SolutionData.Item scriptItem = tv.Item as SolutionData.Item;
+                SolutionData.SolutionItem scriptItem = tv.Item as SolutionData.SolutionItem;
                 if (scriptItem == null)
                 {
                     return;
@@ -851,7 +851,7 @@ namespace SolutionBuilder
             }
         }
 
-        public static void ExportToLabCentral(SolutionData.SolutionFile sf, bool bPublishAsPartTemplate)
+        public static void ExportToLabCentral(SolutionData.SolutionFile sf, bool bPublishAsPartTemplate = false)
         {
             if (sf == null)
             {
@@ -878,15 +878,6 @@ namespace SolutionBuilder
         private void btnCalculations_ItemClick(object sender, TileItemEventArgs e)
         {
 
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
     }
 }

@@ -7,6 +7,8 @@ using SolutionEditors;
 
 namespace SolutionBuilder
 {
+	public partial class MainForm
+	{
 	#region Installed Devices
 	/// <summary>
 	/// Registration record for one editor; MatchDevice decides whether it handles a given device
@@ -30,6 +32,7 @@ namespace SolutionBuilder
 		}
 	};
 	#endregion
+	}
 
 	public partial class MainForm : Form, ICmdHandler, ISolutionBuilder
 	{

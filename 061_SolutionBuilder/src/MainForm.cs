@@ -287,13 +287,13 @@ namespace SolutionBuilder
         DlgWait _Wait;
         BreadCrumb breadCrumbEdit1;
         Dictionary<string, Image> _Images = new Dictionary<string, Image>(StringComparer.OrdinalIgnoreCase);
-        private DateTime _LastUpdateLicense = new DateTime(0);
+        private static DateTime _LastUpdateLicense = new DateTime(0);
         private string _DocumentName = "";
         private string _AppLink = "";
         TileBarItem _tbiSelected;
-        private bool _Licensed;
-        private int _ProductID;
-        private int _iFeatureID;
+        private static bool _Licensed;
+        private static int _ProductID;
+        private static int _iFeatureID;
         private bool _StartedWithAllowDevelopmentFeatures;
         private bool _bCloseIgnoreChanges;
         private ShowFileEditorArgs _ShowFileEditorArgs;
@@ -318,7 +318,6 @@ namespace SolutionBuilder
         private WindowsUIButton btnSave;
         private WindowsUIButton btnSaveAs;
 
-        private IContainer components;
         private TileBarGroup tileBarGroup2;
         private TileBarItem tileBarItem1;
         private TileBarItem tileBarItem2;

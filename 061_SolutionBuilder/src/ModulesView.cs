@@ -13,6 +13,7 @@ using SolutionData;
 using SolutionEditors;
 using Console.Shared;
 using DevExpress.XtraEditors;
+using Module = SolutionData.Module;
 
 namespace SolutionBuilder
 {
@@ -79,7 +80,7 @@ namespace SolutionBuilder
 			if (mod == null) return true;
 			// Modules are loaded on demand here because ClassGroup is read right after. Returning
 			// true hides a row, so any item that is not a Module is filtered out.
-			if (!mod.IsLoaded) mod.Load();
+			if (!mod.IsLoaded) mod.Load(null);
 			return (String.Compare(_ClassGroup, mod.ClassGroup, true) != 0);
 		}
 
@@ -131,7 +132,7 @@ namespace SolutionBuilder
 			if (mod != null) {
 				if (!String.IsNullOrEmpty(mod.Source)) {
 					string Id = "", Revision = "";
-					Solution.Modules.ModuleMgr.GetInfo(mod.Source, ref Id, ref Revision);
+					Solution.Modules.ModuleMgr.GetInfo(mod.Source, out Id, out Revision);
 					if (!String.IsNullOrEmpty(Id)) {
 						e.Show = true;
 						e.ToolTip = String.Format(Resources.LOCKED_BY, mod.DisplayName, Id);
@@ -203,7 +204,7 @@ namespace SolutionBuilder
 			// Locked.
 			if (mod != null && !String.IsNullOrEmpty(mod.Source) && Solution.Modules.ModuleMgr != null) {
 				string Id = "", Revision = "";
-				if (!Solution.Modules.ModuleMgr.GetInfo(mod.Source, ref Id, ref Revision)) {
+				if (!Solution.Modules.ModuleMgr.GetInfo(mod.Source, out Id, out Revision)) {
 					state = ModuleState.Unknown;
 				}
 				else if (!String.IsNullOrEmpty(Revision) && !String.IsNullOrEmpty(mod.Revision)) {
@@ -678,7 +679,7 @@ namespace SolutionBuilder
 			if (Success) {
 				// reload dirty modules that may have just been updated
 				ModToExport.IsLoaded = false;
-				ModToExport.Load();
+				ModToExport.Load(null);
 				if (!String.IsNullOrEmpty(ModToExport.Source) && Solution.Modules.ModuleMgr != null) {
 					Solution.Modules.ModuleMgr.AddRequest(IntPtr.Zero, ModToExport.Source);
 				}

@@ -15,13 +15,13 @@ namespace SolutionBuilder
 				if (!mf.InvokeRequired)
 					Parent = mf;
 			}
-			return XtraMessageBox.Show(Parent, Text, Properties.Resources.SOLUTIONBUILDER, btns, icon);
+			return XtraMessageBox.Show(Parent, Text, Resources.SOLUTIONBUILDER, btns, icon);
 		}
 
         public MsgBox()
         {
             InitializeComponent();
-            Text = Properties.Resources.SOLUTIONBUILDER;
+            Text = Resources.SOLUTIONBUILDER;
         }
 
         public string Message { set { this.labelControl1.Text = value; } }

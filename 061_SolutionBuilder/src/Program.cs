@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
 using SolutionData;
-using Base;
 using System.IO;
 using Console;
 using Console.Shared;

@@ -7,7 +7,6 @@ using DevExpress.XtraBars.Navigation;
 
 
 using SolutionData;
-using SolutionData.Commands;
 using SolutionEditors;
 
 using Console;

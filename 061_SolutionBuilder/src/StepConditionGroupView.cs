@@ -5,7 +5,6 @@ using DevExpress.XtraEditors;
 
 
 using SolutionData;
-using SolutionData.Commands;
 using SolutionEditors;
 
 namespace SolutionBuilder

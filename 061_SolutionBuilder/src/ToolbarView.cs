@@ -23,8 +23,8 @@ namespace SolutionBuilder
 
 			// The stock Add button is hidden above, so these two buttons are the only way to
 			// create toolbars; their command strings must match the ones tested in HandleCommand.
-			AddButton(Properties.Resources.TOOLBAR_ADD_LAYOUT, "AddLayout", true, null);
-			AddButton(Properties.Resources.TOOLBAR_ADD_PANEL, "AddPanel", true, null);
+			AddButton(Resources.TOOLBAR_ADD_LAYOUT, "AddLayout", true, null);
+			AddButton(Resources.TOOLBAR_ADD_PANEL, "AddPanel", true, null);
 		}
 
 		/// <summary>

@@ -196,6 +196,12 @@ namespace SolutionBuilder
     {
     }
 
+    public TreeView(ISolutionCollection Collection, Type EditorType, bool bEditorShared, string RootLabel,
+      bool HideHidden = false, bool SkipFillList = false, bool AllowRenameItem = true, bool AllowDuplicate = true)
+    {
+      Construct(Collection, EditorType, bEditorShared, RootLabel, HideHidden, SkipFillList, AllowRenameItem, AllowDuplicate);
+    }
+
     private bool _AllowRenameItem = true;
     private bool _AllowDuplicate = true;
     private bool _AllowCutCopy = true;
@@ -1019,9 +1025,10 @@ namespace SolutionBuilder
       DlgText dlg = new DlgText(Resources.RENAME_TITLE, Resources.RENAME_DESCRIPTION, "");
       dlg.CheckInvalidFileNameChars = (_IsFileEditor);
 
+      SolutionItem si;
       if (_ContextItem != null)
       {
-        SolutionItem si = ContextSolutionItem;
+        si = ContextSolutionItem;
         dlg.Value = si.Name;
       }
       else if (_ContextGroup != null)
@@ -1083,7 +1090,7 @@ namespace SolutionBuilder
         }
       }
 
-      SolutionItem si = ContextSolutionItem;
+      si = ContextSolutionItem;
       string path = Path.Combine(si.SubDir, NewValue);
       object Item = _Collection.FindItem(path, FindItemReason.Rename);
       if (null != Item)

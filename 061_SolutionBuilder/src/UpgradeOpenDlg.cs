@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using SolutionData;
 using SolutionEditors;
 using Console;
-using SolutionData.ThreeWayMerge;
 using DevExpress.XtraEditors;
 using System.IO;
 
@@ -21,8 +20,8 @@ namespace SolutionBuilder
 		public UpgradeOpenDlg(UpgradeMerge merge)
 		{
 			_merge = merge;
-			this.Caption = SolutionData.Resources.UPGRADE_CHECKING_CHANGES;
-			this.Description = SolutionData.Resources.UPGRADE_PLEASE_WAIT;
+			this.Caption = Resources.UPGRADE_CHECKING_CHANGES;
+			this.Description = Resources.UPGRADE_PLEASE_WAIT;
 		}
 
 		// Solution File Open Worker Function

@@ -13,7 +13,6 @@ using System.Drawing;
 using SolutionData;
 using Console.Shared;
 using DevExpress.XtraLayout;
-using AutomationPanel;
 using SolutionEditors;
 using System.Runtime.InteropServices;
 using DevExpress.XtraTreeList;

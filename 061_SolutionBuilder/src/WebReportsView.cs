@@ -10,7 +10,6 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using SolutionData;
 using Console.Shared;
 using DevExpress.XtraLayout;
-using AutomationPanel;
 using SolutionEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;

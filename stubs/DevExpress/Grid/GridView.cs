@@ -70,7 +70,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public new GridHitInfo CalcHitInfo(Point pt)
         {
-            var hi = new GridHitInfo { HitPoint = pt, View = this };
+            var hi = this is DevExpress.XtraGrid.Views.Layout.LayoutView ? new DevExpress.XtraGrid.Views.Layout.ViewInfo.LayoutViewHitInfo() : new GridHitInfo();
+            hi.HitPoint = pt; hi.View = this;
             var g = Dgv;
             if (g == null) return hi;
             var t = g.HitTest(pt.X, pt.Y);

@@ -7,7 +7,11 @@ namespace DevExpress.XtraGrid.Registrator { internal static class NamespaceAncho
 namespace DevExpress.XtraGrid.Repository { internal static class NamespaceAnchor { } }
 namespace DevExpress.XtraGrid.Scrolling { internal static class NamespaceAnchor { } }
 namespace DevExpress.XtraGrid.Views.Base.ViewInfo { internal static class NamespaceAnchor { } }
-namespace DevExpress.XtraGrid.Views.Layout.ViewInfo { internal static class NamespaceAnchor { } }
+namespace DevExpress.XtraGrid.Views.Layout.ViewInfo
+{
+    /// <summary>Hit information of a layout view (its records are grid rows here).</summary>
+    public class LayoutViewHitInfo : DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo { }
+}
 namespace DevExpress.XtraGrid.Views.Grid.Drawing
 {
     /// <summary>The images a grid draws in its row indicator.</summary>

@@ -337,7 +337,7 @@ namespace DevExpress.XtraTreeList
         }
         public object ViewInfo => null;
         public object Handler => null;
-        public int AllNodesCount { get { int n = 0; NodesIterator(Nodes, _ => n++); return n; } }
+        public int AllNodesCount => Walk(Nodes, false).Count();
         public int VisibleNodesCount => tree.VisibleCount;
         public TreeListNode TopVisibleNode { get => tree.TopNode?.Tag as TreeListNode; set { if (value?.view != null) tree.TopNode = value.view; } }
         public bool IsUnboundMode => dataSource == null;
@@ -481,7 +481,15 @@ namespace DevExpress.XtraTreeList
             return FindNode(n => Equals(Norm(c != null ? n.GetValue(c) : pd != null && n.dataIndex >= 0 ? pd.GetValue(list[n.dataIndex]) : null), Norm(value)));
         }
         public TreeListNode FindNode(Predicate<TreeListNode> match) { foreach (var n in Walk(Nodes, false)) if (match(n)) return n; return null; }
-        public void NodesIterator(TreeListNodes nodes, Action<TreeListNode> action) { foreach (var n in Walk(nodes, false).ToList()) action(n); }
+        /// <summary>Every node of the tree, depth first.</summary>
+        public TreeListNodesIterator NodesIterator => new TreeListNodesIterator(Walk(Nodes, false));
+        public class TreeListNodesIterator
+        {
+            readonly IEnumerable<TreeListNode> _All;
+            internal TreeListNodesIterator(IEnumerable<TreeListNode> all) { _All = all; }
+            public IEnumerable<TreeListNode> All => _All.ToList();
+            public void DoOperation(DevExpress.XtraTreeList.Nodes.Operations.TreeListOperation op) { foreach (var n in All) op.Execute(n); }
+        }
         public List<TreeListNode> GetNodeList() => Walk(Nodes, false).ToList();
         public List<TreeListNode> GetAllCheckedNodes() => Walk(Nodes, false).Where(n => n.Checked).ToList();
         public void UncheckAll() { foreach (var n in Walk(Nodes, false)) n.Checked = false; }

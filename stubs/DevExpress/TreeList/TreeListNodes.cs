@@ -251,6 +251,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
         public TreeListCellToolTipInfo(DevExpress.XtraTreeList.Nodes.TreeListNode node, DevExpress.XtraTreeList.Columns.TreeListColumn column, object obj) : base(obj, "") { Node = node; Column = column; }
         public DevExpress.XtraTreeList.Nodes.TreeListNode Node { get; }
         public DevExpress.XtraTreeList.Columns.TreeListColumn Column { get; }
+        public object CellObject => Object;
     }
 }
 namespace DevExpress.XtraTreeList.Data { internal static class NamespaceAnchor { } }

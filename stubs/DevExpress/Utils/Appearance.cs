@@ -135,6 +135,12 @@ namespace DevExpress.Utils
             if (g == null) return;
             using (var sf = GetStringFormat()) g.DrawString(text ?? "", Font, brush, bounds, sf);
         }
+        public void DrawString(object cache, string text, Rectangle bounds, StringFormat format)
+        {
+            var g = cache as Graphics ?? (cache as Drawing.GraphicsCache)?.Graphics;
+            if (g == null) return;
+            using (var b = GetForeBrush()) g.DrawString(text ?? "", Font, b, bounds, format);
+        }
         public void FillRectangle(object cache, Rectangle bounds)
         {
             var g = cache as Graphics ?? (cache as Drawing.GraphicsCache)?.Graphics;
@@ -216,6 +222,9 @@ namespace DevExpress.Utils.Drawing
         public void DrawRectangle(Pen p, Rectangle r) { Graphics.DrawRectangle(p, r); }
         public void DrawString(string s, Font f, Brush b, Rectangle r, StringFormat sf) { Graphics.DrawString(s, f, b, r, sf); }
         public void DrawImage(Image img, Rectangle r) { Graphics.DrawImage(img, r); }
+        public void DrawImage(Image img, Point p) { Graphics.DrawImage(img, p); }
+        public void DrawImage(Image img, int x, int y) { Graphics.DrawImage(img, x, y); }
+        public void DrawString(string s, Font f, Color c, Rectangle r, StringFormat sf) { using (var b = new SolidBrush(c)) Graphics.DrawString(s, f, b, r, sf); }
         public void DrawLine(Pen p, Point a, Point b) { Graphics.DrawLine(p, a, b); }
         public void DrawLine(Pen p, PointF a, PointF b) { Graphics.DrawLine(p, a, b); }
         public SizeF CalcTextSize(string text, Font font, StringFormat format, int maxWidth) { return Graphics.MeasureString(text ?? "", font, maxWidth, format); }

@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using Console.Shared;
+using SolutionData;
+
+namespace SolutionBuilder
+{
+	/// <summary>
+	/// Upgrade of the open solution: a three-way merge of the zip the solution was made from
+	/// (Base.zip in the solution), the solution itself (mine) and the new solution zip (theirs).
+	/// After the files, the modules listed in ModulesUpgrade are upgraded. When all went well,
+	/// the new zip becomes the solution's base, so the same upgrade is not offered again.
+	/// </summary>
+	public class UpgradeMerge : ThreeWayMerge
+	{
+		/// <summary>
+		/// Modules of mine to be replaced by their new version (filled by a subclass).
+		/// </summary>
+		protected List<string> ModulesUpgrade = new List<string>();
+
+		public UpgradeMerge()
+		{
+			StringBuilder sb = new StringBuilder(1024);
+			Solution.GetNewSolutionZip(sb, sb.Capacity);
+			_Base.Source = Path.Combine(Solution.Dir, "Base.zip");
+			_Mine.Source = Solution.Dir;
+			_Theirs.Source = sb.ToString();
+		}
+
+		/// <summary>
+		/// The modules to be upgraded, for the upgrade dialog.
+		/// </summary>
+		public IList<string> Modules
+		{
+			get { return ModulesUpgrade.AsReadOnly(); }
+		}
+
+		public virtual bool UpgradeModules()
+		{
+			return true;
+		}
+
+		public override bool Upgrade()
+		{
+			bool Success = base.Upgrade();
+			if (!UpgradeModules())
+				Success = false;
+			if (Success)
+				Success = SaveSolutionBase();
+			return Success;
+		}
+
+		/// <summary>
+		/// The new zip replaces Base.zip and its hash is recorded under SolutionBase (the part
+		/// before the comma is kept).
+		/// </summary>
+		private bool SaveSolutionBase()
+		{
+			string BasePath = _Base.Source;
+			try
+			{
+				string Hash = "";
+				if (!FileHelper.GetHash<System.Security.Cryptography.MD5>(_Theirs.Source, ref Hash))
+					throw new IOException();
+				System.IO.File.Copy(_Theirs.Source, BasePath, true);
+				string[] split = INI.Read("SolutionBase", "", "").Split(',');
+				INI.Write(null, "SolutionBase", split[0].Trim() + "," + Hash, null);
+			}
+			catch (Exception)
+			{
+				Log(string.Format(Resources.ERR_UPGRADE_SAVE_SOLUTION_BASE, BasePath));
+				return false;
+			}
+			return true;
+		}
+	}
+
+	/// <summary>
+	/// Upgrade of a calneNix solution: a file changed both in the solution and in the new zip
+	/// keeps the solution's version (it is reported as ignored); all other changes are taken.
+	/// </summary>
+	public class calneNixUpgradeMerge : UpgradeMerge
+	{
+		public calneNixUpgradeMerge()
+		{
+			AddIgnoredFolder("logs");
+			AddIgnoredFolder("RCS");
+			AddIgnoredFile("Base.zip");
+		}
+
+		public override void CreateActions()
+		{
+			base.CreateActions();
+			foreach (var Action in Actions)
+			{
+				if (Action.ActionType == ActionEnum.Merging)
+					Action.ActionType = ActionEnum.Ignoring;
+			}
+		}
+	}
+}
