@@ -365,6 +365,7 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.Script
         void LoadToTarget();
         void Pause();
         void Save(ASAM.XIL.Interfaces.Testbench.Common.Script.ISignalGeneratorWriter writer);
+        void Start();
         void Stop();
     }
     public interface IScriptParameterInfo
@@ -684,6 +685,7 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator
         void LoadToTarget();
         void Pause();
         void Save(ASAM.XIL.Interfaces.Testbench.Common.Script.ISignalGeneratorWriter writer);
+        void Start();
         void Stop();
     }
     public interface ISignalGeneratorFactory

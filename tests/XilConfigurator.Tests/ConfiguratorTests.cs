@@ -1,11 +1,9 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ASAM.XIL.Implementation.XILSupportLibrary.FullMappingAccess;
-using ASAM.XIL.Implementation.XILSupportLibrary.Reader;
 using ASAM.XIL.Interfaces.Framework.Configuration;
 using IxbeMex.Configuration;
 using Xunit;
@@ -36,12 +34,14 @@ namespace XilConfigurator.Tests
         private object Call(string method, params object[] args) => m_form.GetType().GetMethod(method, k_all, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(m_form, args);
         private object Field(string name) => m_form.GetType().GetField(name, k_all).GetValue(m_form);
 
-        private IList OpenDialog(TreeNode node)
+        /// <summary>Clicks the tree node and returns the grid of the dialog it opens; addRow clicks the grid's "Add Rows".</summary>
+        private DataGridView OpenDialog(TreeNode node, bool addRow = true)
         {
             m_form.GetType().GetMethod("SelectTreeNode", k_all).Invoke(m_form, new object[] { node });
             Form dialog = m_form.MdiChildren.Single(f => f.Text == node.Text);
-            dialog.GetType().GetMethod("AddRow", k_all).Invoke(dialog, null);
-            return (IList)dialog.GetType().GetProperty("DataSource").GetValue(dialog);
+            Type baseForm = dialog.GetType().BaseType;
+            if (addRow) ((ToolStripItem)baseForm.GetField("addRowToolStripMenuItem", k_all).GetValue(dialog)).PerformClick();
+            return (DataGridView)baseForm.GetField("m_dataGridView", k_all).GetValue(dialog);
         }
 
         [Fact]
@@ -52,24 +52,25 @@ namespace XilConfigurator.Tests
             TreeNode mapping = ((TreeView)Field("m_mappingConfigTreeView")).Nodes[0];
             TreeNode framework = ((TreeView)Field("m_fwConfigTreeView")).Nodes[0];
 
-            IList ports = OpenDialog(framework.Nodes[0]);
-            var port = (MAPortDefinition)ports[ports.Count - 1];
-            port.PortInstanceName = "MAPort1";
-            ((IList)OpenDialog(mapping.Nodes[1].Nodes[0])).Cast<MappingFrameworkLabelListFrameworkLabel>().First().Id = "Speed";
-            ((IList)OpenDialog(mapping.Nodes[2].Nodes[0])).Cast<MappingTestbenchLabelListTestbenchLabel>().First().Id = "Model/speed";
-            var labelMapping = ((IList)OpenDialog(mapping.Nodes[0].Nodes[0])).Cast<MappingMappingTableLabelMapping>().First();
-            labelMapping.FrameworkLabelReference.LabelId = "Speed";
-            labelMapping.TestbenchLabelReference.PortId = "MAPort1";
-            labelMapping.TestbenchLabelReference.LabelId = "Model/speed";
+            // the new configuration's port, given the port configuration file
+            OpenDialog(framework.Nodes[0], false).Rows[0].Cells["PortConfigurationFile"].Value = "ADX1MAPort.xml";
+            OpenDialog(mapping.Nodes[1].Nodes[0]).Rows[0].Cells["Id"].Value = "Speed";
+            OpenDialog(mapping.Nodes[2].Nodes[0]).Rows[0].Cells["Id"].Value = "Model/speed";
+            DataGridView labelMapping = OpenDialog(mapping.Nodes[0].Nodes[0]);
+            labelMapping.Rows[0].Cells["TBLabelId"].Value = "Model/speed";
+            labelMapping.Rows[0].Cells["FWLabelId"].Value = "Speed";
 
             string configPath = Path.Combine(m_dir, "FrameworkConfiguration.xml");
             Call("SaveFramework", configPath, Field("m_fwConfig"));
             Call("SaveMapping", Path.Combine(m_dir, "FrameworkMapping.xml"), Field("m_smartAccess"));
 
-            IFrameworkConfig loaded = FrameworkConfiguration.LoadFrameworkConfiguration(configPath);
-            Assert.Contains(loaded.PortDefs, p => p.PortInstanceName == "MAPort1");
-            var access = new SmartAccess(XMLMappingSource.CreateMappingDataSource(loaded.MappingFileNames[0].Path));
-            Assert.Equal("MAPort1", access.GetPortInstanceName("Speed"));
+            File.WriteAllText(Path.Combine(m_dir, "ADX1MAPort.xml"), "<MAPortConfig />");
+            var fw = (ASAM.XIL.Interfaces.Framework.IFramework)Activator.CreateInstance(typeof(FrameworkConfiguration).Assembly.GetType("IxbeMex.Framework"), true);
+            IFrameworkConfig loaded = fw.LoadConfiguration(configPath);
+            Assert.Equal(Path.Combine(m_dir, "ADX1MAPort.xml"), loaded.PortDefs.Single().PortConfigurationFile);
+            SmartAccess access = ((ASAM.XIL.Implementation.XILSupportLibrary.Framework.MappingInfoAPI.FrameworkMapping)loaded.Mapping).SmartAccess;
+            // the label is mapped onto the new configuration's port
+            Assert.Equal(loaded.PortDefs.Single().PortInstanceName, access.GetPortInstanceName("Speed"));
             Assert.Equal("Model/speed", access.GetTestbenchLabel("Speed"));
         }
 

@@ -73,9 +73,15 @@ namespace ASAM.XIL.Implementation.XILSupportLibrary.FullMappingAccess
             return (FrameworkVariableType)(int)GetFrameworkLabel(abstractIdentifier).Type;
         }
 
+        /// <summary>
+        /// The port of the reference; a reference without one (the configurator's label mapping
+        /// dialog writes none) is on the port of the testbench label list that defines its label.
+        /// </summary>
         public string GetPortInstanceName(string abstractIdentifier)
         {
-            return GetTestbenchLabelReference(abstractIdentifier).PortId;
+            MappingMappingTableLabelMappingTestbenchLabelReference reference = GetTestbenchLabelReference(abstractIdentifier);
+            return reference.PortId ?? MappingSource.TestbenchLabelList?
+                .FirstOrDefault(l => l.TestbenchLabel != null && l.TestbenchLabel.Any(t => t.Id == reference.LabelId))?.PortId;
         }
 
         public string GetTestbenchLabel(string abstractIdentifier)

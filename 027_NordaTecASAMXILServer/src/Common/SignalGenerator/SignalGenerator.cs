@@ -333,6 +333,24 @@ namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
             }
         }
 
+        public void Start()
+        {
+            try
+            {
+                m_log?.LogMessage(LogLevel.Method, "Call SignalGenerator.Start");
+                CheckState(global::ASAM.XIL.Interfaces.Testbench.Common.Script.Enum.ScriptState.READY);
+                // RUNNING before the loader starts, so the end-play event of the last segment can
+                // switch it to FINISHED.
+                _state = global::ASAM.XIL.Interfaces.Testbench.Common.Script.Enum.ScriptState.RUNNING;
+                StartPlay();
+            }
+            catch (Exception ex)
+            {
+                m_log?.LogMessage(LogLevel.Error, ex.ToString());
+                throw;
+            }
+        }
+
         public void Stop()
         {
             try
