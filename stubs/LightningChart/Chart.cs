@@ -255,7 +255,8 @@ namespace Arction.WinForms.Charting
             _PanFrom = e.Location;
         }
         public void BeginUpdate() { _Updating++; }
-        public void EndUpdate() { if (_Updating > 0 && --_Updating == 0) Invalidate(); }
+        /// <summary>Ends a batch: the chart is drawn at once (on its own thread), so what it lays out (the legend) is known.</summary>
+        public void EndUpdate() { if (_Updating > 0 && --_Updating == 0) { if (IsHandleCreated && !InvokeRequired) Refresh(); else Invalidate(); } }
 
         protected override void OnPaint(PaintEventArgs e)
         {
@@ -312,7 +313,7 @@ namespace Arction.WinForms.Charting.Views.ViewXY
     /// <summary>Margins and the placement of the Y axes.</summary>
     public class AxisLayout
     {
-        public bool AutoAdjustMargins { get; set; } = true;
+        public bool AutoAdjustMargins { get; set; }
         public YAxesLayout YAxesLayout { get; set; } = YAxesLayout.Layered;
         public YAxisAutoPlacement YAxisAutoPlacement { get; set; } = YAxisAutoPlacement.AllLeft;
     }
@@ -343,7 +344,7 @@ namespace Arction.WinForms.Charting.Views.ViewXY
             if (!Visible || items.Count == 0) { _Rendered = new RectangleXY(); return; }
             bool vertical = Layout == LegendBoxLayout.Vertical || Layout == LegendBoxLayout.VerticalNonWrapping;
             var sizes = items.Select(s => g.MeasureString(s.Title.Text, SeriesTitleFont)).ToList();
-            float w = vertical ? sizes.Max(z => z.Width) + 22 : sizes.Sum(z => z.Width + 22);
+            float w = vertical ? sizes.Max(z => z.Width) + 28 : sizes.Sum(z => z.Width + 28);
             float h = vertical ? sizes.Sum(z => z.Height) + 4 : sizes.Max(z => z.Height) + 4;
             float x, y;
             switch (Position)
@@ -360,13 +361,14 @@ namespace Arction.WinForms.Charting.Views.ViewXY
             }
             x += Offset.X; y += Offset.Y;
             _Rendered = new RectangleXY((int)x, (int)y, (int)Math.Ceiling(w), (int)Math.Ceiling(h));
+            using (var back = new SolidBrush(Color.FromArgb(160, 32, 32, 32))) g.FillRectangle(back, x, y, w, h);
             float cx = x + 2, cy = y + 2;
             for (int i = 0; i < items.Count; i++)
             {
                 using (var mark = new SolidBrush(items[i].LegendColor)) g.FillRectangle(mark, cx, cy + sizes[i].Height / 2 - 4, 14, 8);
                 using (var b = new SolidBrush(UseSeriesTitlesColors ? items[i].Title.Color : SeriesTitleColor))
                     g.DrawString(items[i].Title.Text, SeriesTitleFont, b, cx + 18, cy);
-                if (vertical) cy += sizes[i].Height; else cx += sizes[i].Width + 22;
+                if (vertical) cy += sizes[i].Height; else cx += sizes[i].Width + 28;
             }
         }
     }
@@ -473,7 +475,20 @@ namespace Arction.WinForms.Charting.Views.ViewXY
         public List<Annotations.AnnotationXY> Annotations { get; } = new List<Annotations.AnnotationXY>();
         public List<LegendBoxXY> LegendBoxes { get; } = new List<LegendBoxXY>();
         public Fill GraphBackground { get; } = new Fill();
-        public Padding Margins { get; set; } = new Padding(60, 20, 20, 40);
+        Padding _Margins = new Padding(60, 20, 20, 40);
+        /// <summary>Set, or with AxisLayout.AutoAdjustMargins room for the title, the X axis and the Y axes beside the graph.</summary>
+        public Padding Margins
+        {
+            get
+            {
+                if (!AxisLayout.AutoAdjustMargins) return _Margins;
+                int n = YAxes.Count(y => y.Visible), cols = AxisLayout.YAxesLayout == YAxesLayout.Stacked ? Math.Min(1, n) : n;
+                int right = AxisLayout.YAxisAutoPlacement == YAxisAutoPlacement.LeftThenRight && n > 1 ? (AxisLayout.YAxesLayout == YAxesLayout.Stacked ? 1 : cols / 2) : 0;
+                int left = Math.Max(1, cols - right);
+                return new Padding(4 + 58 * left, string.IsNullOrEmpty(Owner.Title.Text) || !Owner.Title.Visible ? 12 : 30, 20 + 58 * right, 40);
+            }
+            set { _Margins = value; }
+        }
 
         internal IEnumerable<SeriesBaseXY> AllSeries => PolygonSeries.Cast<SeriesBaseXY>().Concat(AreaSeries).Concat(BarSeries).Concat(LineCollections).Concat(ConstantLines)
             .Concat(PointLineSeries).Concat(SampleDataSeries).Concat(FreeformPointLineSeries);
@@ -484,7 +499,13 @@ namespace Arction.WinForms.Charting.Views.ViewXY
             if (r.Width <= 2 || r.Height <= 2) return;
             using (Brush b = GraphBackground.Brush(r)) g.FillRectangle(b, r);
             foreach (AxisX x in XAxes) if (x.Visible) x.Draw(g, r);
-            foreach (AxisY y in YAxes) if (y.Visible) y.Draw(g, r);
+            int nLeft = 0, nRight = 0;
+            foreach (AxisY y in YAxes.Where(a => a.Visible))
+            {
+                bool right = AxisLayout.YAxisAutoPlacement == YAxisAutoPlacement.LeftThenRight && (nLeft + nRight) % 2 == 1;
+                bool stacked = AxisLayout.YAxesLayout == YAxesLayout.Stacked;
+                y.Draw(g, r, right ? r.Right + (stacked ? 0 : 58 * nRight++) : r.Left - (stacked ? 0 : 58 * nLeft++), right);
+            }
             var clip = g.Clip;
             g.SetClip(r);
             foreach (SeriesBaseXY p in AllSeries) p.Owner = this;
@@ -528,7 +549,7 @@ namespace Arction.WinForms.Charting.Views.ViewXY
         }
         internal void Draw(Graphics g, Rectangle a)
         {
-            float x = _X.ToCoord(_Value, a);
+            float x = (_X ?? _View.XAxes[0]).ToCoord(_Value, a);
             using (Pen pen = LineStyle.Pen()) g.DrawLine(pen, x, a.Top, x, a.Bottom);
             if (!SnapToPoints) return;
             using (var b = new SolidBrush(TrackPoint.Color1))
@@ -731,13 +752,19 @@ namespace Arction.WinForms.Charting.Axes
         internal void Draw(Graphics g, Rectangle a)
         {
             using (var pen = new Pen(AxisColor)) g.DrawLine(pen, a.Left, a.Bottom, a.Right, a.Bottom);
+            float free = float.MinValue;
             using (var grid = new Pen(MajorGrid.Color))
             using (var b = new SolidBrush(LabelsColor))
                 foreach (double v in Ticks(Math.Max(2, a.Width / 80)))
                 {
                     float x = ToCoord(v, a);
                     if (MajorGrid.Visible) g.DrawLine(grid, x, a.Top, x, a.Bottom);
-                    g.DrawString(Label(v), LabelsFont, b, x - 10, a.Bottom + 2);
+                    // a label that would overlap the one before is left out
+                    string s = Label(v);
+                    float w = g.MeasureString(s, LabelsFont).Width;
+                    if (x - w / 2 < free) continue;
+                    g.DrawString(s, LabelsFont, b, x - w / 2, a.Bottom + 2);
+                    free = x + w / 2 + 4;
                 }
             if (Title.Visible && Title.Text != "")
                 using (var b = new SolidBrush(Title.Color)) g.DrawString(Title.Text, Title.Font, b, a.Left + a.Width / 2 - g.MeasureString(Title.Text, Title.Font).Width / 2, a.Bottom + 16);
@@ -747,7 +774,8 @@ namespace Arction.WinForms.Charting.Axes
     public class AxisY : AxisXYBase
     {
         public AxisY(ViewXY view) : base(view) { }
-        public AxisY(ViewXY view, bool stackable) : base(view) { }
+        /// <summary>With addToView the axis puts itself in the view's Y axes.</summary>
+        public AxisY(ViewXY view, bool addToView) : base(view) { if (addToView) view.YAxes.Add(this); }
         public AxisUnits Units { get; } = new AxisUnits();
         public bool AllowAutoYFit { get; set; } = true;
         /// <summary>Widens min and max to the Y extent of the view's series on this axis.</summary>
@@ -775,24 +803,36 @@ namespace Arction.WinForms.Charting.Axes
             SetRange(lo - m, hi + m);
             return true;
         }
-        internal override float ToCoord(double value, Rectangle a) => (float)(a.Bottom - (value - Minimum) / (Maximum - Minimum) * a.Height);
-        internal void Draw(Graphics g, Rectangle a)
+        /// <summary>The part of the graph this axis spans: all of it, or with stacked Y axes its own band.</summary>
+        internal Rectangle Segment(Rectangle a)
         {
-            using (var pen = new Pen(AxisColor)) g.DrawLine(pen, a.Left, a.Top, a.Left, a.Bottom);
+            if (View == null || View.AxisLayout.YAxesLayout != YAxesLayout.Stacked) return a;
+            var shown = View.YAxes.Where(y => y.Visible).ToList();
+            int i = shown.IndexOf(this);
+            if (i < 0 || shown.Count < 2) return a;
+            int h = a.Height / shown.Count;
+            return new Rectangle(a.Left, a.Top + i * h, a.Width, h);
+        }
+        internal override float ToCoord(double value, Rectangle a) { a = Segment(a); return (float)(a.Bottom - (value - Minimum) / (Maximum - Minimum) * a.Height); }
+        /// <summary>Draws the axis line at x (left of the graph, or right of it with right), its labels and title.</summary>
+        internal void Draw(Graphics g, Rectangle a, int x, bool right)
+        {
+            Rectangle seg = Segment(a);
+            using (var pen = new Pen(AxisColor)) g.DrawLine(pen, x, seg.Top, x, seg.Bottom);
             using (var grid = new Pen(MajorGrid.Color))
             using (var b = new SolidBrush(LabelsColor))
-                foreach (double v in Ticks(Math.Max(2, a.Height / 40)))
+                foreach (double v in Ticks(Math.Max(2, seg.Height / 40)))
                 {
                     float y = ToCoord(v, a);
                     if (MajorGrid.Visible) g.DrawLine(grid, a.Left, y, a.Right, y);
                     string s = Label(v);
-                    g.DrawString(s, LabelsFont, b, a.Left - 4 - g.MeasureString(s, LabelsFont).Width, y - 6);
+                    g.DrawString(s, LabelsFont, b, right ? x + 4 : x - 4 - g.MeasureString(s, LabelsFont).Width, y - 6);
                 }
             if (Title.Visible && Title.Text != "")
                 using (var b = new SolidBrush(Title.Color))
                 {
                     var st = g.Save();
-                    g.TranslateTransform(2, a.Top + a.Height / 2 + g.MeasureString(Title.Text, Title.Font).Width / 2);
+                    g.TranslateTransform(right ? x + 40 : x - 58, seg.Top + seg.Height / 2 + g.MeasureString(Title.Text, Title.Font).Width / 2);
                     g.RotateTransform(-90);
                     g.DrawString(Title.Text, Title.Font, b, 0, 0);
                     g.Restore(st);

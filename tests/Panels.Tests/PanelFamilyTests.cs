@@ -57,6 +57,7 @@ namespace Panels.Tests
         [InlineData("Console.SimpleBarPanel")]
         [InlineData("Console.ArrayChartPanel")]
         [InlineData("Console.StatisticalBoxPlotPanel")]
+        [InlineData("Console.ChartPanel")]
         public void PanelWritesItsPropertiesAndReadsThemBack(string TypeName)
         {
             RoundTrip(TypeName);
@@ -173,6 +174,31 @@ namespace Panels.Tests
                 var bars = DuplicateTests.Items(panel).OfType<Arction.WinForms.Charting.LightningChartUltimate>().Single().ViewXY.BarSeries[0];
                 Assert.Equal(16, bars.ValuesCount);
                 Assert.Equal(3.75, bars.Values[3].Value, 3);
+            }
+        }
+
+        /// <summary>A chart panel loaded with a series on a channel keeps it, plots the channel's value against time and
+        /// shows it in the series' legend title.</summary>
+        [Fact]
+        public void ChartPanelPlotsItsSeriesChannel()
+        {
+            using (var form = new Form())
+            {
+                XmlElement props;
+                using (Control made = Create("Console.ChartPanel")) props = Write(made);
+                props.SelectSingleNode("AxesY/AxisY/SeriesCollection/Series/Channel").InnerText = "Torque";
+                var panel = Create("Console.ChartPanel");
+                form.Controls.Add(panel);
+                form.Show();
+                ((IXmlNodeSerialize)panel).ReadWrite(true, props);
+                Assert.Equal("Torque", Write(panel).SelectSingleNode("AxesY/AxisY/SeriesCollection/Series/Channel").InnerText);
+                Env.Write("Torque", 123.4);
+                RealtimeValue.SharedDoubleReader.ReadMany();
+                ((IConsolePanel)panel).OnUpdateData();
+                ((IConsolePanel)panel).OnUpdateUI();
+                var series = DuplicateTests.Items(panel).OfType<Arction.WinForms.Charting.LightningChartUltimate>().Single().ViewXY.PointLineSeries.Single();
+                Assert.Equal(123.4, series.Points.Last().Y, 3);
+                Assert.Contains("123.4", series.Title.Text);
             }
         }
 
