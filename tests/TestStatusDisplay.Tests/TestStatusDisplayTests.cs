@@ -1,0 +1,182 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Console.Shared;
+using SolutionData;
+using TestStatusDisplay;
+using Xunit;
+
+namespace TestStatusDisplay.Tests
+{
+    /// <summary>VCL Scope over a copy of the sample solution, with the interpreter's TestStatus struct written to the RDB stand-in.</summary>
+    public class TestStatusDisplayTests : IDisposable
+    {
+        readonly string _Root = Path.Combine(Path.GetTempPath(), "tsd-tests-" + Guid.NewGuid().ToString("N"));
+        readonly string _Dir;
+        static readonly Type ProgramType = typeof(frmMain).Assembly.GetType("TestStatusDisplay.Program");
+        static MailslotHelper Slot => (MailslotHelper)ProgramType.GetField("MyMailslot", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        frmMain _Main;
+
+        public TestStatusDisplayTests()
+        {
+            _Dir = Path.Combine(_Root, "Sample");
+            INI.SetMacro("SupportDir", null);   // a solution opened before set it
+            Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "solution"), _Dir);
+            Environment.SetEnvironmentVariable("SUPPORTDIR", _Dir);
+            Environment.SetEnvironmentVariable("ZENRELIA_INI", Path.Combine(_Dir, "zenrelia.ini"));
+            Environment.SetEnvironmentVariable("MAILSLOT_DIR", Path.Combine(_Root, "ms"));
+            Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(_Root, "rdb"));
+            Directory.CreateDirectory(Path.Combine(_Root, "rdb"));
+        }
+
+        public void Dispose()
+        {
+            if (_Main != null && !_Main.IsDisposed)
+                _Main.Close();
+            Slot.Close();
+            if (Solution.Dir == _Dir) Solution.Reset();
+            INI.SetMacro("SupportDir", null);
+            RDB.RDBDisconnect();
+            try { Directory.Delete(_Root, true); } catch (IOException) { }
+        }
+
+        static void Copy(string From, string To)
+        {
+            Directory.CreateDirectory(To);
+            foreach (string f in Directory.GetFiles(From)) File.Copy(f, Path.Combine(To, Path.GetFileName(f)));
+            foreach (string d in Directory.GetDirectories(From)) Copy(d, Path.Combine(To, Path.GetFileName(d)));
+        }
+
+        /// <summary>The running procedures as the interpreter publishes them: name, start mode, seconds, script line, status, parent.</summary>
+        void WriteTestStatus(params (string Name, short Mode, float Secs, short Line, short Status, string Parent)[] Tests)
+        {
+            const int N = 50;
+            using (var w = new BinaryWriter(File.Create(Path.Combine(_Root, "rdb", "TestStatus.struct"))))
+            {
+                w.Write(Tests.Length);
+                for (int i = 0; i < N; i++) w.Write(i < Tests.Length ? TestInfo.hashid(Tests[i].Name) : 0);
+                for (int i = 0; i < N; i++) w.Write(i < Tests.Length ? Tests[i].Mode : (short)0);
+                for (int i = 0; i < N; i++) w.Write(i < Tests.Length ? Tests[i].Secs : 0f);
+                for (int i = 0; i < N; i++) w.Write(i < Tests.Length ? Tests[i].Line : (short)0);
+                for (int i = 0; i < N; i++) w.Write(i < Tests.Length ? Tests[i].Status : (short)0);
+                for (int i = 0; i < N; i++) w.Write(i < Tests.Length && Tests[i].Parent != null ? TestInfo.hashid(Tests[i].Parent) : 0);
+                for (int i = 0; i < N; i++) w.Write(i < Tests.Length ? 1000 + i : 0);   // thread addresses
+                w.Write(new byte[6 * 2 + 2 * 4 + 4]);
+            }
+        }
+
+        /// <summary>What Program.Main does before it shows the main window (behind the mailslot it owns).</summary>
+        frmMain Start()
+        {
+            Assert.True(Slot.Open());
+            ProgramType.GetField("SupportDir", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, INI.Read("dummy", "$SUPPORTDIR", ""));
+            TestInfo.Read(_Dir);
+            Solution.Open(_Dir, "", false);
+            Assert.Equal(0, RDB.RDBConnect("."));
+            _Main = new frmMain();
+            _Main.Show();
+            return _Main;
+        }
+
+        static void Pump(Func<bool> Until, int Ms = 15000)
+        {
+            var end = DateTime.Now.AddMilliseconds(Ms);
+            while (!Until() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>Posts Text to the TestStatusDisplay slot from a shell, as the interpreter does.</summary>
+        void SendFromOtherProcess(string Text)
+        {
+            string dir = Path.Combine(_Root, "ms", "teststatusdisplay");
+            var psi = new ProcessStartInfo("/bin/sh", "-c 'n=$(date +%s%N)-$$-1; printf \"%s\" \"$0\" > \"$1/$n.tmp\" && mv \"$1/$n.tmp\" \"$1/$n.msg\"' '" + Text + "' '" + dir + "'")
+            { UseShellExecute = false };
+            using (var p = Process.Start(psi))
+                p.WaitForExit();
+        }
+
+        static frmProcDlg ProcWindow(frmMain Main, string Name) =>
+            Main.MdiChildren.OfType<frmProcDlg>().FirstOrDefault(f => f.ProcedureName == Name);
+
+        [Fact]
+        public void RunningProceduresOfTheTestStatusStructAreListedAndEndedOnesDropped()
+        {
+            WriteTestStatus(("Startup", 2, 12.5f, 2, 3, null), ("Shutdown", 3, 1.25f, 1, 2, "Startup"));
+            var main = Start();
+            Pump(() => main._listTestStatus.Count == 2);
+
+            var startup = main._listTestStatus.Single(r => r.Name == "Startup");
+            var shutdown = main._listTestStatus.Single(r => r.Name == "Shutdown");
+            Assert.Equal(TestStatusRow.START_MODE.EXECUTE, startup.StartMode);
+            Assert.Equal(TestStatusRow.TEST_STATUS.RUNNING, startup.Status);
+            Assert.Equal(1, startup.CurrentLine);   // the script line less the hidden final line
+            Assert.Equal(12.5f, startup.RunningTime);
+            Assert.Equal(3, startup.NumLines);
+            Assert.Equal("-----------", startup.ParentName);
+            Assert.Equal("Startup", shutdown.ParentName);
+            Assert.Equal(TestStatusRow.TEST_STATUS.PAUSED, shutdown.Status);
+
+            WriteTestStatus(("Startup", 2, 13.5f, 3, 3, null));
+            Pump(() => main._listTestStatus.Count == 1);
+            Assert.Same(startup, main._listTestStatus.Single());
+            Assert.Equal(2, startup.CurrentLine);
+        }
+
+        [Fact]
+        public void ViewProcedureOpensTheProcedureSourceInItsWindow()
+        {
+            WriteTestStatus(("Shutdown", 3, 1f, 1, 3, null));
+            var main = Start();
+            Pump(() => main._listTestStatus.Count == 1);
+
+            Assert.True(main.ViewProcedure(main._listTestStatus[0]));
+            Pump(() => ProcWindow(main, "Shutdown") != null, 2000);
+            var dlg = ProcWindow(main, "Shutdown");
+            Assert.NotNull(dlg);
+            Assert.Same(main._listTestStatus[0], dlg.Procedure);
+            string text = File.ReadAllText(Path.Combine(_Dir, "Test", "System", "Shutdown.tsc"));
+            Assert.Equal(text.Replace("\r\n", "\n"), dlg.Editor.Controls.OfType<SolutionEditors.TextEditorControl>().Single().Text.Replace("\r\n", "\n"));
+            Assert.False(main.ViewProcedure(null, "NoSuchProcedure"));
+        }
+
+        [Fact]
+        public void ProcOnBreakPointFromAnotherProcessOpensThatProcedureAndDieClosesTheWindow()
+        {
+            WriteTestStatus(("Startup", 2, 12.5f, 2, 2, null), ("Shutdown", 3, 1f, 1, 3, "Startup"));
+            var main = Start();
+            Pump(() => main._listTestStatus.Count == 2);
+            Assert.Empty(main.MdiChildren);
+
+            SendFromOtherProcess("ProcOnBreakPoint:Startup,1");
+            Pump(() => ProcWindow(main, "Startup") != null);
+            Assert.NotNull(ProcWindow(main, "Startup"));
+            Assert.Null(ProcWindow(main, "Shutdown"));
+
+            SendFromOtherProcess("DIE");
+            Pump(() => main.IsDisposed || !main.Visible);
+            Assert.True(main.IsDisposed || !main.Visible);
+        }
+
+        [Fact]
+        public void SecondStartAsksTheRunningOneToActivateAndExits()
+        {
+            Assert.True(Slot.Open());   // the running instance owns the slot
+            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestStatusDisplay.exe") + "\"") { UseShellExecute = false };
+            using (var p = Process.Start(psi))
+            {
+                Assert.True(p.WaitForExit(60000));
+                Assert.Equal(0, p.ExitCode);
+            }
+            string from = "", msg = "";
+            Assert.True(Slot.Check(ref from, ref msg));
+            Assert.Equal("Activate", msg);
+        }
+    }
+}
