@@ -93,7 +93,10 @@ namespace SolutionEditors
             foreach (var col in _Columns)
             {
                 foreach (Control c in col.Controls.Cast<Control>().ToList())
+                {
+                    ((Option)c.Tag).PropertyChanged -= Option_PropertyChanged;
                     c.Dispose();
+                }
             }
             OptionPage page = _Device?.OptionPage;
             if (page != null)
@@ -104,6 +107,7 @@ namespace SolutionEditors
                 {
                     var row = new OptionPageItem { Tag = opt, AutoSize = true };
                     row.Init(this);
+                    opt.PropertyChanged += Option_PropertyChanged;
                     _Columns[opt.Column - 1].Controls.Add(row);
                 }
                 // the labels of a column line up
@@ -120,6 +124,16 @@ namespace SolutionEditors
             }
             ResumeLayout();
             Loading = false;
+        }
+
+        /// <summary>
+        /// A value the rows' bindings write straight into an option (typed text, spin, radio) records
+        /// no undo step, so the device is marked changed here for the save to write it.
+        /// </summary>
+        private void Option_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (!Loading && _Device != null)
+                _Device.IsDirty = true;
         }
 
         /// <summary>

@@ -319,7 +319,7 @@ namespace SolutionData
                 return false;
             }
 
-            Item.ReadWrite(true, node);
+            ReadWrite(Item, true, node);
             return true;
         }
         public XmlNode SaveToNode(XmlDocument doc)
@@ -332,9 +332,18 @@ namespace SolutionData
             }
 
             XmlElement parentNode = doc.CreateElement(itemType);
-            Item.ReadWrite(false, parentNode);
+            ReadWrite(Item, false, parentNode);
 
             return parentNode;
+        }
+
+        // each item type hides BaseBarItem.ReadWrite with its own, so it is called as its own type
+        static void ReadWrite(BaseBarItem Item, bool Read, XmlNode node)
+        {
+            if (Item is MailMsg m) m.ReadWrite(Read, node);
+            else if (Item is Ticker t) t.ReadWrite(Read, node);
+            else if (Item is Indicator i) i.ReadWrite(Read, node);
+            else Item.ReadWrite(Read, node);
         }
 
         public class UndoPropertyChange : IUndoItem, IUndoItemObject

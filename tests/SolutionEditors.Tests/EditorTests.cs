@@ -157,6 +157,132 @@ namespace SolutionEditors.Tests
             Assert.DoesNotContain("*Voltage", Saved("Test", "User", "Startup.tsc"));
         }
 
+        /// <summary>Types a cell value through the grid's in-place editor, as a user does.</summary>
+        static void Edit(GridView view, int row, string field, object value)
+        {
+            view.FocusedRowHandle = row;
+            view.FocusedColumn = view.Columns.ColumnByFieldName(field);
+            view.ShowEditor();
+            view.ActiveEditor.EditValue = value;
+            Assert.True(view.PostEditor());
+        }
+
+        /// <summary>Raises a control's own event (Validating, Validated, PropertyValueChanged, ...).</summary>
+        static void Raise(object control, string onEvent, EventArgs e)
+        {
+            control.GetType().GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+        }
+
+        [Fact]
+        public void PicklistEditorWritesAnEditedLabelAndUndoesIt()
+        {
+            var editor = Show(new PicklistEditor(), Item(Solution.Picklists, "Modes"));
+            Edit((GridView)Field(editor, "gridView1"), 0, "Label", "Charge fast");
+            Assert.StartsWith("Charge fast,1,Charge the pack", Saved("Picklist", "Modes.pkl"));
+            Click(editor, "btnUndo");
+            Assert.StartsWith("Charge,1,Charge the pack", Saved("Picklist", "Modes.pkl"));
+        }
+
+        [Fact]
+        public void PlotBufferEditorDeletesAChannel()
+        {
+            var editor = Show(new PlotBufferEditor(), Solution.PlotBuffer.List.Single());
+            ((GridView)Field(editor, "gridView1")).FocusedRowHandle = 0;
+            Click(editor, "btnDelete");
+            Assert.Equal("10 Hz\nCurrent\n", Saved("VXBuffer.cfg").Replace("\r", ""));
+        }
+
+        [Fact]
+        public void DataQualityGroupEditorWritesAnEditedLimit()
+        {
+            var editor = Show(new DataQualityGroupEditor(), Item(Solution.DataQualityGroups, "Pack"));
+            Edit((GridView)Field(editor, "gridView1"), 0, "High", "4.3");
+            Assert.StartsWith("Voltage\tActive\t2.5\t4.3\t3", Saved("DataQuality", "Pack.dqg"));
+        }
+
+        [Fact]
+        public void LookupTableEditorWritesAnEditedCell()
+        {
+            var editor = Show(new LookupTableEditor(), Item(Solution.LookupTables, "Gain"));
+            GridView view = (GridView)Field(editor, "gridView1");
+            view.SetRowCellValue(1, view.Columns[2], "2.5");
+            Assert.Contains("0\t1.0\t2.5", Saved("Maps", "Gain.2dt"));
+        }
+
+        [Fact]
+        public void WebReportEditorStoresTheEditedText()
+        {
+            var editor = Show(new WebReportEditor(), Item(Solution.WebReports, "Summary"));
+            var memo = (DevExpress.XtraEditors.MemoEdit)Field(editor, "memoText");
+            Assert.Contains("<title>Summary</title>", memo.Text);
+            memo.Text = "<report><title>Totals</title></report>";
+            Raise(memo, "OnValidated", EventArgs.Empty);
+            Assert.EndsWith("?><report><title>Totals</title></report>", Saved("WebReports", "Summary.wrpt"));
+        }
+
+        [Fact]
+        public void PIDSettingsEditorWritesASwitchToTheSolutionIni()
+        {
+            var editor = new PIDSettingsEditor();
+            _Form.Controls.Add(editor);
+            _Form.Show();
+            ((DevExpress.XtraEditors.CheckEdit)Field(editor, "checkInternalPIDs")).Checked = true;
+            Assert.Contains("InternalPIDs=TRUE", Saved("zenrelia.ini"));
+            var s = new PIDSettings();
+            s.Load();
+            Assert.True(s.InternalPIDs);
+        }
+
+        [Fact]
+        public void TopBarEditorWritesAnEditedProperty()
+        {
+            var item = ((System.Collections.IEnumerable)Solution.TopBar.Items).Cast<TopBarItem>().Single();
+            var editor = Show(new TopBarEditor(), item);
+            var grid = (PropertyGrid)Field(editor, "propertyGrid1");
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null)
+                root = root.Parent;
+            GridItem text = Flatten(root).Single(g => g.PropertyDescriptor?.Name == "Text");
+            Assert.Equal("Start", text.Value);
+            text.PropertyDescriptor.SetValue(item.Item, "Go");
+            Raise(grid, "OnPropertyValueChanged", new PropertyValueChangedEventArgs(text, "Start"));
+            Assert.Contains("<Text>Go</Text>", Saved("AutomationPanel.xml"));
+        }
+
+        static System.Collections.Generic.IEnumerable<GridItem> Flatten(GridItem g)
+        {
+            yield return g;
+            foreach (GridItem c in g.GridItems)
+                foreach (GridItem d in Flatten(c))
+                    yield return d;
+        }
+
+        [Fact]
+        public void OptionPageEditorWritesAnEditedOptionToTheDriverFile()
+        {
+            // the chamber's device definition (an install section and its option page) beside the solution
+            Directory.CreateDirectory(Path.Combine(_Root, "Installation", "Devices"));
+            File.WriteAllText(Path.Combine(_Root, "Installation", "Devices", "Chamber.xml"),
+                "<form><deviceclass>Chamber</deviceclass><install><name>Chamber</name><description>Climate chamber</description>" +
+                "<max_instances>4</max_instances><device_type>Driver</device_type><driver_prefix>Chamber</driver_prefix>" +
+                "<drv_file_name>$SUPPORTDIR\\config.drv</drv_file_name><configdrv_start>Chamber</configdrv_start></install>" +
+                "<mainfile>config.drv</mainfile><value><name>SETPOINT</name><label>Setpoint</label></value>" +
+                "<value><name>MESSAGES</name><label>Messages</label></value></form>");
+            var device = Solution.Devices.Devices.Single(d => d.Name == "Chamber1");
+            var editor = Show(new OptionPageEditor(), device);
+            var rows = ControlsOf(editor).OfType<OptionPageItem>().ToList();
+            Assert.Equal(2, rows.Count);
+            // without the development licence only the rows the code names stay editable
+            var setpoint = ControlsOf(rows[0]).OfType<DevExpress.XtraEditors.TextEdit>().Single();
+            Assert.Equal("25", setpoint.Text);
+            Assert.True(setpoint.ReadOnly);
+            var messages = ControlsOf(rows[1]).OfType<DevExpress.XtraEditors.TextEdit>().Single();
+            Assert.False(messages.ReadOnly);
+            messages.EditValue = "Door open";
+            Raise(messages, "OnValidating", new System.ComponentModel.CancelEventArgs());
+            Assert.Contains("Chamber1,MESSAGES,Door open", Saved("config.drv"));
+        }
+
         static System.Collections.Generic.IEnumerable<Control> ControlsOf(Control c)
         {
             foreach (Control child in c.Controls)
