@@ -323,7 +323,7 @@ namespace Console
                             // Seconds become 100 ns ticks (× 10,000,000) and nanoseconds become
                             // ticks (÷ 100), then the epoch is added. For example, 5 s and 1500 ns
                             // give 50,000,015 ticks after the epoch.
-                            Int64 nEpochTicks = (Int64)(sPoint.raw.ulTimeSecs * 10000000 + sPoint.raw.ulTimeNSecs / 100) + AxisX.EpochTime.Ticks;
+                            Int64 nEpochTicks = (Int64)sPoint.raw.ulTimeSecs * 10000000 + sPoint.raw.ulTimeNSecs / 100 + AxisX.EpochTime.Ticks;
                             // The stored time is treated as UTC and is shown in the machine's
                             // local time.
                             DateTime dtRDB = new DateTime(nEpochTicks, DateTimeKind.Utc).ToLocalTime();

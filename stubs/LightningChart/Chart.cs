@@ -238,7 +238,8 @@ namespace Arction.WinForms.Charting
                     }
                 };
                 if (select) using (var dlg = new PrintDialog { Document = doc }) if (dlg.ShowDialog(this) != DialogResult.OK) return;
-                try { doc.Print(); } catch (Exception ex) { Message(MessageSeverity.Error, ex.Message); }
+                // no printer is no chart fault: told as a warning
+                try { doc.Print(); } catch (Exception ex) { Message(MessageSeverity.Warning, ex.Message); }
             }
         }
         /// <summary>This stand-in draws with GDI+ on every machine.</summary>
@@ -719,7 +720,7 @@ namespace Arction.WinForms.Charting.Axes
             }
             if (!AutoDivSpacing && MajorDiv > 0 && (Maximum - Minimum) / MajorDiv <= 200)
             {
-                for (double v = Minimum; v <= Maximum + MajorDiv * 1e-9; v += MajorDiv) yield return v;
+                for (double v = Math.Ceiling(Minimum / MajorDiv - 1e-9) * MajorDiv; v <= Maximum + MajorDiv * 1e-9; v += MajorDiv) yield return v;
                 yield break;
             }
             double span = Maximum - Minimum;
@@ -818,6 +819,7 @@ namespace Arction.WinForms.Charting.Axes
         internal void Draw(Graphics g, Rectangle a, int x, bool right)
         {
             Rectangle seg = Segment(a);
+            float free = float.MaxValue;
             using (var pen = new Pen(AxisColor)) g.DrawLine(pen, x, seg.Top, x, seg.Bottom);
             using (var grid = new Pen(MajorGrid.Color))
             using (var b = new SolidBrush(LabelsColor))
@@ -825,6 +827,9 @@ namespace Arction.WinForms.Charting.Axes
                 {
                     float y = ToCoord(v, a);
                     if (MajorGrid.Visible) g.DrawLine(grid, a.Left, y, a.Right, y);
+                    // a label that would overlap the one below is left out
+                    if (y + 7 > free) continue;
+                    free = y - 7;
                     string s = Label(v);
                     g.DrawString(s, LabelsFont, b, right ? x + 4 : x - 4 - g.MeasureString(s, LabelsFont).Width, y - 6);
                 }
@@ -1267,7 +1272,7 @@ namespace Arction.WinForms.Charting.Annotations
                 : LocationCoordinateSystem == CoordinateSystem.RelativeCoordinatesToTarget
                 ? new PointF(target.X + (float)LocationRelativeOffset.X, target.Y + (float)LocationRelativeOffset.Y)
                 : new PointF((float)LocationScreenCoords.X, (float)LocationScreenCoords.Y);
-            SizeF s = g.MeasureString(Text, TextStyle.Font);
+            SizeF s = g.MeasureString(Text, TextStyle.Font) + new SizeF(8, 2);
             var r = new RectangleF(c.X - s.Width / 2, c.Y - s.Height / 2, s.Width, s.Height);
             // Keep the box inside the graph.
             r.X = Math.Max(a.Left, Math.Min(a.Right - r.Width, r.X));
@@ -1276,7 +1281,7 @@ namespace Arction.WinForms.Charting.Annotations
                 g.DrawLine(Pens.Gray, target, new PointF(r.X + r.Width / 2, r.Y + r.Height / 2));
             if (Fill.Style != RectFillStyle.None && Fill.Color.A > 0) using (var b = new SolidBrush(Fill.Color)) g.FillRectangle(b, r);
             if (BorderVisible) g.DrawRectangle(Pens.Gray, r.X, r.Y, r.Width, r.Height);
-            using (var b = new SolidBrush(TextStyle.Color)) g.DrawString(Text, TextStyle.Font, b, r.Location);
+            using (var b = new SolidBrush(TextStyle.Color)) g.DrawString(Text, TextStyle.Font, b, r.X + 4, r.Y + 1);
         }
     }
 }
