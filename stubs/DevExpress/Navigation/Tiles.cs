@@ -282,13 +282,16 @@ namespace DevExpress.XtraBars.Navigation
     // ---- tab pane ----
     public class NavigationPageBase : TabPage
     {
-        public string Caption { get => Text; set => Text = value; }
+        string caption; internal string pageText;
+        public string Caption { get => caption ?? Text; set { caption = value; ShowText(); } }
         public Image Image { get; set; }
         public NavigationPageProperties Properties { get; } = new NavigationPageProperties();
+        /// <summary>The header shows the page text, or the caption where the page text is empty.</summary>
+        internal void ShowText() { Text = string.IsNullOrEmpty(pageText) ? caption : pageText; }
     }
     public class NavigationPageProperties { public bool AllowBorderColorBlending { get; set; } }
-    public class TabNavigationPage : NavigationPageBase { public string PageText { get => Text; set => Text = value; } }
-    public class NavigationPage : NavigationPageBase { public string PageText { get => Text; set => Text = value; } }
+    public class TabNavigationPage : NavigationPageBase { public string PageText { get => pageText ?? ""; set { pageText = value; ShowText(); } } }
+    public class NavigationPage : NavigationPageBase { public string PageText { get => pageText ?? ""; set { pageText = value; ShowText(); } } }
     public class TabPane : TabControl, ISupportInitialize
     {
         public void BeginInit() { }
