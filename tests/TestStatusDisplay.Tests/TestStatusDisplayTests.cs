@@ -31,6 +31,8 @@ namespace TestStatusDisplay.Tests
             Environment.SetEnvironmentVariable("MAILSLOT_DIR", Path.Combine(_Root, "ms"));
             Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(_Root, "rdb"));
             Directory.CreateDirectory(Path.Combine(_Root, "rdb"));
+            File.WriteAllText(Path.Combine(_Root, "channels.txt"), "voSysExecScanTime, System, dEU=2.5\nvoSysTotalCounts, System, dEU=7\n");
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(_Root, "channels.txt"));
         }
 
         public void Dispose()
@@ -41,6 +43,7 @@ namespace TestStatusDisplay.Tests
             if (Solution.Dir == _Dir) Solution.Reset();
             INI.SetMacro("SupportDir", null);
             RDB.RDBDisconnect();
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", null);
             try { Directory.Delete(_Root, true); } catch (IOException) { }
         }
 
@@ -101,6 +104,8 @@ namespace TestStatusDisplay.Tests
             using (var p = Process.Start(psi))
                 p.WaitForExit();
         }
+
+        static T Grid<T>(Form Form, string Name) => (T)((DataGridView)Form.Controls.Find(Name, true).Single()).DataSource;
 
         static frmProcDlg ProcWindow(frmMain Main, string Name) =>
             Main.MdiChildren.OfType<frmProcDlg>().FirstOrDefault(f => f.ProcedureName == Name);
@@ -177,6 +182,58 @@ namespace TestStatusDisplay.Tests
             string from = "", msg = "";
             Assert.True(Slot.Check(ref from, ref msg));
             Assert.Equal("Activate", msg);
+        }
+
+        [Fact]
+        public void CurrentBreakpointsFromTheInterpreterAreListedInEditorLines()
+        {
+            WriteTestStatus(("Startup", 2, 1f, 2, 2, null));
+            var main = Start();
+            Pump(() => main._listTestStatus.Count == 1);
+
+            SendFromOtherProcess("CurrentBPs:Startup,2=1,3=0;Shutdown,2=1");
+            Pump(() => Grid<System.Collections.Generic.List<Breakpoint>>(main, "dataGridViewBreakpoints")?.Count == 3);
+            var bps = Grid<System.Collections.Generic.List<Breakpoint>>(main, "dataGridViewBreakpoints");
+            Assert.Equal(new[] { "Startup:1:1", "Startup:2:0", "Shutdown:1:1" }, bps.Select(b => b.Name + ":" + b.Line + ":" + (int)b.Status));
+        }
+
+        [Fact]
+        public void SnapshotAsksTheDataEngineForTheProcedureDumpAndShowsItWhenToldToReadIt()
+        {
+            var engine = new MailslotHelper(@"\\.\mailslot\data_engine");
+            Assert.True(engine.Open());
+            try
+            {
+                Directory.CreateDirectory(Path.Combine(_Dir, "vxi"));
+                File.WriteAllText(Path.Combine(_Dir, "vxi", "procs.txt"), "Startup\nShutdown\tStartup\n");
+                var main = Start();
+                var snap = new frmSnapDlg();
+                snap.Show();
+                string from = "", msg = "";
+                Pump(() => engine.Check(ref from, ref msg) && msg == "GenericMsg DumpProcNames");
+                Assert.Equal("GenericMsg DumpProcNames", msg);
+
+                SendFromOtherProcess("ReadProcDump");
+                var grid = (DataGridView)snap.Controls.Find("dataGridViewSnapshot", true).Single();
+                Pump(() => grid.Rows.Count == 2);
+                Assert.Equal(new[] { "Startup\t-----------", "Shutdown\tStartup" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + "\t" + r.Cells[1].Value));
+                snap.Close();
+            }
+            finally { engine.Close(); }
+        }
+
+        [Fact]
+        public void PerformanceDetailsSampleThePerformanceChannels()
+        {
+            var main = Start();
+            var perf = new frmPerfDlg();
+            perf.Show();
+            var rows = Grid<System.ComponentModel.BindingList<PerfDetailsRow>>(perf, "dataGridViewMetrics");
+            Pump(() => rows[0].Value == 2.5);
+            Assert.Equal("voSysExecScanTime", rows[0].Channel);
+            Assert.Equal(2.5, rows[0].MaxVal);
+            Assert.Equal(7, rows.Single(r => r.Channel == "voSysTotalCounts").Value);
+            perf.Close();
         }
     }
 }
