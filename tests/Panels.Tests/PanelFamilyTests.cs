@@ -202,6 +202,42 @@ namespace Panels.Tests
             }
         }
 
+        [System.Runtime.InteropServices.DllImport("remotedb.dll")] static extern int GBMCreateBuffer(string name, string chans, int nelem, double dt, int nsamples);
+        [System.Runtime.InteropServices.DllImport("remotedb.dll")] static extern int GBMWriteSample(int inst, uint secs, uint nsecs, double[] vals);
+        [System.Runtime.InteropServices.DllImport("remotedb.dll")] static extern int GBMReleaseBuffer(int inst);
+
+        /// <summary>At 100 Hz (buffered) a chart panel plots every sample its channel got in the global buffer.</summary>
+        [Fact]
+        public void ChartPanelPlotsTheBufferedSamples()
+        {
+            int inst = GBMCreateBuffer("ChartTestBuffer", "Torque", 1, 0.01, 100);
+            Assert.True(inst >= 0);
+            try
+            {
+                using (var form = new Form())
+                {
+                    XmlElement props;
+                    using (Control made = Create("Console.ChartPanel")) props = Write(made);
+                    props.SelectSingleNode("AxesY/AxisY/SeriesCollection/Series/Channel").InnerText = "Torque";
+                    props.SelectSingleNode("Frequency").InnerText = "Hz100";
+                    props.SelectSingleNode("GlobalBuffer").InnerText = "ChartTestBuffer";
+                    var panel = Create("Console.ChartPanel");
+                    form.Controls.Add(panel);
+                    form.Show();
+                    ((IXmlNodeSerialize)panel).ReadWrite(true, props);
+                    Action update = () => { System.Threading.Thread.Sleep(20); ((IConsolePanel)panel).OnUpdateData(); Application.DoEvents(); ((IConsolePanel)panel).OnUpdateUI(); };
+                    System.Threading.Thread.Sleep(5000); // the panel tries the buffer 5 s after it is made, then every 5 s
+                    update(); // connects to the buffer
+                    uint secs = (uint)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+                    for (uint i = 0; i < 3; i++) GBMWriteSample(inst, secs, i * 10000000, new[] { 10.0 + i });
+                    update();
+                    var series = DuplicateTests.Items(panel).OfType<Arction.WinForms.Charting.LightningChartUltimate>().Single().ViewXY.PointLineSeries.Single();
+                    Assert.Equal(new[] { 10.0, 11.0, 12.0 }, series.Points.Select(p => p.Y).ToArray());
+                }
+            }
+            finally { GBMReleaseBuffer(inst); }
+        }
+
         /// <summary>A tile panel loads its known items and skips an item it does not know; a saved list without items loads none.</summary>
         [Fact]
         public void TilePanelSkipsUnknownItemsAndMissingItemList()
