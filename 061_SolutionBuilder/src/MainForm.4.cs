@@ -173,8 +173,10 @@ namespace SolutionBuilder
             if (!CheckMenuPermission(@"Data Logging - Data Logs", (childitem.Tag as TileBarItemInfo).Text))
                 return;
 
+            // With no data log setup, no view is shown (as for control modes).
+            if (Solution.DataLogs.List.Count == 0)
+                return;
             DataLogsEditor editor = new DataLogsEditor();
-            // First() throws on an empty list, so at least one DataLogs entry must exist.
             DataLogs item = Solution.DataLogs.List.First();
             editor.Item = item;
             ShowView(childitem, editor);
@@ -322,8 +324,10 @@ namespace SolutionBuilder
         {
             TileBarItem childitem = sender as TileBarItem;
 
+            // With no system module, no view is shown (as for control modes).
+            if (Solution.SysModule.List.Count == 0)
+                return;
             ModuleEditor control = new ModuleEditor();
-            // The solution must hold at least one SysModule entry.
             control.Item = Solution.SysModule.List[0];
 
             ShowView(childitem, control);

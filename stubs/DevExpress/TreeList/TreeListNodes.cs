@@ -111,7 +111,10 @@ namespace DevExpress.XtraTreeList.Nodes
         public void Remove(TreeListNode node)
         {
             var tl = TreeList;
-            if (tl != null && (tl.FocusedNode == node || node.Nodes.Count > 0 && tl.FocusedNode != null && tl.FocusedNode.HasAsParent(node))) tl.FocusedNode = null;
+            // the focus moves to the next node, else the one before, else the parent
+            int i = list.IndexOf(node);
+            if (tl != null && (tl.FocusedNode == node || node.Nodes.Count > 0 && tl.FocusedNode != null && tl.FocusedNode.HasAsParent(node)))
+                tl.FocusedNode = i + 1 < list.Count ? list[i + 1] : i > 0 ? list[i - 1] : ParentNode;
             tl?.Selection.Remove(node);
             RemoveCore(node);
         }

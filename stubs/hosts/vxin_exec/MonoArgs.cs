@@ -1,0 +1,42 @@
+// Part of the stand-ins for the runtime's build programs (vxin_exec.exe, TestBuilder.exe).
+// SolutionBuilder writes their command lines with Windows paths ("-local <solution>\ -nolink",
+// "<solution>\io.fib"). Started under Mono, the line is split the POSIX-shell way, where a
+// backslash escapes the next character: "<dir>\ -nolink" arrives as "<dir>-nolink" and
+// "<dir>\io.fib" as "<dir>io.fib". This takes the known options back off the end of a path and
+// puts the separator back after the -local folder.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+static class MonoArgs
+{
+    public static List<string> Fix(string[] args, params string[] options)
+    {
+        var list = new List<string>();
+        foreach (string a in args)
+        {
+            string arg = Path.DirectorySeparatorChar == '/' ? a.Replace('\\', '/') : a;
+            string glued = null;
+            foreach (string o in options)
+                if (arg.Length > o.Length && !arg.StartsWith("-") && arg.EndsWith(o, StringComparison.OrdinalIgnoreCase))
+                    glued = o;
+            if (glued != null)
+            {
+                list.Add(arg.Substring(0, arg.Length - glued.Length));
+                list.Add(glued);
+            }
+            else
+                list.Add(arg);
+        }
+        int i = list.FindIndex(x => string.Compare(x, "-local", true) == 0);
+        if (i >= 0 && i + 1 < list.Count)
+        {
+            string dir = list[i + 1].TrimEnd('/', '\\');
+            list[i + 1] = dir;
+            for (int k = 0; k < list.Count; k++)
+                if (k != i + 1 && list[k].Length > dir.Length && list[k].StartsWith(dir) && list[k][dir.Length] != '/' && list[k][dir.Length] != '\\' && !File.Exists(list[k]))
+                    list[k] = dir + Path.DirectorySeparatorChar + list[k].Substring(dir.Length);
+        }
+        return list;
+    }
+}

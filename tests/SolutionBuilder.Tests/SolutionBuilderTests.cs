@@ -1,0 +1,293 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using Console.Shared;
+using SolutionData;
+using SolutionEditors;
+using Xunit;
+
+namespace SolutionBuilder.Tests
+{
+    /// <summary>
+    /// SolutionBuilder's command-line switches (run as the program), and the views, dialogs and
+    /// merges its tiles and actions use, made directly on the sample solution as MainForm does
+    /// behind its licence check.
+    /// </summary>
+    public class SolutionBuilderTests : IDisposable
+    {
+        readonly string _Root = Path.Combine(Path.GetTempPath(), "solutionbuilder-" + Guid.NewGuid().ToString("N"));
+        readonly string _Dir;
+        readonly Form _Form = new Form();
+        static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
+
+        public SolutionBuilderTests()
+        {
+            _Dir = Path.Combine(_Root, "Sample");
+            Copy(Path.Combine(Bin, "solution"), _Dir);
+            Environment.SetEnvironmentVariable("ZENRELIA_INI", Path.Combine(_Dir, "zenrelia.ini"));
+            Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(_Root, "rdb"));
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(_Dir, "DB", "Channels.fil"));
+            AppInfo.DesignMode = true;
+        }
+
+        public void Dispose()
+        {
+            _Form.Dispose();
+            if (_Opened)
+                Solution.Reset();
+            Environment.SetEnvironmentVariable("ZENRELIA_INI", null);
+            Environment.SetEnvironmentVariable("RDB_DIR", null);
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", null);
+            try { Directory.Delete(_Root, true); } catch (IOException) { }
+        }
+
+        static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string d in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
+                Directory.CreateDirectory(to + d.Substring(from.Length));
+            foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+                File.Copy(f, to + f.Substring(from.Length));
+        }
+
+        bool _Opened;
+
+        void Open()
+        {
+            _Opened = true;
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+        }
+
+        /// <summary>Runs SolutionBuilder.exe in the temporary folder; returns its exit code.</summary>
+        int Run(params string[] args)
+        {
+            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, "SolutionBuilder.exe") + "\" " + string.Join(" ", args))
+            { UseShellExecute = false, WorkingDirectory = _Root };
+            using (var p = Process.Start(psi))
+            {
+                Assert.True(p.WaitForExit(120000));
+                return p.ExitCode;
+            }
+        }
+
+        static object Field(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return f.GetValue(o);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+        }
+
+        static object New(string type, params object[] args)
+        {
+            return Activator.CreateInstance(typeof(MainForm).Assembly.GetType("SolutionBuilder." + type, true), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
+        }
+
+        /// <summary>Shows a view in the form, as MainForm's view host does.</summary>
+        T Show<T>(T view) where T : Control
+        {
+            view.Dock = DockStyle.Fill;
+            _Form.Controls.Add(view);
+            _Form.Show();
+            Application.DoEvents();
+            return view;
+        }
+
+        const string Id1 = "11111111-1111-1111-1111-111111111111", Id2 = "22222222-2222-2222-2222-222222222222";
+
+        [Fact]
+        public void RemoveToolbarSwitchDeletesTheToolbarsPanelAndEntry()
+        {
+            Directory.CreateDirectory(_Root);
+            string panel = "<property name='Item{0}'><property name='ID'>{1}</property><property name='Name'>T{0}</property><property name='Dock'>Top</property></property>";
+            File.WriteAllText(Path.Combine(_Root, "ap.xml"), "<Console><Toolbars><Toolbar><ID>" + Id1 + "</ID></Toolbar><Toolbar><ID>" + Id2 + "</ID></Toolbar></Toolbars>"
+                + "<DockManager><XtraSerializer><property name='Panels'>" + string.Format(panel, 1, Id1) + string.Format(panel, 2, Id2) + "</property></XtraSerializer></DockManager></Console>");
+            Assert.Equal(0, Run("/removetoolbar", "ap.xml", Id1));
+            string xml = File.ReadAllText(Path.Combine(_Root, "ap.xml"));
+            Assert.DoesNotContain(Id1, xml);
+            Assert.Equal(2, xml.Split(new[] { Id2 }, StringSplitOptions.None).Length - 1);
+            // a file that can't be read gives -1
+            Assert.Equal(255, Run("/removetoolbar", "missing.xml", Id1));
+        }
+
+        [Fact]
+        public void OutputPanelPropertiesSwitchWritesThePropertiesOfEveryPanel()
+        {
+            Directory.CreateDirectory(_Root);
+            Assert.Equal(0, Run("OutputPanelProperties", "props.xml"));
+            var doc = new XmlDocument();
+            doc.Load(Path.Combine(_Root, "props.xml"));
+            Assert.NotEmpty(doc.SelectNodes("/panels/*/displayname").Cast<XmlNode>());
+            Assert.NotEmpty(doc.SelectNodes("/panels/*//property/name").Cast<XmlNode>());
+        }
+
+        [Fact]
+        public void PicklistsTileListsTheItemsAndOpensTheSelectedOneInItsEditor()
+        {
+            Open();
+            var view = new TreeView();
+            view.Construct(Solution.Picklists, typeof(PicklistEditor), true, "Picklists",
+                           true, false, true, true, true, true, true, true, true, false, true, true, true, false, Int32.MaxValue);
+            Show(view);
+            var modes = Solution.Picklists.List.Single(x => x.Name == "Modes");
+            view.Item = modes;
+            Application.DoEvents();
+            Assert.Same(modes, view.Item);
+            var editor = _Form.Controls.Cast<Control>().SelectMany(Descendants).OfType<PicklistEditor>().Single();
+            Assert.Same(modes, editor.Item);
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Descendants(Control c)
+        {
+            yield return c;
+            foreach (Control k in c.Controls)
+                foreach (Control d in Descendants(k))
+                    yield return d;
+        }
+
+        [Fact]
+        public void TreeViewAddsAnItemThatUndoRemovesAndSaveWrites()
+        {
+            Open();
+            var view = new TreeView();
+            view.Construct(Solution.Picklists, typeof(PicklistEditor), true, "Picklists",
+                           true, false, true, true, true, true, true, true, true, false, true, true, true, false, Int32.MaxValue);
+            Show(view);
+            view.Item = Solution.Picklists.List.Single(x => x.Name == "Modes");
+            Application.DoEvents();
+            int n = Solution.Picklists.List.Count;
+            ((DevExpress.XtraBars.BarItem)Field(view, "btnAdd")).PerformClick();
+            Assert.Equal(n + 1, Solution.Picklists.List.Count);
+            var added = Solution.Picklists.List.Last();
+            Assert.True(Solution.Save());
+            Assert.True(File.Exists(added.FilePath));
+            ((DevExpress.XtraBars.BarItem)Field(view, "btnUndo")).PerformClick();
+            Assert.Equal(n, Solution.Picklists.List.Count);
+        }
+
+        [Fact]
+        public void ChannelDefinitionsAndTopBarTilesShowTheirCollections()
+        {
+            Open();
+            var dbfiles = (TreeView)Show((Control)New("DBFilesView"));
+            var channels = Solution.DBFiles.List.Single(x => x.Name == "Channels");
+            dbfiles.Item = channels;
+            Application.DoEvents();
+            Assert.Same(channels, _Form.Controls.Cast<Control>().SelectMany(Descendants).OfType<DBFileEditor>().Single().Item);
+
+            // the top bar tile: its Add menu adds an item of the picked kind, and the save writes it
+            var topbar = (FlatView)Show((Control)New("TopBarView"));
+            var items = (System.Collections.IList)Solution.TopBar.Items;
+            int n = items.Count;
+            Assert.True((bool)Call(topbar, "HandleCommand", "Indicator"));
+            Assert.Equal(n + 1, items.Count);
+            Assert.True(Solution.Save());
+            Assert.Contains("<Indicator>", File.ReadAllText(Path.Combine(_Dir, "AutomationPanel.xml")));
+        }
+
+        [Fact]
+        public void BuildRunsTheBuildProgramsAndReadsTheirErrors()
+        {
+            Open();
+            // as MainForm.Build: the build thread behind the wait box
+            var wait = new DlgWait("SolutionBuilder", "Building", new System.Threading.Thread(() => Solution.Build()));
+            wait.Start();
+            Assert.False(wait.IsCanceled);
+            Assert.Equal(0, Solution.BuildExitCode);
+            Assert.Equal("", File.ReadAllText(Path.Combine(_Dir, "logs", "SolutionErr.log")));
+            // a procedure that can't be parsed is reported (the parser's error log)
+            Assert.True(Solution.WaitForVxinExec("-parse " + Path.Combine(_Dir, "nothing.vcl") + " -error " + Path.Combine(_Dir, "logs", "p.log"), 60000));
+            Assert.Contains("nothing.vcl", File.ReadAllText(Path.Combine(_Dir, "logs", "p.log")));
+        }
+
+        [Fact]
+        public void FindControlListsTheItemsThatUseAChannel()
+        {
+            Open();
+            var find = Show(new FindControl());
+            find.SetChanName("Voltage");
+            var found = (System.Collections.IList)Field(find, "_Found");
+            var label = (Control)Field(find, "labelResults");
+            for (int i = 0; i < 600 && label.Text.Length == 0; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+            Assert.NotEqual(0, found.Count);
+        }
+
+        /// <summary>A solution zip: its files under Solution.Sample.</summary>
+        string Zip(string name, Action<string> change)
+        {
+            string dir = Path.Combine(_Root, name);
+            Copy(Path.Combine(Bin, "solution"), Path.Combine(dir, "Solution.Sample"));
+            change(Path.Combine(dir, "Solution.Sample"));
+            string zip = Path.Combine(_Root, name + ".zip");
+            ZipFile.CreateFromDirectory(dir, zip);
+            Directory.Delete(dir, true);
+            return zip;
+        }
+
+        static string Md5(string file)
+        {
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+                return BitConverter.ToString(md5.ComputeHash(File.ReadAllBytes(file))).Replace("-", "");
+        }
+
+        [Fact]
+        public void UpgradeTakesTheNewFilesKeepsOwnEditsAndMakesTheNewZipTheBase()
+        {
+            Zip("Base", d => { });
+            File.Move(Path.Combine(_Root, "Base.zip"), Path.Combine(_Dir, "Base.zip"));
+            string theirs = Zip("New", d =>
+            {
+                File.AppendAllText(Path.Combine(d, "Picklist", "Modes.pkl"), "Rest,3,Rest the pack\r\n");
+                File.AppendAllText(Path.Combine(d, "Layouts", "Main.layout"), "<!-- new -->");
+                File.WriteAllText(Path.Combine(d, "Test", "User", "New.tsc"), "new");
+            });
+            File.AppendAllText(Path.Combine(_Dir, "Layouts", "Main.layout"), "<!-- mine -->");
+            File.AppendAllText(Path.Combine(_Dir, "zenrelia.ini"), "NewSolutionZipPath=" + theirs + "\r\nSolutionBase=Sample," + Md5(Path.Combine(_Dir, "Base.zip")) + "\r\n");
+            Open();
+            Assert.True(Solution.CanUpgrade());
+
+            var merge = new calneNixUpgradeMerge();
+            Assert.Equal(ThreeWayMerge.OpenError.OK, merge.Open());
+            Assert.True(merge.HasChanges());
+            Assert.True(merge.Upgrade(), string.Join("\n", merge.Messages));
+            merge.DeleteContents();
+
+            Assert.Contains("Rest,3", File.ReadAllText(Path.Combine(_Dir, "Picklist", "Modes.pkl")));
+            Assert.True(File.Exists(Path.Combine(_Dir, "Test", "User", "New.tsc")));
+            string layout = File.ReadAllText(Path.Combine(_Dir, "Layouts", "Main.layout"));
+            Assert.Contains("mine", layout);
+            Assert.DoesNotContain("new", layout);
+            Assert.Equal(Md5(theirs), Md5(Path.Combine(_Dir, "Base.zip")));
+            Assert.False(Solution.CanUpgrade());
+        }
+
+        [Fact]
+        public void SimpleUpgradeCopiesTheDataFilesChangedOnBothSides()
+        {
+            Zip("Base", d => { });
+            File.Move(Path.Combine(_Root, "Base.zip"), Path.Combine(_Dir, "Base.zip"));
+            string theirs = Zip("New", d => File.AppendAllText(Path.Combine(d, "DB", "Channels.fil"), "\r\n; new\r\n"));
+            File.AppendAllText(Path.Combine(_Dir, "DB", "Channels.fil"), "\r\n; mine\r\n");
+            File.AppendAllText(Path.Combine(_Dir, "zenrelia.ini"), "NewSolutionZipPath=" + theirs + "\r\nSolutionBase=Sample,x\r\n");
+            Open();
+            var merge = new SimpleUpgradeMerge();
+            Assert.Equal(ThreeWayMerge.OpenError.OK, merge.Open());
+            Assert.Equal(@"DB\Channels.fil".Replace('\\', Path.DirectorySeparatorChar), merge.Actions.Single().FilePath);
+            Assert.True(merge.Upgrade(), string.Join("\n", merge.Messages));
+            merge.DeleteContents();
+            Assert.Contains("; new", File.ReadAllText(Path.Combine(_Dir, "DB", "Channels.fil")));
+        }
+    }
+}
