@@ -1,5 +1,6 @@
 // Stand-in for Arction LightningChart (WinForms XY chart control), written from the chart panels' callers (064_Console):
-// a Control that draws with GDI+ the view's background, axes, grid and the series the panels set, and the title.
+// a Control that draws with GDI+ the view's background, axes, grid, the series, cursors, markers, annotations and legend
+// the panels set, and the title; the wheel zooms and the right button pans (asking the view's Before* events first).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
