@@ -122,8 +122,28 @@ namespace SolutionEditors
                     }
                 }
             }
+            UpdateVisibility();
             ResumeLayout();
             Loading = false;
+        }
+
+        /// <summary>A row with a VisName shows while that option shows and holds one of the VisValue values.</summary>
+        private void UpdateVisibility()
+        {
+            foreach (var col in _Columns)
+            {
+                foreach (Control row in col.Controls)
+                    row.Visible = IsShown((Option)row.Tag, 0);
+            }
+        }
+
+        private static bool IsShown(Option opt, int Depth)
+        {
+            if (string.IsNullOrEmpty(opt.VisName) || Depth > 16)
+                return true;
+            var values = (opt.VisValue ?? "").Split(',', '|').Select(v => v.Trim());
+            return opt.Page.Rows.Any(o => o.VisOptions != null && o.VisOptions.Contains(opt)
+                && values.Contains(o.Value ?? "", StringComparer.OrdinalIgnoreCase) && IsShown(o, Depth + 1));
         }
 
         /// <summary>
@@ -133,7 +153,10 @@ namespace SolutionEditors
         private void Option_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             if (!Loading && _Device != null)
+            {
                 _Device.IsDirty = true;
+                UpdateVisibility();
+            }
         }
 
         /// <summary>

@@ -267,11 +267,13 @@ namespace SolutionEditors.Tests
                 "<max_instances>4</max_instances><device_type>Driver</device_type><driver_prefix>Chamber</driver_prefix>" +
                 "<drv_file_name>$SUPPORTDIR\\config.drv</drv_file_name><configdrv_start>Chamber</configdrv_start></install>" +
                 "<mainfile>config.drv</mainfile><value><name>SETPOINT</name><label>Setpoint</label></value>" +
-                "<value><name>MESSAGES</name><label>Messages</label></value></form>");
+                "<value><name>MESSAGES</name><label>Messages</label></value>" +
+                "<value><name>DOORLOCK</name><label>Door lock</label><visname>MESSAGES</visname><visvalue>Door open</visvalue></value></form>");
             var device = Solution.Devices.Devices.Single(d => d.Name == "Chamber1");
             var editor = Show(new OptionPageEditor(), device);
             var rows = ControlsOf(editor).OfType<OptionPageItem>().ToList();
-            Assert.Equal(2, rows.Count);
+            Assert.Equal(3, rows.Count);
+            Assert.False(rows[2].Visible);
             // without the development licence only the rows the code names stay editable
             var setpoint = ControlsOf(rows[0]).OfType<DevExpress.XtraEditors.TextEdit>().Single();
             Assert.Equal("25", setpoint.Text);
@@ -281,6 +283,8 @@ namespace SolutionEditors.Tests
             messages.EditValue = "Door open";
             Raise(messages, "OnValidating", new System.ComponentModel.CancelEventArgs());
             Assert.Contains("Chamber1,MESSAGES,Door open", Saved("config.drv"));
+            // the row that shows for that value now shows
+            Assert.True(rows[2].Visible);
         }
 
         static System.Collections.Generic.IEnumerable<Control> ControlsOf(Control c)
