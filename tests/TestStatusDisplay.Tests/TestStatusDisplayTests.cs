@@ -31,8 +31,8 @@ namespace TestStatusDisplay.Tests
             Environment.SetEnvironmentVariable("MAILSLOT_DIR", Path.Combine(_Root, "ms"));
             Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(_Root, "rdb"));
             Directory.CreateDirectory(Path.Combine(_Root, "rdb"));
-            File.WriteAllText(Path.Combine(_Root, "channels.txt"), "voSysExecScanTime, System, dEU=2.5\nvoSysTotalCounts, System, dEU=7\n");
-            Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(_Root, "channels.txt"));
+            File.WriteAllText(Path.Combine(_Root, "channels.txt"), "voSysExecScanTime, System, dEU=2.5\nvoSysTotalCounts, System, dEU=7\nVoltage, Virtual Output, dEU=3.5\n");
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "rdb_channels.txt") + ":" + Path.Combine(_Root, "channels.txt"));
         }
 
         public void Dispose()
@@ -111,7 +111,7 @@ namespace TestStatusDisplay.Tests
             Main.MdiChildren.OfType<frmProcDlg>().FirstOrDefault(f => f.ProcedureName == Name);
 
         [Fact]
-        public void RunningProceduresOfTheTestStatusStructAreListedAndEndedOnesDropped()
+        public void RunningProceduresOfTheTestStatusStructAreListedAndEndedOnesDroppedForTheirParent()
         {
             WriteTestStatus(("Startup", 2, 12.5f, 2, 3, null), ("Shutdown", 3, 1.25f, 1, 2, "Startup"));
             var main = Start();
@@ -132,6 +132,7 @@ namespace TestStatusDisplay.Tests
             Pump(() => main._listTestStatus.Count == 1);
             Assert.Same(startup, main._listTestStatus.Single());
             Assert.Equal(2, startup.CurrentLine);
+            Assert.NotNull(ProcWindow(main, "Startup"));   // the ended procedure's parent still runs: its window opens
         }
 
         [Fact]
@@ -197,6 +198,44 @@ namespace TestStatusDisplay.Tests
             Assert.Equal(new[] { "Startup:1:1", "Startup:2:0", "Shutdown:1:1" }, bps.Select(b => b.Name + ":" + b.Line + ":" + (int)b.Status));
         }
 
+        /// <summary>Waits for Expected among the messages the data engine's slot receives.</summary>
+        static void Expect(MailslotHelper Engine, string Expected)
+        {
+            string from = "", msg = "";
+            Pump(() => Engine.Check(ref from, ref msg) && msg == Expected);
+            Assert.Equal(Expected, msg);
+        }
+
+        [Fact]
+        public void WatchTakesLocalValuesFromTheInterpreterAndModifyValueSendsThemBack()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "Test", "User", "Startup.tsc"), "LOCAL Count\nVoltage = 0;\nCount = 1;\n");
+            WriteTestStatus(("Startup", 2, 1f, 2, 2, null));
+            var engine = new MailslotHelper(@"\\.\mailslot\data_engine");
+            Assert.True(engine.Open());
+            try
+            {
+                var main = Start();
+                Pump(() => main._listTestStatus.Count == 1);
+                Assert.True(main.ViewProcedure(main._listTestStatus[0]));
+                var dlg = ProcWindow(main, "Startup");
+                var count = dlg.Parser.DebugValues.Single(v => v.Name == "Count");
+                var voltage = dlg.Parser.DebugValues.Single(v => v.Name == "Voltage");
+                Assert.Equal(DebugTestParser.DebugValue.SOURCE_TYPE.LOCAL, count.SourceType);
+                Assert.Equal(DebugTestParser.DebugValue.SOURCE_TYPE.DATABASE, voltage.SourceType);
+
+                SendFromOtherProcess("LocalVariableValues:Startup,Count=4");
+                Pump(() => count.Value == "4");
+                Assert.Equal("4", count.Value);
+
+                dlg.ModifyValue(count, "5");   // the watch menu's Modify Value, behind the development-features check
+                Expect(engine, "GenericMsg SetLocalVarValue Startup:Count:5");
+                dlg.ModifyValue(voltage, "3.6");
+                Expect(engine, "SET VO Voltage 3.6");
+            }
+            finally { engine.Close(); }
+        }
+
         [Fact]
         public void SnapshotAsksTheDataEngineForTheProcedureDumpAndShowsItWhenToldToReadIt()
         {
@@ -209,9 +248,7 @@ namespace TestStatusDisplay.Tests
                 var main = Start();
                 var snap = new frmSnapDlg();
                 snap.Show();
-                string from = "", msg = "";
-                Pump(() => engine.Check(ref from, ref msg) && msg == "GenericMsg DumpProcNames");
-                Assert.Equal("GenericMsg DumpProcNames", msg);
+                Expect(engine, "GenericMsg DumpProcNames");
 
                 SendFromOtherProcess("ReadProcDump");
                 var grid = (DataGridView)snap.Controls.Find("dataGridViewSnapshot", true).Single();
