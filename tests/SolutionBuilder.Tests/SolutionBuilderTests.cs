@@ -133,20 +133,44 @@ namespace SolutionBuilder.Tests
             Assert.NotEmpty(doc.SelectNodes("/panels/*//property/name").Cast<XmlNode>());
         }
 
-        [Fact]
-        public void PicklistsTileListsTheItemsAndOpensTheSelectedOneInItsEditor()
+        /// <summary>The view a tile shows, made as MainForm's tile handler makes it.</summary>
+        static TreeView TileView(string tile)
+        {
+            switch (tile)
+            {
+                case "Picklists":
+                    var picklists = new TreeView();
+                    picklists.Construct(Solution.Picklists, typeof(PicklistEditor), true, tile,
+                                        true, false, true, true, true, true, true, true, true, false, true, true, true, false, Int32.MaxValue);
+                    return picklists;
+                case "DataQualityGroups":
+                    var dq = new TreeView();
+                    dq.Construct(Solution.DataQualityGroups, typeof(DataQualityGroupEditor), true, tile,
+                                 false, false, true, true, true, true, true, true, true, false, true, true, true, false, Int32.MaxValue, -1, false, false);
+                    return dq;
+                case "ChannelDefinitions": return (TreeView)New("DBFilesView");
+                case "MapTables": return (TreeView)New("LookupTablesView");
+                case "Reports": return (TreeView)New("WebReportsView");
+            }
+            throw new ArgumentException(tile);
+        }
+
+        [Theory]
+        [InlineData("Picklists", "Modes", typeof(PicklistEditor))]
+        [InlineData("DataQualityGroups", "Pack", typeof(DataQualityGroupEditor))]
+        [InlineData("ChannelDefinitions", "Channels", typeof(DBFileEditor))]
+        [InlineData("MapTables", "Gain", typeof(LookupTableEditor))]
+        [InlineData("Reports", "Summary", typeof(WebReportEditor))]
+        public void TileListsTheItemsAndOpensTheSelectedOneInItsEditor(string tile, string name, Type editorType)
         {
             Open();
-            var view = new TreeView();
-            view.Construct(Solution.Picklists, typeof(PicklistEditor), true, "Picklists",
-                           true, false, true, true, true, true, true, true, true, false, true, true, true, false, Int32.MaxValue);
-            Show(view);
-            var modes = Solution.Picklists.List.Single(x => x.Name == "Modes");
-            view.Item = modes;
+            var view = Show(TileView(tile));
+            var item = ((System.Collections.IEnumerable)((ISolutionCollection)Field(view, "_Collection")).Items).Cast<SolutionItem>().Single(x => x.Name == name);
+            view.Item = item;
             Application.DoEvents();
-            Assert.Same(modes, view.Item);
-            var editor = _Form.Controls.Cast<Control>().SelectMany(Descendants).OfType<PicklistEditor>().Single();
-            Assert.Same(modes, editor.Item);
+            Assert.Same(item, view.Item);
+            var editor = _Form.Controls.Cast<Control>().SelectMany(Descendants).Single(c => c.GetType() == editorType);
+            Assert.Same(item, ((ISolutionEditor)editor).Item);
         }
 
         static System.Collections.Generic.IEnumerable<Control> Descendants(Control c)
@@ -161,10 +185,7 @@ namespace SolutionBuilder.Tests
         public void TreeViewAddsAnItemThatUndoRemovesAndSaveWrites()
         {
             Open();
-            var view = new TreeView();
-            view.Construct(Solution.Picklists, typeof(PicklistEditor), true, "Picklists",
-                           true, false, true, true, true, true, true, true, true, false, true, true, true, false, Int32.MaxValue);
-            Show(view);
+            var view = Show(TileView("Picklists"));
             view.Item = Solution.Picklists.List.Single(x => x.Name == "Modes");
             Application.DoEvents();
             int n = Solution.Picklists.List.Count;
@@ -178,15 +199,9 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
-        public void ChannelDefinitionsAndTopBarTilesShowTheirCollections()
+        public void TopBarTileAddsAnItemOfThePickedKind()
         {
             Open();
-            var dbfiles = (TreeView)Show((Control)New("DBFilesView"));
-            var channels = Solution.DBFiles.List.Single(x => x.Name == "Channels");
-            dbfiles.Item = channels;
-            Application.DoEvents();
-            Assert.Same(channels, _Form.Controls.Cast<Control>().SelectMany(Descendants).OfType<DBFileEditor>().Single().Item);
-
             // the top bar tile: its Add menu adds an item of the picked kind, and the save writes it
             var topbar = (FlatView)Show((Control)New("TopBarView"));
             var items = (System.Collections.IList)Solution.TopBar.Items;
