@@ -153,6 +153,21 @@ namespace TestStatusDisplay.Tests
         }
 
         [Fact]
+        public void AnEditedProcedureIsSavedToItsFile()
+        {
+            var main = Start();
+            Assert.True(main.ViewProcedure(null, "Shutdown"));   // not running: opened by name
+            var dlg = ProcWindow(main, "Shutdown");
+            Assert.Null(dlg.Procedure);
+            main.Debugging = false;   // edit mode
+            dlg.Editor.Controls.OfType<SolutionEditors.TextEditorControl>().Single().Text = "OperatorMsg = \"Done\";\n";   // typed (editing sits behind the development-features check)
+            Assert.True(dlg.IsDirty);
+            Assert.True(dlg.Save());
+            Assert.Contains("\nOperatorMsg = \"Done\";", File.ReadAllText(Path.Combine(_Dir, "Test", "System", "Shutdown.tsc")).Replace("\r\n", "\n"));
+            Assert.False(dlg.IsDirty);
+        }
+
+        [Fact]
         public void ProcOnBreakPointFromAnotherProcessOpensThatProcedureAndDieClosesTheWindow()
         {
             WriteTestStatus(("Startup", 2, 12.5f, 2, 2, null), ("Shutdown", 3, 1f, 1, 3, "Startup"));
