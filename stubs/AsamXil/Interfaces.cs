@@ -169,17 +169,13 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.CaptureResult
         void Save(ASAM.XIL.Interfaces.Testbench.Common.CaptureResult.ICaptureResultWriter writer);
     }
     public interface ICaptureResultMDFReader { }
-    public interface ICaptureResultMDFWriter
+    public interface ICaptureResultMDFWriter : ASAM.XIL.Interfaces.Testbench.Common.CaptureResult.ICaptureResultWriter
     {
         bool Overwrite { get; set; }
         string FileName { get; set; }
         string Version { get; set; }
-        void Save(ASAM.XIL.Interfaces.Testbench.Common.CaptureResult.ICaptureResult captureResult);
     }
-    public interface ICaptureResultMemoryWriter
-    {
-        void Save(ASAM.XIL.Interfaces.Testbench.Common.CaptureResult.ICaptureResult captureResult);
-    }
+    public interface ICaptureResultMemoryWriter : ASAM.XIL.Interfaces.Testbench.Common.CaptureResult.ICaptureResultWriter { }
     public interface ICaptureResultReader
     {
         double LastDataTime { get; set; }
@@ -888,7 +884,8 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.VariableRef
 }
 namespace ASAM.XIL.Interfaces.Testbench.Common.VariableRef.Enum
 {
-    public enum ValueRepresentation { Raw, UNKNOWN, ePhysicalValue }
+    // physical first: the capture result reader asks for the default representation
+    public enum ValueRepresentation { ePhysicalValue, Raw, UNKNOWN }
 }
 namespace ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling
 {
