@@ -168,6 +168,22 @@ namespace TestStatusDisplay.Tests
         }
 
         [Fact]
+        public void ParseCompleteReloadsTheSolutionAndReopensTheOpenProcedures()
+        {
+            Directory.CreateDirectory(Path.Combine(_Dir, "logs"));
+            File.WriteAllText(Path.Combine(_Dir, "logs", "autotest.log"), "1 error\n");   // a build with errors shows no message
+            var main = Start();
+            Assert.True(main.ViewProcedure(null, "Shutdown"));
+            var before = ProcWindow(main, "Shutdown");
+            File.WriteAllText(Path.Combine(_Dir, "Test", "System", "Shutdown.tsc"), "OperatorMsg = \"Rebuilt\";\n");
+
+            SendFromOtherProcess("$PARSECOMPLETE");
+            Pump(() => before.IsDisposed && ProcWindow(main, "Shutdown") != null);
+            Assert.True(before.IsDisposed);
+            Assert.Contains("Rebuilt", ProcWindow(main, "Shutdown").Editor.Controls.OfType<SolutionEditors.TextEditorControl>().Single().Text);
+        }
+
+        [Fact]
         public void ProcOnBreakPointFromAnotherProcessOpensThatProcedureAndDieClosesTheWindow()
         {
             WriteTestStatus(("Startup", 2, 12.5f, 2, 2, null), ("Shutdown", 3, 1f, 1, 3, "Startup"));
