@@ -346,7 +346,6 @@ namespace Console
 
                             sw.Write(fieldDelimiter);
                             sw.Write(fieldDelimiter);
-                            sw.Write(fieldDelimiter);
 
                             sw.Write("DATA");
                             sw.Write(fieldDelimiter);

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Console;
@@ -236,6 +238,39 @@ namespace Panels.Tests
                 }
             }
             finally { GBMReleaseBuffer(inst); }
+        }
+
+        /// <summary>What a chart panel exports (Speed against Torque) a series reading that file plots again.</summary>
+        [Fact]
+        public void ChartPanelExportLoadsBackIntoAFileSeries()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "chart-export-" + Guid.NewGuid().ToString("N") + ".dat");
+            using (var form = new Form())
+            {
+                XmlElement props;
+                using (Control made = Create("Console.ChartPanel")) props = Write(made);
+                props.SelectSingleNode("AxesY/AxisY/SeriesCollection/Series/Channel").InnerText = "Torque";
+                props.SelectSingleNode("AxisX/Channel").InnerText = "Speed";
+                Func<Control> show = () => { var p = Create("Console.ChartPanel"); form.Controls.Add(p); form.Show(); ((IXmlNodeSerialize)p).ReadWrite(true, props); return p; };
+                Action<Control> update = p => { System.Threading.Thread.Sleep(110); ((IConsolePanel)p).OnUpdateData(); ((IConsolePanel)p).OnUpdateUI(); };
+                Control live = show();
+                for (int i = 0; i < 3; i++)
+                {
+                    Env.Write("Torque", 10 * i);
+                    Env.Write("Speed", 1000 + 100 * i);
+                    RealtimeValue.SharedDoubleReader.ReadMany();
+                    update(live);
+                }
+                Assert.True((bool)live.GetType().GetMethod("Export", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(live, new object[] { file }));
+                props.SelectSingleNode("AxesY/AxisY/SeriesCollection/Series/DataSource").InnerText = "FILE";
+                props.SelectSingleNode("AxesY/AxisY/SeriesCollection/Series/File").InnerText = file;
+                Control loaded = show();
+                update(loaded);
+                update(loaded);
+                var series = DuplicateTests.Items(loaded).OfType<Arction.WinForms.Charting.LightningChartUltimate>().Single().ViewXY.FreeformPointLineSeries.Single();
+                Assert.Equal(new[] { "1000/0", "1100/10", "1200/20" }, series.Points.Take(series.PointCount).Select(p => p.X + "/" + p.Y).ToArray());
+            }
+            File.Delete(file);
         }
 
         /// <summary>A tile panel loads its known items and skips an item it does not know; a saved list without items loads none.</summary>
