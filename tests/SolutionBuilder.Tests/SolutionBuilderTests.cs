@@ -273,11 +273,21 @@ namespace SolutionBuilder.Tests
             Open();
             Assert.True(Solution.CanUpgrade());
 
+            // as MainForm.CheckUpgrade: the changes are read behind the wait box, then the upgrade
+            // dialog lists them and runs the upgrade
             var merge = new calneNixUpgradeMerge();
-            Assert.Equal(ThreeWayMerge.OpenError.OK, merge.Open());
+            var open = (Form)New("UpgradeOpenDlg", merge);
+            Assert.Equal(DialogResult.OK, open.ShowDialog());
+            Assert.Equal(ThreeWayMerge.OpenError.NO_ERROR, (ThreeWayMerge.OpenError)Field(open, "Error"));
             Assert.True(merge.HasChanges());
-            Assert.True(merge.Upgrade(), string.Join("\n", merge.Messages));
+            var dlg = new UpgradeDlg(merge);
+            dlg.Show();
+            ((DevExpress.XtraEditors.SimpleButton)Field(dlg, "_btnUpgrade")).PerformClick();
+            Assert.True(dlg.Result, string.Join("\n", merge.Messages));
             merge.DeleteContents();
+            // the files it changed were kept in a backup first
+            Assert.Single(Directory.GetFiles(Path.Combine(_Dir, "logs"), "Modes.pkl", SearchOption.AllDirectories));
+            dlg.Close();
 
             Assert.Contains("Rest,3", File.ReadAllText(Path.Combine(_Dir, "Picklist", "Modes.pkl")));
             Assert.True(File.Exists(Path.Combine(_Dir, "Test", "User", "New.tsc")));
