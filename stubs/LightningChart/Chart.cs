@@ -485,7 +485,8 @@ namespace Arction.WinForms.Charting.Views.ViewXY
             {
                 if (!AxisLayout.AutoAdjustMargins) return _Margins;
                 int n = YAxes.Count(y => y.Visible), cols = AxisLayout.YAxesLayout == YAxesLayout.Stacked ? Math.Min(1, n) : n;
-                int right = AxisLayout.YAxisAutoPlacement == YAxisAutoPlacement.LeftThenRight && n > 1 ? (AxisLayout.YAxesLayout == YAxesLayout.Stacked ? 1 : cols / 2) : 0;
+                // stacked Y axes all stand on the left
+                int right = AxisLayout.YAxisAutoPlacement == YAxisAutoPlacement.LeftThenRight && AxisLayout.YAxesLayout != YAxesLayout.Stacked ? cols / 2 : 0;
                 int left = Math.Max(1, cols - right);
                 return new Padding(4 + 58 * left, string.IsNullOrEmpty(Owner.Title.Text) || !Owner.Title.Visible ? 12 : 30, 20 + 58 * right, 40);
             }
@@ -504,8 +505,8 @@ namespace Arction.WinForms.Charting.Views.ViewXY
             int nLeft = 0, nRight = 0;
             foreach (AxisY y in YAxes.Where(a => a.Visible))
             {
-                bool right = AxisLayout.YAxisAutoPlacement == YAxisAutoPlacement.LeftThenRight && (nLeft + nRight) % 2 == 1;
                 bool stacked = AxisLayout.YAxesLayout == YAxesLayout.Stacked;
+                bool right = !stacked && AxisLayout.YAxisAutoPlacement == YAxisAutoPlacement.LeftThenRight && (nLeft + nRight) % 2 == 1;
                 y.Draw(g, r, right ? r.Right + (stacked ? 0 : 58 * nRight++) : r.Left - (stacked ? 0 : 58 * nLeft++), right);
             }
             var clip = g.Clip;
