@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ASAM.XIL.Implementation.TestbenchFactory.Testbench;
@@ -7,7 +8,11 @@ using ASAM.XIL.Interfaces.Testbench.Common.Signal;
 using ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator;
 using ASAM.XIL.Interfaces.Testbench.EESPort;
 using ASAM.XIL.Interfaces.Testbench.EESPort.Enum;
+using ASAM.XIL.Implementation.Testbench.Common.ValueContainer;
+using ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum;
+using NordaTec.ASAM.XIL.Server.Common.Signal;
 using NordaTec.ASAM.XIL.Server.Common.SignalGenerator;
+using NordaTec.ASAM.XIL.Server.Helper;
 using NordaTec.ASAM.XIL.Server.EESPort;
 using Xunit;
 
@@ -44,6 +49,17 @@ namespace XilServer.Tests
             Assert.Equal("Speed", description.Name);
             Assert.Equal(5.0, description.GetValueAt(0.5, null));
             Assert.Equal(5.0, description.GetValueAt(2.0, null));
+        }
+
+        [Fact]
+        public void SignalValueSegmentBecomesMatPatternFile()
+        {
+            Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "NordaTec.ASAM.XIL.Server", "Stimulation")); // as the DataLoader manager makes it
+            var samples = new SignalValue(new FloatVectorValue(new List<double> { 0, 1, 2 }), new FloatVectorValue(new List<double> { 0, 10, 20 }));
+            string mat = DataLoaderPatternFileCreator.Create(new SignalValueSegment(samples, InterpolationTypes.enumLINEAR), 0.5, null);
+            // the pattern file: rows {time, value} sampled every 0.5 s through libmatio
+            Assert.True(MATFile.GetDoubleVectorMatData(mat, "Vector", out double[,] rows));
+            Assert.Equal(new double[] { 0, 0, 0.5, 5, 1, 10, 1.5, 15 }, rows.Cast<double>());
         }
 
         [Fact]

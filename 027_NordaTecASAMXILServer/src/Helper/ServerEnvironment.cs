@@ -16,7 +16,8 @@ namespace NordaTec.ASAM.XIL.Server.Helper {
     }
 
     public static string StimulationDirPath {
-      get { return TempXILServerDirPath + "\\" + StimulationDirName; }
+      // joined with this platform's separator: libmatio opens the pattern files under it as named
+      get { return Path.Combine(TempXILServerDirPath, StimulationDirName); }
     }
   }
 }
