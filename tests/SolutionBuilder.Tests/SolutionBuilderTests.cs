@@ -213,6 +213,42 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void ScheduleSaveAsAndValidateWorkOnTheSchedule()
+        {
+            Open();
+            var sc = Solution.Schedules.List.Single(x => x.Name == "Charge");
+            Assert.True(sc.Load(null)); // the editor has it loaded
+            // as MainForm's Save As of an editor's file
+            var dlg = new DlgSaveAsEditor(sc.FilePath, false);
+            dlg.Show();
+            dlg.Value = "Charge2";
+            dlg.DialogResult = DialogResult.OK;
+            dlg.Close();
+            Assert.Equal(Path.Combine(Path.GetDirectoryName(sc.FilePath), "Charge2.sc2"), dlg.NewPath);
+            Assert.True(sc.Save(dlg.NewPath));
+            Assert.Contains("definitionname= Charge", File.ReadAllText(dlg.NewPath));
+            // as the schedule view's Validate command
+            var v = new DlgScheduleValidate("Charge", sc.FilePath);
+            v.Show();
+            Application.DoEvents();
+            Assert.True(v.IsValid);
+            v.Close();
+        }
+
+        [Fact]
+        public void ProcedureSettingsAreSavedToTheSolution()
+        {
+            Open();
+            var dlg = new DlgProcedureSettings(Solution.VCLScripts);
+            dlg.Show();
+            ((Control)Field(dlg, "_AutoStart")).Text = "Startup";
+            ((DevExpress.XtraEditors.SimpleButton)dlg.AcceptButton).PerformClick();
+            Assert.Equal("Startup", Solution.VCLScripts.AutoStartPhase);
+            Assert.True(Solution.Save());
+            Assert.Contains("AutoStartPhase=Startup", File.ReadAllText(Path.Combine(_Dir, "zenrelia.ini")));
+        }
+
+        [Fact]
         public void BuildRunsTheBuildProgramsAndReadsTheirErrors()
         {
             Open();
