@@ -268,6 +268,30 @@ namespace TestStatusDisplay.Tests
         }
 
         [Fact]
+        public void StepIntoStepsIntoTheProcedureTheCurrentLineCalls()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "Test", "User", "Startup.tsc"), "Voltage = 0;\nExecute Shutdown(1)\n");
+            var engine = new MailslotHelper(@"\\.\mailslot\data_engine");
+            Assert.True(engine.Open());
+            try
+            {
+                var main = Start();
+                Assert.True(main.ViewProcedure(null, "Startup"));
+                var dlg = ProcWindow(main, "Startup");
+                dlg.Debugging = true;   // the debugger, behind the development-features check
+                int line = 2 + ((Script)dlg.Editor.Item).HiddenLines;   // "Execute Shutdown(1)" as the interpreter counts
+                dlg.ScriptLineNumber = line;
+                Assert.Equal("Shutdown", dlg.GetProcNameForCurrentLine());
+
+                dlg.OnStepInto();
+                var shutdown = Solution.VCLScripts.List.Single(x => x.Name == "Shutdown");
+                Expect(engine, "GenericMsg StepInBreakPoint Shutdown " + (2 + shutdown.HiddenLines));   // its first statement (line 1 is a comment)
+                Expect(engine, "GenericMsg Step Startup " + line);
+            }
+            finally { engine.Close(); }
+        }
+
+        [Fact]
         public void SnapshotAsksTheDataEngineForTheProcedureDumpAndShowsItWhenToldToReadIt()
         {
             var engine = new MailslotHelper(@"\\.\mailslot\data_engine");
