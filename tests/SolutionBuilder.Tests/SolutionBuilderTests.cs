@@ -249,6 +249,27 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void ConfigReportFillsTheTemplateWithTheSolutionsItems()
+        {
+            Open();
+            // the installation's report template (here a small one with some of its tokens)
+            string dir = Path.Combine(Solution.SystemDir, "Installation", "Reports", "Battery");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "ConfigReportTemplate.html"), "<html><h1><$SolutionName></h1><$Schedules><$ScheduleFileLinks><$Picklists></html>");
+            try
+            {
+                string html;
+                Assert.True(ConfigReport.GenerateSolutionReportHtml(out html));
+                string report = File.ReadAllText(html.Replace('\\', Path.DirectorySeparatorChar));
+                Assert.Contains("<h1>Sample</h1>", report);
+                Assert.Contains("Charge", report);
+                Assert.Contains("<td>Discharge</td>", report);
+                Assert.DoesNotContain("<$", report);
+            }
+            finally { Directory.Delete(Path.Combine(Solution.SystemDir, "Installation"), true); }
+        }
+
+        [Fact]
         public void BuildRunsTheBuildProgramsAndReadsTheirErrors()
         {
             Open();
