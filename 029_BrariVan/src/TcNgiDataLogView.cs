@@ -942,7 +942,7 @@ namespace BrariVan
             // checkBoxPreTriggerCount
             // 
             resources.ApplyResources(this.checkBoxPreTriggerCount, "checkBoxPreTriggerCount");
-            this.checkBoxPreTriggerCount.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.StartConditionBindingSource, "PreTrigger", true));
+            this.checkBoxPreTriggerCount.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.StartConditionBindingSource, "PreTrigger", true));
             this.checkBoxPreTriggerCount.Name = "checkBoxPreTriggerCount";
             this.checkBoxPreTriggerCount.UseVisualStyleBackColor = true;
             this.checkBoxPreTriggerCount.CheckedChanged += new System.EventHandler(this.checkBoxPreTriggerCount_CheckedChanged);
@@ -1250,7 +1250,7 @@ namespace BrariVan
             // checkBoxHeader
             // 
             resources.ApplyResources(this.checkBoxHeader, "checkBoxHeader");
-            this.checkBoxHeader.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.LogFileConditionBindingSource, "Header", true));
+            this.checkBoxHeader.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.LogFileConditionBindingSource, "Header", true));
             this.checkBoxHeader.Name = "checkBoxHeader";
             this.checkBoxHeader.UseVisualStyleBackColor = true;
             this.checkBoxHeader.CheckedChanged += new System.EventHandler(this.checkBoxHeader_CheckedChanged);
@@ -1292,7 +1292,7 @@ namespace BrariVan
             // checkBoxLogFileDivision
             // 
             resources.ApplyResources(this.checkBoxLogFileDivision, "checkBoxLogFileDivision");
-            this.checkBoxLogFileDivision.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.LogFileConditionBindingSource, "Division", true));
+            this.checkBoxLogFileDivision.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.LogFileConditionBindingSource, "Division", true));
             this.checkBoxLogFileDivision.Name = "checkBoxLogFileDivision";
             this.checkBoxLogFileDivision.UseVisualStyleBackColor = true;
             this.checkBoxLogFileDivision.CheckedChanged += new System.EventHandler(this.checkBoxLogFileDivision_CheckedChanged);
@@ -1381,7 +1381,7 @@ namespace BrariVan
             // m_timeStampResetCheckBox
             // 
             resources.ApplyResources(this.m_timeStampResetCheckBox, "m_timeStampResetCheckBox");
-            this.m_timeStampResetCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.LogFileConditionBindingSource, "TimestampResetFlag", true));
+            this.m_timeStampResetCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.LogFileConditionBindingSource, "TimestampResetFlag", true));
             this.m_timeStampResetCheckBox.Name = "m_timeStampResetCheckBox";
             this.m_timeStampResetCheckBox.UseVisualStyleBackColor = true;
             // 
@@ -1395,7 +1395,7 @@ namespace BrariVan
             // checkBoxDateSuffix
             // 
             resources.ApplyResources(this.checkBoxDateSuffix, "checkBoxDateSuffix");
-            this.checkBoxDateSuffix.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.LogFileConditionBindingSource, "DateSuffix", true));
+            this.checkBoxDateSuffix.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.LogFileConditionBindingSource, "DateSuffix", true));
             this.checkBoxDateSuffix.Name = "checkBoxDateSuffix";
             this.checkBoxDateSuffix.UseVisualStyleBackColor = true;
             this.checkBoxDateSuffix.CheckedChanged += new System.EventHandler(this.checkBoxDateSuffix_CheckedChanged);
@@ -1403,7 +1403,7 @@ namespace BrariVan
             // m_dateSuffixAtLogStartCheckBox
             // 
             resources.ApplyResources(this.m_dateSuffixAtLogStartCheckBox, "m_dateSuffixAtLogStartCheckBox");
-            this.m_dateSuffixAtLogStartCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.LogFileConditionBindingSource, "DateSuffixAtLogStartFlag", true));
+            this.m_dateSuffixAtLogStartCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.LogFileConditionBindingSource, "DateSuffixAtLogStartFlag", true));
             this.m_dateSuffixAtLogStartCheckBox.Name = "m_dateSuffixAtLogStartCheckBox";
             this.m_dateSuffixAtLogStartCheckBox.UseVisualStyleBackColor = true;
             // 

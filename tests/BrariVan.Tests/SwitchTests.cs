@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -39,6 +40,8 @@ namespace BrariVan.Tests
         static string AllText(Control c) => c.Text + " " + string.Join(" ", c.GetType()
             .GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
             .Where(fi => fi.FieldType == typeof(string)).Select(fi => fi.GetValue(c))) + " "
+            + (c is DataGridView g ? string.Join(" ", g.Columns.Cast<DataGridViewColumn>().Where(x => x.Visible).Select(x => x.HeaderText)
+                .Concat(g.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()).Select(x => "" + x.FormattedValue))) + " " : "")
             + string.Join(" ", c.Controls.Cast<Control>().Select(AllText));
 
         /// <summary>Runs Initialize; every window it shows is recorded as "type: texts" and closed.</summary>
@@ -47,10 +50,15 @@ namespace BrariVan.Tests
             var timer = new Timer { Interval = 300 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray())
+                Form[] open = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
+                // a form still loading (the mapping dialog loads the model behind a loading overlay) is left to finish
+                if (open.Any(f => f.GetType().Name == "OverlayForm")) return;
+                foreach (Form f in open)
                 {
                     shown.Add(f.GetType().Name + ": " + AllText(f));
-                    f.Close();
+                    // a question (save the changes?) is answered Yes, so a form that asks on closing does close
+                    Button yes = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+                    if (yes != null) yes.PerformClick(); else f.Close();
                 }
             };
             timer.Start();
@@ -76,11 +84,15 @@ namespace BrariVan.Tests
         }
 
         [Fact]
-        public void DisplayMapping_OpensTheMappingDialog()
+        public void DisplayMapping_OpensTheMappingDialog_DebugShowsTheRemoteIndex()
         {
             var shown = new List<string>();
             Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/displaymapping"));
-            Assert.Contains(shown, s => s.StartsWith("MappingForm"));
+            Assert.Contains(shown, s => s.StartsWith("MappingForm") && s.Contains("Model/Speed/o0"));
+            Assert.DoesNotContain(shown, s => s.Contains("Remote Index"));
+            shown.Clear();
+            Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/displaymapping", "/d"));
+            Assert.Contains(shown, s => s.StartsWith("MappingForm") && s.Contains("Remote Index"));
         }
 
         [Fact]
@@ -100,18 +112,23 @@ namespace BrariVan.Tests
         }
 
         [Fact]
-        public void UpdateCheck_AfterUpdateModel_ModelUpToDate()
+        public void UpdateCheck_AfterUpdateModel_ModelUpToDate_SilentShowsNothing()
         {
-            var shown = new List<string>();
-            Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/updatecheck", "/silent"));
+            var silent = new List<string>();
+            Assert.False(Run(silent, Drv, "ADXPRTSComm1", "/updatecheck", "/silent"));
             Assert.Equal(2, Environment.ExitCode);
             Environment.ExitCode = 0;
-            Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/updatemodel", "/silent"));
+            Assert.False(Run(silent, Drv, "ADXPRTSComm1", "/updatemodel", "/s"));
             Assert.Equal(0, Environment.ExitCode);
             Assert.True(File.Exists(Path.Combine(dir, "AD-XPRTS/M1Model/engine.rtmodule")));
             Assert.Equal(File.ReadAllText(Path.Combine(dir, "RT/M1/engine.info")), File.ReadAllText(Path.Combine(dir, "AD-XPRTS/M1Model/engine.info")));
-            Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/updatecheck", "/silent"));
+            Assert.False(Run(silent, Drv, "ADXPRTSComm1", "/updatecheck", "/silent"));
             Assert.Equal(0, Environment.ExitCode);
+            Assert.Empty(silent);
+
+            var shown = new List<string>();
+            Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/updatemodel"));
+            Assert.Contains(shown, s => s.Contains("Successfully updating Model"));
         }
 
         [Fact]
@@ -120,6 +137,76 @@ namespace BrariVan.Tests
             var shown = new List<string>();
             Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/displaycanmonitor"));
             Assert.Contains(shown, s => s.Contains("There is no '.tar.gz' file"));
+        }
+
+        [Fact]
+        public void DisplayDataLog_OpensTheEditorOnTheDlf()
+        {
+            var shown = new List<string>();
+            Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/displaydatalog"));
+            Assert.Equal(0, Environment.ExitCode);
+            // the .dlf's target gets its first data log ("DataLog"), whose settings are bound down to the log file name
+            Assert.Contains(shown, s => s.StartsWith("TcNgiDataLogView") && s.Contains("DataLog") && s.Contains("$LOGNAME.csv"));
+        }
+
+        [Fact]
+        public void DisplayRelayPanel_ShowsTheRelayCfgOfTheIOFolder_ExitsTwoWithoutOne()
+        {
+            var shown = new List<string>();
+            Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/displayrelaypanel"));
+            Assert.Equal(0, Environment.ExitCode);
+            Assert.Contains(shown, s => s.StartsWith("fTALSATORExecutePanel") && s.Contains("SignalName General Sig1 OFF"));
+
+            File.Delete(Path.Combine(dir, "AD-XPRTS/M1Model/IO/M1.relaycfg"));
+            shown.Clear();
+            Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/displayrelaypanel"));
+            Assert.Equal(2, Environment.ExitCode);
+            Assert.Contains(shown, s => s.Contains("There is not a Relay configuratin file."));
+        }
+
+        [Fact]
+        public void LogLevel_TheRunningDriverLogsTheLevelGiven()
+        {
+            // the driver itself (no tool switch) in a process of its own, with no target address (so it connects to
+            // no target stand-in that another test runs); /l 16 adds Information3 to the default log levels
+            File.WriteAllLines(Drv, File.ReadAllLines(Drv).Where(l => !l.Contains(",ETHERNET_INET,")));
+            string slots = Path.Combine(Path.GetDirectoryName(dir), "mailslots"), logs = Path.Combine(dir, "logs");
+            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../out/BrariVan.exe")}\" \"{Drv}\" ADXPRTSComm1 /l 16 /s /d")
+            {
+                UseShellExecute = false,
+            };
+            info.EnvironmentVariables["MAILSLOT_DIR"] = slots;
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process driver = Process.Start(info))
+            {
+                try
+                {
+                    Func<string> log = () => string.Concat(Directory.GetFiles(logs, "*.log").Select(f =>
+                    {
+                        using (var r = new StreamReader(new FileStream(f, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))) return r.ReadToEnd();
+                    }));
+                    var wait = Stopwatch.StartNew();
+                    while (!log().Contains("Opened driver mailslot") && !driver.HasExited && wait.Elapsed.TotalSeconds < 120) System.Threading.Thread.Sleep(200);
+                    Assert.DoesNotContain("| INFO3 ", log());
+
+                    // DIE through the driver's mailslot (a message file of the mailslot stand-in); the relay control
+                    // logs its ending at Information3
+                    string slot = Path.Combine(slots, "adxprtscomm1"), tmp = Path.Combine(slot, "die.tmp");
+                    File.WriteAllText(tmp, "DIE");
+                    File.Move(tmp, Path.Combine(slot, DateTime.UtcNow.Ticks.ToString("D19") + "-0-0.msg"));
+                    Assert.True(driver.WaitForExit(60000));
+                    Assert.Equal(0, driver.ExitCode);
+                    Assert.Contains("| INFO3   | cTALSATORRelayControl.PreTerminate", log());
+                }
+                finally
+                {
+                    if (!driver.HasExited)
+                    {
+                        driver.Kill();
+                        driver.WaitForExit();
+                    }
+                }
+            }
         }
 
         [Fact]
