@@ -151,6 +151,7 @@ namespace SolutionBuilder.Tests
                 case "ChannelDefinitions": return (TreeView)New("DBFilesView");
                 case "MapTables": return (TreeView)New("LookupTablesView");
                 case "Reports": return (TreeView)New("WebReportsView");
+                case "Procedures": return (TreeView)New("VCLScriptsView", tile, false);
             }
             throw new ArgumentException(tile);
         }
@@ -161,6 +162,7 @@ namespace SolutionBuilder.Tests
         [InlineData("ChannelDefinitions", "Channels", typeof(DBFileEditor))]
         [InlineData("MapTables", "Gain", typeof(LookupTableEditor))]
         [InlineData("Reports", "Summary", typeof(WebReportEditor))]
+        [InlineData("Procedures", "Startup", typeof(CalcEditor))]
         public void TileListsTheItemsAndOpensTheSelectedOneInItsEditor(string tile, string name, Type editorType)
         {
             Open();
