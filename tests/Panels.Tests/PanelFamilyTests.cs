@@ -196,6 +196,7 @@ namespace Panels.Tests
                 Assert.Equal("Torque", Write(panel).SelectSingleNode("AxesY/AxisY/SeriesCollection/Series/Channel").InnerText);
                 Env.Write("Torque", 123.4);
                 RealtimeValue.SharedDoubleReader.ReadMany();
+                System.Threading.Thread.Sleep(110); // the panel takes a value at most every 100 ms (10 Hz) from when it is made
                 ((IConsolePanel)panel).OnUpdateData();
                 ((IConsolePanel)panel).OnUpdateUI();
                 var series = DuplicateTests.Items(panel).OfType<Arction.WinForms.Charting.LightningChartUltimate>().Single().ViewXY.PointLineSeries.Single();
