@@ -1,4 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using ASAM.XIL.Interfaces.Testbench.Common.Script.Enum;
+using ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator;
+using ASAM.XIL.Interfaces.Testbench.Common.VariableRef;
+using NordaTec.ASAM.XIL.Server.Common.SignalGenerator;
+using NordaTec.ASAM.XIL.Server.Common.VariableRef;
+using ASAM.XIL.Implementation.Testbench.Common.ValueContainer;
+using ASAM.XIL.Interfaces.Testbench.Common.CaptureResult;
+using ASAM.XIL.Interfaces.Testbench.Common.Capturing;
+using ASAM.XIL.Interfaces.Testbench.Common.ValueContainer;
 using System.IO;
 using System.Linq;
 using ASAM.XIL.Interfaces.Testbench.Common.Error;
@@ -26,25 +38,144 @@ namespace XilServer.Tests
             // the system folder ($SYSTEMDIR, with Logs) named by the Config.ini two levels above the support folder
             File.WriteAllText(Path.Combine(m_root, "Sys", "Config.ini"), "SYSTEMDIR=" + m_root + "/\n");
             Directory.CreateDirectory(Path.Combine(m_root, "Logs"));
+            m_target = StartTarget(Path.Combine(m_root, "target"));
         }
 
-        public void Dispose() => Directory.Delete(m_root, true);
+        private readonly System.Diagnostics.Process m_target;
 
-        [Fact]
-        public void ConfigureConnectsTheTargetAndStopsWhereTheDataLoaderHasNone()
+        public void Dispose()
+        {
+            m_target.Kill();
+            m_target.WaitForExit();
+            Directory.Delete(m_root, true);
+        }
+
+        /// <summary>The target stand-in with its data logging and DataLoader ports; started again while another run holds the ports.</summary>
+        private static System.Diagnostics.Process StartTarget(string root)
+        {
+            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../out/TcNgiTarget.exe"));
+            var psi = new System.Diagnostics.ProcessStartInfo("mono", $"\"{exe}\" --root \"{root}\" --telnet-port 0 --ftp-port 0 --dl-cmd-port 40001 --dl-data-port 40002") { UseShellExecute = false, RedirectStandardOutput = true };
+            for (int i = 0; ; i++)
+            {
+                var process = System.Diagnostics.Process.Start(psi);
+                string line = process.StandardOutput.ReadLine();
+                if (line != null && line.StartsWith("target ready")) return process;
+                process.WaitForExit();
+                Assert.True(i < 120, "target stand-in did not start");
+                Thread.Sleep(1000);
+            }
+        }
+
+
+        private IMAPort ConfiguredPort()
         {
             IMAPort port = new NordaTec.ASAM.XIL.Server.MAPort.MAPort("MAPort1");
-            IMAPortConfig config = port.LoadConfiguration(Path.Combine(m_dir, "ADX1MAPort.xml"));
-            Assert.Equal(Path.Combine(m_dir, "AD-XPRTS/ADX1Model", "engine.rtm"), config.ModelFile.Replace('\\', '/'));
+            port.Configure(port.LoadConfiguration(Path.Combine(m_dir, "ADX1MAPort.xml")), false);
+            return port;
+        }
 
-            // the DSP board and the data logging connect; the DataLoader stand-in has no target to stream to
-            var e = Assert.ThrowsAny<TestbenchPortException>(() => port.Configure(config, false));
-            Assert.Contains("DataLoaderComponent", e.VendorCodeDescription);
+        [Fact]
+        public void ConfiguredPortWritesParametersRunsAndReadsSignals()
+        {
+            IMAPort port = ConfiguredPort();
+            Assert.Equal(MAPortState.eSIMULATION_STOPPED, port.State);
+            Assert.Contains("Model/Torque/o0", port.VariableNames);
+            port.Write("Model/Control/Gain/Gain", new FloatValue(3));
+            port.Write("Model/Control/Offset/Value", new FloatValue(1.5));
+            Assert.Equal(3.0, ((IFloatValue)port.Read("Model/Control/Gain/Gain")).Value);
+
+            port.StartSimulation();
+            Assert.Equal(MAPortState.eSIMULATION_RUNNING, port.State);
+            Thread.Sleep(200);
+            double[] values = port.ReadSimultaneously(new List<string> { "Model/Speed/o0", "Model/Torque/o0" }, port.TaskNames.First())
+                .Cast<IFloatValue>().Select(v => v.Value).ToArray();
+            Assert.Equal(3 * values[0] + 1.5, values[1], 3);
+            port.StopSimulation();
+            port.Disconnect();
             Assert.Equal(MAPortState.eDISCONNECTED, port.State);
-            string log = File.ReadAllText(Directory.GetFiles(Path.Combine(m_root, "Logs"), "MAPortADXPRTSComm1_*.log").Single());
-            Assert.Contains("Successfully connected to target: 127.0.0.1", log);
-            Assert.Contains("Successfully ready for TcNgi Data Logging.", log);
-            Assert.Contains("Disconnected from target", log);
+        }
+
+        [Fact]
+        public void CaptureWritesMemoryAndMdfResults()
+        {
+            IMAPort port = ConfiguredPort();
+            var factory = (ICapturingFactory)Activator.CreateInstance(typeof(NordaTec.ASAM.XIL.Server.MAPort.MAPort).Assembly.GetType("NordaTec.ASAM.XIL.Server.Common.Capturing.CapturingFactory"), true);
+            string task = port.TaskNames.First();
+            ICapture capture = port.CreateCapture(task);
+            capture.Variables = new List<string> { "Model/Speed/o0", "Model/Torque/o0" };
+            capture.Start(factory.CreateCaptureResultMemoryWriter());
+            Thread.Sleep(300);
+            capture.Stop();
+            ICaptureResult result = capture.CaptureResult;
+            ISignalValue torque = result.ExtractSignalValue(task, "Model/Torque/o0");
+            Assert.True(torque.FcnValues.Count > 10);
+
+            string mdf = Path.Combine(m_root, "capture.mdf");
+            capture.Start(factory.CreateCaptureResultMDFWriterByFileName(mdf));
+            Thread.Sleep(300);
+            capture.Stop();
+            Assert.StartsWith("MDF     3.", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(mdf), 0, 12));
+            port.Disconnect();
+        }
+
+        [Fact]
+        public void StiSignalPlaysThroughSignalGeneratorToTheTarget()
+        {
+            IMAPort port = ConfiguredPort();
+            port.StartSimulation();
+            ISignalGenerator generator = port.CreateSignalGenerator();
+            generator.Load((ISignalGeneratorReader)new SignalGeneratorFactory().CreateSignalGeneratorSTIReaderByFileName(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Ramp.sti")));
+            generator.Assignments2 = new Dictionary<IVariableRef, string> { { new GenericVariableRef("Model/Control/Offset/Value"), "Speed" } };
+            generator.LoadToTarget();
+            Assert.Equal(ScriptState.READY, generator.ScriptState);
+            generator.Start();
+            Assert.Equal(ScriptState.RUNNING, generator.ScriptState);
+
+            // the target hands the streamed samples to the mapped parameter: the 1 s constant, then the 2 s ramp to 10
+            Task<string> line = m_target.StandardOutput.ReadLineAsync();
+            Assert.True(line.Wait(10000));
+            Assert.EndsWith("played 1000 samples, param 1 = 5", line.Result);
+            line = m_target.StandardOutput.ReadLineAsync();
+            Assert.True(line.Wait(10000));
+            Assert.EndsWith("played 2000 samples, param 1 = 9.995", line.Result);
+            for (int i = 0; i < 100 && generator.ScriptState == ScriptState.RUNNING; i++) Thread.Sleep(50);
+            Assert.Equal(ScriptState.FINISHED, generator.ScriptState);
+            port.Disconnect();
+        }
+
+        /// <summary>A testbench of which only the MA port factory is reached, as Testbench hands it out behind its licence check.</summary>
+        private class TestbenchBehindLicence : System.Runtime.Remoting.Proxies.RealProxy
+        {
+            public TestbenchBehindLicence() : base(typeof(ASAM.XIL.Interfaces.Testbench.ITestbench)) { }
+            public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
+            {
+                var call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
+                if (call.MethodName != "get_MAPortFactory") throw new NotSupportedException(call.MethodName);
+                return new System.Runtime.Remoting.Messaging.ReturnMessage(new NordaTec.ASAM.XIL.Server.MAPort.MAPortFactory(), null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        [Fact]
+        public void FrameworkWritesAndReadsVariableThroughMAPortConnector()
+        {
+            string mapping = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "FrameworkMapping.xml")).Replace("Model/speed", "Model/Control/Gain/Gain");
+            File.WriteAllText(Path.Combine(m_dir, "FrameworkMapping.xml"), mapping);
+            File.WriteAllText(Path.Combine(m_dir, "FrameworkConfiguration.xml"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "FrameworkConfiguration.xml")).Replace("Adx1MAPortConfig.xml", "ADX1MAPort.xml"));
+            Type frameworkType = typeof(IxbeMex.Configuration.FrameworkConfiguration).Assembly.GetType("IxbeMex.Framework");
+            var framework = (ASAM.XIL.Interfaces.Framework.IFramework)Activator.CreateInstance(frameworkType, true);
+            var config = framework.LoadConfiguration(Path.Combine(m_dir, "FrameworkConfiguration.xml"));
+
+            // the port connector Init would make, on the testbench's MA port factory
+            var testbench = (ASAM.XIL.Interfaces.Testbench.ITestbench)new TestbenchBehindLicence().GetTransparentProxy();
+            var connector = (ASAM.XIL.Implementation.XILSupportLibrary.Resolver.PortConnector)Activator.CreateInstance(frameworkType.Assembly.GetType("IxbeMex.PortConnectors.MAPortConnector"), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new object[] { testbench }, null);
+            connector.Connect(config.PortDefs.Single());
+            var connectors = (System.Collections.IDictionary)frameworkType.GetField("m_portConnectors", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(framework);
+            connectors.Add(config.PortDefs.Single().PortInstanceName, connector);
+
+            var speed = framework.CreateVariable("Speed");
+            speed.Write(new FloatValue(2.5));
+            Assert.Equal(2.5, ((IFloatValue)speed.Read()).Value);
+            framework.Shutdown();
         }
     }
 }

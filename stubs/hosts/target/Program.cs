@@ -7,6 +7,7 @@
 //        [--evt-port 50102] [--telnet-port 23] [--ftp-port 21] [--user root] [--password PW]
 //        [--daemon-cmd-port 22034] [--daemon-evt-port 22035] (the ADX daemon, Daemon.cs; off unless given)
 //        [--commd-port 21936] (the ADXPRTS controller daemon of the driver, Commd.cs; off unless given)
+//        [--dl-cmd-port 40001] [--dl-data-port 40002] (pattern streaming of the DataLoader, DataLoader.cs; off unless given)
 // A port of 0 leaves that service off. Signals: Out1 = Gain * Time + Offset, Time in seconds
 // since the model was started (SetExecMode Execute).
 using System;
@@ -33,7 +34,7 @@ namespace TcNgiTarget
                 ["--bind"] = "127.0.0.1", ["--cmd-port"] = "50101", ["--evt-port"] = "50102",
                 ["--telnet-port"] = "23", ["--ftp-port"] = "21", ["--user"] = "root", ["--password"] = "",
                 ["--daemon-cmd-port"] = "0", ["--daemon-evt-port"] = "0",
-                ["--commd-port"] = "0",
+                ["--commd-port"] = "0", ["--dl-cmd-port"] = "0", ["--dl-data-port"] = "0",
             };
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
@@ -56,6 +57,9 @@ namespace TcNgiTarget
             Start(bind, opt["--daemon-evt-port"], daemon.ServeEvents);
             Start(bind, opt["--daemon-cmd-port"], daemon.ServeCommands);
             Start(bind, opt["--commd-port"], c => Commd.Serve(c, model));
+            var dataLoader = new DataLoader(model);
+            Start(bind, opt["--dl-cmd-port"], dataLoader.ServeCommands);
+            Start(bind, opt["--dl-data-port"], dataLoader.ServeData);
             Console.WriteLine("target ready: root " + Root);
             Console.Out.Flush();
             Thread.Sleep(Timeout.Infinite);
