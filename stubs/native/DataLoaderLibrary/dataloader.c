@@ -37,7 +37,7 @@ typedef struct { int32_t checksum[4]; int32_t status, error; double base_rate; }
 typedef struct { int32_t status; uint64_t full, empty; uint32_t free_space, free_space_max; uint64_t total_tx; uint32_t file_number; uint64_t read_count; int32_t error, tx_end; } local_info_t;
 
 typedef struct {
-    int used, cmd, data, version, index;
+    int used, inited, cmd, data, version, index;
     int16_t client_id;
     pthread_mutex_t lock;
     char path[4096];
@@ -62,9 +62,11 @@ API int32_t dlapi_get_user_id(void)
     pthread_mutex_lock(&users_lock);
     for (int i = 0; i < MAXUSER; i++)
         if (!users[i].used) {
+            pthread_mutex_t lock = users[i].lock; /* kept from user to user: a late status call may still hold it */
+            if (!users[i].inited) pthread_mutex_init(&lock, NULL);
             memset(&users[i], 0, sizeof users[i]);
+            users[i].lock = lock; users[i].inited = 1;
             users[i].used = 1; users[i].cmd = users[i].data = -1; users[i].gain = 1;
-            pthread_mutex_init(&users[i].lock, NULL);
             pthread_mutex_unlock(&users_lock);
             return i;
         }
@@ -149,7 +151,6 @@ API int32_t dlapi_release_user_id(int32_t id)
     user_t *u = user(id);
     if (!u) return -1;
     close_ports(u);
-    pthread_mutex_destroy(&u->lock);
     u->used = 0;
     return OK;
 }
