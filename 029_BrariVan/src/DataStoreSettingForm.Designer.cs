@@ -336,7 +336,7 @@ namespace BrariVan
             // m_monitorFlagCheckBox
             // 
             resources.ApplyResources(this.m_monitorFlagCheckBox, "m_monitorFlagCheckBox");
-            this.m_monitorFlagCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.m_LogFileBindingSource, "MonitorFlag", true));
+            this.m_monitorFlagCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.m_LogFileBindingSource, "MonitorFlag", true));
             this.m_monitorFlagCheckBox.Name = "m_monitorFlagCheckBox";
             this.m_monitorFlagCheckBox.UseVisualStyleBackColor = true;
             this.m_monitorFlagCheckBox.CheckedChanged += new System.EventHandler(this.M_monitorFlagCheckBox_CheckedChanged);
@@ -436,7 +436,7 @@ namespace BrariVan
             // m_divisionFlagCheckBox
             // 
             resources.ApplyResources(this.m_divisionFlagCheckBox, "m_divisionFlagCheckBox");
-            this.m_divisionFlagCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.m_LogFileBindingSource, "DivisionFlag", true));
+            this.m_divisionFlagCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.m_LogFileBindingSource, "DivisionFlag", true));
             this.m_divisionFlagCheckBox.Name = "m_divisionFlagCheckBox";
             this.m_divisionFlagCheckBox.UseVisualStyleBackColor = true;
             this.m_divisionFlagCheckBox.CheckedChanged += new System.EventHandler(this.M_divisionFlagCheckBox_CheckedChanged);
@@ -500,7 +500,7 @@ namespace BrariVan
             // m_headerFlagCheckBox
             // 
             resources.ApplyResources(this.m_headerFlagCheckBox, "m_headerFlagCheckBox");
-            this.m_headerFlagCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.m_LogFileBindingSource, "HeaderFlag", true));
+            this.m_headerFlagCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.m_LogFileBindingSource, "HeaderFlag", true));
             this.m_headerFlagCheckBox.Name = "m_headerFlagCheckBox";
             this.m_headerFlagCheckBox.UseVisualStyleBackColor = true;
             this.m_headerFlagCheckBox.CheckedChanged += new System.EventHandler(this.M_headerFlagCheckBox_CheckedChanged);
@@ -531,7 +531,7 @@ namespace BrariVan
             // m_dataSuffixCheckBox
             // 
             resources.ApplyResources(this.m_dataSuffixCheckBox, "m_dataSuffixCheckBox");
-            this.m_dataSuffixCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("CheckState", this.m_LogFileBindingSource, "DateSuffix", true));
+            this.m_dataSuffixCheckBox.DataBindings.Add(new System.Windows.Forms.Binding("Checked", this.m_LogFileBindingSource, "DateSuffix", true));
             this.m_dataSuffixCheckBox.Name = "m_dataSuffixCheckBox";
             this.m_dataSuffixCheckBox.UseVisualStyleBackColor = true;
             this.m_dataSuffixCheckBox.Validating += new System.ComponentModel.CancelEventHandler(this.M_dataSuffixCheckBox_Validating);

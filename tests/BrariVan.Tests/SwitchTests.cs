@@ -45,9 +45,16 @@ namespace BrariVan.Tests
             + string.Join(" ", c.Controls.Cast<Control>().Select(AllText));
 
         /// <summary>Runs Initialize; every window it shows is recorded as "type: texts" and closed.</summary>
-        static bool Run(List<string> shown, params string[] args)
+        static bool Run(List<string> shown, params string[] args) => Run(shown, null, args);
+
+        /// <summary>
+        /// As Run, with <paramref name="act"/> done once on each window before it is closed. Acting and closing are
+        /// posted, so a dialog they open (a question on closing) runs outside the timer's tick and is met by the next one.
+        /// </summary>
+        static bool Run(List<string> shown, Action<Form> act, params string[] args)
         {
             var timer = new Timer { Interval = 300 };
+            var seen = new HashSet<Form>();
             timer.Tick += (s, e) =>
             {
                 Form[] open = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
@@ -56,14 +63,25 @@ namespace BrariVan.Tests
                 foreach (Form f in open)
                 {
                     shown.Add(f.GetType().Name + ": " + AllText(f));
-                    // a question (save the changes?) is answered Yes, so a form that asks on closing does close
-                    Button yes = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
-                    if (yes != null) yes.PerformClick(); else f.Close();
+                    bool first = seen.Add(f);
+                    f.BeginInvoke(new Action(() =>
+                    {
+                        if (first) act?.Invoke(f);
+                        if (f.IsDisposed || !f.Visible) return;
+                        // a question (save the changes?) is answered Yes, so a form that asks on closing does close
+                        Button yes = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+                        if (yes != null) yes.PerformClick(); else f.Close();
+                    }));
                 }
             };
             timer.Start();
             try { return new MainForm().Initialize(args); }
             finally { timer.Stop(); timer.Dispose(); }
+        }
+
+        static void Click(Form f, params string[] buttons)
+        {
+            foreach (string b in buttons) (f.Controls.Find(b, true).FirstOrDefault() as Button)?.PerformClick();
         }
 
         [Fact]
@@ -96,11 +114,30 @@ namespace BrariVan.Tests
         }
 
         [Fact]
-        public void DisplayDataStore_OpensTheDataStoreSetting()
+        public void DisplayDataStore_AddedSettingIsSavedAndShownAgain()
         {
+            Func<Form, CheckBox> monitor = f => (CheckBox)f.Controls.Find("m_monitorFlagCheckBox", true)[0];
+            // Add (the first free ID, 1), "Monitor the data" checked, OK: the setting is saved beside the model
             var shown = new List<string>();
-            Assert.False(Run(shown, Drv, "ADXPRTSComm1", "/displaydatastore"));
+            Assert.False(Run(shown, f =>
+            {
+                if (!(f is DataStoreSettingForm)) return;
+                Click(f, "m_addButton");
+                monitor(f).Checked = true;
+                Click(f, "m_okButton");
+            }, Drv, "ADXPRTSComm1", "/displaydatastore"));
             Assert.Contains(shown, s => s.StartsWith("DataStoreSettingForm"));
+            Assert.Contains("<MonitorFlag>true</MonitorFlag>", File.ReadAllText(Path.Combine(dir, "AD-XPRTS/M1Model/DataStorageFile.stfx")));
+
+            // opened again, ID 1 shows the saved setting
+            bool? monitored = null;
+            Assert.False(Run(shown, f =>
+            {
+                if (!(f is DataStoreSettingForm)) return;
+                ((ListView)f.Controls.Find("m_idListView", true)[0]).Items[0].Selected = true;
+                monitored = monitor(f).Checked;
+            }, Drv, "ADXPRTSComm1", "/displaydatastore"));
+            Assert.True(monitored);
         }
 
         [Fact]
