@@ -1,26 +1,25 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using ASAM.XIL.Interfaces.Testbench.Common.Script.Enum;
-using ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator;
-using ASAM.XIL.Interfaces.Testbench.Common.VariableRef;
-using NordaTec.ASAM.XIL.Server.Common.SignalGenerator;
-using NordaTec.ASAM.XIL.Server.Common.VariableRef;
 using ASAM.XIL.Implementation.Testbench.Common.ValueContainer;
 using ASAM.XIL.Interfaces.Testbench.Common.CaptureResult;
 using ASAM.XIL.Interfaces.Testbench.Common.Capturing;
+using ASAM.XIL.Interfaces.Testbench.Common.Script.Enum;
+using ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator;
 using ASAM.XIL.Interfaces.Testbench.Common.ValueContainer;
-using System.IO;
-using System.Linq;
-using ASAM.XIL.Interfaces.Testbench.Common.Error;
+using ASAM.XIL.Interfaces.Testbench.Common.VariableRef;
 using ASAM.XIL.Interfaces.Testbench.MAPort;
 using ASAM.XIL.Interfaces.Testbench.MAPort.Enum;
+using NordaTec.ASAM.XIL.Server.Common.SignalGenerator;
+using NordaTec.ASAM.XIL.Server.Common.VariableRef;
 using Xunit;
 
 namespace XilServer.Tests
 {
-    /// <summary>The MAPort made directly, as Testbench.MAPortFactory would behind its licence check.</summary>
+    /// <summary>The MAPort made directly, as Testbench.MAPortFactory would behind its licence check; the target stand-in runs beside it.</summary>
     public class MAPortTests : IDisposable
     {
         private readonly string m_root = Path.Combine(Path.GetTempPath(), "xil-maport-" + Guid.NewGuid().ToString("N"));
@@ -65,7 +64,6 @@ namespace XilServer.Tests
                 Thread.Sleep(1000);
             }
         }
-
 
         private IMAPort ConfiguredPort()
         {
