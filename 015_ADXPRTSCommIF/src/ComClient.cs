@@ -232,8 +232,11 @@ namespace ADXPRTSCommIF
                     ht["name"] = m_myChannelName;
                     ht["portName"] = m_myChannelName;
                     ht["typeFilterLevel"] = "Low";
-                    BinaryClientFormatterSinkProvider formatUpper = new BinaryClientFormatterSinkProvider(ht, null);
-                    BinaryServerFormatterSinkProvider formatDowner = new BinaryServerFormatterSinkProvider(ht, null);
+                    // The formatters take only their own properties (Mono refuses the channel's name and portName).
+                    Hashtable formatterProps = new Hashtable();
+                    formatterProps["typeFilterLevel"] = ht["typeFilterLevel"];
+                    BinaryClientFormatterSinkProvider formatUpper = new BinaryClientFormatterSinkProvider();
+                    BinaryServerFormatterSinkProvider formatDowner = new BinaryServerFormatterSinkProvider(formatterProps, null);
                     ChannelServices.RegisterChannel(new IpcChannel(ht, formatUpper, formatDowner), false);
 
                     try

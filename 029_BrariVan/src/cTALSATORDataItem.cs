@@ -38,7 +38,8 @@ namespace BrariVan
 
 		private string m_format;
 
-		[XmlIgnore]
+		// Stored in the .dlf (first, so the Logging and Monitoring read after it keep their saved values): the
+		// model path that Rebuild resolves the item's index from.
 		public string DataName
 		{
 			get

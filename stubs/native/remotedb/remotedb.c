@@ -63,8 +63,8 @@ static const field_t FIELDS[] = {
     {"Units Label", STRING_TYPE, K_STR, 4}, {"Device Options", STRING_TYPE, K_STR, 5},
     {"Nominal Value", STRING_TYPE, K_STR, 6}, {"Nominal Channel", STRING_TYPE, K_STR, 7},
     {"String Value", STRING_TYPE, K_SVAL, 0},
-    {"dEU", DOUBLE_TYPE, K_VAL, 0}, {"EU", FLOAT_TYPE, K_VAL, 0}, {"Pending dEU", DOUBLE_TYPE, K_VAL, 0},
-    {"Pending EU", FLOAT_TYPE, K_VAL, 0}, {"Kernel to Exec", FLOAT_TYPE, K_VAL, 0},
+    {"dEU", DOUBLE_TYPE, K_VAL, 0}, {"EU", FLOAT_TYPE, K_VAL, 0}, {"Pending dEU", DOUBLE_TYPE, K_VAL, 1},
+    {"Pending EU", FLOAT_TYPE, K_VAL, 1}, {"Kernel to Exec", FLOAT_TYPE, K_VAL, 0},
     {"Decimal Point", FLOAT_TYPE, K_NUM, 0}, {"Read Only", FLOAT_TYPE, K_NUM, 1},
     {"Flags", INT16_TYPE, K_NUM, 2}, {"Low EU", FLOAT_TYPE, K_NUM, 3}, {"High EU", FLOAT_TYPE, K_NUM, 4},
     {"Has Limits", FLOAT_TYPE, K_NUM, 5}, {"Limits Active", FLOAT_TYPE, K_NUM, 6},
@@ -91,6 +91,7 @@ static int is_string_type(int t) { return t == 9 || t == 11; }
 
 static db_t *db;
 static int dbfd = -1;
+static char dbdir[1024]; /* the RDB_DIR the process is attached to */
 
 static const char *rdb_dir(char *buf, size_t n)
 {
@@ -108,6 +109,7 @@ static int attach(void)
     char dir[1024], path[1100];
     if (db) return 0;
     rdb_dir(dir, sizeof dir);
+    snprintf(dbdir, sizeof dbdir, "%s", dir);
     mkdir(dir, 0777);
     snprintf(path, sizeof path, "%s/rdb.db", dir);
     int fd = open(path, O_RDWR | O_CREAT, 0666);
@@ -194,7 +196,8 @@ static char *str_of(chan_t *c, int f)
 static double num_get(chan_t *c, int f)
 {
     switch (FIELDS[f].kind) {
-    case K_TYPE: return c->type; case K_VAL: return c->val; case K_NUM: return c->num[FIELDS[f].idx];
+    case K_TYPE: return c->type; case K_NUM: return c->num[FIELDS[f].idx];
+    case K_VAL: return FIELDS[f].idx ? 1e30 : c->val; /* a pending write is taken in at once: none is left (RMISS) */
     }
     char *s = str_of(c, f);
     return s ? atof(s) : 0;
@@ -326,7 +329,13 @@ static void load_definitions(void)
 }
 
 /* ---- connection ---- */
-API short RDBConnect(const char *machine) { (void)machine; ATTACH(-1); load_definitions(); lock(); db->nconn++; unlock(); return 0; }
+API short RDBConnect(const char *machine)
+{
+    char dir[1024];
+    (void)machine;
+    /* a connect after RDB_DIR changed joins the database named now */
+    if (db && strcmp(rdb_dir(dir, sizeof dir), dbdir)) { munmap(db, sizeof(db_t)); close(dbfd); db = NULL; }
+    ATTACH(-1); load_definitions(); lock(); db->nconn++; unlock(); return 0; }
 API short RDBConnectEx(const char *machine) { return RDBConnect(machine); }
 API short RDBDisconnect(void) { if (!db) return -1; lock(); if (db->nconn > 0) db->nconn--; unlock(); return 0; }
 API short RDBWaitForSharedMemory(int timeout) { (void)timeout; return attach() ? -1 : 0; }
