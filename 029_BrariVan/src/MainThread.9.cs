@@ -184,9 +184,9 @@ namespace BrariVan
 
                 int handle = -1;
                 short fieldType = -1;
-                RDBAccess.GetHandle(m_statusCh.ChannelName, RDBSelector.Read, ref handle, ref fieldType);
                 if (m_statusCh != null)
                 {
+                    RDBAccess.GetHandle(m_statusCh.ChannelName, RDBSelector.Read, ref handle, ref fieldType);
                     RDBAccess.Read(handle, ref getValue);
                 }
 

@@ -236,6 +236,9 @@ namespace BrariVan.Tests
                 Assert.Equal(0, client.GetSignal(new[] { "Model/Speed/o0" }, out double[] values));
                 Assert.True(values.Single() > 0);
                 Assert.Equal(-1, client.GetSignal(new[] { "Model/NoSuch" }, out values));
+                // the sample names no STATUS channel: the status reads Error
+                Assert.Equal(0, client.GetDriverStatus(out int status));
+                Assert.Equal(-1, status);
             }
             finally
             {
