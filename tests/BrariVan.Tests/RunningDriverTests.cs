@@ -227,6 +227,27 @@ namespace BrariVan.Tests
         }
 
         [Fact]
+        public void Mailslot_SnapWhileNotRunning_WritesTheMainWindowsLists()
+        {
+            string snap = Path.Combine(driver.Solution, "AD-XPRTS/M1Model/Snap.txt");
+            driver.Send("PAUSEMODEL");
+            try
+            {
+                // a snap is taken only once the model has left the running mode
+                Assert.True(RunningDriver.Until(() => { driver.Send("SNAP"); Thread.Sleep(300); return File.Exists(snap); }));
+                string text = File.ReadAllText(snap);
+                Assert.Contains("\tEngSpeed\tModel/Speed/o0\t", text);
+                Assert.Contains("\tadxM1_3\tModel/Control/Offset/Value\t", text);
+            }
+            finally
+            {
+                driver.Send("STARTMODEL");
+                double speed = RunningDriver.Read("EngSpeed");
+                Assert.True(RunningDriver.Until(() => RunningDriver.Read("EngSpeed") > speed));
+            }
+        }
+
+        [Fact]
         public void ComClient_ReadsASignal()
         {
             IComAccess client = new ComClient();
