@@ -214,6 +214,18 @@ namespace BrariVan.Tests
         }
 
         [Fact]
+        public void Mailslot_LoadToTableAndBack()
+        {
+            string table = Path.Combine(driver.Dir, "params.tbl");
+            Assert.Equal(0, Command("SETPARAM Model/Control/Offset/Value 2.5 adxM1_1"));
+            Assert.Equal(0, Command($"LOADTOTABLE {table} adxM1_1 true"));
+            Assert.Contains("Model/Control/Offset/Value\t2.5", File.ReadAllLines(table));
+            File.WriteAllLines(table, new[] { "Model/Control/Offset/Value\t6" });
+            Assert.Equal(0, Command($"LOADFROMTABLE {table} adxM1_1"));
+            Assert.True(RunningDriver.Until(() => RunningDriver.Read("adxM1_3") == 6));
+        }
+
+        [Fact]
         public void Mailslot_StartDataLog_WritesTheLogFile()
         {
             driver.Send("ENABLEDATALOG Log1");
