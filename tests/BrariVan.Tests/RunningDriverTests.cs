@@ -226,16 +226,28 @@ namespace BrariVan.Tests
         }
 
         [Fact]
-        public void Mailslot_StartDataLog_WritesTheLogFile()
+        public void Mailslot_StartDataLog_WritesTheLogFile_ClientsHearOfIt()
         {
-            driver.Send("ENABLEDATALOG Log1");
-            driver.Send("STARTDATALOG Log1");
-            string wd = Path.Combine(driver.Dir, "wd");
-            Func<string[]> rows = () => Directory.GetFiles(wd, "Log1.csv", SearchOption.AllDirectories)
-                .SelectMany(f => File.ReadAllLines(f)).SkipWhile(l => l != "Time,Speed").Skip(1).ToArray();
-            Assert.True(RunningDriver.Until(() => rows().Length > 2), driver.LogText());
-            driver.Send("STOPDATALOG Log1");
-            Assert.True(RunningDriver.Until(() => driver.LogText().Contains("LogFileClose")));
+            var events = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            var client = new ComClient();
+            Assert.Equal(0, ((IComAccess)client).Connect(RunningDriver.Slot));
+            client.NotifyEvent += (sender, type, obj) => events.Enqueue(type + " " + obj);
+            try
+            {
+                driver.Send("ENABLEDATALOG Log1");
+                driver.Send("STARTDATALOG Log1");
+                string wd = Path.Combine(driver.Dir, "wd");
+                Func<string[]> rows = () => Directory.GetFiles(wd, "Log1.csv", SearchOption.AllDirectories)
+                    .SelectMany(f => File.ReadAllLines(f)).SkipWhile(l => l != "Time,Speed").Skip(1).ToArray();
+                Assert.True(RunningDriver.Until(() => rows().Length > 2), driver.LogText());
+                driver.Send("STOPDATALOG Log1");
+                Assert.True(RunningDriver.Until(() => events.Any(e => e.StartsWith("LogFileClose "))), string.Join("; ", events));
+                Assert.Contains(events, e => e.StartsWith("LogFileOpen ") && e.EndsWith("Log1.csv"));
+            }
+            finally
+            {
+                ((IComAccess)client).Disconnect();
+            }
         }
 
         [Fact]
