@@ -7,8 +7,10 @@ namespace TorveVia.Interface.Enum
     {
         Both,
         OnlyWhenModelLoaded,
-        Disconnect,
-        SaveSignalParameterInfo
+        /// <summary>The save made when the driver disconnects: only a loaded model has information to save.</summary>
+        Disconnect = OnlyWhenModelLoaded,
+        /// <summary>The save the user asks for: whatever state the target is in.</summary>
+        SaveSignalParameterInfo = Both
     }
 
     /// <summary>
