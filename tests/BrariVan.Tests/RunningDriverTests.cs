@@ -14,9 +14,10 @@ namespace BrariVan.Tests
 {
     /// <summary>
     /// The driver (out/BrariVan.exe) running the sample model in a process of its own against the stand-ins: the RDB,
-    /// the mailslots, the DSP-access stand-in and the target stand-in (out/TcNgiTarget.exe, data logging). A copy of
-    /// 043_Model/sample/Solution maps Speed/Torque to EngSpeed/EngTorque and the parameters Gain/Offset to
-    /// adxM1_2/adxM1_3; this test process is the loader (its mailslot), the data engine (CLOCK_TIME) and the client.
+    /// the mailslots, the DSP-access stand-in and the target stand-in (out/TcNgiTarget.exe: data logging; telnet 23 and
+    /// FTP 21 for the saved target info). A copy of 043_Model/sample/Solution maps Speed/Torque to EngSpeed/EngTorque
+    /// and the parameters Gain/Offset to adxM1_2/adxM1_3; this test process is the loader (its mailslot), the data
+    /// engine (CLOCK_TIME) and the client.
     /// </summary>
     public sealed class RunningDriver : IDisposable
     {
@@ -73,7 +74,7 @@ namespace BrariVan.Tests
             Assert.True(Until(() =>
             {
                 target?.Dispose();
-                target = Run("TcNgiTarget.exe", "--root \"" + Path.Combine(Dir, "target") + "\" --telnet-port 0 --ftp-port 0");
+                target = Run("TcNgiTarget.exe", "--root \"" + Path.Combine(Dir, "target") + "\" --password ROOT_PASSWORD_PLACEHOLDER");
                 return target.StandardOutput.ReadLine() != null;
             }, 120));
             using (Process update = Run("BrariVan.exe", $"\"{Solution}/config.drv\" {Slot} /updatemodel /silent"))
@@ -269,6 +270,16 @@ namespace BrariVan.Tests
                 double speed = RunningDriver.Read("EngSpeed");
                 Assert.True(RunningDriver.Until(() => RunningDriver.Read("EngSpeed") > speed));
             }
+        }
+
+        [Fact]
+        public void Mailslot_SaveTargetInfo_DownloadsTheTargetsDumpIntoTheLogs()
+        {
+            RunningDriver.Write("flgSysSilentOption", 1);
+            driver.Send("SAVETARGETINFO");
+            // the model runs in the driver's process, not on the target: the target's target_info dump is fetched
+            Assert.True(RunningDriver.Until(() => Directory.GetFiles(Path.Combine(driver.Solution, "logs"), RunningDriver.Slot + "_ZENROVIO_info_*.log")
+                .Any(f => File.ReadAllText(f).Contains("home/and/tmp:"))), driver.LogText());
         }
 
         [Fact]

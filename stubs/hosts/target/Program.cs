@@ -43,6 +43,7 @@ namespace TcNgiTarget
             }
             Root = Path.GetFullPath(opt["--root"]);
             Directory.CreateDirectory(Root);
+            Shell.Install();
             User = opt["--user"];
             Password = opt["--password"];
             IPAddress bind = IPAddress.Parse(opt["--bind"]);

@@ -27,14 +27,36 @@ namespace TcNgiTarget
                 RedirectStandardError = true,
             };
             psi.EnvironmentVariables["HOME"] = Program.Local("/");
+            psi.EnvironmentVariables["PATH"] = Program.Local("/bin") + ":" + psi.EnvironmentVariables["PATH"];
             using (Process p = Process.Start(psi))
             {
                 string err = p.StandardError.ReadToEndAsync().Result;
                 output = p.StandardOutput.ReadToEnd() + err;
                 p.WaitForExit();
                 output = output.Replace(root + "/", "/").Replace(root, "/");
+                // output sent to a file names the target's paths too
+                foreach (Match m in Regex.Matches(command, @">\s*(/\S+)"))
+                {
+                    string file = Program.Local(m.Groups[1].Value);
+                    string text = File.Exists(file) ? File.ReadAllText(file) : "";
+                    if (text.Contains(root)) File.WriteAllText(file, text.Replace(root + "/", "/").Replace(root, "/"));
+                }
                 return p.ExitCode;
             }
+        }
+
+        /// <summary>
+        /// The target's own commands in the sandbox's /bin (first on the shell's PATH), unless the sandbox has them:
+        /// target_info dumps the target's state into /home/and/tmp/ANDDSP_info_&lt;time&gt;.
+        /// </summary>
+        public static void Install()
+        {
+            Directory.CreateDirectory(Program.Local("/home/and/tmp"));
+            Directory.CreateDirectory(Program.Local("/bin"));
+            if (File.Exists(Program.Local("/bin/target_info"))) return;
+            File.WriteAllText(Program.Local("/bin/target_info"), "#!/bin/sh\ncd \"$HOME\" && { uname -a; date; ls -lR home/and; }"
+                + " > home/and/tmp/ANDDSP_info_$(date +%Y%m%d_%H%M%S).log\n");
+            Run("chmod +x /bin/target_info", "/", out _);
         }
     }
 
