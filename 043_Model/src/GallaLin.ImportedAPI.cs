@@ -622,7 +622,7 @@ namespace Model
                     m_powertekIniPath = Path.Combine(_supportDir, k_file_powertekIni);
 
                     // 正しいSupport dirからconfig.iniのパスを取り直す
-                    string configIniPath = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(_supportDir)), k_file_configIni);
+                    string configIniPath = Path.Combine(Path.GetDirectoryName(_supportDir.TrimEnd('\\', '/')), k_file_configIni);
 
                     _ = SetMacro(k_supportDir, _supportDir);
                     // SYSTEMDIR参照を処理するが、Config.iniが無いと失敗する。

@@ -60,6 +60,8 @@ namespace BrariVan.Tests
             var logTarget = new cTALSATORTarget { SystemIndex = 0 };
             logTarget.ConfigList.Add(log);
             TcNgiConfigFileAdapter.Save(new List<cTALSATORTarget> { logTarget }, Path.Combine(model, "DataLog.dlf"));
+            // Config.ini in the folder above the solution (SUPPORTDIR) names the data folder the log files go to
+            File.WriteAllText(Path.Combine(Dir, "Config.ini"), "DATADIR=" + Path.Combine(Dir, "data") + "/\n");
 
             Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(Dir, "rdb"));
             Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(Root, "out/rdb_channels.txt") + ":" + Path.Combine(sample, "rdb_channels.txt"));
@@ -237,9 +239,10 @@ namespace BrariVan.Tests
             {
                 driver.Send("ENABLEDATALOG Log1");
                 driver.Send("STARTDATALOG Log1");
-                string wd = Path.Combine(driver.Dir, "wd");
-                Func<string[]> rows = () => Directory.GetFiles(wd, "Log1.csv", SearchOption.AllDirectories)
-                    .SelectMany(f => File.ReadAllLines(f)).SkipWhile(l => l != "Time,Speed").Skip(1).ToArray();
+                // $DATADIR (the data folder Config.ini names)
+                string log = Path.Combine(driver.Dir, "data", "Log1.csv");
+                Func<string[]> rows = () => (File.Exists(log) ? File.ReadAllLines(log) : new string[0])
+                    .SkipWhile(l => l != "Time,Speed").Skip(1).ToArray();
                 Assert.True(RunningDriver.Until(() => rows().Length > 2), driver.LogText());
                 driver.Send("STOPDATALOG Log1");
                 Assert.True(RunningDriver.Until(() => events.Any(e => e.StartsWith("LogFileClose "))), string.Join("; ", events));
