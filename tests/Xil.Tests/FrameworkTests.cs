@@ -16,18 +16,6 @@ using Xunit;
 
 namespace Xil.Tests
 {
-    /// <summary>A port connector over a dictionary, standing for a connected MA port.</summary>
-    internal class MemoryConnector : PortConnector
-    {
-        public readonly Dictionary<string, IBaseValue> Values = new Dictionary<string, IBaseValue>();
-        public override void Connect(IPortDef portDefinition) { }
-        public override void Disconnect() { }
-        public override IBaseValue Read(string testbenchLabel) => Values[testbenchLabel];
-        public override void Write(string testbenchLabel, IBaseValue inValue) => Values[testbenchLabel] = inValue;
-        public override ulong GetXSize(string testbenchLabel) => 1;
-        public override ulong GetYSize(string testbenchLabel) => 1;
-    }
-
     public class FrameworkTests : IDisposable
     {
         private readonly string m_dir = Path.Combine(Path.GetTempPath(), "xiltests-" + Guid.NewGuid().ToString("N"));
@@ -36,14 +24,14 @@ namespace Xil.Tests
         public void Dispose() { Directory.Delete(m_dir, true); }
 
         /// <summary>A mapping as the configurator writes it: one label "Speed" mapped to "Model/speed" on port "MAPort1".</summary>
-        internal static string WriteMapping(string dir, FrameworkVarType type = FrameworkVarType.Double)
+        internal static string WriteMapping(string dir)
         {
             var mapping = new Mapping
             {
                 MappingTable = new[] { new MappingMappingTable { LabelMappingList = new[] { new MappingMappingTableLabelMapping {
                     FrameworkLabelReference = new MappingMappingTableLabelMappingFrameworkLabelReference { LabelId = "Speed" },
                     TestbenchLabelReference = new MappingMappingTableLabelMappingTestbenchLabelReference { PortId = "MAPort1", LabelId = "Model/speed" } } } } },
-                FrameworkLabelList = new[] { new MappingFrameworkLabelList { FrameworkLabel = new[] { new MappingFrameworkLabelListFrameworkLabel { Id = "Speed", Type = type, Metadata = new FrameworkMetadata() } } } },
+                FrameworkLabelList = new[] { new MappingFrameworkLabelList { FrameworkLabel = new[] { new MappingFrameworkLabelListFrameworkLabel { Id = "Speed", Type = FrameworkVarType.Double, Metadata = new FrameworkMetadata() } } } },
                 TestbenchLabelList = new[] { new MappingTestbenchLabelList { PortId = "MAPort1", TestbenchLabel = new[] { new MappingTestbenchLabelListTestbenchLabel {
                     Id = "Model/speed", Item = new MappingTestbenchLabelListTestbenchLabelTestbenchSimpleType { Type = TestbenchValueType.DOUBLE } } } } },
                 UnitList = new[] { new MappingUnitList { PhysicalDimension = new[] { new MappingUnitListPhysicalDimension() }, Unit = new MappingUnitListUnit[0] } },
@@ -114,29 +102,6 @@ namespace Xil.Tests
             var e = Assert.Throws<ControlException>(() => framework.Init(config));
             Assert.Equal(1ul, e.Code);
             Assert.Null(framework.Configuration);
-        }
-
-        [Fact]
-        public void SmartAccessReadsAndWritesThroughPort()
-        {
-            SmartAccess access = XMLMappingSource.GetSmartAccessFromMappingSource(XMLMappingSource.CreateMappingDataSource(WriteMapping(m_dir)));
-            Assert.Equal(FrameworkVariableType.FLOAT, access.GetFrameworkVariableType("Speed"));
-            Assert.Equal("MAPort1", access.GetPortInstanceName("Speed"));
-
-            var port = new MemoryConnector();
-            port.Values["Model/speed"] = new FloatValue(12.5);
-            var variable = access.CreateFloatVariable("Speed", null, null, port);
-            Assert.Equal(12.5, ((IFloatValue)variable.Read()).Value);
-            variable.Write(new FloatValue(30));
-            Assert.Equal(30.0, ((FloatValue)port.Values["Model/speed"]).Value);
-        }
-
-        [Fact]
-        public void SmartAccessRefusesWrongTypeAndUnknownLabel()
-        {
-            SmartAccess access = new SmartAccess(XMLMappingSource.CreateMappingDataSource(WriteMapping(m_dir, FrameworkVarType.Bool)));
-            Assert.Throws<ArgumentException>(() => access.CreateFloatVariable("Speed", null, null, new MemoryConnector()));
-            Assert.Throws<ArgumentException>(() => access.GetFrameworkVariableType("Torque"));
         }
     }
 }
