@@ -218,31 +218,12 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
-    public partial class ParameterType
-    {
-        public string Comment { get; set; }
-        public double DefaultValue { get; set; }
-        [XmlAttribute]
-        public string name { get; set; }
-    }
-
-    [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
     public partial class MappingType
     {
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
-    public partial class DefinesType
-    {
-    }
-
-    [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
     public partial class ConfigType
-    {
-    }
-
-    [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
-    public partial class LinkType
     {
     }
 }

@@ -171,15 +171,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_2
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0.2")]
-    public partial class ParameterType
-    {
-        public string Comment { get; set; }
-        public double DefaultValue { get; set; }
-        [XmlAttribute]
-        public string name { get; set; }
-    }
-
-    [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0.2")]
     public partial class SignalDescriptionType
     {
         public string Comment { get; set; }
@@ -204,21 +195,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_2
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0.2")]
     public partial class MappingType
-    {
-    }
-
-    [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0.2")]
-    public partial class DefinesType
-    {
-    }
-
-    [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0.2")]
-    public partial class ConfigType
-    {
-    }
-
-    [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0.2")]
-    public partial class LinkType
     {
     }
 }

@@ -223,16 +223,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_1_0
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.1")]
-    public partial class DefinesType
-    {
-    }
-
-    [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.1")]
-    public partial class ConfigType
-    {
-    }
-
-    [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.1")]
     public partial class LinkType
     {
     }

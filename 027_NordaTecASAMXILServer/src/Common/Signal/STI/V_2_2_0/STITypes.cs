@@ -175,14 +175,4 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_2_0
     public partial class DefinesType
     {
     }
-
-    [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.2.0")]
-    public partial class ConfigType
-    {
-    }
-
-    [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.2.0")]
-    public partial class LinkType
-    {
-    }
 }
