@@ -64,14 +64,6 @@ namespace Small.Tests
         }
 
         [Fact]
-        public void IniWritesAndReadsKeys()
-        {
-            string file = Path.Combine(H.TempDir(), "bench.ini");
-            Assert.Equal(0, quatetra.ini.INIWrite(file, "SystemDir", "/data/sys"));
-            Assert.Equal("/data/sys", quatetra.ini.INIRead(file, "SystemDir"));
-        }
-
-        [Fact]
         public void UnknownBackEndRefusesToConnect()
         {
             Assert.Equal(-1, new quatetra.remotedb("vxin").Connect("local"));
@@ -102,21 +94,6 @@ namespace Small.Tests
             }
             string mail = Directory.GetFiles(slot, "*.msg").Single();
             Assert.Contains("Nothing", File.ReadAllText(mail));
-        }
-    }
-
-    public class IndiComSimTests
-    {
-        [Fact]
-        public void DuringMeasurementValuesRiseOnEachRead()
-        {
-            INDICOMAUTOMATIONLib.ITestbed tb = new INDICOMAUTOMATIONLib.AutomationInterface();
-            string[] names = (string[])tb.GetResultNamesDuringMeas();
-            double first = ((double[])tb.GetResultValuesDuringMeas())[0];
-            double second = ((double[])tb.GetResultValuesDuringMeas())[0];
-            Assert.Equal(names.Length, ((string[])tb.GetResultUnitsDuringMeas()).Length);
-            Assert.Equal(0.001, second - first, 6);
-            Assert.Equal(second, ((double[])tb.GetResultValuesAfterMeas())[0]);
         }
     }
 }

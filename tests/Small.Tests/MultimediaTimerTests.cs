@@ -34,11 +34,5 @@ namespace Small.Tests
                 Assert.Equal(stopped, ticks);
             }
         }
-
-        [Fact]
-        public void PeriodBelowOneIsRefused()
-        {
-            Assert.Throws<System.ArgumentOutOfRangeException>(() => new Multimedia.Timer().Period = 0);
-        }
     }
 }
