@@ -43,7 +43,7 @@ namespace SolutionData.Tests
         }
 
         [Fact]
-        public void SaveAsWritesUnsavedChangesToTheCopyAndKeepsTheOpenSolution()
+        public void SaveAsCopiesTheSolutionWithItsUnsavedChangesAndKeepsTheOpenSolution()
         {
             Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
             var sc = Solution.Schedules.List.Single(x => x.Name == "Charge");
@@ -52,6 +52,8 @@ namespace SolutionData.Tests
             sc.IsDirty = true;
             string copy = Path.Combine(_Root, "Copy");
             Assert.Equal(Solution.SaveAsResult.OK, Solution.SaveAs(copy));
+            foreach (string f in Directory.GetFiles(_Dir, "*", SearchOption.AllDirectories).Where(f => !f.Contains("/logs/")))
+                Assert.True(File.Exists(Path.Combine(copy, f.Substring(_Dir.Length + 1))), f);
             Assert.Contains("\tRest\t", File.ReadAllText(Path.Combine(copy, "Schedules", "Charge.sc2")));
             Assert.DoesNotContain("\tRest\t", File.ReadAllText(Path.Combine(_Dir, "Schedules", "Charge.sc2")));
             Assert.Equal(_Dir, Solution.Dir);

@@ -85,15 +85,6 @@ namespace SolutionData.Tests
         }
 
         [Fact]
-        public void SaveAsCopiesTheWholeSolution()
-        {
-            string newDir = Path.Combine(_Root, "Copy");
-            Assert.Equal(Solution.SaveAsResult.OK, Solution.SaveAs(newDir));
-            foreach (string f in Directory.GetFiles(_Dir, "*", SearchOption.AllDirectories).Where(f => !f.Contains("/logs/")))
-                Assert.True(File.Exists(Path.Combine(newDir, f.Substring(_Dir.Length + 1))), f);
-        }
-
-        [Fact]
         public void FindFindsAChannelInSchedulesAndReplaceRenamesIt()
         {
             var p = new FindParams();
