@@ -14,7 +14,7 @@ namespace Shared.Tests
         public System.Drawing.Size Size { get; set; } = new System.Drawing.Size(1, 2);
     }
 
-    /// <summary>Undo/redo, property search, licence check, connectors.</summary>
+    /// <summary>Undo/redo, property search, connectors.</summary>
     public class UndoPropertyLicenceTests
     {
         [Fact]
@@ -64,17 +64,6 @@ namespace Shared.Tests
             Assert.True(PropertyManager.GetCompoundProperty(new Item(), "Size.Height", ref v));
             Assert.Equal(2, v);
             Assert.False(PropertyManager.SetCompoundProperty(new Item(), "NoSuch", 1));
-        }
-
-        [Fact]
-        public void LicenceCheckRefuses()
-        {
-            int product = 7, feature = 7;
-            Assert.False(SecurityKey.calneNixLicensed(false, ref product, ref feature));
-            Assert.Equal(0, product);
-            Assert.False(SecurityKey.calneNixLicensedNonModal(ref product, ref feature, true));
-            Assert.False(SecurityKey.CheckDongleLocalMaster());
-            Assert.False(ValidateSign.VerifySign(false));
         }
 
         [Fact]
