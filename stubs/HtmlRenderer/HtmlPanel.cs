@@ -82,7 +82,6 @@ namespace HtmlRenderer.Entities
         public HtmlStylesheetLoadEventArgs(string src) { Src = src; }
         public string Src { get; private set; }
         public string SetSrc { get; set; }
-        public string SetStyleSheet { get; set; }
     }
 
     /// <summary>An image the document shows; the owner hands its file through Callback.</summary>

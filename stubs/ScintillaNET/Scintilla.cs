@@ -36,8 +36,6 @@ namespace ScintillaNET
             else owner.markers[Index] = MarkerGet() & ~(1u << marker);
             owner.Invalidate();
         }
-        public int MarkerNext(uint mask) { return owner.MarkerFind(Index, mask, 1); }
-        public int MarkerPrevious(uint mask) { return owner.MarkerFind(Index, mask, -1); }
         public void Goto() { owner.SelectionStart = Position; owner.SelectionLength = 0; owner.ScrollToCaret(); }
     }
 
@@ -69,9 +67,7 @@ namespace ScintillaNET
         public new LineCollection Lines { get { return new LineCollection(this); } }
 
         public int CurrentLine { get { return GetLineFromCharIndex(SelectionStart); } }
-        public int CurrentPosition { get { return SelectionStart; } set { SelectionStart = value; SelectionLength = 0; } }
         public int LineFromPosition(int pos) { return GetLineFromCharIndex(pos); }
-        public int TextLength { get { return Text.Length; } }
 
         public void UsePopup(PopupMode mode)
         {
@@ -103,8 +99,6 @@ namespace ScintillaNET
         public new bool Modified { get { return Text != savedText; } set { if (!value) SetSavePoint(); } }
 
         public bool ViewWhitespace { get; set; }
-
-        public void ReplaceSelection(string text) { SelectedText = text; }
 
         protected internal int MarkerFind(int fromLine, uint mask, int step)
         {
