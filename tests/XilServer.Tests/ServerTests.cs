@@ -23,14 +23,6 @@ namespace XilServer.Tests
         private static string Data(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", name);
 
         [Fact]
-        public void TestbenchFactoryReachesTheLicenceRefusal()
-        {
-            var e = Assert.ThrowsAny<TestbenchPortException>(() => new TestbenchFactory().CreateVendorSpecificTestbench("NordaTec", "XIL Server", "1.0"));
-            Assert.Equal(1050ul, e.Code);
-            Assert.Contains("calneNix.DC.Option.XILAPI", e.VendorCodeDescription);
-        }
-
-        [Fact]
         public void FrameworkInitStopsAtTheTestbenchLicenceCheck()
         {
             var framework = (ASAM.XIL.Interfaces.Framework.IFramework)Activator.CreateInstance(typeof(IxbeMex.Configuration.FrameworkConfiguration).Assembly.GetType("IxbeMex.Framework"), true);
@@ -38,6 +30,7 @@ namespace XilServer.Tests
             var e = Assert.ThrowsAny<Exception>(() => framework.Init(config));
             while (e.InnerException != null && !(e is TestbenchPortException)) e = e.InnerException;
             Assert.Equal(1050ul, ((TestbenchPortException)e).Code);
+            Assert.Contains("calneNix.DC.Option.XILAPI", ((TestbenchPortException)e).VendorCodeDescription);
             Assert.Null(framework.Configuration);
         }
 
