@@ -13,96 +13,20 @@ namespace NordaTec.Components.ModelDef
     /// </summary>
     internal class CommonUtil
     {
-        /// <summary>RTWから取得できる型</summary>
-        /// <remarks>実数</remarks>
-        public const string K_REAL_T = "real_T";
-        /// <remarks>単精度浮動小数点型</remarks>
-        public const string K_REAL32_T = "real32_T";
-        /// <remarks>8Bit符号付き整数型</remarks>
-        public const string K_INT8_T = "int8_T";
-        /// <remarks>8Bit符号なし整数型</remarks>
-        public const string K_UINT8_T = "uint8_T";
-        /// <remarks>16Bit符号付き整数型</remarks>
-        public const string K_INT16_T = "int16_T";
-        /// <remarks>16Bit符号なし整数型</remarks>
-        public const string K_UINT16_T = "uint16_T";
-        /// <remarks>32bit符号付き整数型</remarks>
-        public const string K_INT32_T = "int32_T";
-        /// <remarks>32Bit符号なし整数型</remarks>
-        public const string K_UINT32_T = "uint32_T";
-        /// <remarks>マシン依存の整数型 符号付き</remarks>
-        public const string K_INT_T = "int_T";
-        /// <remarks>マシン依存の整数型 符号なし</remarks>
-        public const string K_UINT_T = "uint_T";
-        /// <remarks>ブール型</remarks>
-        public const string K_BOOLEAN_T = "boolean_T";
-        /// <remarks>複素数(倍精度浮動小数点(8Bytes) 実数部, 倍精度浮動小数点(8Bytes) 虚数部</remarks>
-        public const string K_CREAL_T = "creal_T";
-        /// <remarks>複素数(単精度浮動小数点(4Bytes) 実数部, 単精度浮動小数点(4Bytes) 虚数部</remarks>
-        public const string K_CREAL32_T = "creal32_T";
-        /// <remarks>複素数(8bit符号付き整数(1Byte) 実数部, 8bit符号付き整数(1Byte) 虚数部</remarks>
-        public const string K_CINT8_T = "cint8_T";
-        /// <remarks>複素数(8bit符号なし整数(1Byte) 実数部, 8bit符号なし整数(1Byte) 虚数部</remarks>
-        public const string K_CUINT8_T = "cuint8_T";
-        /// <remarks>複素数(16bit符号付き整数(2Byte) 実数部, 16bit符号付き整数(2Byte) 虚数部</remarks>
-        public const string K_CINT16_T = "cint16_T";
-        /// <remarks>複素数(16bit符号無し整数(2Byte) 実数部, 16bit符号無し整数(2Byte) 虚数部</remarks>
-        public const string K_CUINT16_T = "cuint16_T";
-        /// <remarks>複素数(32bit符号付き整数(4Byte) 実数部, 32bit符号付き整数(4Byte) 虚数部</remarks>
-        public const string K_CINT32_T = "cint32_T";
-        /// <remarks>複素数(32bit符号無し整数(4Byte) 実数部, 32bit符号無し整数(4Byte) 虚数部</remarks>
-        public const string K_CUINT32_T = "cuint32_T";
-        /// <remarks>複素数(マシン依存符号付き整数(サイズ不定) 実数部, マシン依存符号付き整数(サイズ不定) 虚数部</remarks>
-        public const string K_CINT_T = "cint_T";
-        /// <remarks>複素数(マシン依存符号無し整数(サイズ不定) 実数部, マシン依存符号無し整数(サイズ不定) 虚数部</remarks>
-        public const string K_CUINT_T = "cuint_T";
-
         // ともに3章-K.ADX-ProjectアクセスI/F-6.3.4.6より
-        /// <summary>フルパスの区切り文字</summary>
-        /// <remarks>フルパス例：m1/sys0/b0/o2</remarks>
-        public const string K_FULLPATH_DELIMITER = "/";
         /// <summary>IDの区切り文字</summary>
         public const string K_ID_DELIMITER = ".";
-        /// <summary>名称の区切り文字</summary>
-        public const string K_NAME_DELIMITER = "_";
 
         /// <summary>モデルIDの接頭辞</summary>
         public const string K_MODELID_PREFIX = "m";
         /// <summary>システムIDの接頭辞</summary>
         public const string K_SYSTEMID_PREFIX = "sys";
-        /// <summary>サブシステムID(Model_Systems.xmlのIDを省略)の接頭辞</summary>
-        public const string K_SUBSYSTEMID_PREFIX = "s";
         /// <summary>ブロックIDの接頭辞</summary>
         public const string K_BLOCKID_PREFIX = "b";
-        /// <summary>ルートサブシステムから取得できるサブシステムID</summary>
-        public const string K_SUBSYSTEMID_ROOT = "root";
-        /// <summary>1次元配列を表すsuffix</summary>
-        public const string K_DIMENSIONARRAY_SUFFIX = "[0]";
         /// <summary>ポートIDの接頭辞</summary>
         public const string K_PORTID_PREFIX = "o";
 
-        /// <summary>BusObjectLabelNo非利用時の設定値</summary>
-        public const string K_BUSOBJIDX_NOUSE = "-1";
-        /// <summary>バスオブジェクト名の区切り文字</summary>
-        public const string K_BUSOBJ_DELIMITER = "_";
-
-        // ともに2章-A.変換対象と変換パターン-3.2.2.1より
-        /// <summary>モデル名の接頭辞</summary>
-        public const string K_MODELNAME_PREFIX = "Model_";
-        /// <summary>サブシステムIDに含まれる区切り文字の置換文字</summary>
-        public const string K_SUBSYSTEM_REPLACED = "_";
-        /// <summary>サブシステムIDの区切り文字</summary>
-        public const string K_SUBSYSTEM_DELIMITER = "/";
-        /// <summary>サブシステムIDのRootを表す文字列</summary>
-        public const string K_SUBSYSTEM_IDROOT = "<Root>";
-        /// <summary>サブシステムIDの値のフォーマット</summary>
-        public const string K_SUBSYSTEM_IDFORMAT = "<S{0}>";
-
         // ともに4章ModelDefFileI/F仕様書-K.ADX-ProjectアクセスI/F-8.2より
-        /// <summary>ModelReference使用時のサブシステムIDの接頭辞</summary>
-        public const string K_SUBSYSTEM_MODELREFERENCEIDPREFIX = "mr";
-        /// <summary>ModelReferenceを表すBlockType</summary>
-        public const string K_BLOCKTYPE_MODELREFERENCE = "ModelReference";
         /// <summary>ExportedGlobalの記憶クラス</summary>
         public const string K_STORAGECLASS_EXPORTEDGLOBAL = "ExportedGlobal";
         /// <summary>Simulink.Signalを表す記憶クラス</summary>
@@ -110,87 +34,8 @@ namespace NordaTec.Components.ModelDef
         /// <summary>IO信号と代表し値のサブシステムのID</summary>
         public const string K_SUBSYSTEMID_IO = "IO";
 
-        /// <summary>モデル定義ファイルID</summary>
-        public const string K_FILEID_FILETYPE = "ModelDefFile";
-        /// <summary>モデル定義ファイル用のバージョン</summary>
-        public const int K_FILEID_FILEVERSION = 2;
-        /// <summary>システム情報のタグ</summary>
-        public const string K_FILEID_SYSTEMINFO = "SystemInfo";
-        /// <summary>元ファイル情報のタグ</summary>
-        public const string K_FILEID_SOURCE = "Source";
-        /// <summary>元ファイルの各情報がIDへ変換済みかどうかのタグ</summary>
-        public const string K_FILEID_ISCONVERTEDSOURCEID = "IsConvertedSourceID";
-        /// <summary>システムのタグ</summary>
-        public const string K_FILEID_SYSTEM = "System";
-        /// <summary>システム階層情報集合のタグ</summary>
-        public const string K_FILEID_SYSTEMS = "Systems";
-        /// <summary>サブシステム情報のタグ</summary>
-        public const string K_FILEID_SUBSYSTEMINFO = "SubsystemInfo";
-        /// <summary>サブシステムのタグ</summary>
-        public const string K_FILEID_SUBSYSTEM = "Subsystem";
-        /// <summary>システム階層情報のタグ</summary>
-        public const string K_FILEID_SYSTEMHIERARCHY = "SystemHierarchy";
-        /// <summary>サブシステム拡張情報のタグ</summary>
-        public const string K_FILEID_SUBSYSTEMEXTENDEDINFO = "SubsystemExtendedInfo";
-        /// <summary>ブロック情報のタグ</summary>
-        public const string K_FILEID_BLOCKINFO = "BlockInfo";
-        /// <summary>ブロックのタグ</summary>
-        public const string K_FILEID_BLOCK = "Block";
-        /// <summary>ブロック集合のタグ</summary>
-        public const string K_FILEID_BLOCKS = "Blocks";
-        /// <summary>信号情報のタグ</summary>
-        public const string K_FILEID_SIGNALINFO = "SignalInfo";
-        /// <summary>信号のタグ</summary>
-        public const string K_FILEID_SIGNAL = "Signal";
-        /// <summary>信号集合のタグ</summary>
-        public const string K_FILEID_SIGNALS = "Signals";
-        /// <summary>パラメータ情報のタグ</summary>
-        public const string K_FILEID_PARAMINFO = "ParamInfo";
-        /// <summary>パラメータのタグ</summary>
-        public const string K_FILEID_PARAMETER = "Parameter";
-        /// <summary>パラメータ集合のタグ</summary>
-        public const string K_FILEID_PARAMETERS = "Parameters";
-        /// <summary>固定小数点情報のタグ</summary>
-        public const string K_FILEID_FIXEDPOINTINFO = "FixedPointInfo";
-        /// <summary>固定小数点のタグ</summary>
-        public const string K_FILEID_FIXEDPOINT = "FixedPoint";
-        /// <summary>固定小数点集合のタグ</summary>
-        public const string K_FILEID_FIXEDPOINTS = "FixedPoints";
-        /// <summary>Sファンクション情報のタグ</summary>
-        public const string K_FILEID_SFUNCTIONINFO = "SFunctionInfo";
-        /// <summary>Sファンクションのタグ</summary>
-        public const string K_FILEID_SFUNCTION = "SFunction";
-        /// <summary>Sファンクション集合のタグ</summary>
-        public const string K_FILEID_SFUNCTIONS = "SFunctions";
-        /// <summary>IO信号情報のタグ</summary>
-        public const string K_FILEID_IOCONFIGINFO = "IOConfigInfo";
-        /// <summary>モデルファイル出力設定のタグ</summary>
-        public const string K_FILEID_SAVEINMDLFILE = "SaveInMdlFile";
-        /// <summary>信号ラベルのタグ</summary>
-        public const string K_FILEID_SIGNALLABEL = "SigLabel";
-
-        /// <summary>RTWFile Rev0の値</summary>
-        public const string K_RTWFILEVER_0_0 = "0.0";
         /// <summary>RTWFile Rev4.0の値</summary>
         public const string K_RTWFILEVER_4_1 = "4.1";
-        /// <summary>RTWFile Rev5.0の値</summary>
-        public const string K_RTWFILEVER_5_0 = "5.0";
-        /// <summary>RTWFile Rev5.1の値</summary>
-        public const string K_RTWFILEVER_5_1 = "5.1";
-        /// <summary>RTWFile Rev6.0の値</summary>
-        public const string K_RTWFILEVER_6_0 = "6.0";
-        /// <summary>RTWFile Rev6.2の値</summary>
-        public const string K_RTWFILEVER_6_2 = "6.2";
-        /// <summary>RTWFile Rev6.3の値</summary>
-        public const string K_RTWFILEVER_6_3 = "6.3";
-        /// <summary>RTWFile Rev6.5の値</summary>
-        public const string K_RTWFILEVER_6_5 = "6.5";
-        /// <summary>RTWFile Rev7.0の値</summary>
-        public const string K_RTWFILEVER_7_0 = "7.0";
-        /// <summary>RTWFile Rev7.2の値</summary>
-        public const string K_RTWFILEVER_7_2 = "7.2";
-        /// <summary>RTWFile Rev7.4の値</summary>
-        public const string K_RTWFILEVER_7_4 = "7.4";
         /// <summary>RTWFileVersion文字列からVersionクラス値を抽出する際の文字列</summary>
         /// <remarks>ReleaseNoからRTWFileVersion文字列への変換テーブルは[ExportPrmApp\ReferenceData\ReleaseToRTWFileVer.csv]に定義</remarks>
         public const string K_RTWFILEVER_REGEX_PATTERN = @"^\s*(?<Major>[0-9]+)(?:\.(?<Minor>[0-9]+))?(?:\.(?<Build>[0-9]+))?(?:\.(?<Revision>[0-9]+))?(?<DevRev>[^\s]+)?";
@@ -202,11 +47,7 @@ namespace NordaTec.Components.ModelDef
         public const string K_RTWFILEVER_REGEX_BUILD = "Build";
         /// <remarks>Revision番</remarks>
         public const string K_RTWFILEVER_REGEX_REVISION = "Revision";
-        /// <remarks>DevRev番</remarks>
-        public const string K_RTWFILEVER_REGEX_DEVREV = "DevRev";
 
-        /// <summary>数値範囲のメッセージ DataType.Double</summary>
-        public const string K_DATATYPERANGE_DOUBLE = "double (8Byte): -1.79769313486231E+308 <= x <= 1.79769313486231E+308";
         /// <summary>数値範囲のメッセージ DataType.Single</summary>
         public const string K_DATATYPERANGE_SINGLE = "single (4Byte): -3.402823E+38 <= x <= 3.402823E+38";
         /// <summary>数値範囲のメッセージ DataType.Int8</summary>
@@ -278,60 +119,9 @@ namespace NordaTec.Components.ModelDef
         /// <summary>Default の下限値</summary>
         public const double K_DEFAULT_LOWERLIMIT = -1000000000;
 
-        /// <summary>[ModelName].mdf用のファイル拡張子</summary>
-        public const string K_FILEEXTENSION_MDF = ".mdf";
-        /// <summary>[ModelName].mdr用のファイル拡張子</summary>
-        public const string K_FILEEXTENSION_MDR = ".mdr";
-        /// <summary>AD7121用のファイル拡張子</summary>
-        public const string K_FILEEXTENSION_MICROCODEAD7121 = ".ldr";
-        /// <summary>RTL用のファイル拡張子</summary>
-        public const string K_FILEEXTENSION_MICROCODERTL = ".rtmodule";
-        /// <summary>Win32用のファイル拡張子</summary>
-        public const string K_FILEEXTENSION_MICROCODEWIN32 = ".dll";
-        /// <summary>高精度I/O動作用ロジックファイル用のファイル拡張子</summary>
-        public const string K_FILEEXTENSION_LIO = ".lio";
-        /// <summary>高精度I/O物理I/O信号定義ファイル用のファイル拡張子</summary>
-        public const string K_FILEEXTENSION_LEVT = ".levt";
-        /// <summary>AD-Xpress Project用のファイル拡張子</summary>
-        public const string K_FILEEXTENSION_HEADER = ".h";
-        /// <summary>AD-Xpress Project用のファイル拡張子</summary>
-        public const string K_FILEEXTENSION_C = ".c";
-        /// <summary>AD-Xpress Project用のファイル拡張子</summary>
-        public const string K_FILEEXTENSION_REG = ".reg";
-        /// <summary>AD-Xpress Project用のファイル拡張子</summary>
-        public const string K_FILEEXTENSION_PRM = ".prm";
         /// <summary>AD-Xpress Project用のファイル拡張子</summary>
         public const string K_FILEEXTENSION_INFO = ".info";
-        /// <summary>AD-Xpress Project用のファイル拡張子</summary>
-        public const string K_FILEEXTENSION_IOPROJECT = ".ioproj";
-        /// <summary>Microcodeが出力するIO情報ファイルの拡張子</summary>
-        public const string K_FILEEXTENSION_IODEVICEINFO = ".iodevinfo";
-        /// <summary>Microcodeが出力するCAN信号情報ファイルの拡張子</summary>
-        public const string K_FILEEXTENSION_CANSIGNALINFO = ".cansiginfo";
-        /// <summary>Microcodeが出力するリレー情報ファイルの拡張子</summary>
-        public const string K_FILEEXTENSION_RELAYINFO = ".relayinfo";
-        /// <summary>ADXCanDriverが出力するシステムコード生成用リレー情報ファイルの拡張子</summary>
-        public const string K_FILEEXTENSION_RELAYCFG = ".relaycfg";
 
-        /// <summary>リビルド対象外ファイル(.h)</summary>
-        public const string K_SOURCE_SYSTEMCODE = "systemcode";
-        /// <summary>リビルド対象外ファイル(.h)</summary>
-        public const string K_SOURCE_HEADER = "h";
-        /// <summary>リビルド対象外ファイル(.info)</summary>
-        public const string K_SOURCE_INFO = "info";
-        /// <summary>リビルド対象外ファイル(.iodevinfo)</summary>
-        public const string K_SOURCE_IODEVICEINFO = "iodevinfo";
-        /// <summary>リビルド対象外ファイル(.cansiginfo)</summary>
-        public const string K_SOURCE_CANSIGINFO = "cansiginfo";
-        /// <summary>リビルド対象外ファイル(.relayinfo)</summary>
-        public const string K_SOURCE_RELAYINFO = "relayinfo";
-        /// <summary>リビルド対象外ファイル(.standardinfo)</summary>
-        public const string K_SOURCE_STANDARDINFO = "standardinfo";
-        /// <summary>リビルド対象外ファイル(.iosiginfo)</summary>
-        public const string K_SOURCE_IOSIGINFO = "iosiginfo";
-
-        /// <summary>DataType定義文字列 Real</summary>
-        public const string K_DATATYPE_REAL = "Real";
         /// <summary>DataType定義文字列 Long</summary>
         public const string K_DATATYPE_LONG = "Long";
         /// <summary>DataType定義文字列 Select</summary>
@@ -339,32 +129,10 @@ namespace NordaTec.Components.ModelDef
         /// <summary>DataType定義文字列 Char</summary>
         public const string K_DATATYPE_CHAR = "Char";
 
-        /// <summary>VCフォルダ名</summary>
-        public const string K_VCFOLDERNAME = "VC";
-        /// <summary>Modelsフォルダ名</summary>
-        public const string K_MODELSFOLDERNAME = "Models";
-        /// <summary>ModelフォルダのPrefix</summary>
-        public const string K_MODELFOLDERPREFIX = "Model_";
         /// <summary>モデルフォルダ名</summary>
         public const string K_MODELFOLDERSUFFIX = "Model";
-        /// <summary>Microcodeが出力するIO情報ファイル</summary>
-        public const string K_IODEVICEINFOFILE = ".iodevinfo";
-        /// <summary>高精度I/OBinaryファイル</summary>
-        public const string K_IOBINARYFILE = "iocfg.tar.gz";
-        /// <summary>高精度I/OMD5ファイル</summary>
-        public const string K_IOMD5FILE = "iocfg.tar.gz.md5";
-        /// <summary>AD-2733CANBinaryファイル</summary>
-        public const string K_CANDBCFGBINFILE = "candbcfg.bin";
-        /// <summary>Microcodeが出力するCAN信号情報ファイル</summary>
-        public const string K_CANSIGNALINFOFILE = "CANSignal.cansiginfo";
-        /// <summary>Microcodeが出力するリレー情報ファイル</summary>
-        public const string K_RELAYINFOFILE = "Relay.relayinfo";
-        /// <summary>infolistファイル</summary>
-        public const string K_INFOLISTFILE = "infolist.def";
         /// <summary>IOフォルダ名</summary>
         public const string K_IODIRECTRY = "IO";
-        /// <summary>；ファイル名の末尾文字列</summary>
-        public const string K_FILENAMESUFFIX_SIGPRMACCESS = "_sig_prm_access.c";
 
         /// <summary>ADX-PRTSフォルダ名</summary>
         public const string kADXPRTS_FOLDERNAME = "AD-XPRTS";
