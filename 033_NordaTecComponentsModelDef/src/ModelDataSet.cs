@@ -26,14 +26,8 @@ namespace NordaTec.Components.ModelDef
             Tables.Add(new EnumValueDataTable());
             Tables.Add(new BusObjectDataTable());
             Tables.Add(new BusElementDataTable());
-            Relations.Add(new DataRelation("System_Block", new[] { Tables["System"].Columns["Index"] }, new[] { Tables["Block"].Columns["SysIdx"] }, false));
-            Relations.Add(new DataRelation("SubSystem_Block", new[] { Tables["SubSystem"].Columns["Index"] }, new[] { Tables["Block"].Columns["SubSysIdx"] }, false));
-            Relations.Add(new DataRelation("Block_Signal", new[] { Tables["Block"].Columns["Index"], Tables["Block"].Columns["SysIdx"] }, new[] { Tables["Signal"].Columns["BlkIdx"], Tables["Signal"].Columns["SysIdx"] }, false));
-            Relations.Add(new DataRelation("Block_Parameter", new[] { Tables["Block"].Columns["Index"], Tables["Block"].Columns["SysIdx"] }, new[] { Tables["Parameter"].Columns["BlkIdx"], Tables["Parameter"].Columns["SysIdx"] }, false));
             Relations.Add(new DataRelation("Block_MdlRefSignal", new[] { Tables["Block"].Columns["Index"], Tables["Block"].Columns["SysIdx"] }, new[] { Tables["MdlRefSignal"].Columns["BlkIdx"], Tables["MdlRefSignal"].Columns["SysIdx"] }, false));
             Relations.Add(new DataRelation("Block_MdlRefParameter", new[] { Tables["Block"].Columns["Index"], Tables["Block"].Columns["SysIdx"] }, new[] { Tables["MdlRefParameter"].Columns["BlkIdx"], Tables["MdlRefParameter"].Columns["SysIdx"] }, false));
-            Relations.Add(new DataRelation("Enum_EnumValue", new[] { Tables["Enum"].Columns["Index"] }, new[] { Tables["EnumValue"].Columns["EnumIdx"] }, false));
-            Relations.Add(new DataRelation("BusObject_BusElement", new[] { Tables["BusObject"].Columns["Index"] }, new[] { Tables["BusElement"].Columns["BusObjectIdx"] }, false));
         }
 
         public ModelDataTable Model => (ModelDataTable)Tables["Model"];
@@ -86,8 +80,6 @@ namespace NordaTec.Components.ModelDef
             public ModelDataTable() : base("Model", "Name", typeof(string), "", "Version", typeof(string), "", "ModelVersion", typeof(string), "", "SampleTime", typeof(double), 0.0d, "ModelChecksum", typeof(string), "", "BuildDirSuffix", typeof(string), "", "ExtensionFlag", typeof(int), 0, "2DSigMax", typeof(string), "", "SigMax", typeof(string), "", "PrmMax", typeof(string), "") { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new ModelRow(builder);
             public ModelRow NewModelRow() => NewRow();
-            public ModelRow AddModelRow(params object[] values) => AddRow(values);
-            public void AddModelRow(ModelRow row) => Rows.Add(row);
         }
 
         [Serializable]
@@ -96,7 +88,6 @@ namespace NordaTec.Components.ModelDef
             public SystemDataTable() : base("System", "Index", typeof(int), -1, "Name", typeof(string), "") { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new SystemRow(builder);
             public SystemRow NewSystemRow() => NewRow();
-            public SystemRow AddSystemRow(params object[] values) => AddRow(values);
             public void AddSystemRow(SystemRow row) => Rows.Add(row);
         }
 
@@ -116,7 +107,6 @@ namespace NordaTec.Components.ModelDef
             public BlockDataTable() : base("Block", "Index", typeof(int), -1, "SubSysIdx", typeof(int), -1, "Name", typeof(string), "", "SLName", typeof(string), "", "Type", typeof(string), "", "SysIdx", typeof(int), -1, "MdlRefFile", typeof(string), "", "SignalCount", typeof(int), 0, "SysIdxOffset", typeof(int), 0, "FixedPointIdxOffset", typeof(int), 0) { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new BlockRow(builder);
             public BlockRow NewBlockRow() => NewRow();
-            public BlockRow AddBlockRow(params object[] values) => AddRow(values);
             public void AddBlockRow(BlockRow row) => Rows.Add(row);
         }
 
@@ -126,7 +116,6 @@ namespace NordaTec.Components.ModelDef
             public SignalDataTable() : base("Signal", "Index", typeof(int), -1, "SigLabel", typeof(string), "", "Identifier", typeof(string), "", "SysIdx", typeof(int), -1, "BlkIdx", typeof(int), -1, "DataType", typeof(string), "", "ColSize", typeof(int), 1, "RowSize", typeof(int), 1, "Dimensions", typeof(string), "1", "ModelName", typeof(string), "", "PortIdx", typeof(int), 0, "IsComplex", typeof(int), 0, "FixedPointIdx", typeof(int), -1, "EnumInfoIdx", typeof(int), -1, "IDInSource", typeof(int), 0, "FullPath", typeof(string), "", "BusObjIdx", typeof(string), "-1", "MDIndex", typeof(int), -1, "Offset", typeof(int), 0, "Size", typeof(int), 0, "IsTestPoint", typeof(int), 0, "IsVirtual", typeof(int), 0, "IsSimDataObj", typeof(int), 0, "StorageClass", typeof(string), "", "Unit", typeof(string), "", "Source", typeof(string), "", "TID", typeof(int), 0, "EnumTypeIdx", typeof(int), -1) { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new SignalRow(builder);
             public SignalRow NewSignalRow() => NewRow();
-            public SignalRow AddSignalRow(params object[] values) => AddRow(values);
             public void AddSignalRow(SignalRow row) => Rows.Add(row);
         }
 
@@ -136,7 +125,6 @@ namespace NordaTec.Components.ModelDef
             public ParameterDataTable() : base("Parameter", "Index", typeof(int), -1, "Name", typeof(string), "", "Identifier", typeof(string), "", "SysIdx", typeof(int), -1, "BlkIdx", typeof(int), -1, "ColSize", typeof(int), 1, "RowSize", typeof(int), 1, "Dimensions", typeof(string), "1", "ModelName", typeof(string), "", "DataType", typeof(string), "", "Unit", typeof(string), "", "FixedPointIdx", typeof(int), -1, "EnumInfoIdx", typeof(int), -1, "IDInSource", typeof(int), 0, "FullPath", typeof(string), "", "PortIdx", typeof(int), 0, "IsComplex", typeof(int), 0, "Offset", typeof(int), 0, "Size", typeof(int), 0, "MDIndex", typeof(int), -1, "IsTunable", typeof(int), 0, "IsSimDataObj", typeof(int), 0, "StorageClass", typeof(string), "", "Source", typeof(string), "", "Value", typeof(string), "", "EnumTypeIdx", typeof(int), -1) { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new ParameterRow(builder);
             public ParameterRow NewParameterRow() => NewRow();
-            public ParameterRow AddParameterRow(params object[] values) => AddRow(values);
             public void AddParameterRow(ParameterRow row) => Rows.Add(row);
         }
 
@@ -146,8 +134,6 @@ namespace NordaTec.Components.ModelDef
             public MdlRefSignalDataTable() : base("MdlRefSignal", "Index", typeof(int), -1, "SysIdx", typeof(int), -1, "BlkIdx", typeof(int), -1, "Identifier", typeof(string), "", "MdlRefFile", typeof(string), "") { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new MdlRefSignalRow(builder);
             public MdlRefSignalRow NewMdlRefSignalRow() => NewRow();
-            public MdlRefSignalRow AddMdlRefSignalRow(params object[] values) => AddRow(values);
-            public void AddMdlRefSignalRow(MdlRefSignalRow row) => Rows.Add(row);
         }
 
         [Serializable]
@@ -156,8 +142,6 @@ namespace NordaTec.Components.ModelDef
             public MdlRefParameterDataTable() : base("MdlRefParameter", "Index", typeof(int), -1, "SysIdx", typeof(int), -1, "BlkIdx", typeof(int), -1, "Name", typeof(string), "", "Identifier", typeof(string), "", "MdlRefFile", typeof(string), "") { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new MdlRefParameterRow(builder);
             public MdlRefParameterRow NewMdlRefParameterRow() => NewRow();
-            public MdlRefParameterRow AddMdlRefParameterRow(params object[] values) => AddRow(values);
-            public void AddMdlRefParameterRow(MdlRefParameterRow row) => Rows.Add(row);
         }
 
         [Serializable]
@@ -166,7 +150,6 @@ namespace NordaTec.Components.ModelDef
             public FixedPointDataTable() : base("FixedPoint", "Index", typeof(int), -1, "IsSigned", typeof(int), 0, "WordLength", typeof(int), 0, "FractionLength", typeof(int), 0, "Slope", typeof(double), 1.0d, "Bias", typeof(double), 0.0d, "RequiredBits", typeof(int), 0, "FixedExp", typeof(int), 0, "FracSlope", typeof(double), 1.0d) { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new FixedPointRow(builder);
             public FixedPointRow NewFixedPointRow() => NewRow();
-            public FixedPointRow AddFixedPointRow(params object[] values) => AddRow(values);
             public void AddFixedPointRow(FixedPointRow row) => Rows.Add(row);
         }
 
@@ -176,8 +159,6 @@ namespace NordaTec.Components.ModelDef
             public EnumDataTable() : base("Enum", "Index", typeof(int), -1, "TypeName", typeof(string), "", "DefaultIdx", typeof(int), 0) { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new EnumRow(builder);
             public EnumRow NewEnumRow() => NewRow();
-            public EnumRow AddEnumRow(params object[] values) => AddRow(values);
-            public void AddEnumRow(EnumRow row) => Rows.Add(row);
         }
 
         [Serializable]
@@ -186,8 +167,6 @@ namespace NordaTec.Components.ModelDef
             public EnumValueDataTable() : base("EnumValue", "EnumIdx", typeof(int), -1, "ValueIdx", typeof(int), 0, "Name", typeof(string), "", "Value", typeof(int), 0) { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new EnumValueRow(builder);
             public EnumValueRow NewEnumValueRow() => NewRow();
-            public EnumValueRow AddEnumValueRow(params object[] values) => AddRow(values);
-            public void AddEnumValueRow(EnumValueRow row) => Rows.Add(row);
         }
 
         [Serializable]
@@ -196,8 +175,6 @@ namespace NordaTec.Components.ModelDef
             public BusObjectDataTable() : base("BusObject", "Index", typeof(int), -1, "ObjectName", typeof(string), "", "ElementNum", typeof(int), 0) { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new BusObjectRow(builder);
             public BusObjectRow NewBusObjectRow() => NewRow();
-            public BusObjectRow AddBusObjectRow(params object[] values) => AddRow(values);
-            public void AddBusObjectRow(BusObjectRow row) => Rows.Add(row);
             public BusObjectRow FindByIndex(int index) { foreach (BusObjectRow row in this) if (row.Index == index) return row; return null; }
         }
 
@@ -207,20 +184,14 @@ namespace NordaTec.Components.ModelDef
             public BusElementDataTable() : base("BusElement", "BusObjectIdx", typeof(int), -1, "Name", typeof(string), "", "DataType", typeof(int), 0, "Dimensions", typeof(string), "1", "BusObjIdx", typeof(string), "-1") { }
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) => new BusElementRow(builder);
             public BusElementRow NewBusElementRow() => NewRow();
-            public BusElementRow AddBusElementRow(params object[] values) => AddRow(values);
-            public void AddBusElementRow(BusElementRow row) => Rows.Add(row);
         }
 
         public class ModelRow : DataRow
         {
             internal ModelRow(DataRowBuilder builder) : base(builder) { }
-            public string Name { get => (string)this["Name"]; set => this["Name"] = value; }
             public string Version { get => (string)this["Version"]; set => this["Version"] = value; }
-            public string ModelVersion { get => (string)this["ModelVersion"]; set => this["ModelVersion"] = value; }
             public double SampleTime { get => (double)this["SampleTime"]; set => this["SampleTime"] = value; }
             public string ModelChecksum { get => (string)this["ModelChecksum"]; set => this["ModelChecksum"] = value; }
-            public string BuildDirSuffix { get => (string)this["BuildDirSuffix"]; set => this["BuildDirSuffix"] = value; }
-            public int ExtensionFlag { get => (int)this["ExtensionFlag"]; set => this["ExtensionFlag"] = value; }
             public string _2DSigMax { get => (string)this["2DSigMax"]; set => this["2DSigMax"] = value; }
             public string SigMax { get => (string)this["SigMax"]; set => this["SigMax"] = value; }
             public string PrmMax { get => (string)this["PrmMax"]; set => this["PrmMax"] = value; }
@@ -231,7 +202,6 @@ namespace NordaTec.Components.ModelDef
             internal SystemRow(DataRowBuilder builder) : base(builder) { }
             public int Index { get => (int)this["Index"]; set => this["Index"] = value; }
             public string Name { get => (string)this["Name"]; set => this["Name"] = value; }
-            public BlockRow[] GetBlockRows() => (BlockRow[])GetChildRows("System_Block");
         }
 
         public class SubSystemRow : DataRow
@@ -243,7 +213,6 @@ namespace NordaTec.Components.ModelDef
             public int ParentIdx { get => (int)this["ParentIdx"]; set => this["ParentIdx"] = value; }
             public string NameReplaced { get => (string)this["NameReplaced"]; set => this["NameReplaced"] = value; }
             public string ID { get => (string)this["ID"]; set => this["ID"] = value; }
-            public BlockRow[] GetBlockRows() => (BlockRow[])GetChildRows("SubSystem_Block");
         }
 
         public class BlockRow : DataRow
@@ -259,12 +228,6 @@ namespace NordaTec.Components.ModelDef
             public int SignalCount { get => (int)this["SignalCount"]; set => this["SignalCount"] = value; }
             public int SysIdxOffset { get => (int)this["SysIdxOffset"]; set => this["SysIdxOffset"] = value; }
             public int FixedPointIdxOffset { get => (int)this["FixedPointIdxOffset"]; set => this["FixedPointIdxOffset"] = value; }
-            public SystemRow SystemRow => (SystemRow)GetParentRow("System_Block");
-            public SubSystemRow SubSystemRow => (SubSystemRow)GetParentRow("SubSystem_Block");
-            public SignalRow[] GetSignalRows() => (SignalRow[])GetChildRows("Block_Signal");
-            public ParameterRow[] GetParameterRows() => (ParameterRow[])GetChildRows("Block_Parameter");
-            public MdlRefSignalRow[] GetMdlRefSignalRows() => (MdlRefSignalRow[])GetChildRows("Block_MdlRefSignal");
-            public MdlRefParameterRow[] GetMdlRefParameterRows() => (MdlRefParameterRow[])GetChildRows("Block_MdlRefParameter");
         }
 
         public class SignalRow : DataRow
@@ -279,26 +242,15 @@ namespace NordaTec.Components.ModelDef
             public int ColSize { get => (int)this["ColSize"]; set => this["ColSize"] = value; }
             public int RowSize { get => (int)this["RowSize"]; set => this["RowSize"] = value; }
             public string Dimensions { get => (string)this["Dimensions"]; set => this["Dimensions"] = value; }
-            public string ModelName { get => (string)this["ModelName"]; set => this["ModelName"] = value; }
             public int PortIdx { get => (int)this["PortIdx"]; set => this["PortIdx"] = value; }
             public int IsComplex { get => (int)this["IsComplex"]; set => this["IsComplex"] = value; }
             public int FixedPointIdx { get => (int)this["FixedPointIdx"]; set => this["FixedPointIdx"] = value; }
-            public int EnumInfoIdx { get => (int)this["EnumInfoIdx"]; set => this["EnumInfoIdx"] = value; }
-            public int IDInSource { get => (int)this["IDInSource"]; set => this["IDInSource"] = value; }
-            public string FullPath { get => (string)this["FullPath"]; set => this["FullPath"] = value; }
             public string BusObjIdx { get => (string)this["BusObjIdx"]; set => this["BusObjIdx"] = value; }
-            public int MDIndex { get => (int)this["MDIndex"]; set => this["MDIndex"] = value; }
-            public int Offset { get => (int)this["Offset"]; set => this["Offset"] = value; }
-            public int Size { get => (int)this["Size"]; set => this["Size"] = value; }
-            public int IsTestPoint { get => (int)this["IsTestPoint"]; set => this["IsTestPoint"] = value; }
-            public int IsVirtual { get => (int)this["IsVirtual"]; set => this["IsVirtual"] = value; }
             public int IsSimDataObj { get => (int)this["IsSimDataObj"]; set => this["IsSimDataObj"] = value; }
             public string StorageClass { get => (string)this["StorageClass"]; set => this["StorageClass"] = value; }
-            public string Unit { get => (string)this["Unit"]; set => this["Unit"] = value; }
             public string Source { get => (string)this["Source"]; set => this["Source"] = value; }
             public int TID { get => (int)this["TID"]; set => this["TID"] = value; }
             public int EnumTypeIdx { get => (int)this["EnumTypeIdx"]; set => this["EnumTypeIdx"] = value; }
-            public BlockRow BlockRow => (BlockRow)GetParentRow("Block_Signal");
         }
 
         public class ParameterRow : DataRow
@@ -312,34 +264,22 @@ namespace NordaTec.Components.ModelDef
             public int ColSize { get => (int)this["ColSize"]; set => this["ColSize"] = value; }
             public int RowSize { get => (int)this["RowSize"]; set => this["RowSize"] = value; }
             public string Dimensions { get => (string)this["Dimensions"]; set => this["Dimensions"] = value; }
-            public string ModelName { get => (string)this["ModelName"]; set => this["ModelName"] = value; }
             public string DataType { get => (string)this["DataType"]; set => this["DataType"] = value; }
-            public string Unit { get => (string)this["Unit"]; set => this["Unit"] = value; }
             public int FixedPointIdx { get => (int)this["FixedPointIdx"]; set => this["FixedPointIdx"] = value; }
-            public int EnumInfoIdx { get => (int)this["EnumInfoIdx"]; set => this["EnumInfoIdx"] = value; }
-            public int IDInSource { get => (int)this["IDInSource"]; set => this["IDInSource"] = value; }
-            public string FullPath { get => (string)this["FullPath"]; set => this["FullPath"] = value; }
-            public int PortIdx { get => (int)this["PortIdx"]; set => this["PortIdx"] = value; }
             public int IsComplex { get => (int)this["IsComplex"]; set => this["IsComplex"] = value; }
-            public int Offset { get => (int)this["Offset"]; set => this["Offset"] = value; }
-            public int Size { get => (int)this["Size"]; set => this["Size"] = value; }
             public int MDIndex { get => (int)this["MDIndex"]; set => this["MDIndex"] = value; }
-            public int IsTunable { get => (int)this["IsTunable"]; set => this["IsTunable"] = value; }
             public int IsSimDataObj { get => (int)this["IsSimDataObj"]; set => this["IsSimDataObj"] = value; }
             public string StorageClass { get => (string)this["StorageClass"]; set => this["StorageClass"] = value; }
             public string Source { get => (string)this["Source"]; set => this["Source"] = value; }
             public string Value { get => (string)this["Value"]; set => this["Value"] = value; }
             public int EnumTypeIdx { get => (int)this["EnumTypeIdx"]; set => this["EnumTypeIdx"] = value; }
-            public BlockRow BlockRow => (BlockRow)GetParentRow("Block_Parameter");
         }
 
         public class MdlRefSignalRow : DataRow
         {
             internal MdlRefSignalRow(DataRowBuilder builder) : base(builder) { }
-            public int Index { get => (int)this["Index"]; set => this["Index"] = value; }
             public int SysIdx { get => (int)this["SysIdx"]; set => this["SysIdx"] = value; }
             public int BlkIdx { get => (int)this["BlkIdx"]; set => this["BlkIdx"] = value; }
-            public string Identifier { get => (string)this["Identifier"]; set => this["Identifier"] = value; }
             public string MdlRefFile { get => (string)this["MdlRefFile"]; set => this["MdlRefFile"] = value; }
             public BlockRow BlockRowParent => (BlockRow)GetParentRow("Block_MdlRefSignal");
         }
@@ -347,11 +287,8 @@ namespace NordaTec.Components.ModelDef
         public class MdlRefParameterRow : DataRow
         {
             internal MdlRefParameterRow(DataRowBuilder builder) : base(builder) { }
-            public int Index { get => (int)this["Index"]; set => this["Index"] = value; }
             public int SysIdx { get => (int)this["SysIdx"]; set => this["SysIdx"] = value; }
             public int BlkIdx { get => (int)this["BlkIdx"]; set => this["BlkIdx"] = value; }
-            public string Name { get => (string)this["Name"]; set => this["Name"] = value; }
-            public string Identifier { get => (string)this["Identifier"]; set => this["Identifier"] = value; }
             public string MdlRefFile { get => (string)this["MdlRefFile"]; set => this["MdlRefFile"] = value; }
             public BlockRow BlockRowParent => (BlockRow)GetParentRow("Block_MdlRefParameter");
         }
@@ -361,9 +298,6 @@ namespace NordaTec.Components.ModelDef
             internal FixedPointRow(DataRowBuilder builder) : base(builder) { }
             public int Index { get => (int)this["Index"]; set => this["Index"] = value; }
             public int IsSigned { get => (int)this["IsSigned"]; set => this["IsSigned"] = value; }
-            public int WordLength { get => (int)this["WordLength"]; set => this["WordLength"] = value; }
-            public int FractionLength { get => (int)this["FractionLength"]; set => this["FractionLength"] = value; }
-            public double Slope { get => (double)this["Slope"]; set => this["Slope"] = value; }
             public double Bias { get => (double)this["Bias"]; set => this["Bias"] = value; }
             public int RequiredBits { get => (int)this["RequiredBits"]; set => this["RequiredBits"] = value; }
             public int FixedExp { get => (int)this["FixedExp"]; set => this["FixedExp"] = value; }
@@ -374,9 +308,6 @@ namespace NordaTec.Components.ModelDef
         {
             internal EnumRow(DataRowBuilder builder) : base(builder) { }
             public int Index { get => (int)this["Index"]; set => this["Index"] = value; }
-            public string TypeName { get => (string)this["TypeName"]; set => this["TypeName"] = value; }
-            public int DefaultIdx { get => (int)this["DefaultIdx"]; set => this["DefaultIdx"] = value; }
-            public EnumValueRow[] GetEnumValueRows() => (EnumValueRow[])GetChildRows("Enum_EnumValue");
         }
 
         public class EnumValueRow : DataRow
@@ -386,7 +317,6 @@ namespace NordaTec.Components.ModelDef
             public int ValueIdx { get => (int)this["ValueIdx"]; set => this["ValueIdx"] = value; }
             public string Name { get => (string)this["Name"]; set => this["Name"] = value; }
             public int Value { get => (int)this["Value"]; set => this["Value"] = value; }
-            public EnumRow EnumRow => (EnumRow)GetParentRow("Enum_EnumValue");
         }
 
         public class BusObjectRow : DataRow
@@ -394,19 +324,12 @@ namespace NordaTec.Components.ModelDef
             internal BusObjectRow(DataRowBuilder builder) : base(builder) { }
             public int Index { get => (int)this["Index"]; set => this["Index"] = value; }
             public string ObjectName { get => (string)this["ObjectName"]; set => this["ObjectName"] = value; }
-            public int ElementNum { get => (int)this["ElementNum"]; set => this["ElementNum"] = value; }
-            public BusElementRow[] GetBusElementRows() => (BusElementRow[])GetChildRows("BusObject_BusElement");
         }
 
         public class BusElementRow : DataRow
         {
             internal BusElementRow(DataRowBuilder builder) : base(builder) { }
             public int BusObjectIdx { get => (int)this["BusObjectIdx"]; set => this["BusObjectIdx"] = value; }
-            public string Name { get => (string)this["Name"]; set => this["Name"] = value; }
-            public int DataType { get => (int)this["DataType"]; set => this["DataType"] = value; }
-            public string Dimensions { get => (string)this["Dimensions"]; set => this["Dimensions"] = value; }
-            public string BusObjIdx { get => (string)this["BusObjIdx"]; set => this["BusObjIdx"] = value; }
-            public BusObjectRow BusObjectRow => (BusObjectRow)GetParentRow("BusObject_BusElement");
         }
 
     }
