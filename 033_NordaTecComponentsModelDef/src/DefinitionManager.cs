@@ -331,54 +331,6 @@ namespace NordaTec.Components.ModelDef
     }
 
     /// <summary>
-    /// Gets or sets the sig dm.
-    /// </summary>
-    /// <value>The sig dm.</value>
-    public virtual SignalDefManager SigDM
-    {
-      get
-      {
-        return _ModelDefinition == null ? null : _ModelDefinition.SigDM;
-      }
-    }
-
-    /// <summary>
-    /// Gets or sets the PRM dm.
-    /// </summary>
-    /// <value>The PRM dm.</value>
-    public virtual ParameterDefManager PrmDM
-    {
-      get
-      {
-        return _ModelDefinition == null ? null : _ModelDefinition.PrmDM;
-      }
-    }
-
-    /// <summary>
-    /// Gets or sets the Sf dm.
-    /// </summary>
-    /// <value>The sf dm.</value>
-    public virtual SFunctionDefManager SfDM
-    {
-      get
-      {
-        return _ModelDefinition == null ? null : _ModelDefinition.SfDM;
-      }
-    }
-
-    /// <summary>
-    /// Gets or sets the dictionary.
-    /// </summary>
-    /// <value>The dictionary.</value>
-    protected virtual OrderedDictionary Dictionary
-    {
-      get
-      {
-        return _Dictionary;
-      }
-    }
-
-    /// <summary>
     /// Gets or sets the file ID.
     /// </summary>
     /// <value>The file ID.</value>

@@ -13,10 +13,6 @@ namespace NordaTec.Components.ModelDef
     #region Constants
     // Constants for saving the Fixed Point data
     private const string K_FILEID_FIXEDPOINT = "FixedPoint";
-    /// <summary>
-    /// The constant is not used anywhere in this class.
-    /// </summary>
-    private const string K_RTWFILEVER_7_2 = "7.2";
     #endregion // Constants
 
     #region Destructor

@@ -99,17 +99,6 @@ namespace NordaTec.Components.ModelDef
       get { return _IDInSource; }
     }
 
-    /// <summary>
-    /// Gets or sets the owner.
-    /// </summary>
-    /// <value>The owner.</value>
-    public FixedPointDefManager Owner
-    {
-      get
-      {
-        return _FixedPointDefManager;
-      }
-    }
     #endregion // Definition
 
     #region Property
@@ -436,41 +425,6 @@ namespace NordaTec.Components.ModelDef
       return (0 <= index);
     }
 
-    /// <summary>
-    /// Validates the data type used by model.
-    /// </summary>
-    /// <param name="modelDataType">Type of the model data.</param>
-    /// <returns></returns>
-    public bool ValidateModelDataType(ModelDataType modelDataType)
-    {
-      try
-      {
-        // The bit count chooses the storage width: 1 to 8 bits means 8-bit, 9 to 16 means 16-bit,
-        // 17 to 32 means 32-bit, each signed or unsigned to match IsSigned. For example, 12 signed
-        // bits accepts only Int16.
-        if(_RequiredBits < 1)
-        {
-          return false;
-        }
-        if(_RequiredBits < 9)
-        {
-          return (_IsSigned) ? (modelDataType == ModelDataType.Int8) : (modelDataType == ModelDataType.UInt8);
-        }
-        if(_RequiredBits < 17)
-        {
-          return (_IsSigned) ? (modelDataType == ModelDataType.Int16) : (modelDataType == ModelDataType.UInt16);
-        }
-        if(_RequiredBits < 33)
-        {
-          return (_IsSigned) ? (modelDataType == ModelDataType.Int32) : (modelDataType == ModelDataType.UInt32);
-        }
-      }
-      catch(Exception)
-      {
-      }
-      // Fewer than 1 bit, or more than 32 bits, never matches any data type.
-      return false;
-    }
     #endregion // Auxiliary Method
   }
   #endregion // "TorveVia.ADXProject.ProjXfer.FixedPointDefinition" Class Definition
