@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
@@ -17,7 +16,6 @@ namespace SolutionBuilder
 		private TextEdit _Text;
 		private SimpleButton _Button;
 		private ContextMenuStrip _Menu = new ContextMenuStrip();
-		private List<BarButtonItem> _History = new List<BarButtonItem>();
 
 		public event ItemClickEventHandler HistoryItemClick;
 
@@ -42,14 +40,8 @@ namespace SolutionBuilder
 			set { _Text.Text = value; }
 		}
 
-		public IList<BarButtonItem> History
-		{
-			get { return _History.AsReadOnly(); }
-		}
-
 		public void ClearHistory()
 		{
-			_History.Clear();
 			_Menu.Items.Clear();
 		}
 
@@ -59,7 +51,6 @@ namespace SolutionBuilder
 			item.Caption = Text;
 			item.Tag = Tag;
 			item.ItemClick += (s, e) => HistoryItemClick?.Invoke(this, e);
-			_History.Add(item);
 			_Menu.Items.Add(Text, null, (s, e) => item.PerformClick());
 		}
 	}
