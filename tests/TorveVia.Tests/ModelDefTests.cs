@@ -68,9 +68,8 @@ namespace TorveVia.Tests
             Assert.Contains("missing", err);
         }
 
-        // the user picks the signal in the list (ticking it when enable is set), types a unit in
-        // the grid and presses OK
-        private static void EditUnit(string sln, string unit, bool enable = false)
+        // the user picks the signal in the list, ticks it, types a unit in the grid and presses OK
+        private static void EditUnit(string sln, string unit)
         {
             string err = null;
             var timer = new Timer { Interval = 200 };
@@ -84,7 +83,7 @@ namespace TorveVia.Tests
                 var grid = (PropertyGrid)form.Controls.Find("propertyGridSig", true)[0];
                 tree.SelectedNode = tree.Nodes.Find("m1.root", true)[0];
                 list.Items[0].Selected = true;
-                if (enable) list.Items[0].Checked = true;
+                list.Items[0].Checked = true;
                 object signal = grid.SelectedObjects.Single();
                 TypeDescriptor.GetProperties(signal)["Unit"].SetValue(signal, unit);
                 ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
@@ -100,22 +99,13 @@ namespace TorveVia.Tests
         }
 
         [Fact]
-        public void ModelInfoEditor_ChangesASignalAndSavesIt()
-        {
-            string sln = MakeSolution();
-            string err = null;
-            Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
-            EditUnit(sln, "rpm");
-            Assert.Contains("rpm", Mdr(sln));
-        }
-
-        [Fact]
         public void RenamedSignal_IsLinkedToItsFormerDefinition_WhenTheModelIsUpdated()
         {
             string sln = MakeSolution();
             string err = null;
             Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
-            EditUnit(sln, "rpm", true);
+            EditUnit(sln, "rpm");
+            Assert.Contains("rpm", Mdr(sln));   // the editor saved the edit
 
             // the model is rebuilt with the signal renamed: its former definition has no match
             string model = Path.Combine(sln, "AD-XPRTS", "1Model");
