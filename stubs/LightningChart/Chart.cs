@@ -80,8 +80,6 @@ namespace Arction.WinForms.Charting
         public SeriesMarkerPointShape Shape { get; set; } = SeriesMarkerPointShape.Circle;
         public Color Color1 { get; set; } = Color.White;
         public Color Color2 { get; set; } = Color.White;
-        public Color Color3 { get; set; } = Color.White;
-        public Color BorderColor { get; set; } = Color.Black;
         public float Width { get; set; } = 5;
         public float Height { get; set; } = 5;
         public float Angle { get; set; }
@@ -108,7 +106,7 @@ namespace Arction.WinForms.Charting
         public SeriesMarkerPointShapeStyle(object owner, SeriesMarkerPointShape shape, Color color1, Color color2, Color color3, Color borderColor,
             float width, float height, float angle, float borderWidth, float bodyThickness, GradientFillPoint gradientFill, Direction direction, Bitmap bitmap)
         {
-            Shape = shape; Color1 = color1; Color2 = color2; Color3 = color3; BorderColor = borderColor; Width = width; Height = height; Angle = angle;
+            Shape = shape; Color1 = color1; Color2 = color2; Width = width; Height = height; Angle = angle;
         }
     }
     public enum CoordinateSystem { AxisValues, ScreenCoordinates, RelativeCoordinatesToTarget }
@@ -522,8 +520,6 @@ namespace Arction.WinForms.Charting.Views.ViewXY
 
     public class PositionChangedEventArgs : EventArgs
     {
-        public PositionChangedEventArgs(double newValue) { NewValue = newValue; }
-        public double NewValue { get; }
         public bool CancelRendering { get; set; }
     }
 
@@ -545,7 +541,7 @@ namespace Arction.WinForms.Charting.Views.ViewXY
             {
                 if (_Value == value) return;
                 _Value = value;
-                var e = new PositionChangedEventArgs(value);
+                var e = new PositionChangedEventArgs();
                 PositionChanged?.Invoke(this, e);
                 if (!e.CancelRendering) _View.Owner.Invalidate();
             }
@@ -586,11 +582,7 @@ namespace Arction.WinForms.Charting.Axes
     }
     public delegate string FormatValueLabelEventHandler(object sender, FormatValueLabelEventArgs e);
 
-    public class CustomAxisTick
-    {
-        public double AxisValue { get; set; }
-        public string LabelText { get; set; }
-    }
+    public class CustomAxisTick { }
 
     public class AxisUnits
     {
