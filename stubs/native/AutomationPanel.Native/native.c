@@ -11,8 +11,7 @@
 #include <sys/time.h>
 #include <time.h>
 
-static int put(char *buf, int len, const char *text);
-static int fits(char *buf, int len, const char *text) { return put(buf, len, text); }
+int put(char *buf, int len, const char *text);
 
 /* ---- devices: the names under the key "Devices" of the root config (comma-separated); drivers, hardware: none ---- */
 static int device_name(int i, char *out, size_t n)
@@ -33,8 +32,8 @@ API void ClearDevices(void) {}
 API void *DriverDB_Create(void) { return calloc(1, 16); }
 API void DriverDB_Delete(void *h) { free(h); }
 API void DriverDB_Load(void *h) { (void)h; }
-API int DriverDB_GetDriverDeviceIDs(void *h, char *sb, int n) { (void)h; return fits(sb, n, ""); }
-API int DriverDB_ReadDeviceLines(char *sb, int n) { return fits(sb, n, ""); }
+API int DriverDB_GetDriverDeviceIDs(void *h, char *sb, int n) { (void)h; return put(sb, n, ""); }
+API int DriverDB_ReadDeviceLines(char *sb, int n) { return put(sb, n, ""); }
 API int DriverDB_ShowAdvanced(void *h, const char *n) { (void)h; (void)n; return 0; }
 API int DriverDB_UpdateDBFile(void *h, const char *n) { (void)h; (void)n; return 0; }
 API int DriverDB_DeleteHardware(void *h, const char *s, const char *d, void *w, const char *t) { (void)h; (void)s; (void)d; (void)w; (void)t; return 0; }
@@ -486,7 +485,7 @@ API int PIDXModeConfig_SaveParams(void)
 }
 API int PIDXModeConfig_Save(void) { char p[2048]; xmode_path(p, sizeof p); return write_key(p, "XMode", "Feedback", xfeedback) == 0 && PIDXModeConfig_SaveParams(); }
 
-static int put(char *buf, int len, const char *text)
+int put(char *buf, int len, const char *text)
 {
     int need = (int)strlen(text) + 1;
     if (!buf || len < need) { if (buf && len > 0) buf[0] = 0; return need; }

@@ -48,14 +48,8 @@ static const unit_t *find_unit(const char *u)
     if (u && (!strcasecmp(u, "F") || !strcasecmp(u, "deg F"))) return &UNITS[1];
     return NULL;
 }
-/* 0 when text fits in buf of len, else the length needed (with the terminator). */
-static int put(char *buf, int len, const char *text)
-{
-    int need = (int)strlen(text) + 1;
-    if (!buf || len < need) { if (buf && len > 0) buf[0] = 0; return need; }
-    memcpy(buf, text, need);
-    return 0;
-}
+/* 0 when text fits in buf of len, else the length needed (with the terminator); in native.c */
+int put(char *buf, int len, const char *text);
 
 API int GetConversionFactor(const char *src, const char *dst, double *m, double *b)
 {
