@@ -645,13 +645,6 @@ namespace Console.Shared
         public static extern bool SetForegroundWindow(IntPtr hWnd);
         [DllImport("user32.dll")]
         public static extern bool IsIconic(IntPtr hWnd);
-
-        /// <summary>kernel32's profile read, answered by the INI class.</summary>
-        public static int GetPrivateProfileString(string Section, string Key, string Default, StringBuilder RetVal, int Size, string FilePath)
-        {
-            INI.INIRead(Section, Key, Default, RetVal, Size, FilePath);
-            return RetVal.Length;
-        }
     }
 
     public static class Utility
@@ -668,12 +661,6 @@ namespace Console.Shared
                 ms.Position = 0;
                 return (T)bf.Deserialize(ms);
             }
-        }
-
-        public static T ToEnum<T>(string s, T Default) where T : struct
-        {
-            T v;
-            return Enum.TryParse(s, true, out v) ? v : Default;
         }
     }
 
