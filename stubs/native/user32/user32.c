@@ -22,16 +22,4 @@ static unsigned reg(const char *name)
     return id;
 }
 
-/* UTF-16 names (the W form) folded to ASCII for the comparison */
-static unsigned regw(const unsigned short *w)
-{
-    char buf[256]; int n = 0;
-    if (!w) return 0;
-    while (w[n] && n < 255) { buf[n] = (char)(w[n] < 128 ? w[n] : '?'); n++; }
-    buf[n] = 0;
-    return reg(buf);
-}
-
-API unsigned RegisterWindowMessageA(const char *name) { return reg(name); }
 API unsigned RegisterWindowMessage(const char *name) { return reg(name); }
-API unsigned RegisterWindowMessageW(const unsigned short *name) { return regw(name); }
