@@ -105,7 +105,6 @@ namespace DevExpress.XtraBars
         public SuperToolTip SuperTip { get; set; }
         public BarItemImageOptions ImageOptions { get; }
         public Image Glyph { get => ImageOptions.Image; set => ImageOptions.Image = value; }
-        public Image LargeGlyph { get => ImageOptions.LargeImage; set => ImageOptions.LargeImage = value; }
         public int ImageIndex { get => ImageOptions.ImageIndex; set => ImageOptions.ImageIndex = value; }
         public int LargeImageIndex { get => ImageOptions.LargeImageIndex; set => ImageOptions.LargeImageIndex = value; }
         public BarShortcut ItemShortcut { get; set; } = BarShortcut.Empty;
@@ -115,20 +114,12 @@ namespace DevExpress.XtraBars
         public BarItemLinkAlignment Alignment { get; set; }
         public BarItemAppearance Appearance { get; } = new BarItemAppearance();
         public BarItemAppearances ItemAppearance { get; } = new BarItemAppearances();
-        public BarItemAppearances ItemInMenuAppearance { get; } = new BarItemAppearances();
         public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
         public DefaultBoolean AllowHtmlText { get; set; }
         public StringAlignment TextAlignment { get; set; }
-        public bool AllowRightClickInMenu { get; set; } = true;
-        public bool AllowDrawArrow { get; set; }
-        public DefaultBoolean AllowDrawArrowInMenu { get; set; }
-        public RibbonItemStyles RibbonStyle { get; set; }
-        public BarMenuMerge MergeType { get; set; }
-        public int MergeOrder { get; set; }
-        public Guid CategoryGuid { get; set; }
         public BarItemLinkCollection Links { get; } = new BarItemLinkCollection(null);
         public bool IsLinkInMenu(BarItemLink link) => link?.holder is PopupMenu || link?.holder is BarSubItem || link?.holder is Bar b && b.IsMainMenu;
-        public event ItemClickEventHandler ItemClick, ItemPress, ItemDoubleClick;
+        public event ItemClickEventHandler ItemClick, ItemPress;
         public void PerformClick() => OnClick(Links.Count > 0 ? Links[0] : null);
         public void Refresh() => UpdateLinks();
         public void Reset() { }
@@ -213,7 +204,6 @@ namespace DevExpress.XtraBars
         public bool AllowAllUp { get; set; }
         public bool ActAsDropDown { get; set; }
         public PopupControl DropDownControl { get; set; }
-        public bool DropDownEnabled { get; set; } = true;
         public bool Down { get => down; set { if (down == value) return; down = value; if (value && GroupIndex != 0 && Manager != null) foreach (var o in Manager.Items) if (o is BarButtonItem b && b != this && b.GroupIndex == GroupIndex) b.Down = false; UpdateLinks(); DownChanged?.Invoke(this, new ItemClickEventArgs(this, null)); } }
         public event ItemClickEventHandler DownChanged;
         internal override ToolStripItem CreatePart(BarItemLink link, bool inMenu)
@@ -270,9 +260,6 @@ namespace DevExpress.XtraBars
         public BarStaticItem() { }
         public BarStaticItemSize AutoSize { get; set; } = BarStaticItemSize.Content;
         public int Width { get; set; }
-        public int LeftIndent { get; set; }
-        public int RightIndent { get; set; }
-        public bool ShowImageInToolbar { get; set; } = true;
         public Font Font { get => Appearance.Font; set => Appearance.Font = value; }
         internal override ToolStripItem CreatePart(BarItemLink link, bool inMenu)
         {
@@ -299,7 +286,6 @@ namespace DevExpress.XtraBars
         public LinksInfo LinksPersistInfo { get; }
         public MenuDrawMode MenuDrawMode { get; set; }
         public string MenuCaption { get; set; }
-        public bool ShowMenuCaption { get; set; }
         public event EventHandler Popup, CloseUp;
         public BarItemLink AddItem(BarItem item) => ItemLinks.Add(item);
         public void AddItems(BarItem[] items) { foreach (var i in items) ItemLinks.Add(i); }
@@ -356,8 +342,6 @@ namespace DevExpress.XtraBars
         public RepositoryItem Edit { get => edit; set { edit = value; } }
         public object EditValue { get => editValue; set { if (Equals(editValue, value)) return; editValue = value; foreach (var t in parts) if (t is ToolStripControlHost h && h.Control is DevExpress.XtraEditors.BaseEdit be && !Equals(be.EditValue, value)) be.EditValue = value; EditValueChanged?.Invoke(this, EventArgs.Empty); } }
         public int EditWidth { get; set; } = -1;
-        public int EditHeight { get; set; } = -1;
-        public bool AutoFillWidth { get; set; }
         public event EventHandler EditValueChanged;
         public event ItemClickEventHandler ShownEditor, HiddenEditor;
         internal override ToolStripItem CreatePart(BarItemLink link, bool inMenu)
@@ -398,7 +382,6 @@ namespace DevExpress.XtraBars
         public object Data { get; set; }
         public BarItemLinkCollection Links => (holder as BarSubItem)?.ItemLinks;
         public Rectangle Bounds => part?.Bounds ?? Rectangle.Empty;
-        public Rectangle ScreenBounds => part?.Owner != null ? part.Owner.RectangleToScreen(part.Bounds) : Rectangle.Empty;
         public bool IsLinkInMenu => Item.IsLinkInMenu(this);
         public void Focus() { part?.Select(); }
         public void ShowPopup() { (part as ToolStripDropDownItem)?.ShowDropDown(); }

@@ -28,29 +28,18 @@ namespace DevExpress.XtraBars
         int maxItemId;
         public int GetNewItemId() { int id = MaxItemId; lastId = id; maxItemId = id + 1; return id; }
         public object Images { get; set; }
-        public object LargeImages { get; set; }
         public object DockManager { get; set; }
         public BarAndDockingController Controller { get; set; }
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
         public bool ShowScreenTipsInMenus { get; set; }
         public bool DockingEnabled { get; set; } = true;
-        public bool ShowScreenTipsInToolbars { get; set; } = true;
-        public bool ShowShortcutInScreenTips { get; set; } = true;
         public bool AllowCustomization { get; set; } = true;
         public bool AllowQuickCustomization { get; set; } = true;
         public bool AllowShowToolbarsPopup { get; set; } = true;
-        public bool AllowMoveBarOnToolbar { get; set; } = true;
-        public bool AllowItemAnimatedHighlighting { get; set; } = true;
-        public bool ShowFullMenus { get; set; }
-        public bool ShowFullMenusAfterDelay { get; set; } = true;
         public bool ShowCloseButton { get; set; }
-        public bool TransparentEditors { get; set; }
-        public bool UseAltKeyForMenu { get; set; } = true;
-        public bool AutoSaveInRegistry { get; set; }
         public bool IsLoading => initCount > 0;
-        public BarManagerCategoryCollection Categories { get; } = new BarManagerCategoryCollection();
         public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemCollection();
-        public event ItemClickEventHandler ItemClick, ItemPress, ItemDoubleClick;
+        public event ItemClickEventHandler ItemClick, ItemPress;
         public event QueryShowPopupMenuEventHandler QueryShowPopupMenu;
         public event ShortcutItemClickEventHandler ShortcutItemClick;
         public void BeginInit() { initCount++; }
@@ -58,7 +47,6 @@ namespace DevExpress.XtraBars
         public void BeginUpdate() { initCount++; }
         public void EndUpdate() { EndInit(); }
         public void ForceInitialize() { Build(); }
-        public void ForceLinkCreate() { Build(); }
         public void RefreshBars() { Build(); }
         public void SaveLayoutToXml(string file) { }
         public void RestoreLayoutFromXml(string file) { }
@@ -70,7 +58,6 @@ namespace DevExpress.XtraBars
             if (!contextMenus.ContainsKey(control)) control.MouseUp += Control_MouseUp;
             if (menu == null) { contextMenus.Remove(control); control.MouseUp -= Control_MouseUp; } else contextMenus[control] = menu;
         }
-        public PopupMenuBase GetPopupContextMenu(Control control) => control != null && contextMenus.TryGetValue(control, out var m) ? m : null;
         void Control_MouseUp(object sender, MouseEventArgs e)
         {
             if (e.Button != MouseButtons.Right || !(sender is Control c) || !contextMenus.TryGetValue(c, out var menu)) return;
@@ -124,8 +111,6 @@ namespace DevExpress.XtraBars
         public BarAndDockingController() { }
         public BarAndDockingController(IContainer c) { c?.Add(this); }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
-        public BarPropertiesStub PropertiesBar { get; } = new BarPropertiesStub();
-        public BarAppearances AppearancesBar { get; } = new BarAppearances();
     }
     public class BarPropertiesStub { public bool AllowLinkLighting { get; set; } public int BarItemHorzIndent { get; set; } public int BarItemVertIndent { get; set; } public bool ScaleIcons { get; set; } }
     public class BarAppearances { public AppearanceObject Bar { get; } = new AppearanceObject(); public AppearanceObject MainMenu { get; } = new AppearanceObject(); public AppearanceObject StatusBar { get; } = new AppearanceObject(); public AppearanceObject ItemsFont { get; } = new AppearanceObject(); }
@@ -141,12 +126,9 @@ namespace DevExpress.XtraBars
         public int Add(BarItem item) { if (!list.Contains(item)) { list.Add(item); item.Manager = manager; if (item.Id < 0) item.Id = manager.GetNewItemId(); } return list.IndexOf(item); }
         public void AddRange(BarItem[] items) { foreach (var i in items) Add(i); }
         public BarCheckItem CreateCheckItem(string caption, bool check) { var i = new BarCheckItem(manager, check) { Caption = caption }; Add(i); return i; }
-        public BarButtonItem CreateButton(string caption) { var i = new BarButtonItem(manager, caption); Add(i); return i; }
-        public BarSubItem CreateSubItem(string caption) { var i = new BarSubItem(manager, caption); Add(i); return i; }
         public void Remove(BarItem item) { list.Remove(item); }
         public bool Contains(BarItem item) => list.Contains(item);
         public int IndexOf(BarItem item) => list.IndexOf(item);
-        public BarItem FindById(int id) => list.Find(i => i.Id == id);
         public BarItem[] ToArray() => list.ToArray();
         public IEnumerator<BarItem> GetEnumerator() => list.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
@@ -185,13 +167,7 @@ namespace DevExpress.XtraBars
         public bool AllowQuickCustomization { get; set; } = true;
         public bool MultiLine { get; set; }
         public bool DrawBorder { get; set; } = true;
-        public bool AllowRename { get; set; }
-        public bool AllowCollapse { get; set; }
-        public bool DisableClose { get; set; }
-        public bool DisableCustomization { get; set; }
-        public bool DrawSizeGrip { get; set; }
         public bool Hidden { get; set; }
-        public bool RotateWhenVertical { get; set; } = true;
     }
 
     public class Bar : Component, IBarLinksHolder
@@ -211,7 +187,6 @@ namespace DevExpress.XtraBars
         public int DockRow { get; set; }
         public BarDockStyle DockStyle { get => dockStyle; set { dockStyle = value; Relayout(); } }
         public BarCanDockStyle CanDockStyle { get; set; } = BarCanDockStyle.All;
-        public Point FloatLocation { get; set; }
         public Size FloatSize { get; set; }
         public bool Visible { get => visible; set { visible = value; if (strip != null) strip.Visible = value; Relayout(); } }
         public BarOptions OptionsBar { get; } = new BarOptions();
@@ -227,7 +202,6 @@ namespace DevExpress.XtraBars
         public BarItemLink InsertItem(BarItemLink before, BarItem item) => ItemLinks.Insert(before, item);
         public void RemoveLink(BarItemLink link) => ItemLinks.Remove(link);
         public void ClearLinks() => ItemLinks.Clear();
-        public void ApplyDockRowCol() { Relayout(); }
         public void Reset() { }
         void IBarLinksHolder.LinksChanged() { if (strip != null) Rebuild(); }
         void Relayout() { DockControl?.LayoutBars(); }
@@ -377,7 +351,6 @@ namespace DevExpress.XtraBars
     {
         public BarManager Manager { get; set; }
         public bool ShowCloseButton { get; set; }
-        public bool ShowSizeGrip { get; set; }
         public void ShowPopup(Point screenPoint)
         {
             var host = new ToolStripDropDown();

@@ -68,7 +68,6 @@ namespace DevExpress.XtraCharts
         public object MaxValue { get; set; } = 1d;
         public string MinValueSerializable { get { return Convert.ToString(MinValue, CultureInfo.InvariantCulture); } set { MinValue = double.Parse(value, CultureInfo.InvariantCulture); } }
         public string MaxValueSerializable { get { return Convert.ToString(MaxValue, CultureInfo.InvariantCulture); } set { MaxValue = double.Parse(value, CultureInfo.InvariantCulture); } }
-        public void SetMinMaxValues(object min, object max) { MinValue = min; MaxValue = max; Auto = false; }
         internal double Min { get { return Convert.ToDouble(MinValue, CultureInfo.CurrentCulture); } }
         internal double Max { get { return Convert.ToDouble(MaxValue, CultureInfo.CurrentCulture); } }
     }
@@ -236,13 +235,11 @@ namespace DevExpress.XtraCharts
         public Legend Legend { get; } = new Legend();
         public ChartTitleCollection Titles { get; } = new ChartTitleCollection();
         public DefaultBoolean CrosshairEnabled { get; set; }
-        public bool RuntimeHitTesting { get; set; }
         public object DataSource { get; set; }
         public event CustomDrawAxisLabelEventHandler CustomDrawAxisLabel;
         public void BeginInit() { }
         public void EndInit() { Invalidate(); }
         public void RefreshData() { if (IsHandleCreated && InvokeRequired) BeginInvoke(new Action(Invalidate)); else Invalidate(); }
-        public void ClearCache() { }
 
         Color ColorOf(Series s, int i) { var c = s.View?.Color ?? Color.Empty; return c.IsEmpty ? palette[i % palette.Length] : c; }
 

@@ -19,15 +19,7 @@ namespace DevExpress.XtraBars.Docking
         public bool ShowCloseButton { get; set; } = true;
         public bool ShowMaximizeButton { get; set; } = true;
         public bool ShowAutoHideButton { get; set; } = true;
-        public bool AllowFloating { get; set; } = true;
         public bool FloatOnDblClick { get; set; } = true;
-        public bool AllowDockFill { get; set; } = true;
-        public bool AllowDockTop { get; set; } = true;
-        public bool AllowDockBottom { get; set; } = true;
-        public bool AllowDockLeft { get; set; } = true;
-        public bool AllowDockRight { get; set; } = true;
-        public bool AllowDockAsTabbedDocument { get; set; }
-        public bool ResizeDirection_None { get; set; }
     }
 
     public class DockingOptions { public bool ShowCaptionImage { get; set; } public bool HideImmediatelyOnAutoHide { get; set; } public bool FloatOnDblClick { get; set; } = true; public bool ShowCloseButton { get; set; } = true; public bool ShowMaximizeButton { get; set; } = true; public bool ShowAutoHideButton { get; set; } = true; }
@@ -72,16 +64,11 @@ namespace DevExpress.XtraBars.Docking
         public Guid ID { get; set; }
         public Size OriginalSize { get; set; }
         public Size FloatSize { get; set; } = new Size(200, 200);
-        public Point FloatLocation { get; set; }
-        public DockingStyle SavedDock { get; set; }
-        public int SavedIndex { get; set; }
-        public string TabText { get; set; }
         public string Hint { get; set; }
         public bool Tabbed { get; set; }
         public Image Image { get; set; }
         public DockVisibility Visibility { get => Visible ? DockVisibility.Visible : DockVisibility.Hidden; set { Visible = value != DockVisibility.Hidden; } }
         public DockPanel ParentPanel => Parent as DockPanel;
-        public DockPanel RootPanel { get { var p = this; while (p.ParentPanel != null) p = p.ParentPanel; return p; } }
         public int Count => Controls.OfType<DockPanel>().Count();
         public DockPanel this[int index] => Controls.OfType<DockPanel>().ElementAt(index);
         public bool IsTab => ParentPanel != null && ParentPanel.Tabbed;
@@ -104,12 +91,10 @@ namespace DevExpress.XtraBars.Docking
         }
         public void Close() { var a = new DockPanelCancelEventArgs(this); manager?.RaiseClosing(a); if (a.Cancel) return; Visible = false; manager?.RaiseClosed(this); }
         public void Show() { Visible = true; }
-        public void HideImmediately() { Visible = false; }
         public void Restore() { Visible = true; }
         public void DockTo(DockingStyle style) { Dock = style; }
         public void DockTo(DockPanel panel) { panel.Controls.Add(this); }
         public void DockTo(DockManager manager, DockingStyle style, int index) { Dock = style; }
-        public void DockAsTab(DockPanel panel) { DockTo(panel); }
         public DockPanel AddPanel() { var p = manager != null ? manager.CreatePanel(DockingStyle.Fill, true) : new DockPanel(true, DockingStyle.Fill, null); Controls.Add(p); p.BringToFront(); return p; }
         protected override void OnVisibleChanged(EventArgs e) { base.OnVisibleChanged(e); UpdateCaption(); }
     }
@@ -142,13 +127,11 @@ namespace DevExpress.XtraBars.Docking
         public BarAndDockingController Controller { get; set; }
         public DockingOptions DockingOptions { get; } = new DockingOptions();
         public object Images { get; set; }
-        public DockPanel ActivePanel { get; set; }
         public DockPanel this[string name] => Panels[name];
         public event EndSizingEventHandler EndSizing;
         public event StartSizingEventHandler StartSizing;
         public event DockPanelCancelEventHandler StartDocking, ClosingPanel;
-        public event DockPanelEventHandler ClosedPanel, EndDocking, RegisterDockPanel;
-        public event ActivePanelChangedEventHandler ActivePanelChanged;
+        public event DockPanelEventHandler ClosedPanel, RegisterDockPanel;
         public void BeginInit() { }
         public void EndInit() { foreach (var p in RootPanels) { p.DockManager = this; if (p.Parent == null && form != null) Attach(p); } }
         public void BeginUpdate() { }
@@ -159,7 +142,6 @@ namespace DevExpress.XtraBars.Docking
         public void SaveLayoutToXml(string file) { using (var s = System.IO.File.Create(file)) SaveLayoutToStream(s); }
         public void RestoreLayoutFromXml(string file) { using (var s = System.IO.File.OpenRead(file)) RestoreLayoutFromStream(s); }
         public void SaveToXml(string file) => SaveLayoutToXml(file);
-        public void RestoreFromXml(string file) => RestoreLayoutFromXml(file);
         public void SaveLayoutToStream(System.IO.Stream stream)
         {
             var doc = new System.Xml.XmlDocument();

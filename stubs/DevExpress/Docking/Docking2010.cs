@@ -155,8 +155,6 @@ namespace DevExpress.XtraBars.Ribbon
         public ApplicationMenu() { }
         public ApplicationMenu(IContainer container) : base(container) { }
         public bool AllowRibbonQATMenu { get; set; } = true;
-        public bool ShowRightPane { get; set; }
-        public int RightPaneWidth { get; set; }
     }
     public class RibbonForm : Form { }
 }

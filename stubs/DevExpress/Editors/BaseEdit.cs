@@ -166,7 +166,6 @@ namespace DevExpress.XtraEditors
         public object OldEditValue { get { return oldEditValue; } }
         public bool IsModified { get; set; }
         public bool IsEditorActive { get { return ContainsFocus; } }
-        public bool EditorContainsFocus { get { return ContainsFocus; } }
 
         /// <summary>Sets the value; raises EditValueChanging (may cancel) then EditValueChanged. byUser: it came from the hosted control.</summary>
         protected bool SetEditValue(object value, bool byUser)
@@ -186,14 +185,11 @@ namespace DevExpress.XtraEditors
         /// <summary>Shows EditValue in the hosted control.</summary>
         protected virtual void UpdateDisplay() { }
         public virtual string DisplayText { get { return properties.GetDisplayText(properties.DisplayFormat, properties.RaiseFormatEditValue(this, editValue)); } }
-        public void RefreshEditValue() { UpdateDisplay(); }
         public virtual void Reset() { EditValue = null; }
         public virtual void SelectAll() { }
         public virtual void DeselectAll() { }
         public bool DoValidate() { var a = new CancelEventArgs(); OnValidating(a); if (!a.Cancel) OnValidated(EventArgs.Empty); return !a.Cancel; }
         public bool DoValidate(PopupCloseMode mode) { return DoValidate(); }
-        public void SendKey(object message, KeyEventArgs e) { OnKeyDown(e); }
-        public void SendMouse(Point p, MouseButtons b) { }
         public bool EnterMoveNextControl { get; set; }
         public bool ReadOnly { get { return properties.ReadOnly; } set { properties.ReadOnly = value; } }
 
@@ -207,7 +203,6 @@ namespace DevExpress.XtraEditors
                 errorProvider?.SetError(this, value ?? "");
             }
         }
-        public Image ErrorIcon { get; set; }
         public DevExpress.Utils.ImageOptions ErrorImageOptions { get; } = new DevExpress.Utils.ImageOptions();
         public ErrorIconAlignment ErrorIconAlignment { get; set; }
 
@@ -227,7 +222,6 @@ namespace DevExpress.XtraEditors
         public TextBoxMaskBox(TextEdit owner) { OwnerEdit = owner; }
         public TextEdit OwnerEdit { get; }
         public object EditValue { get { return OwnerEdit?.EditValue; } }
-        public string MaskBoxText { get { return Text; } set { Text = value; } }
     }
 
     /// <summary>Single-line text editor over a TextBox; EditValue is the typed text (or a number for numeric values).</summary>
@@ -462,7 +456,6 @@ namespace DevExpress.XtraEditors
         public virtual bool IsPopupOpen { get { return false; } }
         public virtual void ShowPopup() { }
         public virtual void ClosePopup() { }
-        public void CancelPopup() { ClosePopup(); }
         public event EventHandler Popup { add { Properties.Popup += value; } remove { Properties.Popup -= value; } }
         public event CancelEventHandler QueryPopUp { add { Properties.QueryPopUp += value; } remove { Properties.QueryPopUp -= value; } }
         public event CloseUpEventHandler CloseUp { add { Properties.CloseUp += value; } remove { Properties.CloseUp -= value; } }

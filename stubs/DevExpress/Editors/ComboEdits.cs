@@ -205,7 +205,6 @@ namespace DevExpress.XtraEditors
             }
         }
         public int ItemIndex { get { return SelectedIndex; } set { SelectedIndex = value; } }
-        public object GetColumnValue(string fieldName) { var r = GetSelectedDataRow(); return RepositoryItemLookUpEditBase.GetMember(r, fieldName); }
         public object GetSelectedDataRow() { int i = SelectedIndex; return i >= 0 ? ListItems[i] : null; }
         public event DevExpress.XtraEditors.Popup.LookUpCustomDrawCellEventHandler CustomDrawCell { add { Properties.CustomDrawCell += value; } remove { Properties.CustomDrawCell -= value; } }
         /// <summary>Rows are drawn by the handler of CustomDrawCell when there is one.</summary>

@@ -70,7 +70,6 @@ namespace DevExpress.XtraEditors.Controls
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
         public bool IsLeft { get; set; }
-        public bool IsDefaultButton { get; set; }
         public Image Image { get; set; }
         public KeyShortcut Shortcut { get; set; }
         public string ToolTip { get; set; }
@@ -217,7 +216,6 @@ namespace DevExpress.XtraEditors.Controls
         public BeforeShowMenuEventArgs(Utils.Menu.DXPopupMenu menu, System.Drawing.Point location) { Menu = menu; Location = location; }
         public Utils.Menu.DXPopupMenu Menu { get; }
         public System.Drawing.Point Location { get; }
-        public bool RestoreMenu { get; set; }
     }
     public delegate void BeforeShowMenuEventHandler(object sender, BeforeShowMenuEventArgs e);
 
@@ -294,7 +292,6 @@ namespace DevExpress.XtraEditors.Controls
     {
         public new ImageComboBoxItem this[int index] { get { return (ImageComboBoxItem)base[index]; } }
         public ImageComboBoxItem GetItem(object value) { foreach (ImageComboBoxItem i in this) if (Equals(i.Value, value)) return i; return null; }
-        public void AddEnum(Type enumType) { foreach (var v in Enum.GetValues(enumType)) Add(new ImageComboBoxItem(v.ToString(), v)); }
     }
 
     public class CheckedListBoxItem

@@ -16,11 +16,6 @@ namespace DevExpress.XtraEditors.Mask
         public MaskType MaskType { get { return maskType; } set { maskType = value; Changed?.Invoke(this, EventArgs.Empty); } }
         public string EditMask { get { return editMask; } set { editMask = value ?? ""; Changed?.Invoke(this, EventArgs.Empty); } }
         public bool UseMaskAsDisplayFormat { get; set; }
-        public bool IgnoreMaskBlank { get; set; } = true;
-        public bool SaveLiteral { get; set; } = true;
-        public bool ShowPlaceHolders { get; set; } = true;
-        public char PlaceHolder { get; set; } = '_';
-        public bool BeepOnError { get; set; }
         public AutoCompleteType AutoComplete { get; set; }
         public CultureInfo Culture { get; set; } = CultureInfo.CurrentCulture;
         public MaskSettings Settings { get { return new MaskSettings(this); } }
@@ -62,7 +57,6 @@ namespace DevExpress.XtraEditors.Mask
     {
         readonly MaskProperties owner;
         public MaskSettings(MaskProperties owner) { this.owner = owner; }
-        public string MaskExpression { get { return owner.EditMask; } set { owner.EditMask = value; } }
         public void Configure<T>() { }
         public T Configure<T>(Action<T> setup) where T : new() { var t = new T(); setup?.Invoke(t); return t; }
     }

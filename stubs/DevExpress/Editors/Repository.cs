@@ -27,10 +27,8 @@ namespace DevExpress.XtraEditors.Repository
         public bool AllowFocused { get; set; } = true;
         public bool UseReadOnlyAppearance { get; set; } = true;
         public bool AllowHtmlDraw { get; set; }
-        public DefaultBoolean AllowMouseWheel { get; set; }
         public BorderStyles BorderStyle { get; set; }
         public string NullText { get; set; } = "";
-        public bool ExportMode { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
         public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
@@ -121,12 +119,9 @@ namespace DevExpress.XtraEditors.Repository
         public int MaxLength { get { return maxLength; } set { maxLength = value; OnChanged(); } }
         public CharacterCasing CharacterCasing { get { return casing; } set { casing = value; OnChanged(); } }
         public string NullValuePrompt { get; set; }
-        public bool NullValuePromptShowForEmptyValue { get; set; }
-        public bool ShowNullValuePromptWhenFocused { get; set; }
         public bool HideSelection { get; set; } = true;
         public bool ValidateOnEnterKey { get; set; }
         public DefaultBoolean AllowNullInput { get; set; }
-        public TextEditAutoSizeMode AutoSizeInLayoutControl { get; set; }
         
         public event BeforeShowMenuEventHandler BeforeShowMenu;
         protected internal void RaiseBeforeShowMenu(object sender, BeforeShowMenuEventArgs e) { BeforeShowMenu?.Invoke(sender, e); }
@@ -151,7 +146,6 @@ namespace DevExpress.XtraEditors.Repository
         public bool WordWrap { get; set; } = true;
         public bool AcceptsTab { get; set; }
         public bool AcceptsReturn { get; set; } = true;
-        public int LinesCount { get; set; }
         protected override BaseEdit CreateEditorCore() { return new MemoEdit(); }
     }
 
@@ -180,11 +174,7 @@ namespace DevExpress.XtraEditors.Repository
     {
         public RepositoryItemPopupBase() { }
         public ShowDropDown ShowDropDown { get; set; } = ShowDropDown.SingleClick;
-        public PopupBorderStyles PopupBorderStyle { get; set; }
-        public Size PopupFormSize { get; set; }
         public Size PopupFormMinSize { get; set; }
-        public bool ShowPopupCloseButton { get; set; }
-        public bool CloseOnOuterMouseClick { get; set; } = true;
         public event EventHandler Popup;
         public event CancelEventHandler QueryPopUp;
         public event CloseUpEventHandler CloseUp;
@@ -206,11 +196,6 @@ namespace DevExpress.XtraEditors.Repository
         public int DropDownRows { get; set; } = 7;
         public DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
         public bool AutoComplete { get; set; } = true;
-        public bool CaseSensitiveSearch { get; set; }
-        public bool ImmediatePopup { get; set; }
-        public bool UseCtrlScroll { get; set; }
-        public bool CycleOnDblClick { get; set; } = true;
-        public HighlightStyle HighlightedItemStyle { get; set; }
         public event EventHandler SelectedIndexChanged;
         public event EventHandler SelectedValueChanged;
         public event ListBoxDrawItemEventHandler DrawItem;
@@ -229,7 +214,6 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemMRUEdit : RepositoryItemComboBox
     {
         public int MaxItemCount { get; set; } = 10;
-        public bool AllowRemoveMRUItems { get; set; } = true;
         public event AddingMRUItemEventHandler AddingMRUItem;
         public event RemovingMRUItemEventHandler RemovingMRUItem;
         protected internal bool RaiseAddingMRUItem(object sender, object item) { var a = new AddingMRUItemEventArgs(item); AddingMRUItem?.Invoke(sender, a); return !a.Cancel; }
@@ -242,7 +226,6 @@ namespace DevExpress.XtraEditors.Repository
         protected override ComboBoxItemCollection CreateItems() { return new ImageComboBoxItemCollection(); }
         public new ImageComboBoxItemCollection Items { get { return (ImageComboBoxItemCollection)base.Items; } }
         public object SmallImages { get; set; }
-        public object LargeImages { get; set; }
         public HorzAlignment GlyphAlignment { get; set; }
         protected override BaseEdit CreateEditorCore() { return new ImageComboBoxEdit(); }
         public override string GetDisplayText(FormatInfo format, object editValue)
@@ -263,7 +246,6 @@ namespace DevExpress.XtraEditors.Repository
         public bool SelectAllItemVisible { get; set; } = true;
         public bool AllowMultiSelect { get; set; }
         public DefaultBoolean ShowToolTipForTrimmedText { get; set; }
-        public string SelectAllItemCaption { get; set; } = "(Select All)";
         public int DropDownRows { get; set; } = 7;
         public event DevExpress.XtraEditors.Controls.ItemCheckEventHandler ItemCheck;
         protected internal void RaiseItemCheck(object sender, DevExpress.XtraEditors.Controls.ItemCheckEventArgs e) { ItemCheck?.Invoke(sender, e); }
@@ -302,9 +284,7 @@ namespace DevExpress.XtraEditors.Repository
         }
         static object Norm(object v) { return v is DBNull ? null : (v is IConvertible && !(v is string) && v != null && !(v is bool) && !(v is DateTime) ? (object)Convert.ToDecimal(v) : v); }
         public object GetDisplayValueByKeyValue(object keyValue) { var r = GetDataSourceRowByKeyValue(keyValue); return r == null ? null : GetMember(r, displayMember); }
-        public object GetKeyValue(int index) { var rows = GetRows(); return index >= 0 && index < rows.Count ? GetMember(rows[index], valueMember) : null; }
         public int GetIndexByKeyValue(object keyValue) { var rows = GetRows(); for (int i = 0; i < rows.Count; i++) if (Equals(Norm(GetMember(rows[i], valueMember)), Norm(keyValue))) return i; return -1; }
-        public object GetDataSourceValue(string fieldName, int rowIndex) { var rows = GetRows(); return rowIndex >= 0 && rowIndex < rows.Count ? GetMember(rows[rowIndex], fieldName) : null; }
         public override string GetDisplayText(FormatInfo format, object editValue)
         {
             var d = GetDisplayValueByKeyValue(editValue);
@@ -320,7 +300,6 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowFooter { get; set; } = true;
         public bool ShowLines { get; set; } = true;
         public int DropDownRows { get; set; } = 7;
-        public int DropDownItemHeight { get; set; }
         public BestFitMode BestFitMode { get; set; }
         public SearchMode SearchMode { get; set; }
         public int AutoSearchColumnIndex { get; set; }
@@ -356,8 +335,6 @@ namespace DevExpress.XtraEditors.Repository
         public CheckStyles CheckStyle { get; set; }
         public HorzAlignment GlyphAlignment { get; set; }
         public CheckBoxOptions CheckBoxOptions { get; } = new CheckBoxOptions();
-        public Image PictureChecked { get; set; }
-        public Image PictureUnchecked { get; set; }
         public bool FullFocusRect { get; set; }
         public bool AutoWidth { get; set; }
         public event EventHandler CheckedChanged;
@@ -395,7 +372,6 @@ namespace DevExpress.XtraEditors.Repository
         public decimal MaxValue { get { return maxValue; } set { maxValue = value; OnChanged(); } }
         public decimal Increment { get { return increment; } set { increment = value; OnChanged(); } }
         public bool IsFloatValue { get; set; } = true;
-        public SpinStyles SpinStyle { get; set; }
         public event SpinEventHandler Spin;
         protected internal void RaiseSpin(object sender, SpinEventArgs e) { Spin?.Invoke(sender, e); }
         protected override BaseEdit CreateEditorCore() { return new SpinEdit(); }
@@ -410,10 +386,6 @@ namespace DevExpress.XtraEditors.Repository
         public DateTime MinValue { get; set; } = DateTime.MinValue;
         public DateTime MaxValue { get; set; } = DateTime.MaxValue;
         public DateTime NullDate { get; set; } = DateTime.MinValue;
-        public bool ShowToday { get; set; } = true;
-        public bool ShowClear { get; set; } = true;
-        public object CalendarTimeProperties { get; } = new RepositoryItemTimeEdit();
-        public DefaultBoolean CalendarTimeEditing { get; set; }
         protected override BaseEdit CreateEditorCore() { return new DateEdit(); }
     }
     public class RepositoryItemTimeEdit : RepositoryItemButtonEdit
@@ -424,8 +396,6 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemColorEdit : RepositoryItemPopupBase
     {
         public RepositoryItemColorEdit() { Buttons.Add(new EditorButton(ButtonPredefines.Combo)); }
-        public bool ShowSystemColors { get; set; } = true;
-        public bool ShowWebColors { get; set; } = true;
         public bool StoreColorAsInteger { get; set; }
         public ColorText ColorText { get; set; }
         protected override BaseEdit CreateEditorCore() { return new ColorEdit(); }
@@ -436,9 +406,6 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemPictureEdit : RepositoryItem
     {
         public PictureSizeMode SizeMode { get; set; }
-        public bool ShowMenu { get; set; } = true;
-        public ContentAlignment PictureAlignment { get; set; } = ContentAlignment.MiddleCenter;
-        public DefaultBoolean ShowZoomSubMenu { get; set; }
         protected override BaseEdit CreateEditorCore() { return new PictureEdit(); }
     }
     public class RepositoryItemImageEdit : RepositoryItemPopupBase
@@ -464,10 +431,8 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowTitle { get; set; }
         public bool PercentView { get; set; } = true;
         public Color StartColor { get; set; }
-        public Color EndColor { get; set; }
         public DevExpress.XtraEditors.Controls.ProgressViewStyle ProgressViewStyle { get; set; }
         public ProgressKind ProgressKind { get; set; }
-        public bool FlowAnimationEnabled { get; set; }
     }
     public enum ProgressKind { Horizontal, Vertical }
     public class RepositoryItemProgressBar : RepositoryItemBaseProgressBar
@@ -504,7 +469,6 @@ namespace DevExpress.XtraEditors.Repository
         public Orientation Orientation { get; set; }
         public bool ShowValueToolTip { get; set; }
         public bool ShowLabels { get; set; }
-        public bool HighlightSelectedRange { get; set; }
         public AppearanceObject LabelAppearance { get; } = new AppearanceObject();
         public TrackBarLabelCollection Labels { get; } = new TrackBarLabelCollection();
         public event TrackBarValueToolTipEventHandler BeforeShowValueToolTip;
@@ -532,7 +496,6 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemRadioGroup() { Items.CollectionChanged += (s, e) => OnChanged(); }
         public RadioGroupItemCollection Items { get; } = new RadioGroupItemCollection();
         public int Columns { get; set; }
-        public bool EnableFocusRect { get; set; }
         
         public event EventHandler SelectedIndexChanged;
         protected internal void RaiseSelectedIndexChanged(object sender) { SelectedIndexChanged?.Invoke(sender, EventArgs.Empty); }

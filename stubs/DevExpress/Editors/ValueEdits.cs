@@ -195,7 +195,6 @@ namespace DevExpress.XtraEditors
         }
         public DateTime DateTime { get { return EditValue is DateTime d ? d : Properties.NullDate; } set { EditValue = value; } }
         public override void ShowPopup() { picker?.Focus(); }
-        public event EventHandler DateTimeChanged { add { Properties.EditValueChanged += value; } remove { Properties.EditValueChanged -= value; } }
     }
 
     /// <summary>Time editor: a DateTimePicker with up/down; Time is a DateTime.</summary>
@@ -231,7 +230,6 @@ namespace DevExpress.XtraEditors
         }
         public override string DisplayText { get { var c = Color; return c.IsEmpty ? "" : c.IsNamedColor ? c.Name : c.R + ", " + c.G + ", " + c.B; } }
         protected override void ApplyProperties() { base.ApplyProperties(); if (box != null) box.ReadOnly = true; }
-        public event EventHandler ColorChanged { add { Properties.EditValueChanged += value; } remove { Properties.EditValueChanged -= value; } }
     }
     public class ColorPickEdit : ColorEdit
     {
@@ -256,7 +254,6 @@ namespace DevExpress.XtraEditors
             pic.SizeMode = m == PictureSizeMode.Stretch ? PictureBoxSizeMode.StretchImage : m == PictureSizeMode.Zoom || m == PictureSizeMode.Squeeze ? PictureBoxSizeMode.Zoom : PictureBoxSizeMode.CenterImage;
             pic.BorderStyle = Properties.BorderStyle == BorderStyles.NoBorder ? BorderStyle.None : BorderStyle.Fixed3D;
         }
-        public void LoadImage() { using (var d = new OpenFileDialog()) if (d.ShowDialog() == DialogResult.OK) Image = Image.FromFile(d.FileName); }
     }
     public class ImageEdit : PopupBaseEdit
     {

@@ -17,9 +17,6 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public IconOptions IconOptions { get; } = new IconOptions();
-        public bool AllowFormSkin { get; set; } = true;
-        public DefaultBoolean AllowMdiBar { get; set; }
-        public bool ShowMdiChildCaptionInParentTitle { get; set; }
         protected override void OnLoad(EventArgs e) { if (IconOptions.Icon != null) Icon = IconOptions.Icon; base.OnLoad(e); }
         /// <summary>Whether the caption shows a close button; taken when the window is created (class style CS_NOCLOSE).</summary>
         public bool CloseBox { get; set; } = true;
@@ -49,7 +46,6 @@ namespace DevExpress.XtraEditors
         public XtraScrollableControl() { AutoScroll = true; LookAndFeel = new UserLookAndFeel(this); }
         public UserLookAndFeel LookAndFeel { get; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public bool FireScrollEventOnMouseWheel { get; set; }
     }
 
     /// <summary>Panel with a border style and appearance.</summary>
@@ -110,7 +106,6 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHovered { get; } = new AppearanceObject();
         public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
-        public AppearanceObject AppearancePressed { get; } = new AppearanceObject();
         public bool AllowHtmlString { get; set; }
         public bool LineVisible { get; set; }
         public LabelLineOrientation LineOrientation { get; set; }
@@ -171,8 +166,6 @@ namespace DevExpress.XtraEditors
         public int ImageIndex { get; set; } = -1;
         public object SvgImage { get; set; }
         public Size SvgImageSize { get; set; }
-        public int ImageToTextIndent { get; set; }
-        public ImageAlignToText ImageToTextAlignment { get; set; }
     }
 
     /// <summary>Push button with an appearance and an image.</summary>
@@ -182,7 +175,6 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHovered { get; } = new AppearanceObject();
-        public AppearanceObject AppearancePressed { get; } = new AppearanceObject();
         public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
         public SimpleButtonImageOptions ImageOptions { get; } = new SimpleButtonImageOptions();
         public new virtual Image Image { get { return ImageOptions.Image; } set { ImageOptions.Image = value; } }
@@ -308,8 +300,6 @@ namespace DevExpress.XtraEditors
     /// <summary>Message box with the plain WinForms MessageBox behind it.</summary>
     public static class XtraMessageBox
     {
-        public static bool AllowCustomLookAndFeel { get; set; }
-        public static bool SmartTextWrap { get; set; }
         public static DefaultBoolean AllowHtmlText { get; set; }
         public static DialogResult Show(string text) { return MessageBox.Show(text); }
         public static DialogResult Show(string text, string caption) { return MessageBox.Show(text, caption); }

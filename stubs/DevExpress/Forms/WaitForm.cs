@@ -42,13 +42,11 @@ namespace DevExpress.XtraWaitForm
         protected override Size DefaultSize { get { return new Size(246, 66); } }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceDescription { get; } = new AppearanceObject();
         public string Caption { get { return caption; } set { caption = value ?? ""; Invalidate(); } }
         public string Description { get { return description; } set { description = value ?? ""; Invalidate(); } }
         public bool ShowCaption { get; set; } = true;
         public bool ShowDescription { get; set; } = true;
         public bool AutoWidth { get; set; }
-        public int AnimationSpeed { get; set; }
         public WaitAnimationType WaitAnimationType { get; set; }
         protected override void OnVisibleChanged(EventArgs e) { base.OnVisibleChanged(e); timer.Enabled = Visible; }
         protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); timer.Enabled = Visible; }
@@ -142,10 +140,6 @@ namespace DevExpress.XtraSplashScreen
         public Color BackColor { get; set; } = Color.White;
         public Color ForeColor { get; set; } = Color.Gray;
         public double Opacity { get; set; } = 0.7;
-        public bool FadeIn { get; set; }
-        public bool FadeOut { get; set; }
-        public bool DisableInput { get; set; } = true;
-        public bool UseDirectX { get; set; }
     }
 
     /// <summary>Shows wait forms and overlays that cover a control while work runs.</summary>
@@ -156,7 +150,6 @@ namespace DevExpress.XtraSplashScreen
         public SplashScreenManager(Form parent, Type splashFormType, bool useFadeIn, bool useFadeOut) { ParentForm = parent; }
         public Form ParentForm { get; set; }
         public static SplashScreenManager Default { get; private set; }
-        public bool IsSplashFormVisible { get { return waitForm != null && waitForm.Visible; } }
 
         public static IOverlaySplashScreenHandle ShowOverlayForm(Control owner) { return ShowOverlayForm(owner, new OverlayWindowOptions()); }
         public static IOverlaySplashScreenHandle ShowOverlayForm(Control owner, OverlayWindowOptions options)
@@ -177,7 +170,6 @@ namespace DevExpress.XtraSplashScreen
             Default = new SplashScreenManager { ParentForm = parent };
         }
         public static void ShowForm(Form parent, Type formType, bool useFadeIn, bool useFadeOut) { ShowForm(parent, formType, useFadeIn, useFadeOut, false); }
-        public static void ShowWaitForm() { ShowForm(null, typeof(DefaultWaitForm), false, false, false); }
         public static void CloseForm() { CloseForm(false); }
         public static void CloseForm(bool throwExceptionIfAlreadyClosed)
         {
@@ -185,9 +177,6 @@ namespace DevExpress.XtraSplashScreen
             var f = waitForm; waitForm = null; Default = null;
             if (f.InvokeRequired) f.BeginInvoke(new Action(f.Close)); else f.Close();
         }
-        public void CloseWaitForm() { CloseForm(false); }
-        public void SetWaitFormCaption(string caption) { Send(w => w.SetCaption(caption)); }
-        public void SetWaitFormDescription(string description) { Send(w => w.SetDescription(description)); }
         public void SendCommand(Enum cmd, object arg) { Send(w => w.ProcessCommand(cmd, arg)); }
         static void Send(Action<XtraWaitForm.WaitForm> a)
         {

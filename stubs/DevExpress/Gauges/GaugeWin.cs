@@ -136,8 +136,6 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
         public ArcScaleNeedleComponent AddNeedle() { var n = new ArcScaleNeedleComponent { ArcScale = FirstScale, Name = Name + "_Needle" + (Needles.Count + 1) }; Needles.Add(n); return n; }
         public ArcScaleMarkerComponent AddMarker() { var n = new ArcScaleMarkerComponent { ArcScale = FirstScale, Name = Name + "_Marker" + (Markers.Count + 1) }; Markers.Add(n); return n; }
         public ArcScaleRangeBarComponent AddRangeBar() { var n = new ArcScaleRangeBarComponent { ArcScale = FirstScale, Name = Name + "_RangeBar" + (RangeBars.Count + 1) }; RangeBars.Add(n); return n; }
-        public ArcScaleSpindleCapComponent AddSpindleCap() { var n = new ArcScaleSpindleCapComponent { ArcScale = FirstScale }; SpindleCaps.Add(n); return n; }
-        public LabelComponent AddLabel() { var n = new LabelComponent(); Labels.Add(n); return n; }
     }
 }
 
@@ -183,7 +181,6 @@ namespace DevExpress.XtraGauges.Win.Gauges.Digital
         readonly TextElement element = new TextElement();
         public DigitalGauge() { element.Gauge = this; }
         public string Text { get { return element.Text; } set { element.Text = value; } }
-        public int DigitCount { get; set; } = 5;
         internal override IEnumerable<GaugeElement> Elements { get { yield return element; } }
         sealed class TextElement : DevExpress.XtraGauges.Core.Model.Label
         {
@@ -222,8 +219,6 @@ namespace DevExpress.XtraGauges.Win
         public void EndInit() { Invalidate(); }
         public void BeginUpdate() { }
         public void EndUpdate() { Invalidate(); }
-        public CircularGauge AddCircularGauge() { var g = new CircularGauge(); Gauges.Add(g); return g; }
-        public LinearGauge AddLinearGauge() { var g = new LinearGauge(); Gauges.Add(g); return g; }
 
         Rectangle TargetFor(int index, int count)
         {

@@ -28,7 +28,6 @@ namespace DevExpress.XtraGrid.Views.Base
             set { gridControl = value; if (value != null && value.MainView == null) value.MainView = this; }
         }
         public string Name { get; set; } = "";
-        public string ViewCaption { get; set; }
         public object Tag { get; set; }
         public int DetailHeight { get; set; } = 350;
         public bool IsDetailView => ParentView != null;
@@ -37,7 +36,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual object DataSource => GridControl?.DataSource;
         public bool IsLoading { get; private set; }
         public bool IsDisposing { get; private set; }
-        public virtual bool IsFocusedView => GridControl != null && GridControl.ContainsFocus;
         public bool IsVisible => GridControl != null && GridControl.Visible && GridControl.MainView == this;
         public object GetRowCellValue(int rowHandle, GridColumn column) => ((ColumnView)this).GetRowCellValue(rowHandle, column);
         public object GetRowCellValue(int rowHandle, string fieldName) => ((ColumnView)this).GetRowCellValue(rowHandle, fieldName);
@@ -67,8 +65,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public void RestoreLayoutFromXml(string file) { }
         public void SaveLayoutToStream(System.IO.Stream s) { }
         public void RestoreLayoutFromStream(System.IO.Stream s) { }
-        public void SaveLayoutToRegistry(string path) { }
-        public void RestoreLayoutFromRegistry(string path) { }
         internal virtual void OnDataSourceChanged() { DataSourceChanged?.Invoke(this, EventArgs.Empty); }
         internal virtual void EndEditing(bool post) { }
         internal virtual void DetachList() { }
@@ -112,7 +108,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumnCollection Columns { get; }
         public GridColumnSortInfoCollection SortInfo { get; }
         public StyleFormatConditionCollection FormatConditions { get; } = new StyleFormatConditionCollection();
-        public GridFormatRuleCollection FormatRules { get; } = new GridFormatRuleCollection();
         public GridViewAppearances Appearance { get; } = new GridViewAppearances();
         public GridViewAppearances AppearancePrint { get; } = new GridViewAppearances();
         public GridViewAppearances PaintAppearance => Appearance;
@@ -126,18 +121,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public ViewOptionsClipboard OptionsClipboard { get; } = new ViewOptionsClipboard();
         public ViewOptionsDetail OptionsDetail { get; } = new ViewOptionsDetail();
         public ViewOptionsHint OptionsHint { get; } = new ViewOptionsHint();
-        public ViewOptionsPrint OptionsPrint { get; } = new ViewOptionsPrint();
         public ViewOptionsNavigation OptionsNavigation { get; } = new ViewOptionsNavigation();
-        public ViewOptionsEditForm OptionsEditForm { get; } = new ViewOptionsEditForm();
-        public ViewOptionsLayout OptionsLayout { get; } = new ViewOptionsLayout();
-        public ViewOptionsImageLoad OptionsImageLoad { get; } = new ViewOptionsImageLoad();
         public object Images { get; set; }
         public bool Editable => OptionsBehavior.Editable && !OptionsBehavior.ReadOnly;
         public string FindFilterText { get; set; } = "";
         public bool IsFindPanelVisible => false;
         public void ShowFindPanel() { }
-        public void HideFindPanel() { }
-        public void ApplyFindFilter(string text) { FindFilterText = text ?? ""; RefreshData(); }
 
         public event FocusedRowChangedEventHandler FocusedRowChanged;
         public event FocusedRowObjectChangedEventHandler FocusedRowObjectChanged;
@@ -160,7 +149,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public event EventHandler ColumnPositionChanged;
         public event EventHandler TopRowChanged;
         public event DevExpress.XtraGrid.Views.Base.ColumnEventHandler ColumnWidthChanged;
-        public event EventHandler DataSourceChanging;
 
         internal virtual GridColumn CreateColumn() => new GridColumn();
         internal virtual void OnRowsRebuilding() { }
@@ -315,7 +303,6 @@ namespace DevExpress.XtraGrid.Views.Base
             res.Sort(cmp);
             return res;
         }
-        public List<GridColumn> SortedColumnsList => SortedColumns;
         public List<GridColumn> SortedColumns => Columns.Where(c => c.SortOrder != ColumnSortOrder.None).OrderBy(c => c.sortStamp).ToList();
         internal void OnSortChanged() { if (list != null && lockUpdate == 0) { BuildRows(false); InvalidateHeaders(); } }
         public void ClearSorting() { BeginUpdate(); foreach (var c in Columns) c.SortOrder = ColumnSortOrder.None; lockUpdate--; OnSortChanged(); }
@@ -327,9 +314,7 @@ namespace DevExpress.XtraGrid.Views.Base
             set { activeFilterString = value ?? ""; if (list != null) BuildRows(false); ColumnFilterChanged?.Invoke(this, EventArgs.Empty); }
         }
         public bool ActiveFilterEnabled { get; set; } = true;
-        public string RowFilter => activeFilterString;
         public DevExpress.XtraGrid.Views.Base.ViewFilter ActiveFilter => new ViewFilter(this);
-        public void ClearColumnsFilter() { foreach (var c in Columns) c.FilterInfo = new ColumnFilterInfo(); ActiveFilterString = ""; }
 
         internal Type GetColumnType(GridColumn c)
         {
@@ -435,32 +420,21 @@ namespace DevExpress.XtraGrid.Views.Base
             groupExpanded[groups[g].Value ?? DBNull.Value] = expanded;
             BuildDisplay(GroupColumn); SyncGridRows(); SyncGridFocus();
         }
-        public void ExpandAllGroups() { foreach (var g in groups) groupExpanded[g.Value ?? DBNull.Value] = true; BuildDisplay(GroupColumn); SyncGridRows(); SyncGridFocus(); }
-        public void CollapseAllGroups() { foreach (var g in groups) groupExpanded[g.Value ?? DBNull.Value] = false; BuildDisplay(GroupColumn); SyncGridRows(); SyncGridFocus(); }
         public int GetChildRowCount(int rowHandle) { int g = IsGroupHandle(rowHandle) ? -rowHandle - 1 : -1; return g >= 0 ? groups[g].Count : 0; }
-        public int GetChildRowHandle(int rowHandle, int childIndex) { int g = IsGroupHandle(rowHandle) ? -rowHandle - 1 : -1; return g >= 0 && childIndex >= 0 && childIndex < groups[g].Count ? groups[g].First + childIndex : GridControl.InvalidRowHandle; }
-        public int GetParentRowHandle(int rowHandle) { int g = rowHandle >= 0 && groups.Count > 0 ? GroupOf(rowHandle) : -1; return g >= 0 ? -(g + 1) : GridControl.InvalidRowHandle; }
-        public int GetRowLevel(int rowHandle) => groups.Count > 0 && rowHandle >= 0 ? 1 : 0;
         public int GetRowHandleByDataRow(DataRow row) => FindDataRow(row);
         public void InvalidateRowByIndex(int index) => RefreshRow(index);
         public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo CalcHitInfo(Point pt) => this is DevExpress.XtraGrid.Views.Grid.GridView g ? g.CalcHitInfo(pt) : new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo { HitPoint = pt, View = this };
         public int DataRowCount => rows.Count;
         public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < rows.Count || IsGroupHandle(rowHandle);
         public bool IsDataRow(int rowHandle) => rowHandle >= 0 && rowHandle < rows.Count;
-        public bool IsNewItemRow(int rowHandle) => rowHandle == GridControl.NewItemRowHandle;
         public bool IsGroupRow(int rowHandle) => IsGroupHandle(rowHandle);
-        public bool IsFilterRow(int rowHandle) => rowHandle == GridControl.AutoFilterRowHandle;
         public bool IsEmpty => rows.Count == 0;
         public new object GetRow(int rowHandle) { int i = ListIndex(rowHandle); return i < 0 ? null : list[i]; }
         public DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as DataRowView)?.Row ?? GetRow(rowHandle) as DataRow;
-        public DataRow GetFocusedDataRow() => GetDataRow(focusedRow);
         public object GetFocusedRow() => GetRow(focusedRow);
         public object GetFocusedValue() => focusedColumn == null ? null : GetRowCellValue(focusedRow, focusedColumn);
-        public string GetFocusedDisplayText() => focusedColumn == null ? "" : GetRowCellDisplayText(focusedRow, focusedColumn);
         public object GetFocusedRowCellValue(GridColumn column) => GetRowCellValue(focusedRow, column);
         public object GetFocusedRowCellValue(string fieldName) => GetRowCellValue(focusedRow, fieldName);
-        public string GetFocusedRowCellDisplayText(GridColumn column) => GetRowCellDisplayText(focusedRow, column);
-        public string GetFocusedRowCellDisplayText(string fieldName) => GetRowCellDisplayText(focusedRow, fieldName);
         public new object GetRowCellValue(int rowHandle, GridColumn column)
         {
             if (rowHandle == editRow && column == editColumn && activeEditor != null) return activeEditor.EditValue;
@@ -521,7 +495,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public void SetRowCellValue(int rowHandle, string fieldName, object value) => SetRowCellValue(rowHandle, Columns.ColumnByFieldName(fieldName) ?? FieldColumn(fieldName), value);
         public void SetFocusedRowCellValue(GridColumn column, object value) => SetRowCellValue(focusedRow, column, value);
         public void SetFocusedRowCellValue(string fieldName, object value) => SetRowCellValue(focusedRow, fieldName, value);
-        public void SetFocusedValue(object value) { if (focusedColumn != null) SetRowCellValue(focusedRow, focusedColumn, value); }
         GridColumn FieldColumn(string fieldName) { var c = CreateColumn(); c.FieldName = fieldName; c.view = this; return props.Find(fieldName, true) != null ? c : null; }
         static object ConvertTo(object value, Type t)
         {
@@ -558,8 +531,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public int GetNextVisibleRow(int visibleIndex) => visibleIndex + 1 < DisplayCount ? visibleIndex + 1 : GridControl.InvalidRowHandle;
         public int GetPrevVisibleRow(int visibleIndex) => visibleIndex - 1 >= 0 && visibleIndex - 1 < DisplayCount ? visibleIndex - 1 : GridControl.InvalidRowHandle;
         public bool IsLastVisibleRow => focusedRow == rows.Count - 1;
-        public bool IsFirstRow => focusedRow == 0;
-        public bool IsLastRow => focusedRow == rows.Count - 1;
         public void MoveFirst() => FocusedRowHandle = rows.Count > 0 ? 0 : GridControl.InvalidRowHandle;
         public void MoveLast() => FocusedRowHandle = rows.Count - 1;
         public void MoveNext() { if (focusedRow + 1 < rows.Count) FocusedRowHandle = focusedRow + 1; }
@@ -623,7 +594,6 @@ namespace DevExpress.XtraGrid.Views.Base
             BuildRows(false);
         }
         public bool UpdateCurrentRow() { return PostEditor() && ValidateCurrentRow(); }
-        public void CancelUpdateCurrentRow() { EndEditing(false); }
         bool ValidateCurrentRow()
         {
             if (ValidateRow == null || focusedRow < 0) return true;
@@ -674,7 +644,6 @@ namespace DevExpress.XtraGrid.Views.Base
             }
         }
         public List<GridColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
-        public GridColumn GetVisibleColumn(int index) { var v = VisibleColumns; return index >= 0 && index < v.Count ? v[index] : null; }
         public int[] GetSelectedRows()
         {
             if (!OptionsSelection.MultiSelect) return focusedRow >= 0 ? new[] { focusedRow } : new int[0];
@@ -685,20 +654,16 @@ namespace DevExpress.XtraGrid.Views.Base
         public void SelectRow(int rowHandle) { if (!IsValidRowHandle(rowHandle)) return; if (!OptionsSelection.MultiSelect) { FocusedRowHandle = rowHandle; return; } selected.Add(rowHandle); SyncGridSelection(); RaiseSelectionChanged(CollectionChangeAction.Add, rowHandle); }
         public void UnselectRow(int rowHandle) { if (selected.Remove(rowHandle)) { SyncGridSelection(); RaiseSelectionChanged(CollectionChangeAction.Remove, rowHandle); } }
         public void SelectRange(int startRowHandle, int endRowHandle) { for (int h = Math.Min(startRowHandle, endRowHandle); h <= Math.Max(startRowHandle, endRowHandle); h++) if (IsValidRowHandle(h)) selected.Add(h); SyncGridSelection(); RaiseSelectionChanged(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle); }
-        public void SelectRows(int startRowHandle, int endRowHandle) => SelectRange(startRowHandle, endRowHandle);
         public void ClearSelection() { selected.Clear(); SyncGridSelection(); RaiseSelectionChanged(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle); }
         public void SelectAll() { for (int h = 0; h < rows.Count; h++) selected.Add(h); SyncGridSelection(); RaiseSelectionChanged(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle); }
         public void BeginSelection() { selLock++; }
         public void EndSelection() { if (selLock > 0 && --selLock == 0) RaiseSelectionChanged(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle); }
-        public void InvertRowSelection(int rowHandle) { if (selected.Contains(rowHandle)) UnselectRow(rowHandle); else SelectRow(rowHandle); }
         void RaiseSelectionChanged(CollectionChangeAction a, int h) { if (selLock == 0) SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs(a, h)); }
 
         // ---------------- editing ----------------
         public BaseEdit ActiveEditor => activeEditor;
         public object EditingValue { get => activeEditor?.EditValue; set { if (activeEditor != null) activeEditor.EditValue = value; } }
-        public bool EditingValueModified => activeEditor != null && !Equals(activeEditor.EditValue, editOriginal);
         public bool IsEditing => activeEditor != null;
-        public bool IsEditorFocused => activeEditor != null && activeEditor.ContainsFocus;
         public virtual RepositoryItem GetRowCellRepositoryItem(int rowHandle, GridColumn column) => column?.ColumnEdit;
         internal bool CanEditCell(int rowHandle, GridColumn column) =>
             column != null && IsDataRow(rowHandle) && Editable && OptionsBehavior.Editable && column.OptionsColumn.AllowEdit && !column.OptionsColumn.ReadOnly && !(column.ColumnEdit?.ReadOnly ?? false)
@@ -908,9 +873,6 @@ namespace DevExpress.XtraGrid.Views.Base
         }
         public void RefreshRow(int rowHandle) { var g = Dgv; int i = DgvRow(rowHandle); if (g != null && i >= 0 && i < g.RowCount) g.InvalidateRow(i); }
         public void InvalidateRow(int rowHandle) => RefreshRow(rowHandle);
-        public void InvalidateRowCell(int rowHandle, GridColumn column) => RefreshRow(rowHandle);
-        public void RefreshRowCell(int rowHandle, GridColumn column) => RefreshRow(rowHandle);
-        public void InvalidateRows() => Invalidate();
         public void InvalidateHeaders() { var g = Dgv; if (g == null) return; foreach (DataGridViewColumn dc in g.Columns) if (dc.Tag is GridColumn c) dc.HeaderCell.SortGlyphDirection = c.SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : c.SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None; }
         public void MakeRowVisible(int rowHandle) => MakeRowVisible(rowHandle, false);
         public void MakeRowVisible(int rowHandle, bool invalidate)
@@ -930,7 +892,6 @@ namespace DevExpress.XtraGrid.Views.Base
             get => HandleAt(TopRowIndex);
             set { int i = DgvRow(value); if (i >= 0) TopRowIndex = i; }
         }
-        public int RowHandleAtPoint(Point p) { var g = Dgv; if (g == null) return GridControl.InvalidRowHandle; var hi = g.HitTest(p.X, p.Y); return HandleAt(hi.RowIndex); }
         internal Rectangle GetCellBounds(int rowHandle, GridColumn c)
         {
             var g = Dgv; int ci = GridColumnIndex(c); int i = DgvRow(rowHandle);

@@ -30,16 +30,13 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowShowHide { get; set; } = true;
         public bool AllowIncrementalSearch { get; set; } = true;
         public bool TabStop { get; set; } = true;
-        public bool Printable { get; set; } = true;
         public DefaultBoolean AllowCellMerge { get; set; }
         public DevExpress.XtraGrid.Views.Base.ShowButtonModeEnum ShowButtonMode { get; set; }
-        public bool ImmediateUpdateRowPosition { get; set; } = true;
     }
     public class OptionsColumnFilter
     {
         public bool AllowFilter { get; set; } = true;
         public bool AllowAutoFilter { get; set; } = true;
-        public bool AllowFilterModeChanging { get; set; } = true;
         public bool ImmediateUpdateAutoFilter { get; set; } = true;
         public DevExpress.XtraGrid.Columns.AutoFilterCondition AutoFilterCondition { get; set; }
         public DefaultBoolean ShowEmptyDateFilter { get; set; }
@@ -91,9 +88,7 @@ namespace DevExpress.XtraGrid.Columns
         public string Name { get; set; } = "";
         public string FieldName { get => fieldName; set { fieldName = value ?? ""; Changed(true); } }
         public string Caption { get => caption ?? fieldName; set { caption = value; Changed(false); } }
-        public string CustomizationCaption { get; set; }
         public string GetCaption() => Caption;
-        public string GetTextCaption() => Caption;
         public bool Visible
         {
             get => visible;
@@ -138,12 +133,8 @@ namespace DevExpress.XtraGrid.Columns
         public ColumnFilterMode FilterMode { get; set; }
         public ColumnFilterInfo FilterInfo { get; set; } = new ColumnFilterInfo();
         public UnboundColumnType UnboundType { get; set; }
-        public string UnboundExpression { get; set; }
-        public string UnboundDataType { get; set; }
         public FixedStyle Fixed { get; set; }
-        public Type ColumnType => view?.GetColumnType(this) ?? typeof(object);
         public ShowButtonModeEnum ShowButtonMode { get; set; }
-        public bool ShowUnboundExpressionMenu { get; set; }
         public Image Image { get; set; }
         public DevExpress.XtraGrid.Columns.GridColumnImageOptions ImageOptions { get; } = new GridColumnImageOptions();
         public GridColumnSummaryItemCollection Summary { get; } = new GridColumnSummaryItemCollection();

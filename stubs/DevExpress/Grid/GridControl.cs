@@ -50,8 +50,6 @@ namespace DevExpress.XtraGrid
         public BaseView FocusedView { get => mainView; set { } }
         public ViewRepositoryCollection ViewCollection { get; }
         public GridLevelNode LevelTree { get; }
-        public RepositoryItemCollection ExternalRepository { get; set; }
-        public bool UseEmbeddedNavigator { get; set; }
         public GridEmbeddedNavigator EmbeddedNavigator { get; } = new GridEmbeddedNavigator();
         public ViewRepositoryCollection Views => ViewCollection;
         public DevExpress.Utils.DefaultBoolean AllowRestoreSelectionAndFocusedRow { get; set; }
@@ -83,7 +81,6 @@ namespace DevExpress.XtraGrid
                 case 16: OnQueryContinueDrag((QueryContinueDragEventArgs)e); break;
             }
         }
-        public bool ShowOnlyPredefinedDetails { get; set; }
         public bool UseDisabledStatePainter { get; set; } = true;
         public object MenuManager { get; set; }
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
@@ -99,8 +96,6 @@ namespace DevExpress.XtraGrid
         public void ForceInitialize() { if (initCount == 0) mainView?.OnDataSourceChanged(); }
         public void RefreshDataSource() { mainView?.RefreshData(); }
         public BaseView GetViewAt(Point pt) => mainView;
-        public void ShowRibbonPrintPreview() { }
-        public void ShowPrintPreview() { }
         public void Print() { }
         protected virtual void OnDataSourceChanged()
         {
@@ -129,7 +124,6 @@ namespace DevExpress.XtraGrid
         public Padding Margin { get; set; }
         public DevExpress.XtraEditors.NavigatorButtonsTextLocation TextLocation { get; set; }
         public DevExpress.Utils.ToolTipIconType ToolTipIconType { get; set; }
-        public string TextStringFormat { get; set; }
     }
 
     /// <summary>The item properties of a bound list (Mono lacks some ListBindingHelper overloads).</summary>

@@ -83,8 +83,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public object Value { get; }
         public string DisplayText { get; set; }
         public int ListSourceRowIndex { get; }
-        public int GroupRowHandle => RowHandle;
-        public bool IsForGroupRow => false;
     }
     public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
     public class CustomColumnSortEventArgs : EventArgs
@@ -208,7 +206,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public object CellValue { get; }
         public bool Handled { get; set; }
         public Point Location => new Point(X, Y);
-        public int Clicks2 => Clicks;
     }
     public delegate void RowCellClickEventHandler(object sender, RowCellClickEventArgs e);
     public class RowClickEventArgs : MouseEventArgs
@@ -232,7 +229,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public RowStyleEventArgs(int rowHandle, AppearanceObject appearance) { RowHandle = rowHandle; Appearance = appearance; }
         public int RowHandle { get; }
         public AppearanceObject Appearance { get; }
-        public bool HighPriority { get; set; }
     }
     public delegate void RowStyleEventHandler(object sender, RowStyleEventArgs e);
     public class RowIndicatorCustomDrawEventArgs : RowObjectCustomDrawEventArgs
@@ -310,9 +306,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public bool InRowCell => HitTest == GridHitTest.RowCell;
         public bool InColumn => HitTest == GridHitTest.Column;
         public bool InColumnPanel => HitTest == GridHitTest.Column || HitTest == GridHitTest.ColumnPanel;
-        public bool InGroupPanel => HitTest == GridHitTest.GroupPanel;
-        public bool InFilterPanel => HitTest == GridHitTest.FilterPanel;
-        public bool InGroupColumn => false;
         public bool IsValid => true;
         public bool InDataRow => InRow && RowHandle >= 0;
     }
@@ -322,7 +315,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridColumn Column { get; }
         public int RowHandle { get; }
         public Rectangle Bounds { get; }
-        public Rectangle CellValueRect => Bounds;
         public Rectangle CellButtonRect { get; set; }
         public object CellValue => Column?.View?.GetRowCellValue(RowHandle, Column);
         public GridColumnInfoArgs ColumnInfo => new GridColumnInfoArgs(Column, Rectangle.Empty);
@@ -336,7 +328,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridViewRects ViewRects => new GridViewRects(View);
         public GridCellInfo GetGridCellInfo(int rowHandle, GridColumn column) => new GridCellInfo(column, rowHandle, View.GetCellBounds(rowHandle, column));
         public GridCellInfo GetGridCellInfo(GridHitInfo hi) => GetGridCellInfo(hi.RowHandle, hi.Column);
-        public int ColumnRowHeight => View.GridControl?.Grid.ColumnHeadersHeight ?? 0;
         public GridRowInfoCollection RowsInfo
         {
             get
@@ -384,16 +375,13 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridColumn Column { get; }
         public object EditValue { get; }
         public string GroupText { get; set; }
-        public string GroupValueText => Convert.ToString(EditValue);
         public int Level => 0;
-        public Rectangle ButtonBounds => new Rectangle(Bounds.X, Bounds.Y, 16, Bounds.Height);
     }
     public class GridRowInfo
     {
         internal GridRowInfo(int rowHandle, Rectangle bounds) { RowHandle = rowHandle; Bounds = bounds; }
         public int RowHandle { get; }
         public Rectangle Bounds { get; }
-        public Rectangle DataBounds => Bounds;
     }
     public class GridDataRowInfo : GridRowInfo
     {
@@ -410,7 +398,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
     public class GridRowInfoCollection : System.Collections.Generic.List<GridRowInfo>
     {
         public GridRowInfo FindRow(int rowHandle) => Find(r => r.RowHandle == rowHandle);
-        public GridRowInfo GetInfoByHandle(int rowHandle) => FindRow(rowHandle);
     }
     public class GridColumnInfoArgs
     {
@@ -421,7 +408,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
     public class GridColumnsInfo : System.Collections.Generic.List<GridColumnInfoArgs>
     {
         public GridColumnInfoArgs LastColumnInfo => Count == 0 ? null : this[Count - 1];
-        public GridColumnInfoArgs FirstColumnInfo => Count == 0 ? null : this[0];
         public GridColumnInfoArgs this[GridColumn column] => Find(c => c.Column == column);
     }
 }

@@ -29,18 +29,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int IndicatorWidth { get; set; } = -1;
         public int RowHeight { get; set; } = -1;
         public int ColumnPanelRowHeight { get; set; } = -1;
-        public int GroupRowHeight { get; set; } = -1;
         public int FixedLineWidth { get; set; } = 2;
         public int HorzScrollStep { get; set; }
         public int MinRowAutoHeight { get; set; }
-        public int LevelIndent { get; set; } = -1;
-        public int RowSeparatorHeight { get; set; }
-        public int PreviewIndent { get; set; } = -1;
-        public int PreviewLineCount { get; set; } = -1;
-        public string PreviewFieldName { get; set; } = "";
         public string GroupPanelText { get; set; } = "";
-        public string GroupFormat { get; set; } = "";
-        public string NewItemRowText { get; set; } = "";
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public ScrollStyleFlags ScrollStyle { get; set; }
         public ScrollVisibility HorzScrollVisibility { get; set; }
@@ -54,15 +46,13 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event DevExpress.XtraGrid.Views.Base.DragObjectOverEventHandler DragObjectOver;
         public event DevExpress.XtraGrid.Views.Base.DragObjectDropEventHandler DragObjectDrop;
         public event RowIndicatorCustomDrawEventHandler CustomDrawRowIndicator;
-        public event RowObjectCustomDrawEventHandler CustomDrawGroupRow, CustomDrawFooter, CustomDrawGroupPanel;
+        public event RowObjectCustomDrawEventHandler CustomDrawGroupRow;
         public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
-        public event FooterCellCustomDrawEventHandler CustomDrawFooterCell;
         public event RowCellClickEventHandler RowCellClick;
         public event RowClickEventHandler RowClick;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event CustomRowCellEditEventHandler CustomRowCellEdit, CustomRowCellEditForEditing;
         public event CellMergeEventHandler CellMerge;
-        public event RowHeightEventHandler CalcRowHeight;
         public event CustomMasterRowEventHandler MasterRowExpanded, MasterRowCollapsed;
         public event MasterRowCanExpandEventHandler MasterRowEmpty;
 
@@ -134,10 +124,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
         public void CollapseAllDetails() { foreach (var h in details.Keys.ToList()) CollapseMasterRow(h); }
         internal override void OnRowsRebuilding() { if (details.Count > 0) CollapseAllDetails(); }
-        public void SetMasterRowExpanded(int rowHandle, bool expanded) { if (expanded) ExpandMasterRow(rowHandle); else CollapseMasterRow(rowHandle); }
-        public void SetMasterRowExpanded(int rowHandle, int relationIndex, bool expanded) { if (expanded) ExpandMasterRow(rowHandle, relationIndex); else CollapseMasterRow(rowHandle); }
         public BaseView GetVisibleDetailView(int rowHandle) => details.TryGetValue(rowHandle, out var host) ? host.MainView : null;
-        public BaseView GetDetailView(int rowHandle, int relationIndex) => GetVisibleDetailView(rowHandle);
         public bool CanExpandMasterRow(int rowHandle)
         {
             if (!OptionsDetail.EnableMasterViewMode || !IsValidRowHandle(rowHandle)) return false;
@@ -215,10 +202,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
         internal void RaiseCustomDrawGroupRow(RowObjectCustomDrawEventArgs a) => CustomDrawGroupRow?.Invoke(this, a);
         internal void Dgv_RowHeaderClick(int dgvRow) { int rowHandle = HandleAt(dgvRow); if (IsGroupHandle(rowHandle)) { SetRowExpanded(rowHandle, !GetRowExpanded(rowHandle)); return; } if (GetMasterRowExpanded(rowHandle)) CollapseMasterRow(rowHandle); else if (CanExpandMasterRow(rowHandle)) ExpandMasterRow(rowHandle); }
-        public void ShowCustomization() { }
         public void DestroyCustomization() { }
-        public void ShowFilterEditor(GridColumn column) { }
-        public void ShowEditForm() { ShowEditor(); }
 
         // cell selection (CellSelect mode)
         public GridCell[] GetSelectedCells()
@@ -232,7 +216,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridColumn[] GetSelectedCells(int rowHandle) => GetSelectedCells().Where(c => c.RowHandle == rowHandle).Select(c => c.Column).ToArray();
         public void SelectCell(int rowHandle, GridColumn column) { var g = Dgv; int ci = GridColumnIndex(column), i = DgvRow(rowHandle); if (g != null && ci >= 0 && i >= 0 && i < g.RowCount) g[ci, i].Selected = true; }
         public void SelectCell(GridCell cell) => SelectCell(cell.RowHandle, cell.Column);
-        public void UnselectCell(int rowHandle, GridColumn column) { var g = Dgv; int ci = GridColumnIndex(column), i = DgvRow(rowHandle); if (g != null && ci >= 0 && i >= 0 && i < g.RowCount) g[ci, i].Selected = false; }
         public void SelectCells(int startRowHandle, GridColumn startColumn, int endRowHandle, GridColumn endColumn)
         {
             int c1 = GridColumnIndex(startColumn), c2 = GridColumnIndex(endColumn);

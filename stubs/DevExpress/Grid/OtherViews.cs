@@ -16,8 +16,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
     {
         public GridBand OwnerBand { get; set; }
         public int RowIndex { get; set; }
-        public int ColVIndex { get => VisibleIndex; set => VisibleIndex = value; }
-        public bool AutoFillDown { get; set; }
         public int RowCount { get; set; } = 1;
     }
     public class GridBand : Component
@@ -64,13 +62,10 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public GridBand this[int index] => (GridBand)List[index];
         public GridBand this[string name] { get { foreach (GridBand b in List) if (b.Name == name) return b; return null; } }
         public int Add(GridBand band) { band.ParentBand = parent; Attach(band, view ?? parent?.View); return List.Add(band); }
-        public GridBand AddBand(string caption) { var b = new GridBand { Caption = caption }; Add(b); return b; }
         public void AddRange(GridBand[] bands) { foreach (var b in bands) Add(b); }
         public void Remove(GridBand band) { if (List.Contains(band)) List.Remove(band); }
         public int IndexOf(GridBand band) => List.IndexOf(band);
         public bool Contains(GridBand band) => List.Contains(band);
-        public int VisibleBandCount { get { int n = 0; foreach (GridBand b in List) if (b.Visible) n++; return n; } }
-        public GridBand FirstVisibleBand { get { foreach (GridBand b in List) if (b.Visible) return b; return null; } }
         internal static void Attach(GridBand band, BandedGridView view)
         {
             if (view == null) return;
@@ -84,7 +79,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public BandedGridView() { Bands = new GridBandCollection(this, null); }
         public BandedGridView(GridControl grid) : this() { GridControl = grid; }
         public GridBandCollection Bands { get; }
-        public int BandPanelRowHeight { get; set; } = -1;
         public int MinBandPanelRowCount { get; set; } = 1;
         internal override GridColumn CreateColumn() => new BandedGridColumn();
         public new BandedGridColumnCollection Columns => new BandedGridColumnCollection(base.Columns);
@@ -146,34 +140,13 @@ namespace DevExpress.XtraGrid.Views.Layout
         public LayoutView() { }
         public LayoutView(GridControl grid) : base(grid) { }
         public LayoutViewCard TemplateCard { get; set; } = new LayoutViewCard();
-        public Size CardMinSize { get; set; }
-        public int CardHorzInterval { get; set; }
-        public int CardVertInterval { get; set; }
-        public string CardCaptionFormat { get; set; }
         public OptionsLayoutViewItemsStub OptionsItemText { get; } = new OptionsLayoutViewItemsStub();
-        public OptionsLayoutViewItemsStub OptionsSingleRecordMode { get; } = new OptionsLayoutViewItemsStub();
-        public OptionsLayoutViewItemsStub OptionsMultiRecordMode { get; } = new OptionsLayoutViewItemsStub();
-        public OptionsLayoutViewItemsStub OptionsCarouselMode { get; } = new OptionsLayoutViewItemsStub();
-        public OptionsLayoutViewItemsStub OptionsHeaderPanel { get; } = new OptionsLayoutViewItemsStub();
         internal override GridColumn CreateColumn() => new LayoutViewColumn();
         public event RowCellCustomDrawEventHandler CustomDrawCardFieldValue;
     }
     public class OptionsLayoutViewItemsStub
     {
         public int TextToControlDistance { get; set; }
-        public bool StretchCardToViewWidth { get; set; }
-        public bool StretchCardToViewHeight { get; set; }
-        public bool ShowPanButton { get; set; }
-        public bool ShowCustomizeButton { get; set; }
-        public bool ShowNavigator { get; set; }
-        public bool ShowCarouselModeButton { get; set; }
-        public bool ShowMultiRowModeButton { get; set; }
-        public bool ShowSingleModeButton { get; set; }
-        public bool ShowColumnModeButton { get; set; }
-        public bool ShowRowModeButton { get; set; }
-        public bool ShowMultiColumnModeButton { get; set; }
-        public int MaxCardColumns { get; set; }
-        public int MaxCardRows { get; set; }
     }
 }
 
@@ -188,10 +161,5 @@ namespace DevExpress.XtraGrid.Views.Card
     {
         public CardView() { }
         public CardView(GridControl grid) : base(grid) { }
-        public int CardWidth { get; set; } = 200;
-        public int CardInterval { get; set; } = 10;
-        public int MaximumCardColumns { get; set; } = -1;
-        public int MaximumCardRows { get; set; } = -1;
-        public string CardCaptionFormat { get; set; }
     }
 }

@@ -35,7 +35,6 @@ namespace DevExpress.XtraLayout
         public void BeginUpdate() { SuspendLayout(); }
         public void EndUpdate() { ResumeLayout(true); Invalidate(); }
         public LayoutControlItem AddItem(string text, Control control) => Root.AddItem(text, control);
-        public LayoutControlItem GetItemByControl(Control c) => Find(root, c);
         static LayoutControlItem Find(LayoutGroup g, Control c)
         {
             if (g == null) return null;
@@ -46,8 +45,6 @@ namespace DevExpress.XtraLayout
             }
             return null;
         }
-        public void ShowCustomizationForm() { }
-        public void HideCustomizationForm() { }
         public void SaveLayoutToXml(string file) { }
         public void RestoreLayoutFromXml(string file) { }
         protected override void OnPaint(PaintEventArgs e)
@@ -115,7 +112,6 @@ namespace DevExpress.XtraLayout
         public SizeConstraintsType SizeConstraintsType { get; set; }
         public virtual LayoutVisibility Visibility { get; set; }
         public bool AllowHotTrack { get; set; } = true;
-        public bool AllowHide { get; set; } = true;
         public bool Enabled { get; set; } = true;
         public object Tag { get; set; }
         public Padding Padding { get; set; } = new Padding(5);
@@ -125,10 +121,7 @@ namespace DevExpress.XtraLayout
         public LayoutGroup Parent { get; internal set; }
         public LayoutControl Owner { get => owner ?? Parent?.Owner; internal set => owner = value; }
         LayoutControl owner;
-        public bool IsHidden => Visibility == LayoutVisibility.Never;
         public virtual bool IsGroup => false;
-        public void RestoreFromCustomization() { Visibility = LayoutVisibility.Always; }
-        public void HideToCustomization() { Visibility = LayoutVisibility.Never; }
     }
     public class OptionsToolTip { public string ToolTip { get; set; } public string ToolTipTitle { get; set; } public bool EnableIconToolTip { get; set; } }
     public class LayoutItem : BaseLayoutItem { }
@@ -138,8 +131,6 @@ namespace DevExpress.XtraLayout
         public LayoutControlItem() { }
         public LayoutControlItem(LayoutControl layoutControl, Control control) { Owner = layoutControl; Control = control; layoutControl?.Root.Items.Add(this); }
         public Control Control { get => control; set { control = value; if (value != null && Owner != null && value.Parent == null) Owner.Controls.Add(value); } }
-        public Size ControlMaxSize { get; set; }
-        public Size ControlMinSize { get; set; }
         public override LayoutVisibility Visibility
         {
             get => base.Visibility;
@@ -158,8 +149,6 @@ namespace DevExpress.XtraLayout
         public bool GroupBordersVisible { get; set; } = true;
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
-        public LayoutType DefaultLayoutType { get; set; }
-        public bool ExpandButtonVisible { get; set; }
         public bool Expanded { get; set; } = true;
         public LayoutControlItem AddItem(string text, Control control)
         {

@@ -23,19 +23,14 @@ namespace DevExpress.LookAndFeel
         public bool UseWindowsXPTheme { get; set; }
         public string SkinName { get { return UseDefaultLookAndFeel && this != Default ? Default.SkinName : skinName ?? "DevExpress Style"; } set { skinName = value; OnChanged(); } }
         public LookAndFeelStyle Style { get { return UseDefaultLookAndFeel && this != Default ? Default.Style : style; } set { style = value; OnChanged(); } }
-        public ActiveLookAndFeelStyle ActiveStyle { get { return (ActiveLookAndFeelStyle)(int)Style == ActiveLookAndFeelStyle.WindowsXP ? ActiveLookAndFeelStyle.Skin : (Style == LookAndFeelStyle.Skin ? ActiveLookAndFeelStyle.Skin : (ActiveLookAndFeelStyle)(int)Style); } }
-        public string ActiveSkinName { get { return SkinName; } }
         public object Owner { get { return owner; } }
         public void SetSkinStyle(string skinName) { style = LookAndFeelStyle.Skin; SkinName = skinName; UseDefaultLookAndFeel = this == Default ? false : UseDefaultLookAndFeel; }
         public void SetSkinStyle(SkinStyle skin) { SetSkinStyle(skin.ToString()); }
         public void SetSkinStyle(string skinName, string palette) { SetSkinStyle(skinName); }
         public void SetDefaultStyle() { style = LookAndFeelStyle.Skin; skinName = null; OnChanged(); }
         public void SetStyle(LookAndFeelStyle s, bool useWindowsXPTheme, bool useDefault) { style = s; UseWindowsXPTheme = useWindowsXPTheme; UseDefaultLookAndFeel = useDefault; OnChanged(); }
-        public void SetFlatStyle() { Style = LookAndFeelStyle.Flat; }
-        public void SetUltraFlatStyle() { Style = LookAndFeelStyle.UltraFlat; }
         public void Assign(UserLookAndFeel o) { if (o == null) return; skinName = o.skinName; style = o.style; UseDefaultLookAndFeel = o.UseDefaultLookAndFeel; OnChanged(); }
         public void Reset() { skinName = null; style = LookAndFeelStyle.Skin; UseDefaultLookAndFeel = true; }
-        public UserLookAndFeel ActiveLookAndFeel { get { return this; } }
         void OnChanged() { StyleChanged?.Invoke(this, EventArgs.Empty); if (this == Default) DefaultChanged?.Invoke(this, EventArgs.Empty); }
         internal static event EventHandler DefaultChanged;
         public void Dispose() { }
@@ -51,7 +46,6 @@ namespace DevExpress.LookAndFeel
 
     public static class LookAndFeelHelper
     {
-        public static void ForceDefaultLookAndFeelChanged() { }
     }
 }
 
@@ -64,13 +58,7 @@ namespace DevExpress.Skins
         public static SkinManager Default { get { return def; } }
         public List<SkinContainer> Skins { get; } = new List<SkinContainer> { new SkinContainer("DevExpress Style"), new SkinContainer("Office 2019 Colorful"), new SkinContainer("Basic") };
         public static void EnableFormSkins() { }
-        public static void EnableFormSkinsIfNotVista() { }
-        public static void EnableMdiFormSkins() { }
-        public static void DisableFormSkins() { }
-        public static bool AllowFormSkins { get { return false; } }
-        public void RegisterAssembly(System.Reflection.Assembly asm) { }
         public void RegisterSkin(string name) { if (!Skins.Exists(s => s.SkinName == name)) Skins.Add(new SkinContainer(name)); }
-        public SkinContainer GetValidSkin(string name) { return Skins.Find(s => s.SkinName == name); }
     }
 
     public class SkinContainer

@@ -18,10 +18,6 @@ namespace DevExpress.XtraNavBar
     public class NavBarAppearances
     {
         public AppearanceObject GroupHeader { get; } = new AppearanceObject();
-        public AppearanceObject GroupHeaderActive { get; } = new AppearanceObject();
-        public AppearanceObject GroupHeaderHotTracked { get; } = new AppearanceObject();
-        public AppearanceObject GroupHeaderPressed { get; } = new AppearanceObject();
-        public AppearanceObject GroupBackground { get; } = new AppearanceObject();
         public AppearanceObject Item { get; } = new AppearanceObject();
         public AppearanceObject ItemActive { get; } = new AppearanceObject();
         public AppearanceObject ItemDisabled { get; } = new AppearanceObject();
@@ -42,8 +38,6 @@ namespace DevExpress.XtraNavBar
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
         public string Hint { get; set; }
-        public Image SmallImage { get; set; }
-        public int SmallImageIndex { get; set; } = -1;
         public List<NavBarItemLink> Links { get; }
         public event NavBarLinkEventHandler LinkClicked, LinkPressed;
         internal void RaiseClicked(NavBarItemLink l) { LinkPressed?.Invoke(this, new NavBarLinkEventArgs(l)); LinkClicked?.Invoke(this, new NavBarLinkEventArgs(l)); }
@@ -97,7 +91,6 @@ namespace DevExpress.XtraNavBar
         public NavBarControl NavBar { get; internal set; }
         public NavBarItemLink SelectedLink { get => NavBar?.SelectedLink?.Group == this ? NavBar.SelectedLink : null; set { if (NavBar != null) NavBar.SelectedLink = value; } }
         public int SelectedLinkIndex { get => SelectedLink?.Index ?? -1; set { if (value >= 0 && value < ItemLinks.Count) SelectedLink = ItemLinks[value]; } }
-        public Image SmallImage { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public NavBarItemLink AddItem() { var i = new NavBarItem(); return ItemLinks.Add(i); }
     }
@@ -138,9 +131,6 @@ namespace DevExpress.XtraNavBar
         public NavBarGroup Group { get; set; }
         public NavBarItemLink Link { get; set; }
         public Point HitPoint { get; set; }
-        public bool InLink => Link != null;
-        public bool InGroupCaption => HitTest == NavBarHitTest.GroupCaption;
-        public bool InGroup => Group != null;
     }
     public class StandardSkinExplorerBarViewInfoRegistrator { public StandardSkinExplorerBarViewInfoRegistrator() { } public StandardSkinExplorerBarViewInfoRegistrator(string skinName) { SkinName = skinName; } public string SkinName { get; } }
 
@@ -157,10 +147,6 @@ namespace DevExpress.XtraNavBar
         public NavBarDragDrop DragDropFlags { get; set; }
         public object View { get; set; }
         public object SmallImages { get; set; }
-        public object LargeImages { get; set; }
-        public NavBarGroup ActiveGroup { get; set; }
-        public bool ShowGroupHint { get; set; }
-        public bool ShowLinkHint { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
         public NavBarItemLink SelectedLink
         {
@@ -171,7 +157,7 @@ namespace DevExpress.XtraNavBar
         public event NavBarGroupEventHandler GroupExpanded, GroupCollapsed;
         public event NavBarGroupCancelEventHandler GroupExpanding, GroupCollapsing;
         public event NavBarSelectedLinkChangedEventHandler SelectedLinkChanged;
-        public event CustomDrawNavBarElementEventHandler CustomDrawLink, CustomDrawGroupCaption;
+        public event CustomDrawNavBarElementEventHandler CustomDrawLink;
         public event NavBarDragDropEventHandler NavDragDrop, NavDragOver;
         public void BeginUpdate() { SuspendLayout(); }
         public void EndUpdate() { ResumeLayout(); Changed(); }

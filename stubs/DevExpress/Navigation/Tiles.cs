@@ -87,7 +87,7 @@ namespace DevExpress.XtraEditors
         public TileGroup Group { get; internal set; }
         public TileControl Control => Group?.Control;
         public SuperToolTip SuperTip { get; set; }
-        public event TileItemClickEventHandler ItemClick, ItemPress, RightItemClick, ItemDoubleClick;
+        public event TileItemClickEventHandler ItemClick, ItemPress, RightItemClick;
         public event TileItemClickEventHandler CheckedChanged;
         public void PerformItemClick() => OnItemClick();
         internal virtual void OnItemClick()
@@ -227,7 +227,6 @@ namespace DevExpress.XtraBars.Navigation
     {
         public TileBar() { Height = 85; }
         public TileBarDropDownOptions DropDownOptions { get; } = new TileBarDropDownOptions();
-        public int DropDownButtonWidth { get; set; }
         public bool ShowItemShadow { get; set; }
         internal ToolStripDropDown openDropDown;
         public void HideDropDownWindow() { HideDropDownWindow(false); }
@@ -251,7 +250,6 @@ namespace DevExpress.XtraBars.Navigation
             bar?.HideDropDownWindow();
             dd.ShowUnder(b, bar);
         }
-        public void HideDropDown() { if (IsDropDownOpened) DropDownControl.host.Close(); }
     }
     public class TileBarDropDownContainer : Panel
     {
@@ -299,7 +297,6 @@ namespace DevExpress.XtraBars.Navigation
         public TabPane() { Pages = new NavigationPageCollection(this); }
         public NavigationPageCollection Pages { get; }
         public NavigationPageBase SelectedPage { get => SelectedTab as NavigationPageBase; set { if (value != null && !TabPages.Contains(value)) TabPages.Add(value); SelectedTab = value; } }
-        public int SelectedPageIndex { get => SelectedIndex; set => SelectedIndex = value; }
         public Size RegularSize { get; set; }
         public event SelectedPageChangedEventHandler SelectedPageChanged;
         NavigationPageBase last;

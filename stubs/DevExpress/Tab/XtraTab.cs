@@ -23,8 +23,6 @@ namespace DevExpress.XtraTab
     {
         public AppearanceObject Header { get; } = new AppearanceObject();
         public AppearanceObject HeaderActive { get; } = new AppearanceObject();
-        public AppearanceObject HeaderHotTracked { get; } = new AppearanceObject();
-        public AppearanceObject HeaderDisabled { get; } = new AppearanceObject();
         public AppearanceObject PageClient { get; } = new AppearanceObject();
     }
     /// <summary>The appearance of a tab control, with the header appearances of its pages.</summary>
@@ -40,14 +38,12 @@ namespace DevExpress.XtraTab
         internal XtraTabControl owner;
         public XtraTabPage() { UseVisualStyleBackColor = true; }
         public bool PageVisible { get => visible; set { if (visible == value) return; visible = value; owner?.SyncPages(); } }
-        public bool PageEnabled { get => Enabled; set => Enabled = value; }
         public string Tooltip { get => ToolTipText; set => ToolTipText = value; }
         public Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; }
         public XtraTabPageImageOptions ImageOptions { get; } = new XtraTabPageImageOptions();
         public PageAppearance Appearance { get; } = new PageAppearance();
         public DefaultBoolean ShowCloseButton { get; set; }
         public XtraTabControl TabControl => owner;
-        public int TabPageWidth { get; set; }
         // a disposed page leaves its tab control's pages
         protected override void Dispose(bool disposing) { if (disposing) owner?.TabPages.Remove(this); base.Dispose(disposing); }
     }
@@ -92,17 +88,14 @@ namespace DevExpress.XtraTab
             set { if (value == null) return; if (!value.PageVisible) return; SelectedTab = value; }
         }
         public int SelectedTabPageIndex { get => TabPages.IndexOf(SelectedTabPage); set { if (value >= 0 && value < TabPages.Count) SelectedTabPage = TabPages[value]; } }
-        public PageAppearance AppearancePage { get; } = new PageAppearance();
         public TabControlAppearance Appearance { get; } = new TabControlAppearance();
         public TabHeaderLocation HeaderLocation { get => Alignment == TabAlignment.Bottom ? TabHeaderLocation.Bottom : Alignment == TabAlignment.Left ? TabHeaderLocation.Left : Alignment == TabAlignment.Right ? TabHeaderLocation.Right : TabHeaderLocation.Top; set => Alignment = value == TabHeaderLocation.Bottom ? TabAlignment.Bottom : value == TabHeaderLocation.Left ? TabAlignment.Left : value == TabHeaderLocation.Right ? TabAlignment.Right : TabAlignment.Top; }
         public DefaultBoolean ShowTabHeader { get => showHeader; set { showHeader = value; if (value == DefaultBoolean.False) { Appearance_ = TabAppearance.FlatButtons; ItemSize = new Size(0, 1); SizeMode = TabSizeMode.Fixed; } } }
         DefaultBoolean showHeader;
         TabAppearance Appearance_ { set => base.Appearance = value; }
         public TabOrientation HeaderOrientation { get; set; }
-        public DefaultBoolean ShowHeaderFocus { get; set; }
         public ClosePageButtonShowMode ClosePageButtonShowMode { get; set; }
         public BorderStyles BorderStyle { get; set; }
-        public BorderStyles BorderStylePage { get; set; }
         public object Images { get; set; }
         public CustomHeaderButtonCollection CustomHeaderButtons { get; } = new CustomHeaderButtonCollection();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
@@ -239,7 +232,6 @@ namespace DevExpress.XtraTabbedMdi
         public string Text { get => MdiChild.Text; set => MdiChild.Text = value; }
         public Image Image { get; set; }
         public string Tooltip { get; set; }
-        public bool PageEnabled { get; set; } = true;
         public bool PageVisible { get; set; } = true;
         public object Tag { get; set; }
         public DefaultBoolean ShowCloseButton { get; set; }
@@ -263,7 +255,6 @@ namespace DevExpress.XtraTabbedMdi
         public object Controller { get; set; }
         public DevExpress.XtraTab.ClosePageButtonShowMode ClosePageButtonShowMode { get; set; }
         public DevExpress.XtraTab.TabHeaderLocation HeaderLocation { get; set; }
-        public DevExpress.XtraTab.PageAppearance AppearancePage { get; } = new DevExpress.XtraTab.PageAppearance();
         public event EventHandler SelectedPageChanged;
         public event MdiTabPageEventHandler PageAdded, PageRemoved;
         public void BeginUpdate() { update++; }

@@ -39,21 +39,14 @@ namespace DevExpress.XtraTreeList
         public bool ShowCheckBoxes { get; set; }
         public DefaultBoolean ShowTreeLines { get; set; }
         public bool ShowFirstLines { get; set; } = true;
-        public bool ShowSummaryFooter { get; set; }
         public bool ShowFocusedFrame { get; set; } = true;
         public bool ShowAutoFilterRow { get; set; }
         public bool AutoWidth { get; set; } = true;
         public bool EnableAppearanceEvenRow { get; set; }
         public bool EnableAppearanceOddRow { get; set; }
-        public DefaultBoolean ShowHierarchyIndentationLines { get; set; }
         public DefaultNodeCheckBoxStyle CheckBoxStyle { get; set; }
         public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
         public DevExpress.XtraTreeList.DrawFocusRectStyle FocusRectStyle { get; set; }
-        public bool ShowRowFooterSummary { get; set; }
-        public bool AllowHtmlDrawHeaders { get; set; }
-        public DefaultNodeCheckBoxStyle RootCheckBoxStyle { get; set; }
-        public bool ShowPreview { get; set; }
-        public bool AutoCalcPreviewLineCount { get; set; }
         public bool ShowCaption { get; set; }
         public DefaultBoolean ColumnHeaderAutoHeight { get; set; }
         public LineStyle TreeLineStyle { get; set; }
@@ -63,24 +56,10 @@ namespace DevExpress.XtraTreeList
     {
         public bool Editable { get; set; } = true;
         public bool ReadOnly { get; set; }
-        public bool AllowExpandOnDblClick { get; set; } = true;
         public bool AllowRecursiveNodeChecking { get; set; }
-        public bool AllowIndeterminateCheckState { get; set; }
         public bool AutoPopulateColumns { get; set; } = true;
-        public bool EnableFiltering { get; set; }
-        public bool ImmediateEditor { get; set; } = true;
-        public bool AutoNodeHeight { get; set; } = true;
-        public bool AllowCopyToClipboard { get; set; } = true;
-        public bool CloseEditorOnLostFocus { get; set; } = true;
-        public bool KeepSelectedOnClick { get; set; } = true;
-        public bool ResizeNodes { get; set; } = true;
         public bool ShowToolTips { get; set; } = true;
-        public bool SmartMouseHover { get; set; } = true;
-        public bool AllowBoundCheckBoxesInVirtualMode { get; set; }
-        public DefaultBoolean AllowPixelScrolling { get; set; }
         public bool AutoSelectAllInEditor { get; set; } = true;
-        public bool PopulateServiceColumns { get; set; }
-        public bool ExpandNodesOnIncrementalSearch { get; set; }
         public bool ExpandNodeOnDrag { get; set; } = true;
         public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
         public bool MoveOnEdit { get; set; } = true;
@@ -92,10 +71,8 @@ namespace DevExpress.XtraTreeList
         public TreeListMultiSelectMode MultiSelectMode { get; set; }
         public bool EnableAppearanceFocusedCell { get; set; } = true;
         public bool EnableAppearanceFocusedRow { get; set; } = true;
-        public bool InvertSelection { get; set; }
         public bool UseIndicatorForSelection { get; set; }
         public bool SelectNodesOnRightClick { get; set; }
-        public DefaultBoolean EnableAppearanceHotTrackedRow { get; set; }
     }
     public class TreeListOptionsCustomization { public bool AllowColumnMoving { get; set; } = true; public bool AllowColumnResizing { get; set; } = true; public bool AllowSort { get; set; } = true; public bool AllowFilter { get; set; } = true; public bool AllowQuickHideColumns { get; set; } = true; public bool AllowBandMoving { get; set; } = true; public bool AllowBandResizing { get; set; } = true; public bool AllowChangeColumnParent { get; set; } public bool ShowBandsInCustomizationForm { get; set; } = true; }
     public class TreeListOptionsMenu { public bool EnableColumnMenu { get; set; } = true; public bool EnableFooterMenu { get; set; } = true; public bool EnableNodeMenu { get; set; } = true; public bool ShowAutoFilterRowItem { get; set; } = true; public bool ShowExpandCollapseItems { get; set; } = true; }
@@ -118,13 +95,9 @@ namespace DevExpress.XtraTreeList
         public AppearanceObject Empty { get; } = new AppearanceObject();
         public AppearanceObject EvenRow { get; } = new AppearanceObject();
         public AppearanceObject OddRow { get; } = new AppearanceObject();
-        public AppearanceObject TreeLine { get; } = new AppearanceObject();
         public AppearanceObject HorzLine { get; } = new AppearanceObject();
         public AppearanceObject VertLine { get; } = new AppearanceObject();
-        public AppearanceObject FooterPanel { get; } = new AppearanceObject();
-        public AppearanceObject GroupButton { get; } = new AppearanceObject();
         public AppearanceObject Preview { get; } = new AppearanceObject();
-        public AppearanceObject HotTrackedRow { get; } = new AppearanceObject();
         public AppearanceObject Caption { get; } = new AppearanceObject();
     }
 
@@ -239,7 +212,6 @@ namespace DevExpress.XtraTreeList
         public void Set(IEnumerable nodes) { list.Clear(); if (nodes != null) foreach (TreeListNode n in nodes) list.Add(n); owner.OnSelectionChanged(); }
         public bool Contains(TreeListNode node) => list.Contains(node);
         public int IndexOf(TreeListNode node) => list.IndexOf(node);
-        public TreeListNode LastSelectedNode => list.LastOrDefault();
         public IEnumerator<TreeListNode> GetEnumerator() => list.ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -305,8 +277,6 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsDragAndDrop OptionsDragAndDrop { get; } = new TreeListOptionsDragAndDrop();
         public TreeListOptionsFilter OptionsFilter { get; } = new TreeListOptionsFilter();
         public TreeListOptionsNavigation OptionsNavigation { get; } = new TreeListOptionsNavigation();
-        public TreeListOptionsPrint OptionsPrint { get; } = new TreeListOptionsPrint();
-        public TreeListOptionsLayout OptionsLayout { get; } = new TreeListOptionsLayout();
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public StyleFormatConditionCollection StyleFormatConditions { get; } = new StyleFormatConditionCollection();
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
@@ -320,8 +290,6 @@ namespace DevExpress.XtraTreeList
         public int ColumnPanelRowHeight { get => header.Height; set { if (value > 0) header.Height = value; } }
         public string KeyFieldName { get; set; } = "ID";
         public string ParentFieldName { get; set; } = "ParentID";
-        public string PreviewFieldName { get; set; }
-        public object RootValue { get; set; } = 0;
         public string DataMember { get; set; }
         public string ActiveFilterString { get; set; } = "";
         public TreeListFilter ActiveFilter => new TreeListFilter(this);
@@ -337,10 +305,6 @@ namespace DevExpress.XtraTreeList
         }
         public object ViewInfo => null;
         public object Handler => null;
-        public int AllNodesCount => Walk(Nodes, false).Count();
-        public int VisibleNodesCount => tree.VisibleCount;
-        public TreeListNode TopVisibleNode { get => tree.TopNode?.Tag as TreeListNode; set { if (value?.view != null) tree.TopNode = value.view; } }
-        public bool IsUnboundMode => dataSource == null;
         public bool IsLoading => update > 0;
 
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
@@ -370,16 +334,12 @@ namespace DevExpress.XtraTreeList
         public void EndUpdate() { tree.EndUpdate(); if (update > 0 && --update == 0) Rebuild(); }
         public void BeginUnboundLoad() => BeginUpdate();
         public void EndUnboundLoad() => EndUpdate();
-        public void LockReloadNodes() => BeginUpdate();
-        public void UnlockReloadNodes() => EndUpdate();
         public void ForceInitialize() { }
         void Rebuild() { OnColumnsChanged(); tree.CheckBoxes = OptionsView.ShowCheckBoxes; tree.ShowPlusMinus = OptionsView.ShowButtons; tree.ShowRootLines = OptionsView.ShowRoot; }
         public void LayoutChanged() { header.Invalidate(); tree.Invalidate(); }
         public override void Refresh() { header.Invalidate(); tree.Invalidate(); base.Refresh(); }
         public void RefreshNode(TreeListNode node) { if (node?.view != null) { node.view.Text = node.GetDisplayText(FirstColumn); tree.Invalidate(node.view.Bounds); } }
-        public void RefreshCell(TreeListNode node, TreeListColumn column) => RefreshNode(node);
         public void InvalidateNode(TreeListNode node) => RefreshNode(node);
-        public void InvalidateNodes() => tree.Invalidate();
         public void SaveLayoutToXml(string file) { }
         public void RestoreLayoutFromXml(string file) { }
 
@@ -467,8 +427,6 @@ namespace DevExpress.XtraTreeList
         }
         public object GetDataRecordByNode(TreeListNode node) => node != null && node.dataIndex >= 0 && list != null && node.dataIndex < list.Count ? list[node.dataIndex] : null;
         public object GetRow(int nodeId) => GetDataRecordByNode(FindNodeByID(nodeId));
-        public TreeListNode GetNodeByVisibleIndex(int index) { int i = 0; TreeListNode r = null; foreach (var n in VisibleNodes()) { if (i++ == index) { r = n; break; } } return r; }
-        public int GetVisibleIndexByNode(TreeListNode node) { int i = 0; foreach (var n in VisibleNodes()) { if (n == node) return i; i++; } return -1; }
         IEnumerable<TreeListNode> VisibleNodes() { var stack = new List<TreeListNode>(); foreach (var n in Walk(Nodes, true)) yield return n; }
         IEnumerable<TreeListNode> Walk(TreeListNodes nodes, bool onlyExpanded) { foreach (var n in nodes) { yield return n; if (!onlyExpanded || n.Expanded) foreach (var c in Walk(n.Nodes, onlyExpanded)) yield return c; } }
         public TreeListNode FindNodeByID(int id) => FindNode(n => n.Id == id);
@@ -488,9 +446,7 @@ namespace DevExpress.XtraTreeList
             readonly IEnumerable<TreeListNode> _All;
             internal TreeListNodesIterator(IEnumerable<TreeListNode> all) { _All = all; }
             public IEnumerable<TreeListNode> All => _All.ToList();
-            public void DoOperation(DevExpress.XtraTreeList.Nodes.Operations.TreeListOperation op) { foreach (var n in All) op.Execute(n); }
         }
-        public List<TreeListNode> GetNodeList() => Walk(Nodes, false).ToList();
         public List<TreeListNode> GetAllCheckedNodes() => Walk(Nodes, false).Where(n => n.Checked).ToList();
         public void UncheckAll() { foreach (var n in Walk(Nodes, false)) n.Checked = false; }
         public void CheckAll() { foreach (var n in Walk(Nodes, false)) n.Checked = true; }
@@ -513,7 +469,6 @@ namespace DevExpress.XtraTreeList
         }
         public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, int imageIndex, int selectImageIndex, int stateImageIndex) { var n = AppendNode(nodeData, parentNode); n.ImageIndex = imageIndex; n.SelectImageIndex = selectImageIndex; n.StateImageIndex = stateImageIndex; return n; }
         public void DeleteNode(TreeListNode node) { (node.ParentNode?.Nodes ?? Nodes).Remove(node); }
-        public void DeleteSelectedNodes() { foreach (var n in Selection.ToList()) DeleteNode(n); }
         public void ClearNodes() { Nodes.Clear(); }
         public void MoveNode(TreeListNode node, TreeListNode newParent) => MoveNode(node, newParent, false);
         public void MoveNode(TreeListNode node, TreeListNode newParent, bool moveToEnd) { (node.ParentNode?.Nodes ?? Nodes).RemoveCore(node); (newParent?.Nodes ?? Nodes).AddCore(node); }
@@ -523,10 +478,8 @@ namespace DevExpress.XtraTreeList
             owner.RemoveCore(node);
             owner.InsertCore(Math.Max(0, Math.Min(index, owner.Count)), node);
         }
-        public int GetNodeIndex(TreeListNode node) => (node.ParentNode?.Nodes ?? Nodes).IndexOf(node);
         public void ExpandAll() { syncing = true; try { foreach (var n in Walk(Nodes, false)) n.expanded = true; tree.ExpandAll(); } finally { syncing = false; } }
         public void CollapseAll() { syncing = true; try { foreach (var n in Walk(Nodes, false)) n.expanded = false; tree.CollapseAll(); } finally { syncing = false; } }
-        public void ExpandToLevel(int level) { foreach (var n in Walk(Nodes, false)) if (n.Level < level) n.Expanded = true; }
         public void MakeNodeVisible(TreeListNode node) { node?.view?.EnsureVisible(); }
         public void MoveFirst() { if (Nodes.Count > 0) FocusedNode = Nodes[0]; }
         public void MoveNextVisible() => MoveNext();
@@ -567,12 +520,10 @@ namespace DevExpress.XtraTreeList
         }
         public object GetFocusedRowCellValue(TreeListColumn column) => focused?.GetValue(column);
         public object GetFocusedRowCellValue(string fieldName) => focused?.GetValue(fieldName);
-        public object GetFocusedDisplayText() => focused?.GetDisplayText(FocusedColumn);
         public void SetFocusedRowCellValue(TreeListColumn column, object value) { if (focused != null) { focused.SetValue(column, value); } }
         public void SetFocusedRowCellValue(string fieldName, object value) { if (focused != null) focused.SetValue(fieldName, value); }
         public void SelectAll() { Selection.Set(Walk(Nodes, false).ToList()); }
         public void SelectNode(TreeListNode node) { Selection.Add(node); }
-        public void UnselectNode(TreeListNode node) { Selection.Remove(node); }
         public void SelectNodes(TreeListNode start, TreeListNode end) { Selection.Add(new[] { start, end }); }
         internal void OnSelectionChanged() { tree.Invalidate(); SelectionChanged?.Invoke(this, EventArgs.Empty); }
 
@@ -791,7 +742,6 @@ namespace DevExpress.XtraTreeList
         }
         public void CloseEditor() { if (activeEditor != null && PostEditor()) HideEditor(); }
         public void CancelCurrentEdit() { HideEditor(); }
-        public void EndCurrentEdit() { CloseEditor(); }
 
         /// <summary>The column captions above the tree.</summary>
         class HeaderStrip : Control

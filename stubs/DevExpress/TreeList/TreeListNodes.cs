@@ -50,7 +50,6 @@ namespace DevExpress.XtraTreeList.Nodes
         public int SelectImageIndex { get => selectImageIndex; set { selectImageIndex = value; if (view != null) view.SelectedImageIndex = value; } }
         public int StateImageIndex { get => stateImageIndex; set { stateImageIndex = value; if (view != null && value >= 0) view.StateImageIndex = value; } }
         public TreeListNode FirstNode => Nodes.Count > 0 ? Nodes[0] : null;
-        public TreeListNode LastNode => Nodes.Count > 0 ? Nodes[Nodes.Count - 1] : null;
         public TreeListNode NextNode { get { int i = Index; return owner != null && i >= 0 && i + 1 < owner.Count ? owner[i + 1] : null; } }
         public TreeListNode PrevNode { get { int i = Index; return owner != null && i > 0 ? owner[i - 1] : null; } }
         public TreeListNode NextVisibleNode => view?.NextVisibleNode?.Tag as TreeListNode;
@@ -103,7 +102,6 @@ namespace DevExpress.XtraTreeList.Nodes
         public int Count => list.Count;
         public TreeListNode this[int index] => list[index];
         public TreeListNode FirstNode => list.FirstOrDefault();
-        public TreeListNode LastNode => list.LastOrDefault();
         public TreeListNode Add(object nodeData) => TreeList?.AppendNode(nodeData, ParentNode);
         public TreeListNode Add(params object[] nodeData) => TreeList?.AppendNode(nodeData, ParentNode);
         public int IndexOf(TreeListNode node) => list.IndexOf(node);
@@ -156,8 +154,6 @@ namespace DevExpress.XtraTreeList.Nodes.Operations
     public abstract class TreeListOperation
     {
         public abstract void Execute(TreeListNode node);
-        public virtual bool NeedsVisitChildren(TreeListNode node) => true;
-        public virtual bool CanContinueIteration(TreeListNode node) => true;
     }
 }
 
@@ -175,7 +171,6 @@ namespace DevExpress.XtraTreeList.Columns
         public bool ShowInCustomizationForm { get; set; } = true;
         public bool FixedWidth { get; set; }
         public bool ShowCaption { get; set; } = true;
-        public DefaultBoolean Printable { get; set; }
         public bool AllowFilter { get; set; } = true;
         public bool TabStop { get; set; } = true;
         public bool ShowInExpressionEditor { get; set; } = true;
@@ -193,7 +188,6 @@ namespace DevExpress.XtraTreeList.Columns
         public string FieldName { get => fieldName; set { fieldName = value ?? ""; owner?.OnColumnsChanged(); } }
         public string Caption { get => caption ?? fieldName; set { caption = value; owner?.OnColumnsChanged(); } }
         public string GetCaption() => Caption;
-        public string CustomizationCaption { get; set; }
         public bool Visible { get => visible; set { visible = value; if (value && visibleIndex < 0) visibleIndex = owner?.Columns.VisibleColumnsOrdered.Count ?? 0; if (!value) visibleIndex = -1; owner?.OnColumnsChanged(); } }
         public int VisibleIndex { get => visibleIndex; set { visibleIndex = value < 0 ? -1 : value; visible = value >= 0; owner?.OnColumnsChanged(); } }
         public int Width { get => width; set { width = value; owner?.OnColumnsChanged(); } }
@@ -203,7 +197,6 @@ namespace DevExpress.XtraTreeList.Columns
         public object Tag { get; set; }
         public string ToolTip { get; set; }
         public RepositoryItem ColumnEdit { get; set; }
-        public string ColumnEditName { get; set; }
         public FormatInfo Format { get; } = new FormatInfo();
         public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
         public TreeListOptionsColumnFilter OptionsFilter { get; } = new TreeListOptionsColumnFilter();
@@ -212,10 +205,8 @@ namespace DevExpress.XtraTreeList.Columns
         public ColumnSortOrder SortOrder { get; set; }
         public int SortIndex { get; set; } = -1;
         public UnboundColumnType UnboundType { get; set; }
-        public string UnboundExpression { get; set; }
         public DevExpress.XtraTreeList.Columns.FixedStyle Fixed { get; set; }
         public int ImageIndex { get; set; } = -1;
-        public Type ColumnType => typeof(object);
         public void BestFit() { }
         public override string ToString() => Caption;
     }

@@ -21,7 +21,6 @@ namespace DevExpress.Utils
     /// <summary>Turns DefaultBoolean into bool.</summary>
     internal static class DefaultBooleanExt
     {
-        public static bool ToBool(this DefaultBoolean v, bool dflt) { return v == DefaultBoolean.Default ? dflt : v == DefaultBoolean.True; }
     }
 
     [TypeConverter(typeof(ExpandableObjectConverter))]
@@ -102,7 +101,6 @@ namespace DevExpress.Utils
         public FontStyle FontStyleDelta { get; set; }
         public Font GetFont() { var f = Font; return FontStyleDelta == FontStyle.Regular ? f : new Font(f, f.Style | FontStyleDelta); }
         public Color GetBackColor() { return backColor.IsEmpty ? SystemColors.Control : backColor; }
-        public Color GetForeColor() { return foreColor.IsEmpty ? SystemColors.ControlText : foreColor; }
         public Pen GetBackPen(object cache) { return new Pen(GetBackColor()); }
         public void DrawBackground(object cache, Rectangle bounds) { FillRectangle(cache, bounds); }
         public Image Image { get { return image; } set { image = value; Options.UseImage = value != null; OnChanged(); } }
@@ -198,7 +196,6 @@ namespace DevExpress.Utils.Drawing
             if (g == null) { own = new Bitmap(1, 1); g = Graphics.FromImage(own); }
             Graphics = g; Cache = new GraphicsCache(g); return g;
         }
-        public void ReleaseGraphics() { if (own != null) { Graphics.Dispose(); own.Dispose(); own = null; } Graphics = null; Cache = null; }
     }
 
     public static class PaintHelper
@@ -214,9 +211,6 @@ namespace DevExpress.Utils.Drawing
         public GraphicsCache(Graphics g) { Graphics = g; }
         public GraphicsCache(System.Windows.Forms.PaintEventArgs e) { Graphics = e.Graphics; }
         public Graphics Graphics { get; }
-        public Brush GetSolidBrush(Color c) { return new SolidBrush(c); }
-        public Pen GetPen(Color c) { return new Pen(c); }
-        public Pen GetPen(Color c, int width) { return new Pen(c, width); }
         public void FillRectangle(Color c, Rectangle r) { using (var b = new SolidBrush(c)) Graphics.FillRectangle(b, r); }
         public void FillRectangle(Brush b, Rectangle r) { Graphics.FillRectangle(b, r); }
         public void DrawRectangle(Pen p, Rectangle r) { Graphics.DrawRectangle(p, r); }

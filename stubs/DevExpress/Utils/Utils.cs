@@ -25,7 +25,6 @@ namespace DevExpress.Utils
         public void AddImage(Image image, string name) { Images.Add(image, name); }
         public void InsertImage(Image image, string name, Type t, string resName, int index) { Images.Add(image, name); }
         public void InsertImage(Image image, string name, Type t, int index) { Images.Add(image, name); }
-        public void InsertGalleryImage(string name, string path, Image image, int index) { Images.Add(image, name); }
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -78,7 +77,6 @@ namespace DevExpress.Utils
     {
         public DXMouseEventArgs(MouseButtons buttons, int clicks, int x, int y, int delta) : base(buttons, clicks, x, y, delta) { }
         public bool Handled { get; set; }
-        public bool IsHMouseWheel { get; set; }
         public static DXMouseEventArgs GetMouseArgs(MouseEventArgs e) { return e as DXMouseEventArgs ?? new DXMouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta); }
         public static DXMouseEventArgs GetMouseArgs(Control c, EventArgs e)
         {
@@ -128,7 +126,6 @@ namespace DevExpress.Utils
         public ToolTipTitleItemInfo Title { get; } = new ToolTipTitleItemInfo();
         public ToolTipTitleItemInfo Contents { get; } = new ToolTipTitleItemInfo();
         public ToolTipTitleItemInfo Footer { get; } = new ToolTipTitleItemInfo();
-        public bool ShowFooterSeparator { get; set; }
     }
     public class ToolTipTitleItemInfo { public string Text { get; set; } public Image Image { get; set; } }
 
@@ -138,7 +135,6 @@ namespace DevExpress.Utils
         public List<BaseToolTipItem> Items { get; } = new List<BaseToolTipItem>();
         public bool AllowHtmlText { get; set; }
         public int MaxWidth { get; set; }
-        public bool FixedTooltipWidth { get; set; }
         public void Setup(ToolTipSetupArgs args)
         {
             Items.Clear();
@@ -162,9 +158,7 @@ namespace DevExpress.Utils
         public ToolTipIconType IconType { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public ToolTipType ToolTipType { get; set; }
-        public Point ToolTipPosition { get; set; } = new Point(-10000, -10000);
         public bool Interval { get; set; }
-        public bool ImmediateToolTip { get; set; }
         public ToolTipLocation ToolTipLocation { get; set; }
     }
 
@@ -202,20 +196,15 @@ namespace DevExpress.Utils
         public ToolTipController() { }
         public ToolTipController(IContainer container) { container?.Add(this); }
         static ToolTipController defaultController;
-        public static ToolTipController DefaultController { get { return defaultController ?? (defaultController = new ToolTipController()); } }
         public bool Active { get { return tip.Active; } set { tip.Active = value; } }
         public ToolTipType ToolTipType { get; set; }
         public int InitialDelay { get { return tip.InitialDelay; } set { tip.InitialDelay = value; } }
         public int AutoPopDelay { get { return tip.AutoPopDelay; } set { tip.AutoPopDelay = value; } }
         public int ReshowDelay { get { return tip.ReshowDelay; } set { tip.ReshowDelay = value; } }
         public bool AllowHtmlText { get; set; }
-        public bool Rounded { get; set; }
-        public bool ShowBeak { get; set; }
-        public bool KeepWhileHovered { get; set; }
         public ToolTipIconType IconType { get; set; }
         public ToolTipLocation ToolTipLocation { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceTitle { get; } = new AppearanceObject();
         ToolTipControllerGetActiveObjectInfoEventHandler getActiveObjectInfo;
         /// <summary>Asks for the tip of the point under the mouse. Controls that only keep this controller in a
         /// ToolTipController property (grids, tree lists...) are found by watching the mouse while there are handlers.</summary>
@@ -268,10 +257,7 @@ namespace DevExpress.Utils
         public event ToolTipControllerBeforeShowEventHandler BeforeShow;
 
         public void SetToolTip(Control c, string text) { if (c != null) tip.SetToolTip(c, text); }
-        public void SetSuperTip(Control c, SuperToolTip st) { if (c != null) tip.SetToolTip(c, st?.ToolTipText); }
         public void SetTitle(Control c, string title) { }
-        public void SetToolTipIconType(Control c, ToolTipIconType t) { }
-        public void HideHint() { foreach (var c in hooked) tip.Hide(c); }
         public void ShowHint(string text) { ShowHint(text, Control.MousePosition); }
         public void ShowHint(string text, Point screenPoint)
         {
@@ -281,7 +267,6 @@ namespace DevExpress.Utils
         public void ShowHint(ToolTipControlInfo info) { if (info != null) ShowHint(info.SuperTip?.ToolTipText ?? info.Text); }
         public void ShowHint(ToolTipControllerShowEventArgs args) { if (args != null) ShowHint(args.SuperTip?.ToolTipText ?? args.ToolTip); }
         public void ShowHint(string text, string title) { ShowHint(text); }
-        public ToolTipControllerShowEventArgs CreateShowArgs() { return new ToolTipControllerShowEventArgs(); }
 
         /// <summary>Hooks a control so that GetActiveObjectInfo decides its tip on mouse move (called by the controls that take a controller).</summary>
         public void AddClientControl(Control c)
@@ -303,7 +288,6 @@ namespace DevExpress.Utils
             };
             c.MouseLeave += (s, e) => { last = null; tip.Hide(c); };
         }
-        public void RemoveClientControl(Control c) { hooked.Remove(c); }
         protected override void Dispose(bool disposing) { if (disposing) { tip.Dispose(); watch?.Dispose(); watch = null; } base.Dispose(disposing); }
     }
 
@@ -311,12 +295,10 @@ namespace DevExpress.Utils
     {
         public SharedImageCollection() { }
         public SharedImageCollection(IContainer c) { c?.Add(this); }
-        public ImageCollection ImageSource { get; } = new ImageCollection();
     }
 
     public static class ResourceImageHelper
     {
-        public static ImageCollection CreateImageCollectionFromResources(string name, System.Reflection.Assembly asm, Size size) { return new ImageCollection { ImageSize = size }; }
     }
 }
 
@@ -338,14 +320,12 @@ namespace DevExpress.Utils.Menu
         public bool BeginGroup { get; set; }
         public object Tag { get; set; }
         public Image Image { get; set; }
-        public Image ImageDisabled { get; set; }
         public Keys Shortcut { get; set; }
         public DXMenuItemPriority Priority { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public DevExpress.Utils.ImageOptions ImageOptions { get; } = new DevExpress.Utils.ImageOptions();
         public DXSubMenuItem Collection { get; internal set; }
         public event EventHandler Click;
-        public void GenerateClickEvent() { OnClick(); }
         protected virtual void OnClick() { Click?.Invoke(this, EventArgs.Empty); }
 
         internal virtual ToolStripItem ToToolStripItem()
@@ -417,6 +397,5 @@ namespace DevExpress.Utils.Menu
 
     public static class MenuManagerHelper
     {
-        public static void ShowMenu(DXPopupMenu menu, object lookAndFeel, object manager, Control control, Point pos) { menu.ShowPopup(control, pos); }
     }
 }

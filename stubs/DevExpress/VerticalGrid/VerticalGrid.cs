@@ -77,7 +77,6 @@ namespace DevExpress.XtraVerticalGrid
         public VGridOptionsBehavior OptionsBehavior { get; } = new VGridOptionsBehavior();
         public VGridOptionsFilter OptionsFilter { get; } = new VGridOptionsFilter();
         public VGridOptionsMenu OptionsMenu { get; } = new VGridOptionsMenu();
-        public VGridOptionsSelectionAndFocus OptionsSelectionAndFocus { get; } = new VGridOptionsSelectionAndFocus();
         public VGridAppearances Appearance { get; } = new VGridAppearances();
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public object MenuManager { get; set; }
@@ -85,7 +84,6 @@ namespace DevExpress.XtraVerticalGrid
         public int RowHeaderWidth { get => dgv.Columns[0].Width; set => dgv.Columns[0].Width = Math.Max(value, 10); }
         public int RecordWidth { get; set; } = 100;
         public int FocusedRecord { get; set; }
-        public int RecordCount => list?.Count ?? 0;
         public string DataMember { get; set; }
         public BaseEdit ActiveEditor => activeEditor;
         public object EditingValue { get => activeEditor?.EditValue; set { if (activeEditor != null) activeEditor.EditValue = value; } }
@@ -190,8 +188,6 @@ namespace DevExpress.XtraVerticalGrid
         public void SelectRow(BaseRow row) { int i = shown.IndexOf(row); if (i >= 0) dgv.Rows[i].Selected = true; }
         public void ClearSelection() => dgv.ClearSelection();
         public void MakeRowVisible(BaseRow row) { int i = shown.IndexOf(row); if (i >= 0) try { dgv.FirstDisplayedScrollingRowIndex = i; } catch (InvalidOperationException) { } }
-        public void ExpandAllRows() { }
-        public void CollapseAllRows() { }
         public void BestFit() { dgv.AutoResizeColumn(0); }
         public void ShowEditor()
         {
@@ -268,7 +264,6 @@ namespace DevExpress.XtraVerticalGrid
             HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
         public void CloseEditor() { if (activeEditor != null && PostEditor()) HideEditor(); }
-        public void UpdateFocusedRecord() { CloseEditor(); }
     }
 
     /// <summary>The WinForms property grid, with the vertical-grid members its callers use.</summary>
@@ -284,25 +279,20 @@ namespace DevExpress.XtraVerticalGrid
         public VGridAppearances Appearance { get; } = new VGridAppearances();
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public object MenuManager { get; set; }
-        public bool AutoGenerateRows { get; set; } = true;
         public int RowHeaderWidth { get; set; }
         public int RecordWidth { get; set; }
         public BaseEdit ActiveEditor => null;
         public object EditingValue => SelectedGridItem?.Value;
         public event CellValueChangedEventHandler CellValueChanged, CellValueChanging;
-        public event CustomPropertyDescriptorsEventHandler CustomPropertyDescriptors;
         public event FocusedRowChangedEventHandler FocusedRowChanged;
         public void BeginInit() { }
         public void EndInit() { }
         public void BeginUpdate() { }
         public void EndUpdate() { Refresh(); }
         public void RetrieveFields() { Refresh(); }
-        public void UpdateRows() { Refresh(); }
         public void HideEditor() { }
         public void CloseEditor() { }
         public void PostEditor() { }
-        public void ExpandAllRows() { ExpandAllGridItems(); }
-        public void CollapseAllRows() { CollapseAllGridItems(); }
         public BaseRow FocusedRow
         {
             get { var gi = SelectedGridItem; return gi == null ? null : RowFor(gi); }
@@ -404,7 +394,6 @@ namespace DevExpress.XtraVerticalGrid.Rows
         public FormatInfo Format { get; } = new FormatInfo();
         public string ToolTip { get; set; }
         public object Value { get => Row?.grid?.GetValue(Row) ?? unboundValue; set { if (Row?.grid != null) Row.grid.SetValue(Row, value); else unboundValue = value; } }
-        public Type RowType => typeof(object);
         public DevExpress.Data.UnboundColumnType UnboundType { get; set; }
         public bool AllowEdit { get; set; } = true;
         public int ImageIndex { get; set; } = -1;
@@ -427,9 +416,7 @@ namespace DevExpress.XtraVerticalGrid.Rows
         public VGridRows ChildRows { get; }
         public RowProperties Properties { get; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public VGridOptionsRow OptionsRow { get; } = new VGridOptionsRow();
         public RowProperties GetRowProperties(int index) => Properties;
-        public int RowPropertiesCount => 1;
     }
     public class VGridOptionsRow { public bool AllowFocus { get; set; } = true; public bool AllowSize { get; set; } = true; public bool AllowMove { get; set; } = true; public bool ShowInCustomizationForm { get; set; } = true; public bool DblClickExpanding { get; set; } = true; }
     public class EditorRow : BaseRow
