@@ -29,6 +29,19 @@ static void libdir(char *out, size_t n)
     }
 }
 
+/* The RDB stand-in beside this library, for channel values (libraries that include this file). */
+static __attribute__((unused)) void *rdb_sym(const char *name)
+{
+    static void *lib;
+    if (!lib) {
+        char dir[1024], p[1100];
+        libdir(dir, sizeof dir);
+        snprintf(p, sizeof p, "%s/libremotedb.so", dir);
+        lib = dlopen(p, RTLD_NOW);
+    }
+    return lib ? dlsym(lib, name) : NULL;
+}
+
 /* '\' to '/', then each missing part of the path looked up ignoring case. */
 static void fixpath(const char *in, char *out, size_t n)
 {

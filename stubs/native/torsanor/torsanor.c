@@ -6,19 +6,6 @@
 #include <stdint.h>
 #include <time.h>
 
-/* The RDB stand-in beside this library, for channel values. */
-static void *rdb_sym(const char *name)
-{
-    static void *lib;
-    if (!lib) {
-        char dir[1024], p[1100];
-        libdir(dir, sizeof dir);
-        snprintf(p, sizeof p, "%s/libremotedb.so", dir);
-        lib = dlopen(p, RTLD_NOW);
-    }
-    return lib ? dlsym(lib, name) : NULL;
-}
-
 /* ---- licence ---- */
 API int ProductLicensedEx(const char *product, int number, int feature, int errmsg)
 {
