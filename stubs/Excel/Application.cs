@@ -14,7 +14,6 @@ namespace Excel
         }
 
         public Workbooks Workbooks { get; private set; }
-        public bool Visible { get; set; }
         public bool DisplayAlerts { get; set; }
 
         public void Quit()

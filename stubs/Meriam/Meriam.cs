@@ -55,14 +55,10 @@ namespace Meriam.VFI
         public double Density { get; private set; }
         public double Viscosity { get; private set; }
 
-        /// <summary>The meter configuration file (XML) last loaded.</summary>
-        public string ConfigFile { get; private set; }
-
         public void LoadConfigFile(string path)
         {
             XmlDocument doc = new XmlDocument();
             doc.Load(path); // throws when the file is missing or no XML
-            ConfigFile = path;
         }
 
         /// <summary>Reads the raw values of the meter.</summary>
