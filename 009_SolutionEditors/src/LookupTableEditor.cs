@@ -20,7 +20,6 @@ namespace SolutionEditors
         protected GridView gridView1;
         protected BarManager barManager1;
         protected PopupMenu popupMenu1;
-        protected BarButtonItem btnResize, btnUndo, btnRedo;
         private CheckEdit checkEnableProperties;
         private TextEdit editXChannel, editYChannel, editResultChannel, editRate;
         private LookupTable _Table;
@@ -53,9 +52,9 @@ namespace SolutionEditors
 
             barManager1 = new BarManager { Form = this };
             popupMenu1 = new PopupMenu { Manager = barManager1 };
-            btnResize = AddButton("Table Size...", (s, e) => ResizeTable());
-            btnUndo = AddButton("Undo", (s, e) => _UndoManager?.UndoRedo(true));
-            btnRedo = AddButton("Redo", (s, e) => _UndoManager?.UndoRedo(false));
+            AddButton("Table Size...", (s, e) => ResizeTable());
+            AddButton("Undo", (s, e) => _UndoManager?.UndoRedo(true));
+            AddButton("Redo", (s, e) => _UndoManager?.UndoRedo(false));
             barManager1.SetPopupContextMenu(gridRows, popupMenu1);
         }
 
@@ -67,12 +66,11 @@ namespace SolutionEditors
             return edit;
         }
 
-        private BarButtonItem AddButton(string Caption, ItemClickEventHandler Click)
+        private void AddButton(string Caption, ItemClickEventHandler Click)
         {
             var b = new BarButtonItem(barManager1, Caption);
             b.ItemClick += Click;
             popupMenu1.ItemLinks.Add(b);
-            return b;
         }
 
         public object Item
