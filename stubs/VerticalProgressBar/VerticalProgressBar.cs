@@ -33,8 +33,6 @@ namespace VerticalProgressBar
         public VerticalProgressBarStyles Style { get; set; } = VerticalProgressBarStyles.Solid;
         public AutoSizeMode AutoSizeMode { get; set; }
 
-        public void PerformStep() { Value = value + Step; }
-
         protected override void OnPaint(PaintEventArgs e)
         {
             Rectangle r = ClientRectangle;
