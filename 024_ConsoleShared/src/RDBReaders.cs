@@ -26,7 +26,7 @@ namespace Console.Shared
         {
             RDBReaderHelper r;
             if (type == RDB.FieldType.STRING_TYPE && LimitHistoryIndex >= 0)
-                r = new RDBLimitChannelReader(LimitHistoryIndex);
+                r = new RDBLimitChannelReader();
             else if (type == RDB.FieldType.STRING_TYPE)
                 r = new RDBStringReader(MaxLength > 0 ? MaxLength : RDB.RDBGetMaxStrLength());
             else if (type == RDB.FieldType.FLOAT_TYPE)
@@ -259,13 +259,6 @@ namespace Console.Shared
     public class RDBLimitChannelReader : RDBDoubleReader
     {
         private readonly Dictionary<int, double> _Fixed = new Dictionary<int, double>();
-
-        public RDBLimitChannelReader(int LimitHistoryIndex)
-        {
-            this.LimitHistoryIndex = LimitHistoryIndex;
-        }
-
-        public int LimitHistoryIndex { get; private set; }
 
         /// <summary>Adds a fixed value (no channel); returns its index.</summary>
         public int AddFixedValue(double Value)
