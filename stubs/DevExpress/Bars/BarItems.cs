@@ -22,9 +22,6 @@ namespace DevExpress.XtraBars
     public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
     [Flags] public enum BarCanDockStyle { Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, Standalone = 32, All = 63 }
     public enum MenuDrawMode { Default, LargeImagesText, LargeImagesTextDescription, SmallImagesText }
-    public enum BarItemBorderStyle { None, Single }
-    public enum RibbonItemStyles { Default = 0, Large = 1, SmallWithText = 2, SmallWithoutText = 4, All = 7 }
-    public enum BarMenuMerge { Add, MergeItems, Replace, Remove }
 
     public class BarShortcut
     {
@@ -228,7 +225,6 @@ namespace DevExpress.XtraBars
             if (t is ToolStripButton b) b.Checked = down; else if (t is ToolStripMenuItem m && ButtonStyle == BarButtonStyle.Check) m.Checked = down;
         }
     }
-    public class BarLargeButtonItem : BarButtonItem { }
     public class BarCheckItem : BarBaseButtonItem
     {
         bool check;
@@ -276,7 +272,6 @@ namespace DevExpress.XtraBars
             if (AutoSize == BarStaticItemSize.Spring && t is ToolStripStatusLabel sl) sl.Spring = true;
         }
     }
-    public class BarHeaderItem : BarStaticItem { }
     public class BarSubItem : BarItem, IBarLinksHolder
     {
         public BarSubItem() { ItemLinks = new BarItemLinkCollection(this); LinksPersistInfo = new LinksInfo(ItemLinks); }
@@ -309,7 +304,6 @@ namespace DevExpress.XtraBars
             if (d.DropDownItems.Count == 0) d.DropDownItems.Add(new ToolStripMenuItem("") { Visible = false });
         }
     }
-    public class BarLinkContainerItem : BarSubItem { }
     public class BarDockingMenuItem : BarSubItem { }
     public class BarMdiChildrenListItem : BarSubItem
     {

@@ -102,7 +102,6 @@ namespace DevExpress.XtraBars
             return dc;
         }
     }
-    public class BarManagerCategoryCollection : List<BarManagerCategory> { public void AddRange(BarManagerCategory[] c) { base.AddRange(c); } }
     public class BarManagerCategory { public BarManagerCategory() { } public BarManagerCategory(string name, Guid guid) { Name = name; Guid = guid; } public string Name { get; set; } public Guid Guid { get; set; } }
     public class BarAndDockingController : Component, ISupportInitialize
     {
@@ -112,8 +111,6 @@ namespace DevExpress.XtraBars
         public BarAndDockingController(IContainer c) { c?.Add(this); }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
     }
-    public class BarPropertiesStub { public bool AllowLinkLighting { get; set; } public int BarItemHorzIndent { get; set; } public int BarItemVertIndent { get; set; } public bool ScaleIcons { get; set; } }
-    public class BarAppearances { public AppearanceObject Bar { get; } = new AppearanceObject(); public AppearanceObject MainMenu { get; } = new AppearanceObject(); public AppearanceObject StatusBar { get; } = new AppearanceObject(); public AppearanceObject ItemsFont { get; } = new AppearanceObject(); }
 
     public class BarManagerItems : IEnumerable<BarItem>
     {
@@ -346,17 +343,5 @@ namespace DevExpress.XtraBars
         public PopupMenu(BarManager manager) { Manager = manager; }
         public void BeginInit() { }
         public void EndInit() { }
-    }
-    public class PopupControlContainer : Panel
-    {
-        public BarManager Manager { get; set; }
-        public bool ShowCloseButton { get; set; }
-        public void ShowPopup(Point screenPoint)
-        {
-            var host = new ToolStripDropDown();
-            host.Items.Add(new ToolStripControlHost(this) { AutoSize = false, Size = Size });
-            host.Show(screenPoint);
-        }
-        public void HidePopup() { (Parent as ToolStripDropDown)?.Close(); }
     }
 }

@@ -92,9 +92,6 @@ namespace DevExpress.XtraBars.Docking
         public void Close() { var a = new DockPanelCancelEventArgs(this); manager?.RaiseClosing(a); if (a.Cancel) return; Visible = false; manager?.RaiseClosed(this); }
         public void Show() { Visible = true; }
         public void Restore() { Visible = true; }
-        public void DockTo(DockingStyle style) { Dock = style; }
-        public void DockTo(DockPanel panel) { panel.Controls.Add(this); }
-        public void DockTo(DockManager manager, DockingStyle style, int index) { Dock = style; }
         public DockPanel AddPanel() { var p = manager != null ? manager.CreatePanel(DockingStyle.Fill, true) : new DockPanel(true, DockingStyle.Fill, null); Controls.Add(p); p.BringToFront(); return p; }
         protected override void OnVisibleChanged(EventArgs e) { base.OnVisibleChanged(e); UpdateCaption(); }
     }
@@ -242,7 +239,6 @@ namespace DevExpress.XtraBars.Docking
     public class DockPanelCancelEventArgs : DockPanelEventArgs { public DockPanelCancelEventArgs(DockPanel panel) : base(panel) { } public bool Cancel { get; set; } }
     public delegate void DockPanelCancelEventHandler(object sender, DockPanelCancelEventArgs e);
     public class ActivePanelChangedEventArgs : DockPanelEventArgs { public ActivePanelChangedEventArgs(DockPanel panel, DockPanel old) : base(panel) { OldPanel = old; } public DockPanel OldPanel { get; } }
-    public delegate void ActivePanelChangedEventHandler(object sender, ActivePanelChangedEventArgs e);
     public class StartSizingEventArgs : DockPanelCancelEventArgs { public StartSizingEventArgs(DockPanel panel) : base(panel) { } }
     public delegate void StartSizingEventHandler(object sender, StartSizingEventArgs e);
     public class EndSizingEventArgs : DockPanelEventArgs { public EndSizingEventArgs(DockPanel panel) : base(panel) { } }

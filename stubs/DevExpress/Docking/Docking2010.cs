@@ -156,7 +156,6 @@ namespace DevExpress.XtraBars.Ribbon
         public ApplicationMenu(IContainer container) : base(container) { }
         public bool AllowRibbonQATMenu { get; set; } = true;
     }
-    public class RibbonForm : Form { }
 }
 
 namespace DevExpress.XtraBars.Alerter

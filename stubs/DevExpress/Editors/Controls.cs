@@ -15,11 +15,9 @@ namespace DevExpress.XtraEditors
     public enum FindMode { Default, Always, FindClick }
     public enum DropDownArrowStyle { Default, Show, SplitButton, Hide }
     public enum NavigatorButtonsTextLocation { None, Begin, Center, End }
-    public enum PopupBorderStyles { Default, Simple, Flat, Style3D, NoBorder }
     public enum ShowDropDown { Never, SingleClick, DoubleClick }
     public enum BestFitMode { Default, BestFit, BestFitResizePopup }
     public enum SearchMode { OnlyInPopup, AutoFilter, AutoComplete, AutoSearch }
-    public enum HighlightStyle { Default, Standard, Skinned }
     public enum PopupCloseMode { Normal, Cancel, Immediate, ButtonClick, CloseUpKey }
 }
 
@@ -32,7 +30,6 @@ namespace DevExpress.XtraEditors.Controls
     public enum CheckStyles { Standard, Radio, Style1, Style2, UserDefined }
     public enum ProgressViewStyle { Solid, Broken }
     public enum ExceptionMode { Default, DisplayError, ThrowException, NoAction, Ignore }
-    public enum TextEditAutoSizeMode { Default, None }
     public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
 
     /// <summary>A button of a ButtonEdit; a click raises the editor's ButtonClick/ButtonPressed with this button.</summary>
@@ -114,7 +111,6 @@ namespace DevExpress.XtraEditors.Controls
         public void Remove(EditorButton b) { List.Remove(b); }
         public int IndexOf(EditorButton b) { return List.IndexOf(b); }
         public bool Contains(EditorButton b) { return List.Contains(b); }
-        public int VisibleCount { get { int n = 0; foreach (EditorButton b in List) if (b.Visible) n++; return n; } }
         public void Assign(EditorButtonCollection o) { Clear(); foreach (EditorButton b in o) Add(b); }
         protected override void OnInsertComplete(int index, object value) { ((EditorButton)value).Collection = this; CollectionChanged?.Invoke(this, EventArgs.Empty); }
         protected override void OnRemoveComplete(int index, object value) { CollectionChanged?.Invoke(this, EventArgs.Empty); }

@@ -317,10 +317,6 @@ namespace DevExpress.XtraEditors.Repository
         protected override BaseEdit CreateEditorCore() { return new LookUpEdit(); }
     }
 
-    public class RepositoryItemSearchLookUpEdit : RepositoryItemLookUpEditBase
-    {
-        protected override BaseEdit CreateEditorCore() { return new LookUpEdit(); }
-    }
 
     public class RepositoryItemCheckEdit : RepositoryItem
     {
@@ -376,7 +372,6 @@ namespace DevExpress.XtraEditors.Repository
         protected internal void RaiseSpin(object sender, SpinEventArgs e) { Spin?.Invoke(sender, e); }
         protected override BaseEdit CreateEditorCore() { return new SpinEdit(); }
     }
-    public enum SpinStyles { Vertical, Horizontal }
     public class SpinEventArgs : HandledEventArgs { public SpinEventArgs(bool isSpinUp) { IsSpinUp = isSpinUp; } public bool IsSpinUp { get; set; } }
     public delegate void SpinEventHandler(object sender, SpinEventArgs e);
 
@@ -387,10 +382,6 @@ namespace DevExpress.XtraEditors.Repository
         public DateTime MaxValue { get; set; } = DateTime.MaxValue;
         public DateTime NullDate { get; set; } = DateTime.MinValue;
         protected override BaseEdit CreateEditorCore() { return new DateEdit(); }
-    }
-    public class RepositoryItemTimeEdit : RepositoryItemButtonEdit
-    {
-        protected override BaseEdit CreateEditorCore() { return new TimeEdit(); }
     }
 
     public class RepositoryItemColorEdit : RepositoryItemPopupBase
@@ -475,7 +466,6 @@ namespace DevExpress.XtraEditors.Repository
         protected internal void RaiseBeforeShowValueToolTip(object sender, TrackBarValueToolTipEventArgs e) { BeforeShowValueToolTip?.Invoke(sender, e); }
         protected override BaseEdit CreateEditorCore() { return new TrackBarControl(); }
     }
-    public class RepositoryItemRangeTrackBar : RepositoryItemTrackBar { }
     public class TrackBarLabel
     {
         public TrackBarLabel() { }

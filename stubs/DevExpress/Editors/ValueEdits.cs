@@ -197,13 +197,6 @@ namespace DevExpress.XtraEditors
         public override void ShowPopup() { picker?.Focus(); }
     }
 
-    /// <summary>Time editor: a DateTimePicker with up/down; Time is a DateTime.</summary>
-    public class TimeEdit : DateEdit
-    {
-        protected override Control CreateTextPart() { var c = base.CreateTextPart(); picker.Format = DateTimePickerFormat.Time; picker.ShowUpDown = true; return c; }
-        public DateTime Time { get { return DateTime; } set { DateTime = value; } }
-        protected override void ApplyProperties() { base.ApplyProperties(); if (picker != null && picker.Format != DateTimePickerFormat.Custom) picker.Format = DateTimePickerFormat.Time; }
-    }
 
     /// <summary>Colour editor: shows the colour, its button opens a ColorDialog; EditValue is a Color.</summary>
     public class ColorEdit : PopupBaseEdit

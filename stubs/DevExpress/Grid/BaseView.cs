@@ -653,7 +653,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool IsRowSelected(int rowHandle) => OptionsSelection.MultiSelect ? selected.Contains(rowHandle) : rowHandle == focusedRow;
         public void SelectRow(int rowHandle) { if (!IsValidRowHandle(rowHandle)) return; if (!OptionsSelection.MultiSelect) { FocusedRowHandle = rowHandle; return; } selected.Add(rowHandle); SyncGridSelection(); RaiseSelectionChanged(CollectionChangeAction.Add, rowHandle); }
         public void UnselectRow(int rowHandle) { if (selected.Remove(rowHandle)) { SyncGridSelection(); RaiseSelectionChanged(CollectionChangeAction.Remove, rowHandle); } }
-        public void SelectRange(int startRowHandle, int endRowHandle) { for (int h = Math.Min(startRowHandle, endRowHandle); h <= Math.Max(startRowHandle, endRowHandle); h++) if (IsValidRowHandle(h)) selected.Add(h); SyncGridSelection(); RaiseSelectionChanged(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle); }
         public void ClearSelection() { selected.Clear(); SyncGridSelection(); RaiseSelectionChanged(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle); }
         public void SelectAll() { for (int h = 0; h < rows.Count; h++) selected.Add(h); SyncGridSelection(); RaiseSelectionChanged(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle); }
         public void BeginSelection() { selLock++; }

@@ -241,6 +241,4 @@ namespace DevExpress.XtraGrid
     {
         public void AddRange(StyleFormatCondition[] items) { base.AddRange(items); }
     }
-    public class GridFormatRule { public GridColumn Column { get; set; } public string Name { get; set; } public object Rule { get; set; } public bool ApplyToRow { get; set; } }
-    public class GridFormatRuleCollection : List<GridFormatRule> { }
 }

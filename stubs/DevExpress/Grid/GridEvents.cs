@@ -137,7 +137,6 @@ namespace DevExpress.XtraGrid.Views.Base
         internal Action defaultDraw;
         public void DefaultDraw() { defaultDraw?.Invoke(); Handled = true; }
     }
-    public delegate void CustomDrawEventHandler(object sender, CustomDrawEventArgs e);
     public class RowObjectCustomDrawEventArgs : CustomDrawEventArgs
     {
         public RowObjectCustomDrawEventArgs(GraphicsCache cache, int rowHandle, Rectangle bounds, AppearanceObject appearance) : base(cache, bounds, appearance) { RowHandle = rowHandle; }
@@ -288,7 +287,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int RowHandle { get; }
         public int RowHeight { get; set; }
     }
-    public delegate void RowHeightEventHandler(object sender, MeasureRowEventArgs e);
 }
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo

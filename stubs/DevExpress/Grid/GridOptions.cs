@@ -137,30 +137,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool ShowColumnHeaderHints { get; set; } = true;
         public bool ShowFooterHints { get; set; } = true;
     }
-    public class ViewOptionsPrint
-    {
-        public bool AutoWidth { get; set; } = true;
-        public bool PrintHorzLines { get; set; } = true;
-        public bool PrintVertLines { get; set; } = true;
-        public bool EnableAppearanceEvenRow { get; set; }
-        public bool EnableAppearanceOddRow { get; set; }
-        public bool UsePrintStyles { get; set; } = true;
-    }
     public class ViewOptionsNavigation
     {
         public bool AutoMoveRowFocus { get; set; } = true;
         public bool UseTabKey { get; set; } = true;
         public bool AllowZoomDetail { get; set; }
     }
-    public class ViewOptionsEditForm { public DefaultBoolean ShowOnDoubleClick { get; set; } public DefaultBoolean ShowOnEnterKey { get; set; } public DefaultBoolean ShowOnF2Key { get; set; } public int EditFormColumnCount { get; set; } = 3; public string FormCaptionFormat { get; set; } public int PopupEditFormWidth { get; set; } = 750; }
-    public class ViewOptionsLayout
-    {
-        public bool StoreAllOptions { get; set; }
-        public bool StoreAppearance { get; set; }
-        public ColumnsLayoutOptions Columns { get; } = new ColumnsLayoutOptions();
-    }
-    public class ColumnsLayoutOptions { public bool StoreAllOptions { get; set; } public bool StoreAppearance { get; set; } public bool StoreLayout { get; set; } = true; public bool AddNewColumns { get; set; } = true; public bool RemoveOldColumns { get; set; } = true; }
-    public class ViewOptionsImageLoad { public bool AsyncLoad { get; set; } public bool CacheThumbnails { get; set; } = true; }
 
     /// <summary>Writes and reads the colours and fonts of an appearance set, matched by appearance name.</summary>
     internal static class AppearanceLayout

@@ -20,7 +20,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
     public enum DetailMode { Default, Classic, Embedded }
     public enum DetailExpandButtonMode { Default, AlwaysEnabled, CheckDefaultDetail, CheckAllDetails }
-    public enum EditFormShowMode { Default, Inplace, EditForm, EditFormInplace, EditFormInplaceHideCurrentRow }
 
     public class GridView : ColumnView
     {
@@ -387,7 +386,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridColumn Column { get; }
         public int RowHandle { get; set; }
     }
-    public delegate void FooterCellCustomDrawEventHandler(object sender, FooterCellCustomDrawEventArgs e);
 }
 
 namespace DevExpress.XtraGrid.Menu

@@ -88,7 +88,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public AdvBandedGridView() { }
         public AdvBandedGridView(GridControl grid) : base(grid) { }
     }
-    public delegate void BandEventHandler(object sender, EventArgs e);
     /// <summary>The banded view's columns, typed as banded columns.</summary>
     public class BandedGridColumnCollection : IEnumerable<BandedGridColumn>
     {

@@ -139,7 +139,6 @@ namespace DevExpress.XtraLayout
     }
     public class EmptySpaceItem : BaseLayoutItem { public EmptySpaceItem() { TextVisible = false; } public EmptySpaceItem(LayoutControlGroup parent) : this() { parent?.Items.Add(this); } }
     public class SplitterItem : BaseLayoutItem { public bool IsVertical { get; set; } }
-    public class SimpleSeparator : BaseLayoutItem { }
     public class SimpleLabelItem : BaseLayoutItem { }
     public class LayoutGroup : BaseLayoutItem
     {
@@ -164,9 +163,7 @@ namespace DevExpress.XtraLayout
         public void EndUpdate() { Owner?.Invalidate(); }
         public void Clear() { Items.Clear(); }
     }
-    public enum LayoutType { Vertical, Horizontal }
     public class LayoutControlGroup : LayoutGroup { }
-    public class TabbedControlGroup : LayoutGroup { }
     public class LayoutGroupItemCollection : CollectionBase
     {
         readonly LayoutGroup owner;

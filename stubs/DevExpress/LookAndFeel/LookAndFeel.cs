@@ -7,7 +7,6 @@ namespace DevExpress.LookAndFeel
 {
     public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, Skin }
     public enum SkinStyle { DevExpress, Office2019Colorful, Basic, Bezier, WXI, VisualStudio2013Dark, Office2016Colorful }
-    public enum ActiveLookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, WindowsXP, Skin }
 
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public class UserLookAndFeel : IDisposable

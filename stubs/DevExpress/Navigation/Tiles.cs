@@ -14,7 +14,6 @@ using DevExpress.XtraBars.Navigation;
 namespace DevExpress.XtraEditors
 {
     public enum TileControlScrollMode { Default, None, ScrollBar, ScrollButtons }
-    public enum TileItemSize { Default, Small, Medium, Wide, Large }
     public enum TileItemImageScaleMode { Default, NoScale, Stretch, StretchHorizontal, StretchVertical, ZoomInside, ZoomOutside, Squeeze }
     public enum TileItemContentAlignment { Default, TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight, Manual }
     public class TileItemEventArgs : EventArgs
@@ -289,7 +288,6 @@ namespace DevExpress.XtraBars.Navigation
     }
     public class NavigationPageProperties { public bool AllowBorderColorBlending { get; set; } }
     public class TabNavigationPage : NavigationPageBase { public string PageText { get => pageText ?? ""; set { pageText = value; ShowText(); } } }
-    public class NavigationPage : NavigationPageBase { public string PageText { get => pageText ?? ""; set { pageText = value; ShowText(); } } }
     public class TabPane : TabControl, ISupportInitialize
     {
         public void BeginInit() { }

@@ -80,8 +80,6 @@ namespace DevExpress.XtraTreeList
     public class TreeListOptionsDragAndDrop { public DragNodesMode DragNodesMode { get; set; } public DropNodesMode DropNodesMode { get; set; } public bool AcceptOuterNodes { get; set; } public bool ExpandNodeOnDrag { get; set; } = true; public bool CanCloneNodesOnDrop { get; set; } }
     public class TreeListOptionsFilter { public FilterMode FilterMode { get; set; } public bool AllowFilterEditor { get; set; } = true; public bool AllowColumnMRUFilterList { get; set; } = true; public bool AllowMRUFilterList { get; set; } = true; public bool ShowAllValuesInFilterPopup { get; set; } }
     public class TreeListOptionsNavigation { public bool AutoMoveRowFocus { get; set; } public bool EnterMovesNextColumn { get; set; } public bool AutoFocusNewNode { get; set; } public bool UseTabKey { get; set; } = true; public bool MoveOnEdit { get; set; } = true; }
-    public class TreeListOptionsPrint { public bool PrintTree { get; set; } = true; public bool PrintPageHeader { get; set; } = true; public bool PrintHorzLines { get; set; } public bool PrintVertLines { get; set; } public bool PrintTreeButtons { get; set; } = true; public bool UsePrintStyles { get; set; } }
-    public class TreeListOptionsLayout { public bool AddNewColumns { get; set; } = true; public bool RemoveOldColumns { get; set; } = true; public bool StoreAppearance { get; set; } }
     public class TreeListAppearanceCollection
     {
         public void SaveLayoutToStream(System.IO.Stream stream) => DevExpress.XtraGrid.Views.Base.AppearanceLayout.Save(this, stream);
@@ -114,7 +112,6 @@ namespace DevExpress.XtraTreeList
     public class ColumnChangedEventArgs : EventArgs { public ColumnChangedEventArgs(TreeListColumn column) { Column = column; } public TreeListColumn Column { get; } }
     public delegate void ColumnChangedEventHandler(object sender, ColumnChangedEventArgs e);
     public class ColumnWidthEventArgs : ColumnChangedEventArgs { public ColumnWidthEventArgs(TreeListColumn c) : base(c) { } }
-    public delegate void ColumnWidthEventHandler(object sender, ColumnChangedEventArgs e);
     public class FocusedColumnChangedEventArgs : EventArgs { public FocusedColumnChangedEventArgs(TreeListColumn column, TreeListColumn old) { Column = column; OldColumn = old; } public TreeListColumn Column { get; } public TreeListColumn OldColumn { get; } }
     public delegate void FocusedColumnChangedEventHandler(object sender, FocusedColumnChangedEventArgs e);
     public class CustomDrawNodeCellEventArgs : EventArgs
@@ -468,7 +465,6 @@ namespace DevExpress.XtraTreeList
             return n;
         }
         public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, int imageIndex, int selectImageIndex, int stateImageIndex) { var n = AppendNode(nodeData, parentNode); n.ImageIndex = imageIndex; n.SelectImageIndex = selectImageIndex; n.StateImageIndex = stateImageIndex; return n; }
-        public void DeleteNode(TreeListNode node) { (node.ParentNode?.Nodes ?? Nodes).Remove(node); }
         public void ClearNodes() { Nodes.Clear(); }
         public void MoveNode(TreeListNode node, TreeListNode newParent) => MoveNode(node, newParent, false);
         public void MoveNode(TreeListNode node, TreeListNode newParent, bool moveToEnd) { (node.ParentNode?.Nodes ?? Nodes).RemoveCore(node); (newParent?.Nodes ?? Nodes).AddCore(node); }

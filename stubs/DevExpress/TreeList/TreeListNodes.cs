@@ -147,15 +147,7 @@ namespace DevExpress.XtraTreeList.Nodes
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }
-namespace DevExpress.XtraTreeList.Nodes.Operations
-{
-    using DevExpress.XtraTreeList.Nodes;
-    /// <summary>An action run on nodes by TreeList.NodesIterator.</summary>
-    public abstract class TreeListOperation
-    {
-        public abstract void Execute(TreeListNode node);
-    }
-}
+namespace DevExpress.XtraTreeList.Nodes.Operations { internal static class NamespaceAnchor { } }
 
 namespace DevExpress.XtraTreeList.Columns
 {

@@ -119,7 +119,6 @@ namespace DevExpress.Utils
     }
     public class ToolTipItem : BaseToolTipItem { }
     public class ToolTipTitleItem : BaseToolTipItem { }
-    public class ToolTipSeparatorItem : BaseToolTipItem { }
 
     public class ToolTipSetupArgs
     {

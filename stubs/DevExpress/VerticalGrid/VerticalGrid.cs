@@ -22,7 +22,6 @@ namespace DevExpress.XtraVerticalGrid
     public class VGridOptionsBehavior { public bool Editable { get; set; } = true; public bool ResizeRowHeaders { get; set; } = true; public bool ResizeRowValues { get; set; } = true; public bool ResizeHeaderPanel { get; set; } = true; public bool UseEnterAsTab { get; set; } public bool UseTabKey { get; set; } = true; public bool DragRowHeaders { get; set; } public bool AllowAnimatedScrolling { get; set; } public bool AutoSelectAllInEditor { get; set; } = true; public bool AllowRecordComparison { get; set; } public bool AllowRecordSorting { get; set; } }
     public class VGridOptionsFilter { public bool AllowFilter { get; set; } = true; public bool AllowFilterEditor { get; set; } = true; }
     public class VGridOptionsMenu { public bool EnableContextMenu { get; set; } = true; }
-    public class VGridOptionsSelectionAndFocus { public bool MultiSelect { get; set; } public bool EnableAppearanceFocusedRow { get; set; } = true; public bool EnableAppearanceFocusedCell { get; set; } = true; }
     public class VGridAppearances { public AppearanceObject RowHeaderPanel { get; } = new AppearanceObject(); public AppearanceObject RecordValue { get; } = new AppearanceObject(); public AppearanceObject FocusedRow { get; } = new AppearanceObject(); public AppearanceObject FocusedRecord { get; } = new AppearanceObject(); public AppearanceObject Category { get; } = new AppearanceObject(); public AppearanceObject ReadOnlyRecordValue { get; } = new AppearanceObject(); public AppearanceObject DisabledRecordValue { get; } = new AppearanceObject(); public AppearanceObject Empty { get; } = new AppearanceObject(); }
 
     public class VGridRows : IEnumerable<BaseRow>
@@ -359,8 +358,6 @@ namespace DevExpress.XtraVerticalGrid
             CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(row, 0, 0, gi.Value));
         }
     }
-    public class CustomPropertyDescriptorsEventArgs : EventArgs { public object Source { get; set; } public PropertyDescriptorCollection Properties { get; set; } }
-    public delegate void CustomPropertyDescriptorsEventHandler(object sender, CustomPropertyDescriptorsEventArgs e);
 
     /// <summary>Shows the description of the property focused in its property grid.</summary>
     public class PropertyDescriptionControl : Panel
@@ -411,14 +408,12 @@ namespace DevExpress.XtraVerticalGrid.Rows
         public object Tag { get; set; }
         public int Index => grid?.Rows.IndexOf(this) ?? -1;
         public int Level { get; internal set; }
-        public BaseRow ParentRow { get; internal set; }
         public bool HasChildren => ChildRows.Count > 0;
         public VGridRows ChildRows { get; }
         public RowProperties Properties { get; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public RowProperties GetRowProperties(int index) => Properties;
     }
-    public class VGridOptionsRow { public bool AllowFocus { get; set; } = true; public bool AllowSize { get; set; } = true; public bool AllowMove { get; set; } = true; public bool ShowInCustomizationForm { get; set; } = true; public bool DblClickExpanding { get; set; } = true; }
     public class EditorRow : BaseRow
     {
         public EditorRow() { }
@@ -429,7 +424,6 @@ namespace DevExpress.XtraVerticalGrid.Rows
         public CategoryRow() { }
         public CategoryRow(string caption) { Properties.Caption = caption; }
     }
-    public class MultiEditorRow : BaseRow { }
 }
 
 namespace DevExpress.XtraVerticalGrid.Events
