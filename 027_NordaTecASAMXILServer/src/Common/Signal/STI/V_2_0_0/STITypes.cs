@@ -47,13 +47,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
-    public partial class CustomPropertiesType
-    {
-        [XmlElement("Entry")]
-        public KeyValuePairType[] Entry { get; set; }
-    }
-
-    [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
     public partial class InterpolationType
     {
         [XmlAttribute]
@@ -67,7 +60,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
         public ConstSymbolType Duration { get; set; }
         public SymbolType Value { get; set; }
         public WatcherType StopTrigger { get; set; }
-        public CustomPropertiesType CustomProperties { get; set; }
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
@@ -76,7 +68,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
         public string Comment { get; set; }
         public ConstSymbolType Duration { get; set; }
         public WatcherType StopTrigger { get; set; }
-        public CustomPropertiesType CustomProperties { get; set; }
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
@@ -87,7 +78,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
         public SymbolType Start { get; set; }
         public SymbolType Stop { get; set; }
         public WatcherType StopTrigger { get; set; }
-        public CustomPropertiesType CustomProperties { get; set; }
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
@@ -98,7 +88,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
         public SymbolType Offset { get; set; }
         public SymbolType Slope { get; set; }
         public WatcherType StopTrigger { get; set; }
-        public CustomPropertiesType CustomProperties { get; set; }
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
@@ -111,7 +100,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
         public SymbolType Period { get; set; }
         public SymbolType Phase { get; set; }
         public WatcherType StopTrigger { get; set; }
-        public CustomPropertiesType CustomProperties { get; set; }
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
@@ -125,7 +113,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
         public SymbolType Phase { get; set; }
         public SymbolType DutyCycle { get; set; }
         public WatcherType StopTrigger { get; set; }
-        public CustomPropertiesType CustomProperties { get; set; }
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
@@ -139,7 +126,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
         public SymbolType Phase { get; set; }
         public SymbolType DutyCycle { get; set; }
         public WatcherType StopTrigger { get; set; }
-        public CustomPropertiesType CustomProperties { get; set; }
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
@@ -151,7 +137,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
         public SymbolType Stop { get; set; }
         public SymbolType Tau { get; set; }
         public WatcherType StopTrigger { get; set; }
-        public CustomPropertiesType CustomProperties { get; set; }
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
@@ -163,7 +148,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
         public SymbolType Sigma { get; set; }
         public ConstSymbolType Seed { get; set; }
         public WatcherType StopTrigger { get; set; }
-        public CustomPropertiesType CustomProperties { get; set; }
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
@@ -182,7 +166,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
         public string GroupPath { get; set; }
         public InterpolationType Interpolation { get; set; }
         public WatcherType StopTrigger { get; set; }
-        public CustomPropertiesType CustomProperties { get; set; }
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
@@ -200,7 +183,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
         public string Comment { get; set; }
         public SignalValuesType SignalValues { get; set; }
         public InterpolationType Interpolation { get; set; }
-        public CustomPropertiesType CustomProperties { get; set; }
     }
 
     [XmlType(Namespace = "http://www.asam.net/XIL/Signal/2.0")]
