@@ -661,29 +661,7 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum
 }
 namespace ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator
 {
-    public interface ISignalGenerator
-    {
-        double ElapsedTime { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Error.IErrorInfo CheckConsistency();
-        ASAM.XIL.Interfaces.Testbench.Common.Error.IErrorInfo StopInfo { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Script.Enum.ScriptState ScriptState { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Script.Enum.ScriptState WaitForState(System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Script.Enum.ScriptState> states, double timeout);
-        ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionSet SignalDescriptionSet { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator.Enum.SignalGeneratorState State { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.ValueContainer.IBaseValue GetParameterValue(string Name);
-        System.Collections.Generic.IDictionary<ASAM.XIL.Interfaces.Testbench.Common.VariableRef.IVariableRef, string> Assignments2 { get; set; }
-        System.Collections.Generic.IDictionary<string, ASAM.XIL.Interfaces.Testbench.Common.VariableRef.IVariableRef> AliasDefinitions { get; set; }
-        System.Collections.Generic.IDictionary<string, string> Assignments { get; set; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
-        System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Script.IScriptParameterInfo> ParameterInfos { get; }
-        void Dispose();
-        void Load(ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator.ISignalGeneratorReader reader);
-        void LoadToTarget();
-        void Pause();
-        void Save(ASAM.XIL.Interfaces.Testbench.Common.Script.ISignalGeneratorWriter writer);
-        void Start();
-        void Stop();
-    }
+    public interface ISignalGenerator : ASAM.XIL.Interfaces.Testbench.Common.Script.IScript { }
     public interface ISignalGeneratorFactory
     {
         ASAM.XIL.Interfaces.Testbench.Common.SignalGenerator.ISignalGenerator CreateSignalGenerator();
