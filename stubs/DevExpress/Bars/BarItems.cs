@@ -201,8 +201,7 @@ namespace DevExpress.XtraBars
         public bool AllowAllUp { get; set; }
         public bool ActAsDropDown { get; set; }
         public PopupControl DropDownControl { get; set; }
-        public bool Down { get => down; set { if (down == value) return; down = value; if (value && GroupIndex != 0 && Manager != null) foreach (var o in Manager.Items) if (o is BarButtonItem b && b != this && b.GroupIndex == GroupIndex) b.Down = false; UpdateLinks(); DownChanged?.Invoke(this, new ItemClickEventArgs(this, null)); } }
-        public event ItemClickEventHandler DownChanged;
+        public bool Down { get => down; set { if (down == value) return; down = value; if (value && GroupIndex != 0 && Manager != null) foreach (var o in Manager.Items) if (o is BarButtonItem b && b != this && b.GroupIndex == GroupIndex) b.Down = false; UpdateLinks(); } }
         internal override ToolStripItem CreatePart(BarItemLink link, bool inMenu)
         {
             if (DropDownControl is PopupMenu pm && (ButtonStyle == BarButtonStyle.DropDown || ActAsDropDown))

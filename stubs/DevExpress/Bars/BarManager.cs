@@ -102,7 +102,6 @@ namespace DevExpress.XtraBars
             return dc;
         }
     }
-    public class BarManagerCategory { public BarManagerCategory() { } public BarManagerCategory(string name, Guid guid) { Name = name; Guid = guid; } public string Name { get; set; } public Guid Guid { get; set; } }
     public class BarAndDockingController : Component, ISupportInitialize
     {
         public void BeginInit() { }

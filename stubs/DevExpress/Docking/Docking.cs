@@ -128,7 +128,7 @@ namespace DevExpress.XtraBars.Docking
         public event EndSizingEventHandler EndSizing;
         public event StartSizingEventHandler StartSizing;
         public event DockPanelCancelEventHandler StartDocking, ClosingPanel;
-        public event DockPanelEventHandler ClosedPanel, RegisterDockPanel;
+        public event DockPanelEventHandler ClosedPanel;
         public void BeginInit() { }
         public void EndInit() { foreach (var p in RootPanels) { p.DockManager = this; if (p.Parent == null && form != null) Attach(p); } }
         public void BeginUpdate() { }
@@ -182,7 +182,6 @@ namespace DevExpress.XtraBars.Docking
                     p.ID = id;
                     RootPanels.Add(p);
                     Attach(p);
-                    RegisterDockPanel?.Invoke(this, new DockPanelEventArgs(p));
                 }
                 p.Dock = dock;
                 if (Get("Name") != null) p.Name = Get("Name");
@@ -208,7 +207,6 @@ namespace DevExpress.XtraBars.Docking
             if (p.Height < 50 && (dock == DockingStyle.Top || dock == DockingStyle.Bottom)) p.Height = 200;
             RootPanels.Add(p);
             Attach(p);
-            RegisterDockPanel?.Invoke(this, new DockPanelEventArgs(p));
             return p;
         }
         public DockPanel AddPanel(Point floatLocation) { var p = AddPanel(DockingStyle.Float); p.Location = floatLocation; return p; }
@@ -238,7 +236,6 @@ namespace DevExpress.XtraBars.Docking
     public delegate void DockPanelEventHandler(object sender, DockPanelEventArgs e);
     public class DockPanelCancelEventArgs : DockPanelEventArgs { public DockPanelCancelEventArgs(DockPanel panel) : base(panel) { } public bool Cancel { get; set; } }
     public delegate void DockPanelCancelEventHandler(object sender, DockPanelCancelEventArgs e);
-    public class ActivePanelChangedEventArgs : DockPanelEventArgs { public ActivePanelChangedEventArgs(DockPanel panel, DockPanel old) : base(panel) { OldPanel = old; } public DockPanel OldPanel { get; } }
     public class StartSizingEventArgs : DockPanelCancelEventArgs { public StartSizingEventArgs(DockPanel panel) : base(panel) { } }
     public delegate void StartSizingEventHandler(object sender, StartSizingEventArgs e);
     public class EndSizingEventArgs : DockPanelEventArgs { public EndSizingEventArgs(DockPanel panel) : base(panel) { } }

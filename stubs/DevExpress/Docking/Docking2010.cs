@@ -124,14 +124,6 @@ namespace DevExpress.XtraBars.Docking2010
             flow.ResumeLayout(true);
         }
     }
-    public class DocumentManager : Component
-    {
-        public DocumentManager() { }
-        public DocumentManager(IContainer c) { c?.Add(this); }
-        public Form MdiParent { get; set; }
-        public object MenuManager { get; set; }
-        public object View { get; set; }
-    }
 }
 namespace DevExpress.XtraBars.Docking2010.Views { internal static class NamespaceAnchor { } }
 namespace DevExpress.XtraBars.Docking2010.Views.WindowsUI { internal static class NamespaceAnchor { } }
@@ -158,30 +150,7 @@ namespace DevExpress.XtraBars.Ribbon
     }
 }
 
-namespace DevExpress.XtraBars.Alerter
-{
-    /// <summary>Shows a message in a small window at the bottom right of the screen.</summary>
-    public class AlertControl : Component
-    {
-        public AlertControl() { }
-        public AlertControl(IContainer c) { c?.Add(this); }
-        public int AutoFormDelay { get; set; } = 7000;
-        public bool AllowHtmlText { get; set; }
-        public void Show(Form owner, string caption, string text) => Show(owner, caption, text, null);
-        public void Show(Form owner, string caption, string text, Image image)
-        {
-            var f = new Form { FormBorderStyle = FormBorderStyle.FixedToolWindow, Text = caption, StartPosition = FormStartPosition.Manual, ShowInTaskbar = false, TopMost = true, Size = new Size(300, 120) };
-            f.Controls.Add(new Label { Dock = DockStyle.Fill, Text = text, Padding = new Padding(8) });
-            var wa = Screen.PrimaryScreen.WorkingArea;
-            f.Location = new Point(wa.Right - f.Width - 8, wa.Bottom - f.Height - 8);
-            var t = new Timer { Interval = Math.Max(AutoFormDelay, 500) };
-            t.Tick += (s, e) => { t.Dispose(); f.Close(); };
-            f.FormClosed += (s, e) => t.Dispose();
-            t.Start();
-            f.Show(owner);
-        }
-    }
-}
+namespace DevExpress.XtraBars.Alerter { internal static class NamespaceAnchor { } }
 namespace DevExpress.XtraBars.Controls { internal static class NamespaceAnchor { } }
 namespace DevExpress.XtraBars.Painters { internal static class NamespaceAnchor { } }
 namespace DevExpress.XtraBars.Localization { internal static class NamespaceAnchor { } }

@@ -501,13 +501,6 @@ namespace DevExpress.XtraEditors.Repository
         public void Remove(RepositoryItem item) { List.Remove(item); }
     }
 
-    /// <summary>Component holding repository items shared by several controls.</summary>
-    public class PersistentRepository : Component
-    {
-        public PersistentRepository() { }
-        public PersistentRepository(IContainer c) { c?.Add(this); }
-        public RepositoryItemCollection Items { get; } = new RepositoryItemCollection();
-    }
 }
 
 namespace DevExpress.XtraEditors.Controls

@@ -118,12 +118,6 @@ namespace DevExpress.XtraSplashScreen
         }
     }
 
-    public class OverlayImagePainter : IOverlayWindowPainter
-    {
-        public OverlayImagePainter(Image image) { Image = image; }
-        public Image Image { get; set; }
-        public void Draw(OverlayWindowCustomDrawContext context) { if (Image != null) context.Graphics.DrawImage(Image, context.DrawArgs.ImageBounds); }
-    }
 
     public class OverlayWindowCompositePainter : IOverlayWindowPainter
     {

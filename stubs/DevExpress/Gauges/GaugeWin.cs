@@ -173,21 +173,7 @@ namespace DevExpress.XtraGauges.Win.Gauges.Linear
     }
 }
 
-namespace DevExpress.XtraGauges.Win.Gauges.Digital
-{
-    /// <summary>Gauge that shows a text in large digits.</summary>
-    public class DigitalGauge : GaugeBase
-    {
-        readonly TextElement element = new TextElement();
-        public DigitalGauge() { element.Gauge = this; }
-        public string Text { get { return element.Text; } set { element.Text = value; } }
-        internal override IEnumerable<GaugeElement> Elements { get { yield return element; } }
-        sealed class TextElement : DevExpress.XtraGauges.Core.Model.Label
-        {
-            public TextElement() { Position = new PointF2D(125, 40); Size = new SizeF(250, 80); AppearanceText.Font = new Font(FontFamily.GenericMonospace, 36f, FontStyle.Bold); }
-        }
-    }
-}
+namespace DevExpress.XtraGauges.Win.Gauges.Digital { internal static class NamespaceAnchor { } }
 
 namespace DevExpress.XtraGauges.Win
 {

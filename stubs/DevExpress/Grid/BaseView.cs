@@ -44,7 +44,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public event BaseContainerValidateEditorEventHandler ValidatingEditor;
         internal void RaiseValidatingEditor(BaseContainerValidateEditorEventArgs e) => ValidatingEditor?.Invoke(this, e);
         public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems => GridControl?.RepositoryItems;
-        public event EventHandler Click, DoubleClick, GotFocus, LostFocus, DataSourceChanged, Layout, Invalidated;
+        public event EventHandler Click, DoubleClick, GotFocus, LostFocus, DataSourceChanged, Layout;
         public event MouseEventHandler MouseDown, MouseUp, MouseMove, MouseWheel;
         public event KeyEventHandler KeyDown, KeyUp;
         public event KeyPressEventHandler KeyPress;
@@ -58,7 +58,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public void EndDataUpdate() { if (lockUpdate > 0) lockUpdate--; if (lockUpdate == 0) RefreshData(); }
         public virtual void LayoutChanged() { }
         public virtual void RefreshData() { }
-        public void Invalidate() { GridControl?.Grid.Invalidate(); Invalidated?.Invoke(this, EventArgs.Empty); }
+        public void Invalidate() { GridControl?.Grid.Invalidate(); }
         public void Focus() { GridControl?.Grid.Focus(); }
         public virtual void PopulateColumns() { }
         public void SaveLayoutToXml(string file) { }
@@ -133,18 +133,16 @@ namespace DevExpress.XtraGrid.Views.Base
         public event FocusedColumnChangedEventHandler FocusedColumnChanged;
         public event CellValueChangedEventHandler CellValueChanged, CellValueChanging;
         public event CancelEventHandler ShowingEditor;
-        public event EventHandler ShownEditor, HiddenEditor, ColumnFilterChanged, RowCountChanged, EndSorting, StartSorting, EndGrouping, StartGrouping;
+        public event EventHandler ShownEditor, HiddenEditor, ColumnFilterChanged, RowCountChanged, EndGrouping;
         public event InvalidValueExceptionEventHandler InvalidValueException;
         public event ValidateRowEventHandler ValidateRow;
         public event InvalidRowExceptionEventHandler InvalidRowException;
-        public event RowEventHandler BeforeLeaveRow, RowUpdated, RowDeleted;
-        public event EventHandler<RowObjectEventArgs> RowDeleting;
+        public event RowEventHandler BeforeLeaveRow;
         public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
         public event CustomColumnSortEventHandler CustomColumnSort;
         public event RowFilterEventHandler CustomRowFilter;
         public event DevExpress.XtraGrid.Views.Base.CustomColumnDataEventHandler CustomUnboundColumnData;
         public event DevExpress.Data.SelectionChangedEventHandler SelectionChanged;
-        public event InitNewRowEventHandler InitNewRow;
         public event ColumnEventHandler ColumnChanged;
         public event EventHandler ColumnPositionChanged;
         public event EventHandler TopRowChanged;
@@ -307,7 +305,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void OnSortChanged() { if (list != null && lockUpdate == 0) { BuildRows(false); InvalidateHeaders(); } }
         public void ClearSorting() { BeginUpdate(); foreach (var c in Columns) c.SortOrder = ColumnSortOrder.None; lockUpdate--; OnSortChanged(); }
         public void BeginSort() { BeginUpdate(); }
-        public void EndSort() { if (lockUpdate > 0) lockUpdate--; OnSortChanged(); EndSorting?.Invoke(this, EventArgs.Empty); }
+        public void EndSort() { if (lockUpdate > 0) lockUpdate--; OnSortChanged(); }
         public string ActiveFilterString
         {
             get => activeFilterString;
@@ -381,7 +379,7 @@ namespace DevExpress.XtraGrid.Views.Base
             get => GroupColumn == null ? 0 : 1;
             set { if (value == 0) { BeginUpdate(); foreach (var c in Columns) c.GroupIndex = -1; lockUpdate--; OnGroupingChanged(); } }
         }
-        internal void OnGroupingChanged() { if (list != null && lockUpdate == 0) { StartGrouping?.Invoke(this, EventArgs.Empty); BuildRows(false); EndGrouping?.Invoke(this, EventArgs.Empty); } }
+        internal void OnGroupingChanged() { if (list != null && lockUpdate == 0) { BuildRows(false); EndGrouping?.Invoke(this, EventArgs.Empty); } }
         void BuildDisplay(GridColumn grp)
         {
             groups.Clear();
@@ -558,7 +556,6 @@ namespace DevExpress.XtraGrid.Views.Base
             finally { lockUpdate--; }
             newItemIndex = list.IndexOf(item);
             if (item is DataRowView) { }
-            InitNewRow?.Invoke(this, new InitNewRowEventArgs(GridControl.NewItemRowHandle));
             CommitNewRow();
         }
         void CommitNewRow()
@@ -579,11 +576,9 @@ namespace DevExpress.XtraGrid.Views.Base
             int li = ListIndex(rowHandle);
             if (li < 0) return;
             EndEditing(false);
-            RowDeleting?.Invoke(this, new RowObjectEventArgs(rowHandle, list[li]));
             var item = list[li];
             if (item is DataRowView drv) drv.Delete(); else list.RemoveAt(li);
             if (!(list is IBindingList)) BuildRows(false);
-            RowDeleted?.Invoke(this, new RowEventArgs(rowHandle));
         }
         public void DeleteSelectedRows()
         {
@@ -599,7 +594,7 @@ namespace DevExpress.XtraGrid.Views.Base
             if (ValidateRow == null || focusedRow < 0) return true;
             var e = new ValidateRowEventArgs(focusedRow, GetRow(focusedRow));
             ValidateRow(this, e);
-            if (e.Valid) { RowUpdated?.Invoke(this, new RowEventArgs(focusedRow)); return true; }
+            if (e.Valid) return true;
             var ie = new InvalidRowExceptionEventArgs(focusedRow, e.Row, e.ErrorText);
             InvalidRowException?.Invoke(this, ie);
             if (ie.ExceptionMode == ExceptionMode.DisplayError) MessageBox.Show(GridControl, ie.ErrorText ?? "Invalid row", ie.WindowCaption ?? "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -1005,13 +1000,11 @@ namespace DevExpress.XtraGrid.Views.Base
             var c = ColumnAt(columnIndex);
             if (c == null || c.OptionsColumn.AllowSort == DefaultBoolean.False || !OptionsCustomization.AllowSort) return;
             var next = c.SortOrder == ColumnSortOrder.Ascending ? ColumnSortOrder.Descending : ColumnSortOrder.Ascending;
-            StartSorting?.Invoke(this, EventArgs.Empty);
             BeginUpdate();
             if ((Control.ModifierKeys & Keys.Shift) == 0) foreach (var o in Columns) if (o != c) o.SortOrder = ColumnSortOrder.None;
             c.SortOrder = next;
             lockUpdate--;
             OnSortChanged();
-            EndSorting?.Invoke(this, EventArgs.Empty);
         }
         internal void Dgv_ColumnWidthChanged(DataGridViewColumn dc) { if (!syncing && dc.Tag is GridColumn c) { SetWidthSilently(c, dc.Width); ColumnWidthChanged?.Invoke(this, new ColumnEventArgs(c)); } }
         internal void Dgv_Scrolled() { TopRowChanged?.Invoke(this, EventArgs.Empty); }
@@ -1065,8 +1058,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool IsSetData => !IsGetData;
     }
     public delegate void CustomColumnDataEventHandler(object sender, CustomColumnDataEventArgs e);
-    public class InitNewRowEventArgs : RowEventArgs { public InitNewRowEventArgs(int rowHandle) : base(rowHandle) { } }
-    public delegate void InitNewRowEventHandler(object sender, InitNewRowEventArgs e);
     public class ViewFilter
     {
         readonly ColumnView view;

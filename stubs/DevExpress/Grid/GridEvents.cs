@@ -109,12 +109,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool Handled { get; set; }
     }
     public delegate void RowFilterEventHandler(object sender, RowFilterEventArgs e);
-    public class CustomRowCellEventArgs : EventArgs
-    {
-        public CustomRowCellEventArgs(int rowHandle, GridColumn column) { RowHandle = rowHandle; Column = column; }
-        public int RowHandle { get; }
-        public GridColumn Column { get; }
-    }
     public class RowCellCustomDrawEventArgs : CustomDrawEventArgs
     {
         public RowCellCustomDrawEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, int rowHandle, GridColumn column, object cellValue, string displayText)
@@ -161,10 +155,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public DevExpress.XtraEditors.Controls.ExceptionMode ExceptionMode { get; set; } = DevExpress.XtraEditors.Controls.ExceptionMode.DisplayError;
     }
     public delegate void InvalidRowExceptionEventHandler(object sender, InvalidRowExceptionEventArgs e);
-    public class CellValueChangingEventArgs : CellValueChangedEventArgs
-    {
-        public CellValueChangingEventArgs(int rowHandle, GridColumn column, object value) : base(rowHandle, column, value) { }
-    }
     public class DragObjectOverEventArgs : EventArgs
     {
         public DragObjectOverEventArgs(object dragObject, DevExpress.XtraGrid.Dragging.PositionInfo dropInfo) { DragObject = dragObject; DropInfo = dropInfo; }
@@ -207,13 +197,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public Point Location => new Point(X, Y);
     }
     public delegate void RowCellClickEventHandler(object sender, RowCellClickEventArgs e);
-    public class RowClickEventArgs : MouseEventArgs
-    {
-        public RowClickEventArgs(MouseEventArgs e, int rowHandle) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta) { RowHandle = rowHandle; }
-        public int RowHandle { get; }
-        public bool Handled { get; set; }
-    }
-    public delegate void RowClickEventHandler(object sender, RowClickEventArgs e);
     public class RowCellStyleEventArgs : EventArgs
     {
         public RowCellStyleEventArgs(int rowHandle, GridColumn column, AppearanceObject appearance) { RowHandle = rowHandle; Column = column; Appearance = appearance; }
@@ -281,12 +264,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool Handled { get; set; }
     }
     public delegate void CellMergeEventHandler(object sender, CellMergeEventArgs e);
-    public class MeasureRowEventArgs : EventArgs
-    {
-        public MeasureRowEventArgs(int rowHandle, int height) { RowHandle = rowHandle; RowHeight = height; }
-        public int RowHandle { get; }
-        public int RowHeight { get; set; }
-    }
 }
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo

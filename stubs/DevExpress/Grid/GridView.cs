@@ -48,11 +48,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event RowObjectCustomDrawEventHandler CustomDrawGroupRow;
         public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
         public event RowCellClickEventHandler RowCellClick;
-        public event RowClickEventHandler RowClick;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event CustomRowCellEditEventHandler CustomRowCellEdit, CustomRowCellEditForEditing;
         public event CellMergeEventHandler CellMerge;
-        public event CustomMasterRowEventHandler MasterRowExpanded, MasterRowCollapsed;
         public event MasterRowCanExpandEventHandler MasterRowEmpty;
 
         internal override GridColumn CreateColumn() => new GridColumn();
@@ -108,7 +106,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             var g = Dgv;
             int di = DgvRow(rowHandle);
             if (g != null && di >= 0 && di < g.RowCount) { g.Controls.Add(host); g.Rows[di].DividerHeight = Math.Max(60, Math.Min(DetailHeight, 1000)); PlaceDetails(); }
-            MasterRowExpanded?.Invoke(this, new CustomMasterRowEventArgs(rowHandle, RelationNames().IndexOf(relationName)));
         }
         public void CollapseMasterRow(int rowHandle)
         {
@@ -119,7 +116,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (g != null && di >= 0 && di < g.RowCount) g.Rows[di].DividerHeight = 0;
             host.Parent?.Controls.Remove(host);
             host.Dispose();
-            MasterRowCollapsed?.Invoke(this, new CustomMasterRowEventArgs(rowHandle, 0));
         }
         public void CollapseAllDetails() { foreach (var h in details.Keys.ToList()) CollapseMasterRow(h); }
         internal override void OnRowsRebuilding() { if (details.Count > 0) CollapseAllDetails(); }
@@ -320,7 +316,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 var c = ColumnAt(e.ColumnIndex);
                 var me = new MouseEventArgs(e.Button, e.Clicks, e.X + CellOrigin(e).X, e.Y + CellOrigin(e).Y, 0);
-                RowClick?.Invoke(this, new RowClickEventArgs(me, HandleAt(e.RowIndex)));
                 if (c != null && RowCellClick != null) RowCellClick(this, new RowCellClickEventArgs(me, HandleAt(e.RowIndex), c, GetRowCellValue(HandleAt(e.RowIndex), c)));
             }
             base.Dgv_CellMouseClick(e);
@@ -330,7 +325,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (e.RowIndex < 0 || e.Button != MouseButtons.Left) return;
             var c = ColumnAt(e.ColumnIndex);
             var me = new MouseEventArgs(e.Button, 2, e.X + CellOrigin(e).X, e.Y + CellOrigin(e).Y, 0);
-            RowClick?.Invoke(this, new RowClickEventArgs(me, HandleAt(e.RowIndex)));
             if (c != null && RowCellClick != null) RowCellClick(this, new RowCellClickEventArgs(me, HandleAt(e.RowIndex), c, GetRowCellValue(HandleAt(e.RowIndex), c)));
         }
         Point CellOrigin(DataGridViewCellMouseEventArgs e)
@@ -371,7 +365,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int RowHandle { get; }
         public int RelationIndex { get; }
     }
-    public delegate void CustomMasterRowEventHandler(object sender, CustomMasterRowEventArgs e);
     public class MasterRowCanExpandEventArgs : CustomMasterRowEventArgs { public MasterRowCanExpandEventArgs(int h, int r) : base(h, r) { } public bool IsEmpty { get; set; } }
     public delegate void MasterRowCanExpandEventHandler(object sender, MasterRowCanExpandEventArgs e);
     public class ColumnHeaderCustomDrawEventArgs : CustomDrawEventArgs
@@ -380,12 +373,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridColumn Column { get; }
     }
     public delegate void ColumnHeaderCustomDrawEventHandler(object sender, ColumnHeaderCustomDrawEventArgs e);
-    public class FooterCellCustomDrawEventArgs : CustomDrawEventArgs
-    {
-        public FooterCellCustomDrawEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, GridColumn column) : base(cache, bounds, appearance) { Column = column; }
-        public GridColumn Column { get; }
-        public int RowHandle { get; set; }
-    }
 }
 
 namespace DevExpress.XtraGrid.Menu

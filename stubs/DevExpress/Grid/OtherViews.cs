@@ -83,11 +83,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         internal override GridColumn CreateColumn() => new BandedGridColumn();
         public new BandedGridColumnCollection Columns => new BandedGridColumnCollection(base.Columns);
     }
-    public class AdvBandedGridView : BandedGridView
-    {
-        public AdvBandedGridView() { }
-        public AdvBandedGridView(GridControl grid) : base(grid) { }
-    }
     /// <summary>The banded view's columns, typed as banded columns.</summary>
     public class BandedGridColumnCollection : IEnumerable<BandedGridColumn>
     {
@@ -154,11 +149,4 @@ namespace DevExpress.XtraGrid.Views.Layout.Events
     internal static class NamespaceAnchor { }
 }
 
-namespace DevExpress.XtraGrid.Views.Card
-{
-    public class CardView : ColumnView
-    {
-        public CardView() { }
-        public CardView(GridControl grid) : base(grid) { }
-    }
-}
+namespace DevExpress.XtraGrid.Views.Card { internal static class NamespaceAnchor { } }

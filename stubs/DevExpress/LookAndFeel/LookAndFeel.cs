@@ -66,11 +66,4 @@ namespace DevExpress.Skins
         public string SkinName { get; }
     }
 
-    /// <summary>Base of a skin assembly's registration class.</summary>
-    public abstract class SkinBlobXmlCreator
-    {
-        protected SkinBlobXmlCreator(string skinName, string skinResourcePath, System.Reflection.Assembly asm) { SkinName = skinName; }
-        protected SkinBlobXmlCreator(string skinName, string skinResourcePath, System.Reflection.Assembly asm, string[] parts) : this(skinName, skinResourcePath, asm) { }
-        public string SkinName { get; }
-    }
 }

@@ -143,7 +143,7 @@ namespace DevExpress.XtraEditors
         public TileGroupCollection Groups { get; }
         public int MaxId { get; set; }
         public bool AllowSelectedItem { get; set; }
-        public TileItem SelectedItem { get => selected; set { var old = selected; selected = value; old?.Changed(); value?.Changed(); SelectedItemChanged?.Invoke(this, new TileItemEventArgs(value)); } }
+        public TileItem SelectedItem { get => selected; set { var old = selected; selected = value; old?.Changed(); value?.Changed(); } }
         public Color SelectionColor { get; set; } = SystemColors.Highlight;
         public int SelectionBorderWidth { get; set; } = 2;
         public TileControlScrollMode ScrollMode { get; set; }
@@ -161,7 +161,6 @@ namespace DevExpress.XtraEditors
         public AppearanceObject AppearanceText { get; } = new AppearanceObject();
         public object Images { get; set; }
         public event TileItemClickEventHandler ItemClick, ItemPress, RightItemClick;
-        public event TileItemClickEventHandler SelectedItemChanged;
         public void BeginUpdate() { updating++; }
         public void EndUpdate() { if (updating > 0 && --updating == 0) Rebuild(); }
         int updating;
@@ -299,11 +298,6 @@ namespace DevExpress.XtraBars.Navigation
         public event SelectedPageChangedEventHandler SelectedPageChanged;
         NavigationPageBase last;
         protected override void OnSelectedIndexChanged(EventArgs e) { base.OnSelectedIndexChanged(e); var p = SelectedPage; SelectedPageChanged?.Invoke(this, new SelectedPageChangedEventArgs(last, p)); last = p; }
-    }
-    public class NavigationFrame : Panel
-    {
-        public NavigationFrame() { Pages = new NavigationPageCollection(null); }
-        public NavigationPageCollection Pages { get; }
     }
     public class NavigationPageCollection : CollectionBase
     {

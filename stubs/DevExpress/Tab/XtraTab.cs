@@ -256,7 +256,6 @@ namespace DevExpress.XtraTabbedMdi
         public DevExpress.XtraTab.ClosePageButtonShowMode ClosePageButtonShowMode { get; set; }
         public DevExpress.XtraTab.TabHeaderLocation HeaderLocation { get; set; }
         public event EventHandler SelectedPageChanged;
-        public event MdiTabPageEventHandler PageAdded, PageRemoved;
         public void BeginUpdate() { update++; }
         public void EndUpdate() { if (update > 0 && --update == 0) Sync(); }
         void EnsureStrip()
@@ -275,8 +274,7 @@ namespace DevExpress.XtraTabbedMdi
                 pages.Add(page);
                 child.WindowState = FormWindowState.Maximized;
                 child.TextChanged += (s2, e2) => Sync();
-                child.FormClosed += (s2, e2) => { pages.Remove(page); Sync(); PageRemoved?.Invoke(this, new MdiTabPageEventArgs(page)); };
-                PageAdded?.Invoke(this, new MdiTabPageEventArgs(page));
+                child.FormClosed += (s2, e2) => { pages.Remove(page); Sync(); };
             }
             Sync();
             SelectedPageChanged?.Invoke(this, EventArgs.Empty);
@@ -292,6 +290,4 @@ namespace DevExpress.XtraTabbedMdi
         }
     }
     public class XtraMdiTabPageCollection : List<XtraMdiTabPage> { public XtraMdiTabPage this[Form child] => Find(p => p.MdiChild == child); }
-    public class MdiTabPageEventArgs : EventArgs { public MdiTabPageEventArgs(XtraMdiTabPage page) { Page = page; } public XtraMdiTabPage Page { get; } }
-    public delegate void MdiTabPageEventHandler(object sender, MdiTabPageEventArgs e);
 }

@@ -111,7 +111,6 @@ namespace DevExpress.XtraTreeList
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
     public class ColumnChangedEventArgs : EventArgs { public ColumnChangedEventArgs(TreeListColumn column) { Column = column; } public TreeListColumn Column { get; } }
     public delegate void ColumnChangedEventHandler(object sender, ColumnChangedEventArgs e);
-    public class ColumnWidthEventArgs : ColumnChangedEventArgs { public ColumnWidthEventArgs(TreeListColumn c) : base(c) { } }
     public class FocusedColumnChangedEventArgs : EventArgs { public FocusedColumnChangedEventArgs(TreeListColumn column, TreeListColumn old) { Column = column; OldColumn = old; } public TreeListColumn Column { get; } public TreeListColumn OldColumn { get; } }
     public delegate void FocusedColumnChangedEventHandler(object sender, FocusedColumnChangedEventArgs e);
     public class CustomDrawNodeCellEventArgs : EventArgs
@@ -133,8 +132,6 @@ namespace DevExpress.XtraTreeList
     public delegate void CustomDrawNodeCellEventHandler(object sender, CustomDrawNodeCellEventArgs e);
     public class GetCustomNodeCellEditEventArgs : EventArgs { public GetCustomNodeCellEditEventArgs(TreeListColumn column, TreeListNode node, RepositoryItem item) { Column = column; Node = node; RepositoryItem = item; } public TreeListColumn Column { get; } public TreeListNode Node { get; } public RepositoryItem RepositoryItem { get; set; } }
     public delegate void GetCustomNodeCellEditEventHandler(object sender, GetCustomNodeCellEditEventArgs e);
-    public class GetCustomNodeCellStyleEventArgs : EventArgs { public GetCustomNodeCellStyleEventArgs(TreeListColumn column, TreeListNode node, AppearanceObject app) { Column = column; Node = node; Appearance = app; } public TreeListColumn Column { get; } public TreeListNode Node { get; } public AppearanceObject Appearance { get; } }
-    public delegate void GetCustomNodeCellStyleEventHandler(object sender, GetCustomNodeCellStyleEventArgs e);
     public class BeforeDragNodeEventArgs : NodeEventArgs { public BeforeDragNodeEventArgs(TreeListNode node) : base(node) { } public bool CanDrag { get; set; } = true; }
     public delegate void BeforeDragNodeEventHandler(object sender, BeforeDragNodeEventArgs e);
     public class AfterDragNodeEventArgs : NodeEventArgs { public AfterDragNodeEventArgs(TreeListNode node, TreeListNode oldParent, TreeListNode newParent) : base(node) { OldParent = oldParent; NewParent = newParent; } public TreeListNode OldParent { get; } public TreeListNode NewParent { get; } public bool IsCopy { get; set; } }
@@ -308,7 +305,7 @@ namespace DevExpress.XtraTreeList
         public event FocusedColumnChangedEventHandler FocusedColumnChanged;
         public event BeforeExpandEventHandler BeforeExpand;
         public event BeforeCollapseEventHandler BeforeCollapse;
-        public event NodeEventHandler AfterExpand, AfterCollapse, AfterCheckNode, AfterFocusNode;
+        public event NodeEventHandler AfterExpand, AfterCollapse, AfterCheckNode;
         public event CellValueChangedEventHandler CellValueChanged, CellValueChanging;
         public event CancelEventHandler ShowingEditor;
         public event EventHandler ShownEditor, HiddenEditor, SelectionChanged, DataSourceChanged;
@@ -317,7 +314,6 @@ namespace DevExpress.XtraTreeList
         public event CustomDrawNodeCellEventHandler CustomDrawNodeCell;
         public event CustomDrawRowEventHandler CustomDrawRow;
         public event GetCustomNodeCellEditEventHandler CustomNodeCellEdit, CustomNodeCellEditForEditing;
-        public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
         public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
         public event BeforeDragNodeEventHandler BeforeDragNode;
         public event AfterDragNodeEventHandler AfterDragNode;
@@ -507,7 +503,6 @@ namespace DevExpress.XtraTreeList
             else Selection.Add(node);
             old?.Invalidate(); node?.Invalidate();
             FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, node));
-            AfterFocusNode?.Invoke(this, new NodeEventArgs(node));
         }
         public TreeListColumn FocusedColumn
         {
@@ -636,7 +631,6 @@ namespace DevExpress.XtraTreeList
                 DevExpress.XtraGrid.Views.Base.ColumnView.Merge(app, rowApp);
                 DevExpress.XtraGrid.Views.Base.ColumnView.Merge(app, c.AppearanceCell);
                 foreach (var fc in StyleFormatConditions) if ((fc.Column == null || fc.Column == c || fc.ApplyToRow) && fc.Matches(n.GetValue(fc.Column ?? c))) DevExpress.XtraGrid.Views.Base.ColumnView.Merge(app, fc.Appearance);
-                NodeCellStyle?.Invoke(this, new GetCustomNodeCellStyleEventArgs(c, n, app));
                 if (!sel && app.Options.UseBackColor && app.BackColor != back) using (var b = new SolidBrush(app.BackColor)) e.Graphics.FillRectangle(b, cell);
                 var text = DisplayText(n, c);
                 if (CustomDrawNodeCell != null)

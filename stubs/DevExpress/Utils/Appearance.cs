@@ -173,14 +173,6 @@ namespace DevExpress.Utils
         public AppearanceObject Focused { get; } = new AppearanceObject();
     }
 
-    public class AppearanceDefault
-    {
-        public AppearanceDefault() { }
-        public AppearanceDefault(Color foreColor, Color backColor) { ForeColor = foreColor; BackColor = backColor; }
-        public Color ForeColor { get; set; }
-        public Color BackColor { get; set; }
-        public Font Font { get; set; }
-    }
 }
 
 namespace DevExpress.Utils.Drawing

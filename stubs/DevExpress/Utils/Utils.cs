@@ -290,11 +290,6 @@ namespace DevExpress.Utils
         protected override void Dispose(bool disposing) { if (disposing) { tip.Dispose(); watch?.Dispose(); watch = null; } base.Dispose(disposing); }
     }
 
-    public class SharedImageCollection : Component
-    {
-        public SharedImageCollection() { }
-        public SharedImageCollection(IContainer c) { c?.Add(this); }
-    }
 
     public static class ResourceImageHelper
     {
@@ -336,17 +331,6 @@ namespace DevExpress.Utils.Menu
     }
 
 
-    public class DXMenuCheckItem : DXMenuItem
-    {
-        public DXMenuCheckItem() { }
-        public DXMenuCheckItem(string caption) : base(caption) { }
-        public DXMenuCheckItem(string caption, bool check) : base(caption) { Checked = check; }
-        public DXMenuCheckItem(string caption, bool check, Image image, EventHandler checkedChanged) : base(caption, null, image) { Checked = check; if (checkedChanged != null) CheckedChanged += checkedChanged; }
-        public bool Checked { get; set; }
-        public event EventHandler CheckedChanged;
-        protected override void OnClick() { Checked = !Checked; CheckedChanged?.Invoke(this, EventArgs.Empty); base.OnClick(); }
-        internal override ToolStripItem ToToolStripItem() { var mi = (ToolStripMenuItem)base.ToToolStripItem(); mi.Checked = Checked; return mi; }
-    }
 
     public class DXMenuItemCollection : List<DXMenuItem>
     {

@@ -92,7 +92,7 @@ namespace DevExpress.XtraVerticalGrid
         public event BaseContainerValidateEditorEventHandler ValidatingEditor;
         public event InvalidValueExceptionEventHandler InvalidValueException;
         public event GetCustomRowCellEditEventHandler CustomRecordCellEdit, CustomRecordCellEditForEditing;
-        public event CustomRecordDisplayTextEventHandler CustomColumnDisplayText, CustomRecordDisplayText;
+        public event CustomRecordDisplayTextEventHandler CustomColumnDisplayText;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event FocusedRowChangedEventHandler FocusedRowChanged;
         public void BeginInit() { update++; }
@@ -142,7 +142,6 @@ namespace DevExpress.XtraVerticalGrid
             var text = ri != null ? ri.GetDisplayText(row.Properties.Format.FormatType != FormatType.None ? row.Properties.Format : ri.DisplayFormat, v) : v == null || v is DBNull ? "" : row.Properties.Format.FormatType != FormatType.None ? row.Properties.Format.GetDisplayText(v) : Convert.ToString(v);
             var a = new CustomRecordDisplayTextEventArgs(row.Properties, FocusedRecord, v, text);
             CustomColumnDisplayText?.Invoke(this, a);
-            CustomRecordDisplayText?.Invoke(this, a);
             return a.DisplayText;
         }
         void Sync()
