@@ -379,30 +379,18 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.Script.Enum
 }
 namespace ASAM.XIL.Interfaces.Testbench.Common.Signal
 {
-    public interface IConstSegment
+    public interface IConstSegment : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalSegment
     {
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters, System.Collections.Generic.IDictionary<string, double> aliasValues);
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters);
-        ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum.SegmentTypes Type { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol Duration { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Value { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling.IWatcher StopTrigger { get; set; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
-        string Comment { get; set; }
     }
-    public interface IDataFileSegment
+    public interface IDataFileSegment : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalSegment
     {
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters, System.Collections.Generic.IDictionary<string, double> aliasValues);
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters);
         ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum.InterpolationTypes Interpolation { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum.SegmentTypes Type { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol Duration { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol Start { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling.IWatcher StopTrigger { get; set; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
         string ChannelPath { get; set; }
         string ChannelSource { get; set; }
-        string Comment { get; set; }
         string DataVectorName { get; set; }
         string FileName { get; set; }
         string GroupName { get; set; }
@@ -410,98 +398,56 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.Signal
         string GroupSource { get; set; }
         string TimeVectorName { get; set; }
     }
-    public interface IExpSegment
+    public interface IExpSegment : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalSegment
     {
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters, System.Collections.Generic.IDictionary<string, double> aliasValues);
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters);
-        ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum.SegmentTypes Type { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol Duration { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Start { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Stop { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Tau { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling.IWatcher StopTrigger { get; set; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
-        string Comment { get; set; }
     }
-    public interface IIdleSegment
+    public interface IIdleSegment : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalSegment
     {
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters, System.Collections.Generic.IDictionary<string, double> aliasValues);
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters);
-        ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum.SegmentTypes Type { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol Duration { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling.IWatcher StopTrigger { get; set; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
-        string Comment { get; set; }
     }
     public interface ILoopSegment { }
-    public interface INoiseSegment
+    public interface INoiseSegment : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalSegment
     {
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters, System.Collections.Generic.IDictionary<string, double> aliasValues);
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters);
-        ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum.SegmentTypes Type { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol Duration { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol Seed { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Mean { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Sigma { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling.IWatcher StopTrigger { get; set; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
-        string Comment { get; set; }
         void InitRandomGenerator();
     }
     public interface IOperationSegment { }
     public interface IOperationSignalDescription { }
-    public interface IPulseSegment
+    public interface IPulseSegment : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalSegment
     {
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters, System.Collections.Generic.IDictionary<string, double> aliasValues);
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters);
-        ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum.SegmentTypes Type { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol Duration { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Amplitude { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol DutyCycle { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Offset { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Period { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Phase { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling.IWatcher StopTrigger { get; set; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
-        string Comment { get; set; }
     }
-    public interface IRampSegment
+    public interface IRampSegment : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalSegment
     {
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters, System.Collections.Generic.IDictionary<string, double> aliasValues);
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters);
-        ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum.SegmentTypes Type { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol Duration { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Start { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Stop { get; set; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
-        string Comment { get; set; }
     }
-    public interface IRampSlopeSegment
+    public interface IRampSlopeSegment : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalSegment
     {
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters, System.Collections.Generic.IDictionary<string, double> aliasValues);
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters);
-        ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum.SegmentTypes Type { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol Duration { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Offset { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Slope { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling.IWatcher StopTrigger { get; set; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
-        string Comment { get; set; }
     }
-    public interface ISawSegment
+    public interface ISawSegment : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalSegment
     {
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters, System.Collections.Generic.IDictionary<string, double> aliasValues);
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters);
-        ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum.SegmentTypes Type { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol Duration { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Amplitude { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol DutyCycle { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Offset { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Period { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Phase { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling.IWatcher StopTrigger { get; set; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
-        string Comment { get; set; }
     }
     public interface ISegmentSignalDescription : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescription, System.Collections.Generic.IEnumerable<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalSegment>
     {
@@ -620,30 +566,18 @@ namespace ASAM.XIL.Interfaces.Testbench.Common.Signal
         System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
         string Comment { get; set; }
     }
-    public interface ISignalValueSegment
+    public interface ISignalValueSegment : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalSegment
     {
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters, System.Collections.Generic.IDictionary<string, double> aliasValues);
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters);
         ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum.InterpolationTypes Interpolation { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum.SegmentTypes Type { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol Duration { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.ValueContainer.ISignalValue SignalValue { get; set; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
-        string Comment { get; set; }
     }
-    public interface ISineSegment
+    public interface ISineSegment : ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalSegment
     {
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters, System.Collections.Generic.IDictionary<string, double> aliasValues);
-        double GetValueAt(double timestamp, System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.Signal.ISignalDescriptionParameter> parameters);
-        ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum.SegmentTypes Type { get; }
-        ASAM.XIL.Interfaces.Testbench.Common.Symbol.IConstSymbol Duration { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Amplitude { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Offset { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Period { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.Symbol.ISymbol Phase { get; set; }
         ASAM.XIL.Interfaces.Testbench.Common.WatcherHandling.IWatcher StopTrigger { get; set; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; set; }
-        string Comment { get; set; }
     }
 }
 namespace ASAM.XIL.Interfaces.Testbench.Common.Signal.Enum
