@@ -43,19 +43,9 @@ namespace ASAM.XIL.Interfaces.Framework.Configuration
         string ConfigFileName { get; }
     }
     public interface IFrameworkMapping { }
-    public interface IMAPortDef
+    public interface IMAPortDef : ASAM.XIL.Interfaces.Framework.Configuration.IPortDef
     {
-        bool Equals(ASAM.XIL.Interfaces.Framework.Configuration.IPortDef other);
-        ASAM.XIL.Interfaces.Framework.Configuration.Enum.PortType PortType { get; set; }
         ASAM.XIL.Interfaces.Testbench.MAPort.Enum.MAPortState TargetState { get; set; }
-        long InitOrder { get; set; }
-        long ShutdownOrder { get; set; }
-        string ClassName { get; set; }
-        string PortConfigurationFile { get; set; }
-        string PortInstanceName { get; set; }
-        string ProductName { get; set; }
-        string ProductVersion { get; set; }
-        string VendorName { get; set; }
     }
     public interface IMappingFileInfo
     {
@@ -857,18 +847,6 @@ namespace ASAM.XIL.Interfaces.Testbench.ECUCPort
     {
         bool IsReadable(ASAM.XIL.Interfaces.Testbench.ECUCPort.Enum.ECUCPortState state);
         bool IsWriteable(ASAM.XIL.Interfaces.Testbench.ECUCPort.Enum.ECUCPortState state);
-        bool Readable { get; set; }
-        bool Writeable { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.MetaInfo.ICompuMethodInfo CompuMethodInfo { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.MetaInfo.IDataTypeInfo GetDataTypeInfo(ASAM.XIL.Interfaces.Testbench.Common.VariableRef.Enum.ValueRepresentation representation);
-        ASAM.XIL.Interfaces.Testbench.Common.MetaInfo.IUnitInfo UnitInfo { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.ValueContainer.Enum.DataType DataType { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.ValueContainer.IBaseValue Data { get; set; }
-        System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.VariableRef.Enum.ValueRepresentation> AvailableRepresentations { get; set; }
-        string Description { get; set; }
-        string Name { get; set; }
-        ulong XSize { get; set; }
-        ulong YSize { get; set; }
     }
 }
 namespace ASAM.XIL.Interfaces.Testbench.ECUCPort.Enum
@@ -920,19 +898,7 @@ namespace ASAM.XIL.Interfaces.Testbench.ECUMPort
     {
         bool IsReadable(ASAM.XIL.Interfaces.Testbench.ECUMPort.Enum.ECUMPortState state);
         bool IsWriteable(ASAM.XIL.Interfaces.Testbench.ECUMPort.Enum.ECUMPortState state);
-        bool Readable { get; set; }
-        bool Writeable { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.MetaInfo.ICompuMethodInfo CompuMethodInfo { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.MetaInfo.IDataTypeInfo GetDataTypeInfo(ASAM.XIL.Interfaces.Testbench.Common.VariableRef.Enum.ValueRepresentation representation);
-        ASAM.XIL.Interfaces.Testbench.Common.MetaInfo.IUnitInfo UnitInfo { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.ValueContainer.Enum.DataType DataType { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.ValueContainer.IBaseValue Data { get; set; }
-        System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.VariableRef.Enum.ValueRepresentation> AvailableRepresentations { get; set; }
         System.Collections.Generic.IList<string> AvailableTasks { get; }
-        string Description { get; set; }
-        string Name { get; set; }
-        ulong XSize { get; set; }
-        ulong YSize { get; set; }
     }
 }
 namespace ASAM.XIL.Interfaces.Testbench.ECUMPort.Enum
@@ -1075,55 +1041,27 @@ namespace ASAM.XIL.Interfaces.Testbench.EESPort.ErrorObjects
         long PotentialType { get; }
         string InterruptPosition { get; }
     }
-    public interface IDynamicError
+    public interface IDynamicError : ASAM.XIL.Interfaces.Testbench.EESPort.ErrorObjects.IBaseError
     {
-        ASAM.XIL.Interfaces.Testbench.EESPort.Enum.ErrorCategory ErrorCategory { get; }
-        ASAM.XIL.Interfaces.Testbench.EESPort.Enum.ErrorType ErrorType { get; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; }
-        System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.EESPort.Enum.LoadType> LoadTypeList { get; }
-        System.Collections.Generic.IList<string> SignalList { get; }
         long Duration { get; }
-        long PotentialType { get; }
-        string InterruptPosition { get; }
     }
-    public interface IDynamicResistorError
+    public interface IDynamicResistorError : ASAM.XIL.Interfaces.Testbench.EESPort.ErrorObjects.IBaseError
     {
         double Resistor { get; }
-        ASAM.XIL.Interfaces.Testbench.EESPort.Enum.ErrorCategory ErrorCategory { get; }
-        ASAM.XIL.Interfaces.Testbench.EESPort.Enum.ErrorType ErrorType { get; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; }
-        System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.EESPort.Enum.LoadType> LoadTypeList { get; }
-        System.Collections.Generic.IList<string> SignalList { get; }
         long Duration { get; }
-        long PotentialType { get; }
-        string InterruptPosition { get; }
     }
-    public interface ILooseContactError
+    public interface ILooseContactError : ASAM.XIL.Interfaces.Testbench.EESPort.ErrorObjects.IBaseError
     {
         double DutyCycle { get; }
         double Frequency { get; }
-        ASAM.XIL.Interfaces.Testbench.EESPort.Enum.ErrorCategory ErrorCategory { get; }
-        ASAM.XIL.Interfaces.Testbench.EESPort.Enum.ErrorType ErrorType { get; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; }
-        System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.EESPort.Enum.LoadType> LoadTypeList { get; }
-        System.Collections.Generic.IList<string> SignalList { get; }
         long Duration { get; }
-        long PotentialType { get; }
-        string InterruptPosition { get; }
     }
-    public interface ILooseContactResistorError
+    public interface ILooseContactResistorError : ASAM.XIL.Interfaces.Testbench.EESPort.ErrorObjects.IBaseError
     {
         double DutyCycle { get; }
         double Frequency { get; }
         double Resistor { get; }
-        ASAM.XIL.Interfaces.Testbench.EESPort.Enum.ErrorCategory ErrorCategory { get; }
-        ASAM.XIL.Interfaces.Testbench.EESPort.Enum.ErrorType ErrorType { get; }
-        System.Collections.Generic.IDictionary<string, string> CustomProperties { get; }
-        System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.EESPort.Enum.LoadType> LoadTypeList { get; }
-        System.Collections.Generic.IList<string> SignalList { get; }
         long Duration { get; }
-        long PotentialType { get; }
-        string InterruptPosition { get; }
     }
     public interface IResistorError
     {
@@ -1191,19 +1129,7 @@ namespace ASAM.XIL.Interfaces.Testbench.MAPort
     {
         bool IsReadable(ASAM.XIL.Interfaces.Testbench.MAPort.Enum.MAPortState state);
         bool IsWriteable(ASAM.XIL.Interfaces.Testbench.MAPort.Enum.MAPortState state);
-        bool Readable { get; set; }
-        bool Writeable { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.MetaInfo.ICompuMethodInfo CompuMethodInfo { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.MetaInfo.IDataTypeInfo GetDataTypeInfo(ASAM.XIL.Interfaces.Testbench.Common.VariableRef.Enum.ValueRepresentation representation);
-        ASAM.XIL.Interfaces.Testbench.Common.MetaInfo.IUnitInfo UnitInfo { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.ValueContainer.Enum.DataType DataType { get; set; }
-        ASAM.XIL.Interfaces.Testbench.Common.ValueContainer.IBaseValue Data { get; set; }
-        System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.Common.VariableRef.Enum.ValueRepresentation> AvailableRepresentations { get; set; }
         System.Collections.Generic.IList<string> AvailableTasks { get; }
-        string Description { get; set; }
-        string Name { get; set; }
-        ulong XSize { get; set; }
-        ulong YSize { get; set; }
     }
 }
 namespace ASAM.XIL.Interfaces.Testbench.MAPort.Enum
