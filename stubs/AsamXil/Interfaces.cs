@@ -819,12 +819,10 @@ namespace ASAM.XIL.Interfaces.Testbench.ECUCPort
         System.Collections.Generic.IList<string> GetCustomMethods();
         System.Collections.Generic.IList<string> VariableNames { get; }
         string CEcho(string message);
-        string Name { get; }
         ulong CalculateRefPageCRC();
         ulong CalculateWorkPageCRC();
         ulong NumberOfPages();
         void Configure(ASAM.XIL.Interfaces.Testbench.ECUCPort.IECUCPortConfig config);
-        void Disconnect();
         void Dispose();
         void StartOnlineCalibration(ASAM.XIL.Interfaces.Testbench.Common.ValueContainer.Enum.LoadingType LoadingType);
         void StopOnlineCalibration();
@@ -877,9 +875,7 @@ namespace ASAM.XIL.Interfaces.Testbench.ECUMPort
         System.Collections.Generic.IList<string> TaskNames { get; }
         System.Collections.Generic.IList<string> VariableNames { get; }
         string MEcho(string message);
-        string Name { get; }
         void Configure(ASAM.XIL.Interfaces.Testbench.ECUMPort.IECUMPortConfig config);
-        void Disconnect();
         void Dispose();
         void SetMeasuringVariables(System.Collections.Generic.IDictionary<string, System.Collections.Generic.IList<string>> variables);
         void StartMeasurement();
@@ -922,11 +918,9 @@ namespace ASAM.XIL.Interfaces.Testbench.EESPort
         System.Collections.Generic.IList<ASAM.XIL.Interfaces.Testbench.EESPort.IEESSignalInfo> SignalInfos { get; }
         System.Collections.Generic.IList<string> GetCustomMethods();
         string Echo(string message);
-        string Name { get; }
         void Activate();
         void Configure(ASAM.XIL.Interfaces.Testbench.EESPort.IEESPortConfig config);
         void Deactivate();
-        void Disconnect();
         void Dispose();
         void Download();
         void SetErrorConfiguration(ASAM.XIL.Interfaces.Testbench.EESPort.IErrorConfiguration configuration);
@@ -1094,9 +1088,7 @@ namespace ASAM.XIL.Interfaces.Testbench.MAPort
         System.Collections.Generic.IList<string> CheckVariableNames(System.Collections.Generic.IList<string> variableNames);
         System.Collections.Generic.IList<string> TaskNames { get; }
         System.Collections.Generic.IList<string> VariableNames { get; }
-        string Name { get; }
         void Configure(ASAM.XIL.Interfaces.Testbench.MAPort.IMAPortConfig config, bool forceConfig);
-        void Disconnect();
         void Dispose();
         void DownloadParameterSets(System.Collections.Generic.IList<string> filepaths);
         void PauseSimulation();
