@@ -186,13 +186,6 @@ namespace DevExpress.XtraEditors.Controls
     }
     public delegate void CloseUpEventHandler(object sender, CloseUpEventArgs e);
 
-    public class ProcessNewValueEventArgs : EventArgs
-    {
-        public ProcessNewValueEventArgs(object value) { DisplayValue = value; }
-        public object DisplayValue { get; set; }
-        public bool Handled { get; set; }
-    }
-    public delegate void ProcessNewValueEventHandler(object sender, ProcessNewValueEventArgs e);
 
     public class AddingMRUItemEventArgs : CancelEventArgs
     {

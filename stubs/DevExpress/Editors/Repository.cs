@@ -200,8 +200,6 @@ namespace DevExpress.XtraEditors.Repository
         public event EventHandler SelectedValueChanged;
         public event ListBoxDrawItemEventHandler DrawItem;
         protected internal void RaiseSelectedIndexChanged(object sender) { SelectedIndexChanged?.Invoke(sender, EventArgs.Empty); SelectedValueChanged?.Invoke(sender, EventArgs.Empty); }
-        protected internal bool HasDrawItem { get { return DrawItem != null; } }
-        protected internal void RaiseDrawItem(object sender, ListBoxDrawItemEventArgs e) { DrawItem?.Invoke(sender, e); }
         protected override BaseEdit CreateEditorCore() { return new ComboBoxEdit(); }
         public override void Assign(RepositoryItem item)
         {
@@ -217,7 +215,6 @@ namespace DevExpress.XtraEditors.Repository
         public event AddingMRUItemEventHandler AddingMRUItem;
         public event RemovingMRUItemEventHandler RemovingMRUItem;
         protected internal bool RaiseAddingMRUItem(object sender, object item) { var a = new AddingMRUItemEventArgs(item); AddingMRUItem?.Invoke(sender, a); return !a.Cancel; }
-        protected internal bool RaiseRemovingMRUItem(object sender, object item) { var a = new RemovingMRUItemEventArgs(item); RemovingMRUItem?.Invoke(sender, a); return !a.Cancel; }
         protected override BaseEdit CreateEditorCore() { return new MRUEdit(); }
     }
 
@@ -260,8 +257,6 @@ namespace DevExpress.XtraEditors.Repository
         public string DisplayMember { get { return displayMember; } set { displayMember = value ?? ""; OnChanged(); } }
         public string ValueMember { get { return valueMember; } set { valueMember = value ?? ""; OnChanged(); } }
         public DefaultBoolean AcceptEditorTextAsNewValue { get; set; }
-        public event ProcessNewValueEventHandler ProcessNewValue;
-        protected internal bool RaiseProcessNewValue(object sender, ProcessNewValueEventArgs e) { ProcessNewValue?.Invoke(sender, e); return e.Handled; }
 
         /// <summary>The rows of the data source (DataTable/DataView/IList/IListSource), as list items.</summary>
         public IList GetRows()
@@ -369,7 +364,6 @@ namespace DevExpress.XtraEditors.Repository
         public decimal Increment { get { return increment; } set { increment = value; OnChanged(); } }
         public bool IsFloatValue { get; set; } = true;
         public event SpinEventHandler Spin;
-        protected internal void RaiseSpin(object sender, SpinEventArgs e) { Spin?.Invoke(sender, e); }
         protected override BaseEdit CreateEditorCore() { return new SpinEdit(); }
     }
     public class SpinEventArgs : HandledEventArgs { public SpinEventArgs(bool isSpinUp) { IsSpinUp = isSpinUp; } public bool IsSpinUp { get; set; } }

@@ -169,7 +169,6 @@ namespace DevExpress.XtraTab
             base.OnMouseUp(e);
             if (e.Button == MouseButtons.Middle && ClosePageButtonShowMode != ClosePageButtonShowMode.Default) { var hi = CalcHitInfo(e.Location); if (hi.Page != null) CloseButtonClick?.Invoke(this, new ClosePageButtonEventArgs(hi.Page, hi.Page)); }
         }
-        internal void RaiseHeaderButton(CustomHeaderButton b) => CustomHeaderButtonClick?.Invoke(this, new CustomHeaderButtonEventArgs(b, SelectedTabPage));
     }
     public class XtraTabHitInfo
     {
