@@ -34,10 +34,12 @@ namespace TcNgiTarget
             return m;
         }
 
+        /// <summary>Execute runs the clock on, Pause holds it, Wait stops it at 0.</summary>
         public void SetMode(int mode)
         {
-            if (mode == 0 && ExecMode != 0) clock.Restart();
-            if (mode != 0) clock.Stop();
+            if (mode == 0) clock.Start();
+            else clock.Stop();
+            if (mode == 2) clock.Reset();
             ExecMode = mode;
         }
 
@@ -52,9 +54,10 @@ namespace TcNgiTarget
             }
         }
 
-        public double Value(int attribute, int index)
+        /// <summary>A parameter, or a signal (of the signal values given, or the current ones).</summary>
+        public double Value(int attribute, int index, double[] sig = null)
         {
-            double[] sig = CurrentSignals();
+            sig = sig ?? CurrentSignals();
             lock (this)
             {
                 if (attribute == 1) return index < Params.Count ? Params[index] : 0;
@@ -264,7 +267,8 @@ namespace TcNgiTarget
                 {
                     if (!Running) return;
                     buffer.Add(time);
-                    foreach (int[] it in items) buffer.Add(model.Value(it[0], it[1]));
+                    double[] sig = model.CurrentSignals();     // one row: the signals of one instant
+                    foreach (int[] it in items) buffer.Add(model.Value(it[0], it[1], sig));
                     time += interval;
                     Updated++;
                     if (++rows % updateCount != 0) return;

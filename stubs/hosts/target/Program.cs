@@ -8,8 +8,8 @@
 //        [--daemon-cmd-port 22034] [--daemon-evt-port 22035] (the ADX daemon, Daemon.cs; off unless given)
 //        [--commd-port 21936] (the ADXPRTS controller daemon of the driver, Commd.cs; off unless given)
 //        [--dl-cmd-port 40001] [--dl-data-port 40002] (pattern streaming of the DataLoader, DataLoader.cs; off unless given)
-// A port of 0 leaves that service off. Signals: Out1 = Gain * Time + Offset, Time in seconds
-// since the model was started (SetExecMode Execute).
+// A port of 0 leaves that service off. Signals: Out1 = Gain * Time + Offset, Time in seconds the model has run
+// (SetExecMode Execute; Pause holds it, Wait sets it back to 0).
 using System;
 using System.Collections.Generic;
 using System.IO;
