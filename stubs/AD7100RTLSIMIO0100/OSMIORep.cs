@@ -1,19 +1,23 @@
 // Stand-in for the DSP-access COM server AD7100RTLSIMIO0100 (coclass OSMIORep with its system collection, model
-// systems and simulation models) that TorveVia's ADXDSPAccessor (025) reaches the real-time DSP through. No DSP
-// board is reachable from this machine: the board is kept in memory by this process, one per target address.
-// Adding a system loads the rtmodule named in the system info: its variables are the signals and parameters of
+// systems and simulation models) that TorveVia's ADXDSPAccessor (025) reaches the real-time DSP through. The DSP
+// board and the real-time target are one machine: the board is kept by this process, one per target address, and
+// the model it runs is the target stand-in's (stubs/hosts/target), reached over the target's command and event
+// ports (051 ClientController, 042 ModelAccessClient) at the address of the system info. Adding a system connects
+// to the target and loads the rtmodule named in the system info: its variables are the signals and parameters of
 // the model info file beside it (<rtmodule>.info), its checksum, date and path are served as the system
-// parameters the port compares. The model it runs is the one the target stand-in (stubs/hosts/target) runs:
-// the first signal is the time since Run, every other signal is param[0] * time + param[1].
+// parameters the port compares. Execution modes, parameter values and current signal values are the target's.
 // Compiled into TorveVia beside 025's interop declarations.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
+using NordaTec.TcNgi.Components.Core;
+using NordaTec.TcNgi.Components.ModelAccessor;
 
 namespace AD7100RTLSIMIO0100
 {
@@ -49,9 +53,10 @@ namespace AD7100RTLSIMIO0100
                         (int)enum_AD7100RTLSIMIO_ERROR_DEFINITION.enum_AD7100RTLSIMIO_E_CANT_LOAD_RTMODULE);
                 }
 
-                object targetPath;
+                object targetPath, clientId;
                 info.TryGetValue("RTModulePath", out targetPath);
-                ModelSystem system = new ModelSystem(address, Dsp.Load(address, rtModule, targetPath as string));
+                info.TryGetValue("ClientID", out clientId);
+                ModelSystem system = new ModelSystem(address, Dsp.Load(address, rtModule, targetPath as string, Convert.ToInt32(clientId)));
                 m_list.Add(system);
                 return system;
             }
@@ -125,28 +130,45 @@ namespace AD7100RTLSIMIO0100
             }
         }
 
-        /// <summary>The DSP board of one target address with the model it has loaded.</summary>
+        /// <summary>The DSP board of one target address with the model it has loaded and runs on the target.</summary>
         private class Dsp : ISMModelDisp
         {
-            private const int k_run = 0, k_init = 3;
+            private const int k_init = 3, k_targetWait = 2;
             private const int k_checksum0 = 1034701010, k_modDate = 1034701014, k_keepRTModuleAtRemove = 1031701016,
                 k_isConnected = 1038701017, k_rtModulePath = 1038701020, k_systemCodeVersion = 1031701025;
 
             private static readonly Dictionary<string, Dsp> s_boards = new Dictionary<string, Dsp>();
 
             private readonly Dictionary<int, object> m_sysParams = new Dictionary<int, object>();
-            private readonly SortedDictionary<int, double> m_params = new SortedDictionary<int, double>();
+            private readonly List<int> m_params = new List<int>();
             private readonly List<int> m_signals = new List<int>();
-            private readonly Stopwatch m_clock = new Stopwatch();
+            private ClientController m_client;
+            private ModelAccessClient m_target;
             private string m_rtModule;
+            private int m_mode = k_init;
 
-            public int ExecMode { get; private set; } = k_init;
+            /// <summary>
+            /// The target's mode; while it is the one the board set, the board's name of it (Init and Halt both
+            /// leave the target waiting).
+            /// </summary>
+            public int ExecMode
+            {
+                get
+                {
+                    lock (this)
+                    {
+                        int mode = (int)m_target.GetExecMode();
+                        return mode == Math.Min(m_mode, k_targetWait) ? m_mode : mode;
+                    }
+                }
+            }
 
             /// <summary>
             /// The board of the address with the rtmodule loaded: a board that still holds this rtmodule (its
             /// system removed with KeepRTModuleAtRemove set, or another client's) keeps it and its state.
+            /// The board connects to the target again as the client given.
             /// </summary>
-            public static Dsp Load(string address, string rtModule, string targetPath)
+            public static Dsp Load(string address, string rtModule, string targetPath, int clientId)
             {
                 lock (s_boards)
                 {
@@ -155,6 +177,7 @@ namespace AD7100RTLSIMIO0100
                     {
                         s_boards[address] = board = new Dsp();
                     }
+                    board.Connect(address, (ClientController.ClientType)clientId);
                     if (board.m_rtModule != rtModule)
                     {
                         board.LoadModel(rtModule, targetPath);
@@ -176,6 +199,25 @@ namespace AD7100RTLSIMIO0100
                 }
             }
 
+            private void Connect(string address, ClientController.ClientType clientId)
+            {
+                lock (this)
+                {
+                    m_client?.DisConnect();
+                    m_client = new ClientController { Type = clientId };
+                    try
+                    {
+                        m_client.Connect(IPAddress.Parse(address));
+                    }
+                    catch (Exception e) when (e is SocketException || e is FormatException || e is ArgumentNullException)
+                    {
+                        throw new COMException("Cannot connect to the target " + address + ": " + e.Message,
+                            (int)enum_AD7100RTLSIMIO_ERROR_DEFINITION.enum_AD7100RTLSIMIO_E_CONNECT_CMD_SOCKET);
+                    }
+                    m_target = new ModelAccessClient(m_client);
+                }
+            }
+
             private void LoadModel(string rtModule, string targetPath)
             {
                 m_params.Clear();
@@ -190,8 +232,7 @@ namespace AD7100RTLSIMIO0100
                     foreach (Match m in Regex.Matches(text, @"\b(Parameter|Signal)\s*\{\s*Index\s+(\d+)"))
                     {
                         int index = int.Parse(m.Groups[2].Value);
-                        if (m.Groups[1].Value == "Parameter") m_params[index] = 0;
-                        else m_signals.Add(index);
+                        (m.Groups[1].Value == "Parameter" ? m_params : m_signals).Add(index);
                     }
                     Match sum = Regex.Match(text, @"ModelChecksum[ \t]+([^\r\n]*)");
                     checksum = sum.Success ? sum.Groups[1].Value.Trim().Split(',') : checksum;
@@ -223,15 +264,17 @@ namespace AD7100RTLSIMIO0100
                 lock (this) m_sysParams[index] = value;
             }
 
-            /// <summary>Run starts the model's clock, Pause holds it, Init resets it.</summary>
+            /// <summary>Run, Pause and Halt are the target's modes; Init leaves the target waiting too.</summary>
             public void SetMode(int mode)
             {
                 lock (this)
                 {
-                    if (mode == k_run) m_clock.Start();
-                    else m_clock.Stop();
-                    if (mode == k_init) m_clock.Reset();
-                    ExecMode = mode;
+                    if (m_target.SetExecMode((NordaTec.TcNgi.Components.ModelAccessor.ExecMode)Math.Min(mode, k_targetWait)) != Status.Success)
+                    {
+                        throw new COMException("The target refused the execution mode " + mode + ".",
+                            (int)enum_AD7100RTLSIMIO_ERROR_DEFINITION.enum_AD7100RTLSIMIO_E_GENERAL);
+                    }
+                    m_mode = mode;
                 }
             }
 
@@ -249,20 +292,19 @@ namespace AD7100RTLSIMIO0100
             {
                 lock (this)
                 {
-                    double time = m_clock.Elapsed.TotalSeconds;
-                    double gain = Param(0), offset = Param(1);
                     Array indexes = (Array)DataIndexes ?? new int[0];
                     Array result = Array.CreateInstance(typeof(double), new[] { indexes.Length }, new[] { 1 });
+                    byte[] values = indexes.Length > 0 ? m_target.GetCurrentData() : null;
                     int i = 1;
                     foreach (object index in indexes)
                     {
                         int signal = Convert.ToInt32(index);
-                        if (!m_signals.Contains(signal))
+                        if (!m_signals.Contains(signal) || values == null || (signal + 1) * 8 > values.Length)
                         {
                             throw new COMException("No signal " + signal + " in the model.",
                                 (int)enum_AD7100RTLSIMIO_ERROR_DEFINITION.enum_AD7100RTLSIMIO_E_GENERAL);
                         }
-                        result.SetValue(signal == m_signals[0] ? time : gain * time + offset, i++);
+                        result.SetValue(BitConverter.ToDouble(values, signal * 8), i++);
                     }
                     return result;
                 }
@@ -276,11 +318,16 @@ namespace AD7100RTLSIMIO0100
                     Array rows = (Array)in_vModelParamIndexArray;
                     int first = rows.GetLowerBound(1);
                     Array result = Array.CreateInstance(typeof(object), new[] { rows.GetLength(0), 2 }, new[] { 1, 1 });
-                    for (int r = 0; r < rows.GetLength(0); r++)
+                    int[] indexes = new int[rows.GetLength(0)];
+                    for (int r = 0; r < indexes.Length; r++)
                     {
-                        int index = Convert.ToInt32(rows.GetValue(rows.GetLowerBound(0) + r, first));
-                        result.SetValue(index, r + 1, 1);
-                        result.SetValue(ParamAt(index), r + 1, 2);
+                        indexes[r] = ParamAt(Convert.ToInt32(rows.GetValue(rows.GetLowerBound(0) + r, first)));
+                    }
+                    byte[] values = m_target.GetModelParam(indexes) ?? Refused();
+                    for (int r = 0; r < indexes.Length; r++)
+                    {
+                        result.SetValue(indexes[r], r + 1, 1);
+                        result.SetValue(BitConverter.ToDouble(values, r * 8), r + 1, 2);
                     }
                     return result;
                 }
@@ -292,34 +339,31 @@ namespace AD7100RTLSIMIO0100
                 {
                     Array rows = (Array)in_vModelParamIndexArray;
                     int first = rows.GetLowerBound(1);
-                    for (int r = rows.GetLowerBound(0); r <= rows.GetUpperBound(0); r++)
+                    int[] indexes = new int[rows.GetLength(0)];
+                    byte[] values = new byte[indexes.Length * 8];
+                    for (int r = 0; r < indexes.Length; r++)
                     {
-                        int index = Convert.ToInt32(rows.GetValue(r, first));
-                        ParamAt(index);
-                        m_params[index] = Convert.ToDouble(rows.GetValue(r, first + 1));
+                        indexes[r] = ParamAt(Convert.ToInt32(rows.GetValue(rows.GetLowerBound(0) + r, first)));
+                        BitConverter.GetBytes(Convert.ToDouble(rows.GetValue(rows.GetLowerBound(0) + r, first + 1))).CopyTo(values, r * 8);
                     }
+                    if (m_target.SetModelParam(indexes, values) != 0) Refused();
                 }
             }
 
-            private double ParamAt(int index)
+            private int ParamAt(int index)
             {
-                double value;
-                if (!m_params.TryGetValue(index, out value))
+                if (!m_params.Contains(index))
                 {
                     throw new COMException("No parameter " + index + " in the model.",
                         (int)enum_AD7100RTLSIMIO_ERROR_DEFINITION.enum_AD7100RTLSIMIO_E_GENERAL);
                 }
-                return value;
+                return index;
             }
 
-            private double Param(int n)
+            private static byte[] Refused()
             {
-                int i = 0;
-                foreach (double value in m_params.Values)
-                {
-                    if (i++ == n) return value;
-                }
-                return 0;
+                throw new COMException("The target refused the parameters.",
+                    (int)enum_AD7100RTLSIMIO_ERROR_DEFINITION.enum_AD7100RTLSIMIO_E_GENERAL);
             }
         }
     }

@@ -14,8 +14,8 @@ namespace BrariVan.Tests
 {
     /// <summary>
     /// The driver (out/BrariVan.exe) running the sample model in a process of its own against the stand-ins: the RDB,
-    /// the mailslots, the DSP-access stand-in and the target stand-in (out/TcNgiTarget.exe: data logging; telnet 23 and
-    /// FTP 21 for the saved target info). A copy of 043_Model/sample/Solution maps Speed/Torque to EngSpeed/EngTorque
+    /// the mailslots, the DSP-access stand-in and the target stand-in (out/TcNgiTarget.exe: the model the DSP-access
+    /// stand-in runs, data logging; telnet 23 and FTP 21 for the saved target info). A copy of 043_Model/sample/Solution maps Speed/Torque to EngSpeed/EngTorque
     /// and the parameters Gain/Offset to adxM1_2/adxM1_3; this test process is the loader (its mailslot), the data
     /// engine (CLOCK_TIME) and the client.
     /// </summary>
@@ -26,6 +26,8 @@ namespace BrariVan.Tests
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "brarivan-run-" + Guid.NewGuid().ToString("N"));
         public string Solution => Path.Combine(Dir, "Solution");
         public Process Driver;
+        /// <summary>When the model was started (second whole).</summary>
+        public DateTime Started;
         Process target;
         Timer clock;
         IntPtr loader;
@@ -53,6 +55,7 @@ namespace BrariVan.Tests
                 + "<SettingInfo><l>adxM1_3</l><r>Model/Control/Offset/Value</r><t>Parameter</t></SettingInfo></ArrayOfSettingInfo>");
             var log = new cTALSATORConfig { DataLogName = "Log1" };
             log.Setting.ItemList.Add(new cTALSATORDataItem { DataName = "Model/Speed/o0", LogName = "Speed", DataAttribute = DataAttribute.Signal });
+            log.Setting.ItemList.Add(new cTALSATORDataItem { DataName = "Model/Torque/o0", LogName = "Torque", DataAttribute = DataAttribute.Signal });
             log.Setting.StartCondition.StartMode = StartMode.Manual;
             log.Setting.StopCondition.StopMode = StopMode.Manual;
             log.Setting.LoggingCondition.Interval = 0.1;
@@ -86,6 +89,7 @@ namespace BrariVan.Tests
             }
             Driver = Run("BrariVan.exe", $"\"{Solution}/config.drv\" {Slot} /s /l 3");
             Assert.True(Until(() => LogText().Contains("Executing....")), LogText());
+            Started = DateTime.Now.AddTicks(-(DateTime.Now.Ticks % TimeSpan.TicksPerSecond));
             Send("STARTMODEL");
             Assert.True(Until(() => Read("EngSpeed") > 0));
         }
@@ -229,7 +233,7 @@ namespace BrariVan.Tests
         }
 
         [Fact]
-        public void Mailslot_StartDataLog_WritesTheLogFile_ClientsHearOfIt()
+        public void Mailslot_StartDataLog_RecordsTheModel_ClientsHearOfIt()
         {
             var events = new System.Collections.Concurrent.ConcurrentQueue<string>();
             var client = new ComClient();
@@ -237,16 +241,26 @@ namespace BrariVan.Tests
             client.NotifyEvent += (sender, type, obj) => events.Enqueue(type + " " + obj);
             try
             {
+                Assert.Equal(0, Command("SETPARAM Model/Control/Gain/Gain 2 adxM1_1"));
+                Assert.Equal(0, Command("SETPARAM Model/Control/Offset/Value 3 adxM1_1"));
                 driver.Send("ENABLEDATALOG Log1");
                 driver.Send("STARTDATALOG Log1");
                 // $DATADIR (the data folder Config.ini names)
                 string log = Path.Combine(driver.Dir, "data", "Log1.csv");
-                Func<string[]> rows = () => (File.Exists(log) ? File.ReadAllLines(log) : new string[0])
-                    .SkipWhile(l => l != "Time,Speed").Skip(1).ToArray();
+                Func<string[]> lines = () => File.Exists(log) ? File.ReadAllLines(log) : new string[0];
+                Func<double[][]> rows = () => lines().SkipWhile(l => l != "Time,Speed,Torque").Skip(1)
+                    .Select(l => l.Split(',').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray()).ToArray();
                 Assert.True(RunningDriver.Until(() => rows().Length > 2), driver.LogText());
                 driver.Send("STOPDATALOG Log1");
                 Assert.True(RunningDriver.Until(() => events.Any(e => e.StartsWith("LogFileClose "))), string.Join("; ", events));
                 Assert.Contains(events, e => e.StartsWith("LogFileOpen ") && e.EndsWith("Log1.csv"));
+                // the rows follow the model the driver runs: Torque = Gain * time + Offset, time (Speed) running on
+                double[][] values = rows();
+                Assert.True(values.Last()[1] > values.First()[1], string.Join("\n", lines()));
+                foreach (double[] row in values) Assert.Equal(2 * row[1] + 3, row[2], 6);
+                // the header carries the date the model was started
+                DateTime date = DateTime.Parse(lines().Single(l => l.StartsWith("Date : ")).Substring(7));
+                Assert.InRange(date, driver.Started, DateTime.Now);
             }
             finally
             {

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace TorveVia.Tests
 {
-    /// <summary>The ADX port on the sample model of samples/Xil, against the DSP-access stand-in.</summary>
+    /// <summary>The ADX port on the sample model of samples/Xil, against the DSP-access stand-in and the target stand-in whose model it runs.</summary>
     public class ADXMAPortTests : IDisposable
     {
         private readonly string m_dir = Path.Combine(Path.GetTempPath(), "adx-maport-" + Guid.NewGuid().ToString("N"));
@@ -28,9 +28,27 @@ namespace TorveVia.Tests
                 File.Copy(f, to);
             }
             Directory.CreateDirectory(Path.Combine(m_dir, "logs"));
+            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../out/TcNgiTarget.exe"));
+            var psi = new System.Diagnostics.ProcessStartInfo("mono", $"\"{exe}\" --root \"{Path.Combine(m_dir, "target")}\" --telnet-port 0 --ftp-port 0") { UseShellExecute = false, RedirectStandardOutput = true };
+            // the target's ports are fixed: started again while another run holds them
+            for (int i = 0; m_target == null; i++)
+            {
+                var process = System.Diagnostics.Process.Start(psi);
+                if (process.StandardOutput.ReadLine()?.StartsWith("target ready") == true) m_target = process;
+                else process.WaitForExit();
+                Assert.True(i < 120, "target stand-in did not start");
+                if (m_target == null) System.Threading.Thread.Sleep(1000);
+            }
         }
 
-        public void Dispose() => Directory.Delete(m_dir, true);
+        private readonly System.Diagnostics.Process m_target;
+
+        public void Dispose()
+        {
+            m_target.Kill();
+            m_target.WaitForExit();
+            Directory.Delete(m_dir, true);
+        }
 
         /// <summary>The port as the driver (BrariVan MainThread) joins it: configuration, model core, Init, Configure.</summary>
         private IADXMAPort ConfiguredPort()
@@ -60,7 +78,7 @@ namespace TorveVia.Tests
             port.StartSimulation();
             Assert.Equal(MAPortState.Running, port.State);
             System.Threading.Thread.Sleep(200);
-            // the model on the board: Torque = Gain * time + Offset, time being the first signal (Speed)
+            // the model on the target: Torque = Gain * time + Offset, time being the first signal (Speed)
             var values = port.ReadSimultaneously(new[] { "Model/Speed/o0", "Model/Torque/o0" }, "Read")
                 .Cast<IFloatValue>().Select(v => v.Value).ToArray();
             Assert.True(values[0] >= 0.2, "time " + values[0]);

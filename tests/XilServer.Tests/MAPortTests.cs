@@ -97,6 +97,9 @@ namespace XilServer.Tests
         public void CaptureWritesMemoryAndMdfResults()
         {
             IMAPort port = ConfiguredPort();
+            port.Write("Model/Control/Gain/Gain", new FloatValue(4));
+            port.Write("Model/Control/Offset/Value", new FloatValue(-1));
+            port.StartSimulation();
             var factory = (ICapturingFactory)Activator.CreateInstance(typeof(NordaTec.ASAM.XIL.Server.MAPort.MAPort).Assembly.GetType("NordaTec.ASAM.XIL.Server.Common.Capturing.CapturingFactory"), true);
             string task = port.TaskNames.First();
             ICapture capture = port.CreateCapture(task);
@@ -105,8 +108,12 @@ namespace XilServer.Tests
             Thread.Sleep(300);
             capture.Stop();
             ICaptureResult result = capture.CaptureResult;
-            ISignalValue torque = result.ExtractSignalValue(task, "Model/Torque/o0");
-            Assert.True(torque.FcnValues.Count > 10);
+            IList<double> speed = ((IFloatVectorValue)result.ExtractSignalValue(task, "Model/Speed/o0").FcnValues).Value;
+            IList<double> torque = ((IFloatVectorValue)result.ExtractSignalValue(task, "Model/Torque/o0").FcnValues).Value;
+            Assert.True(torque.Count > 10);
+            // the captured rows follow the port's model: Torque = Gain * time + Offset, time (Speed) running on
+            Assert.True(speed.Last() > speed.First(), string.Join(" ", speed));
+            for (int i = 0; i < torque.Count; i++) Assert.Equal(4 * speed[i] - 1, torque[i], 9);
 
             string mdf = Path.Combine(m_root, "capture.mdf");
             capture.Start(factory.CreateCaptureResultMDFWriterByFileName(mdf));
@@ -136,6 +143,8 @@ namespace XilServer.Tests
             line = m_target.StandardOutput.ReadLineAsync();
             Assert.True(line.Wait(10000));
             Assert.EndsWith("played 2000 samples, param 1 = 9.995", line.Result);
+            // the port reads the value played into the parameter
+            Assert.Equal(9.995, ((IFloatValue)port.Read("Model/Control/Offset/Value")).Value, 9);
             for (int i = 0; i < 100 && generator.ScriptState == ScriptState.RUNNING; i++) Thread.Sleep(50);
             Assert.Equal(ScriptState.FINISHED, generator.ScriptState);
             port.Disconnect();
