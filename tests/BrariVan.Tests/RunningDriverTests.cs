@@ -294,7 +294,7 @@ namespace BrariVan.Tests
         {
             RunningDriver.Write("flgSysSilentOption", 1);
             driver.Send("SAVETARGETINFO");
-            // the model runs in the driver's process, not on the target: the target's target_info dump is fetched
+            // the target's target_info dump is fetched
             Assert.True(RunningDriver.Until(() => Directory.GetFiles(Path.Combine(driver.Solution, "logs"), RunningDriver.Slot + "_ZENROVIO_info_*.log")
                 .Any(f => File.ReadAllText(f).Contains("home/and/tmp:"))), driver.LogText());
         }
