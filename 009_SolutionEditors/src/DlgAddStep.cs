@@ -73,13 +73,13 @@ namespace SolutionEditors
             string s = txtValue.Text.Trim();
             if (s.Length == 0)
             {
-                Solution_MsgBox(Properties.Resources.SCHEDULE_EDITOR_NUM_CANOT_EMPTY);
+                Solution_MsgBox(string.Format(Properties.Resources.SCHEDULE_EDITOR_NUM_CANOT_EMPTY, Text, lblPrompt.Text));
                 return;
             }
             int n;
             if (!int.TryParse(s, out n) || n < 0)
             {
-                Solution_MsgBox(Properties.Resources.SCHEDULE_EDITOR_NUM_NUMERIC);
+                Solution_MsgBox(string.Format(Properties.Resources.SCHEDULE_EDITOR_NUM_NUMERIC, Text, lblPrompt.Text));
                 return;
             }
             if (n > iMaxAllowToAdd)

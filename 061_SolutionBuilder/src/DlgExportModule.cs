@@ -43,7 +43,7 @@ namespace SolutionBuilder
 			Controls.Add(new LabelControl() { Text = Resources.EXPORT_COMMENT + ":", Location = new Point(12, 75) });
 			_Comment.Bounds = new Rectangle(110, 72, 298, 80);
 			Controls.Add(_Comment);
-			_iCentral.Text = Resources.EXPORT_TO_LABCENTRAL;
+			_iCentral.Text = string.Format(Resources.EXPORT_TO_LABCENTRAL, "module");
 			_iCentral.Bounds = new Rectangle(110, 160, 298, 20);
 			Controls.Add(_iCentral);
 
