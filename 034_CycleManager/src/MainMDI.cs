@@ -34,7 +34,7 @@ namespace CycleManager
 		{
 			IsMdiContainer = true;
 			Text = "Cycle Manager";
-			Size = new System.Drawing.Size(1300, 860);
+			Size = new System.Drawing.Size(1280, 1000);
 			WindowState = FormWindowState.Maximized;
 			menuMain = new MenuStrip();
 			ToolStripMenuItem mnuFile = new ToolStripMenuItem("&File");
