@@ -208,6 +208,7 @@ namespace PIDTune
             if (iPidMode == PID_MODE_MANUAL)
             {
                 fltTrackBarPIDSetpoint.Visible = true;
+                layoutLowerLeft.SetRow(fltTrackBarPIDSetpoint, 0);
                 layoutSquarWave.Visible = false;
                 bWaveOn = false;
                 btnStartSquareWave.Text = Resource1.START;// "Start";
@@ -222,7 +223,8 @@ namespace PIDTune
                 fltTrackBarPIDSetpoint.Visible = false;
                 layoutSquarWave.Visible = true;
                 // The square-wave panel is placed in row 0, the cell the setpoint bar uses in
-                // manual mode.
+                // manual mode; the hidden bar leaves it (Mono keeps a cell for hidden controls).
+                layoutLowerLeft.SetRow(fltTrackBarPIDSetpoint, 3);
                 layoutLowerLeft.Controls.Add(layoutSquarWave, 0, 0);
                 textLowSetting.Text = squarewave_low.ToString();
                 textHighSetting.Text = squarewave_high.ToString();
