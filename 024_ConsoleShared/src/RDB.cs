@@ -1466,7 +1466,7 @@ namespace Console.Shared
 		/// <summary>Channel type numbers of the channel database (GetChanTypeIndex).</summary>
 		public enum PTCHANNELTYPE
 		{
-			DIGITAL_CHANNEL = 3
+			DIGITAL_CHANNEL = 5
 		}
 
 		/// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using Xunit;
 
@@ -14,6 +15,7 @@ namespace Small.Tests
         [DllImport("remotedb.dll")] public static extern short RDBGetHandle(string chan, string field, out short type, out int handle);
         [DllImport("remotedb.dll")] public static extern short RDBReadDouble(int h, out double v);
         [DllImport("remotedb.dll")] public static extern short RDBWriteDouble(int h, ref double v);
+        [DllImport("remotedb.dll")] public static extern short RDBRead(int h, StringBuilder buf, IntPtr retlen, short len);
         [DllImport("mailbox.dll")] public static extern int SendToMailslot(string from, string to, string text, int length, int priority);
 
         public static int Handle(string chan)
@@ -29,6 +31,14 @@ namespace Small.Tests
         }
 
         public static void Write(string chan, double v) => RDBWriteDouble(Handle(chan), ref v);
+
+        public static string ReadString(string chan)
+        {
+            RDBGetHandle(chan, "String Value", out short t, out int h);
+            StringBuilder sb = new StringBuilder(256);
+            RDBRead(h, sb, IntPtr.Zero, (short)sb.Capacity);
+            return sb.ToString();
+        }
 
         public static void Send(string to, string text) => SendToMailslot(@"\\.\mailslot\tester", to, text, text.Length, 0);
 
@@ -87,6 +97,31 @@ namespace Small.Tests
                     Assert.True(Native.WaitFor(() => Native.Read("ZlRpmAfter") > 1.0), "no after value");
                     Native.Send(@"\\.\mailslot\ZenreLor", "DIE");
                     Assert.True(p.WaitForExit(20000), "DIE did not end the driver");
+                } finally {
+                    if (!p.HasExited) p.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void ParameterCommandsWriteAndReadVirtualStringChannels()
+        {
+            string samples = Path.GetFullPath(Path.Combine(H.Out, "../samples/ZenreLor"));
+            string dir = H.TempDir(), support = Path.Combine(dir, "support"), strings = Path.Combine(dir, "strings.txt");
+            Directory.CreateDirectory(Path.Combine(support, "RemoteMaps"));
+            File.Copy(Path.Combine(samples, "RemoteMaps/indicom.map"), Path.Combine(support, "RemoteMaps/indicom.map"));
+            File.WriteAllText(strings, "ZlParamOut, Virtual String\nZlParamIn, Virtual String, String Value=42 bar\n");
+            using (Process p = Native.Start("ZenreLor.exe", "\"" + Path.Combine(samples, "config.drv") + "\" ZenreLor", dir,
+                       Path.Combine(samples, "channels.txt") + ":" + strings, support)) {
+                try {
+                    Assert.True(Native.WaitFor(() => Native.Read("ZlStatus") == 3.0), "driver not up");
+                    // the simulator's GetParameter answers "OK"; SetParameter takes the channel's string
+                    Native.Send(@"\\.\mailslot\ZenreLor", "GET_PARAMETER,key,ZlParamOut");
+                    Assert.True(Native.WaitFor(() => Native.ReadString("ZlParamOut") == "OK"), "string not written");
+                    Native.Send(@"\\.\mailslot\ZenreLor", "SET_PARAMETER,key,ZlParamIn");
+                    Native.Send(@"\\.\mailslot\ZenreLor", "DIE");
+                    Assert.True(p.WaitForExit(20000), "DIE did not end the driver");
+                    Assert.Contains("SetParam key = 42 bar", File.ReadAllText(Path.Combine(support, "logs/ZenreLor.log")));
                 } finally {
                     if (!p.HasExited) p.Kill();
                 }

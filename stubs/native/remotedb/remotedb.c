@@ -82,12 +82,13 @@ static const field_t FIELDS[] = {
 #define NFIELDS ((int)(sizeof FIELDS / sizeof FIELDS[0]))
 #define F_MAXELEM 38
 
-/* Channel types, numbered from 1; the string types carry "String Value", the array types elements. */
-static const char *TYPES[] = {NULL, "Analog Input", "Analog Output", "Digital Input", "Digital Output",
-    "Temperature", "Frequency", "Virtual Input", "Virtual Output", "Virtual String",
-    "Virtual Output Array", "Virtual String Array", "Calculated", "System"};
+/* Channel types, numbered from 0 as the suite's enums number them (043 ChannelTypeEnum, 062 RDBChannelType);
+ * the string types carry "String Value", the array types elements. */
+static const char *TYPES[] = {"Temperature", "Analog Input", "Analog Output", "Frequency", "Period",
+    "Digital Input", "Digital Output", "Virtual Input", "Virtual Output", "Virtual Timer", "Tachometer",
+    "Virtual String", "Totalize", "Array", "Virtual Output Array", "Virtual String Array", "Calculated", "System"};
 #define NTYPES ((int)(sizeof TYPES / sizeof TYPES[0]))
-static int is_string_type(int t) { return t == 9 || t == 11; }
+static int is_string_type(int t) { return t == 11 || t == 15; }
 
 static db_t *db;
 static int dbfd = -1;
@@ -122,8 +123,8 @@ static int attach(void)
     if (p == MAP_FAILED) { close(fd); return -1; }
     db = p;
     dbfd = fd;
-    if (memcmp(db->magic, "RDBSTND1", 8) != 0 || db->layout != (int)sizeof(db_t)) { /* new, or made by another build */
-        memset(db, 0, offsetof(db_t, ch)); memcpy(db->magic, "RDBSTND1", 8); db->layout = (int)sizeof(db_t);
+    if (memcmp(db->magic, "RDBSTND2", 8) != 0 || db->layout != (int)sizeof(db_t)) { /* new, or made by another build */
+        memset(db, 0, offsetof(db_t, ch)); memcpy(db->magic, "RDBSTND2", 8); db->layout = (int)sizeof(db_t);
     }
     flock(fd, LOCK_UN);
     return 0;
@@ -241,7 +242,7 @@ static double get_num(const void *in, int len, int ftype)
 
 static int add_channel(const char *name, int type, int file)
 {
-    if (!name || !*name || strlen(name) >= NAMELEN || type <= 0 || type >= NTYPES) return -1;
+    if (!name || !*name || strlen(name) >= NAMELEN || type < 0 || type >= NTYPES) return -1;
     if (find_chan(name) >= 0) return -1;
     int i = 0;
     while (i < db->nch && db->ch[i].used) i++;
@@ -271,7 +272,7 @@ static void set_elements(int ci, int n)
 
 static int type_num(const char *t)
 {
-    for (int i = 1; i < NTYPES; i++) if (t && !strcasecmp(TYPES[i], t)) return i;
+    for (int i = 0; i < NTYPES; i++) if (t && !strcasecmp(TYPES[i], t)) return i;
     return -1;
 }
 
@@ -364,7 +365,7 @@ API int RDBGetNumChannels(void)
 API int RDBGetNumArrayFields(const char *name) { ATTACH(0); int i = find_chan(name); return i < 0 ? 0 : db->ch[i].nelem; }
 API short RDBGetChanTypeNum(const char *t) { return (short)type_num(t); }
 /* Returned text is malloc'ed: a caller declaring a string return frees it. */
-API char *RDBGetChanType(int t) { return strdup(t > 0 && t < NTYPES ? TYPES[t] : ""); }
+API char *RDBGetChanType(int t) { return strdup(t >= 0 && t < NTYPES ? TYPES[t] : ""); }
 API short RDBAddChannelByType(const char *name, const char *type)
 {
     ATTACH(-1);
@@ -404,7 +405,7 @@ API short RDBGetFieldType(const char *field, short *type)
 
 static short list_fields(int type, char *out, int *len, int *count, int max, char delim)
 {
-    if (type <= 0 || type >= NTYPES || !out) return -1;
+    if (type < 0 || type >= NTYPES || !out) return -1;
     chan_t probe; probe.type = type; probe.lsmax = 0;
     int pos = 0, n = 0;
     out[0] = 0;
