@@ -93,6 +93,36 @@ namespace TorveVia.Tests
             timer.Dispose();
         }
 
+        [Fact]
+        public void ParameterEditedInTheGrid_IsSaved()
+        {
+            string sln = MakeSolution();
+            string err = null;
+            Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
+            // the user opens the Parameter tab, picks the parameter and types a unit in its grid row, then OK
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "DefinitionEditing");
+                if (form == null) return;
+                timer.Stop();
+                var tree = (TreeView)form.Controls.Find("treeView1", true)[0];
+                tree.SelectedNode = tree.Nodes.Find("m1.root", true)[0];
+                ((TabControl)form.Controls.Find("tabControl1", true)[0]).SelectedIndex = 1;
+                ((ListView)form.Controls.Find("listViewPrm", true)[0]).Items[0].Selected = true;
+                var grid = (PropertyGrid)form.Controls.Find("propertyGridPrm", true)[0];
+                GridItem root = grid.SelectedGridItem;
+                while (root.Parent != null) root = root.Parent;
+                GridItem unit = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == "Unit");
+                unit.PropertyDescriptor.SetValue(grid.SelectedObject, "bar");
+                ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
+            };
+            timer.Start();
+            Assert.True(new ModelDefManagement().ShowModelInfoEditor(sln, ref err), err);
+            timer.Dispose();
+            Assert.Contains(",Gain_Gain,bar,", Mdr(sln));
+        }
+
         private static string Mdr(string sln)
         {
             return File.ReadAllText(Path.Combine(sln, "AD-XPRTS", "ModelDef", "ModelDef.mdr"));

@@ -51,7 +51,7 @@ namespace NordaTec.Components.ModelDef.ComponentModel
 		{
 			// The grid hands an array as the instance when several objects are selected; fields
 			// that only make sense for one object are then hidden.
-			var singleSelect = !context.Instance.GetType().IsArray;
+			var singleSelect = !(context.Instance ?? value).GetType().IsArray;
 			var definition = value as CommonDefinition;
 			// Array fields are shown only for a single selection whose definition is the first
 			// element of a multi-element array.
