@@ -75,6 +75,23 @@ namespace XilConfigurator.Tests
         }
 
         [Fact]
+        public void TypeChosenInTheComboOfANewTestbenchLabelRowIsSaved()
+        {
+            m_form.GetType().GetMethod("NewMapping", k_all).Invoke(m_form, null);
+            DataGridView labels = OpenDialog(((TreeView)Field("m_mappingConfigTreeView")).Nodes[0].Nodes[2].Nodes[0]);
+            labels.Rows[0].Cells["Id"].Value = "Model/speed";
+            // the user picks DOUBLE in the row's Type combo and moves on to the next cell
+            labels.CurrentCell = labels.Rows[0].Cells["Type"];
+            labels.BeginEdit(true);
+            ((ComboBox)labels.EditingControl).SelectedItem = TestbenchValueType.DOUBLE;
+            labels.CurrentCell = labels.Rows[0].Cells["UnitId"];
+
+            string path = Path.Combine(m_dir, "FrameworkMapping.xml");
+            Call("SaveMapping", path, Field("m_smartAccess"));
+            Assert.Contains("<TestbenchSimpleType Type=\"DOUBLE\" />", File.ReadAllText(path));
+        }
+
+        [Fact]
         public void OpeningMissingMappingFileFailsAndKeepsPath()
         {
             var e = Assert.Throws<TargetInvocationException>(() => Call("OpenMapping", Path.Combine(m_dir, "none.xml")));

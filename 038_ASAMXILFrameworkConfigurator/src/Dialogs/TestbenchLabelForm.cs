@@ -78,7 +78,7 @@ namespace ASAMXILFrameworkConfigurator.Dialogs
                     = _dataGridView.Rows[e.RowIndex].Cells[k_columnName_Item].Value
                     as MappingTestbenchLabelListTestbenchLabelTestbenchSimpleType;
 
-                _cellValue.Type = (TestbenchValueType)_dataGridView.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+                _cellValue.Type = (TestbenchValueType)Enum.Parse(typeof(TestbenchValueType), _dataGridView.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString());
             }
         }
 
