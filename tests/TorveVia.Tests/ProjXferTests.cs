@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -82,6 +83,33 @@ namespace TorveVia.Tests
             // executing again works only after the terminate went through
             daemon.ExecuteVCR();
             daemon.TerminateVCR();
+        }
+
+        /// <summary>Keeps the messages of the assertions that fail (the code asserts on the errors it swallows).</summary>
+        private sealed class FailedAssertions : TraceListener
+        {
+            public readonly List<string> Messages = new List<string>();
+            public override void Fail(string message, string detail) { Messages.Add(message); }
+            public override void Write(string message) { }
+            public override void WriteLine(string message) { }
+        }
+
+        [Fact]
+        public void CommandSocketWaitsForItsConnection_WithoutAFailedAssertion()
+        {
+            var failed = new FailedAssertions();
+            Trace.Listeners.Add(failed);
+            try
+            {
+                var daemon = new cVCNADXDaemonF();
+                daemon.PostInitialize(SysInfo("Proj"));
+                daemon.TerminateVCR();
+            }
+            finally
+            {
+                Trace.Listeners.Remove(failed);
+            }
+            Assert.Empty(failed.Messages);
         }
 
         [Fact]

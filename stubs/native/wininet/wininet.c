@@ -1,5 +1,6 @@
 /*
- * Stand-in for Windows wininet.dll (the FTP part) on Linux, built as libwininet.so.
+ * Stand-in for Windows wininet.dll (the FTP part) on Linux, built as libwininet.so; also the kernel32
+ * calls SetLastError, GetLastError and GetTickCount (out/libkernel32.so links to it).
  * The functions sysenv_xfer (046 mdlFTP) and quatetra (056 FTP) call: a plain FTP client over TCP
  * (passive mode) with WinINet's calling forms. Handles are small integers (the callers keep them in
  * an int). Strings are the callers' ANSI strings.
@@ -11,6 +12,7 @@
 #include <stdlib.h>
 #include <string.h>
 #include <sys/socket.h>
+#include <time.h>
 #include <unistd.h>
 
 #define EXPORT __attribute__((visibility("default")))
@@ -317,6 +319,8 @@ EXPORT int InternetGetConnectedState(unsigned *flags, unsigned reserved)
 /* kernel32's last error, which the callers read after each call (libkernel32.so is this library) */
 EXPORT void SetLastError(unsigned code) { g_error = code; }
 EXPORT unsigned GetLastError(void) { return g_error; }
+/* kernel32's millisecond count since the system started, wrapping as its 32 bits do */
+EXPORT unsigned GetTickCount(void) { struct timespec t; clock_gettime(CLOCK_MONOTONIC, &t); return (unsigned)(t.tv_sec * 1000ULL + t.tv_nsec / 1000000); }
 
 /* the names without the ANSI suffix, as quatetra's FTP binds them */
 EXPORT long InternetOpen(const char *a, int b, const char *c, const char *d, int e) __attribute__((alias("InternetOpenA")));
