@@ -548,7 +548,8 @@ namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
                     // that row.
                     if (str == "SystemSetting")
                     {
-                        dataGridViewRow.Cells[columnDeleteButton.Index] = new DataGridViewTextBoxCell();
+                        dataGridViewRow.Cells.RemoveAt(columnDeleteButton.Index);
+                        dataGridViewRow.Cells.Insert(columnDeleteButton.Index, new DataGridViewTextBoxCell());
                     }
 
                     dgvProjectList.Rows.Add(dataGridViewRow);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using NordaTec.calneNixRT.Utility.calneNixRTManagementTool;
 using Xunit;
@@ -48,6 +49,22 @@ namespace Small.Tests
             Assert.True(app.ReadStatus(0));
             Assert.Equal("P2", app.GetProjectList(0)[app.GetStartupProjectIdx(0)]);
             Assert.True(app.GetIsModelLoad(0));
+        }
+
+        [Fact]
+        public void StatusGridListsTheSystemSettingProjectWithoutADeleteButton()
+        {
+            Directory.CreateDirectory(Path.Combine(m_target.Root, "home/and/vcrproject/SystemSetting"));
+            File.WriteAllText(Path.Combine(m_target.Root, "home/and/vcrproject/SystemSetting/vcrpjfile.vcrapf"), "");
+            using (MainForm form = new MainForm()) {
+                App app = (App)H.Get(form, "m_app");
+                app.SetIPAddress(0, "127.0.0.1");
+                Assert.True(app.TargetConnect(0));
+                H.Call(form, "ReadStatus", 0);
+                DataGridView grid = (DataGridView)H.Get(form, "dgvProjectList");
+                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "SystemSetting");
+                Assert.IsType<DataGridViewTextBoxCell>(row.Cells[((DataGridViewColumn)H.Get(form, "columnDeleteButton")).Index]);
+            }
         }
 
         [Fact]
