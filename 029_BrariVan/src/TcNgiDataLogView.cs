@@ -2914,8 +2914,8 @@ namespace BrariVan
 
             int rowIndex;
             rowIndex = grid.SelectedCells[grid.SelectedCells.Count - 1].RowIndex;
-            // The row one past the last config is the grid's new row; it has no config to bind.
-            if (m_currTarget.ConfigList.Count == rowIndex)
+            // The row one past the last config is the grid's new row (a cancelled new row can come past it); it has no config to bind.
+            if (m_currTarget.ConfigList.Count <= rowIndex)
             {
                 // If you are in the row new, you do nothing.
                 return;

@@ -187,6 +187,22 @@ namespace BrariVan.Tests
         }
 
         [Fact]
+        public void DisplayDataLog_ClickOnTheNewRowThenTheLogRow_EditorStaysWithTheLog()
+        {
+            // the new data log the editor makes for the .dlf ("DataLog"); the grid's new row, then its row, is clicked
+            bool? kept = null;
+            Assert.False(Run(new List<string>(), f =>
+            {
+                if (f.GetType().Name != "TcNgiDataLogView") return;
+                var grid = (DataGridView)f.Controls.Find("dataGridViewConfig", true)[0];
+                grid.CurrentCell = grid[2, grid.NewRowIndex];
+                grid.CurrentCell = grid[2, 0];
+                kept = f.Visible && "DataLog".Equals(grid[2, 0].Value);
+            }, Drv, "ADXPRTSComm1", "/displaydatalog"));
+            Assert.True(kept);
+        }
+
+        [Fact]
         public void DisplayRelayPanel_ShowsTheRelayCfgOfTheIOFolder_ExitsTwoWithoutOne()
         {
             var shown = new List<string>();
