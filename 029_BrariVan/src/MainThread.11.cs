@@ -137,8 +137,8 @@ namespace BrariVan
         }
 
         /// <summary>
-        /// Answers a property of the driver's configuration (by its name) to the value channel: numbers as values,
-        /// text as the channel's string.
+        /// Answers a property of the driver's configuration (by its name) to the value channel: as text into a string
+        /// channel, as a number into any other.
         /// </summary>
         /// <param name="propName">Name of the configuration property</param>
         /// <param name="valueChName">RDB channel name of the answer</param>
@@ -156,12 +156,12 @@ namespace BrariVan
             {
                 var property = Config?.GetType().GetProperty(propName);
                 object value = property?.GetValue(Config);
-                if (value == null || RDBAccess.Get(valueChName, ref handle) != 0)
+                if (value == null || !RDBAccess.IsChanString(valueChName) && RDBAccess.Get(valueChName, ref handle) != 0)
                 {
                     m_log?.LogMessage(LogLevel.Warn, string.Format("Doesn't exist property: {0}", propName), false);
                     retVal = MailSlotStatusEnum.Error;
                 }
-                else if (value is string || RDBAccess.IsChanString(valueChName))
+                else if (RDBAccess.IsChanString(valueChName))
                 {
                     RDBAccess.RDBWriteString(valueChName, "String Value", value.ToString());
                 }

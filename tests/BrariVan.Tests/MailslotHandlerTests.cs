@@ -80,6 +80,17 @@ namespace BrariVan.Tests
         }
 
         [Fact]
+        public void GetDrvProp_TextIntoAStringChannel()
+        {
+            Assert.Equal(0, Console.Shared.RDB.RDBAddChannelByType("vsDriverName", "Virtual String"));
+            Call("GetDrvProp", "DriverName", "vsDriverName", "adxM1_1");
+            var text = new System.Text.StringBuilder(64);
+            Console.Shared.RDB.RDBGetHandleRead("vsDriverName", "String Value", text);
+            Assert.Equal("ADXPRTSComm1", text.ToString());
+            Assert.Equal(0, Read("adxM1_1"));
+        }
+
+        [Fact]
         public void ReloadParam_WithoutTarget_ReportsError()
         {
             Write("adxM1_1", 1);
