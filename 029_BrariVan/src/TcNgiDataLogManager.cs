@@ -1397,9 +1397,9 @@ namespace BrariVan {
 				}
 
 				returnPath = FileUtility.GetAbsolutePath(returnPath);
-				// A path with no drive separator is treated as relative and placed under the
+				// A path with no drive separator or leading '/' is treated as relative and placed under the
 				// default folder. UNC paths such as \\server\x also get the prefix.
-				if (!returnPath.Contains(@":\") && !returnPath.Contains(@":/")) {
+				if (!returnPath.Contains(@":\") && !returnPath.Contains(@":/") && !returnPath.StartsWith("/")) {
 					returnPath = defaultFolderFullPath + returnPath;
 				}
 

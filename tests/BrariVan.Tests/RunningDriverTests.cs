@@ -56,7 +56,8 @@ namespace BrariVan.Tests
             log.Setting.StartCondition.StartMode = StartMode.Manual;
             log.Setting.StopCondition.StopMode = StopMode.Manual;
             log.Setting.LoggingCondition.Interval = 0.1;
-            log.Setting.LogFileCondition.FileName = "Log1";
+            // the file name the data-log editor gives a new log
+            log.Setting.LogFileCondition.FileName = @"$DATADIR\$LOGNAME.csv";
             var logTarget = new cTALSATORTarget { SystemIndex = 0 };
             logTarget.ConfigList.Add(log);
             TcNgiConfigFileAdapter.Save(new List<cTALSATORTarget> { logTarget }, Path.Combine(model, "DataLog.dlf"));
