@@ -26,6 +26,7 @@ namespace Model.Tests
                 File.Copy(f, to);
             }
             ImportedAPI.SUPPORTDIR = Dir;
+            Environment.SetEnvironmentVariable("SUPPORTDIR", Dir);
             Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(Dir, "rdb"));
             Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(sample, "rdb_channels.txt"));
             Console.Shared.RDB.RDBConnectEx("local");
@@ -66,6 +67,32 @@ namespace Model.Tests
                 Assert.Equal(Map.MapStatusEnum.Connected, read.AllSigParamSettingInfoList[speed.Name].MapStatus);
                 // the dialog's grids and property grid show these names
                 Assert.Equal("Connected Signal None", read.AllSigParamSettingInfoList[speed.Name].MapStatus + " " + mapped.Type + " " + Item(read, "Torque").MapStatus);
+            }
+        }
+
+        [Fact]
+        public void AliasAndCustomerNameAreShownAndKeptByTheNextSession()
+        {
+            using (var sol = new SampleSolution())
+            {
+                // the dialog's OK (explicit mode) on an item given a channel, a customer name and an alias
+                Core core = sol.LoadCore();
+                SettingInfo speed = Item(core, "Speed");
+                speed.ChannelName = "EngSpeed";
+                speed.CustomerName = "EngineSpeed";
+                speed.Alias = "Spd";
+                core.UpdateCustomerName();
+                core.UpdateAlias();
+                core.UpdateSettingInfoList(core.AllSigParamSettingInfoList.Values.ToArray());
+                core.WriteSettingInfo();
+
+                Core next = sol.LoadCore();
+                SettingInfo shown = next.AllSigParamSettingInfoList[speed.Name];
+                Assert.Equal("EngineSpeed Spd", shown.CustomerName + " " + shown.Alias);
+                next.UpdateCustomerName();
+                next.UpdateAlias();
+                Assert.Contains("EngSpeed\t\tEngineSpeed\t", File.ReadAllText(Path.Combine(sol.Dir, "DB/Customer/M1.aka")));
+                Assert.Contains("EngSpeed\t\tSpd\t", File.ReadAllText(Path.Combine(sol.Dir, "DB/Alias/M1AliasDef.als")));
             }
         }
 

@@ -345,7 +345,39 @@ API short RDBGetNumConnections(void) { ATTACH(0); return (short)db->nconn; }
 API short GetDACSystem(void) { return DACSYSTEM; }
 API void CreatePilotFiles(void) {}
 API void RDBResetCreateDBErrorNotified(void) {}
-API void RDBUpdateAliasFields(void) {}
+/* The data engine's alias and customer-name tables: the files the root config names (ActiveAliasFiles, ActiveCustomerFiles:
+ * names without extension, in $SUPPORTDIR\DB\Alias as .als and $SUPPORTDIR\DB\Customer as .aka; a line "channel<TAB>module
+ * <TAB>name[<TAB>description]") give their names to the channels' Alias and Customer Name fields. The root config and the
+ * macros are read through the INI stand-in beside this library. */
+API void RDBUpdateAliasFields(void)
+{
+    static const char *entry[2] = {"ActiveAliasFiles", "ActiveCustomerFiles"}, *dir[2] = {"$SUPPORTDIR\\DB\\Alias\\", "$SUPPORTDIR\\DB\\Customer\\"}, *ext[2] = {".als", ".aka"};
+    int (*ini)(const char *, const char *, const char *, char *, int, const char *) = NULL;
+    Dl_info info;
+    char lib[1100], list[4096], name[1100], path[2048], line[1024];
+    if (attach() || !dladdr((void *)RDBUpdateAliasFields, &info) || !info.dli_fname) return;
+    const char *sl = strrchr(info.dli_fname, '/');
+    snprintf(lib, sizeof lib, "%.*slibini.so", sl ? (int)(sl - info.dli_fname + 1) : 0, info.dli_fname);
+    static void *h;
+    if (!h) h = dlopen(lib, RTLD_NOW);
+    if (!h || !(ini = (int (*)(const char *, const char *, const char *, char *, int, const char *))dlsym(h, "INIRead"))) return;
+    for (int k = 0; k < 2; k++) {
+        ini("", entry[k], "", list, sizeof list, NULL);
+        char *save = NULL;
+        for (char *n = strtok_r(list, ",", &save); n; n = strtok_r(NULL, ",", &save)) {
+            snprintf(name, sizeof name, "%s%s%s", dir[k], trim(n), ext[k]);
+            ini(NULL, "", name, path, sizeof path, NULL);
+            for (char *p = path; *p; p++) if (*p == '\\') *p = '/';
+            FILE *fp = fopen(path, "r");
+            while (fp && fgets(line, sizeof line, fp)) {
+                char *rest = line, *ch = strsep(&rest, "\t"), *nm = (strsep(&rest, "\t"), strsep(&rest, "\t\r\n"));
+                int ci = find_chan(ch);
+                if (ci >= 0 && nm) set_str(&db->ch[ci], find_field(k ? "Customer Name" : "Alias"), nm, 0);
+            }
+            if (fp) fclose(fp);
+        }
+    }
+}
 API void RDBCloseRdbServerLog(void) {}
 API int RDBGetMaxStrLength(void) { return STRLEN; }
 /* Procedures run in the test interpreter, which this stand-in doesn't have: none is running. */
