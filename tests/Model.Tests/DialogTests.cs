@@ -37,6 +37,27 @@ namespace Model.Tests
             }
         }
 
+        /// <summary>The layout the mapping dialog saves on closing (Model.dll.config beside Model.dll) is what it loads on opening.</summary>
+        [Fact]
+        public void DialogLayoutIsKeptInTheSettingsFile()
+        {
+            string config = typeof(AppConfig).Assembly.Location + ".config";
+            string shipped = File.ReadAllText(config);
+            try
+            {
+                AppConfig.ModelessMappingLocation = new System.Drawing.Point(40, 50);
+                AppConfig.Save();
+                AppConfig.ModelessMappingLocation = System.Drawing.Point.Empty;
+                AppConfig.Load();
+                Assert.Equal(new System.Drawing.Point(40, 50), AppConfig.ModelessMappingLocation);
+            }
+            finally
+            {
+                File.WriteAllText(config, shipped);
+                AppConfig.Load();
+            }
+        }
+
         /// <summary>The channel editor lists the RDB channels and OK hands back the channel it was opened on.</summary>
         [Fact]
         public void ChannelEditorReturnsTheChosenChannel()
