@@ -82,8 +82,8 @@ namespace TestStatusDisplay
 		}
 
 		/// <summary>
-		/// The average is the total divided by s_nCounts, so s_nCounts must equal the number of
-		/// readings taken, first one included. For example, readings 5, 10 and 15 with s_nCounts 3
+		/// The average is the total divided by the readings taken, this one included: s_nCounts
+		/// counts those before it. For example, readings 5, 10 and 15 (s_nCounts 2 at the third)
 		/// give 30 / 3 = 10.
 		/// </summary>
 		protected void UpdateData(double dValue)
@@ -97,7 +97,7 @@ namespace TestStatusDisplay
 			else
 			{
 				this._dTotal += dValue;
-				this.AvgVal = this._dTotal / s_nCounts;
+				this.AvgVal = this._dTotal / (s_nCounts + 1);
 				if (Value > this.MaxVal)
 					this.MaxVal = Value;
 				if (Value < this.MinVal)

@@ -153,6 +153,40 @@ namespace TestStatusDisplay.Tests
         }
 
         [Fact]
+        public void EachOpenProcedureHasItsOwnTabAndTheTabsSwitchTheWatchList()
+        {
+            var main = Start();
+            Assert.True(main.ViewProcedure(null, "Startup"));
+            Assert.True(main.ViewProcedure(null, "Shutdown"));   // the second procedure's window is the active one
+            var startup = ProcWindow(main, "Startup");
+            var shutdown = ProcWindow(main, "Shutdown");
+            Assert.Same(shutdown, main.ActiveMdiChild);
+            Assert.Same(shutdown.Parser.DebugValues, Grid<object>(main, "dataGridViewWatch"));
+            var tabs = main.Controls.OfType<TabControl>().Single(t => t.TabPages.Cast<TabPage>().Any(p => p.Text == "Startup"));   // the procedure tabs above the windows
+            Assert.Equal(new[] { "Startup", "Shutdown" }, tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
+            tabs.SelectedIndex = 0;   // the user picks the first tab
+            Assert.Same(startup, main.ActiveMdiChild);
+            Assert.Same(startup.Parser.DebugValues, Grid<object>(main, "dataGridViewWatch"));
+            Assert.Equal(2, tabs.TabCount);
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> AllControls(Control Parent) =>
+            Parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+
+        [Fact]
+        public void TheDebugToggleSwitchesToEditModeAndBack()
+        {
+            var main = Start();
+            Assert.True(main.Debugging);
+            var toggle = AllControls(main).OfType<DevExpress.XtraEditors.ToggleSwitch>().Single();   // the toolbar's Debug/Edit switch (shown behind the development-features check)
+            Assert.False(toggle.IsOn);   // its "off" value is true: debugging
+            toggle.IsOn = true;
+            Assert.False(main.Debugging);
+            toggle.IsOn = false;
+            Assert.True(main.Debugging);
+        }
+
+        [Fact]
         public void AnEditedProcedureIsSavedToItsFile()
         {
             var main = Start();
@@ -325,6 +359,12 @@ namespace TestStatusDisplay.Tests
             Assert.Equal("voSysExecScanTime", rows[0].Channel);
             Assert.Equal(2.5, rows[0].MaxVal);
             Assert.Equal(7, rows.Single(r => r.Channel == "voSysTotalCounts").Value);
+            int before = PerfDetailsRow.s_nCounts;   // readings of 2.5 so far
+            RDB.RDBGetHandleWriteDouble("voSysExecScanTime", 1.5);
+            Pump(() => PerfDetailsRow.s_nCounts >= before + 3);
+            int after = PerfDetailsRow.s_nCounts - before;
+            Assert.Equal(1.5, rows[0].MinVal);
+            Assert.Equal((2.5 * before + 1.5 * after) / (before + after), rows[0].AvgVal, 9);
             perf.Close();
         }
     }

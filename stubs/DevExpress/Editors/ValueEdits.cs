@@ -38,7 +38,7 @@ namespace DevExpress.XtraEditors
             get
             {
                 object v = EditValue;
-                if (Equals(v, Properties.ValueChecked) || v is bool b && b && Properties.ValueChecked is bool) return CheckState.Checked;
+                if (Equals(v, Properties.ValueChecked)) return CheckState.Checked;
                 if (Equals(v, Properties.ValueUnchecked) || v is bool b2 && !b2) return CheckState.Unchecked;
                 return Properties.AllowGrayed ? CheckState.Indeterminate : CheckState.Unchecked;
             }

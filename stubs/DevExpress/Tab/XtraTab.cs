@@ -244,6 +244,7 @@ namespace DevExpress.XtraTabbedMdi
         Form mdiParent;
         TabControl strip;
         int update;
+        bool syncing;
         readonly XtraMdiTabPageCollection pages = new XtraMdiTabPageCollection();
         public XtraTabbedMdiManager() { }
         public XtraTabbedMdiManager(IContainer container) { container?.Add(this); }
@@ -261,7 +262,7 @@ namespace DevExpress.XtraTabbedMdi
         {
             if (strip != null || mdiParent == null) return;
             strip = new TabControl { Dock = DockStyle.Top, Height = 24 };
-            strip.SelectedIndexChanged += (s, e) => { if (strip.SelectedTab?.Tag is XtraMdiTabPage p && mdiParent.ActiveMdiChild != p.MdiChild) p.MdiChild.Activate(); };
+            strip.SelectedIndexChanged += (s, e) => { if (!syncing && strip.SelectedTab?.Tag is XtraMdiTabPage p && mdiParent.ActiveMdiChild != p.MdiChild) p.MdiChild.Activate(); };
             mdiParent.Controls.Add(strip);
         }
         void Parent_MdiChildActivate(object sender, EventArgs e)
@@ -281,8 +282,10 @@ namespace DevExpress.XtraTabbedMdi
         void Sync()
         {
             if (strip == null || update > 0) return;
+            syncing = true;   // re-adding the tabs selects the first: that activates no child
             strip.TabPages.Clear();
             foreach (var p in pages) strip.TabPages.Add(new TabPage(p.Text) { Tag = p });
+            syncing = false;
             var sel = SelectedPage;
             foreach (TabPage t in strip.TabPages) if (t.Tag == sel) strip.SelectedTab = t;
             strip.Visible = pages.Count > 0;
