@@ -857,7 +857,7 @@ namespace PIDTune
 				_Mailslot.Send("\\\\.\\mailslot\\softpanel", string.Format("RUNNING@{0}", _Mailslot.Name));
 
 				//Monitor the mailslot
-				_MailslotThread = new Thread(ProcessMail);
+				_MailslotThread = new Thread(ProcessMail) { IsBackground = true };
 				_MailslotThread.Start(_eventMailStop);
 			}
 

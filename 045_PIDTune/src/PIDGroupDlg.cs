@@ -25,6 +25,11 @@ namespace PIDTune
         /// </summary>
         public bool bOpen = true;
 
+        /// <summary>
+        /// The group node chosen with OK (Mono's tree has no SelectedNode once the dialog has closed).
+        /// </summary>
+        private TreeNode nodeGroup;
+
         #endregion
 
         #region Public Properties
@@ -191,6 +196,7 @@ namespace PIDTune
                 }
             }
 
+            this.nodeGroup = node;
             this.DialogResult = DialogResult.OK;
         }
 
@@ -324,11 +330,11 @@ namespace PIDTune
 
         /// <summary>
         /// Updates or adds the current loop in the selected group, creates the group if needed, and
-        /// rewrites the whole file. A tree node must be selected before this is called.
+        /// rewrites the whole file. A group must have been chosen with OK before this is called.
         /// </summary>
         public void SaveGroupCfgFile(string strP, string strI, string strD)
         {
-            string strNewGroup = this.treeGroups.SelectedNode.Text;
+            string strNewGroup = this.nodeGroup.Text;
             bool bGroupFound = false;
 
             for (int iGrp = 0; iGrp < this.aryGroups.Count; iGrp++)

@@ -78,7 +78,7 @@ namespace Tools.Tests
             return v;
         }
 
-        static Timer AnswerMessageBoxes(DialogResult answer)
+        internal static Timer AnswerMessageBoxes(DialogResult answer)
         {
             Timer t = new Timer { Interval = 200 };
             t.Tick += (x, e) => { foreach (Form f in Application.OpenForms) if (f.GetType().FullName.Contains("MessageBox")) { f.DialogResult = answer; return; } };
@@ -152,13 +152,19 @@ namespace Tools.Tests
         [Fact]
         public void SecondaryWindowShowsLoopAndListsTheOthers()
         {
-            Call(form, "RecentFiles_ItemClick", null, Item(dyno));
+            Call(form, "RecentFiles_ItemClick", null, Item(throttle));
+            Call(form, "RecentFiles_ItemClick", null, Item(dyno));   // each open builds the loop menus anew
+            Assert.Equal(new[] { "hs2" }, Field<BarSubItem>(form, "menuOpenSecondaryPID").ItemLinks.Cast<BarItemLink>().Select(l => l.Item.Caption).ToArray());
             Call(form, "itemLoop_ItemClick", null, Item(throttle));
             SecondaryPIDDlg sec = form.pidSecondaryDlg;
             Assert.True(sec.IsPIDShownAsSecondaryPID(throttle));
             Assert.False(sec.IsPIDShownAsSecondaryPID(dyno));
             PopupMenu menu = sec.GetPopupMen();
             Assert.Equal(new[] { "hs2", "Close" }, menu.ItemLinks.Cast<BarItemLink>().Select(l => l.Item.Caption).ToArray());
+            // a right click on the loop's chart, which covers the window, opens the menu
+            Control chart = Field<Control>(Field<PIDTunePanel>(sec, "PIDPanel"), "chartPID");
+            chart.GetType().GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chart, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 20, 20, 0) });
+            Assert.True(menu.Visible);
             sec.Close();
             Assert.Null(form.pidSecondaryDlg);
         }
@@ -186,21 +192,30 @@ namespace Tools.Tests
         public void ParameterGroupsSaveAndLoad()
         {
             Call(form, "RecentFiles_ItemClick", null, Item(dyno));
-            using (PIDGroupDlg save = new PIDGroupDlg { bOpen = false, strPIDName = "Dyno.hs1" })
+            RDB.RDBGetHandleWriteDouble("pDyno", s * 450 + o);   // P as its channel shows it: proportional band 450
+            Field<Console.FloatTrackBarCtrl>(Panel, "fltTrackBarP").Value = s * 450 + o;
+            // File > Save Settings To Group: the group is picked in the dialog and OK closes it before the save
+            Timer pick = new Timer { Interval = 200 };
+            pick.Tick += (x, e) =>
             {
-                save.Show();
-                TreeView tree = Field<TreeView>(save, "treeGroups");
+                PIDGroupDlg dlg = Application.OpenForms.OfType<PIDGroupDlg>().FirstOrDefault();
+                if (dlg == null) return;
+                pick.Stop();
+                TreeView tree = Field<TreeView>(dlg, "treeGroups");
                 tree.SelectedNode = tree.Nodes[0];
-                save.SaveGroupCfgFile("450", "0.3", "0.0001");
-            }
-            Assert.Contains("Dyno.hs1\tP=450\tI=0.3\tD=0.0001", File.ReadAllLines(Path.Combine(dir, "pid", "pidgroups.cfg")));
+                Field<Button>(dlg, "btnGroupOK").PerformClick();
+            };
+            pick.Start();
+            Call(form, "menuFileSaveGroup_ItemClick", null, null);
+            string saved = File.ReadAllLines(Path.Combine(dir, "pid", "pidgroups.cfg")).Single(l => l.StartsWith("Dyno.hs1\t"));
+            Assert.Equal(450, double.Parse(saved.Split('\t')[1].Substring(2)), 3);
             using (PIDGroupDlg load = new PIDGroupDlg { bOpen = true, strPIDName = "Dyno.hs1" })
             {
                 load.Show();
                 TreeView tree = Field<TreeView>(load, "treeGroups");
                 tree.SelectedNode = tree.Nodes[0];
                 Call(load, "btnGroupOK_Click", null, EventArgs.Empty);
-                Assert.Equal("450", load.strP);
+                Assert.Equal(450, double.Parse(load.strP), 3);
                 Panel.ApplyPIDParameters(load.strP, load.strI, load.strD);
             }
             // band 450 shows as P = s * 450 + o = 55.0006, and the P channel gets it

@@ -119,7 +119,7 @@ namespace DevExpress.XtraBars
         public event ItemClickEventHandler ItemClick, ItemPress;
         public void PerformClick() => OnClick(Links.Count > 0 ? Links[0] : null);
         public void Refresh() => UpdateLinks();
-        public void Reset() { }
+        public virtual void Reset() { }
         internal virtual void OnClick(BarItemLink link)
         {
             var e = new ItemClickEventArgs(this, link);
@@ -286,6 +286,8 @@ namespace DevExpress.XtraBars
         public BarItemLink InsertItem(BarItemLink before, BarItem item) => ItemLinks.Insert(before, item);
         public void RemoveLink(BarItemLink link) => ItemLinks.Remove(link);
         public void ClearLinks() => ItemLinks.Clear();
+        // the links added at run time go; the designer's (LinksPersistInfo) stay
+        public override void Reset() { foreach (var l in new List<BarItemLink>(ItemLinks)) if (!l.persisted) RemoveLink(l); }
         void IBarLinksHolder.LinksChanged() { foreach (var t in parts.ToArray()) if (t is ToolStripDropDownItem d) Fill(d, t.Tag as BarItemLink); }
         internal override ToolStripItem CreatePart(BarItemLink link, bool inMenu)
         {
@@ -360,7 +362,7 @@ namespace DevExpress.XtraBars
         internal IBarLinksHolder holder;
         internal ToolStripItem part;
         bool visible = true;
-        internal bool beginGroup;
+        internal bool beginGroup, persisted;
         internal BarItemLinkCollection owner;
         internal BarItemLink(BarItem item) { Item = item; }
         public BarItem Item { get; }
@@ -438,6 +440,7 @@ namespace DevExpress.XtraBars
         {
             if (info?.Item == null) return;
             var l = links.Insert(index, info.Item, info.BeginGroup);
+            l.persisted = true;
             l.Visible = info.Visible;
             if (info.UserCaption != null) l.UserCaption = info.UserCaption;
             if ((info.UserDefine & BarLinkUserDefines.PaintStyle) != 0) l.UserPaintStyle = info.PaintStyle;

@@ -55,16 +55,24 @@ namespace DevExpress.XtraBars
         public void SetPopupContextMenu(Control control, PopupMenuBase menu)
         {
             if (control == null) return;
-            if (!contextMenus.ContainsKey(control)) control.MouseUp += Control_MouseUp;
-            if (menu == null) { contextMenus.Remove(control); control.MouseUp -= Control_MouseUp; } else contextMenus[control] = menu;
+            if (menu == null) contextMenus.Remove(control); else { contextMenus[control] = menu; Hook(control); }
         }
+        // a right click on a child control opens the menu of the nearest control that has one (a text box keeps its own)
+        void Hook(Control c) { c.MouseUp -= Control_MouseUp; c.MouseUp += Control_MouseUp; foreach (Control child in c.Controls) if (!(child is TextBoxBase)) Hook(child); }
+        Point lastPos; int lastTick;
         void Control_MouseUp(object sender, MouseEventArgs e)
         {
-            if (e.Button != MouseButtons.Right || !(sender is Control c) || !contextMenus.TryGetValue(c, out var menu)) return;
-            var pos = c.PointToScreen(e.Location);
+            var c = sender as Control;
+            while (c != null && !contextMenus.ContainsKey(c)) c = c.Parent;
+            if (e.Button != MouseButtons.Right || c == null) return;
+            var menu = contextMenus[c];
+            var pos = ((Control)sender).PointToScreen(e.Location);
+            // a control that passes its parts' clicks on as its own gets the one click twice
+            if (pos == lastPos && Environment.TickCount - lastTick < 100) return;
             var a = new QueryShowPopupMenuEventArgs(menu as PopupMenu, c, pos);
             QueryShowPopupMenu?.Invoke(this, a);
             if (!a.Cancel) menu.ShowPopup(pos);
+            lastPos = pos; lastTick = Environment.TickCount;
         }
         void Form_KeyDown(object sender, KeyEventArgs e)
         {
