@@ -130,6 +130,51 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void RampedModalTakesTheLearnOfThe10HzPreviousCycleInto1HzOutput()
+        {
+            using (UTT utt = Open())
+            {
+                Field<RadioButton>(utt, "rdoRampedModal").Checked = true;
+                Field<ComboBox>(utt, "LearnOption_Speed").Text = "Apply % Learn";   // learn = 50 % of the previous cycle's speed error
+                Call(utt, "btnApplyCycleOptions_Click");
+                Assert.Equal(1300, Field<double[]>(utt, "DeNormalizedSpeed")[3], 6);
+                // the 10 Hz learn, from the first DataTag 102 on, is taken every 10th sample
+                var prev = UTT.previouscycle;
+                int start = Array.IndexOf(prev.DataTagArray, 102.0);
+                double[] learn = Field<double[]>(utt, "SpeedLearnArray");
+                for (int k = 1; k <= 3; k++)
+                {
+                    int j = start + 10 * k - 1;
+                    Assert.Equal((prev.SpeedReference[j] - prev.SpeedFeedback[j]) * 0.5 + prev.PreviousSpeedLearn[j], learn[k], 6);
+                }
+                using (PIDTuneTests.AnswerMessageBoxes(DialogResult.OK))   // "The ramped modal lookup table was created."
+                    Call(utt, "btnWriteOutputFile_Click");
+            }
+            Assert.Contains("definitionname= US Ramped Modal Schedule", File.ReadAllText(Path.Combine(dir, "cycle.sc2")));
+        }
+
+        [Fact]
+        public void RampedModalRampsSpeedAndTorqueBetweenModes()
+        {
+            // idle, a two-second ramp (-1) to the 50 % / 50 % mode, back to idle; the output at 10 Hz
+            File.WriteAllText(Path.Combine(dir, "rmc.csv"), "Time,Speed,Torque\r\ns,%,%\r\n0,0,0\r\n1,0,0\r\n2,-1,-1\r\n3,-1,-1\r\n4,50,50\r\n5,50,50\r\n6,0,0\r\n");
+            using (UTT utt = Open())
+            {
+                Field<RadioButton>(utt, "rdoRampedModal").Checked = true;
+                Field<TextBox>(utt, "txtNormalizedFilename").Text = "rmc.csv";
+                Field<ComboBox>(utt, "cboOutputFileFrequency").Text = "10";
+                Call(utt, "btnApplyCycleOptions_Click");
+                double[] speed = Field<double[]>(utt, "DeNormalizedSpeed");
+                double[] torque = Field<double[]>(utt, "DeNormalizedTorque");
+                Assert.Equal(600, speed[20], 6);
+                Assert.Equal(950, speed[35], 6);    // half way from idle (600) to 50 % (1300)
+                Assert.Equal(1300, speed[50], 6);
+                Assert.Equal(325, torque[50], 6);   // 50 % of 650 Nm at 1300 rpm
+                Assert.Equal(162.5, torque[35], 6); // half way up the ramp
+            }
+        }
+
+        [Fact]
         public void SteadyStateWritesLookupTableAndAsksDataEngineToLoadIt()
         {
             using (UTT utt = Open())
