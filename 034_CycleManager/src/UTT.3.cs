@@ -220,10 +220,19 @@ namespace CycleManager
 				num13 = this.OutputFileFrequency / UTT.previouscycle.FileRate;
 				if (num13 != 1.0)
 				{
-					// Logged learn data holds no ramped-modal markers: every cycle type resamples it
-					// alike, down (a 10 Hz file for a 1 Hz output) as well as up.
-					this.SpeedLearnArray = functions.Interpolate(this.SpeedLearnArray, num13);
-					this.TorqueLearnArray = functions.Interpolate(this.TorqueLearnArray, num13);
+					if (MainMDI.CycleType == "Ramped Modal" && num13 > 1.0)
+					{
+						// Ramped Modal uses its own interpolation, which only spreads points; a previous
+						// file faster than the output is taken down as every cycle type does. The last
+						// argument is true for torque and false for speed.
+						this.SpeedLearnArray = functions.InterpolateRampedModal(this.SpeedLearnArray, num13, false);
+						this.TorqueLearnArray = functions.InterpolateRampedModal(this.TorqueLearnArray, num13, true);
+					}
+					else
+					{
+						this.SpeedLearnArray = functions.Interpolate(this.SpeedLearnArray, num13);
+						this.TorqueLearnArray = functions.Interpolate(this.TorqueLearnArray, num13);
+					}
 				}
 			}
 			double num14 = 0.0;
