@@ -220,10 +220,11 @@ namespace CycleManager
 				num13 = this.OutputFileFrequency / UTT.previouscycle.FileRate;
 				if (num13 != 1.0)
 				{
-					if (MainMDI.CycleType == "Ramped Modal")
+					if (MainMDI.CycleType == "Ramped Modal" && num13 > 1.0)
 					{
-						// Ramped Modal uses its own interpolation. The last argument is true for
-						// torque and false for speed.
+						// Ramped Modal uses its own interpolation, which only spreads points; a previous
+						// file faster than the output is taken down as every cycle type does. The last
+						// argument is true for torque and false for speed.
 						this.SpeedLearnArray = functions.InterpolateRampedModal(this.SpeedLearnArray, num13, false);
 						this.TorqueLearnArray = functions.InterpolateRampedModal(this.TorqueLearnArray, num13, true);
 					}
