@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using NordaTec.calneNixRT.Utility.calneNixRTManagementTool;
@@ -48,6 +49,27 @@ namespace Small.Tests
             Assert.True(app.ReadStatus(0));
             Assert.Equal("P2", app.GetProjectList(0)[app.GetStartupProjectIdx(0)]);
             Assert.True(app.GetIsModelLoad(0));
+        }
+
+        [Fact]
+        public void StatusShowsRunningOnlyForARunningProject()
+        {
+            App app = ConnectedApp();
+            Assert.True(app.ReadStatus(0));
+            Assert.Equal(-1, app.GetRunningProjectIdx(0));
+            string vcradx = Path.Combine(m_target.Root, "home/and/vcr/VCRADX");
+            Directory.CreateDirectory(Path.GetDirectoryName(vcradx));
+            File.WriteAllText(vcradx, "#!/bin/sh\nwhile sleep 1; do :; done\n");
+            Process.Start("chmod", "+x \"" + vcradx + "\"").WaitForExit();
+            ProcessStartInfo psi = new ProcessStartInfo(vcradx, "\"" + Path.Combine(m_target.Root, "home/and/vcrproject/P2/vcrpjfile.vcrapf") + "\"") { UseShellExecute = false };
+            using (Process project = Process.Start(psi)) {
+                try {
+                    Assert.True(app.ReadStatus(0));
+                    Assert.Equal("P2", app.GetProjectList(0)[app.GetRunningProjectIdx(0)]);
+                } finally {
+                    project.Kill();
+                }
+            }
         }
 
         [Fact]

@@ -26,11 +26,6 @@ namespace Small.Tests
             // the target's own commands; timedatectl and date stay inside the sandbox
             foreach (string c in new[] { "beginrw1", "endrw1", "endrw2", "timedatectl", "date" })
                 Script(c, "true");
-            // paths printed are the target's own (the sandbox is the target's root), and pgrep does
-            // not see the shell that runs it
-            Script("find", "/usr/bin/find \"$@\" | sed \"s#^$HOME##\"");
-            Script("cat", "/bin/cat \"$@\" | sed \"s#$HOME##g\"");
-            Script("pgrep", "/usr/bin/pgrep \"$@\" | grep -v -x -e $$ -e $PPID");
             Directory.CreateDirectory(Path.Combine(Root, "etc"));
             Directory.CreateDirectory(Path.Combine(Root, "usr/share/zoneinfo/Asia"));
             File.WriteAllText(Path.Combine(Root, "usr/share/zoneinfo/Asia/Tokyo"), "TZif");

@@ -18,8 +18,9 @@ namespace TcNgiTarget
         public static int Run(string command, string cwd, out string output)
         {
             string root = Program.Root;
-            string mapped = Regex.Replace(command, @"(^|[\s'""=<>])/", m => m.Groups[1].Value + root + "/");
-            var psi = new ProcessStartInfo("/bin/sh", "-c \"" + mapped.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("$", "\\$").Replace("`", "\\`") + "\"")
+            string mapped = Regex.Replace(command, @"(^|[\s'""=<>])/(?!dev/null\b)", m => m.Groups[1].Value + root + "/");
+            // the command goes in the environment, not on sh's command line, where pgrep -f would find it
+            var psi = new ProcessStartInfo("/bin/sh", "-c 'eval \"$TARGET_COMMAND\"'")
             {
                 WorkingDirectory = Program.Local(cwd),
                 UseShellExecute = false,
@@ -28,6 +29,7 @@ namespace TcNgiTarget
             };
             psi.EnvironmentVariables["HOME"] = Program.Local("/");
             psi.EnvironmentVariables["PATH"] = Program.Local("/bin") + ":" + psi.EnvironmentVariables["PATH"];
+            psi.EnvironmentVariables["TARGET_COMMAND"] = mapped;
             using (Process p = Process.Start(psi))
             {
                 string err = p.StandardError.ReadToEndAsync().Result;
@@ -35,9 +37,9 @@ namespace TcNgiTarget
                 p.WaitForExit();
                 output = output.Replace(root + "/", "/").Replace(root, "/");
                 // output sent to a file names the target's paths too
-                foreach (Match m in Regex.Matches(command, @">\s*(/\S+)"))
+                foreach (Match m in Regex.Matches(command, @">\s*([^\s;&|)]+)"))
                 {
-                    string file = Program.Local(m.Groups[1].Value);
+                    string file = Program.Local(Program.MapPath(cwd, m.Groups[1].Value));
                     string text = File.Exists(file) ? File.ReadAllText(file) : "";
                     if (text.Contains(root)) File.WriteAllText(file, text.Replace(root + "/", "/").Replace(root, "/"));
                 }
