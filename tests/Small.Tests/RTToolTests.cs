@@ -115,6 +115,20 @@ namespace Small.Tests
             Assert.Equal("Asia/Tokyo", File.ReadAllText(Path.Combine(m_target.Root, "etc/timezone")).Trim());
         }
 
+        [Fact]
+        public void SetDateSetsTheTargetClockToThisComputersTime()
+        {
+            File.WriteAllText(Path.Combine(m_target.Root, "etc/clock-offset"), "-31536000");
+            App app = ConnectedApp();
+            using (TimeZoneSelectionForm f = new TimeZoneSelectionForm(app, 0, "UTC"))
+            using (H.AnswerMessageBoxes(DialogResult.OK)) {
+                H.Call(f, "btnSetDate_Click", null, System.EventArgs.Empty);
+                Assert.True(f.DateApplied);
+            }
+            string[] now = app.RunCmd(0, "date '+%Y-%m-%d %H:%M:%S'");
+            Assert.InRange((System.DateTime.Now - System.DateTime.Parse(now[0])).TotalSeconds, -5, 5);
+        }
+
         [Theory]
         [InlineData("../etc/passwd")]
         [InlineData("UTC'; reboot")]

@@ -23,9 +23,6 @@ namespace Small.Tests
             Directory.CreateDirectory(Path.Combine(Root, "home/and/tmp"));
             Directory.CreateDirectory(Path.Combine(Root, "home/and/daemon"));
             Script("ismdlload", "echo 'rtmodule.o 102400'");
-            // the target's own commands; timedatectl and date stay inside the sandbox
-            foreach (string c in new[] { "beginrw1", "endrw1", "endrw2", "timedatectl", "date" })
-                Script(c, "true");
             Directory.CreateDirectory(Path.Combine(Root, "etc"));
             Directory.CreateDirectory(Path.Combine(Root, "usr/share/zoneinfo/Asia"));
             File.WriteAllText(Path.Combine(Root, "usr/share/zoneinfo/Asia/Tokyo"), "TZif");

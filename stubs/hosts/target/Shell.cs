@@ -48,17 +48,22 @@ namespace TcNgiTarget
         }
 
         /// <summary>
-        /// The target's own commands in the sandbox's /bin (first on the shell's PATH), unless the sandbox has them:
-        /// target_info dumps the target's state into /home/and/tmp/ANDDSP_info_&lt;time&gt;.
+        /// The target's own commands (TcNgiTarget.bin beside the exe: target_info, date, timedatectl, enetcfg,
+        /// ifup/ifdown, reboot/halt/poweroff, beginrw/endrw) into the sandbox's /bin, first on the shell's PATH,
+        /// unless the sandbox has them; they act on the sandbox, not on this machine.
         /// </summary>
         public static void Install()
         {
             Directory.CreateDirectory(Program.Local("/home/and/tmp"));
+            Directory.CreateDirectory(Program.Local("/etc"));
             Directory.CreateDirectory(Program.Local("/bin"));
-            if (File.Exists(Program.Local("/bin/target_info"))) return;
-            File.WriteAllText(Program.Local("/bin/target_info"), "#!/bin/sh\ncd \"$HOME\" && { uname -a; date; ls -lR home/and; }"
-                + " > home/and/tmp/ANDDSP_info_$(date +%Y%m%d_%H%M%S).log\n");
-            Run("chmod +x /bin/target_info", "/", out _);
+            foreach (string command in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TcNgiTarget.bin")))
+            {
+                string name = "/bin/" + Path.GetFileName(command);
+                if (File.Exists(Program.Local(name))) continue;
+                File.Copy(command, Program.Local(name));
+                Run("chmod +x " + name, "/", out _);
+            }
         }
     }
 
