@@ -21,7 +21,6 @@ namespace TcNgi.Tests
         {
             // For a target on this machine the capability file is read from the local root.
             string info = Path.Combine(Path.GetPathRoot(Path.GetTempPath()), @"AND\dspsys4winpc_tcngiinfo");
-            Directory.CreateDirectory(Path.Combine(Path.GetPathRoot(Path.GetTempPath()), "AND")); // where MONO_IOMAP maps the backslash
             File.WriteAllText(info, "SystemType,WinPC\r\nDataLog,1\r\nIOCfg,1\r\n");
 
             ClientController client = target.Connect();

@@ -24,6 +24,8 @@ namespace TcNgi.Tests
 
         public TargetFixture()
         {
+            // C:\AND of the installed target software, where the capability files go (MONO_IOMAP maps the backslash)
+            Directory.CreateDirectory(Path.Combine(Path.GetPathRoot(Path.GetTempPath()), "AND"));
             process = Start($"--root \"{Root}\" --telnet-port {TelnetPort} --ftp-port {FtpPort} --password {Password}");
         }
 
