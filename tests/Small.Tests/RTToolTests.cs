@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -68,6 +69,27 @@ namespace Small.Tests
         }
 
         [Fact]
+        public void StatusShowsRunningOnlyForARunningProject()
+        {
+            App app = ConnectedApp();
+            Assert.True(app.ReadStatus(0));
+            Assert.Equal(-1, app.GetRunningProjectIdx(0));
+            string vcradx = Path.Combine(m_target.Root, "home/and/vcr/VCRADX");
+            Directory.CreateDirectory(Path.GetDirectoryName(vcradx));
+            File.WriteAllText(vcradx, "#!/bin/sh\nwhile sleep 1; do :; done\n");
+            Process.Start("chmod", "+x \"" + vcradx + "\"").WaitForExit();
+            ProcessStartInfo psi = new ProcessStartInfo(vcradx, "\"" + Path.Combine(m_target.Root, "home/and/vcrproject/P2/vcrpjfile.vcrapf") + "\"") { UseShellExecute = false };
+            using (Process project = Process.Start(psi)) {
+                try {
+                    Assert.True(app.ReadStatus(0));
+                    Assert.Equal("P2", app.GetProjectList(0)[app.GetRunningProjectIdx(0)]);
+                } finally {
+                    project.Kill();
+                }
+            }
+        }
+
+        [Fact]
         public void DeleteProjectRemovesItAfterConfirmation()
         {
             Directory.CreateDirectory(Path.Combine(m_target.Root, "home/and/vcrproject/Old"));
@@ -108,6 +130,20 @@ namespace Small.Tests
                 Assert.Equal("Asia/Tokyo", f.SelectedTimeZone);
             }
             Assert.Equal("Asia/Tokyo", File.ReadAllText(Path.Combine(m_target.Root, "etc/timezone")).Trim());
+        }
+
+        [Fact]
+        public void SetDateSetsTheTargetClockToThisComputersTime()
+        {
+            File.WriteAllText(Path.Combine(m_target.Root, "etc/clock-offset"), "-31536000");
+            App app = ConnectedApp();
+            using (TimeZoneSelectionForm f = new TimeZoneSelectionForm(app, 0, "UTC"))
+            using (H.AnswerMessageBoxes(DialogResult.OK)) {
+                H.Call(f, "btnSetDate_Click", null, System.EventArgs.Empty);
+                Assert.True(f.DateApplied);
+            }
+            string[] now = app.RunCmd(0, "date '+%Y-%m-%d %H:%M:%S'");
+            Assert.InRange((System.DateTime.Now - System.DateTime.Parse(now[0])).TotalSeconds, -5, 5);
         }
 
         [Theory]
