@@ -235,7 +235,8 @@ namespace DevExpress.XtraBars.Navigation
     public class TileBarItem : TileItem
     {
         public TileBarItemSize ItemSize { get; set; }
-        public TileBarDropDownContainer DropDownControl { get; set; }
+        TileBarDropDownContainer dropDown;
+        public TileBarDropDownContainer DropDownControl { get => dropDown; set { dropDown = value; if (value != null) value.OwnerItem = this; } }
         public TileBarDropDownOptions DropDownOptions { get; } = new TileBarDropDownOptions();
         public bool IsDropDownOpened => DropDownControl?.host != null && DropDownControl.host.Visible;
         public void ShowDropDown()
@@ -249,10 +250,14 @@ namespace DevExpress.XtraBars.Navigation
             dd.ShowUnder(b, bar);
         }
     }
-    public class TileBarDropDownContainer : Panel
+    public class TileBarDropDownContainer : Panel, ISupportInitialize
     {
         internal ToolStripDropDown host;
         public TileBarDropDownContainer() { Visible = false; }
+        public void BeginInit() { }
+        public void EndInit() { }
+        /// <summary>The tile whose drop-down this is.</summary>
+        internal TileBarItem OwnerItem { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         internal void ShowUnder(Control anchor, TileBar bar)
         {
