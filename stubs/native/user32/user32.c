@@ -1,6 +1,8 @@
-/* Stand-in for user32.dll, for the calls Mono's own window system does not answer. Only
+/* Stand-in for user32.dll, for the calls Mono's own window system does not answer.
  * RegisterWindowMessage (the indicator tile asks for its mouse-enter message): one id from
- * 0xC000 up for each distinct name, the same id when the same name is asked again. */
+ * 0xC000 up for each distinct name, the same id when the same name is asked again.
+ * GetGuiResources (the resource monitor's GDI and USER object counts): Mono's window system
+ * makes no Windows GDI or USER objects, so a process holds none. */
 #include <stdlib.h>
 #include <string.h>
 #include <pthread.h>
@@ -23,3 +25,5 @@ static unsigned reg(const char *name)
 }
 
 API unsigned RegisterWindowMessage(const char *name) { return reg(name); }
+
+API int GetGuiResources(void *process, int flags) { (void)process; (void)flags; return 0; }
