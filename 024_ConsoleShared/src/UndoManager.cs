@@ -117,6 +117,7 @@ namespace Console.Shared
         {
             _UndoItems.Clear();
             _RedoItems.Clear();
+            _IsDirty = false;
             OnChanged();
         }
 
