@@ -2,11 +2,12 @@
 // SolutionBuilder writes their command lines with Windows paths ("-local <solution>\ -nolink",
 // "<solution>\io.fib"). Started under Mono, the line is split the POSIX-shell way, where a
 // backslash escapes the next character: "<dir>\ -nolink" arrives as "<dir>-nolink" and
-// "<dir>\io.fib" as "<dir>io.fib". This takes the known options back off the end of a path and
-// puts the separator back after the -local folder.
+// "<dir>\io.fib" as "<dir>io.fib" ("<dir>\logs\a.log" as "<dir>logsa.log"). This takes the known options
+// back off the end of a path and puts the separators back below the -local folder, after the subfolders that exist.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 static class MonoArgs
 {
@@ -35,8 +36,20 @@ static class MonoArgs
             list[i + 1] = dir;
             for (int k = 0; k < list.Count; k++)
                 if (k != i + 1 && list[k].Length > dir.Length && list[k].StartsWith(dir) && list[k][dir.Length] != '/' && list[k][dir.Length] != '\\' && !File.Exists(list[k]))
-                    list[k] = dir + Path.DirectorySeparatorChar + list[k].Substring(dir.Length);
+                    list[k] = Rejoin(dir, list[k].Substring(dir.Length));
         }
         return list;
+    }
+
+    /// <summary>Puts the separators back into a path below dir: the longest subfolder whose name starts what is left, again and again.</summary>
+    static string Rejoin(string dir, string rest)
+    {
+        string sub;
+        while (Directory.Exists(dir) && (sub = Directory.GetDirectories(dir).Select(Path.GetFileName).Where(d => rest.Length > d.Length && rest.StartsWith(d, StringComparison.Ordinal)).OrderByDescending(d => d.Length).FirstOrDefault()) != null)
+        {
+            dir = Path.Combine(dir, sub);
+            rest = rest.Substring(sub.Length);
+        }
+        return Path.Combine(dir, rest);
     }
 }
