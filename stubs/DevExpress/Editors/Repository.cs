@@ -152,7 +152,13 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
     {
         TextEditStyles textEditStyle;
-        public RepositoryItemButtonEdit() { Buttons.CollectionChanged += (s, e) => OnChanged(); }
+        EditorButton defaultButton;
+        /// <summary>A plain button edit starts with one (ellipsis) button; buttons the designer adds while loading take its place.</summary>
+        public RepositoryItemButtonEdit()
+        {
+            Buttons.CollectionChanged += (s, e) => { if (IsLoading && defaultButton != null && Buttons.Count > 1) { var d = defaultButton; defaultButton = null; Buttons.Remove(d); } OnChanged(); };
+            if (GetType() == typeof(RepositoryItemButtonEdit)) Buttons.Add(defaultButton = new EditorButton());
+        }
         public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
         public TextEditStyles TextEditStyle { get { return textEditStyle; } set { textEditStyle = value; OnChanged(); } }
         public BorderStyles ButtonsStyle { get; set; }

@@ -225,8 +225,6 @@ namespace Panels.BRIRIBEX
         /// </summary>
         private void SetButtonProperty(ref DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit btn, Bitmap image, string strTooltip, bool bEnable)
         {
-            // a new button edit starts with one button (the DevExpress stand-in adds none)
-            if (btn.Buttons.Count == 0) btn.Buttons.Add(new EditorButton());
             btn.Buttons[0].Kind = ButtonPredefines.Glyph;
             // The image is cleared before the layout is changed and set again afterwards.
             btn.Buttons[0].Image = null;
