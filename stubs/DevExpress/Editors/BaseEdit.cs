@@ -242,7 +242,9 @@ namespace DevExpress.XtraEditors
             box.Leave += (s, e) => { if (!updatingDisplay) UpdateDisplay(); };
             return box;
         }
-        public TextBoxMaskBox MaskBox { get { return box; } }
+        TextBoxMaskBox settingsBox;
+        /// <summary>The text box; where the text part is a combo box, a box of its own that holds the settings made on it.</summary>
+        public TextBoxMaskBox MaskBox { get { return box ?? (settingsBox ??= new TextBoxMaskBox(this)); } }
         protected Control TextPart { get { return textPart ?? Inner; } }
         protected void SetTextPart(Control c) { textPart = HookMenu(c); }
 
