@@ -494,7 +494,7 @@ namespace DevExpress.XtraTreeList
         public TreeListNode FocusedNode { get => focused; set => SetFocusedNode(value); }
         void SetFocusedNode(TreeListNode node)
         {
-            if (node == focused) return;
+            if (node == focused) { if (node != null && !Selection.Contains(node)) Selection.Set(node); return; }
             CloseEditor();
             var old = focused; focused = node;
             syncing = true;
