@@ -7,7 +7,9 @@
  * dialogs and the Windows shell answer plainly (no devices, not connected, cancelled). */
 #include "../ini/ini.c"
 #include <fnmatch.h>
+#include <spawn.h>
 #include <stdint.h>
+#include <sys/wait.h>
 #include <sys/time.h>
 #include <time.h>
 
@@ -379,7 +381,36 @@ API int ValidateBRIRIBEXCalcs(const char *tmp, const char *file, const char *err
 typedef int (*lines_cb)(const char *text, char *sb, int max);
 API int ValidateStartProcedure(lines_cb cb, const char *text, char *sb, int max) { (void)cb; (void)text; if (sb && max > 0) sb[0] = 0; return 0; }
 API int BuildProcedureArgsProtoTypeHelper(const char *file, char *sb, int n) { (void)file; return put(sb, n, ""); }
-API int NewSolutionExHelper(char *sb, int n, const char *src, const char *name) { (void)src; (void)name; if (sb && n > 0) sb[0] = 0; return -1; }
+/* A new solution $SYSTEMDIR\<name> made from the new-solution zip (NewSolutionZipPath of the root config, where
+ * SolutionData finds it): the zip's folder "Solution.Battery" (BRIRIBEX) or its first "Solution.*" folder (ZIP),
+ * unzipped beside the new folder and moved into place. 1 when made; -1 otherwise, and without a name (no template
+ * program here). */
+static int run(char *const argv[])
+{
+    pid_t pid; int st = 0;
+    return posix_spawnp(&pid, argv[0], NULL, NULL, argv, environ) == 0 && waitpid(pid, &st, 0) > 0 && WIFEXITED(st) && !WEXITSTATUS(st);
+}
+API int NewSolutionExHelper(char *sb, int n, const char *src, const char *name)
+{
+    char zipw[2048], zip[2048], sys[2048], dst[4200], tmp[4300], found[4600] = "";
+    if (sb && n > 0) sb[0] = 0;
+    if (!src || !name || !*name) return -1;
+    INIRead(NULL, "NewSolutionZipPath", "", zipw, sizeof zipw, "\\zenrelia.app\\config.ini");
+    fixpath(zipw, zip, sizeof zip);
+    expand("$SYSTEMDIR", sys, sizeof sys);
+    snprintf(dst, sizeof dst, "%s/%s", sys, name);
+    snprintf(tmp, sizeof tmp, "%s.unzip", dst);
+    if (sys[0] == '$' || access(zip, R_OK) || !access(dst, F_OK) || mkdir(tmp, 0777)) return -1;
+    char *unzip[] = {"unzip", "-q", zip, "-d", tmp, NULL}, *rm[] = {"rm", "-rf", tmp, NULL};
+    DIR *d = run(unzip) ? opendir(tmp) : NULL;
+    for (struct dirent *e; d && !*found && (e = readdir(d));)
+        if (strcasecmp(src, "BRIRIBEX") ? !strncasecmp(e->d_name, "Solution.", 9) : !strcasecmp(e->d_name, "Solution.Battery"))
+            snprintf(found, sizeof found, "%s/%s", tmp, e->d_name);
+    if (d) closedir(d);
+    int ok = *found && !rename(found, dst);
+    run(rm);
+    return ok ? 1 : -1;
+}
 API int GetNewScheduleNames(int type, const char *delim, char *sb, int n) { (void)type; (void)delim; return put(sb, n, ""); }
 API int GetNewSchedule(const char *name, const char *file) { (void)name; (void)file; return 0; }
 API int DataQuality_ParseFormulas(const char *s, int t, const char *h, const char *d1, const char *d2, const char *n1, const char *n2, char *msg, int n)
