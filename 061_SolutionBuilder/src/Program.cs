@@ -50,7 +50,7 @@ namespace SolutionBuilder
 			for (int ii = 0; ii < args.Length; ii++)
 			{
 				string arg = args[ii];
-				if (arg.StartsWith("/") || arg.StartsWith("-"))
+				if ((arg.StartsWith("/") && !File.Exists(arg)) || arg.StartsWith("-"))
 				{
 					bNextNotCmd = false;
 					// Switch name without its leading / or -, compared case-insensitively.
@@ -109,7 +109,7 @@ namespace SolutionBuilder
 				else if (string.IsNullOrEmpty(LastCmdLine))
 				{
 					// Any other plain argument becomes FilePath, which makes OpeningEditor true.
-					FilePath = arg;
+					FilePath = Path.GetFullPath(arg);
 				}
 			}
 		}
