@@ -67,7 +67,9 @@ namespace DevExpress.XtraBars.Docking
         public string Hint { get; set; }
         public bool Tabbed { get; set; }
         public Image Image { get; set; }
-        public DockVisibility Visibility { get => Visible ? DockVisibility.Visible : DockVisibility.Hidden; set { Visible = value != DockVisibility.Hidden; } }
+        DockVisibility visibility;
+        /// <summary>Its own state (Visible of a form never shown is false); a hidden panel is not shown.</summary>
+        public DockVisibility Visibility { get => visibility; set { visibility = value; Visible = value != DockVisibility.Hidden; } }
         public DockPanel ParentPanel => Parent as DockPanel;
         public int Count => Controls.OfType<DockPanel>().Count();
         public DockPanel this[int index] => Controls.OfType<DockPanel>().ElementAt(index);
@@ -89,9 +91,9 @@ namespace DevExpress.XtraBars.Docking
             caption.Visible = layout == null || layout.HasCaptionInternal;
             close.Visible = Options.ShowCloseButton;
         }
-        public void Close() { var a = new DockPanelCancelEventArgs(this); manager?.RaiseClosing(a); if (a.Cancel) return; Visible = false; manager?.RaiseClosed(this); }
-        public void Show() { Visible = true; }
-        public void Restore() { Visible = true; }
+        public void Close() { var a = new DockPanelCancelEventArgs(this); manager?.RaiseClosing(a); if (a.Cancel) return; Visibility = DockVisibility.Hidden; manager?.RaiseClosed(this); }
+        public void Show() { Visibility = DockVisibility.Visible; }
+        public void Restore() { Visibility = DockVisibility.Visible; }
         public DockPanel AddPanel() { var p = manager != null ? manager.CreatePanel(DockingStyle.Fill, true) : new DockPanel(true, DockingStyle.Fill, null); Controls.Add(p); p.BringToFront(); return p; }
         protected override void OnVisibleChanged(EventArgs e) { base.OnVisibleChanged(e); UpdateCaption(); }
     }
