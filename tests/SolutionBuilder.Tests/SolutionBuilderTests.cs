@@ -111,13 +111,14 @@ namespace SolutionBuilder.Tests
         public void RemoveToolbarSwitchDeletesTheToolbarsPanelAndEntry()
         {
             Directory.CreateDirectory(_Root);
-            string panel = "<property name='Item{0}'><property name='ID'>{1}</property><property name='Name'>T{0}</property><property name='Dock'>Top</property></property>";
+            string panel = "<property name='Item{0}'><property name='ID'>{1}</property><property name='Name'>T{0}</property><property name='Dock'>Top</property><property name='Visibility'>Visible</property></property>";
             File.WriteAllText(Path.Combine(_Root, "ap.xml"), "<Console><Toolbars><Toolbar><ID>" + Id1 + "</ID></Toolbar><Toolbar><ID>" + Id2 + "</ID></Toolbar></Toolbars>"
                 + "<DockManager><XtraSerializer><property name='Panels'>" + string.Format(panel, 1, Id1) + string.Format(panel, 2, Id2) + "</property></XtraSerializer></DockManager></Console>");
             Assert.Equal(0, Run("/removetoolbar", "ap.xml", Id1));
             string xml = File.ReadAllText(Path.Combine(_Root, "ap.xml"));
             Assert.DoesNotContain(Id1, xml);
             Assert.Equal(2, xml.Split(new[] { Id2 }, StringSplitOptions.None).Length - 1);
+            Assert.Contains("\"Visibility\">Visible<", xml);
             // a file that can't be read gives -1
             Assert.Equal(255, Run("/removetoolbar", "missing.xml", Id1));
         }
@@ -282,7 +283,7 @@ namespace SolutionBuilder.Tests
             Assert.Equal(0, Solution.BuildExitCode);
             Assert.Equal("", File.ReadAllText(Path.Combine(_Dir, "logs", "SolutionErr.log")));
             // a procedure that can't be parsed is reported (the parser's error log)
-            Assert.True(Solution.WaitForVxinExec("-parse " + Path.Combine(_Dir, "nothing.vcl") + " -error " + Path.Combine(_Dir, "logs", "p.log"), 60000));
+            Assert.True(Solution.WaitForVxinExec("-parse " + _Dir + "\\nothing.vcl -error " + _Dir + "\\logs\\p.log", 60000));
             Assert.Contains("nothing.vcl", File.ReadAllText(Path.Combine(_Dir, "logs", "p.log")));
         }
 
@@ -296,6 +297,70 @@ namespace SolutionBuilder.Tests
             var label = (Control)Field(find, "labelResults");
             for (int i = 0; i < 600 && label.Text.Length == 0; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
             Assert.NotEqual(0, found.Count);
+            Assert.Contains(found.Count.ToString(), label.Text);
+        }
+
+        static void Set(object o, string name, object value)
+        {
+            typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
+        }
+
+        [Fact]
+        public void MainFormOpensTheSolutionCleanAndMarksTheTilesOfWhatChanges()
+        {
+            // MainForm as its constructor makes it behind the licence check, which refuses here:
+            // the fields it initialises and the form, then the steps after the check
+            var f = (MainForm)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MainForm));
+            Set(f, "_BreadcrumbRoot", "");
+            Set(f, "_MRU", new System.Collections.Generic.List<MRUItem>());
+            Set(f, "_ImagesMenuButtons", new ImageList());
+            Set(f, "Recent", new RecentList());
+            Set(f, "_Editors", Activator.CreateInstance(typeof(MainForm).GetField("_Editors", BindingFlags.Instance | BindingFlags.NonPublic).FieldType));
+            Set(f, "_EditorButtons", new System.Collections.Generic.List<DevExpress.XtraBars.Navigation.TileBarItem>());
+            Set(f, "MyBlue", System.Drawing.Color.FromArgb(0, 115, 196));
+            Set(f, "RootFont", new System.Drawing.Font("Segoe UI Semibold", 12, System.Drawing.FontStyle.Bold));
+            Set(f, "_SecurityUserName", "");
+            Set(f, "_DocumentName", "");
+            Set(f, "_AppLink", "");
+            Set(f, "_Images", new System.Collections.Generic.Dictionary<string, System.Drawing.Image>(StringComparer.OrdinalIgnoreCase));
+            typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(f, null);
+            var opened = (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), f, "Solution_Opened");
+            var reset = (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), f, "Solution_BeforeReset");
+            Environment.SetEnvironmentVariable("SYSTEMDIR", _Root);
+            try
+            {
+                MainForm.CurrentForm = f;
+                Call(f, "InitializeComponent");
+                var crumb = new BreadCrumb();
+                Set(f, "breadCrumbEdit1", crumb);
+                f.Controls.Add(crumb);
+                Solution.Opened += opened;
+                foreach (string b in new[] { "btnHomeBarButton", "btnOpen", "btnSave", "btnSaveAs", "btnExport", "btnRun", "btnFind", "btnBuild", "btnChannelHelper", "btnReport", "btnHelp", "btnExit", "btnLock" })
+                    Set(f, b, Call(f, "AddButton", new ButtonInfo { Text = b, mouseEventHandler = (s, e) => { } }));
+                _Opened = true;
+                Assert.True((bool)Call(f, "SelectSupport", _Dir, false));
+
+                Assert.Contains("Sample", f.Text);
+                Assert.False(Solution.IsDirty);
+                var tiles = (System.Collections.Generic.List<DevExpress.XtraBars.Navigation.TileBarItem>)Field(f, "_EditorButtons");
+                Assert.DoesNotContain(tiles, t => t.Text.StartsWith("*"));
+                // a change marks its tile and the tile whose drop-down holds it
+                Assert.NotEmpty(Solution.Picklists.List);
+                Solution.Picklists.IsDirty = true;
+                Assert.StartsWith("*", ((DevExpress.XtraBars.Navigation.TileBarItem)Field(f, "tileBarItemPicklists")).Text);
+                Assert.StartsWith("*", ((DevExpress.XtraBars.Navigation.TileBarItem)Field(f, "btnDisplays")).Text);
+                // a tile opens its editor
+                ((DevExpress.XtraBars.Navigation.TileBarItem)Call(f, "LookupEditorButton", "Circuits")).PerformItemClick();
+                Assert.IsType<CircuitEditor>(Field(f, "_View"));
+            }
+            finally
+            {
+                Solution.Opened -= opened;
+                Solution.BeforeReset -= reset;
+                MainForm.CurrentForm = null;
+                Environment.SetEnvironmentVariable("SYSTEMDIR", null);
+                f.Dispose();
+            }
         }
 
         /// <summary>A solution zip: its files under Solution.Sample.</summary>
