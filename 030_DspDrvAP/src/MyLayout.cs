@@ -446,12 +446,12 @@ namespace DspDrv_AP
                 // first ';' field.
                 if( msg.StartsWith("$SETITEMPROPERTY;", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    BeginInvoke( new EventHandler(OnSetItemProperty), msg );
+                    BeginInvoke( new EventHandler(OnSetItemProperty), msg, EventArgs.Empty );
                     continue;
                 }
                 if( msg.StartsWith("$GETITEMPROPERTY;", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    BeginInvoke(new EventHandler(OnGetItemProperty), msg);
+                    BeginInvoke(new EventHandler(OnGetItemProperty), msg, EventArgs.Empty);
                     continue;
                 }
 
@@ -463,12 +463,12 @@ namespace DspDrv_AP
 
                 if (msg.StartsWith("$Minimize", StringComparison.OrdinalIgnoreCase))
                 {
-                    this.BeginInvoke(new EventHandler(OnMinimizeRestore), true);
+                    this.BeginInvoke(new EventHandler(OnMinimizeRestore), true, EventArgs.Empty);
                     continue;
                 }
                 if (msg.StartsWith("$Restore", StringComparison.OrdinalIgnoreCase))
                 {
-                    this.BeginInvoke(new EventHandler(OnMinimizeRestore), false);
+                    this.BeginInvoke(new EventHandler(OnMinimizeRestore), false, EventArgs.Empty);
                     continue;
                 }
 
@@ -481,7 +481,7 @@ namespace DspDrv_AP
                 if (msg.StartsWith("$SHOWGROUP", StringComparison.OrdinalIgnoreCase) ||
                     msg.StartsWith("$HIDEGROUP", StringComparison.OrdinalIgnoreCase ))
                 {
-                    this.BeginInvoke(new EventHandler(OnShowHideGroup), msg);
+                    this.BeginInvoke(new EventHandler(OnShowHideGroup), msg, EventArgs.Empty);
                     continue;
                 }
             }

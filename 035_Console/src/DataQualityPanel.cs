@@ -360,7 +360,7 @@ namespace Console
             {
                 // Matched ignoring case, but the prefix is removed by length only, so any case
                 // works.
-                BeginInvoke(new EventHandler(OnDataQualityFile), Message);
+                BeginInvoke(new EventHandler(OnDataQualityFile), Message, EventArgs.Empty);
             }
         }
 

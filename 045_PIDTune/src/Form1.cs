@@ -903,7 +903,7 @@ namespace PIDTune
                     {
                        // The trimmed message is passed as the sender argument;
                        // OnPIDModifiedOutsidePIDTune casts it back to a string.
-                       this.BeginInvoke(new EventHandler(OnPIDModifiedOutsidePIDTune), new object[] { msg.Trim() });
+                       this.BeginInvoke(new EventHandler(OnPIDModifiedOutsidePIDTune), msg.Trim(), EventArgs.Empty);
                     }
                 }
             }

@@ -80,6 +80,19 @@ namespace Panels.Tests
                 Thread.Sleep(50);
             Assert.Equal("$HANDSHAKE!", reply);
 
+            // a property set and read back by mail; the viewer posts both to its UI thread
+            var bars = lf.Panels.Select(c => c.Panel).OfType<BarPanel>().First();
+            bars.APID = "Bars";
+            Mailbox.Send(from, @"\\.\mailslot\viewer", "$SETITEMPROPERTY;Bars.Precision=THREE");
+            Mailbox.Send(from, @"\\.\mailslot\viewer", "$GETITEMPROPERTY;Bars.Precision=" + from);
+            for (int i = 0; i < 100 && !Mailbox.Receive(from, out sender, out reply); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Assert.Equal("Response(GetItemProperty,0,THREE)", reply);
+            Assert.Equal(RealtimeValue.PRECISION_TYPE.THREE, bars.Precision);
+
             string saved = Path.Combine(dir, "saved.layout");
             Assert.True(lf.Save(saved));
             var back = new MyLayout(NewApp());

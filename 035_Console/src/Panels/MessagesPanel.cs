@@ -1220,7 +1220,7 @@ namespace Console.Panels
 
 			// The grid and button counts may only be touched on the UI thread. The Created check
 			// at the top ensures a handle exists, which BeginInvoke needs.
-			object[] oParams = new object[] { gridControlSys };
+			object[] oParams = new object[] { gridControlSys, EventArgs.Empty };
 			BeginInvoke(new EventHandler(OnSoftpanelUpdate), oParams);
 		}
 
@@ -1260,7 +1260,7 @@ namespace Console.Panels
 			MessageQueues.Operator.Unlock();
 			Monitor.Exit(_Operator);
 
-			object[] oParams = new object[] { gridControlOp };
+			object[] oParams = new object[] { gridControlOp, EventArgs.Empty };
 			BeginInvoke(new EventHandler(OnMailUpdate), oParams);
 		}
 
@@ -1295,7 +1295,7 @@ namespace Console.Panels
 			MessageQueues.Event.Unlock();
 			Monitor.Exit(_Event);
 
-			object[] oParams = new object[] { gridControlEvent };
+			object[] oParams = new object[] { gridControlEvent, EventArgs.Empty };
 			BeginInvoke(new EventHandler(OnEventUpdate), oParams);
 		}
 

@@ -1237,7 +1237,7 @@ namespace Console.Panels.Components
             {
                 // The refresh is posted with BeginInvoke so it runs on the control's UI thread;
                 // this requires a window handle to exist.
-                this.BeginInvoke(new EventHandler(HandleDisplayLabelTypeChanged), null);
+                this.BeginInvoke(new EventHandler(HandleDisplayLabelTypeChanged), this, EventArgs.Empty);
             }
             else if (Message == "DisplayUnitsTypeChanged")
             {
