@@ -31,7 +31,7 @@ namespace HtmlRenderer
 
         public override string Text
         {
-            get { return _Html; }
+            get { return _Html ?? ""; }
             set
             {
                 _Html = value;

@@ -157,6 +157,24 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>An HTML panel in a shown window renders its source.</summary>
+        [Fact]
+        public void HtmlPanelShowsItsSource()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><Source>&lt;p&gt;Cell 4 ready&lt;/p&gt;</Source></Properties>");
+            using (var form = new Form())
+            {
+                var panel = Create("Console.HTMLPanel");
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                form.Controls.Add(panel);
+                form.Show();
+                var html = DuplicateTests.Items(panel).OfType<HtmlRenderer.HtmlPanel>().Single();
+                Assert.True(html.IsHandleCreated);
+                Assert.Equal("<p>Cell 4 ready</p>", html.Text);
+            }
+        }
+
         /// <summary>An array chart panel draws one bar an element of its array channel, each at the element's value.</summary>
         [Fact]
         public void ArrayChartPanelShowsABarPerElement()
