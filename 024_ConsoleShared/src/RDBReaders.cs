@@ -112,7 +112,9 @@ namespace Console.Shared
         {
             if (_Values.Length < _Handles.Count)
                 Array.Resize(ref _Values, Math.Max(_Handles.Count, _Values.Length * 2));
-            _Values[_Handles.Count - 1] = RDB.RMISS;
+            // the value the handle has now, so a first GetValue before the next ReadMany sees it
+            double d = RDB.RMISS;
+            _Values[_Handles.Count - 1] = RDB.RDBReadDouble(_Handles[_Handles.Count - 1], ref d) == 0 ? d : RDB.RMISS;
         }
 
         protected override int ReadAll()

@@ -186,12 +186,15 @@ namespace Panels.Tests
                 var panel = Create("Console.ArrayChartPanel");
                 form.Controls.Add(panel);
                 form.Show();
-                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
                 Env.Write("vCellPack[3]", 3.75);
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                var view = DuplicateTests.Items(panel).OfType<Arction.WinForms.Charting.LightningChartUltimate>().Single().ViewXY;
+                // the value axis spans the values the elements have when the channel is set (0 .. 3.75, padded)
+                Assert.InRange(view.YAxes[0].Maximum, 3.75, 5);
                 RealtimeValue.SharedDoubleReader.ReadMany();
                 ((IConsolePanel)panel).OnUpdateData();
                 ((IConsolePanel)panel).OnUpdateUI();
-                var bars = DuplicateTests.Items(panel).OfType<Arction.WinForms.Charting.LightningChartUltimate>().Single().ViewXY.BarSeries[0];
+                var bars = view.BarSeries[0];
                 Assert.Equal(16, bars.ValuesCount);
                 Assert.Equal(3.75, bars.Values[3].Value, 3);
             }
