@@ -157,6 +157,31 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>A messages panel fills its page, copies the notices of the Softpanel queue into its grid and counts them by type.</summary>
+        [Fact]
+        public void MessagesPanelListsAndCountsNotices()
+        {
+            using (var form = new Form { ClientSize = new System.Drawing.Size(800, 400) })
+            {
+                var panel = Create("Console.Panels.MessagesPanel");
+                panel.Dock = DockStyle.Fill;
+                form.Controls.Add(panel);
+                form.Show();
+                int id = MessageQueues.Softpanel.LastID;
+                MessageQueues.Softpanel.Add(new SoftpanelMsg(SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "test", "Coolant low") { _id = id + 1 });
+                MessageQueues.Softpanel.Add(new SoftpanelMsg(SoftpanelMsg.MSG_TYPE.MSG_TYPE_OTHER, "test", "Started") { _id = id + 2 });
+                ((IConsolePanel)panel).OnUpdateData();
+                Application.DoEvents();
+                var items = DuplicateTests.Items(panel).ToList();
+                var table = items.Single(c => c.Name == "tableLayoutPanelSys");
+                Assert.Equal(table.Parent.ClientSize, table.Size);
+                Assert.Contains(items, c => c.Text == "Warnings (1)");
+                Assert.Contains(items, c => c.Text == "Other (1)");
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)((DevExpress.XtraGrid.GridControl)items.Single(c => c.Name == "gridControlSys")).MainView;
+                Assert.Equal(new[] { "Coolant low", "Started" }, Enumerable.Range(0, view.RowCount).Select(h => view.GetRowCellValue(h, "displaymsg")));
+            }
+        }
+
         /// <summary>An HTML panel in a shown window renders its source.</summary>
         [Fact]
         public void HtmlPanelShowsItsSource()

@@ -1124,7 +1124,8 @@ namespace Console.Panels
             // Update counts.
             foreach (SoftpanelMsg.MSG_TYPE msgtype in Enum.GetValues(typeof(SoftpanelMsg.MSG_TYPE)))
             {
-                UpdateSoftpanelButtonCounts(msgtype);
+                if (msgtype < SoftpanelMsg.MSG_TYPE.MSG_MAX) // MSG_MAX falls to the Other button too and would overwrite its count with 0
+                    UpdateSoftpanelButtonCounts(msgtype);
             }
 
             // Update continually
