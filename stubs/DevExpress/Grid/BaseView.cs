@@ -797,7 +797,7 @@ namespace DevExpress.XtraGrid.Views.Base
                     var t = GetColumnType(c);
                     DataGridViewColumn dc = (c.ColumnEdit is RepositoryItemCheckEdit || c.ColumnEdit == null && (t == typeof(bool) || t == typeof(bool?)))
                         ? new DataGridViewCheckBoxColumn { ThreeState = t == typeof(bool?) }
-                        : (DataGridViewColumn)new DataGridViewTextBoxColumn();
+                        : typeof(Image).IsAssignableFrom(t) ? new DataGridViewImageColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
                     dc.Tag = c;
                     dc.HeaderText = c.OptionsColumn.ShowCaption ? c.Caption : "";
                     dc.Name = string.IsNullOrEmpty(c.Name) ? c.FieldName : c.Name;
@@ -929,7 +929,7 @@ namespace DevExpress.XtraGrid.Views.Base
             int h = HandleAt(e.RowIndex);
             var g = Dgv;
             if (h < 0) { e.Value = e.Value ?? ""; e.FormattingApplied = true; return; }
-            if (!(g.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn))
+            if (!(g.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn || g.Columns[e.ColumnIndex] is DataGridViewImageColumn))
             {
                 e.Value = DisplayText(h, c, GetRowCellValue(h, c));
                 e.FormattingApplied = true;
