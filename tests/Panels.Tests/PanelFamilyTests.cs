@@ -182,6 +182,41 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>A channel list row chosen in its grid stays chosen through the panel's updates, and a number typed on
+        /// its value (Enter) is written to the channel.</summary>
+        [Fact]
+        public void ChannelListRowChosenAndValueTyped()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><ChannelLists><ChannelList><Label>Out</Label><Type>USER</Type><CHs><CH>Pump</CH><CH>DspStatus</CH></CHs></ChannelList></ChannelLists></Properties>");
+            using (var form = new Form { ClientSize = new System.Drawing.Size(400, 300) })
+            {
+                var panel = Create("Console.Panels.ChannelListPanel");
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                panel.Dock = DockStyle.Fill;
+                form.Controls.Add(panel);
+                form.Show();
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)DuplicateTests.Items(panel).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView;
+                var cells = DuplicateTests.Items(panel).OfType<DataGridView>().Single();
+                cells.Focus();
+                // the user's click on the second row's value
+                cells.CurrentCell = cells[cells.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Value").Index, 1];
+                ((IConsolePanel)panel).OnUpdateUI();
+                Assert.Equal(new[] { 1 }, view.GetSelectedRows());
+                Assert.Equal("DspStatus", ((Console.Panels.Record)view.GetFocusedRow()).Name);
+                Key(cells, "OnKeyPress", new KeyPressEventArgs('1'));
+                ((DevExpress.XtraEditors.TextEdit)view.ActiveEditor).SelectedText = "2";
+                Key(cells, "ProcessDialogKey", Keys.Enter);
+                Assert.Equal(12, Env.Read("DspStatus"));
+                Assert.Equal(1, view.FocusedRowHandle);
+            }
+        }
+
+        static void Key(Control c, string method, object e)
+        {
+            c.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new[] { e });
+        }
+
         /// <summary>An HTML panel in a shown window renders its source.</summary>
         [Fact]
         public void HtmlPanelShowsItsSource()

@@ -984,7 +984,8 @@ namespace DevExpress.XtraGrid.Views.Base
             var c = ColumnAt(cell.ColumnIndex);
             if (c != null && c != focusedColumn) { var prev = focusedColumn; focusedColumn = c; HideEditorIfMoved(); FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(prev, c)); }
             int ch = HandleAt(cell.RowIndex);
-            if (ch != focusedRow) SetFocusedRowCore(ch, false);
+            // the grid selects the row it moves to while the focus syncs back (ignored then): take its selection after
+            if (ch != focusedRow) { SetFocusedRowCore(ch, false); Dgv_SelectionChanged(); }
         }
         void HideEditorIfMoved() { if (activeEditor != null && (editColumn != focusedColumn || editRow != focusedRow)) CloseEditor(); }
         internal void Dgv_SelectionChanged()
@@ -1036,7 +1037,7 @@ namespace DevExpress.XtraGrid.Views.Base
             // typing on a cell opens its editor with the typed character
             if (e.Handled || activeEditor != null || char.IsControl(e.KeyChar)) return;
             ShowEditor();
-            if (activeEditor is TextEdit te && !(activeEditor is DevExpress.XtraEditors.PopupBaseEdit)) { te.EditValue = e.KeyChar.ToString(); te.SelectionStart = 1; e.Handled = true; }
+            if (activeEditor is TextEdit te && !(activeEditor is DevExpress.XtraEditors.PopupBaseEdit)) { te.SelectAll(); te.SelectedText = e.KeyChar.ToString(); e.Handled = true; }
         }
         internal override void RaiseKey(KeyEventArgs e)
         {

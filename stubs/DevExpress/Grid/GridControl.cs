@@ -22,6 +22,7 @@ namespace DevExpress.XtraGrid
         string dataMember = "";
         BaseView mainView;
         int initCount;
+        bool sourceChanged;
         internal readonly GridDataGridView Grid;
 
         public GridControl()
@@ -89,17 +90,18 @@ namespace DevExpress.XtraGrid
         public void BeginInit() { initCount++; }
         public void EndInit()
         {
-            if (initCount > 0 && --initCount == 0) mainView?.OnDataSourceChanged();
+            if (initCount > 0 && --initCount == 0) { sourceChanged = false; mainView?.OnDataSourceChanged(); }
         }
         public void BeginUpdate() { initCount++; }
-        public void EndUpdate() { EndInit(); }
+        // an update rebinds only when the data source changed in it; otherwise the rows refresh and the focused row stays
+        public void EndUpdate() { if (sourceChanged) EndInit(); else if (initCount > 0 && --initCount == 0) mainView?.RefreshData(); }
         public void ForceInitialize() { if (initCount == 0) mainView?.OnDataSourceChanged(); }
         public void RefreshDataSource() { mainView?.RefreshData(); }
         public BaseView GetViewAt(Point pt) => mainView;
         public void Print() { }
         protected virtual void OnDataSourceChanged()
         {
-            if (initCount == 0) mainView?.OnDataSourceChanged();
+            if (initCount == 0) mainView?.OnDataSourceChanged(); else sourceChanged = true;
         }
         internal IList ResolveList()
         {
@@ -255,6 +257,7 @@ namespace DevExpress.XtraGrid
             var v = View;
             if (v != null && v.ActiveEditor == null && keyData == Keys.F2) { v.ShowEditor(); return true; }
             if (v != null && v.ActiveEditor == null && keyData == Keys.Enter && v.FocusedRowHandle >= 0) { v.ShowEditor(); return true; }
+            if (v != null && v.ActiveEditor != null && keyData == Keys.Enter) { if (v.PostEditor()) { v.HideEditor(); Focus(); } return true; }
             return base.ProcessDialogKey(keyData);
         }
         protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e) { e.ThrowException = false; }
