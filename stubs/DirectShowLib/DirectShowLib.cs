@@ -1,7 +1,9 @@
 // Stand-in for DirectShowLib (the managed DirectShow wrapper the camera panel uses). There is no
-// DirectShow here: no capture device is ever listed, and a filter graph renders nothing, so the
-// camera panel shows its "no camera" state. Only the members the panel calls are present.
+// DirectShow here: no capture device is ever listed, and the filter graph can't be created (its COM
+// class is not registered), so the camera panel shows its error and closes what it opened. Only the
+// members the panel calls are present.
 using System;
+using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 
 namespace DirectShowLib
@@ -84,47 +86,14 @@ namespace DirectShowLib
         int NotifyOwnerMessage(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam);
     }
 
-    /// <summary>An empty filter graph: it takes no filters (there are none to take) and has no events.</summary>
-    public class FilterGraph : IGraphBuilder, IMediaControl, IMediaEventEx, IVideoWindow
+    /// <summary>The filter graph manager: its COM class is not registered here (no DirectShow), so creating it
+    /// fails as it does on a system without DirectShow.</summary>
+    public class FilterGraph
     {
-        const int E_POINTER = unchecked((int)0x80004003);
-        const int E_ABORT = unchecked((int)0x80004004);
-
-        public int AddFilter(IBaseFilter pFilter, string pName) { return pFilter == null ? E_POINTER : 0; }
-        public int Run() { return 0; }
-        public int StopWhenReady() { return 0; }
-        public int SetNotifyWindow(IntPtr hwnd, int lMsg, IntPtr lInstanceData) { return 0; }
-
-        public int GetEvent(out EventCode lEventCode, out IntPtr lParam1, out IntPtr lParam2, int msTimeout)
-        {
-            lEventCode = 0;
-            lParam1 = lParam2 = IntPtr.Zero;
-            return E_ABORT;
-        }
-
-        public int FreeEventParams(EventCode lEvCode, IntPtr lParam1, IntPtr lParam2) { return 0; }
-        public int put_Owner(IntPtr Owner) { return 0; }
-        public int put_WindowStyle(WindowStyle WindowStyle) { return 0; }
-        public int put_Visible(OABool Visible) { return 0; }
-
-        public int GetMaxIdealImageSize(out int pWidth, out int pHeight)
-        {
-            pWidth = pHeight = 0;
-            return 0;
-        }
-
-        public int SetWindowPosition(int Left, int Top, int Width, int Height) { return 0; }
-        public int NotifyOwnerMessage(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam) { return 0; }
+        public FilterGraph() { throw new COMException("Class not registered: there is no DirectShow here.", unchecked((int)0x80040154)); }
     }
 
-    public class CaptureGraphBuilder2 : ICaptureGraphBuilder2
-    {
-        public int SetFiltergraph(IGraphBuilder pfg) { return 0; }
-        public int RenderStream(Guid PinCategory, Guid MediaType, object pSource, IBaseFilter pfCompressor, IBaseFilter pfRenderer)
-        {
-            return pSource == null ? unchecked((int)0x80004003) : 0;
-        }
-    }
+    public class CaptureGraphBuilder2 { }
 
     /// <summary>Registration of a graph in the running object table: nothing to register here.</summary>
     public class DsROTEntry : IDisposable

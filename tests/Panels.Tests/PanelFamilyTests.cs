@@ -217,6 +217,25 @@ namespace Panels.Tests
             c.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new[] { e });
         }
 
+        /// <summary>A camera panel whose device can't be opened here shows its error in a shown window and closes what it
+        /// had opened.</summary>
+        [Fact]
+        public void CameraPanelWithoutItsCameraShowsItsError()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(@"<Properties><DevicePath>\\?\usb#vid_046d&amp;pid_0825</DevicePath></Properties>");
+            using (var form = new Form())
+            {
+                var panel = Create("Console.Panels.CameraPanel");
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                form.Controls.Add(panel);
+                form.Show();
+                var label = DuplicateTests.Items(panel).OfType<DevExpress.XtraEditors.LabelControl>().Single();
+                Assert.True(label.Visible);
+                Assert.NotEqual(PanelsResources.MSG_NO_CAMERA, label.Text);
+            }
+        }
+
         /// <summary>An HTML panel in a shown window renders its source.</summary>
         [Fact]
         public void HtmlPanelShowsItsSource()
