@@ -785,7 +785,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal virtual void LayoutColumns()
         {
             var g = Dgv;
-            if (g == null || lockUpdate > 0 || GridControl.IsLoading) return;
+            if (g == null || lockUpdate > 0 || GridControl.IsLoading) { if (g != null && lockUpdate == 0) GridControl.sourceChanged = true; return; }
             syncing = true;
             try
             {

@@ -22,7 +22,7 @@ namespace DevExpress.XtraGrid
         string dataMember = "";
         BaseView mainView;
         int initCount;
-        bool sourceChanged;
+        internal bool sourceChanged; // the data source or the columns changed in an update: its end rebinds
         internal readonly GridDataGridView Grid;
 
         public GridControl()
@@ -93,7 +93,7 @@ namespace DevExpress.XtraGrid
             if (initCount > 0 && --initCount == 0) { sourceChanged = false; mainView?.OnDataSourceChanged(); }
         }
         public void BeginUpdate() { initCount++; }
-        // an update rebinds only when the data source changed in it; otherwise the rows refresh and the focused row stays
+        // an update rebinds only when the data source or the columns changed in it; otherwise the rows refresh and the focused row stays
         public void EndUpdate() { if (sourceChanged) EndInit(); else if (initCount > 0 && --initCount == 0) mainView?.RefreshData(); }
         public void ForceInitialize() { if (initCount == 0) mainView?.OnDataSourceChanged(); }
         public void RefreshDataSource() { mainView?.RefreshData(); }
