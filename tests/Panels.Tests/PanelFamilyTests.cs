@@ -157,6 +157,103 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>A messages panel fills its page, copies the notices of the Softpanel queue into its grid and counts them by type.</summary>
+        [Fact]
+        public void MessagesPanelListsAndCountsNotices()
+        {
+            using (var form = new Form { ClientSize = new System.Drawing.Size(800, 400) })
+            {
+                var panel = Create("Console.Panels.MessagesPanel");
+                panel.Dock = DockStyle.Fill;
+                form.Controls.Add(panel);
+                form.Show();
+                int id = MessageQueues.Softpanel.LastID;
+                MessageQueues.Softpanel.Add(new SoftpanelMsg(SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "test", "Coolant low") { _id = id + 1 });
+                MessageQueues.Softpanel.Add(new SoftpanelMsg(SoftpanelMsg.MSG_TYPE.MSG_TYPE_OTHER, "test", "Started") { _id = id + 2 });
+                ((IConsolePanel)panel).OnUpdateData();
+                Application.DoEvents();
+                var items = DuplicateTests.Items(panel).ToList();
+                var table = items.Single(c => c.Name == "tableLayoutPanelSys");
+                Assert.Equal(table.Parent.ClientSize, table.Size);
+                Assert.Contains(items, c => c.Text == "Warnings (1)");
+                Assert.Contains(items, c => c.Text == "Other (1)");
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)((DevExpress.XtraGrid.GridControl)items.Single(c => c.Name == "gridControlSys")).MainView;
+                Assert.Equal(new[] { "Coolant low", "Started" }, Enumerable.Range(0, view.RowCount).Select(h => view.GetRowCellValue(h, "displaymsg")));
+            }
+        }
+
+        /// <summary>A channel list row chosen in its grid stays chosen through the panel's updates, and a number typed on
+        /// its value (Enter) is written to the channel.</summary>
+        [Fact]
+        public void ChannelListRowChosenAndValueTyped()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><ChannelLists><ChannelList><Label>Out</Label><Type>USER</Type><CHs><CH>Pump</CH><CH>DspStatus</CH></CHs></ChannelList></ChannelLists></Properties>");
+            using (var form = new Form { ClientSize = new System.Drawing.Size(400, 300) })
+            {
+                var panel = Create("Console.Panels.ChannelListPanel");
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                panel.Dock = DockStyle.Fill;
+                form.Controls.Add(panel);
+                form.Show();
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)DuplicateTests.Items(panel).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView;
+                var cells = DuplicateTests.Items(panel).OfType<DataGridView>().Single();
+                cells.Focus();
+                // the user's click on the second row's value
+                cells.CurrentCell = cells[cells.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Value").Index, 1];
+                ((IConsolePanel)panel).OnUpdateUI();
+                Assert.Equal(new[] { 1 }, view.GetSelectedRows());
+                Assert.Equal("DspStatus", ((Console.Panels.Record)view.GetFocusedRow()).Name);
+                Key(cells, "OnKeyPress", new KeyPressEventArgs('1'));
+                ((DevExpress.XtraEditors.TextEdit)view.ActiveEditor).SelectedText = "2";
+                Key(cells, "ProcessDialogKey", Keys.Enter);
+                Assert.Equal(12, Env.Read("DspStatus"));
+                Assert.Equal(1, view.FocusedRowHandle);
+            }
+        }
+
+        static void Key(Control c, string method, object e)
+        {
+            c.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new[] { e });
+        }
+
+        /// <summary>A camera panel whose device can't be opened here shows its error in a shown window and closes what it
+        /// had opened.</summary>
+        [Fact]
+        public void CameraPanelWithoutItsCameraShowsItsError()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(@"<Properties><DevicePath>\\?\usb#vid_046d&amp;pid_0825</DevicePath></Properties>");
+            using (var form = new Form())
+            {
+                var panel = Create("Console.Panels.CameraPanel");
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                form.Controls.Add(panel);
+                form.Show();
+                var label = DuplicateTests.Items(panel).OfType<DevExpress.XtraEditors.LabelControl>().Single();
+                Assert.True(label.Visible);
+                Assert.NotEqual(PanelsResources.MSG_NO_CAMERA, label.Text);
+            }
+        }
+
+        /// <summary>An HTML panel in a shown window renders its source.</summary>
+        [Fact]
+        public void HtmlPanelShowsItsSource()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><Source>&lt;p&gt;Cell 4 ready&lt;/p&gt;</Source></Properties>");
+            using (var form = new Form())
+            {
+                var panel = Create("Console.HTMLPanel");
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                form.Controls.Add(panel);
+                form.Show();
+                var html = DuplicateTests.Items(panel).OfType<HtmlRenderer.HtmlPanel>().Single();
+                Assert.True(html.IsHandleCreated);
+                Assert.Equal("<p>Cell 4 ready</p>", html.Text);
+            }
+        }
+
         /// <summary>An array chart panel draws one bar an element of its array channel, each at the element's value.</summary>
         [Fact]
         public void ArrayChartPanelShowsABarPerElement()
@@ -168,12 +265,15 @@ namespace Panels.Tests
                 var panel = Create("Console.ArrayChartPanel");
                 form.Controls.Add(panel);
                 form.Show();
-                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
                 Env.Write("vCellPack[3]", 3.75);
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                var view = DuplicateTests.Items(panel).OfType<Arction.WinForms.Charting.LightningChartUltimate>().Single().ViewXY;
+                // the value axis spans the values the elements have when the channel is set (0 .. 3.75, padded)
+                Assert.InRange(view.YAxes[0].Maximum, 3.75, 5);
                 RealtimeValue.SharedDoubleReader.ReadMany();
                 ((IConsolePanel)panel).OnUpdateData();
                 ((IConsolePanel)panel).OnUpdateUI();
-                var bars = DuplicateTests.Items(panel).OfType<Arction.WinForms.Charting.LightningChartUltimate>().Single().ViewXY.BarSeries[0];
+                var bars = view.BarSeries[0];
                 Assert.Equal(16, bars.ValuesCount);
                 Assert.Equal(3.75, bars.Values[3].Value, 3);
             }

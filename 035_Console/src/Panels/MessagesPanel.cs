@@ -1124,7 +1124,8 @@ namespace Console.Panels
             // Update counts.
             foreach (SoftpanelMsg.MSG_TYPE msgtype in Enum.GetValues(typeof(SoftpanelMsg.MSG_TYPE)))
             {
-                UpdateSoftpanelButtonCounts(msgtype);
+                if (msgtype < SoftpanelMsg.MSG_TYPE.MSG_MAX) // MSG_MAX falls to the Other button too and would overwrite its count with 0
+                    UpdateSoftpanelButtonCounts(msgtype);
             }
 
             // Update continually
@@ -1220,7 +1221,7 @@ namespace Console.Panels
 
 			// The grid and button counts may only be touched on the UI thread. The Created check
 			// at the top ensures a handle exists, which BeginInvoke needs.
-			object[] oParams = new object[] { gridControlSys };
+			object[] oParams = new object[] { gridControlSys, EventArgs.Empty };
 			BeginInvoke(new EventHandler(OnSoftpanelUpdate), oParams);
 		}
 
@@ -1260,7 +1261,7 @@ namespace Console.Panels
 			MessageQueues.Operator.Unlock();
 			Monitor.Exit(_Operator);
 
-			object[] oParams = new object[] { gridControlOp };
+			object[] oParams = new object[] { gridControlOp, EventArgs.Empty };
 			BeginInvoke(new EventHandler(OnMailUpdate), oParams);
 		}
 
@@ -1295,7 +1296,7 @@ namespace Console.Panels
 			MessageQueues.Event.Unlock();
 			Monitor.Exit(_Event);
 
-			object[] oParams = new object[] { gridControlEvent };
+			object[] oParams = new object[] { gridControlEvent, EventArgs.Empty };
 			BeginInvoke(new EventHandler(OnEventUpdate), oParams);
 		}
 

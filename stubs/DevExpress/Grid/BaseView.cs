@@ -785,7 +785,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal virtual void LayoutColumns()
         {
             var g = Dgv;
-            if (g == null || lockUpdate > 0 || GridControl.IsLoading) return;
+            if (g == null || lockUpdate > 0 || GridControl.IsLoading) { if (g != null && lockUpdate == 0) GridControl.sourceChanged = true; return; }
             syncing = true;
             try
             {
@@ -797,7 +797,7 @@ namespace DevExpress.XtraGrid.Views.Base
                     var t = GetColumnType(c);
                     DataGridViewColumn dc = (c.ColumnEdit is RepositoryItemCheckEdit || c.ColumnEdit == null && (t == typeof(bool) || t == typeof(bool?)))
                         ? new DataGridViewCheckBoxColumn { ThreeState = t == typeof(bool?) }
-                        : (DataGridViewColumn)new DataGridViewTextBoxColumn();
+                        : typeof(Image).IsAssignableFrom(t) ? new DataGridViewImageColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
                     dc.Tag = c;
                     dc.HeaderText = c.OptionsColumn.ShowCaption ? c.Caption : "";
                     dc.Name = string.IsNullOrEmpty(c.Name) ? c.FieldName : c.Name;
@@ -929,7 +929,7 @@ namespace DevExpress.XtraGrid.Views.Base
             int h = HandleAt(e.RowIndex);
             var g = Dgv;
             if (h < 0) { e.Value = e.Value ?? ""; e.FormattingApplied = true; return; }
-            if (!(g.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn))
+            if (!(g.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn || g.Columns[e.ColumnIndex] is DataGridViewImageColumn))
             {
                 e.Value = DisplayText(h, c, GetRowCellValue(h, c));
                 e.FormattingApplied = true;
@@ -984,7 +984,8 @@ namespace DevExpress.XtraGrid.Views.Base
             var c = ColumnAt(cell.ColumnIndex);
             if (c != null && c != focusedColumn) { var prev = focusedColumn; focusedColumn = c; HideEditorIfMoved(); FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(prev, c)); }
             int ch = HandleAt(cell.RowIndex);
-            if (ch != focusedRow) SetFocusedRowCore(ch, false);
+            // the grid selects the row it moves to while the focus syncs back (ignored then): take its selection after
+            if (ch != focusedRow) { SetFocusedRowCore(ch, false); Dgv_SelectionChanged(); }
         }
         void HideEditorIfMoved() { if (activeEditor != null && (editColumn != focusedColumn || editRow != focusedRow)) CloseEditor(); }
         internal void Dgv_SelectionChanged()
@@ -1036,7 +1037,7 @@ namespace DevExpress.XtraGrid.Views.Base
             // typing on a cell opens its editor with the typed character
             if (e.Handled || activeEditor != null || char.IsControl(e.KeyChar)) return;
             ShowEditor();
-            if (activeEditor is TextEdit te && !(activeEditor is DevExpress.XtraEditors.PopupBaseEdit)) { te.EditValue = e.KeyChar.ToString(); te.SelectionStart = 1; e.Handled = true; }
+            if (activeEditor is TextEdit te && !(activeEditor is DevExpress.XtraEditors.PopupBaseEdit)) { te.SelectAll(); te.SelectedText = e.KeyChar.ToString(); e.Handled = true; }
         }
         internal override void RaiseKey(KeyEventArgs e)
         {
