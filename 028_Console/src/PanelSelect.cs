@@ -363,7 +363,7 @@ namespace Console
             TemplateNode.SetValue("Name", strNodeName);
             foreach (PanelItem item in lstTemplates)
             {
-                string strFile = item.Type;
+                string strFile = item.Type.Replace('/', '\\');
                 // Only files whose path contains a Panels folder are shown; the path below it,
                 // after the 8 characters of "\panels\", becomes the subfolder chain.
                 int i = strFile.ToLower().IndexOf("\\panels\\");
