@@ -89,7 +89,7 @@ namespace Console.Shared
       _procSolutionBuilder.EnableRaisingEvents = true;
       _procSolutionBuilder.SynchronizingObject = frmSync;
       _procSolutionBuilder.Exited += _procSolutionBuilder_Exited;
-      _procSolutionBuilder.StartInfo = new ProcessStartInfo(@"SolutionBuilder.exe", arg);
+      _procSolutionBuilder.StartInfo = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SolutionBuilder.exe"), arg);
       if (_procSolutionBuilder.Start())
       {
         _FilePath = FilePath;        
