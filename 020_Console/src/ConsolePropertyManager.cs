@@ -248,7 +248,7 @@ namespace Console
             if (node.Tag is ObjectData Od)
             {
                 var ob = Od.Object;
-                if (Od == null)
+                if (ob == null)
                 {
                     return;
                 }
