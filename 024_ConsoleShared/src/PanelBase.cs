@@ -325,7 +325,7 @@ namespace Console
             if (_Panel != null)
             {
                 Controls.Remove(_Panel);
-                _Panel.MouseDown -= Panel_MouseDown;
+                HookMouseDown(_Panel, false);
                 ParentLayout?.RemoveConsolePanel(_Panel as IConsolePanel);
             }
             _Panel = uc;
@@ -347,7 +347,7 @@ namespace Console
             }
             uc.Dock = DockStyle.Fill;
             Controls.Add(uc);
-            uc.MouseDown += Panel_MouseDown;
+            HookMouseDown(uc, true);
             ClientSize = size;
             Text = Translate.TranslateString(DisplayName);
             if (cpb != null && !cpb.ParentVisible)
@@ -384,6 +384,25 @@ namespace Console
         public void DoDockChanged()
         {
             (_Panel as ConsolePanelBase)?.DoDockChanged();
+        }
+
+        /// <summary>A right click on the panel or any control on it (they cover the panel) opens the frame's menu.</summary>
+        private void HookMouseDown(Control c, bool Hook)
+        {
+            c.MouseDown -= Panel_MouseDown;
+            c.ControlAdded -= Panel_ControlAdded;
+            if (Hook)
+            {
+                c.MouseDown += Panel_MouseDown;
+                c.ControlAdded += Panel_ControlAdded;
+            }
+            foreach (Control child in c.Controls)
+                HookMouseDown(child, Hook);
+        }
+
+        private void Panel_ControlAdded(object sender, ControlEventArgs e)
+        {
+            HookMouseDown(e.Control, true);
         }
 
         private void Panel_MouseDown(object sender, MouseEventArgs e)
