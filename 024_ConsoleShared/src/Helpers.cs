@@ -402,10 +402,21 @@ namespace Console.Shared
 
     public static class PopupHelper
     {
-        /// <summary>Shows a panel's context menu at the mouse (Show false: not shown).</summary>
-        public static void ShowPanelPopupMenu(object panel, DevExpress.XtraBars.PopupMenu menu, bool Show = true)
+        /// <summary>
+        /// Shows a panel's context menu at the mouse; with ShowActions (the menu is for this one
+        /// panel) the panel's own Actions join it while it is open.
+        /// </summary>
+        public static void ShowPanelPopupMenu(object panel, DevExpress.XtraBars.PopupMenu menu, bool ShowActions = true)
         {
-            if (!Show || menu == null) return;
+            if (menu == null) return;
+            var added = new List<DevExpress.XtraBars.BarItemLink>();
+            var actions = ShowActions ? (panel as IConsolePanel)?.Actions : null;
+            if (actions != null)
+                foreach (var l in actions.ItemLinks.ToList())
+                    added.Add(menu.ItemLinks.Add(l.Item, added.Count == 0));
+            EventHandler closeUp = null;
+            closeUp = (s, e) => { menu.CloseUp -= closeUp; added.ForEach(menu.ItemLinks.Remove); };
+            menu.CloseUp += closeUp;
             menu.ShowPopup(Control.MousePosition);
         }
 
