@@ -356,7 +356,7 @@ namespace Console
                     using (var ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(dock.OuterXml)))
                         _DockManager.RestoreLayoutFromStream(ms);
                 }
-                foreach (XmlNode n in Console.SelectNodes("StatusBar/*"))
+                foreach (XmlNode n in Console.SelectNodes("BarItems/*"))
                     AddStatusItem(n);
                 UpdateStatusBar();
             }
@@ -383,7 +383,7 @@ namespace Console
                     d.Load(ms);
                     dm.AppendChild(doc.ImportNode(d.DocumentElement, true));
                 }
-                XmlNode sb = Xml.CreateSelectNode(false, Console, "StatusBar");
+                XmlNode sb = Xml.CreateSelectNode(false, Console, "BarItems");
                 sb.RemoveAll();
                 foreach (object o in StatusItems)
                 {
