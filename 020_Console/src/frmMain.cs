@@ -81,7 +81,7 @@ namespace Console
             Bar menu = new Bar(barManager1, "Main Menu");
             barManager1.MainMenu = menu;
             BarSubItem file = new BarSubItem(barManager1, "File");
-            AddMenu(file, "New Layout", (s, e) => ShowLayout(NewLayout(), true));
+            AddMenu(file, "New Layout", (s, e) => { LayoutForm lf = NewLayout(); lf.DisplayName = NewLayoutName(); ShowLayout(lf, true); });
             AddMenu(file, "Open Layout...", (s, e) => OpenLayoutDlg());
             AddMenu(file, "Save Layout", (s, e) => (ActiveMdiChild as LayoutForm)?.Save());
             AddMenu(file, "Close Layout", (s, e) => ActiveMdiChild?.Close());
@@ -170,6 +170,17 @@ namespace Console
         public LayoutForm NewLayout()
         {
             return new LayoutForm(this);
+        }
+
+        /// <summary>The name of a new layout, which its first Save takes for the file: Layout1, Layout2, ... (the first no file or open layout has).</summary>
+        private string NewLayoutName()
+        {
+            for (int n = 1; ; n++)
+            {
+                string Name = "Layout" + n;
+                if (!File.Exists(LayoutForm.NameToFilePath(true, Name)) && !Layouts.Any(l => Name.Equals(l.DisplayName, StringComparison.OrdinalIgnoreCase)))
+                    return Name;
+            }
         }
 
         /// <summary>Hosts a layout in the main window (or floating when it is not dockable).</summary>
