@@ -513,35 +513,36 @@ namespace Console
 
             _ButtonStringLeft = "OK";
             _ButtonStringRight = "Cancel";
+            Mode mode;
             switch (_PrompterType)
             {
                 case MsgInfo.ePrompterType.String:
                     _RetCommand = mi.Cmd;
-                    ChangeDlg(Mode.Edit, ref _ButtonStringLeft, ref _ButtonStringRight, level, mi.Focus);
+                    mode = Mode.Edit;
                     break;
 
                 case MsgInfo.ePrompterType.Button:
                     _ButtonStringLeft = mi.DlgControls.Button1;
                     _ButtonStringRight = mi.DlgControls.Button2;
                     _RetCommand = mi.Cmd;
-                    ChangeDlg(Mode.TwoButtons, ref _ButtonStringLeft, ref _ButtonStringRight, level, mi.Focus);
+                    mode = Mode.TwoButtons;
                     break;
 
                 case MsgInfo.ePrompterType.Channel:
                     _ButtonStringLeft = mi.DlgControls.Button1;
                     _ButtonStringRight = mi.DlgControls.Button2;
                     _RetCommand = mi.Cmd;
-                    ChangeDlg(Mode.TwoButtons, ref _ButtonStringLeft, ref _ButtonStringRight, level, mi.Focus);
+                    mode = Mode.TwoButtons;
                     break;
 
                 case MsgInfo.ePrompterType.DbString:
                     _RetCommand = mi.Cmd;
-                    ChangeDlg(Mode.Edit, ref _ButtonStringLeft, ref _ButtonStringRight, level, mi.Focus);
+                    mode = Mode.Edit;
                     break;
 
                 case MsgInfo.ePrompterType.Plain:
                     _RetCommand = mi.Cmd;
-                    ChangeDlg(Mode.OneButton, ref _ButtonStringLeft, ref _ButtonStringRight, level, mi.Focus);
+                    mode = Mode.OneButton;
                     break;
 
                 case MsgInfo.ePrompterType.Input:
@@ -549,7 +550,7 @@ namespace Console
                     _ButtonStringRight = mi.DlgControls.Button2;
                     _RetCommand = mi.Cmd;
                     _OutputStringChannel = mi.OutputStringChannel;
-                    ChangeDlg(Mode.Input, ref _ButtonStringLeft, ref _ButtonStringRight, level, mi.Focus);
+                    mode = Mode.Input;
                     break;
 
                 // An Unknown prompt is not displayed. It stays at the head and blocks the queue
@@ -605,10 +606,16 @@ namespace Console
             // MeasureText with WordBreak grows the height to fit the wrapped lines, and the width
             // may be less than the limit for short text.
             Size size = TextRenderer.MeasureText(_PrompterMessage, label.Font, fieldTextSize, format);
-            size.Width += xPadding;
-            size.Height += yPadding;
+            // (Mono keeps no MinimumSize when the size is set)
+            size.Width = Math.Max(size.Width + xPadding, MinimumSize.Width);
+            size.Height = Math.Max(size.Height + yPadding, MinimumSize.Height);
 
+            // Mono moves only shown controls with their anchors, and once the form is shown takes
+            // where a hidden one stayed for its anchor distance (the buttons then cover the text
+            // box): all are shown while the size changes, and ChangeDlg hides what is not used.
+            textEdit.Visible = buttonLeft.Visible = buttonCenter.Visible = buttonRight.Visible = true;
             Size = size;
+            ChangeDlg(mode, ref _ButtonStringLeft, ref _ButtonStringRight, level, mi.Focus);
             Point pt = new Point(xPos, yPos);
             Rectangle rec = new Rectangle(pt, Size);
             // After resizing, the window is moved if needed so the resized window stays on screen.
@@ -849,6 +856,10 @@ namespace Console
             // when the form is first shown, and any $X/$Y positions from prompts are replaced by
             // the INI values.
             Init();
+            // Init may have resized the form (saved size): each control ChangeDlg hid is shown a
+            // moment, so that Mono, which moves only shown controls with their anchors, moves it too.
+            foreach (Control c in new Control[] { textEdit, buttonLeft, buttonCenter, buttonRight })
+                if (!c.Visible) { c.Visible = true; c.Visible = false; }
         }
 
         protected override void Dispose(bool disposing)
