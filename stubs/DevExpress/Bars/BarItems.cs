@@ -126,6 +126,7 @@ namespace DevExpress.XtraBars
             ItemPress?.Invoke(this, e);
             ItemClick?.Invoke(this, e);
             manager?.RaiseItemClick(e);
+            PopupMenuBase.RaiseClosedByItem();
         }
         internal bool IsVisibleIn(bool menu) => visibility == BarItemVisibility.Always || visibility == BarItemVisibility.OnlyInRuntime || visibility == BarItemVisibility.OnlyInMenus && menu;
 
@@ -269,6 +270,7 @@ namespace DevExpress.XtraBars
             t.TextAlign = TextAlignment == StringAlignment.Center ? ContentAlignment.MiddleCenter : TextAlignment == StringAlignment.Far ? ContentAlignment.MiddleRight : ContentAlignment.MiddleLeft;
             if (AutoSize == BarStaticItemSize.None && Width > 0) { t.AutoSize = false; t.Width = Width; }
             if (AutoSize == BarStaticItemSize.Spring && t is ToolStripStatusLabel sl) sl.Spring = true;
+            if (t.Owner is StatusStrip ss && ss.Parent is BarDockControl dc && t.GetPreferredSize(Size.Empty).Height + t.Margin.Vertical > ss.Height) dc.LayoutBars();
         }
     }
     public class BarSubItem : BarItem, IBarLinksHolder

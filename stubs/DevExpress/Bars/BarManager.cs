@@ -250,6 +250,8 @@ namespace DevExpress.XtraBars
                 {
                     var s = b.Strip;
                     var pref = s.GetPreferredSize(Size.Empty);
+                    // a status strip keeps one line's height itself: it takes its tallest item's (two-line captions)
+                    if (b.IsStatusBar) pref.Height = Math.Max(pref.Height, s.Items.Cast<ToolStripItem>().Select(i => i.GetPreferredSize(Size.Empty).Height + i.Margin.Vertical).DefaultIfEmpty(0).Max() + s.Padding.Vertical);
                     int r = b.IsMainMenu || b.OptionsBar.UseWholeRow || b.IsStatusBar ? int.MinValue + 1 + pos : b.DockRow;
                     if (r != row) { pos += rowSize; row = r; rowX = 0; rowSize = 0; }
                     if (vertical) { s.Location = new Point(pos, rowX); s.Height = Math.Max(pref.Height, 10); rowX += s.Height; rowSize = Math.Max(rowSize, s.Width); }
@@ -306,10 +308,14 @@ namespace DevExpress.XtraBars
         {
             var cms = new ContextMenuStrip();
             cms.Opening += (s, e) => { var a = new CancelEventArgs(); BeforePopup?.Invoke(this, a); if (a.Cancel) { e.Cancel = true; return; } Fill(cms); Popup?.Invoke(this, EventArgs.Empty); };
-            cms.Closed += (s, e) => CloseUp?.Invoke(this, EventArgs.Empty);
+            cms.Closed += (s, e) => OnClosed(e);
             cms.Items.Add(new ToolStripMenuItem("") { Visible = false });
             return cms;
         }
+        // a menu closed by a click on its item raises CloseUp after the item's ItemClick
+        static PopupMenuBase closedByItem;
+        void OnClosed(ToolStripDropDownClosedEventArgs e) { if (e.CloseReason == ToolStripDropDownCloseReason.ItemClicked) closedByItem = this; else CloseUp?.Invoke(this, EventArgs.Empty); }
+        internal static void RaiseClosedByItem() { var p = closedByItem; closedByItem = null; p?.CloseUp?.Invoke(p, EventArgs.Empty); }
         void Fill(ContextMenuStrip cms)
         {
             foreach (ToolStripItem old in new ArrayList(cms.Items)) old.Dispose();
@@ -327,7 +333,7 @@ namespace DevExpress.XtraBars
             shown = new ContextMenuStrip();
             Fill(shown);
             var m = shown;
-            m.Closed += (s, e) => { CloseUp?.Invoke(this, EventArgs.Empty); };
+            m.Closed += (s, e) => OnClosed(e);
             Popup?.Invoke(this, EventArgs.Empty);
             m.Show(screenPoint);
         }
