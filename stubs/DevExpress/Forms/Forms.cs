@@ -279,7 +279,8 @@ namespace DevExpress.XtraEditors
         public event EventHandler ArrowButtonClick;
         protected override void OnClick(EventArgs e)
         {
-            if (ActAsDropDown || DropDownArrowStyle == DropDownArrowStyle.Show) { ArrowButtonClick?.Invoke(this, e); ShowDropDown(); }
+            // the arrow part (painted at the right) opens the drop-down unless the arrow is hidden
+            if (ActAsDropDown || DropDownArrowStyle == DropDownArrowStyle.Show || DropDownArrowStyle != DropDownArrowStyle.Hide && PointToClient(MousePosition).X >= Width - 16) { ArrowButtonClick?.Invoke(this, e); ShowDropDown(); }
             else base.OnClick(e);
         }
         public void ShowDropDown()
