@@ -269,6 +269,15 @@ namespace DevExpress.XtraVerticalGrid
     {
         BaseRow focusedRowCache;
         public PropertyGridControl() { Rows = new VGridRows(null); ToolbarVisible = false; HelpVisible = false; }
+        // Mono's PropertyGrid keeps no BrowsableAttributes (it lists the Browsable properties): the grid's tab applies them
+        public new AttributeCollection BrowsableAttributes { get; set; } = new AttributeCollection(BrowsableAttribute.Yes);
+        protected override Type DefaultTabType => typeof(BrowsableTab);
+        protected override System.Windows.Forms.Design.PropertyTab CreatePropertyTab(Type tabType) => tabType == typeof(BrowsableTab) ? new BrowsableTab { grid = this } : base.CreatePropertyTab(tabType);
+        class BrowsableTab : System.Windows.Forms.PropertyGridInternal.PropertiesTab
+        {
+            internal PropertyGridControl grid;
+            public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object component, Attribute[] attributes) => base.GetProperties(context, component, grid.BrowsableAttributes.Cast<Attribute>().ToArray());
+        }
         public VGridRows Rows { get; }
         public VGridOptionsView OptionsView { get; } = new VGridOptionsView();
         public VGridOptionsBehavior OptionsBehavior { get; } = new VGridOptionsBehavior();
