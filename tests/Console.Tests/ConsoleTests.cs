@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -16,6 +19,9 @@ namespace Console.Tests
     [ConsolePanel]
     public class TestPanel : ConsolePanelBase, IConsolePanel, IXmlNodeSerialize
     {
+        /// <summary>A control over the whole panel, as most panels have.</summary>
+        public readonly Label Cover = new Label { Dock = DockStyle.Fill };
+        public TestPanel() { Controls.Add(Cover); }
         [ConsoleBrowsable(true, false)]
         public string Caption { get; set; } = "";
         public void OnUpdateData() { }
@@ -48,7 +54,11 @@ namespace Console.Tests
         public void Dispose()
         {
             if (_Main != null && !_Main.IsDisposed)
+            {
+                // closing asks nothing about the layouts a test changed
+                _Main.Layouts.ForEach(l => l.IsDirty = false);
                 _Main.Close();
+            }
             Program.mainWnd = null;
             try { Directory.Delete(_Dir, true); } catch (IOException) { }
         }
@@ -92,6 +102,49 @@ namespace Console.Tests
 
         static string Caption(LayoutForm lf) => ((TestPanel)lf.Panels.Single().Panel).Caption;
 
+        static object Field(object o, string Name)
+        {
+            for (Type t = o.GetType(); ; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (f != null) return f.GetValue(o);
+            }
+        }
+
+        /// <summary>Runs Act on the first open form of type T once it shows (a modal dialog the job opens).</summary>
+        static void OnDialog<T>(Action<T> Act) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dlg == null) return;
+                timer.Stop();
+                Act(dlg);
+            };
+            timer.Start();
+        }
+
+        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+
+        /// <summary>A panel template file in $SUPPORTDIR\Panels holding a TestPanel with that caption.</summary>
+        void WriteTemplate(string Name, string Caption)
+        {
+            Directory.CreateDirectory(Path.Combine(_Dir, "Panels"));
+            File.WriteAllText(Path.Combine(_Dir, "Panels", Name + ".panel"), "<Panels><Panel><Type>" + PanelType + "</Type><Position><X>0</X><Y>0</Y>" +
+                "<Width>120</Width><Height>80</Height></Position><Properties><Caption>" + Caption + "</Caption></Properties></Panel></Panels>");
+        }
+
+        /// <summary>Picks the panel template in the open panel picker and presses OK.</summary>
+        static void PickTemplate(PanelSelect dlg)
+        {
+            var tree = All(dlg).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+            tree.FocusedNode = tree.FindNode(n => (n.Tag as PanelItem)?.Type.EndsWith(".panel") == true);
+            if (tree.FocusedNode == null)
+                dlg.DialogResult = DialogResult.Cancel;
+            dlg.AcceptButton.PerformClick();
+        }
+
         [Fact]
         public void StartOpensTheLayoutsMarkedForStartupAndTheDefaultLayout()
         {
@@ -134,7 +187,7 @@ namespace Console.Tests
             File.WriteAllText(Path.Combine(_Dir, "AutomationPanel.xml"),
                 "<Console><Toolbars><Toolbar module=\"m1\"><DisplayName>Tools</DisplayName><ID>" + id + "</ID><Type>" + PanelType +
                 "</Type><Properties><Caption>tb</Caption></Properties></Toolbar></Toolbars>" +
-                "<StatusBar><Indicator><Name>Speed</Name></Indicator><MailMsg><Text>Go</Text><Message>$GO</Message></MailMsg></StatusBar></Console>");
+                "<BarItems><Indicator><Name>Speed</Name></Indicator><MailMsg><Text>Go</Text><Message>$GO</Message></MailMsg></BarItems></Console>");
             var main = Start();
 
             var tp = main._DockManager.Panels.OfType<DevExpress.XtraBars.Docking.DockPanel>().Single();
@@ -153,8 +206,8 @@ namespace Console.Tests
             Assert.Equal("m1", t.Attributes["module"].Value);
             Assert.Equal("tb", t.SelectSingleNode("Properties/Caption").InnerText);
             Assert.NotNull(doc.SelectSingleNode("Console/DockManager/XtraSerializer"));
-            Assert.Equal("Speed", doc.SelectSingleNode("Console/StatusBar/Indicator/Name").InnerText);
-            Assert.Equal("$GO", doc.SelectSingleNode("Console/StatusBar/MailMsg/Message").InnerText);
+            Assert.Equal("Speed", doc.SelectSingleNode("Console/BarItems/Indicator/Name").InnerText);
+            Assert.Equal("$GO", doc.SelectSingleNode("Console/BarItems/MailMsg/Message").InnerText);
         }
 
         [Fact]
@@ -194,7 +247,243 @@ namespace Console.Tests
             main.ReadWriteSettings(false);
             var doc = new XmlDocument();
             doc.Load(Path.Combine(_Dir, "AutomationPanel.xml"));
-            Assert.Equal("80", doc.SelectSingleNode("Console/StatusBar/Ticker/Width").InnerText);
+            Assert.Equal("80", doc.SelectSingleNode("Console/BarItems/Ticker/Width").InnerText);
+        }
+        [Fact]
+        public void PanelPickerAddsPanelTypesAndATemplate()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
+            WriteTemplate("Speed", "rpm");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+
+            // the picker opens on the tile panel; then a simple text panel; then the template
+            OnDialog<PanelSelect>(d => d.AcceptButton.PerformClick());
+            lf.AddPanel();
+            OnDialog<PanelSelect>(d =>
+            {
+                var tree = All(d).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+                tree.FocusedNode = tree.FindNode(n => (n.Tag as PanelItem)?.ShortName == "SimpleTextPanel");
+                d.AcceptButton.PerformClick();
+            });
+            lf.AddPanel();
+            OnDialog<PanelSelect>(PickTemplate);
+            lf.AddPanel();
+
+            var types = lf.Panels.Select(p => p.Panel.GetType()).ToList();
+            Assert.Equal(3, types.Count);
+            Assert.Equal(new[] { "TilePanel", "SimpleTextPanel" }, types.Take(2).Select(t => t.Name));
+            Assert.Equal("rpm", ((TestPanel)lf.Panels[2].Panel).Caption);
+        }
+
+        [Fact]
+        public void EditLayoutStartsTheLayoutEditorBesideTheProgram()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
+            var main = Start();
+            // started from another folder than the program's, as from the README
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = _Dir;
+
+            LayoutForm.Edit(main, "A");
+            try
+            {
+                // set once the editor process has started with the layout file
+                Assert.Equal(LayoutForm.NameToFilePath(false, "A"), SolutionBuilderLock.FilePath);
+                var p = (Process)typeof(SolutionBuilderLock).GetField("_procSolutionBuilder", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                Assert.False(p.HasExited);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                var p = (Process)typeof(SolutionBuilderLock).GetField("_procSolutionBuilder", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                try { p?.Kill(); } catch (InvalidOperationException) { }
+            }
+        }
+
+        [Fact]
+        public void PropertySearchGoesOnPastALayoutFileThatCannotBeRead()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>", "rpm");
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "Broken.layout"), "<Layout><DisplayName>Broken");
+            WriteLayout("C", "<LoadOnStartup>false</LoadOnStartup>", "rpm3");
+            var main = Start();
+
+            main.PanelProperties(null);
+            var pm = Application.OpenForms.OfType<Form>().SelectMany(f => f.Controls.OfType<ConsolePropertyManager>()).Single();
+            pm.AddSearchText("rpm");
+            pm.FindType = Shared.PropertyManager.FindTypeEnum.Text;
+            pm.Search();
+
+            Assert.Equal(new[] { "A:rpm", "C:rpm3" }, pm.SearchResults.Where(r => r.Name == "Caption").Select(r => r.LayoutName + ":" + r.Text).OrderBy(x => x));
+        }
+
+        [Fact]
+        public void RightClickOnAControlCoveringAPanelOpensThePanelMenu()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>", "rpm");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            var panel = (TestPanel)lf.Panels.Single().Panel;
+
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(panel.Cover, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+            Pump(() => false, 300);
+
+            var menu = (DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1");
+            Assert.True(menu.Visible);
+            Assert.Same(lf.Panels.Single(), Field(lf, "_TargetPanel"));
+            menu.HidePopup();
+        }
+
+        [Fact]
+        public void AlignIsOfferedForSeveralSelectedPanelsInTheLayoutEditor()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            ChildForm a = lf.AddPanel(PanelType, null, null, new Point(10, 10));
+            ChildForm b = lf.AddPanel(PanelType, null, null, new Point(200, 60));
+            AppInfo.DesignMode = true;
+            try
+            {
+                ((ConsolePanelBase)a.Panel).Selected = ((ConsolePanelBase)b.Panel).Selected = true;
+                lf.Panel_ContextMenu(a, EventArgs.Empty);
+                Pump(() => false, 300);
+
+                var menu = (DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1");
+                var alignLeft = (DevExpress.XtraBars.BarItem)Field(lf, "menuAlignLeft");
+                Assert.True(menu.Visible);
+                Assert.True(alignLeft.Enabled);
+                menu.HidePopup();
+                alignLeft.PerformClick();
+                Assert.Equal(a.Left, b.Left);
+            }
+            finally
+            {
+                AppInfo.DesignMode = false;
+            }
+        }
+
+        [Fact]
+        public void NewLayoutIsSavedUnderANameOfItsOwn()
+        {
+            var main = Start();
+            DevExpress.XtraBars.BarItem Menu(string Caption) => main.barManager1.Items.ToArray().Single(i => i.Caption == Caption);
+
+            Menu("New Layout").PerformClick();
+            Pump(() => false, 300);
+            Menu("Save Layout").PerformClick();
+
+            Assert.True(File.Exists(Path.Combine(_Dir, "Layouts", "Layout1.layout")));
+            Assert.False(File.Exists(Path.Combine(_Dir, "Layouts", ".layout")));
+            Assert.Equal("Layout1", main.FindLayoutByFileName("Layout1").DisplayName);
+        }
+
+        [Fact]
+        public void StatusBarItemIsAddedThroughTheAddButtonsArrow()
+        {
+            var main = Start();
+            bool opened = false;
+            OnDialog<ListPropertiesForm>(dlg =>
+            {
+                var add = All(dlg).OfType<DevExpress.XtraEditors.DropDownButton>().Single();
+                add.ArrowButtonClick += (s, e) => opened = true;
+                Cursor.Position = add.PointToScreen(new Point(add.Width - 5, add.Height / 2));
+                add.PerformClick();
+                // the Ticker item of the menu the arrow opened
+                var item = ((DevExpress.Utils.Menu.DXPopupMenu)add.DropDownControl).Items.Single(i => i.Tag as Type == typeof(Ticker));
+                typeof(DevExpress.Utils.Menu.DXMenuItem).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, null);
+                dlg.DialogResult = DialogResult.OK;
+            });
+            main.EditStatusBar();
+
+            Assert.True(opened);
+            Assert.IsType<Ticker>(main.StatusItems.Single());
+        }
+
+        [Fact]
+        public void StandaloneLayoutOpensInTheViewer()
+        {
+            WriteLayout("A", "<LoadOnStartup>false</LoadOnStartup>");
+            var main = Start();
+
+            main.OnMessage("", "$RELOADLAYOUT;A;10,10;300,200;true");
+
+            // the viewer took the layout file: it answers on the layout's slot
+            string from = @"\\.\mailslot\consoletest", sender, reply = null;
+            for (int i = 0; i < 600 && reply != "$HANDSHAKE!"; i++)
+            {
+                if (i % 20 == 0) Mailbox.Send(from, @"\\.\mailslot\A", "$HANDSHAKE?");
+                Thread.Sleep(100);
+                Mailbox.Receive(from, out sender, out reply);
+            }
+            Mailbox.Send(from, @"\\.\mailslot\A", "DIE");
+            Assert.Equal("$HANDSHAKE!", reply);
+        }
+
+        [Fact]
+        public void PromptButtonsStayBelowTheTextBox()
+        {
+            var main = Start();
+            // a wide text box only, then (shown at once, above the first) a text box with two buttons
+            main.OnMessage("", "PROMPT;Enter the name of the operator who runs this test today, then press OK to go on with the next step of the procedure;$STRING;NAME");
+            Pump(() => false, 300);
+            main.OnMessage("", "PROMPT;Operator?;$INPUT;OperatorMsg;NAME;OK;Cancel");
+            Pump(() => false, 300);
+
+            var dlg = Application.OpenForms.OfType<PrompterDlg>().Single();
+            var text = All(dlg).OfType<DevExpress.XtraEditors.TextEdit>().Single();
+            var buttons = All(dlg).OfType<Button>().Where(c => c.Visible).ToList();
+            Assert.Equal(2, buttons.Count);
+            Assert.All(buttons, b => Assert.True(b.Top >= text.Bottom && b.Bottom <= dlg.ClientSize.Height));
+        }
+
+        [Fact]
+        public void PopupMenuItemAddsATemplateWhereTheMenuOpened()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
+            WriteTemplate("Speed", "rpm");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            var canvas = (DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu2");
+            Point at = new Point(150, 100);
+
+            Cursor.Position = lf.PointToScreen(at);
+            canvas.ShowPopup(Cursor.Position);
+            Pump(() => false, 300);
+            var strip = (ContextMenuStrip)Field(canvas, "shown");
+            var newPanel = strip.Items.OfType<ToolStripMenuItem>().Single(i => i.Tag is DevExpress.XtraBars.BarItemLink l && l.Item == Field(lf, "menuNewPanel"));
+            // the click lands elsewhere, as on the menu item
+            Cursor.Position = lf.PointToScreen(new Point(400, 300));
+            OnDialog<PanelSelect>(PickTemplate);
+            newPanel.PerformClick();
+
+            Assert.Equal(at, lf.Panels.Single().Location);
+        }
+
+        [Fact]
+        public void StatusBarShowsBothLinesOfAnIndicator()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "AutomationPanel.xml"), "<Console><BarItems><Indicator><Name>Speed</Name></Indicator></BarItems></Console>");
+            var main = Start();
+
+            var strip = All(main).OfType<StatusStrip>().Single();
+            var label = strip.Items.OfType<ToolStripStatusLabel>().Single();
+            Assert.Contains("\n", label.Text);
+            Assert.True(label.Bounds.Bottom <= strip.ClientSize.Height && label.Height >= label.GetPreferredSize(Size.Empty).Height, label.Bounds + " in " + strip.ClientSize);
+        }
+
+        [Fact]
+        public void PropertiesShowOnlyConsoleBrowsableProperties()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>", "rpm");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            Program.mainWnd.PanelProperties(lf.Panels.Single().Panel);
+
+            var grid = Application.OpenForms.OfType<Form>().SelectMany(All).OfType<DevExpress.XtraVerticalGrid.PropertyGridControl>().First(g => g.Visible);
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            IEnumerable<GridItem> Walk(GridItem g) => g.GridItems.Cast<GridItem>().SelectMany(c => new[] { c }.Concat(Walk(c)));
+            var names = Walk(root).Where(g => g.GridItemType == GridItemType.Property).Select(g => g.PropertyDescriptor.Name).ToList();
+            Assert.Contains("Caption", names);
+            Assert.DoesNotContain("AccessibleName", names);
         }
     }
 }
