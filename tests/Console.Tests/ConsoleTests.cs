@@ -59,6 +59,9 @@ namespace Console.Tests
                 _Main.Layouts.ForEach(l => l.IsDirty = false);
                 _Main.Close();
             }
+            // and the windows a test left open (the property window hides when closed)
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                f.Dispose();
             Program.mainWnd = null;
             try { Directory.Delete(_Dir, true); } catch (IOException) { }
         }
@@ -350,8 +353,8 @@ namespace Console.Tests
 
                 var menu = (DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1");
                 var alignLeft = (DevExpress.XtraBars.BarItem)Field(lf, "menuAlignLeft");
-                Assert.True(menu.Visible);
-                Assert.True(alignLeft.Enabled);
+                Assert.True(menu.Visible, "menu shown");
+                Assert.True(alignLeft.Enabled, "Align Left enabled");
                 menu.HidePopup();
                 alignLeft.PerformClick();
                 Assert.Equal(a.Left, b.Left);
