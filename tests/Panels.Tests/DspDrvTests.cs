@@ -57,7 +57,7 @@ namespace Panels.Tests
             File.Copy(Env.Sample, file);
             var lf = new MyLayout(NewApp());
             IntPtr h = lf.Handle;
-            // a leading '/' starts a switch, so the file is given relative to the working folder
+            // the file is given relative to the working folder, as the README's command does
             Environment.CurrentDirectory = dir;
             Assert.True(lf.Init(new[] { "viewer.layout", "-StatusChan", "DspStatus" }));
             Assert.Equal(0, Env.Read("DspStatus"));
