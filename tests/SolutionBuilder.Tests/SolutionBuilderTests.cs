@@ -216,6 +216,31 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void ModulesTileListsTheModulesAndShowsTheModuleInItsEditor()
+        {
+            // a modular solution with one device module
+            string ini = Path.Combine(_Dir, "zenrelia.ini");
+            File.WriteAllText(ini, File.ReadAllText(ini).Replace("Modularity=FALSE", "Modularity=TRUE"));
+            string mod = Path.Combine(_Dir, "Modules", "Device", "Pump");
+            Directory.CreateDirectory(mod);
+            File.WriteAllText(Path.Combine(mod, "module.xml"), "<module><class>Device</class><prefix>PMP</prefix><description>Coolant pump</description></module>");
+            File.WriteAllText(Path.Combine(mod, "filelist.xml"), @"<filelist><copy><f>DB\Channels.fil</f></copy></filelist>");
+            Open();
+            _Form.Size = new System.Drawing.Size(1280, 1024);
+            var view = Show((Control)New("ModulesView", "Device"));
+            // the list shows the module's name
+            var list = (DevExpress.XtraGrid.Views.Grid.GridView)Field(view, "gridView1");
+            Assert.Equal("Pump", list.GetRowCellDisplayText(0, list.VisibleColumns.First()));
+            // its editor shows the module's fields inside it and apart from each other, and its parameters
+            var editor = _Form.Controls.Cast<Control>().SelectMany(Descendants).OfType<ModuleEditor>().Single();
+            Assert.Equal("PMP", ((Control)Field(editor, "editPrefix")).Text);
+            var parts = editor.Controls.Cast<Control>().ToList();
+            Assert.DoesNotContain(parts, a => !editor.ClientRectangle.Contains(a.Bounds) || parts.Any(b => a != b && a.Bounds.IntersectsWith(b.Bounds)));
+            var parameters = (DevExpress.XtraGrid.Views.Grid.GridView)Field(editor, "gridView1");
+            Assert.Equal("Voltage", parameters.GetRowCellDisplayText(0, parameters.VisibleColumns.First()));
+        }
+
+        [Fact]
         public void ScheduleSaveAsAndValidateWorkOnTheSchedule()
         {
             Open();
