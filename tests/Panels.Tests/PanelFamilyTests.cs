@@ -196,7 +196,11 @@ namespace Panels.Tests
                 panel.Dock = DockStyle.Fill;
                 form.Controls.Add(panel);
                 form.Show();
-                var view = (DevExpress.XtraGrid.Views.Grid.GridView)DuplicateTests.Items(panel).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView;
+                var grid = DuplicateTests.Items(panel).OfType<DevExpress.XtraGrid.GridControl>().Single();
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+                // the list's tab strip above the grid is no taller than its tab headers
+                var tabs = DuplicateTests.Items(panel).OfType<DevExpress.XtraTab.XtraTabControl>().Single();
+                Assert.InRange(grid.Top - tabs.Top, 0, tabs.GetTabRect(0).Bottom + 8);
                 var cells = DuplicateTests.Items(panel).OfType<DataGridView>().Single();
                 cells.Focus();
                 // the user's click on the second row's value
@@ -210,6 +214,52 @@ namespace Panels.Tests
                 Assert.Equal(12, Env.Read("DspStatus"));
                 Assert.Equal(1, view.FocusedRowHandle);
             }
+        }
+
+        /// <summary>The set value dialog of an output channel shows its name, slider, note and value rows one under
+        /// another inside it, and writes the value typed.</summary>
+        [Fact]
+        public void SetValueDialogWritesTheValueTyped()
+        {
+            using (var dlg = new SetValueDlg("DspStatus", "F0", "", false, RealtimeValue.UNIT_SYSTEM_TYPE.AUTO, ""))
+            {
+                dlg.Show();
+                Application.DoEvents();
+                var parts = new[] { "labelName", "trackBarControl1", "labelWarning", "tableLayoutPanel1" }.Select(n => DuplicateTests.Items(dlg).Single(c => c.Name == n)).ToList();
+                for (int i = 0; i < parts.Count; i++)
+                {
+                    Assert.True(parts[i].Parent.ClientRectangle.Contains(parts[i].Bounds), parts[i].Name);
+                    if (i > 0) Assert.True(parts[i - 1].Bottom <= parts[i].Top, parts[i].Name);
+                }
+                dlg.NewValueEntered("7");
+                Assert.Equal(7, Env.Read("DspStatus"));
+            }
+        }
+
+        /// <summary>A data log panel shows the file given to it in a grid under its buttons, inside the panel; Refresh
+        /// stays hidden while no data-reduction service says it can restart the file.</summary>
+        [Fact]
+        public void DataLogPanelShowsTheFileUnderItsButtons()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "datalog-" + Guid.NewGuid().ToString("N") + ".dat");
+            File.WriteAllText(file, "Test\tWarmup\nTime\tSpeed\tTorque\tCoolantTemp\tChannel Name\n0.0\t800\t10.5\t40.1\tDATA\n0.5\t1200\t25.0\t41.0\tDATA\n");
+            using (var form = new Form { ClientSize = new System.Drawing.Size(600, 300) })
+            {
+                var panel = (DataLogPanel)Create("Console.DataLogPanel");
+                panel.Dock = DockStyle.Fill;
+                form.Controls.Add(panel);
+                form.Show();
+                panel.FilePath = file;
+                DataGridView grid = null;
+                for (int i = 0; i < 100 && (grid = DuplicateTests.Items(panel).OfType<DataGridView>().FirstOrDefault()) == null; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+                Assert.NotNull(grid);
+                Assert.True(panel.ClientRectangle.Contains(grid.Bounds));
+                var buttons = DuplicateTests.Items(panel).OfType<DevExpress.XtraEditors.SimpleButton>().ToList();
+                Assert.True(buttons.Single(b => b.Name == "btnSelectFile").Bottom <= grid.Top);
+                Assert.False(buttons.Single(b => b.Name == "btnRefresh").Visible);
+                Assert.Equal("1200", grid[1, 1].FormattedValue);
+            }
+            File.Delete(file);
         }
 
         static void Key(Control c, string method, object e)
