@@ -2543,7 +2543,7 @@ namespace ZenreLor
             {
                 SetDriverStatus(MainForm.DriverStatus.Terminated);
 
-                DisconnectRemote();
+                if (pIIndiCom != null) DisconnectRemote();
                 m_remotedb.Disconnect(); 
             }
         }
