@@ -266,7 +266,11 @@ static void set_elements(int ci, int n)
     for (int k = 1; k < n; k++) {
         snprintf(nm, sizeof nm, "%s[%d]", c->name, k);
         int e = add_channel(nm, db->ch[ci].type, db->ch[ci].file);
-        if (e >= 0) { db->ch[e].listed = 0; c = &db->ch[ci]; }
+        if (e < 0) continue;
+        chan_t *el = &db->ch[e]; /* the array's fields but Alias, Customer Name, Maximum Elements */
+        c = &db->ch[ci]; el->listed = 0; el->lsmax = c->lsmax;
+        memcpy(el->num, c->num, sizeof c->num); el->num[FIELDS[F_MAXELEM].idx] = 0;
+        memcpy(el->str[2], c->str[2], sizeof c->str - 2 * STRLEN);
     }
 }
 
@@ -277,7 +281,8 @@ static int type_num(const char *t)
 }
 
 /* One channel a line: Name, Type[, Field=Value]...; '#' starts a comment. "Maximum Elements=N" makes an
- * array of N elements, "Long String=N" a long string channel of N characters. */
+ * array of N elements (each with the array's fields but Alias and Customer Name), "Long String=N" a long
+ * string channel of N characters. */
 static void load_file(const char *path)
 {
     FILE *fp = fopen(path, "r");
@@ -294,6 +299,7 @@ static void load_file(const char *path)
         name = trim(name);
         int ci = add_channel(name, type_num(trim(type)), fi);
         if (ci < 0) continue; /* already there: keeps its live values */
+        int nelem = 0; /* the elements are made after the array's other fields */
         for (char *kv; (kv = strtok_r(NULL, ",", &save));) {
             char *eq = strchr(kv, '=');
             if (!eq) continue;
@@ -301,11 +307,12 @@ static void load_file(const char *path)
             char *k = trim(kv), *v = trim(eq + 1);
             int f = find_field(k);
             if (!strcasecmp(k, "Long String")) { db->ch[ci].lsmax = atoi(v) < VSLEN ? atoi(v) : VSLEN - 1; continue; }
-            if (f == F_MAXELEM) { set_elements(ci, atoi(v)); continue; }
+            if (f == F_MAXELEM) { nelem = atoi(v); continue; }
             if (f < 0) continue;
             if (FIELDS[f].kind == K_STR || FIELDS[f].kind == K_SVAL) snprintf(str_of(&db->ch[ci], f), FIELDS[f].kind == K_SVAL ? VSLEN : STRLEN, "%s", v);
             else num_set(&db->ch[ci], f, atof(v));
         }
+        if (nelem) set_elements(ci, nelem);
     }
     fclose(fp);
 }
