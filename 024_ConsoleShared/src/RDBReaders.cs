@@ -166,7 +166,8 @@ namespace Console.Shared
 
         protected override void OnAdded()
         {
-            _Values.Add("");
+            string s = "";
+            _Values.Add(RDB.RDBRead(_Handles[_Handles.Count - 1], ref s) == 0 ? s : "");
         }
 
         protected override int ReadAll()
@@ -197,7 +198,12 @@ namespace Console.Shared
     {
         private readonly List<float> _Values = new List<float>();
 
-        protected override void OnAdded() { _Values.Add((float)RDB.RMISS); }
+        protected override void OnAdded()
+        {
+            float v = 0;
+            short len = 0;
+            _Values.Add(RDB.RDBRead(_Handles[_Handles.Count - 1], ref v, ref len, 4) == 0 ? v : (float)RDB.RMISS);
+        }
 
         protected override int ReadAll()
         {
@@ -228,7 +234,11 @@ namespace Console.Shared
     {
         private readonly List<short> _Values = new List<short>();
 
-        protected override void OnAdded() { _Values.Add(0); }
+        protected override void OnAdded()
+        {
+            short v = 0, len = 0;
+            _Values.Add(RDB.RDBRead(_Handles[_Handles.Count - 1], ref v, ref len, 2) == 0 ? v : (short)0);
+        }
 
         protected override int ReadAll()
         {
