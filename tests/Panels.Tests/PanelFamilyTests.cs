@@ -217,7 +217,7 @@ namespace Panels.Tests
         }
 
         /// <summary>The set value dialog of an output channel shows its name, slider, note and value rows one under
-        /// another inside it, and writes the value typed.</summary>
+        /// another inside it, and writes the value typed when Enter is pressed.</summary>
         [Fact]
         public void SetValueDialogWritesTheValueTyped()
         {
@@ -231,7 +231,11 @@ namespace Panels.Tests
                     Assert.True(parts[i].Parent.ClientRectangle.Contains(parts[i].Bounds), parts[i].Name);
                     if (i > 0) Assert.True(parts[i - 1].Bottom <= parts[i].Top, parts[i].Name);
                 }
-                dlg.NewValueEntered("7");
+                // the user types the value and presses Enter
+                var box = DuplicateTests.Items(dlg).OfType<DevExpress.XtraEditors.TextBoxMaskBox>().Single();
+                box.Focus();
+                box.Text = "7";
+                Key(box, "OnKeyDown", new KeyEventArgs(Keys.Return));
                 Assert.Equal(7, Env.Read("DspStatus"));
             }
         }

@@ -240,6 +240,7 @@ namespace DevExpress.XtraEditors
             box.TextChanged += (s, e) => OnTextPartChanged();
             box.KeyPress += (s, e) => FilterKey(e);
             box.Leave += (s, e) => { if (!updatingDisplay) UpdateDisplay(); };
+            box.LostFocus += (s, e) => OnLostFocus(e);
             return box;
         }
         TextBoxMaskBox settingsBox;
