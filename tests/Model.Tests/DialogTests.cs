@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -55,6 +56,39 @@ namespace Model.Tests
             {
                 File.WriteAllText(config, shipped);
                 AppConfig.Load();
+            }
+        }
+
+        /// <summary>A row clicked in the mapping dialog's signal list shows its item in the Property pane (where its alias
+        /// and customer name are typed): the row focused on opening, then another.</summary>
+        [Fact]
+        public void RowClickedShowsItsProperties()
+        {
+            using (var sol = new SampleSolution())
+            {
+                var form = new MappingForm(MappingForm.DialogModeEnum.Modeless, MappingForm.FuncFilterEnum.DispApplyButton);
+                form.RequiredUpdateCoreListEvent += (s, e) => e.CoreList = MappingDialogHelper.GetAllCores(MappingDialogHelper.GetLocalConfigFile(), false);
+                var shown = new System.Collections.Generic.List<string>();
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    var cells = form.Controls.Find("m_signalGridControl", true).Single().Controls.OfType<DataGridView>().Single();
+                    if (cells.RowCount < 2) return;
+                    timer.Stop();
+                    var pane = (PropertyGrid)form.Controls.Find("m_propertyGridControl", true).Single();
+                    foreach (int row in new[] { 0, 1 })
+                    {
+                        var at = cells.GetCellDisplayRectangle(0, row, false);
+                        var click = new MouseEventArgs(MouseButtons.Left, 1, at.X + 5, at.Y + 5, 0);
+                        typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cells, new object[] { click });
+                        typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cells, new object[] { click });
+                        shown.Add(((SettingInfo)pane.SelectedObjects.Single()).Name);
+                    }
+                    form.Close();
+                };
+                form.Shown += (s, e) => timer.Start();
+                form.ShowDialog(string.Empty, string.Empty, true);
+                Assert.Equal(new[] { "Model/Speed/o0", "Model/Torque/o0" }, shown);
             }
         }
 

@@ -231,8 +231,11 @@ namespace DevExpress.XtraGrid
         {
             var v = View;
             if (v != null && e.Button == MouseButtons.Right) v.Dgv_RightDown(e);
+            int row = v?.FocusedRowHandle ?? 0;
+            v?.RaiseMouse(0, e); // before the grid moves the focused row, as the view raises it
             base.OnMouseDown(e);
-            v?.RaiseMouse(0, e);
+            // a click on the focused row makes it the selection again, which the view reports too
+            if (v != null && e.Button == MouseButtons.Left && v.FocusedRowHandle == row && HitTest(e.X, e.Y).RowIndex >= 0) v.Dgv_SelectionChanged();
             Owner.Forward(0, e);
         }
         protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); View?.RaiseMouse(1, e); Owner.Forward(1, e); if (e.Button == MouseButtons.Right) View?.Dgv_ShowPopupMenu(e); }
