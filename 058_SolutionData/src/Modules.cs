@@ -77,6 +77,7 @@ namespace SolutionData
             // Every module is loaded right after the collection has enumerated its files.
             foreach (Module m in List)
                 m.Load(null);
+            IsDirty = false; // reading the modules' values changed nothing
         }
 
         public void UpdateFiles(HashSet<string> FilesAdded, HashSet<string> FilesDeleted)

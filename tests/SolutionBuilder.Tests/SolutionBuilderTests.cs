@@ -228,6 +228,8 @@ namespace SolutionBuilder.Tests
             Open();
             _Form.Size = new System.Drawing.Size(1280, 1024);
             var view = Show((Control)New("ModulesView", "Device"));
+            // reading the modules changed nothing
+            Assert.False(Solution.Modules.IsDirty);
             // the list shows the module's name
             var list = (DevExpress.XtraGrid.Views.Grid.GridView)Field(view, "gridView1");
             Assert.Equal("Pump", list.GetRowCellDisplayText(0, list.VisibleColumns.First()));
