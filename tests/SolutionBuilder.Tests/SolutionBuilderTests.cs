@@ -111,7 +111,7 @@ namespace SolutionBuilder.Tests
         public void RemoveToolbarSwitchDeletesTheToolbarsPanelAndEntry()
         {
             Directory.CreateDirectory(_Root);
-            string panel = "<property name='Item{0}'><property name='ID'>{1}</property><property name='Name'>T{0}</property><property name='Dock'>Top</property><property name='Visibility'>Visible</property></property>";
+            string panel = "<property name='Item{0}'><property name='ID'>{1}</property><property name='Name'>T{0}</property><property name='Dock'>Top</property><property name='XtraBounds'>@1,X=0@1,Y=0@3,Width=900@2,Height=64</property><property name='Visibility'>Visible</property></property>";
             File.WriteAllText(Path.Combine(_Root, "ap.xml"), "<Console><Toolbars><Toolbar><ID>" + Id1 + "</ID></Toolbar><Toolbar><ID>" + Id2 + "</ID></Toolbar></Toolbars>"
                 + "<DockManager><XtraSerializer><property name='Panels'>" + string.Format(panel, 1, Id1) + string.Format(panel, 2, Id2) + "</property></XtraSerializer></DockManager></Console>");
             Assert.Equal(0, Run("/removetoolbar", "ap.xml", Id1));
@@ -119,6 +119,8 @@ namespace SolutionBuilder.Tests
             Assert.DoesNotContain(Id1, xml);
             Assert.Equal(2, xml.Split(new[] { Id2 }, StringSplitOptions.None).Length - 1);
             Assert.Contains("\"Visibility\">Visible<", xml);
+            // the toolbar left keeps its height where the toolbar editor reads it
+            Assert.Matches("\"XtraBounds\">@1,X=0@1,Y=0@3,Width=\\d+@2,Height=64<", xml);
             // a file that can't be read gives -1
             Assert.Equal(255, Run("/removetoolbar", "missing.xml", Id1));
         }

@@ -137,7 +137,8 @@ namespace DevExpress.XtraBars.Docking
         public void EndUpdate() { }
         public void ForceInitialize() { EndInit(); }
         // Layout XML: <XtraSerializer><property name="Panels"><property name="ItemN"> with child properties
-        // ID, Name, Text, Dock, Bounds ("X=..@Y=..@Width=..@Height=..") and Visibility, one element a panel.
+        // ID, Name, Text, Dock, XtraBounds ("@1,X=0@2,Y=24@3,Width=900@2,Height=64": each value after the length of its
+        // number) and Visibility, one element a panel.
         public void SaveLayoutToXml(string file) { using (var s = System.IO.File.Create(file)) SaveLayoutToStream(s); }
         public void RestoreLayoutFromXml(string file) { using (var s = System.IO.File.OpenRead(file)) RestoreLayoutFromStream(s); }
         public void SaveToXml(string file) => SaveLayoutToXml(file);
@@ -159,7 +160,8 @@ namespace DevExpress.XtraBars.Docking
                 Prop("Name", p.Name);
                 Prop("Text", p.Text);
                 Prop("Dock", p.Dock.ToString());
-                Prop("Bounds", $"X={p.Left}@Y={p.Top}@Width={p.Width}@Height={p.Height}");
+                string N(string k, int v) => "@" + v.ToString().Length + "," + k + "=" + v;
+                Prop("XtraBounds", N("X", p.Left) + N("Y", p.Top) + N("Width", p.Width) + N("Height", p.Height));
                 Prop("Visibility", p.Visibility.ToString());
             }
             panels.SetAttribute("value", i.ToString());
@@ -188,7 +190,7 @@ namespace DevExpress.XtraBars.Docking
                 p.Dock = dock;
                 if (Get("Name") != null) p.Name = Get("Name");
                 if (Get("Text") != null) p.Text = Get("Text");
-                var b = Get("Bounds");
+                var b = Get("XtraBounds");
                 if (b != null)
                 {
                     int Num(string key) { int k = b.IndexOf(key + "=", StringComparison.Ordinal); if (k < 0) return -1; k += key.Length + 1; int e = b.IndexOf('@', k); return int.TryParse(e < 0 ? b.Substring(k) : b.Substring(k, e - k), out var v) ? v : -1; }
