@@ -270,9 +270,10 @@ namespace Console {
             }
             using (var graphics = this.CreateGraphics()) {
                 var size = graphics.MeasureString("Agy", GridFont);
-                // Row height is 1.2 times the measured text height, which gives room for
-                // descenders. Example: text 15 px high gives 18 px rows.
-                _RowHeight = (int)(1.2 * size.Height);
+                // Row height is 1.4 times the measured text height, which gives room for
+                // descenders (Mono draws no cell text in a row without room for the whole line).
+                // Example: text 15 px high gives 21 px rows.
+                _RowHeight = (int)(1.4 * size.Height);
                 if (Checkboxes) {
                     _RowHeight = Math.Max(_RowHeight, _CheckboxHeight);
                 }

@@ -240,8 +240,8 @@ namespace Panels.Tests
             }
         }
 
-        /// <summary>A data log panel shows the file given to it in a grid under its buttons, inside the panel; Refresh
-        /// stays hidden while no data-reduction service says it can restart the file.</summary>
+        /// <summary>A data log panel shows the file given to it in a grid under its buttons, inside the panel, its values
+        /// drawn in the cells; Refresh stays hidden while no data-reduction service says it can restart the file.</summary>
         [Fact]
         public void DataLogPanelShowsTheFileUnderItsButtons()
         {
@@ -262,6 +262,15 @@ namespace Panels.Tests
                 Assert.True(buttons.Single(b => b.Name == "btnSelectFile").Bottom <= grid.Top);
                 Assert.False(buttons.Single(b => b.Name == "btnRefresh").Visible);
                 Assert.Equal("1200", grid[1, 1].FormattedValue);
+                // and shows it in its cell on the screen
+                Application.DoEvents();
+                var r = grid.RectangleToScreen(grid.GetCellDisplayRectangle(1, 1, false));
+                using (var shot = new System.Drawing.Bitmap(r.Width, r.Height))
+                {
+                    using (var g = System.Drawing.Graphics.FromImage(shot))
+                        g.CopyFromScreen(r.Location, System.Drawing.Point.Empty, r.Size);
+                    Assert.Contains(Enumerable.Range(0, r.Width * r.Height), i => shot.GetPixel(i % r.Width, i / r.Width).GetBrightness() < 0.4f);
+                }
             }
             File.Delete(file);
         }
