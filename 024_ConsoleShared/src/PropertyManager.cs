@@ -74,7 +74,8 @@ namespace Console.Shared
 
             splitContainerControl1.Dock = DockStyle.Fill;
             splitContainerControl1.Horizontal = false;
-            splitContainerControl1.SplitterPosition = 380;
+            splitContainerControl1.FixedPanel = SplitFixedPanel.Panel2; // the description (and search) pane keeps its height
+            splitContainerControl1.SplitterPosition = 150;
 
             treeList1.Dock = DockStyle.Top;
             treeList1.Height = 160;

@@ -318,6 +318,8 @@ namespace Console.Tests
             pm.Search();
 
             Assert.Equal(new[] { "A:rpm", "C:rpm3" }, pm.SearchResults.Where(r => r.Name == "Caption").Select(r => r.LayoutName + ":" + r.Text).OrderBy(x => x));
+            // the search pane's results grid has room for a few rows
+            Assert.InRange(((PropertySearch)Field(pm, "SearchPane")).gridControl1.Height, 80, 1000);
         }
 
         [Fact]
@@ -388,6 +390,9 @@ namespace Console.Tests
             OnDialog<ListPropertiesForm>(dlg =>
             {
                 var add = All(dlg).OfType<DevExpress.XtraEditors.DropDownButton>().Single();
+                // the list takes the room above its buttons, which are a row of their own
+                var list = All(dlg).OfType<DevExpress.XtraEditors.ListBoxControl>().Single();
+                Assert.True(add.Height <= 40 && list.Bottom <= add.Top && list.Height > 3 * add.Height);
                 add.ArrowButtonClick += (s, e) => opened = true;
                 Cursor.Position = add.PointToScreen(new Point(add.Width - 5, add.Height / 2));
                 add.PerformClick();
