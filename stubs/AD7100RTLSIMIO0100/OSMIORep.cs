@@ -237,7 +237,6 @@ namespace AD7100RTLSIMIO0100
                     Match sum = Regex.Match(text, @"ModelChecksum[ \t]+([^\r\n]*)");
                     checksum = sum.Success ? sum.Groups[1].Value.Trim().Split(',') : checksum;
                 }
-                m_signals.Sort();
                 for (int i = 0; i < checksum.Length && i < 4; i++)
                 {
                     m_sysParams[k_checksum0 + i] = double.Parse(checksum[i].Trim().TrimEnd('L'), CultureInfo.InvariantCulture);
