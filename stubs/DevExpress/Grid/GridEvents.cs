@@ -229,17 +229,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool IsRowIndicator { get; set; }
         public bool IsFocused { get; set; }
         public GraphicsCache Cache { get; set; }
-        public object ImageCollection { get; set; } = Indicators;
-        // the indicator's images: 0 is the focused row's arrow
-        static readonly ImageCollection Indicators = Arrow();
-        static ImageCollection Arrow()
-        {
-            var b = new Bitmap(7, 9);
-            using (var g = Graphics.FromImage(b)) g.FillPolygon(Brushes.Black, new[] { new Point(0, 0), new Point(6, 4), new Point(0, 8) });
-            var c = new ImageCollection { ImageSize = b.Size };
-            c.AddImage(b);
-            return c;
-        }
+        public object ImageCollection { get; set; } = Drawing.GridPainter.Indicator;
     }
     public class CustomRowCellEditEventArgs : EventArgs
     {

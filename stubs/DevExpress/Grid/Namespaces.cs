@@ -17,6 +17,15 @@ namespace DevExpress.XtraGrid.Views.Grid.Drawing
     /// <summary>The images a grid draws in its row indicator.</summary>
     public static class GridPainter
     {
-        public static DevExpress.Utils.ImageCollection Indicator { get; } = new DevExpress.Utils.ImageCollection { ImageSize = new System.Drawing.Size(16, 16) };
+        public static DevExpress.Utils.ImageCollection Indicator { get; } = Arrow();
+        // 0 is the focused row's arrow
+        static DevExpress.Utils.ImageCollection Arrow()
+        {
+            var b = new System.Drawing.Bitmap(16, 16);
+            using (var g = System.Drawing.Graphics.FromImage(b)) g.FillPolygon(System.Drawing.Brushes.Black, new[] { new System.Drawing.Point(5, 4), new System.Drawing.Point(11, 8), new System.Drawing.Point(5, 12) });
+            var c = new DevExpress.Utils.ImageCollection { ImageSize = b.Size };
+            c.AddImage(b);
+            return c;
+        }
     }
 }
