@@ -2543,7 +2543,7 @@ namespace ZenreLor
             {
                 SetDriverStatus(MainForm.DriverStatus.Terminated);
 
-                if (pIIndiCom != null) DisconnectRemote();
+                DisconnectRemote();
                 m_remotedb.Disconnect(); 
             }
         }
