@@ -76,13 +76,24 @@ namespace TorveVia.Tests
             Assert.True(File.Exists(Path.Combine(project, "VC/VC2SetPrm.spf")));
             Assert.True(File.Exists(Path.Combine(project, "VC/Sub/data.dat")));
 
-            var daemon = new cVCNADXDaemonF();
-            daemon.PostInitialize(SysInfo("Proj"));
-            daemon.ExecuteVCR();
-            daemon.TerminateVCR();
-            // executing again works only after the terminate went through
-            daemon.ExecuteVCR();
-            daemon.TerminateVCR();
+            // the command socket waits for its connection, without a failed assertion
+            var failed = new FailedAssertions();
+            Trace.Listeners.Add(failed);
+            try
+            {
+                var daemon = new cVCNADXDaemonF();
+                daemon.PostInitialize(SysInfo("Proj"));
+                daemon.ExecuteVCR();
+                daemon.TerminateVCR();
+                // executing again works only after the terminate went through
+                daemon.ExecuteVCR();
+                daemon.TerminateVCR();
+            }
+            finally
+            {
+                Trace.Listeners.Remove(failed);
+            }
+            Assert.Empty(failed.Messages);
         }
 
         /// <summary>Keeps the messages of the assertions that fail (the code asserts on the errors it swallows).</summary>
@@ -92,24 +103,6 @@ namespace TorveVia.Tests
             public override void Fail(string message, string detail) { Messages.Add(message); }
             public override void Write(string message) { }
             public override void WriteLine(string message) { }
-        }
-
-        [Fact]
-        public void CommandSocketWaitsForItsConnection_WithoutAFailedAssertion()
-        {
-            var failed = new FailedAssertions();
-            Trace.Listeners.Add(failed);
-            try
-            {
-                var daemon = new cVCNADXDaemonF();
-                daemon.PostInitialize(SysInfo("Proj"));
-                daemon.TerminateVCR();
-            }
-            finally
-            {
-                Trace.Listeners.Remove(failed);
-            }
-            Assert.Empty(failed.Messages);
         }
 
         [Fact]
