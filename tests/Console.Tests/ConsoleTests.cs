@@ -130,24 +130,6 @@ namespace Console.Tests
 
         static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
-        /// <summary>A panel template file in $SUPPORTDIR\Panels holding a TestPanel with that caption.</summary>
-        void WriteTemplate(string Name, string Caption)
-        {
-            Directory.CreateDirectory(Path.Combine(_Dir, "Panels"));
-            File.WriteAllText(Path.Combine(_Dir, "Panels", Name + ".panel"), "<Panels><Panel><Type>" + PanelType + "</Type><Position><X>0</X><Y>0</Y>" +
-                "<Width>120</Width><Height>80</Height></Position><Properties><Caption>" + Caption + "</Caption></Properties></Panel></Panels>");
-        }
-
-        /// <summary>Picks the panel template in the open panel picker and presses OK.</summary>
-        static void PickTemplate(PanelSelect dlg)
-        {
-            var tree = All(dlg).OfType<DevExpress.XtraTreeList.TreeList>().Single();
-            tree.FocusedNode = tree.FindNode(n => (n.Tag as PanelItem)?.Type.EndsWith(".panel") == true);
-            if (tree.FocusedNode == null)
-                dlg.DialogResult = DialogResult.Cancel;
-            dlg.AcceptButton.PerformClick();
-        }
-
         [Fact]
         public void StartOpensTheLayoutsMarkedForStartupAndTheDefaultLayout()
         {
@@ -253,13 +235,12 @@ namespace Console.Tests
             Assert.Equal("80", doc.SelectSingleNode("Console/BarItems/Ticker/Width").InnerText);
         }
         [Fact]
-        public void PanelPickerAddsPanelTypesAndATemplate()
+        public void PanelPickerAddsPanelTypes()
         {
             WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
-            WriteTemplate("Speed", "rpm");
             LayoutForm lf = Start().FindLayoutByFileName("A");
 
-            // the picker opens on the tile panel; then a simple text panel; then the template
+            // the picker opens on the tile panel; then a simple text panel
             OnDialog<PanelSelect>(d => d.AcceptButton.PerformClick());
             lf.AddPanel();
             OnDialog<PanelSelect>(d =>
@@ -269,13 +250,8 @@ namespace Console.Tests
                 d.AcceptButton.PerformClick();
             });
             lf.AddPanel();
-            OnDialog<PanelSelect>(PickTemplate);
-            lf.AddPanel();
 
-            var types = lf.Panels.Select(p => p.Panel.GetType()).ToList();
-            Assert.Equal(3, types.Count);
-            Assert.Equal(new[] { "TilePanel", "SimpleTextPanel" }, types.Take(2).Select(t => t.Name));
-            Assert.Equal("rpm", ((TestPanel)lf.Panels[2].Panel).Caption);
+            Assert.Equal(new[] { "TilePanel", "SimpleTextPanel" }, lf.Panels.Select(p => p.Panel.GetType().Name));
         }
 
         [Fact]
@@ -448,7 +424,10 @@ namespace Console.Tests
         public void PopupMenuItemAddsATemplateWhereTheMenuOpened()
         {
             WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
-            WriteTemplate("Speed", "rpm");
+            // a panel template in $SUPPORTDIR\Panels
+            Directory.CreateDirectory(Path.Combine(_Dir, "Panels"));
+            File.WriteAllText(Path.Combine(_Dir, "Panels", "Speed.panel"), "<Panels><Panel><Type>" + PanelType + "</Type><Position><X>0</X><Y>0</Y>" +
+                "<Width>120</Width><Height>80</Height></Position><Properties><Caption>rpm</Caption></Properties></Panel></Panels>");
             LayoutForm lf = Start().FindLayoutByFileName("A");
             var canvas = (DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu2");
             Point at = new Point(150, 100);
@@ -460,10 +439,19 @@ namespace Console.Tests
             var newPanel = strip.Items.OfType<ToolStripMenuItem>().Single(i => i.Tag is DevExpress.XtraBars.BarItemLink l && l.Item == Field(lf, "menuNewPanel"));
             // the click lands elsewhere, as on the menu item
             Cursor.Position = lf.PointToScreen(new Point(400, 300));
-            OnDialog<PanelSelect>(PickTemplate);
+            OnDialog<PanelSelect>(dlg =>
+            {
+                // the template picked in the picker, then OK
+                var tree = All(dlg).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+                tree.FocusedNode = tree.FindNode(n => (n.Tag as PanelItem)?.Type.EndsWith(".panel") == true);
+                if (tree.FocusedNode == null)
+                    dlg.DialogResult = DialogResult.Cancel;
+                dlg.AcceptButton.PerformClick();
+            });
             newPanel.PerformClick();
 
             Assert.Equal(at, lf.Panels.Single().Location);
+            Assert.Equal("rpm", Caption(lf));
         }
 
         [Fact]
