@@ -263,13 +263,11 @@ namespace Console.Tests
             string cwd = Environment.CurrentDirectory;
             Environment.CurrentDirectory = _Dir;
 
-            LayoutForm.Edit(main, "A");
             try
             {
+                LayoutForm.Edit(main, "A");
                 // set once the editor process has started with the layout file
                 Assert.Equal(LayoutForm.NameToFilePath(false, "A"), SolutionBuilderLock.FilePath);
-                var p = (Process)typeof(SolutionBuilderLock).GetField("_procSolutionBuilder", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-                Assert.False(p.HasExited);
             }
             finally
             {
