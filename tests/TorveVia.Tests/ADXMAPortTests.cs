@@ -28,17 +28,8 @@ namespace TorveVia.Tests
                 File.Copy(f, to);
             }
             Directory.CreateDirectory(Path.Combine(m_dir, "logs"));
-            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../out/TcNgiTarget.exe"));
-            var psi = new System.Diagnostics.ProcessStartInfo("mono", $"\"{exe}\" --root \"{Path.Combine(m_dir, "target")}\" --telnet-port 0 --ftp-port 0") { UseShellExecute = false, RedirectStandardOutput = true };
-            // the target's ports are fixed: started again while another run holds them
-            for (int i = 0; m_target == null; i++)
-            {
-                var process = System.Diagnostics.Process.Start(psi);
-                if (process.StandardOutput.ReadLine()?.StartsWith("target ready") == true) m_target = process;
-                else process.WaitForExit();
-                Assert.True(i < 120, "target stand-in did not start");
-                if (m_target == null) System.Threading.Thread.Sleep(1000);
-            }
+            // the target stand-in whose model the port runs
+            m_target = DaemonTarget.Start(Path.Combine(m_dir, "target"), "--telnet-port 0 --ftp-port 0");
         }
 
         private readonly System.Diagnostics.Process m_target;

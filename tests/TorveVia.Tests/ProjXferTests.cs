@@ -19,19 +19,26 @@ namespace TorveVia.Tests
 
         public DaemonTarget()
         {
+            m_process = Start(Root, "--cmd-port 0 --evt-port 0 --telnet-port 0 --ftp-port 21 --daemon-cmd-port 22034 --daemon-evt-port 22035");
+        }
+
+        /// <summary>Starts the target stand-in on root with the given port options, again until it has bound them.</summary>
+        public static Process Start(string root, string ports)
+        {
             string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../out/TcNgiTarget.exe"));
-            for (int attempt = 0; attempt < 180 && m_process == null; attempt++)
+            for (int attempt = 0; attempt < 180; attempt++)
             {
-                var psi = new ProcessStartInfo("mono", $"\"{exe}\" --root \"{Root}\" --cmd-port 0 --evt-port 0 --telnet-port 0 --ftp-port 21 --daemon-cmd-port 22034 --daemon-evt-port 22035")
+                var psi = new ProcessStartInfo("mono", $"\"{exe}\" --root \"{root}\" {ports}")
                 { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
                 Process p = Process.Start(psi);
                 p.ErrorDataReceived += (s, e) => { };
                 p.BeginErrorReadLine();
                 string line = p.StandardOutput.ReadLine();
-                if (line != null && line.StartsWith("target ready")) m_process = p;
-                else { p.WaitForExit(); Thread.Sleep(1000); }
+                if (line != null && line.StartsWith("target ready")) return p;
+                p.WaitForExit(); Thread.Sleep(1000);
             }
-            Assert.True(m_process != null, "target stand-in could not bind its ports");
+            Assert.True(false, "target stand-in could not bind its ports");
+            return null;
         }
 
         public void Dispose()
