@@ -68,8 +68,8 @@ namespace TorveVia.Tests
             Assert.Contains("missing", err);
         }
 
-        // the user picks the signal in the list, ticks it, types a unit in the grid and presses OK
-        private static void EditUnit(string sln, string unit)
+        // the model info editor on the model's root: the user's edit, then OK
+        private static void Edit(string sln, System.Action<Form> edit)
         {
             string err = null;
             var timer = new Timer { Interval = 200 };
@@ -79,18 +79,27 @@ namespace TorveVia.Tests
                 if (form == null) return;
                 timer.Stop();
                 var tree = (TreeView)form.Controls.Find("treeView1", true)[0];
-                var list = (ListView)form.Controls.Find("listViewSig", true)[0];
-                var grid = (PropertyGrid)form.Controls.Find("propertyGridSig", true)[0];
                 tree.SelectedNode = tree.Nodes.Find("m1.root", true)[0];
-                list.Items[0].Selected = true;
-                list.Items[0].Checked = true;
-                object signal = grid.SelectedObjects.Single();
-                TypeDescriptor.GetProperties(signal)["Unit"].SetValue(signal, unit);
+                edit(form);
                 ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
             };
             timer.Start();
             Assert.True(new ModelDefManagement().ShowModelInfoEditor(sln, ref err), err);
             timer.Dispose();
+        }
+
+        // the user picks the signal in the list, ticks it and types a unit in the grid
+        private static void EditUnit(string sln, string unit)
+        {
+            Edit(sln, form =>
+            {
+                var list = (ListView)form.Controls.Find("listViewSig", true)[0];
+                var grid = (PropertyGrid)form.Controls.Find("propertyGridSig", true)[0];
+                list.Items[0].Selected = true;
+                list.Items[0].Checked = true;
+                object signal = grid.SelectedObjects.Single();
+                TypeDescriptor.GetProperties(signal)["Unit"].SetValue(signal, unit);
+            });
         }
 
         [Fact]
@@ -99,15 +108,9 @@ namespace TorveVia.Tests
             string sln = MakeSolution();
             string err = null;
             Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
-            // the user opens the Parameter tab, picks the parameter and types a unit in its grid row, then OK
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
+            // the user opens the Parameter tab, picks the parameter and types a unit in its grid row
+            Edit(sln, form =>
             {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "DefinitionEditing");
-                if (form == null) return;
-                timer.Stop();
-                var tree = (TreeView)form.Controls.Find("treeView1", true)[0];
-                tree.SelectedNode = tree.Nodes.Find("m1.root", true)[0];
                 ((TabControl)form.Controls.Find("tabControl1", true)[0]).SelectedIndex = 1;
                 ((ListView)form.Controls.Find("listViewPrm", true)[0]).Items[0].Selected = true;
                 var grid = (PropertyGrid)form.Controls.Find("propertyGridPrm", true)[0];
@@ -115,11 +118,7 @@ namespace TorveVia.Tests
                 while (root.Parent != null) root = root.Parent;
                 GridItem unit = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == "Unit");
                 unit.PropertyDescriptor.SetValue(grid.SelectedObject, "bar");
-                ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
-            };
-            timer.Start();
-            Assert.True(new ModelDefManagement().ShowModelInfoEditor(sln, ref err), err);
-            timer.Dispose();
+            });
             Assert.Contains(",Gain_Gain,bar,", Mdr(sln));
         }
 
