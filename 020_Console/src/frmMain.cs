@@ -83,7 +83,7 @@ namespace Console
             BarSubItem file = new BarSubItem(barManager1, "File");
             AddMenu(file, "New Layout", (s, e) => { LayoutForm lf = NewLayout(); lf.DisplayName = NewLayoutName(); ShowLayout(lf, true); });
             AddMenu(file, "Open Layout...", (s, e) => OpenLayoutDlg());
-            AddMenu(file, "Save Layout", (s, e) => (ActiveMdiChild as LayoutForm)?.Save());
+            AddMenu(file, "Save Layout", (s, e) => { LayoutForm lf = ActiveMdiChild as LayoutForm; if (lf != null && lf.Save()) lf.IsDirty = false; });
             AddMenu(file, "Close Layout", (s, e) => ActiveMdiChild?.Close());
             AddMenu(file, "Exit", (s, e) => Close());
             BarSubItem view = new BarSubItem(barManager1, "View");

@@ -354,6 +354,7 @@ namespace Console.Tests
             Assert.True(File.Exists(Path.Combine(_Dir, "Layouts", "Layout1.layout")));
             Assert.False(File.Exists(Path.Combine(_Dir, "Layouts", ".layout")));
             Assert.Equal("Layout1", main.FindLayoutByFileName("Layout1").DisplayName);
+            Assert.False(main.FindLayoutByFileName("Layout1").IsDirty);
         }
 
         [Fact]
