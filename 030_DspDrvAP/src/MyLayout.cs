@@ -125,14 +125,14 @@ namespace DspDrv_AP
 
             for (int n = 0; n < Args.Length; n++)
             {
-                // The first argument that is not a switch (an existing file, such as an absolute
-                // path starting with '/', is none) becomes FilePath; later ones are
+                // The first argument that is not a switch (a file name with an extension, such as
+                // an absolute path starting with '/', is none) becomes FilePath; later ones are
                 // ignored. Unknown switches are skipped. A switch value is the following argument,
                 // so "-Location 200,300" consumes two entries.
                 if (Args[n].Length != 0)
                 {
                     if (('-' == Args[n][0] ||
-                        '/' == Args[n][0]) && !File.Exists(Args[n]))
+                        '/' == Args[n][0]) && !Path.HasExtension(Args[n]))
                     {
                         string strArgument = Args[n].Substring(1);
 

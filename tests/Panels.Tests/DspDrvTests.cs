@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -46,6 +47,21 @@ namespace Panels.Tests
         {
             MethodInfo main = typeof(MyLayout).Assembly.GetType("DspDrv_AP.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
             Assert.Equal(-1, main.Invoke(null, new object[] { new string[0] }));
+        }
+
+        [Fact]
+        public void MissingLayoutGivenByAbsolutePathEndsWithMinusOneOnTheStatusChannel()
+        {
+            Env.Write("DspStatus", 0);
+            // as the Console starts a standalone layout: "<SUPPORTDIR>\Layouts\<name>.layout" /statuschan <channel>
+            string missing = Path.Combine(Path.GetTempPath(), "dspdrv-test-" + Guid.NewGuid().ToString("N")) + @"\Layouts\NoSuch.layout";
+            using (Process viewer = Process.Start(typeof(MyLayout).Assembly.Location, "\"" + missing + "\" /statuschan DspStatus"))
+            {
+                bool exited = viewer.WaitForExit(60000);
+                if (!exited) viewer.Kill();
+                Assert.True(exited);
+            }
+            Assert.Equal(-1, Env.Read("DspStatus"));
         }
 
         [Fact]
