@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -73,18 +75,32 @@ namespace PanelPlugins.Tests
         }
 
         [Fact]
-        public void CellVoltage_ChartPerCircuitWithABarPerCell()
+        public void CellVoltage_ChartPerCircuitWithABarPerCell_PlainAxisWithoutCells()
         {
             RDB.RDBGetHandleWriteDouble("vCellPack1CAN[2]", 3.71);
+            // circuit 1 has the sample's four cells, circuit 2 none
+            BcTS.SetCircuitChanInt("numCellPack", 2, 0);
             var p = Env.Create<CellVoltagePanel>("Panels.dll");
             using (Env.Show(p))
             {
-                BcTS.SetCircuitChanInt("numCellPack", 1, 4);
                 Env.Until(() => Env.Field<System.Data.DataTable[]>(p, "chartData")?[0]?.Rows.Count == 4, 5000);
                 var data = Env.Field<System.Data.DataTable[]>(p, "chartData");
                 Assert.Equal(2, data.Length);
                 ((IConsolePanel)p).OnUpdateUI();
                 Assert.Equal(3.71, (double)data[0].Rows[1]["Value"], 3);
+
+                // the labels each chart draws, X and Y
+                var charts = Env.Field<DevExpress.XtraCharts.ChartControl[]>(p, "charts");
+                var labels = charts.Select(c => new[] { new List<double>(), new List<double>() }).ToArray();
+                for (int i = 0; i < charts.Length; i++)
+                {
+                    int n = i;
+                    charts[i].CustomDrawAxisLabel += (s, e) => labels[n][e.Item.Axis is DevExpress.XtraCharts.AxisX ? 0 : 1].Add(e.Item.AxisValueInternal);
+                    charts[i].DrawToBitmap(new Bitmap(charts[i].Width, charts[i].Height), charts[i].ClientRectangle);
+                }
+                // the chart without cells: a plain X axis, and the panel's Y range (widened to the 3.71 V cell) as circuit 1's chart has
+                Assert.All(labels[1][0], v => Assert.InRange(v, 0, 1));
+                Assert.Equal(labels[0][1], labels[1][1]);
             }
         }
 

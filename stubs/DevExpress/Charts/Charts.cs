@@ -58,14 +58,15 @@ namespace DevExpress.XtraCharts
         }
     }
 
-    /// <summary>A value range of an axis; with Auto the range follows the data.</summary>
+    /// <summary>A value range of an axis; with Auto the range follows the data (setting MinValue or MaxValue turns Auto off).</summary>
     public class WholeAxisRange : AxisRange { public double SideMarginsValue { get; set; } = double.NaN; public bool AlwaysShowZeroLevel { get; set; } = true; }
     public class VisualAxisRange : AxisRange { }
     public class AxisRange
     {
         public bool Auto { get; set; } = true;
-        public object MinValue { get; set; } = 0d;
-        public object MaxValue { get; set; } = 1d;
+        object min = 0d, max = 1d;
+        public object MinValue { get { return min; } set { min = value; Auto = false; } }
+        public object MaxValue { get { return max; } set { max = value; Auto = false; } }
         public string MinValueSerializable { get { return Convert.ToString(MinValue, CultureInfo.InvariantCulture); } set { MinValue = double.Parse(value, CultureInfo.InvariantCulture); } }
         public string MaxValueSerializable { get { return Convert.ToString(MaxValue, CultureInfo.InvariantCulture); } set { MaxValue = double.Parse(value, CultureInfo.InvariantCulture); } }
         internal double Min { get { return Convert.ToDouble(MinValue, CultureInfo.CurrentCulture); } }
@@ -95,7 +96,8 @@ namespace DevExpress.XtraCharts
             if (!VisualRange.Auto) { min = VisualRange.Min; max = VisualRange.Max; }
             else if (!WholeRange.Auto) { min = WholeRange.Min; max = WholeRange.Max; }
             else { min = dataMin; max = dataMax; }
-            if (double.IsNaN(min) || double.IsInfinity(min) || double.IsNaN(max) || double.IsInfinity(max)) { min = 0; max = 1; }
+            // no data (min above max), or none that can be drawn: a plain 0..1
+            if (min > max || double.IsNaN(min) || double.IsInfinity(min) || double.IsNaN(max) || double.IsInfinity(max)) { min = 0; max = 1; }
             if (max <= min) { max = min + 1; }
         }
     }
