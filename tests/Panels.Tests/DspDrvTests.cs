@@ -53,7 +53,7 @@ namespace Panels.Tests
         public void MissingLayoutGivenByAbsolutePathEndsWithMinusOneOnTheStatusChannel()
         {
             Env.Write("DspStatus", 0);
-            // as the Console starts a standalone layout: "<SUPPORTDIR>\Layouts\<name>.layout" /statuschan <channel>
+            // started as the Console starts a standalone layout (a failed start ends the viewer's static mail thread, so not in this process)
             string missing = Path.Combine(Path.GetTempPath(), "dspdrv-test-" + Guid.NewGuid().ToString("N")) + @"\Layouts\NoSuch.layout";
             using (Process viewer = Process.Start(typeof(MyLayout).Assembly.Location, "\"" + missing + "\" /statuschan DspStatus"))
             {
