@@ -386,7 +386,8 @@ namespace Console
             (_Panel as ConsolePanelBase)?.DoDockChanged();
         }
 
-        /// <summary>A right click on the panel or any control on it (they cover the panel) opens the frame's menu.</summary>
+        /// <summary>A right click on the panel or any control on it (they cover the panel) opens the frame's menu; in design
+        /// mode a left click selects the panel, with Ctrl or Shift adds it to the selection or takes it out.</summary>
         private void HookMouseDown(Control c, bool Hook)
         {
             c.MouseDown -= Panel_MouseDown;
@@ -405,17 +406,27 @@ namespace Console
             HookMouseDown(e.Control, true);
         }
 
+        private MouseEventArgs _Press;
+
         private void Panel_MouseDown(object sender, MouseEventArgs e)
         {
+            // a control that passes its child's press on raises it again (the same event args): it is one press
+            if (e == _Press) return;
+            _Press = e;
             if (e.Button == MouseButtons.Right)
                 ContextMenu?.Invoke(this, EventArgs.Empty);
+            else if (e.Button == MouseButtons.Left && AppInfo.DesignMode && ParentLayout?.MainFrame != null)
+            {
+                var sel = (ModifierKeys & (Keys.Control | Keys.Shift)) != 0 ? ParentLayout.SelectedPanels.Select(cf => cf.Panel).ToList<object>() : new List<object>();
+                if (!sel.Remove(_Panel)) sel.Add(_Panel);
+                ParentLayout.MainFrame.SubObjectsSelected(sel);
+            }
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            if (e.Button == MouseButtons.Right)
-                ContextMenu?.Invoke(this, EventArgs.Empty);
+            Panel_MouseDown(this, e);
         }
 
         protected override void OnActivated(EventArgs e)

@@ -253,11 +253,11 @@ namespace Console.Shared
             if (Focus) propertyGridControl1.Focus();
         }
 
-        /// <summary>Selects the node of an object activated elsewhere (and its sub-object).</summary>
+        /// <summary>Selects the node of an object activated elsewhere (and its sub-object); one already selected keeps the selection.</summary>
         public void OnObjectActivated(object o, OnObjectActivatedArgs args)
         {
-            TreeListNode node = args?.SubObject != null ? FindNode(args.SubObject) : null;
-            SelectNode(node ?? FindNode(o), true);
+            TreeListNode node = (args?.SubObject != null ? FindNode(args.SubObject) : null) ?? FindNode(o);
+            SelectNode(node, !treeList1.Selection.Contains(node));
         }
 
         private void ShowSelectedNodes()
@@ -272,6 +272,9 @@ namespace Console.Shared
                 if (od.Object != null) objs.Add(od.Object);
             }
             propertyGridControl1.SelectedObjects = objs.ToArray();
+            // in design mode the layout's panels are selected (LayoutForm.SelectedPanels) as in the tree
+            foreach (var cpb in AllNodes(treeList1.Nodes).Select(n => (n.Tag as ObjectData)?.Object).OfType<ConsolePanelBase>())
+                cpb.Selected = AppInfo.DesignMode && objs.Contains(cpb);
         }
         #endregion
 

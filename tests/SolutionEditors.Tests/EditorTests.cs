@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Console;
 using Console.Shared;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
@@ -285,6 +286,31 @@ namespace SolutionEditors.Tests
             Assert.Contains("Chamber1,MESSAGES,Door open", Saved("config.drv"));
             // the row that shows for that value now shows
             Assert.True(rows[2].Visible);
+        }
+
+        [Fact]
+        public void LayoutEditorSelectsPanelsByBandAndClickAndAlignsThem()
+        {
+            _Form.Size = new System.Drawing.Size(1280, 1024);
+            var editor = Show(new LayoutEditor(), Item(Solution.Layouts, "Main"));
+            var lf = ((IBaseLayout)editor.Item).Form;
+            const string Gauge = "Console.Panels.GaugePanel, AutomationPanel.Panels";
+            ChildForm a = lf.AddPanel(Gauge, null, null, lf.PointToScreen(new System.Drawing.Point(40, 40)));
+            ChildForm b = lf.AddPanel(Gauge, null, null, lf.PointToScreen(new System.Drawing.Point(a.Right + 40, 80)));
+            ChildForm c = lf.AddPanel(Gauge, null, null, lf.PointToScreen(new System.Drawing.Point(40, b.Bottom + 40)));
+            foreach (ChildForm cf in lf.Panels) editor.OnPanelAdded(cf.Panel); // as the layout's own adds tell its host
+            // a band dragged rightwards on the empty canvas selects the panels wholly inside it
+            Raise(lf, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, a.Left - 5, a.Top - 5, 0));
+            Raise(lf, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, b.Right + 5, b.Bottom + 5, 0));
+            Raise(lf, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, b.Right + 5, b.Bottom + 5, 0));
+            Assert.Equal(new[] { b, a }, lf.SelectedPanels); // front to back
+            lf.Panel_ContextMenu(a, EventArgs.Empty);
+            ((DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1")).HidePopup();
+            Click(lf, "menuAlignLeft");
+            Assert.Equal(a.Left, b.Left);
+            // a click on a panel selects it alone
+            Raise(c.Panel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            Assert.Equal(new[] { c }, lf.SelectedPanels);
         }
 
         static System.Collections.Generic.IEnumerable<Control> ControlsOf(Control c)
