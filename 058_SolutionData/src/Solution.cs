@@ -1338,7 +1338,7 @@ namespace SolutionData
 		{
 			if (FilePaths == null)
 			{
-				return Directory.GetFiles(INI.FixPath(Folder), Pattern, so);   // folder names in any case, as Windows finds them
+				return Directory.GetFiles(INI.FixPath(Folder), "*", so).Where(f => Pattern == "*.*" || WildcardMatch(Path.GetFileName(f), Pattern)).ToArray();   // folder and file names in any case, as Windows finds them
 			}
 
 			Folder = _FixFolder(Folder);

@@ -204,6 +204,20 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void SavingALimitGroupKeepsItsRowsThatTheDefaultGroupHas()
+        {
+            string dir = Path.Combine(_Dir, "Limits"), row = "Voltage\t2.5\t3.0\t4.2\t4.3\t0.0\t0.0\tNone\tNone\tNone\tNone\t0\tTRUE\tLWIT=0.0\tHWIT=0.0\r\n";
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "default.lim"), row);   // the name Limit.Load reads
+            File.WriteAllText(Path.Combine(dir, "Hot.LIM"), row);
+            Open();
+            var hot = Solution.Limits.List.Single(x => x.Name == "Hot");
+            hot.IsDirty = true;
+            Assert.True(Solution.Save());
+            Assert.StartsWith("Voltage\t", File.ReadAllText(hot.FilePath));
+        }
+
+        [Fact]
         public void TopBarTileAddsAnItemOfThePickedKind()
         {
             Open();
