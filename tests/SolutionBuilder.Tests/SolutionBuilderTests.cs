@@ -204,6 +204,23 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void DynamicCalcTileAddsACalculationThatSaveParsesAndWrites()
+        {
+            Open();
+            var view = Show((Control)New("DynamicCalcGroupView", "Dynamic Calc"));
+            var group = ((System.Collections.IDictionary)Field(view, "_Groups")).Values.Cast<object>().Single(g => (string)Field(g, "SubDir") == "Dynamic");
+            Descendants(view).OfType<DevExpress.XtraTreeList.TreeList>().Single().FocusedNode = (DevExpress.XtraTreeList.Nodes.TreeListNode)Field(group, "Tag");
+            ((DevExpress.XtraBars.BarItem)Field(view, "btnAdd")).PerformClick();
+            var added = Solution.DynamicCalculations.List.Single();
+            using (var cancel = new Timer { Interval = 500, Enabled = true })
+            {
+                cancel.Tick += (s, e) => Application.OpenForms.OfType<DlgParseError>().FirstOrDefault()?.Close();   // closing the parser's error box ("Error Parsing Tests") cancels the Save
+                Assert.True(Solution.Save());
+            }
+            Assert.True(File.Exists(added.FilePath));
+        }
+
+        [Fact]
         public void SavingALimitGroupKeepsItsRowsThatTheDefaultGroupHas()
         {
             string dir = Path.Combine(_Dir, "Limits"), row = "Voltage\t2.5\t3.0\t4.2\t4.3\t0.0\t0.0\tNone\tNone\tNone\tNone\t0\tTRUE\tLWIT=0.0\tHWIT=0.0\r\n";

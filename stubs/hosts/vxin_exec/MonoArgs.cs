@@ -35,8 +35,8 @@ static class MonoArgs
             string dir = list[i + 1].TrimEnd('/', '\\');
             list[i + 1] = dir;
             for (int k = 0; k < list.Count; k++)
-                if (k != i + 1 && list[k].Length > dir.Length && list[k].StartsWith(dir) && list[k][dir.Length] != '/' && list[k][dir.Length] != '\\' && !File.Exists(list[k]))
-                    list[k] = Rejoin(dir, list[k].Substring(dir.Length));
+                if (k != i + 1 && list[k].Length > dir.Length && list[k].StartsWith(dir) && !File.Exists(list[k]))
+                    list[k] = Rejoin(dir, list[k].Substring(dir.Length).TrimStart('/', '\\'));
         }
         return list;
     }
@@ -48,7 +48,7 @@ static class MonoArgs
         while (Directory.Exists(dir) && (sub = Directory.GetDirectories(dir).Select(Path.GetFileName).Where(d => rest.Length > d.Length && rest.StartsWith(d, StringComparison.Ordinal)).OrderByDescending(d => d.Length).FirstOrDefault()) != null)
         {
             dir = Path.Combine(dir, sub);
-            rest = rest.Substring(sub.Length);
+            rest = rest.Substring(sub.Length).TrimStart('/', '\\');
         }
         return Path.Combine(dir, rest);
     }
