@@ -50,7 +50,7 @@ namespace SolutionBuilder
 			for (int ii = 0; ii < args.Length; ii++)
 			{
 				string arg = args[ii];
-				if ((arg.StartsWith("/") && !File.Exists(arg)) || arg.StartsWith("-"))
+				if ((arg.StartsWith("/") && !File.Exists(arg) && !Directory.Exists(arg)) || arg.StartsWith("-"))
 				{
 					bNextNotCmd = false;
 					// Switch name without its leading / or -, compared case-insensitively.

@@ -175,11 +175,13 @@ API int SelectSupportEx2(char *ret, int maxlen, int updateconfig, int patchonly)
 }
 API int SelectSupportEx(char *ret, int maxlen, int updateconfig) { return SelectSupportEx2(ret, maxlen, updateconfig, 0); }
 API int SelectSupport(void) { char v[1024]; macro_value("SUPPORTDIR", v, sizeof v); return *v ? 0 : -1; }
-/* A solution folder is valid when it exists. */
+/* A solution folder is valid when it exists; a bare name is a folder under $SYSTEMDIR, as SolutionBuilder opens it. */
 API int ValidateSolutionArg(const char *dir, const char *title)
 {
     (void)title;
-    char p[2048]; struct stat st;
+    char p[2048], sys[1024], name[2048]; struct stat st;
+    macro_value("SYSTEMDIR", sys, sizeof sys);
+    if (dir && *sys && !strchr(dir, '/')) { snprintf(name, sizeof name, "%s/%s", sys, dir); dir = name; }
     fixpath(dir, p, sizeof p);
     return *p && stat(p, &st) == 0 && S_ISDIR(st.st_mode);
 }
