@@ -401,6 +401,10 @@ namespace SolutionBuilder.Tests
                 Assert.True((bool)Call(f, "SelectSupport", _Dir, false));
 
                 Assert.Contains("Sample", f.Text);
+                // opening its data logs and the layout that loads on startup changes nothing
+                ((DevExpress.XtraBars.Navigation.TileBarItem)Call(f, "LookupEditorButton", "DataLogs")).PerformItemClick();
+                ((DevExpress.XtraBars.Navigation.TileBarItem)Call(f, "LookupEditorButton", "Layouts")).PerformItemClick();
+                ((TreeView)Field(f, "_View")).Item = Solution.Layouts.List.Single(x => x.Name == "Main");
                 Assert.False(Solution.IsDirty);
                 var tiles = (System.Collections.Generic.List<DevExpress.XtraBars.Navigation.TileBarItem>)Field(f, "_EditorButtons");
                 Assert.DoesNotContain(tiles, t => t.Text.StartsWith("*"));
