@@ -204,6 +204,37 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void DynamicCalcTileAddsACalculationThatSaveParsesAndWrites()
+        {
+            Open();
+            var view = Show((Control)New("DynamicCalcGroupView", "Dynamic Calc"));
+            var group = ((System.Collections.IDictionary)Field(view, "_Groups")).Values.Cast<object>().Single(g => (string)Field(g, "SubDir") == "Dynamic");
+            Descendants(view).OfType<DevExpress.XtraTreeList.TreeList>().Single().FocusedNode = (DevExpress.XtraTreeList.Nodes.TreeListNode)Field(group, "Tag");
+            ((DevExpress.XtraBars.BarItem)Field(view, "btnAdd")).PerformClick();
+            var added = Solution.DynamicCalculations.List.Single();
+            using (var cancel = new Timer { Interval = 500, Enabled = true })
+            {
+                cancel.Tick += (s, e) => Application.OpenForms.OfType<DlgParseError>().FirstOrDefault()?.Close();   // closing the parser's error box ("Error Parsing Tests") cancels the Save
+                Assert.True(Solution.Save());
+            }
+            Assert.True(File.Exists(added.FilePath));
+        }
+
+        [Fact]
+        public void SavingALimitGroupKeepsItsRowsThatTheDefaultGroupHas()
+        {
+            string dir = Path.Combine(_Dir, "Limits"), row = "Voltage\t2.5\t3.0\t4.2\t4.3\t0.0\t0.0\tNone\tNone\tNone\tNone\t0\tTRUE\tLWIT=0.0\tHWIT=0.0\r\n";
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "default.lim"), row);   // the name Limit.Load reads
+            File.WriteAllText(Path.Combine(dir, "Hot.LIM"), row);
+            Open();
+            var hot = Solution.Limits.List.Single(x => x.Name == "Hot");
+            hot.IsDirty = true;
+            Assert.True(Solution.Save());
+            Assert.StartsWith("Voltage\t", File.ReadAllText(hot.FilePath));
+        }
+
+        [Fact]
         public void TopBarTileAddsAnItemOfThePickedKind()
         {
             Open();
@@ -370,6 +401,10 @@ namespace SolutionBuilder.Tests
                 Assert.True((bool)Call(f, "SelectSupport", _Dir, false));
 
                 Assert.Contains("Sample", f.Text);
+                // opening its data logs and the layout that loads on startup changes nothing
+                ((DevExpress.XtraBars.Navigation.TileBarItem)Call(f, "LookupEditorButton", "DataLogs")).PerformItemClick();
+                ((DevExpress.XtraBars.Navigation.TileBarItem)Call(f, "LookupEditorButton", "Layouts")).PerformItemClick();
+                ((TreeView)Field(f, "_View")).Item = Solution.Layouts.List.Single(x => x.Name == "Main");
                 Assert.False(Solution.IsDirty);
                 var tiles = (System.Collections.Generic.List<DevExpress.XtraBars.Navigation.TileBarItem>)Field(f, "_EditorButtons");
                 Assert.DoesNotContain(tiles, t => t.Text.StartsWith("*"));
