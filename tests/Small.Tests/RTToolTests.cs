@@ -176,6 +176,11 @@ namespace Small.Tests
             System.Diagnostics.Process.Start("chmod", "+x \"" + file + "\"").WaitForExit();
         }
 
+        private static string CommandLine(Process p)
+        {
+            try { return File.ReadAllText("/proc/" + p.Id + "/cmdline"); } catch (IOException) { return ""; }
+        }
+
         [Fact]
         public void ExplorerShowsLogsProgramsNetworkAndSolutions()
         {
@@ -204,6 +209,17 @@ namespace Small.Tests
                 Assert.NotNull(rt.Nodes["Programs"].Nodes["itestlisten"]);
                 Assert.NotNull(rt.Nodes["Network"].Nodes["eth0"]);
                 Assert.Equal("Bench1", tv.Nodes["SystemDir"].Nodes[0].Text);
+
+                // Get Log File copies the log to the temp folder and opens it with notepad.exe, found in the
+                // folder the programs are started from (the repository root)
+                string cwd = System.Environment.CurrentDirectory;
+                System.Environment.CurrentDirectory = Path.GetDirectoryName(H.Out);
+                H.Call(f, "GetLogFile_Click", new ToolStripMenuItem { Tag = rt.Nodes["Logs"].Nodes["rt.log"] }, System.EventArgs.Empty);
+                System.Environment.CurrentDirectory = cwd;
+                Process notepad = null;
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => (notepad = Process.GetProcesses().FirstOrDefault(p =>
+                    CommandLine(p).EndsWith("\0notepad.exe\0" + Path.GetTempPath() + "rt.log\0"))) != null, 30000), ((ToolStripStatusLabel)H.Get(f, "tsslStatus")).Text);
+                notepad.Kill();
 
                 // an interface is moved before the refresh timer has read its properties
                 ToolStripMenuItem move = new ToolStripMenuItem { Tag = rt.Nodes["Network"].Nodes["rteth0"] };

@@ -1,4 +1,4 @@
-// Part of the stand-ins for the runtime's build programs (vxin_exec.exe, TestBuilder.exe).
+// Part of the stand-ins for the runtime's build programs (vxin_exec.exe, TestBuilder.exe) and Notepad.
 // SolutionBuilder writes their command lines with Windows paths ("-local <solution>\ -nolink",
 // "<solution>\io.fib"). Started under Mono, the line is split the POSIX-shell way, where a
 // backslash escapes the next character: "<dir>\ -nolink" arrives as "<dir>-nolink" and
@@ -42,7 +42,7 @@ static class MonoArgs
     }
 
     /// <summary>Puts the separators back into a path below dir: the longest subfolder whose name starts what is left, again and again.</summary>
-    static string Rejoin(string dir, string rest)
+    public static string Rejoin(string dir, string rest)
     {
         string sub;
         while (Directory.Exists(dir) && (sub = Directory.GetDirectories(dir).Select(Path.GetFileName).Where(d => rest.Length > d.Length && rest.StartsWith(d, StringComparison.Ordinal)).OrderByDescending(d => d.Length).FirstOrDefault()) != null)
