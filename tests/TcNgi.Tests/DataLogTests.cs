@@ -41,13 +41,21 @@ namespace TcNgi.Tests
             setting.LogFileCondition.Header = "bench 1";
 
             var stopped = new ManualResetEventSlim();
+            var logged = new ManualResetEventSlim();
             string closed = null;
             log.CloseFileEventHandler += (id, path) => closed = path;
             log.StopEventHandler += id => stopped.Set();
+            log.UpdateEventHandler += (id, rows, failed) => { if (rows >= 10) logged.Set(); };
             int logId = log.Register(setting);
-            Thread.Sleep(200);      // the event registrations travel on the other socket: let the target take them
+            // the data log's event registrations are in once a parameter listener registered after them hears a change
+            var heard = new ManualResetEventSlim();
+            new ModelAccessClient(client).ModelParameterUpdatedEventHandler += (index, data) => heard.Set();
+            ClientController other = target.Connect();
+            other.Type = ClientController.ClientType.VCRADX;
+            Assert.True(TargetFixture.ChangeUntil(new ModelAccessClient(other), 2, 10.0, () => heard.IsSet));
+            other.DisConnect();
             log.Start(logId);
-            Thread.Sleep(300);
+            Assert.True(logged.Wait(10000));
             log.Stop(logId);
             Assert.True(stopped.Wait(5000));
             client.DisConnect();

@@ -55,6 +55,18 @@ namespace TcNgi.Tests
             return client;
         }
 
+        /// <summary>
+        /// Makes <paramref name="by"/> change a parameter again and again until <paramref name="heard"/> holds.
+        /// Event registrations travel on the event socket without an answer, and the target takes a client's
+        /// in order: once a listener hears the change, the registrations its client sent before are in too.
+        /// </summary>
+        public static bool ChangeUntil(ModelAccessClient by, int index, double value, Func<bool> heard) => SpinWait.SpinUntil(() =>
+        {
+            by.SetModelParam(new[] { index }, BitConverter.GetBytes(value));
+            Thread.Sleep(100);
+            return heard();
+        }, 30000);
+
         public void Dispose()
         {
             process.Kill();
@@ -78,28 +90,29 @@ namespace TcNgi.Tests
             var model = new ModelAccessClient(client);
             var started = new ManualResetEventSlim();
             model.ModelStartEventHandler += () => started.Set();
+            var heard = new List<string>();
+            model.ModelParameterUpdatedEventHandler += (index, data) => { lock (heard) heard.Add("first " + index[0] + "=" + BitConverter.ToDouble(data, 0)); };
 
             Assert.Equal(0, model.SetModelParam(new[] { 1 }, BitConverter.GetBytes(3.5)));
             Assert.Equal(3.5, BitConverter.ToDouble(model.GetModelParam(new[] { 1 }), 0));
             Assert.Null(model.GetModelParam(new[] { 99 }));           // unknown index: refused, no data
             Assert.Equal(-(int)Status.InvalidParam, model.SetModelParam(new[] { 99 }, new byte[8]));
 
+            ClientController other = target.Connect();
+            other.Type = ClientController.ClientType.VCRADX;
+            var otherModel = new ModelAccessClient(other);
+            otherModel.ModelParameterUpdatedEventHandler += (index, data) => { lock (heard) heard.Add("other " + index[0] + "=" + BitConverter.ToDouble(data, 0)); };
+            bool Heard(ModelAccessClient by, double value, string entry) => TargetFixture.ChangeUntil(by, 2, value, () => { lock (heard) return heard.Contains(entry); });
+            Assert.True(Heard(otherModel, 1.0, "first 2=1"));      // the model start's registration is in too
+
             Assert.Equal(Status.Success, model.SetExecMode(ExecMode.Execute));
             Assert.True(started.Wait(5000));
             Assert.Equal(ExecMode.Execute, model.GetExecMode());
 
-            // A parameter change reaches the other clients, not the one that made it.
-            ClientController other = target.Connect();
-            other.Type = ClientController.ClientType.VCRADX;
-            var heard = new List<string>();
-            var otherHeard = new ManualResetEventSlim();
-            new ModelAccessClient(other).ModelParameterUpdatedEventHandler += (index, data) => { lock (heard) heard.Add("other " + index[0] + "=" + BitConverter.ToDouble(data, 0)); otherHeard.Set(); };
-            model.ModelParameterUpdatedEventHandler += (index, data) => { lock (heard) heard.Add("self"); };
-            Thread.Sleep(200);      // registrations travel on the event socket
-            model.SetModelParam(new[] { 2 }, BitConverter.GetBytes(4.0));
-            Assert.True(otherHeard.Wait(5000));
-            Thread.Sleep(200);
-            lock (heard) Assert.Equal(new[] { "other 2=4" }, heard);
+            // A parameter change reaches the other clients, not the one that made it (the other's change
+            // after it reaches the first client after any event of its own).
+            Assert.True(Heard(model, 4.0, "other 2=4") && Heard(otherModel, 5.0, "first 2=5"));
+            lock (heard) Assert.Equal(new[] { "first 2=1", "first 2=5", "other 2=4" }, heard.Distinct().OrderBy(h => h));
             other.DisConnect();
             client.DisConnect();
         }
@@ -130,8 +143,7 @@ namespace TcNgi.Tests
             Assert.Equal(20.0, values[0].value);
 
             ClientController client = target.Connect();
-            new ModelAccessClient(client).SetModelParam(new[] { 3 }, BitConverter.GetBytes(42.0));
-            Assert.True(updated.Wait(5000));
+            Assert.True(TargetFixture.ChangeUntil(new ModelAccessClient(client), 3, 42.0, () => updated.IsSet));
             lock (updates) Assert.Equal(new KeyValuePair<int, double>(3, 42.0), updates[0]);
             monitor.GetMonitorValues(values);
             Assert.Equal(42.0, values[0].value);
