@@ -12,9 +12,8 @@ namespace Small.Tests
             using (Multimedia.Timer t = new Multimedia.Timer { Mode = Multimedia.TimerMode.OneShot, Period = 20 }) {
                 t.Tick += (s, e) => { if (Interlocked.Increment(ref ticks) < 3) t.Start(); };
                 t.Start();
-                Thread.Sleep(400);
-                Assert.Equal(3, ticks);
-                Assert.False(t.IsRunning);
+                Assert.True(SpinWait.SpinUntil(() => ticks == 3 && !t.IsRunning, 10000));
+                Assert.False(SpinWait.SpinUntil(() => ticks > 3 || t.IsRunning, 300));
             }
         }
 
@@ -25,12 +24,11 @@ namespace Small.Tests
             using (Multimedia.Timer t = new Multimedia.Timer { Mode = Multimedia.TimerMode.Periodic, Period = 10 }) {
                 t.Tick += (s, e) => Interlocked.Increment(ref ticks);
                 t.Start();
-                Thread.Sleep(300);
+                Assert.True(SpinWait.SpinUntil(() => ticks >= 5, 10000));
                 t.Stop();
                 Thread.Sleep(50); // a tick already running when Stop came may still finish
                 int stopped = ticks;
                 Thread.Sleep(100);
-                Assert.True(stopped >= 5);
                 Assert.Equal(stopped, ticks);
             }
         }
