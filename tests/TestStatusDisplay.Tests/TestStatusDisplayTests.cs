@@ -202,6 +202,25 @@ namespace TestStatusDisplay.Tests
         }
 
         [Fact]
+        public void TheDirtyMarkOnTheProcedureTabLeavesTheFocusInTheEditor()
+        {
+            var main = Start();
+            Assert.True(main.ViewProcedure(null, "Shutdown"));
+            var dlg = ProcWindow(main, "Shutdown");
+            main.Debugging = false;   // edit mode
+            var editor = dlg.Editor.Controls.OfType<SolutionEditors.TextEditorControl>().Single();
+            Assert.True(editor.Focus());
+            editor.AppendText("O");   // the first key typed
+            var tabs = main.Controls.OfType<TabControl>().Single(t => t.TabPages.Cast<TabPage>().Any(p => p.Text.StartsWith("Shutdown")));
+            Pump(() => tabs.TabPages[0].Text == "Shutdown*");
+            string tab = tabs.TabPages[0].Text;
+            bool focused = editor.Focused;   // the next keys go on into the editor
+            Assert.True(dlg.Save());   // closing then asks nothing
+            Assert.Equal("Shutdown*", tab);
+            Assert.True(focused);
+        }
+
+        [Fact]
         public void ParseCompleteReloadsTheSolutionAndReopensTheOpenProcedures()
         {
             Directory.CreateDirectory(Path.Combine(_Dir, "logs"));

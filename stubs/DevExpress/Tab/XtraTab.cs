@@ -273,7 +273,7 @@ namespace DevExpress.XtraTabbedMdi
                 var page = new XtraMdiTabPage(child);
                 pages.Add(page);
                 child.WindowState = FormWindowState.Maximized;
-                child.TextChanged += (s2, e2) => Sync();
+                child.TextChanged += (s2, e2) => { foreach (TabPage t in strip.TabPages) if (t.Tag == page) t.Text = page.Text; };   // renames its tab only: a tab selected by Sync takes the focus (Mono)
                 child.FormClosed += (s2, e2) => { pages.Remove(page); Sync(); };
             }
             Sync();
