@@ -92,6 +92,16 @@ namespace XilConfigurator.Tests
         }
 
         [Fact]
+        public void TypeColumnShowsTheTypesOfTheTestbenchLabelsAfterAddRows()
+        {
+            m_form.GetType().GetMethod("NewMapping", k_all).Invoke(m_form, null);
+            TreeNode node = ((TreeView)Field("m_mappingConfigTreeView")).Nodes[0].Nodes[2].Nodes[0];
+            OpenDialog(node).Rows[0].Cells["Type"].Value = TestbenchValueType.DOUBLE;
+            DataGridView labels = OpenDialog(node);   // Add Rows once more
+            Assert.Equal(new object[] { TestbenchValueType.DOUBLE, TestbenchValueType.BOOLEAN }, labels.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Type"].Value));
+        }
+
+        [Fact]
         public void OpeningMissingMappingFileFailsAndKeepsPath()
         {
             var e = Assert.Throws<TargetInvocationException>(() => Call("OpenMapping", Path.Combine(m_dir, "none.xml")));

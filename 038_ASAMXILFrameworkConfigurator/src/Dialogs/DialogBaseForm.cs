@@ -67,7 +67,7 @@ namespace ASAMXILFrameworkConfigurator.Dialogs
         /// </summary>
         protected object GetDataSouce() => (m_dataGridView.DataSource as BindingSource).DataSource;
 
-        protected void ResetBindings(bool metadataChanged) => (m_dataGridView.DataSource as BindingSource).ResetBindings(metadataChanged);
+        protected void ResetBindings(bool metadataChanged) { (m_dataGridView.DataSource as BindingSource).ResetBindings(metadataChanged); DataGridView_DataBindingComplete(m_dataGridView, new DataGridViewBindingCompleteEventArgs(System.ComponentModel.ListChangedType.Reset)); }   // Mono's grid raises no DataBindingComplete on a reset
 
         /// <summary>
         /// x and y are screen coordinates, as given in DragEventArgs. The result is -1 below the
