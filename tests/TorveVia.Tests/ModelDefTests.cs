@@ -122,6 +122,22 @@ namespace TorveVia.Tests
             Assert.Contains(",Gain_Gain,bar,", Mdr(sln));
         }
 
+        [Fact]
+        public void SignalList_ShowsTheWholeNames()
+        {
+            string sln = MakeSolution();
+            string err = null;
+            Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
+            int right = 0, width = 0;
+            Edit(sln, form =>
+            {
+                var list = (ListView)form.Controls.Find("listViewSig", true)[0];
+                right = list.Items[0].Bounds.Right;   // "Gain_speed" with its check box
+                width = list.ClientSize.Width;
+            });
+            Assert.InRange(right, 1, width);
+        }
+
         private static string Mdr(string sln)
         {
             return File.ReadAllText(Path.Combine(sln, "AD-XPRTS", "ModelDef", "ModelDef.mdr"));
