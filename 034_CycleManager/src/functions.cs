@@ -737,7 +737,7 @@ namespace CycleManager
         // Linear fill between neighbouring non-zero bins. With 400 at 800 rpm and 440 at 804 rpm,
         // the step is 10 and bins 801..803 become 410, 420 and 430. Bins below the first non-zero
         // speed stay 0.
-        for (int speed = 0; speed < PeakSpeed; speed++)
+        for (int speed = 0; speed <= PeakSpeed; speed++)
         {
           if (TorqueCurve[speed] > 0 && lastTorque == 0)
           {

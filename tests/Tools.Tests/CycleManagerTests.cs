@@ -130,6 +130,23 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void EuDenormalisationWithMeasuredRatedSpeedTakesTheTorqueCurveUpToItsTopSpeed()
+        {
+            using (UTT utt = Open())
+            {
+                Field<RadioButton>(utt, "rdoEU").Checked = true;
+                Field<RadioButton>(utt, "optMeasRated").Checked = true;
+                Call(utt, "btnApplyCycleOptions_Click");
+                // above its peak-power speed (1800) the map never falls to 70 % of peak power, up to its
+                // top speed (2400, 400 Nm: 100.5 kW), so the 70 % speed is 1.02 * 1800 = 1836 and the
+                // reference speed 1122.5 (50 %) + 0.95 * (1836 - 1122.5) = 1800
+                Assert.Equal("1800", Field<Label>(utt, "lblMeasRated").Text);
+                Assert.Equal(1800, Field<double[]>(utt, "DeNormalizedSpeed")[4], 6);   // 100 %
+                Assert.Equal(175, Field<double[]>(utt, "DeNormalizedTorque")[4], 6);   // 25 % of 700 Nm
+            }
+        }
+
+        [Fact]
         public void RampedModalTakesTheLearnOfThe10HzPreviousCycleInto1HzOutput()
         {
             using (UTT utt = Open())
