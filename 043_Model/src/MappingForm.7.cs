@@ -417,7 +417,6 @@ namespace Model
 			// buttonOK
 			// 
 			resources.ApplyResources(this.buttonOK, "buttonOK");
-			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.buttonOK.LookAndFeel.UseDefaultLookAndFeel = false;
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.Click += new System.EventHandler(this.m_oKButton_Click);

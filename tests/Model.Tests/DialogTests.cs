@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -9,6 +11,58 @@ namespace Model.Tests
     [Collection("solution")]
     public class DialogTests
     {
+        static DataGridView SignalCells(Form form) => form.Controls.Find("m_signalGridControl", true).Single().Controls.OfType<DataGridView>().Single();
+
+        static void ClickRow(Form form, int row)
+        {
+            DataGridView cells = SignalCells(form);
+            var at = cells.GetCellDisplayRectangle(0, row, false);
+            var click = new MouseEventArgs(MouseButtons.Left, 1, at.X + 5, at.Y + 5, 0);
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cells, new object[] { click });
+            typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cells, new object[] { click });
+        }
+
+        /// <summary>
+        /// Runs <paramref name="show"/>; once the mapping dialog it opens lists the signals, <paramref name="act"/> is done on
+        /// it and OK clicked. The message boxes that come up are closed and their captions returned; a dialog still open a
+        /// tick after OK is closed, and <paramref name="stayedOpen"/> tells of it.
+        /// </summary>
+        static List<string> ClickOk(Action show, Action<MappingForm> act, out bool stayedOpen)
+        {
+            var boxes = new List<string>();
+            bool clicked = false, done = false, open = false;
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                MappingForm form = Application.OpenForms.OfType<MappingForm>().FirstOrDefault();
+                if (form != null && !clicked && SignalCells(form).RowCount >= 2)
+                {
+                    clicked = true;
+                    act(form);
+                    form.BeginInvoke((MethodInvoker)(() =>
+                    {
+                        ((Button)form.Controls.Find("buttonOK", true).Single()).PerformClick();
+                        done = true;
+                    }));
+                }
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => clicked && !(f is MappingForm) && f.Visible).ToArray())
+                {
+                    boxes.Add(box.Text);
+                    box.Close();
+                }
+                if (done && form != null && form.Visible)
+                {
+                    open = true;
+                    form.Close();
+                }
+            };
+            timer.Start();
+            try { show(); }
+            finally { timer.Dispose(); }
+            stayedOpen = open;
+            return boxes;
+        }
+
         /// <summary>A mapping whose model item is gone is moved to another item with the re-mapping dialog and saved.</summary>
         [Fact]
         public void LostMappingIsRemappedAndSaved()
@@ -72,16 +126,12 @@ namespace Model.Tests
                 var timer = new Timer { Interval = 200 };
                 timer.Tick += (s, e) =>
                 {
-                    var cells = form.Controls.Find("m_signalGridControl", true).Single().Controls.OfType<DataGridView>().Single();
-                    if (cells.RowCount < 2) return;
+                    if (SignalCells(form).RowCount < 2) return;
                     timer.Stop();
                     var pane = (PropertyGrid)form.Controls.Find("m_propertyGridControl", true).Single();
                     foreach (int row in new[] { 0, 1 })
                     {
-                        var at = cells.GetCellDisplayRectangle(0, row, false);
-                        var click = new MouseEventArgs(MouseButtons.Left, 1, at.X + 5, at.Y + 5, 0);
-                        typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cells, new object[] { click });
-                        typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cells, new object[] { click });
+                        ClickRow(form, row);
                         shown.Add(((SettingInfo)pane.SelectedObjects.Single()).Name);
                     }
                     form.Close();
@@ -89,6 +139,53 @@ namespace Model.Tests
                 form.Shown += (s, e) => timer.Start();
                 form.ShowDialog(string.Empty, string.Empty, true);
                 Assert.Equal(new[] { "Model/Speed/o0", "Model/Torque/o0" }, shown);
+            }
+        }
+
+        /// <summary>OK in the mapping dialog (as /displaymapping opens it) with two items on one channel shows the error
+        /// and keeps the dialog open with the edits.</summary>
+        [Fact]
+        public void OkWithADuplicatedChannelKeepsTheDialogOpen()
+        {
+            using (var sol = new SampleSolution())
+            {
+                CoreList cores = MappingDialogHelper.GetAllCores(MappingDialogHelper.GetLocalConfigFile());
+                var form = new MappingForm(cores, MappingForm.DialogModeEnum.Explicit, 0);
+                List<string> boxes = ClickOk(() => form.ShowDialog(string.Empty, string.Empty, true),
+                    f => cores.AllSigParamSettingInfoList.Take(2).ToList().ForEach(si => si.ChannelName = "EngSpeed"), out bool stayedOpen);
+                Assert.Equal(new[] { "Explicit" }, boxes);
+                Assert.True(stayedOpen);
+            }
+        }
+
+        /// <summary>OK in the mapping dialog on the sample saves the mapping made, with no error on the way.</summary>
+        [Fact]
+        public void OkSavesTheMappingOfTheSample()
+        {
+            using (var sol = new SampleSolution())
+            {
+                CoreList cores = MappingDialogHelper.GetAllCores(MappingDialogHelper.GetLocalConfigFile());
+                var form = new MappingForm(cores, MappingForm.DialogModeEnum.Explicit, 0);
+                DialogResult result = DialogResult.None;
+                List<string> boxes = ClickOk(() => result = form.ShowDialog(string.Empty, string.Empty, true),
+                    f => cores.AllSigParamSettingInfoList.Single(si => si.Name == "Model/Speed/o0").ChannelName = "EngSpeed", out _);
+                Assert.Empty(boxes);
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal("EngSpeed", sol.LoadCore().SettingInfoList["Model/Speed/o0"].ChannelName);
+            }
+        }
+
+        /// <summary>The signal picker (as the data-log editor's Add… opens it) hands back the signal selected when OK is clicked.</summary>
+        [Fact]
+        public void SignalPickerOkHandsBackTheSelectedSignal()
+        {
+            using (var sol = new SampleSolution())
+            {
+                MappingDialogHelper.CreateStaticMappingForm(new CoreList { { "ADXPRTSComm1", sol.LoadCore() } }, MappingForm.DialogModeEnum.Select, MappingForm.FuncFilterEnum.NOP);
+                List<SettingInfo> picked = null;
+                ClickOk(() => picked = MappingDialogHelper.DisplayStaticMappingForm(string.Empty, string.Empty, true, MappingForm.PaneFilterEnum.Inport | MappingForm.PaneFilterEnum.Outport),
+                    f => ClickRow(f, 1), out _);
+                Assert.Equal("Model/Torque/o0", Assert.Single(picked).Name);
             }
         }
 
