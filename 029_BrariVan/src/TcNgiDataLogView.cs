@@ -1944,7 +1944,7 @@ namespace BrariVan
         /// <param name="in_index"></param>
         private void ChangeTarget(int in_index)
         {
-            // Configs with a null DataLogName are unfinished entries from the grid's new row. They
+            // Configs without a DataLogName are unfinished entries from the grid's new row. They
             // are dropped before the view switches to another target.
             RemoveInvalidConfig();
             BindingTarget(in_index);
@@ -2153,13 +2153,14 @@ namespace BrariVan
 
         /// <summary>
         /// Walks backwards so RemoveAt does not shift indexes that are still to be visited. A null
-        /// DataLogName marks an uncommitted config.
+        /// or empty DataLogName marks an uncommitted config (Mono's bound grid keeps the rows it
+        /// adds for its new row, with the empty name a new config has).
         /// </summary>
         private void RemoveInvalidConfig()
         {
             for (int i = m_currTarget.ConfigList.Count - 1; i >= 0; i--)
             {
-                if (m_currTarget.ConfigList[i].DataLogName == null)
+                if (string.IsNullOrEmpty(m_currTarget.ConfigList[i].DataLogName))
                 {
                     m_currTarget.ConfigList.RemoveAt(i);
                 }
@@ -3513,6 +3514,7 @@ namespace BrariVan
                     }
                     else if (dialogResult == DialogResult.Yes)
                     {
+                        RemoveInvalidConfig();
                         m_dataLogManager.Save();
                     }
                 }

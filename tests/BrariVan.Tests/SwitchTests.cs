@@ -187,9 +187,10 @@ namespace BrariVan.Tests
         }
 
         [Fact]
-        public void DisplayDataLog_ClickOnTheNewRowThenTheLogRow_EditorStaysWithTheLog()
+        public void DisplayDataLog_ClickOnTheNewRowThenTheLogRow_EditorStaysWithTheLog_NoNamelessLogIsSaved()
         {
-            // the new data log the editor makes for the .dlf ("DataLog"); the grid's new row, then its row, is clicked
+            // the new data log the editor makes for the .dlf ("DataLog"); the grid's new row, then its row, is clicked, and
+            // Register (so the editor asks to save on closing, answered Yes)
             bool? kept = null;
             Assert.False(Run(new List<string>(), f =>
             {
@@ -198,8 +199,13 @@ namespace BrariVan.Tests
                 grid.CurrentCell = grid[2, grid.NewRowIndex];
                 grid.CurrentCell = grid[2, 0];
                 kept = f.Visible && "DataLog".Equals(grid[2, 0].Value);
+                typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
             }, Drv, "ADXPRTSComm1", "/displaydatalog"));
             Assert.True(kept);
+            // the row the grid added for its new row, left without a name, is not saved
+            string dlf = File.ReadAllText(Path.Combine(dir, "AD-XPRTS/M1Model/DataLog.dlf"));
+            Assert.Equal(new[] { "DataLog" }, System.Xml.Linq.XDocument.Parse(dlf).Descendants("DataLogName").Select(n => n.Value));
         }
 
         [Fact]
