@@ -18,6 +18,7 @@ namespace Console.Shared
         private UndoItemBatch _Batch;
         private int _BatchDepth;
         private bool _IsDirty;
+        private IUndoItem _Saved;  // the last undo step when the manager was marked clean
 
         /// <summary>Raised after an item was undone or redone.</summary>
         public event UndoCalledEventHandler UndoCalled;
@@ -35,6 +36,7 @@ namespace Console.Shared
             set
             {
                 _IsDirty = value;
+                if (!value) _Saved = _UndoItems.LastOrDefault();
                 if (value && Parent != null) Parent.IsDirty = true;
                 OnChanged();
             }
@@ -137,9 +139,12 @@ namespace Console.Shared
             return null;
         }
 
+        /// <summary>Whether a step for o was added since the manager was last marked clean (saved).</summary>
         public bool HasUndoFor(object o)
         {
-            return GetUndoFor(o, true) != null;
+            for (int i = _UndoItems.Count - 1; i >= 0 && _UndoItems[i] != _Saved; i--)
+                if (IsFor(_UndoItems[i], o, true)) return true;
+            return false;
         }
 
         /// <summary>Drops every step for o from both stacks.</summary>

@@ -199,6 +199,8 @@ namespace SolutionBuilder.Tests
             var added = Solution.Picklists.List.Last();
             Assert.True(Solution.Save());
             Assert.True(File.Exists(added.FilePath));
+            // saved, the added item no longer counts as changed (Build refuses a changed solution)
+            Assert.False(Solution.IsDirty);
             ((DevExpress.XtraBars.BarItem)Field(view, "btnUndo")).PerformClick();
             Assert.Equal(n, Solution.Picklists.List.Count);
         }
