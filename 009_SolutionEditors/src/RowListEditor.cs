@@ -43,8 +43,9 @@ namespace SolutionEditors
             popupMenu1 = new PopupMenu { Manager = barManager1 };
             btnAdd = AddButton("Add to End", (s, e) => AddRow());
             btnDelete = AddButton("Delete", (s, e) => DeleteRow());
-            btnUndo = AddButton("Undo", (s, e) => _UndoManager?.UndoRedo(true));
-            btnRedo = AddButton("Redo", (s, e) => _UndoManager?.UndoRedo(false));
+            // an open cell editor is closed first: it would go on showing its value over the undone one
+            btnUndo = AddButton("Undo", (s, e) => { gridView1.CloseEditor(); _UndoManager?.UndoRedo(true); });
+            btnRedo = AddButton("Redo", (s, e) => { gridView1.CloseEditor(); _UndoManager?.UndoRedo(false); });
             barManager1.SetPopupContextMenu(gridRows, popupMenu1);
 
             gridView1.CellValueChanging += (s, e) => _OldValue = gridView1.GetRowCellValue(e.RowHandle, e.Column);

@@ -178,9 +178,12 @@ namespace SolutionEditors.Tests
         public void PicklistEditorWritesAnEditedLabelAndUndoesIt()
         {
             var editor = Show(new PicklistEditor(), Item(Solution.Picklists, "Modes"));
-            Edit((GridView)Field(editor, "gridView1"), 0, "Label", "Charge fast");
+            var view = (GridView)Field(editor, "gridView1");
+            Edit(view, 0, "Label", "Charge fast");
             Assert.StartsWith("Charge fast,1,Charge the pack", Saved("Picklist", "Modes.pkl"));
+            // undo with the cell's editor still open: the cell shows the old label
             Click(editor, "btnUndo");
+            Assert.Equal("Charge", view.GetRowCellDisplayText(0, "Label"));
             Assert.StartsWith("Charge,1,Charge the pack", Saved("Picklist", "Modes.pkl"));
         }
 
