@@ -657,6 +657,8 @@ namespace DevExpress.XtraTreeList
             if (OptionsView.ShowHorzLines) e.Graphics.DrawLine(SystemPens.ControlLight, 0, e.Bounds.Bottom - 1, rowRight, e.Bounds.Bottom - 1);
         }
         protected override void OnResize(EventArgs e) { base.OnResize(e); header?.Invalidate(); tree?.Invalidate(); }
+        // the nodes are drawn by the inner tree: invalidating the tree list redraws them (a changed item's * mark)
+        protected override void OnInvalidated(InvalidateEventArgs e) { base.OnInvalidated(e); tree?.Invalidate(); }
 
         // ---------------- editing ----------------
         BaseEdit activeEditor;
