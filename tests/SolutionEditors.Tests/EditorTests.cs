@@ -32,8 +32,8 @@ namespace SolutionEditors.Tests
             Directory.CreateDirectory(Path.Combine(_Dir, "Limits"));
             File.WriteAllText(Path.Combine(_Dir, "Limits", "default.lim"), "Voltage\t2.5\t2.8\t4.2\t4.3\t0.0\t0.0\tNone\tNone\tNone\tNone\t0\t1\r\n");
             File.WriteAllText(Path.Combine(_Dir, "Limits", "Hot.LIM"), "Voltage\t2.5\t2.8\t4.2\t4.3\t0.0\t0.0\tNone\tNone\tNone\tNone\t0\t1\r\n");
-            Directory.CreateDirectory(Path.Combine(_Dir, "DATA"));
-            File.WriteAllText(Path.Combine(_Dir, "DATA", "Main.lol"), "Voltage\tV\r\nCurrent\tV\r\n");
+            Directory.CreateDirectory(Path.Combine(_Dir, "Data"));
+            File.WriteAllText(Path.Combine(_Dir, "Data", "Main.lol"), "Voltage\tV\r\nCurrent\tV\r\n");
             Environment.SetEnvironmentVariable("ZENRELIA_INI", Path.Combine(_Dir, "zenrelia.ini"));
             Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(_Root, "rdb"));
             Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(_Dir, "DB", "Channels.fil"));
@@ -141,7 +141,7 @@ namespace SolutionEditors.Tests
             GridView view = (GridView)Field(editor, "gridView1");
             view.FocusedRowHandle = 0;
             Click(editor, "barMoveDown");
-            Assert.StartsWith("Current\tV\nVoltage\tV", Saved("DATA", "Main.lol").Replace("\r", ""));
+            Assert.StartsWith("Current\tV\nVoltage\tV", Saved("Data", "Main.lol").Replace("\r", ""));
         }
 
         [Fact]
