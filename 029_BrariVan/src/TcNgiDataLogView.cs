@@ -3064,7 +3064,7 @@ namespace BrariVan
         {
             DataGridView grid = (DataGridView)sender;
             // The new row and unchanged cells are not validated.
-            if (e.RowIndex == grid.NewRowIndex || grid.IsCurrentCellDirty == false)
+            if (e.RowIndex == grid.NewRowIndex || (grid.IsCurrentCellDirty == false && Equals(e.FormattedValue, grid[e.ColumnIndex, e.RowIndex].FormattedValue)))
             {
                 return;
             }
@@ -3304,7 +3304,7 @@ namespace BrariVan
         private void dataGridViewSetting_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
             DataGridView grid = (DataGridView)sender;
-            if (e.RowIndex == grid.NewRowIndex || grid.IsCurrentCellDirty == false)
+            if (e.RowIndex == grid.NewRowIndex || (grid.IsCurrentCellDirty == false && Equals(e.FormattedValue, grid[e.ColumnIndex, e.RowIndex].FormattedValue)))
             {
                 return;
             }

@@ -208,6 +208,60 @@ namespace BrariVan.Tests
             Assert.Equal(new[] { "DataLog" }, System.Xml.Linq.XDocument.Parse(dlf).Descendants("DataLogName").Select(n => n.Value));
         }
 
+        /// <summary>Types <paramref name="text"/> into a cell of the editor's grid and ends the edit, as Enter does.</summary>
+        static bool Type(DataGridView grid, int column, string text)
+        {
+            grid.CurrentCell = grid[column, 0];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+            return grid.EndEdit();
+        }
+
+        [Fact]
+        public void DisplayDataLog_NumberTypedAsTheLogName_IsRefusedWithItsMessage_SettingsDisabled()
+        {
+            // "123" typed over the name of the editor's new data log ("DataLog")
+            bool? ended = null, settings = null;
+            string error = null;
+            Assert.False(Run(new List<string>(), f =>
+            {
+                if (f.GetType().Name != "TcNgiDataLogView") return;
+                var grid = (DataGridView)f.Controls.Find("dataGridViewConfig", true)[0];
+                ended = Type(grid, 2, "123");
+                error = grid.Rows[0].ErrorText;
+                settings = f.Controls.Find("dataGridViewSetting", true)[0].Enabled;
+                grid.CancelEdit();
+            }, Drv, "ADXPRTSComm1", "/displaydatalog"));
+            Assert.False(ended);
+            Assert.Equal("A data log name cannot start with a number.", error);
+            Assert.False(settings);
+        }
+
+        [Fact]
+        public void DisplayDataLog_LogLabelEmptied_IsRefusedWithItsMessage_ConfigsDisabled()
+        {
+            // a data log with one item, labelled "Speed"; its label is emptied
+            var log = new cTALSATORConfig { DataLogName = "Log1" };
+            log.Setting.ItemList.Add(new cTALSATORDataItem { DataName = "Model/Speed/o0", LogName = "Speed", DataAttribute = DataAttribute.Signal });
+            var target = new cTALSATORTarget { SystemIndex = 0 };
+            target.ConfigList.Add(log);
+            TcNgiConfigFileAdapter.Save(new List<cTALSATORTarget> { target }, Path.Combine(dir, "AD-XPRTS/M1Model/DataLog.dlf"));
+            bool? ended = null, configs = null;
+            string error = null;
+            Assert.False(Run(new List<string>(), f =>
+            {
+                if (f.GetType().Name != "TcNgiDataLogView") return;
+                var grid = (DataGridView)f.Controls.Find("dataGridViewSetting", true)[0];
+                ended = Type(grid, 3, "");
+                error = grid.Rows[0].ErrorText;
+                configs = f.Controls.Find("dataGridViewConfig", true)[0].Enabled;
+                grid.CancelEdit();
+            }, Drv, "ADXPRTSComm1", "/displaydatalog"));
+            Assert.False(ended);
+            Assert.Equal("Enter a log label name.", error);
+            Assert.False(configs);
+        }
+
         [Fact]
         public void DisplayRelayPanel_ShowsTheRelayCfgOfTheIOFolder_ExitsTwoWithoutOne()
         {
