@@ -3514,6 +3514,10 @@ namespace BrariVan
                     }
                     else if (dialogResult == DialogResult.Yes)
                     {
+                        // The grid leaves its new row first: while that row is current, Mono's bound grid
+                        // adds a nameless config again for each one RemoveInvalidConfig removes.
+                        dataGridViewConfig.CancelEdit();
+                        dataGridViewConfig.CurrentCell = null;
                         RemoveInvalidConfig();
                         m_dataLogManager.Save();
                     }

@@ -209,6 +209,27 @@ namespace BrariVan.Tests
         }
 
         [Fact]
+        public void DisplayDataLog_NewRowCurrentOnClosing_NoNamelessLogIsSaved()
+        {
+            // Register on the log ("DataLog"), so the editor asks to save on closing (answered Yes); the grid's new row is
+            // clicked, the row it adds is named MyLog, then the new row is clicked again and left empty, still the current
+            // row when the editor closes
+            Assert.False(Run(new List<string>(), f =>
+            {
+                if (f.GetType().Name != "TcNgiDataLogView") return;
+                var grid = (DataGridView)f.Controls.Find("dataGridViewConfig", true)[0];
+                typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+                grid.CurrentCell = grid[2, grid.NewRowIndex];
+                grid.CurrentCell = grid[2, 1];
+                grid.CurrentCell.Value = "MyLog";
+                grid.CurrentCell = grid[2, grid.NewRowIndex];
+            }, Drv, "ADXPRTSComm1", "/displaydatalog"));
+            string dlf = File.ReadAllText(Path.Combine(dir, "AD-XPRTS/M1Model/DataLog.dlf"));
+            Assert.Equal(new[] { "DataLog", "MyLog" }, System.Xml.Linq.XDocument.Parse(dlf).Descendants("DataLogName").Select(n => n.Value));
+        }
+
+        [Fact]
         public void DisplayRelayPanel_ShowsTheRelayCfgOfTheIOFolder_ExitsTwoWithoutOne()
         {
             var shown = new List<string>();
