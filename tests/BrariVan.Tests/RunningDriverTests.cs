@@ -199,6 +199,13 @@ namespace BrariVan.Tests
         }
 
         [Fact]
+        public void Start_RaisesTheAliasChangeCounterForThePanels()
+        {
+            Assert.DoesNotContain("Error while update RDB attribute to AutomationPanel", driver.LogText());
+            Assert.True(RunningDriver.Read("voSysAkaChangeCounter") >= 1);
+        }
+
+        [Fact]
         public void MainLoop_ParametersFromRdbReachTheTarget_SignalsComeBackToRdb()
         {
             RunningDriver.Write("adxM1_2", 0);

@@ -127,5 +127,51 @@ namespace Panels.Tests
             Assert.False(MyLayout._MailslotThread.IsAlive);
             Assert.True(lf.IsDisposed);
         }
+
+        [Fact]
+        public void RaisedAliasChangeCounterReloadsTheNamesThePanelsShow()
+        {
+            // a database of its own on the channels the suite ships (out/rdb_channels.txt), as the viewer runs on them
+            string dir = Path.Combine(Path.GetTempPath(), "dspdrv-test-" + Guid.NewGuid().ToString("N"));
+            string rdbDir = Environment.GetEnvironmentVariable("RDB_DIR"), channels = Environment.GetEnvironmentVariable("RDB_CHANNELS");
+            Directory.CreateDirectory(Path.Combine(dir, "rdb"));
+            Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(dir, "rdb"));
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(Env.Root, "out/rdb_channels.txt"));
+            var lf = new MyLayout(NewApp());
+            try
+            {
+                Assert.Equal(0, RDB.RDBConnect("."));
+                string file = Path.Combine(dir, "names.layout");
+                File.WriteAllText(file, "<Layout><Panels><Panel><Type>Console.Panels.TilePanel, AutomationPanel.Panels</Type>"
+                    + "<Position><X>0</X><Y>0</Y><Width>300</Width><Height>100</Height></Position><Properties><Items><Channel>"
+                    + "<TablePos>-1,-1</TablePos><Channel>Speed</Channel><LabelField>ALIAS</LabelField><ShowLabel>True</ShowLabel>"
+                    + "</Channel></Items></Properties></Panel></Panels></Layout>");
+                IntPtr h = lf.Handle;
+                Assert.True(lf.Init(new[] { file }));
+                lf.Show();
+                Assert.Contains("EngineSpeed", Texts(lf));
+
+                // another program renames the channel, then raises the counter as the driver does
+                Assert.Equal(0, RDB.RDBGetHandleWrite("Speed", "Alias", "CrankSpeed"));
+                Env.Write("voSysAkaChangeCounter", Env.Read("voSysAkaChangeCounter") + 1);
+                for (int i = 0; i < 200 && !Texts(lf).Contains("CrankSpeed"); i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                Assert.Contains("CrankSpeed", Texts(lf));
+            }
+            finally
+            {
+                lf.Close();
+                lf.Dispose();
+                // the viewer ends with its process: its stop event is for the next viewer's mail thread
+                MyLayout._eventStop.Reset();
+                Environment.SetEnvironmentVariable("RDB_DIR", rdbDir);
+                Environment.SetEnvironmentVariable("RDB_CHANNELS", channels);
+                RDB.RDBConnect(".");
+                try { Directory.Delete(dir, true); } catch (IOException) { }
+            }
+        }
     }
 }
