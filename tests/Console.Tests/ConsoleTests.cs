@@ -305,9 +305,9 @@ namespace Console.Tests
 
             typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(panel.Cover, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
-            Pump(() => false, 300);
-
             var menu = (DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1");
+            Pump(() => menu.Visible);
+
             Assert.True(menu.Visible);
             Assert.Same(lf.Panels.Single(), Field(lf, "_TargetPanel"));
             menu.HidePopup();
@@ -325,9 +325,9 @@ namespace Console.Tests
             {
                 ((ConsolePanelBase)a.Panel).Selected = ((ConsolePanelBase)b.Panel).Selected = true;
                 lf.Panel_ContextMenu(a, EventArgs.Empty);
-                Pump(() => false, 300);
-
                 var menu = (DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1");
+                Pump(() => menu.Visible);
+
                 var alignLeft = (DevExpress.XtraBars.BarItem)Field(lf, "menuAlignLeft");
                 Assert.True(menu.Visible, "menu shown");
                 Assert.True(alignLeft.Enabled, "Align Left enabled");
@@ -433,7 +433,7 @@ namespace Console.Tests
 
             Cursor.Position = lf.PointToScreen(at);
             canvas.ShowPopup(Cursor.Position);
-            Pump(() => false, 300);
+            Pump(() => canvas.Visible);
             var strip = (ContextMenuStrip)Field(canvas, "shown");
             var newPanel = strip.Items.OfType<ToolStripMenuItem>().Single(i => i.Tag is DevExpress.XtraBars.BarItemLink l && l.Item == Field(lf, "menuNewPanel"));
             // the click lands elsewhere, as on the menu item
