@@ -587,6 +587,7 @@ namespace Console
 			bool StripScroll = this.PreferredSize.Width > this.Width || this.PreferredSize.Height > this.Height;
 
 			Form parentMdi = MdiParent;
+			Rectangle _Bounds = Bounds;
 			Control parent = null;
 			bool _AutoSize = false;
 			int _idx = -1;
@@ -609,6 +610,7 @@ namespace Console
 				ShowInvisiblePanels = false;	// 13.2.1
 				if (parentMdi != null) {
 					parentMdi.RemoveOwnedForm(this);
+					Visible = false; MdiParent = null; TopLevel = false;	// Mono adds no form that has an MDI parent to a panel (hidden, its new window isn't shown)
 				}
 				panel.Controls.Add(this);
 			}
@@ -633,7 +635,7 @@ namespace Console
 					sizPrev = bDefaultLargeSize ? sizAct : sizePrev.Value.Width;
 					sizPrev2 = bDefaultLargeSize ? sizAct2 : sizePrev.Value.Height;
 				}
-				string _LayoutPreviewPath = Path.ChangeExtension(FilePath, suffix);
+				string _LayoutPreviewPath = INI.FixPath(Path.ChangeExtension(FilePath, suffix));
 				try {
 					Bitmap bmpActual = new Bitmap(this.Width, this.Height);
 					this.DrawToBitmap(bmpActual, new Rectangle(0, 0, this.Width, this.Height));
@@ -660,9 +662,10 @@ namespace Console
 				ShowInvisiblePanels = _showinvisible;	// 13.2.1
 				if (parentMdi != null) {
 					Parent.Controls.Remove(this);	// overload I checked up.
-					MdiParent = parentMdi;
+					MdiParent = parentMdi; Visible = true;
 				} else if (parent != null) // get back original panel ...
 					parent.Controls.Add(this);	// 9.3.1
+				Bounds = _Bounds;
 				if (parent != null) {
 					parent.Controls.SetChildIndex(this, _idx);	// 9.3.1
 					SetRedraw.Resume(parent);
