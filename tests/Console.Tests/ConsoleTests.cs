@@ -273,7 +273,9 @@ namespace Console.Tests
             {
                 Environment.CurrentDirectory = cwd;
                 var p = (Process)typeof(SolutionBuilderLock).GetField("_procSolutionBuilder", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-                try { p?.Kill(); } catch (InvalidOperationException) { }
+                try { p?.Kill(); p?.WaitForExit(); } catch (InvalidOperationException) { }
+                // its Exited handler mails the Softpanel slot: it runs in this test, not the next
+                Pump(() => string.IsNullOrEmpty(SolutionBuilderLock.FilePath));
             }
         }
 

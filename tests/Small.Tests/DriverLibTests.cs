@@ -89,8 +89,10 @@ namespace Small.Tests
                     for (int i = 0; i < 100 && Directory.GetFiles(slot, "*.msg").Length == 0; i++)
                         Thread.Sleep(100);
                     plugin.Kill();
+                    plugin.WaitForExit();
                 }
                 de.Kill();
+                de.WaitForExit();
             }
             string mail = Directory.GetFiles(slot, "*.msg").Single();
             Assert.Contains("Nothing", File.ReadAllText(mail));

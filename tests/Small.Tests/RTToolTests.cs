@@ -85,6 +85,7 @@ namespace Small.Tests
                     Assert.Equal("P2", app.GetProjectList(0)[app.GetRunningProjectIdx(0)]);
                 } finally {
                     project.Kill();
+                    project.WaitForExit();
                 }
             }
         }
@@ -220,6 +221,7 @@ namespace Small.Tests
                 Assert.True(System.Threading.SpinWait.SpinUntil(() => (notepad = Process.GetProcesses().FirstOrDefault(p =>
                     CommandLine(p).EndsWith("\0notepad.exe\0" + Path.GetTempPath() + "rt.log\0"))) != null, 30000), ((ToolStripStatusLabel)H.Get(f, "tsslStatus")).Text);
                 notepad.Kill();
+                notepad.WaitForExit();
 
                 // an interface is moved before the refresh timer has read its properties
                 ToolStripMenuItem move = new ToolStripMenuItem { Tag = rt.Nodes["Network"].Nodes["rteth0"] };

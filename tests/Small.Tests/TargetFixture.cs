@@ -60,7 +60,7 @@ namespace Small.Tests
 
         public void Dispose()
         {
-            try { m_process.Kill(); } catch (InvalidOperationException) { }
+            try { m_process.Kill(); m_process.WaitForExit(); } catch (InvalidOperationException) { }
         }
     }
 

@@ -99,6 +99,7 @@ namespace Small.Tests
                     Assert.True(p.WaitForExit(20000), "DIE did not end the driver");
                 } finally {
                     if (!p.HasExited) p.Kill();
+                    p.WaitForExit();
                 }
             }
         }
@@ -124,6 +125,7 @@ namespace Small.Tests
                     Assert.Contains("SetParam key = 42 bar", File.ReadAllText(Path.Combine(support, "logs/ZenreLor.log")));
                 } finally {
                     if (!p.HasExited) p.Kill();
+                    p.WaitForExit();
                 }
             }
         }
@@ -152,6 +154,7 @@ namespace Small.Tests
                     Assert.Equal(0, p.ExitCode);
                 } finally {
                     if (!p.HasExited) p.Kill();
+                    p.WaitForExit();
                 }
             }
         }

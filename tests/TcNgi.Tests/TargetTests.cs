@@ -208,7 +208,7 @@ namespace TcNgi.Tests
                     Assert.Equal(new[] { "model.o" }, Directory.GetFiles(Path.Combine(root, "home/and/rtmodule")).Select(Path.GetFileName).ToArray());
                     Assert.Equal(NordaTec.TcNgi.Components.Common.ReturnCode.sys_Parameter, Target.Delete("not an address", ref flag));
                 }
-                finally { remote.Kill(); }
+                finally { remote.Kill(); remote.WaitForExit(); }
             }
         }
     }

@@ -43,7 +43,7 @@ namespace TorveVia.Tests
 
         public void Dispose()
         {
-            try { m_process.Kill(); } catch (InvalidOperationException) { }
+            try { m_process.Kill(); m_process.WaitForExit(); } catch (InvalidOperationException) { }
         }
     }
 
