@@ -504,5 +504,26 @@ namespace SolutionBuilder.Tests
             merge.DeleteContents();
             Assert.Contains("; new", File.ReadAllText(Path.Combine(_Dir, "DB", "Channels.fil")));
         }
+
+        [Fact]
+        public void ModuleAddedThenRemovedIsListedInBetween()
+        {
+            string ini = Path.Combine(_Dir, "zenrelia.ini");
+            File.WriteAllText(ini, File.ReadAllText(ini).Replace("Modularity=FALSE", "Modularity=TRUE"));
+            Open();
+            // the Modules tile's Add with the sample module picked under a new ID, then its Reload
+            Assert.True(SolutionData.Module.Add(Path.Combine(Bin, "modules", "Pump"), "PMP2", "Pump2"));
+            Assert.Contains("DoModuleMergeFail=FALSE", File.ReadAllText(ini));
+            Solution.Reset();
+            Open();
+            var list = (DevExpress.XtraGrid.Views.Grid.GridView)Field(Show((Control)New("ModulesView", "Device")), "gridView1");
+            Assert.Equal("Pump2", list.GetRowCellDisplayText(0, list.VisibleColumns.First()));
+            Assert.Equal("Pump2", Solution.Modules.FindByID("PMP2").ModuleName);
+            // its Remove, then the Reload
+            Assert.True(SolutionData.Module.Remove("PMP2"));
+            Solution.Reset();
+            Open();
+            Assert.Empty(Solution.Modules.List);
+        }
     }
 }

@@ -1,0 +1,108 @@
+// Stand-in for DoModuleMerge.exe, the module merge tool that SolutionBuilder starts and waits for to put a module
+// into a solution ("<module folder> <new module ID> <solution>\ TRUE <module name> TRUE [/skipconfigdrv]": the
+// Modules tile's Add and Update, a module device's Add, the upgrade) and to take one out ("Remove <module ID>
+// <solution>\ TRUE "" TRUE [/skipconfigdrv]"). Add copies the module folder to <solution>\Modules\<class of its
+// module.xml>\<module name>, where the solution reads its modules, and gives it the new ID: the prefix of its
+// module.xml and the MODULE_ID of the drivers in its config.drv, whose lines also go into the solution's
+// config.drv unless /skipconfigdrv. Remove deletes the folder of the module with that prefix and, unless
+// /skipconfigdrv, the solution's config.drv lines of the drivers with that MODULE_ID. Other files of a module
+// are not merged into the solution's folders. Done, it writes DoModuleMergeFail=FALSE into the root INI file;
+// else DoModuleMergeFailMsg says why and the exit code is -1 (under Mono it arrives as 255).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Xml;
+
+namespace DoModuleMerge
+{
+    static class Program
+    {
+        [DllImport("ini.dll", CallingConvention = CallingConvention.Cdecl)]
+        static extern int INIWrite(string section, string key, string value, string file);
+
+        static int Main(string[] args)
+        {
+            // "<solution>\ TRUE" arrives as "<solution>TRUE" (see MonoArgs)
+            var a = MonoArgs.Fix(args, "TRUE");
+            bool skip = a.RemoveAll(x => string.Compare(x, "/skipconfigdrv", true) == 0) > 0;
+            try
+            {
+                if (a.Count < 3)
+                    throw new ArgumentException("usage: DoModuleMerge <module folder>|Remove <module ID> <solution> TRUE <module name> TRUE [/skipconfigdrv]");
+                string id = a[1], sol = a[2].Trim().TrimEnd('/', '\\'), drv = Path.Combine(sol, "config.drv");
+                if (string.Compare(a[0], "Remove", true) == 0)
+                {
+                    string xml = Directory.GetFiles(Path.Combine(sol, "Modules"), "module.xml", SearchOption.AllDirectories)
+                        .FirstOrDefault(f => string.Compare(Load(f).SelectSingleNode("//module/prefix")?.InnerText, id, true) == 0);
+                    if (xml == null)
+                        throw new ArgumentException("Module " + id + " is not in " + sol + ".");
+                    Directory.Delete(Path.GetDirectoryName(xml), true);
+                    if (!skip && File.Exists(drv))
+                    {
+                        var lines = File.ReadAllLines(drv, Encoding.Default);
+                        var names = new HashSet<string>(lines.Select(l => l.Split(',')).Where(f => f.Length > 2 && f[1].Trim() == "MODULE_ID" && f[2].Trim() == id).Select(f => f[0].Trim()));
+                        File.WriteAllLines(drv, lines.Where(l => !names.Contains(l.Split(',')[0].Trim())), Encoding.Default);
+                    }
+                }
+                else
+                {
+                    string src = Existing(Path.Combine(sol, a[0])), name = a.Count > 4 ? a[4] : "";
+                    XmlDocument doc = Load(Path.Combine(src, "module.xml"));
+                    XmlNode module = doc.SelectSingleNode("//module");
+                    string dst = Path.Combine(sol, "Modules", module["class"]?.InnerText ?? "", name);
+                    if (Directory.Exists(dst))
+                        throw new ArgumentException(dst + " already exists.");
+                    Copy(src, dst);
+                    (module["prefix"] ?? module.AppendChild(doc.CreateElement("prefix"))).InnerText = id;
+                    doc.Save(Path.Combine(dst, "module.xml"));
+                    string mdrv = Path.Combine(dst, "config.drv");
+                    if (File.Exists(mdrv))
+                    {
+                        var lines = File.ReadAllLines(mdrv, Encoding.Default).Select(l => l.Split(','))
+                            .Select(f => string.Join(",", f.Length > 2 && f[1].Trim() == "MODULE_ID" ? f.Take(2).Concat(new[] { id }).Concat(f.Skip(3)) : f)).ToList();
+                        File.WriteAllLines(mdrv, lines, Encoding.Default);
+                        if (!skip)
+                            File.AppendAllLines(drv, lines, Encoding.Default);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                INIWrite("", "DoModuleMergeFailMsg", ex.Message, null);
+                Console.Error.WriteLine(ex.Message);
+                return -1;
+            }
+            INIWrite("", "DoModuleMergeFail", "FALSE", null);
+            return 0;
+        }
+
+        static XmlDocument Load(string file)
+        {
+            var doc = new XmlDocument();
+            doc.Load(file);
+            return doc;
+        }
+
+        /// <summary>A Windows path that Mono took the backslashes out of ("$SYSTEMDIR\Modules\Pump" as "...ModulesPump"), with its separators put back after the folders that exist.</summary>
+        static string Existing(string path)
+        {
+            if (Directory.Exists(path)) return path;
+            string p = path.StartsWith("/") ? "/" : ".";
+            foreach (string s in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+                p = Directory.Exists(Path.Combine(p, s)) ? Path.Combine(p, s) : MonoArgs.Rejoin(p, s);
+            return p;
+        }
+
+        static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string d in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
+                Directory.CreateDirectory(to + d.Substring(from.Length));
+            foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+                File.Copy(f, to + f.Substring(from.Length));
+        }
+    }
+}
