@@ -106,5 +106,20 @@ namespace SolutionData.Tests
             Assert.True(db.HasChannel("PackVoltage"));
             Assert.False(db.HasChannel("Voltage"));
         }
+
+        [Fact]
+        public void WebReportPreviewWritesTheReportFilledFromTheDataFile()
+        {
+            // as the report editor's Preview: the report loaded, the viewer (iView.exe beside the program) started, the report
+            // previewed from the sample's data log; the viewer is ended (and waited for) by Solution.Reset
+            var report = Item(Solution.WebReports, "Summary");
+            Assert.True(report.Load(null));
+            string output = Path.Combine(_Root, "Summary.html");
+            Solution.StartiView();
+            Assert.Equal(WebReport.PreviewResult.OK, report.Preview(Path.Combine(_Dir, "Data", "Snapshot.dat"), output, null));
+            string html = File.ReadAllText(output);
+            Assert.Contains("<h1>Summary</h1>", html);
+            Assert.Contains("<tr><td>Voltage</td><td>3.71</td></tr>", html);
+        }
     }
 }
