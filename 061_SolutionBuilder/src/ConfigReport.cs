@@ -164,7 +164,7 @@ namespace SolutionBuilder
                     sch.ShowErrMessageAtLoad = true;
                 }
 
-                strSc2RelativeFilePath = sch.RelativeFilePath;
+                strSc2RelativeFilePath = sch.RelativeFilePath.Replace('/', '\\');
                 // The folder prefix is matched case-insensitively but cut by length. For example,
                 // "Specimen\Cell1.sc2" becomes "Cell1.sc2", then "Cell1" once the extension is
                 // removed.

@@ -313,25 +313,23 @@ namespace SolutionBuilder.Tests
             Assert.Contains("AutoStartPhase=Startup", File.ReadAllText(Path.Combine(_Dir, "zenrelia.ini")));
         }
 
+        // the installation's report template as shipped (<repo>/Installation, copied above the tests' folder);
+        // missing, the report stops at a message box
+        static string ReportTemplate => Path.Combine(Solution.SystemDir, "Installation", "Reports", "Battery", "ConfigReportTemplate.html");
+
         [Fact]
         public void ConfigReportFillsTheTemplateWithTheSolutionsItems()
         {
             Open();
-            // the installation's report template (here a small one with some of its tokens)
-            string dir = Path.Combine(Solution.SystemDir, "Installation", "Reports", "Battery");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "ConfigReportTemplate.html"), "<html><h1><$SolutionName></h1><$Schedules><$ScheduleFileLinks><$Picklists></html>");
-            try
-            {
-                string html;
-                Assert.True(ConfigReport.GenerateSolutionReportHtml(out html));
-                string report = File.ReadAllText(html.Replace('\\', Path.DirectorySeparatorChar));
-                Assert.Contains("<h1>Sample</h1>", report);
-                Assert.Contains("Charge", report);
-                Assert.Contains("<td>Discharge</td>", report);
-                Assert.DoesNotContain("<$", report);
-            }
-            finally { Directory.Delete(Path.Combine(Solution.SystemDir, "Installation"), true); }
+            Assert.True(File.Exists(ReportTemplate));
+            string html;
+            Assert.True(ConfigReport.GenerateSolutionReportHtml(out html));
+            string report = File.ReadAllText(html.Replace('\\', Path.DirectorySeparatorChar));
+            Assert.Contains("<td>Sample</td>", report);
+            Assert.Contains(">Schedule Charge</h3>", report);
+            Assert.Contains("<td>Discharge</td>", report);
+            Assert.DoesNotContain("<$", report);
+            Assert.True(File.Exists(Path.Combine(_Dir, "ConfigReport.css")));
         }
 
         [Fact]
@@ -503,6 +501,28 @@ namespace SolutionBuilder.Tests
             Assert.True(merge.Upgrade(), string.Join("\n", merge.Messages));
             merge.DeleteContents();
             Assert.Contains("; new", File.ReadAllText(Path.Combine(_Dir, "DB", "Channels.fil")));
+        }
+
+        [Fact]
+        public void ReportButtonWritesThePdfBesideTheReport()
+        {
+            Open();
+            Assert.True(File.Exists(ReportTemplate));
+            // MainForm behind its licence check; the Report button starts the converter by its bare name,
+            // which Mono looks for in the current folder (the build copies the stand-in beside the tests)
+            var f = (MainForm)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MainForm));
+            typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(f, null);
+            string cwd = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(Bin);
+            try { Call(f, "btnConfigReport_ItemClick", null, null); }
+            // its last step opens the PDF in the document viewer, which Mono can't start
+            catch (TargetInvocationException e) when (e.InnerException is System.ComponentModel.Win32Exception) { }
+            finally { Directory.SetCurrentDirectory(cwd); f.Dispose(); }
+            // the converter ends (its command line names this test's folder)
+            Func<bool> running = () => Directory.GetDirectories("/proc").Any(d => { try { return File.ReadAllText(d + "/cmdline").Contains(_Dir); } catch (Exception) { return false; } });
+            for (int i = 0; i < 600 && running(); i++) System.Threading.Thread.Sleep(100);
+            Assert.False(running());
+            Assert.StartsWith("%PDF", File.ReadAllText(Path.Combine(_Dir, "ConfigReport.pdf")));
         }
     }
 }
