@@ -986,8 +986,9 @@ namespace Console
             }
             finally
             {
-                this.AutoScrollPosition = AutoScroll;
+                // After the layout pass of ResumeDrawing, which under Mono scrolls back to the top.
                 DrawingControl.ResumeDrawing(this);
+                this.AutoScrollPosition = AutoScroll;
             }
             return Ret;
         }

@@ -610,7 +610,7 @@ namespace Console
 				ShowInvisiblePanels = false;	// 13.2.1
 				if (parentMdi != null) {
 					parentMdi.RemoveOwnedForm(this);
-					Visible = false; MdiParent = null; TopLevel = false;	// Mono adds no form that has an MDI parent to a panel (hidden, its new window isn't shown)
+					Visible = false; DestroyHandle(); MdiParent = null; TopLevel = false;	// Mono adds no form that has an MDI parent to a panel; no window to recreate (Mono shows a recreated form's window, hidden or not)
 				}
 				panel.Controls.Add(this);
 			}

@@ -358,17 +358,19 @@ namespace Console.Tests
         }
 
         [Fact]
-        public void SaveLayoutBiggerThanItsWindowKeepsTheWindowAndWritesTheThumbnailsBesideIt()
+        public void SaveLayoutBiggerThanItsWindowKeepsTheWindowAndItsScrollAndWritesTheThumbnailsBesideIt()
         {
             WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>", "rpm");
             LayoutForm lf = Start().FindLayoutByFileName("A");
             // the panel reaches 831x824, past the 800x600 window: the layout has scroll bars
             lf.Panels.Single().Location = new Point(631, 724);
             lf.IsDirty = true;
+            lf.AutoScrollPosition = new Point(0, 30);
             Rectangle bounds = lf.Bounds;
 
             Assert.True(lf.Save());
             Assert.Equal(bounds, lf.Bounds);
+            Assert.Equal(new Point(0, -30), lf.AutoScrollPosition);
             Assert.Same(_Main, lf.MdiParent);
             Assert.True(File.Exists(Path.Combine(_Dir, "Layouts", "A.layout.png")));
             Assert.True(File.Exists(Path.Combine(_Dir, "Layouts", "A.layout.large.png")));
