@@ -12,7 +12,8 @@ namespace Console.Shared
     /// Config.ini beside the program); a read or write with no file, and the file the code names
     /// "\zenrelia.app\config.ini", use it. A macro $NAME ($SUPPORTDIR, $SYSTEMDIR, $DATADIR,
     /// $EXECUTEDIR, $LOGNAME, ...) is the value given by SetMacro, else the environment variable
-    /// NAME, else the entry NAME of the root file ($EXECUTEDIR defaults to the program's folder);
+    /// NAME, else the entry NAME of the root file ($EXECUTEDIR defaults to the program's folder,
+    /// $SYSTEMDIR to the folder above it, as SolutionData's SystemDir);
     /// macros are expanded in file names, defaults and values read. The native ini.dll stand-in
     /// does the same.
     /// </summary>
@@ -61,6 +62,7 @@ namespace Console.Shared
             string s = Environment.GetEnvironmentVariable(name);
             if (string.IsNullOrEmpty(s)) s = ReadRaw(null, name, ConfigFile);
             if (string.IsNullOrEmpty(s) && name == "EXECUTEDIR") s = AppDomain.CurrentDomain.BaseDirectory;
+            if (string.IsNullOrEmpty(s) && name == "SYSTEMDIR") s = Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
             return string.IsNullOrEmpty(s) ? null : s;
         }
 

@@ -63,6 +63,7 @@ namespace Console.Tests
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 f.Dispose();
             Program.mainWnd = null;
+            Environment.SetEnvironmentVariable("SYSTEMDIR", null);
             try { Directory.Delete(_Dir, true); } catch (IOException) { }
         }
 
@@ -496,6 +497,26 @@ namespace Console.Tests
             var names = Walk(root).Where(g => g.GridItemType == GridItemType.Property).Select(g => g.PropertyDescriptor.Name).ToList();
             Assert.Contains("Caption", names);
             Assert.DoesNotContain("AccessibleName", names);
+        }
+
+        [Fact]
+        public void MessageEditorOffersTheMailslotsAndMessagesOfTheSystemCommandList()
+        {
+            // the system folder with the installation's files, as out/'s programs find it (the repository root)
+            string sys = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", ".."));
+            Environment.SetEnvironmentVariable("SYSTEMDIR", sys);
+            Assert.True(File.Exists(Path.Combine(sys, "CmdList.cfg")));   // (missing, the form's message box would wait for a click)
+            List<object> offered = null;
+            OnDialog<MessageForm>(f =>
+            {
+                ((ComboBox)Field(f, "comboBoxDest")).SelectedItem = @"\\.\mailslot\Softpanel";
+                var message = (DevExpress.XtraEditors.ComboBoxEdit)Field(f, "comboBoxMessage");
+                offered = message.Properties.Items.Cast<object>().ToList();
+                message.SelectedItem = "$RELOADLAYOUT;<layout>";
+                ((DevExpress.XtraEditors.SimpleButton)Field(f, "btnOK")).PerformClick();
+            });
+            Assert.Equal(@"\\.\mailslot\Softpanel>>$RELOADLAYOUT;<layout>", new MessageEditor().EditValue(null, null, ""));
+            Assert.Contains("$RELOADLAYOUT;<layout>", offered);
         }
     }
 }

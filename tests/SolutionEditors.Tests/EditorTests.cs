@@ -37,6 +37,8 @@ namespace SolutionEditors.Tests
             Environment.SetEnvironmentVariable("ZENRELIA_INI", Path.Combine(_Dir, "zenrelia.ini"));
             Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(_Root, "rdb"));
             Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(_Dir, "DB", "Channels.fil"));
+            // the system folder with the installation's files, as out/'s programs find it (the repository root)
+            Environment.SetEnvironmentVariable("SYSTEMDIR", Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..")));
             AppInfo.DesignMode = true;
             Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
         }
@@ -48,6 +50,7 @@ namespace SolutionEditors.Tests
             Environment.SetEnvironmentVariable("ZENRELIA_INI", null);
             Environment.SetEnvironmentVariable("RDB_DIR", null);
             Environment.SetEnvironmentVariable("RDB_CHANNELS", null);
+            Environment.SetEnvironmentVariable("SYSTEMDIR", null);
             try { Directory.Delete(_Root, true); } catch (IOException) { }
         }
 
@@ -156,6 +159,35 @@ namespace SolutionEditors.Tests
             Click(editor, "btnComment");
             Assert.False(editor.Modified);
             Assert.DoesNotContain("*Voltage", Saved("Test", "User", "Startup.tsc"));
+        }
+
+        [Fact]
+        public void ProcedureHelperBarListsTheCommandsOfTheSystemCommandList()
+        {
+            var script = Item(Solution.VCLScripts, "Startup");
+            var bar = (HelperBarCtrl)Field(Show(new CalcEditor(script), script), "_HelperBar");
+            ((DevExpress.XtraEditors.ComboBoxEdit)Field(bar, "cbSelect")).SelectedItem = "Commands";
+            Assert.Contains("Execute <procedure>", ((DevExpress.XtraEditors.ListBoxControl)Field(bar, "lbChannels")).Items.Cast<object>());
+        }
+
+        [Fact]
+        public void DynamicCalcInsertFunctionPutsTheChosenSystemFormulaFunctionIntoTheFormula()
+        {
+            Directory.CreateDirectory(Path.Combine(_Dir, "Calculations", "Dynamic"));
+            File.WriteAllText(Path.Combine(_Dir, "Calculations", "Dynamic", "Pack.dat"), "+0.0 SET Power Voltage*Current\r\n");
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            var editor = Show(new DynamicCalcEditor(), Item(Solution.DynamicCalculations, "Pack"));
+            GridView view = (GridView)Field(editor, "gridView1");
+            view.FocusedRowHandle = 0;
+            view.FocusedColumn = (DevExpress.XtraGrid.Columns.GridColumn)Field(editor, "colFormula");
+            view.ShowEditor();
+            using (var ok = new Timer { Interval = 100, Enabled = true })
+            {
+                ok.Tick += (s, e) => { foreach (var d in Application.OpenForms.OfType<DlgDynaCalcFunctions>().ToList()) ((Button)Field(d, "btnOK")).PerformClick(); };
+                Click(editor, "menuSelectFunc");
+            }
+            Assert.Equal("abs()Voltage*Current", view.GetRowCellValue(0, "Formula"));
         }
 
         /// <summary>Types a cell value through the grid's in-place editor, as a user does.</summary>

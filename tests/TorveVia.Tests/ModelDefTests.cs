@@ -18,8 +18,7 @@ namespace TorveVia.Tests
             Directory.CreateDirectory(model);
             Directory.CreateDirectory(Path.Combine(root, "Execute"));
             Directory.CreateDirectory(Path.Combine(sln, "logs"));
-            File.WriteAllText(Path.Combine(root, "Execute", "SystemCodeParameter.default"),
-                "Begin,Header\r\n    Type,ModelDefFile\r\n    Version,2\r\nEnd\r\n");
+            File.Copy(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "SystemCodeParameter.default"), Path.Combine(root, "Execute", "SystemCodeParameter.default"));
             File.WriteAllText(Path.Combine(sln, "Config.drv"),
                 "ADXPRTSComm1,ENABLED,AUTO LAUNCH,0\r\nADXPRTSComm1,MODULE_ID,1,0\r\n" +
                 "ADXPRTSComm1,RT_MODULE_PATH,demo.rtmodule,0\r\nADXPRTSComm1,ETHERNET_INET,127.0.0.1,0\r\n");
@@ -51,6 +50,8 @@ namespace TorveVia.Tests
             string text = File.ReadAllText(mdr);
             Assert.Contains("speed", text);
             Assert.Contains("Gain", text);
+            // the system code parameters of the shipped SystemCodeParameter.default, moved to the model
+            Assert.Contains("ParamInfo,m1.System.SamplingInterval,1,m1.System,", text);
             Assert.True(File.Exists(Path.ChangeExtension(mdr, ".mdf")));
         }
     

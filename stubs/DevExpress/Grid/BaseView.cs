@@ -487,6 +487,8 @@ namespace DevExpress.XtraGrid.Views.Base
                 d[column] = value;
                 if (CustomUnboundColumnData != null) CustomUnboundColumnData(this, new CustomColumnDataEventArgs(column, li, item, value, false));
             }
+            // the cell being edited: its editor shows the new value
+            if (activeEditor != null && rowHandle == editRow && column == editColumn) activeEditor.EditValue = editOriginal = value;
             RefreshRow(rowHandle);
             CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
         }

@@ -3,7 +3,7 @@
  * String), which the assemblies' *.config dllmaps send here because Mono maps kernel32.dll into itself.
  * A macro $NAME takes the environment variable NAME, else the key NAME of the root config file
  * ($ZENRELIA_INI, else Config.ini beside this library; also the file "\zenrelia.app\config.ini" the code names);
- * $EXECUTEDIR defaults to this library's folder.
+ * $EXECUTEDIR defaults to this library's folder, $SYSTEMDIR to the folder above it (as SolutionData's SystemDir).
  * Paths may use '\'; a file name is matched ignoring case. INI codes: 0 done, 2 buffer overflow, 7 no file. */
 #define _GNU_SOURCE
 #include <ctype.h>
@@ -193,7 +193,8 @@ static void macro_value(const char *name, char *out, size_t n)
     if (e && *e) { snprintf(out, n, "%s", e); return; }
     root_ini(root, sizeof root);
     if (read_key(root, NULL, name, out, n) == 0 && *out) return;
-    if (!strcasecmp(name, "EXECUTEDIR")) libdir(out, n);
+    if (!strcasecmp(name, "EXECUTEDIR") || !strcasecmp(name, "SYSTEMDIR")) libdir(out, n);
+    if (!strcasecmp(name, "SYSTEMDIR") && strrchr(out, '/')) *strrchr(out, '/') = 0;
 }
 
 /* Every $NAME (letters, digits, '_') with a value is replaced; others stay as written. */
