@@ -59,13 +59,14 @@ namespace SolutionData {
         public string CopyPasteFormat => "";
         UndoManager _UndoManager;
         /// <summary>
-        /// SubDir carries the instance number; a non-numeric value leaves it at 0. Clone is either
+        /// SubDir carries the instance number; an empty or non-numeric value (the callers pass ""
+        /// for the dialog's 0) asks for the first free instance (-1). Clone is either
         /// AddNewArgs, which carries a module, or a bare DeviceDef; any other type adds nothing and
         /// returns null.
         /// </summary>
         public object AddNew(string SubDir, object Clone) {
-            int inst = 0;
-            int.TryParse(SubDir, out inst);
+            int inst;
+            if (!int.TryParse(SubDir, out inst)) inst = -1;
             var newArgs = Clone as AddNewArgs;
             if(newArgs != null)
                 return AddDevice(newArgs.DeviceDef, inst, newArgs.Module);

@@ -331,7 +331,7 @@ namespace SolutionBuilder.Tests
                 Assert.Contains("<td>Discharge</td>", report);
                 Assert.DoesNotContain("<$", report);
             }
-            finally { Directory.Delete(Path.Combine(Solution.SystemDir, "Installation"), true); }
+            finally { Directory.Delete(Path.Combine(Solution.SystemDir, "Installation", "Reports"), true); }
         }
 
         [Fact]
@@ -370,35 +370,9 @@ namespace SolutionBuilder.Tests
         [Fact]
         public void MainFormOpensTheSolutionCleanAndMarksTheTilesOfWhatChanges()
         {
-            // MainForm as its constructor makes it behind the licence check, which refuses here:
-            // the fields it initialises and the form, then the steps after the check
-            var f = (MainForm)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MainForm));
-            Set(f, "_BreadcrumbRoot", "");
-            Set(f, "_MRU", new System.Collections.Generic.List<MRUItem>());
-            Set(f, "_ImagesMenuButtons", new ImageList());
-            Set(f, "Recent", new RecentList());
-            Set(f, "_Editors", Activator.CreateInstance(typeof(MainForm).GetField("_Editors", BindingFlags.Instance | BindingFlags.NonPublic).FieldType));
-            Set(f, "_EditorButtons", new System.Collections.Generic.List<DevExpress.XtraBars.Navigation.TileBarItem>());
-            Set(f, "MyBlue", System.Drawing.Color.FromArgb(0, 115, 196));
-            Set(f, "RootFont", new System.Drawing.Font("Segoe UI Semibold", 12, System.Drawing.FontStyle.Bold));
-            Set(f, "_SecurityUserName", "");
-            Set(f, "_DocumentName", "");
-            Set(f, "_AppLink", "");
-            Set(f, "_Images", new System.Collections.Generic.Dictionary<string, System.Drawing.Image>(StringComparer.OrdinalIgnoreCase));
-            typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(f, null);
-            var opened = (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), f, "Solution_Opened");
-            var reset = (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), f, "Solution_BeforeReset");
-            Environment.SetEnvironmentVariable("SYSTEMDIR", _Root);
+            var f = NewMainForm();
             try
             {
-                MainForm.CurrentForm = f;
-                Call(f, "InitializeComponent");
-                var crumb = new BreadCrumb();
-                Set(f, "breadCrumbEdit1", crumb);
-                f.Controls.Add(crumb);
-                Solution.Opened += opened;
-                foreach (string b in new[] { "btnHomeBarButton", "btnOpen", "btnSave", "btnSaveAs", "btnExport", "btnRun", "btnFind", "btnBuild", "btnChannelHelper", "btnReport", "btnHelp", "btnExit", "btnLock" })
-                    Set(f, b, Call(f, "AddButton", new ButtonInfo { Text = b, mouseEventHandler = (s, e) => { } }));
                 _Opened = true;
                 Assert.True((bool)Call(f, "SelectSupport", _Dir, false));
 
@@ -419,14 +393,7 @@ namespace SolutionBuilder.Tests
                 ((DevExpress.XtraBars.Navigation.TileBarItem)Call(f, "LookupEditorButton", "Circuits")).PerformItemClick();
                 Assert.IsType<CircuitEditor>(Field(f, "_View"));
             }
-            finally
-            {
-                Solution.Opened -= opened;
-                Solution.BeforeReset -= reset;
-                MainForm.CurrentForm = null;
-                Environment.SetEnvironmentVariable("SYSTEMDIR", null);
-                f.Dispose();
-            }
+            finally { CloseMainForm(f); }
         }
 
         /// <summary>A solution zip: its files under Solution.Sample.</summary>
@@ -503,6 +470,106 @@ namespace SolutionBuilder.Tests
             Assert.True(merge.Upgrade(), string.Join("\n", merge.Messages));
             merge.DeleteContents();
             Assert.Contains("; new", File.ReadAllText(Path.Combine(_Dir, "DB", "Channels.fil")));
+        }
+
+        /// <summary>
+        /// MainForm as its constructor makes it behind the licence check, which refuses here:
+        /// the fields it initialises and the form, then the steps after the check.
+        /// </summary>
+        MainForm NewMainForm()
+        {
+            var f = (MainForm)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MainForm));
+            Set(f, "_BreadcrumbRoot", "");
+            Set(f, "_MRU", new System.Collections.Generic.List<MRUItem>());
+            Set(f, "_ImagesMenuButtons", new ImageList());
+            Set(f, "Recent", new RecentList());
+            Set(f, "_Editors", Activator.CreateInstance(typeof(MainForm).GetField("_Editors", BindingFlags.Instance | BindingFlags.NonPublic).FieldType));
+            Set(f, "_EditorButtons", new System.Collections.Generic.List<DevExpress.XtraBars.Navigation.TileBarItem>());
+            Set(f, "MyBlue", System.Drawing.Color.FromArgb(0, 115, 196));
+            Set(f, "RootFont", new System.Drawing.Font("Segoe UI Semibold", 12, System.Drawing.FontStyle.Bold));
+            Set(f, "_SecurityUserName", "");
+            Set(f, "_DocumentName", "");
+            Set(f, "_AppLink", "");
+            Set(f, "_Images", new System.Collections.Generic.Dictionary<string, System.Drawing.Image>(StringComparer.OrdinalIgnoreCase));
+            typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(f, null);
+            _MainFormOpened = (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), f, "Solution_Opened");
+            Environment.SetEnvironmentVariable("SYSTEMDIR", _Root);
+            MainForm.CurrentForm = f;
+            Call(f, "InitializeComponent");
+            var crumb = new BreadCrumb();
+            Set(f, "breadCrumbEdit1", crumb);
+            f.Controls.Add(crumb);
+            Solution.Opened += _MainFormOpened;
+            foreach (string b in new[] { "btnHomeBarButton", "btnOpen", "btnSave", "btnSaveAs", "btnExport", "btnRun", "btnFind", "btnBuild", "btnChannelHelper", "btnReport", "btnHelp", "btnExit", "btnLock" })
+                Set(f, b, Call(f, "AddButton", new ButtonInfo { Text = b, mouseEventHandler = (s, e) => { } }));
+            return f;
+        }
+
+        EventHandler _MainFormOpened;
+
+        void CloseMainForm(MainForm f)
+        {
+            Solution.Opened -= _MainFormOpened;
+            MainForm.CurrentForm = null;
+            Environment.SetEnvironmentVariable("SYSTEMDIR", null);
+            f.Dispose();
+        }
+
+        /// <summary>The sample as a BcTS solution: its Batteries tile and its devices grouped by class.</summary>
+        void MakeBcTS()
+        {
+            string ini = Path.Combine(_Dir, "zenrelia.ini");
+            File.WriteAllText(ini, File.ReadAllText(ini).Replace("SystemType=", "SystemType=BcTS"));
+        }
+
+        [Fact]
+        public void BatteryTypesTileAddsANewTypeMadeFromTheInstallationsBaseFile()
+        {
+            MakeBcTS();
+            Open();
+            var view = Show(new ScheduleGroupView(Solution.BatteryTypes, new DevExpress.XtraBars.Navigation.TileBarItem { Text = "Types" }, 2));
+            Descendants(view).OfType<DevExpress.XtraTreeList.TreeList>().Single().FocusedNode = (DevExpress.XtraTreeList.Nodes.TreeListNode)Field(Field(view, "_giSolution"), "Tag");
+            ((DevExpress.XtraBars.BarItem)Field(view, "btnAdd")).PerformClick();
+            var added = Solution.BatteryTypes.List.Single();
+            Assert.True(added.bBatteryType);
+            Assert.True(Solution.Save());
+            Assert.Contains("Parameter.1= \"Capacity\"", File.ReadAllText(added.FilePath));
+        }
+
+        [Fact]
+        public void DevicesTileAddsADeviceUnderTheFirstFreeInstanceName()
+        {
+            // the installation's device definitions beside the copy of the sample, as beside the sample
+            Copy(Path.Combine(Solution.SystemDir, "Installation"), Path.Combine(_Root, "Installation"));
+            MakeBcTS();
+            var f = NewMainForm();
+            try
+            {
+                // MainForm is the program's first form, through which Reopen reopens the solution after
+                // the add: forms that other tests left open are closed first
+                foreach (Form o in Application.OpenForms.Cast<Form>().ToList())
+                    o.Close();
+                f.Show();
+                _Opened = true;
+                Assert.True((bool)Call(f, "SelectSupport", _Dir, false));
+                ((DevExpress.XtraBars.Navigation.TileBarItem)Call(f, "LookupEditorButton", "Chambers")).PerformItemClick();
+                Assert.Contains(Solution.Devices.Devices, d => d.Name == "Chamber1");
+                using (var ok = new Timer { Interval = 200, Enabled = true })
+                {
+                    // the Add Device dialog taken as it opens (the chamber, instance 0: "the first free one");
+                    // an error box is closed, so that the checks below fail instead of waiting on it
+                    ok.Tick += (s, e) =>
+                    {
+                        foreach (Form o in Application.OpenForms.Cast<Form>().Where(x => x.Modal).ToList())
+                            if (o is DlgAddDevice) ((IButtonControl)o.AcceptButton).PerformClick();
+                            else o.Close();
+                    };
+                    ((DevExpress.XtraBars.BarItem)Field(Field(f, "_View"), "btnAdd")).PerformClick();
+                }
+                Assert.Contains("Chamber2,DEVICE_ID,2,0", File.ReadAllText(Path.Combine(_Dir, "config.drv")));
+                Assert.Contains(Solution.Devices.Devices, d => d.Name == "Chamber2");
+            }
+            finally { CloseMainForm(f); }
         }
     }
 }

@@ -264,15 +264,9 @@ namespace SolutionEditors.Tests
         [Fact]
         public void OptionPageEditorWritesAnEditedOptionToTheDriverFile()
         {
-            // the chamber's device definition (an install section and its option page) beside the solution
+            // the installation's chamber definition (an install section and its option page) beside the solution
             Directory.CreateDirectory(Path.Combine(_Root, "Installation", "Devices"));
-            File.WriteAllText(Path.Combine(_Root, "Installation", "Devices", "Chamber.xml"),
-                "<form><deviceclass>Chamber</deviceclass><install><name>Chamber</name><description>Climate chamber</description>" +
-                "<max_instances>4</max_instances><device_type>Driver</device_type><driver_prefix>Chamber</driver_prefix>" +
-                "<drv_file_name>$SUPPORTDIR\\config.drv</drv_file_name><configdrv_start>Chamber</configdrv_start></install>" +
-                "<mainfile>config.drv</mainfile><value><name>SETPOINT</name><label>Setpoint</label></value>" +
-                "<value><name>MESSAGES</name><label>Messages</label></value>" +
-                "<value><name>DOORLOCK</name><label>Door lock</label><visname>MESSAGES</visname><visvalue>Door open</visvalue></value></form>");
+            File.Copy(Path.Combine(Solution.SystemDir, "Installation", "Devices", "Chamber.xml"), Path.Combine(_Root, "Installation", "Devices", "Chamber.xml"));
             var device = Solution.Devices.Devices.Single(d => d.Name == "Chamber1");
             var editor = Show(new OptionPageEditor(), device);
             var rows = ControlsOf(editor).OfType<OptionPageItem>().ToList();
