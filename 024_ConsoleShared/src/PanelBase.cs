@@ -146,10 +146,30 @@ namespace Console.Shared
         [Browsable(false)]
         public bool AllowEditLimits { get { return !((this as IConsolePanel)?.ReadOnly ?? false); } }
 
-        /// <summary>Opens the limits of a channel for editing (the host's channel limit editor); false when there is none.</summary>
+        /// <summary>Opens the limits of a channel for editing: the RDB's four limit fields in the property grid, written as edited.</summary>
         public virtual bool EditChannelLimits(string ChannelName)
         {
-            return false;
+            PropertiesForm dlg = new PropertiesForm();
+            dlg.Text = ChannelName;
+            dlg.SelectedObject = new ChannelLimits(ChannelName);
+            dlg.ShowDialog();
+            return true;
+        }
+
+        /// <summary>The limit fields of one channel in the RDB (the fields the solution's limit rows keep).</summary>
+        internal class ChannelLimits
+        {
+            private readonly string _Channel;
+            public ChannelLimits(string Channel) { _Channel = Channel; }
+            private float Get(string Field) { float v = 0; RDB.RDBGetHandleRead(_Channel, Field, ref v); return v; }
+            [ConsoleBrowsable(true, false), DisplayName("Low Limit")]
+            public float LowLimit { get { return Get("Low Limit"); } set { RDB.RDBGetHandleWrite(_Channel, "Low Limit", value); } }
+            [ConsoleBrowsable(true, false), DisplayName("Low Warning")]
+            public float LowWarning { get { return Get("Low Warning"); } set { RDB.RDBGetHandleWrite(_Channel, "Low Warning", value); } }
+            [ConsoleBrowsable(true, false), DisplayName("High Warning")]
+            public float HighWarning { get { return Get("High Warning"); } set { RDB.RDBGetHandleWrite(_Channel, "High Warning", value); } }
+            [ConsoleBrowsable(true, false), DisplayName("High Limit")]
+            public float HighLimit { get { return Get("High Limit"); } set { RDB.RDBGetHandleWrite(_Channel, "High Limit", value); } }
         }
 
         protected override void OnPaint(PaintEventArgs e)

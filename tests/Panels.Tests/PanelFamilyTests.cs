@@ -477,6 +477,33 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>A digital meter's Edit Limits… opens its channel's limits; a limit changed there is the channel's limit in the RDB.</summary>
+        [Fact]
+        public void EditLimitsChangesTheChannelLimit()
+        {
+            float before = 0, after = 0;
+            using (var panel = new Console.Panels.SimpleDigitalMeterPanel())
+            using (var edit = new Timer { Interval = 50 })
+            {
+                Items(panel).OfType<Console.Panels.Components.DigitalMeter>().Single().Channel = "OilTemp";
+                edit.Tick += (s, e) =>
+                {
+                    var dlg = Application.OpenForms.OfType<PropertiesForm>().FirstOrDefault(f => f.Modal);
+                    if (dlg == null) return;
+                    edit.Stop();
+                    var limit = System.ComponentModel.TypeDescriptor.GetProperties(dlg.SelectedObject).Cast<System.ComponentModel.PropertyDescriptor>().Single(p => p.DisplayName == "High Limit");
+                    before = (float)limit.GetValue(dlg.SelectedObject);
+                    limit.SetValue(dlg.SelectedObject, 130f);
+                    dlg.Close();
+                };
+                edit.Start();
+                ((DevExpress.XtraBars.BarItem)typeof(Console.Panels.SimpleTilePanel).GetField("menuEditLimits", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).PerformClick();
+            }
+            RDB.RDBGetHandleRead("OilTemp", "High Limit", ref after);
+            Assert.Equal(120f, before);
+            Assert.Equal(130f, after);
+        }
+
         [Fact]
         public void DuplicatedGaugeKeepsItsChannel()
         {
