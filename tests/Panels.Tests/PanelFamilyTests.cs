@@ -216,6 +216,31 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>A right-click on a channel list row other than the one chosen chooses it, so the menu's Remove takes it.</summary>
+        [Fact]
+        public void ChannelListRemoveTakesTheRowRightClicked()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><ChannelLists><ChannelList><Label>Out</Label><Type>USER</Type><CHs><CH>Pump</CH><CH>DspStatus</CH></CHs></ChannelList></ChannelLists></Properties>");
+            using (var form = new Form { ClientSize = new System.Drawing.Size(400, 300) })
+            {
+                var panel = Create("Console.Panels.ChannelListPanel");
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                panel.Dock = DockStyle.Fill;
+                form.Controls.Add(panel);
+                form.Show();
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)DuplicateTests.Items(panel).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView;
+                var cells = DuplicateTests.Items(panel).OfType<DataGridView>().Single();
+                cells.CurrentCell = cells[0, 0];
+                var r = cells.GetCellDisplayRectangle(0, 1, false);
+                Key(cells, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, r.X + 2, r.Y + 2, 0));
+                var remove = (DevExpress.XtraBars.BarItem)panel.GetType().GetField("menuActionRemoveChannels", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+                remove.PerformClick();
+                Assert.Equal("Pump", ((Console.Panels.Record)view.GetRow(0)).Name);
+                Assert.Equal(1, view.RowCount);
+            }
+        }
+
         /// <summary>The set value dialog of an output channel shows its name, slider, note and value rows one under
         /// another inside it, and writes the value typed when Enter is pressed.</summary>
         [Fact]

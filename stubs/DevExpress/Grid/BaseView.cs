@@ -1030,7 +1030,8 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             var hi = Dgv.HitTest(e.X, e.Y);
             int h = HandleAt(hi.RowIndex);
-            if (hi.RowIndex >= 0 && h != focusedRow && !IsRowSelected(h)) { var c = ColumnAt(hi.ColumnIndex); if (c != null) focusedColumn = c; FocusedRowHandle = h; }
+            // a row not selected becomes the focused and only selected one; a selected row keeps the selection
+            if (hi.RowIndex >= 0 && !IsRowSelected(h)) { var c = ColumnAt(hi.ColumnIndex); if (c != null) focusedColumn = c; FocusedRowHandle = h; if (OptionsSelection.MultiSelect) { selected.Clear(); SelectRow(h); } }
         }
         internal virtual void Dgv_ShowPopupMenu(MouseEventArgs e) { }
         internal override void RaiseKeyPress(KeyPressEventArgs e)
