@@ -108,6 +108,16 @@ namespace SolutionData.Tests
         }
 
         [Fact]
+        public void ModulePrefixCheckTakesOrdinaryPrefixesAndRefusesOthers()
+        {
+            // as Duplicate module, the Modules tile's Add and Change Prefix check the new prefix
+            Assert.True(Module.ValidatePrefix("PMPA", null));
+            Assert.True(Module.ValidatePrefix("pmp_1", string.Empty));
+            Assert.True(Module.ValidatePrefix("PMPB", "PMPA"));
+            Assert.False(Module.ValidatePrefix("PMP-A", null));
+        }
+
+        [Fact]
         public void WebReportPreviewWritesTheReportFilledFromTheDataFile()
         {
             // as the report editor's Preview: the report loaded, the viewer (iView.exe beside the program) started, the report

@@ -51,12 +51,12 @@ API int IsMIDValid(const char *mid)
     return 1;
 }
 API int PrefixSubStringOfDeviceID(const char *prefix) { (void)prefix; return 0; }
-/* A channel prefix is usable when valid as a name start and not the excluded one. */
+/* True when a channel prefix is refused (Module.ValidatePrefix's sense): not valid as a name start, or the excluded one. */
 API int CheckPrefix(const char *prefix, const char *exclude)
 {
-    if (!prefix || !*prefix || !(isalpha((unsigned char)prefix[0]) || prefix[0] == '_')) return 0;
-    for (const char *s = prefix; *s; s++) if (!isalnum((unsigned char)*s) && *s != '_') return 0;
-    return !exclude || strcasecmp(prefix, exclude) != 0;
+    if (!prefix || !*prefix || !(isalpha((unsigned char)prefix[0]) || prefix[0] == '_')) return 1;
+    for (const char *s = prefix; *s; s++) if (!isalnum((unsigned char)*s) && *s != '_') return 1;
+    return exclude && strcasecmp(prefix, exclude) == 0;
 }
 API int DetermineClassicMode(const char *supportdir) { (void)supportdir; return 0; }
 API int IsItemUsedByLockedFile(const char *item) { (void)item; return 0; }
