@@ -492,6 +492,23 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void ModuleDuplicatedUnderANewPrefixThenItsPrefixChanged()
+        {
+            string ini = Path.Combine(_Dir, "zenrelia.ini");
+            File.WriteAllText(ini, File.ReadAllText(ini).Replace("Modularity=FALSE", "Modularity=TRUE"));
+            Open();
+            Assert.True(SolutionData.Module.Add(Path.Combine(Bin, "modules", "Pump"), "PMP", "Pump"));
+            // the Modules tile's Duplicate (TestMgr centres its boxes on the program's form), then Change Prefix on the copy
+            _Form.Show();
+            Assert.True(SolutionData.Module.Copy("PMP", "Fan", "FAN1", new System.Collections.Generic.List<string>()));
+            SolutionData.Module.PropogatePrefix(Path.Combine(_Dir, "Modules", "Device", "Fan"), "FAN1", "fan_2");
+            Solution.Reset();
+            Open();
+            Assert.Equal("fan_2", Solution.Modules.List.Single(m => m.ModuleName == "Fan").prefix);
+            Assert.Equal("Pump", Solution.Modules.FindByID("PMP").ModuleName);
+        }
+
+        [Fact]
         public void ReportButtonWritesThePdfBesideTheReport()
         {
             Open();
