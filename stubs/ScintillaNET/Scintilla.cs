@@ -60,6 +60,21 @@ namespace ScintillaNET
             WordWrap = false;
             ScrollBars = ScrollBars.Both;
             HideSelection = false;
+            AllowDrop = true;
+        }
+
+        // Dragged text is taken, unless read-only, and put in at the drop point.
+        DragDropEffects DropEffect(DragEventArgs e) { return !ReadOnly && e.Data.GetDataPresent(DataFormats.Text) ? DragDropEffects.Copy : DragDropEffects.None; }
+        protected override void OnDragEnter(DragEventArgs e) { e.Effect = DropEffect(e); base.OnDragEnter(e); }
+        protected override void OnDragOver(DragEventArgs e) { e.Effect = DropEffect(e); base.OnDragOver(e); }
+        protected override void OnDragDrop(DragEventArgs e)
+        {
+            if (DropEffect(e) != DragDropEffects.None)
+            {
+                Select(GetCharIndexFromPosition(PointToClient(new Point(e.X, e.Y))), 0);
+                SelectedText = (string)e.Data.GetData(DataFormats.Text);
+            }
+            base.OnDragDrop(e);
         }
 
         protected internal string[] LinesText() { return Text.Replace("\r\n", "\n").Split('\n'); }

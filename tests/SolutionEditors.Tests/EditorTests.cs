@@ -171,6 +171,25 @@ namespace SolutionEditors.Tests
         }
 
         [Fact]
+        public void ProcedureEditorTakesAHelperBarEntryDroppedOnItAtTheDropPoint()
+        {
+            // with the development licence (simulated) the procedure is editable
+            typeof(SolutionBuilderLock).GetField("_AllowDevelopmentFeatures", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+            try
+            {
+                var script = Item(Solution.VCLScripts, "Startup");
+                TextEditorControl text = ControlsOf(Show(new CalcEditor(script), script)).OfType<TextEditorControl>().Single();
+                // the helper bar's drag (its entry as text) dropped at the start of the third line
+                var at = text.PointToScreen(text.GetPositionFromCharIndex(text.Lines[2].Position));
+                var data = new DataObject(DataFormats.Text, "Execute <procedure>");
+                foreach (string on in new[] { "OnDragEnter", "OnDragOver", "OnDragDrop" })
+                    Raise(text, on, new DragEventArgs(data, 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.None));
+                Assert.Contains("Voltage = 0;\nExecute <procedure>Current = 0;", script.Text);
+            }
+            finally { SolutionBuilderLock.ResetDevelopmentFeaturesCache(); }
+        }
+
+        [Fact]
         public void DynamicCalcInsertFunctionPutsTheChosenSystemFormulaFunctionIntoTheFormula()
         {
             Directory.CreateDirectory(Path.Combine(_Dir, "Calculations", "Dynamic"));
