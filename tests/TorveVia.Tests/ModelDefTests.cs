@@ -9,33 +9,13 @@ namespace TorveVia.Tests
 {
     public class ModelDefTests
     {
-        // A solution with one ADXPRTSComm driver (module 1) whose model "demo" has one signal and one parameter.
+        // A copy of samples/ModelDef: the solution Sln with one ADXPRTSComm driver (module 1) whose model "demo" has one
+        // signal and one parameter, and the Execute folder beside it.
         internal static string MakeSolution()
         {
             string root = Path.Combine(Path.GetTempPath(), "modeldef-" + Path.GetRandomFileName());
-            string sln = Path.Combine(root, "Sln");
-            string model = Path.Combine(sln, "AD-XPRTS", "1Model");
-            Directory.CreateDirectory(model);
-            Directory.CreateDirectory(Path.Combine(root, "Execute"));
-            Directory.CreateDirectory(Path.Combine(sln, "logs"));
-            File.Copy(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "SystemCodeParameter.default"), Path.Combine(root, "Execute", "SystemCodeParameter.default"));
-            File.WriteAllText(Path.Combine(sln, "Config.drv"),
-                "ADXPRTSComm1,ENABLED,AUTO LAUNCH,0\r\nADXPRTSComm1,MODULE_ID,1,0\r\n" +
-                "ADXPRTSComm1,RT_MODULE_PATH,demo.rtmodule,0\r\nADXPRTSComm1,ETHERNET_INET,127.0.0.1,0\r\n");
-            File.WriteAllText(Path.Combine(model, "demo.info"), string.Join("\r\n", new[] {
-                "Header {", "\tVersion\t\"1.0\"", "}",
-                "Model_Info {", "\tName\t\"demo\"", "\tBuildDirSuffix\t\"_WinPC\"", "\tSigMax\t\"100\"", "\t2DSigMax\t\"10\"", "\tPrmMax\t\"100\"", "}",
-                "SubSystem_Info {", "\tSubSystem {", "\t\tIndex\t0", "\t\tName\t\"demo\"", "\t\tSLName\t\"demo\"", "\t\tParentIdx\t-1", "\t\tNameReplaced\t\"demo\"", "\t\tID\t\"0\"", "\t}", "}",
-                "System_Info {", "\tSystem {", "\t\tIndex\t0", "\t\tName\t\"demo\"",
-                "\t\tBlock {", "\t\t\tIndex\t0", "\t\t\tSubSysIdx\t0", "\t\t\tName\t\"Gain\"", "\t\t\tSLName\t\"Gain\"", "\t\t\tType\t\"Gain\"", "\t\t}", "\t}", "}",
-                "BlockIO_Info {", "\tSignal {", "\t\tIndex\t0", "\t\tSigLabel\t\"speed\"", "\t\tIdentifier\t\"speed\"", "\t\tSysIdx\t0", "\t\tBlkIdx\t0",
-                "\t\tDataType\t\"SS_DOUBLE\"", "\t\tDimensions\t\"1\"", "\t\tColSize\t1", "\t\tRowSize\t1", "\t\tMDIndex\t0", "\t}", "}",
-                "Parameters_Info {", "\tParameter {", "\t\tIndex\t0", "\t\tName\t\"Gain\"", "\t\tIdentifier\t\"Gain\"", "\t\tSysIdx\t0", "\t\tBlkIdx\t0",
-                "\t\tDataType\t\"SS_DOUBLE\"", "\t\tDimensions\t\"1\"", "\t\tColSize\t1", "\t\tRowSize\t1", "\t\tMDIndex\t0", "\t\tValue\t\"2.5\"", "\t}", "}", "" }));
-            File.WriteAllText(Path.Combine(model, "demo_sig_prm_access.c"), "");
-            File.WriteAllText(Path.Combine(model, "demo.rtmodule"), "rtmodule");
-            File.SetLastWriteTime(Path.Combine(model, "demo.rtmodule"), System.DateTime.Now.AddMinutes(1));
-            return sln;
+            Microsoft.VisualBasic.FileIO.FileSystem.CopyDirectory(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "ModelDef"), root);
+            return Path.Combine(root, "Sln");
         }
 
         [Fact]
