@@ -504,6 +504,28 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void MasterSchedulePickerListsAndOpensTheSolutionsMasterSchedules()
+        {
+            // the sample solution's master schedule, and a layout with a master schedule panel
+            Directory.CreateDirectory(Path.Combine(_Dir, "MasterSchedules"));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../samples/solution/MasterSchedules/Cycle.msf"), Path.Combine(_Dir, "MasterSchedules", "Cycle.msf"));
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels><Panel><Type>Console.MasterSchedulePanel, " +
+                "AutomationPanel.Panels</Type><Position><X>0</X><Y>0</Y><Width>600</Width><Height>300</Height></Position><Properties /></Panel></Panels><Connectors /></Layout>");
+            // the panel's licence check refuses; its box is answered
+            var answer = new System.Windows.Forms.Timer { Interval = 100 };
+            answer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+            answer.Start();
+            Control panel = Start().FindLayoutByFileName("A").Panels.Single().Panel;
+            answer.Dispose();
+
+            var picker = All(panel).OfType<ComboBox>().Single(c => c.Parent.Parent is DevExpress.XtraEditors.ComboBoxEdit);
+            Assert.True(picker.Visible);
+            picker.SelectedIndex = picker.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf("Cycle");
+            var tree = All(panel).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+            Assert.Equal("Charge", tree.Nodes.Single().GetDisplayText("element"));
+        }
+
+        [Fact]
         public void MessageEditorOffersTheMailslotsAndMessagesOfTheSystemCommandList()
         {
             // the system folder with the installation's files, as out/'s programs find it (the repository root)

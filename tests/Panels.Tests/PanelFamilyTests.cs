@@ -93,6 +93,29 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>A new channel list panel shows its order, name and value columns, which its designer takes from the resources.</summary>
+        [Fact]
+        public void FreshChannelListShowsItsColumns()
+        {
+            using (Control panel = Create("Console.Panels.ChannelListPanel"))
+            {
+                var grid = DuplicateTests.Items(panel).OfType<DevExpress.XtraGrid.GridControl>().Single();
+                Assert.Equal(new[] { "Order", "Name", "Value" }, ((DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView).VisibleColumns.Select(c => c.Caption));
+            }
+        }
+
+        /// <summary>The items of a panel's menu, which the layout's panel menu takes in, carry their captions.</summary>
+        [Fact]
+        public void PanelMenuItemsHaveTheirCaptions()
+        {
+            using (Control panel = Create("Console.Panels.ChannelListPanel"))
+            {
+                var captions = ((IConsolePanel)panel).Actions.ItemLinks.Select(l => l.Caption).ToList();
+                Assert.Contains("Add Channels", captions);
+                Assert.DoesNotContain("", captions);
+            }
+        }
+
         /// <summary>The panels of the sample layout keep their channels through a write and a read.</summary>
         [Fact]
         public void SampleLayoutPanelsKeepTheirChannels()

@@ -431,7 +431,7 @@ namespace DevExpress.XtraEditors
                 shown.Add(btn);
                 buttonBar.Controls.Add(btn);
             }
-            bool hideText = p.TextEditStyle == TextEditStyles.HideTextEditor;
+            bool hideText = p.TextEditStyle == TextEditStyles.HideTextEditor && !(TextPart is ComboBox);  // a combo's box stays: it shows the value and opens the list, pick-only
             TextPart.Visible = !hideText;
             buttonBar.Dock = hideText ? DockStyle.Fill : DockStyle.Right;
             buttonBar.Width = w;

@@ -24,6 +24,7 @@ namespace DevExpress.XtraEditors
             combo.DropDownClosed += (s, e) => { Properties.RaiseCloseUp(this, new CloseUpEventArgs(true, EditValue)); Properties.RaiseClosed(this, new ClosedEventArgs(PopupCloseMode.Normal)); };
             combo.KeyPress += (s, e) => { if (Properties.TextEditStyle != TextEditStyles.Standard || Properties.ReadOnly) e.Handled = true; };
             combo.KeyDown += (s, e) => { if (Properties.ReadOnly && (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down || e.KeyCode == Keys.Delete)) e.Handled = true; };
+            combo.KeyDown += (s, e) => { if (e.KeyCode == Keys.F4 && !e.Alt && !Properties.ReadOnly) { combo.DroppedDown = !combo.DroppedDown; e.Handled = true; } };  // F4 opens the list, as Alt+Down does
             combo.MouseDown += (s, e) => { if (Properties.TextEditStyle != TextEditStyles.Standard && !Properties.ReadOnly && !combo.DroppedDown) combo.DroppedDown = true; };
             return combo;
         }
