@@ -201,9 +201,9 @@ namespace Console.Shared
         /// <summary>At run time the item under the mouse becomes the selection the popup menu acts on.</summary>
         public void HandleQueryShowPopupMenu(Control Parent, object sender, EventArgs e)
         {
-            Point pt = Parent.PointToClient(Control.MousePosition);
-            Control hit = Parent.GetChildAtPoint(pt);
-            while (hit != null && hit.Parent != null && hit.Parent != Parent && !(hit is IConsolePanelItem)) hit = hit.Parent;
+            // from the clicked control up to the item that holds it: an IConsolePanelItem or a control in the panel's item table
+            Control hit = (e as DevExpress.XtraBars.QueryShowPopupMenuEventArgs)?.Control;
+            while (hit != null && hit != Parent && !(hit is IConsolePanelItem) && hit.Parent?.Parent != Parent) hit = hit.Parent;
             foreach (var c in GetSelection(Parent)) Select(c, false);
             if (hit != null && hit != Parent) Select(hit, true);
         }
@@ -386,8 +386,8 @@ namespace Console
             (_Panel as ConsolePanelBase)?.DoDockChanged();
         }
 
-        /// <summary>A right click on the panel or any control on it (they cover the panel) opens the frame's menu; in design
-        /// mode a left click selects the panel, with Ctrl or Shift adds it to the selection or takes it out.</summary>
+        /// <summary>In design mode a left click on the panel or any control on it (they cover the panel) selects the panel,
+        /// with Ctrl or Shift adds it to the selection or takes it out.</summary>
         private void HookMouseDown(Control c, bool Hook)
         {
             c.MouseDown -= Panel_MouseDown;
@@ -413,9 +413,7 @@ namespace Console
             // a control that passes its child's press on raises it again (the same event args): it is one press
             if (e == _Press) return;
             _Press = e;
-            if (e.Button == MouseButtons.Right)
-                ContextMenu?.Invoke(this, EventArgs.Empty);
-            else if (e.Button == MouseButtons.Left && AppInfo.DesignMode && ParentLayout?.MainFrame != null)
+            if (e.Button == MouseButtons.Left && AppInfo.DesignMode && ParentLayout?.MainFrame != null)
             {
                 var sel = (ModifierKeys & (Keys.Control | Keys.Shift)) != 0 ? ParentLayout.SelectedPanels.Select(cf => cf.Panel).ToList<object>() : new List<object>();
                 if (!sel.Remove(_Panel)) sel.Add(_Panel);
@@ -472,9 +470,11 @@ namespace Console
 
         protected override void WndProc(ref Message m)
         {
-            const int WM_NCLBUTTONDOWN = 0x00A1, HTCAPTION = 2;
+            const int WM_NCLBUTTONDOWN = 0x00A1, HTCAPTION = 2, WM_CONTEXTMENU = 0x007B;
             // a frame that may not be moved ignores drags of its caption
             if (!_Movable && m.Msg == WM_NCLBUTTONDOWN && m.WParam.ToInt32() == HTCAPTION) return;
+            // a right click on the panel or a control on it that no menu of its own takes comes up to the frame (on release)
+            if (m.Msg == WM_CONTEXTMENU) { ContextMenu?.Invoke(this, EventArgs.Empty); return; }
             base.WndProc(ref m);
         }
     }

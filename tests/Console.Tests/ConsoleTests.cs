@@ -131,6 +131,15 @@ namespace Console.Tests
 
         static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
+        /// <summary>The right button pressed (WM_RBUTTONDOWN) or released (WM_RBUTTONUP) at P on the control C, as the window system hands it on.</summary>
+        static void RightButton(Control C, int Msg, Point P)
+        {
+            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(C, new object[] { Message.Create(C.Handle, Msg, (IntPtr)(Msg == 0x204 ? 2 : 0), (IntPtr)(P.Y << 16 | P.X)) });
+        }
+
+        static void RightClick(Control C, Point P) { RightButton(C, 0x204, P); RightButton(C, 0x205, P); }
+
         [Fact]
         public void StartOpensTheLayoutsMarkedForStartupAndTheDefaultLayout()
         {
@@ -306,13 +315,51 @@ namespace Console.Tests
             LayoutForm lf = Start().FindLayoutByFileName("A");
             var panel = (TestPanel)lf.Panels.Single().Panel;
 
-            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(panel.Cover, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+            RightClick(panel.Cover, new Point(5, 5));
             var menu = (DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1");
             Pump(() => menu.Visible);
 
             Assert.True(menu.Visible);
             Assert.Same(lf.Panels.Single(), Field(lf, "_TargetPanel"));
+            menu.HidePopup();
+        }
+
+        [Fact]
+        public void RightClickOnATileButtonOpensTheTileMenuAlone()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            var tile = (ConsolePanelBase)lf.AddPanel("Console.Panels.TilePanel, AutomationPanel.Panels", null, null, new Point(10, 10)).Panel;
+            ((DevExpress.XtraBars.BarItem)Field(tile, "menuAddButton")).PerformClick();
+
+            var button = All(tile).OfType<IConsolePanelItem>().Cast<Control>().Single();
+            var own = (DevExpress.XtraBars.PopupMenu)Field(tile, "popupMenu1");
+            var layouts = (DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1");
+
+            RightButton(button, 0x204, new Point(5, 5));
+            Assert.False(layouts.Visible, "a menu on the press");
+            RightButton(button, 0x205, new Point(5, 5));
+            Pump(() => own.Visible);
+
+            Assert.True(own.Visible, "the tile's menu");
+            Assert.False(layouts.Visible, "the layout's panel menu");
+            own.HidePopup();
+        }
+
+        [Fact]
+        public void RightClickOnTheMessageListBesideItsRowsOpensThePanelMenu()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            var messages = (ConsolePanelBase)lf.AddPanel("Console.Panels.MessagesPanel, AutomationPanel.Panels", null, null, new Point(10, 10)).Panel;
+
+            // the list's own table, where the click lands, holds no row
+            RightClick(((Control)Field(messages, "gridControlSys")).Controls.OfType<DataGridView>().Single(), new Point(5, 5));
+            var menu = (DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1");
+            Pump(() => menu.Visible);
+
+            Assert.True(menu.Visible, "the layout's panel menu");
+            Assert.False(((DevExpress.XtraBars.PopupMenu)Field(messages, "popupMenuActions")).Visible, "the message actions");
             menu.HidePopup();
         }
 

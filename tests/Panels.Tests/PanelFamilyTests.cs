@@ -529,3 +529,63 @@ namespace Panels.Tests
         }
     }
 }
+
+namespace Panels.Tests
+{
+    /// <summary>A panel's own menu, opened by a right click on one of its items, acts on that item.</summary>
+    public class ItemMenuTests
+    {
+        public ItemMenuTests() { Env.Init(); }
+
+        /// <summary>A right click at (5,5) on C as the window system hands it on: press, then release.</summary>
+        static void RightClick(Control C)
+        {
+            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (int msg in new[] { 0x204, 0x205 }) // WM_RBUTTONDOWN, WM_RBUTTONUP
+                wndProc.Invoke(C, new object[] { Message.Create(C.Handle, msg, (IntPtr)(msg == 0x204 ? 2 : 0), (IntPtr)(5 << 16 | 5)) });
+        }
+
+        static void Click(Control panel, string item)
+        {
+            ((DevExpress.XtraBars.BarItem)panel.GetType().GetField(item, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel)).PerformClick();
+        }
+
+        [Fact]
+        public void TileRemoveItemRemovesTheButtonRightClicked()
+        {
+            using (var form = new Form())
+            using (var tile = new Console.Panels.TilePanel())
+            {
+                form.Controls.Add(tile);
+                form.Show();
+                Click(tile, "menuAddButton");
+                Click(tile, "menuAddButton");
+                var buttons = tile.Items.ToList();
+
+                RightClick(buttons[0]);
+                Click(tile, "menuRemoveItem");
+
+                Assert.Equal(new[] { buttons[1] }, tile.Items.ToArray());
+            }
+        }
+
+        [Fact]
+        public void GaugeAddedToThePanelIsTheOneItsRemoveRemoves()
+        {
+            using (var form = new Form())
+            using (var panel = new Console.Panels.GaugePanel())
+            {
+                form.Controls.Add(panel);
+                form.Show();
+                var first = panel.Gauges.Single();
+                Click(panel, "menuActionAddGauge");
+                var added = panel.Gauges.Last();
+
+                RightClick(added.Controls[0]);
+                Click(panel, "menuActionRemoveGauge");
+
+                Assert.Equal(new[] { first }, panel.Gauges.ToArray());
+            }
+        }
+    }
+}

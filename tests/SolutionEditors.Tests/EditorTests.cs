@@ -182,12 +182,21 @@ namespace SolutionEditors.Tests
             view.FocusedRowHandle = 0;
             view.FocusedColumn = (DevExpress.XtraGrid.Columns.GridColumn)Field(editor, "colFormula");
             view.ShowEditor();
+            bool textMenu = false;
+            ((DevExpress.XtraEditors.Repository.RepositoryItemMemoEdit)Field(editor, "editFormula")).BeforeShowMenu += (s, e) => textMenu = true;
+            // a right click on the open editor's text box as the window system hands it on (press, release) opens the grid's menu
+            var box = view.ActiveEditor.Controls.OfType<TextBoxBase>().Single();
+            Cursor.Position = box.PointToScreen(new System.Drawing.Point(5, 5));
+            foreach (int msg in new[] { 0x204, 0x205 })
+                typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { Message.Create(box.Handle, msg, (IntPtr)(msg == 0x204 ? 2 : 0), (IntPtr)(5 << 16 | 5)) });
+            var shown = (ContextMenuStrip)typeof(DevExpress.XtraBars.PopupMenuBase).GetField("shown", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Field(editor, "popupMenu1"));
             using (var ok = new Timer { Interval = 100, Enabled = true })
             {
                 ok.Tick += (s, e) => { foreach (var d in Application.OpenForms.OfType<DlgDynaCalcFunctions>().ToList()) ((Button)Field(d, "btnOK")).PerformClick(); };
-                Click(editor, "menuSelectFunc");
+                shown.Items.OfType<ToolStripMenuItem>().Single(i => i.Visible && i.Tag is DevExpress.XtraBars.BarItemLink l && l.Item == Field(editor, "menuSelectFunc")).PerformClick();
             }
             Assert.Equal("abs()Voltage*Current", view.GetRowCellValue(0, "Formula"));
+            Assert.False(textMenu, "the text box's own menu");
         }
 
         /// <summary>Types a cell value through the grid's in-place editor, as a user does.</summary>

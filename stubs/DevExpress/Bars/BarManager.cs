@@ -57,8 +57,10 @@ namespace DevExpress.XtraBars
             if (control == null) return;
             if (menu == null) contextMenus.Remove(control); else { contextMenus[control] = menu; Hook(control); }
         }
-        // a right click on a child control opens the menu of the nearest control that has one (a text box keeps its own)
-        void Hook(Control c) { c.MouseUp -= Control_MouseUp; c.MouseUp += Control_MouseUp; foreach (Control child in c.Controls) if (!(child is TextBoxBase)) Hook(child); }
+        // a right click on a child control, also one added later, opens the menu of the nearest control that has one; a text box
+        // or text editor keeps its own menu (a grid's open cell editor does not), a form inside (a layout's panel frame) its own menus
+        void Hook(Control c) { c.MouseUp -= Control_MouseUp; c.MouseUp += Control_MouseUp; c.ControlAdded -= Control_Added; c.ControlAdded += Control_Added; foreach (Control child in c.Controls) Control_Added(c, new ControlEventArgs(child)); }
+        void Control_Added(object sender, ControlEventArgs e) { var c = e.Control; if (!(c is Form || (c is TextBoxBase || c is DevExpress.XtraEditors.TextEdit) && !(c.Parent is DevExpress.XtraGrid.GridDataGridView))) Hook(c); }
         Point lastPos; int lastTick;
         void Control_MouseUp(object sender, MouseEventArgs e)
         {
@@ -69,7 +71,10 @@ namespace DevExpress.XtraBars
             var pos = ((Control)sender).PointToScreen(e.Location);
             // a control that passes its parts' clicks on as its own gets the one click twice
             if (pos == lastPos && Environment.TickCount - lastTick < 100) return;
-            var a = new QueryShowPopupMenuEventArgs(menu as PopupMenu, c, pos);
+            // the clicked control: a part of a stand-in control (the grid's table) is that control
+            var clicked = (Control)sender;
+            while (!clicked.GetType().IsVisible && clicked != c) clicked = clicked.Parent;
+            var a = new QueryShowPopupMenuEventArgs(menu as PopupMenu, clicked, pos);
             QueryShowPopupMenu?.Invoke(this, a);
             if (!a.Cancel) menu.ShowPopup(pos);
             lastPos = pos; lastTick = Environment.TickCount;
@@ -306,6 +311,7 @@ namespace DevExpress.XtraBars
         public event CancelEventHandler BeforePopup;
         public event EventHandler Popup, CloseUp;
         ContextMenuStrip shown;
+        static PopupMenuBase open;
         public BarItemLink AddItem(BarItem item) => ItemLinks.Add(item);
         public void AddItems(BarItem[] items) { foreach (var i in items) ItemLinks.Add(i); }
         public BarItemLink InsertItem(BarItemLink before, BarItem item) => ItemLinks.Insert(before, item);
@@ -337,6 +343,9 @@ namespace DevExpress.XtraBars
             BeforePopup?.Invoke(this, a);
             if (a.Cancel) return;
             HidePopup();
+            // one popup menu at a time: the one that opens closes the one open
+            if (open != this) open?.HidePopup();
+            open = this;
             shown?.Dispose();
             shown = new ContextMenuStrip();
             Fill(shown);

@@ -256,7 +256,8 @@ namespace DevExpress.XtraEditors
             if (c is TextBoxBase || c is ComboBox)
             {
                 c.ContextMenu = new ContextMenu();
-                c.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) ShowTextMenu(c, e.Location); };
+                // an editor open in a grid's cell leaves its right click to the grid (the grid's menu)
+                c.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right && !(Parent is DevExpress.XtraGrid.GridDataGridView)) ShowTextMenu(c, e.Location); };
             }
             return c;
         }

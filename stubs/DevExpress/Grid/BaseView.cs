@@ -59,7 +59,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual void LayoutChanged() { }
         public virtual void RefreshData() { }
         public void Invalidate() { GridControl?.Grid.Invalidate(); }
-        public void Focus() { GridControl?.Grid.Focus(); }
+        // a grid whose open cell editor has the focus keeps it there
+        public void Focus() { if (GridControl != null && !GridControl.ContainsFocus) GridControl.Grid.Focus(); }
         public virtual void PopulateColumns() { }
         public void SaveLayoutToXml(string file) { }
         public void RestoreLayoutFromXml(string file) { }
