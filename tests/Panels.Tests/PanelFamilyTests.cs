@@ -205,20 +205,27 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>A channel list panel of Pump and DspStatus, shown in the form.</summary>
+        static Control ShowChannelList(Form form)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><ChannelLists><ChannelList><Label>Out</Label><Type>USER</Type><CHs><CH>Pump</CH><CH>DspStatus</CH></CHs></ChannelList></ChannelLists></Properties>");
+            var panel = Create("Console.Panels.ChannelListPanel");
+            ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+            panel.Dock = DockStyle.Fill;
+            form.Controls.Add(panel);
+            form.Show();
+            return panel;
+        }
+
         /// <summary>A channel list row chosen in its grid stays chosen through the panel's updates, and a number typed on
         /// its value (Enter) is written to the channel.</summary>
         [Fact]
         public void ChannelListRowChosenAndValueTyped()
         {
-            var doc = new XmlDocument();
-            doc.LoadXml("<Properties><ChannelLists><ChannelList><Label>Out</Label><Type>USER</Type><CHs><CH>Pump</CH><CH>DspStatus</CH></CHs></ChannelList></ChannelLists></Properties>");
             using (var form = new Form { ClientSize = new System.Drawing.Size(400, 300) })
             {
-                var panel = Create("Console.Panels.ChannelListPanel");
-                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
-                panel.Dock = DockStyle.Fill;
-                form.Controls.Add(panel);
-                form.Show();
+                var panel = ShowChannelList(form);
                 var grid = DuplicateTests.Items(panel).OfType<DevExpress.XtraGrid.GridControl>().Single();
                 var view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
                 // the list's tab strip above the grid is no taller than its tab headers
@@ -243,15 +250,9 @@ namespace Panels.Tests
         [Fact]
         public void ChannelListRemoveTakesTheRowRightClicked()
         {
-            var doc = new XmlDocument();
-            doc.LoadXml("<Properties><ChannelLists><ChannelList><Label>Out</Label><Type>USER</Type><CHs><CH>Pump</CH><CH>DspStatus</CH></CHs></ChannelList></ChannelLists></Properties>");
             using (var form = new Form { ClientSize = new System.Drawing.Size(400, 300) })
             {
-                var panel = Create("Console.Panels.ChannelListPanel");
-                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
-                panel.Dock = DockStyle.Fill;
-                form.Controls.Add(panel);
-                form.Show();
+                var panel = ShowChannelList(form);
                 var view = (DevExpress.XtraGrid.Views.Grid.GridView)DuplicateTests.Items(panel).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView;
                 var cells = DuplicateTests.Items(panel).OfType<DataGridView>().Single();
                 cells.CurrentCell = cells[0, 0];
