@@ -1,6 +1,9 @@
 using System;
 using System.Reflection;
 
+// the title names the log file and the message boxes (Configuration.AssemblyTitle)
+[assembly: AssemblyTitle("NordaTec.Components.ModelDef")]
+
 namespace NordaTec.Components.ModelDef
 {
     /// <summary>

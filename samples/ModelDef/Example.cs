@@ -11,6 +11,14 @@ class Example
         var md = new ModelDefManagement();
         System.Console.WriteLine(md.UpdateModelInfoFile(args[0], ref err) ? "updated" : "failed: " + err);
         if (args.Length > 1)
-            System.Console.WriteLine(md.ShowModelInfoEditor(args[0], ref err) ? "edited" : "failed: " + err);
+        {
+            // the editor returns true on Cancel too; only OK saves (an edit) to the .mdr
+            string mdr = System.IO.Path.Combine(args[0], "AD-XPRTS", "ModelDef", "ModelDef.mdr");
+            System.DateTime saved = System.IO.File.GetLastWriteTimeUtc(mdr);
+            if (!md.ShowModelInfoEditor(args[0], ref err))
+                System.Console.WriteLine("failed: " + err);
+            else if (System.IO.File.GetLastWriteTimeUtc(mdr) != saved)
+                System.Console.WriteLine("edited");
+        }
     }
 }

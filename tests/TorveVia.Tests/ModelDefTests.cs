@@ -89,7 +89,13 @@ namespace TorveVia.Tests
             string sln = MakeSolution();
             string err = null;
             Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
-            // the user opens the Parameter tab, picks the parameter and types a unit in its grid row
+            EditParameterUnit(sln, "bar");
+            Assert.Contains(",Gain_Gain,bar,", Mdr(sln));
+        }
+
+        // the user opens the Parameter tab, picks the parameter and types a unit in its grid row
+        private static void EditParameterUnit(string sln, string unit)
+        {
             Edit(sln, form =>
             {
                 ((TabControl)form.Controls.Find("tabControl1", true)[0]).SelectedIndex = 1;
@@ -97,10 +103,36 @@ namespace TorveVia.Tests
                 var grid = (PropertyGrid)form.Controls.Find("propertyGridPrm", true)[0];
                 GridItem root = grid.SelectedGridItem;
                 while (root.Parent != null) root = root.Parent;
-                GridItem unit = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == "Unit");
-                unit.PropertyDescriptor.SetValue(grid.SelectedObject, "bar");
+                GridItem item = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == "Unit");
+                item.PropertyDescriptor.SetValue(grid.SelectedObject, unit);
             });
-            Assert.Contains(",Gain_Gain,bar,", Mdr(sln));
+        }
+
+        [Fact]
+        public void EditorOK_WithTwoModels_KeepsEveryParameterWithItsName()
+        {
+            // a second AUTO LAUNCH driver (module 2) with a copy of the model
+            string sln = MakeSolution();
+            Microsoft.VisualBasic.FileIO.FileSystem.CopyDirectory(Path.Combine(sln, "AD-XPRTS", "1Model"), Path.Combine(sln, "AD-XPRTS", "2Model"));
+            string drv = Path.Combine(sln, "Config.drv");
+            File.AppendAllText(drv, File.ReadAllText(drv).Replace("ADXPRTSComm1", "ADXPRTSComm2").Replace("MODULE_ID,1", "MODULE_ID,2"));
+            string err = null;
+            Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
+            EditParameterUnit(sln, "bar");
+            // 8 system code parameters and the model's Gain for each model, each with its name (field 11)
+            string[] names = Mdr(sln).Split('\n').Where(l => l.Trim().StartsWith("ParamInfo,")).Select(l => l.Split(',')[11]).ToArray();
+            Assert.Equal(18, names.Length);
+            Assert.DoesNotContain("", names);
+        }
+
+        [Fact]
+        public void Log_IsNamedAfterTheLibrary()
+        {
+            string sln = MakeSolution();
+            Directory.CreateDirectory(Path.Combine(sln, "logs"));
+            string err = null;
+            Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
+            Assert.True(File.Exists(Path.Combine(sln, "logs", "NordaTec.Components.ModelDef_" + System.DateTime.Now.ToString("yyyy_MM_dd") + ".log")));
         }
 
         [Fact]

@@ -4,6 +4,9 @@ using System.Reflection;
 
 using TorveVia.Interface;
 
+// the title of the message boxes (Configuration.MessageBoxTitle)
+[assembly: AssemblyTitle("TorveVia.ADXProject")]
+
 namespace TorveVia.ADXProject.ProjXfer
 {
     /// <summary>
