@@ -752,8 +752,9 @@ namespace Console
         public void ShowAllProperties(PropertyManager pm)
         {
             pm.AddObject(this, null, Resources.PM_Global, false, IconType.Other);
+            // an open layout's panels are listed when it is expanded (ConsolePropertyManager.LoadNode)
             foreach (LayoutForm lf in Layouts)
-                pm.AddObject(lf, null, lf.DisplayName, false, IconType.Other);
+                pm.AddObject(lf, null, lf.DisplayName, false, IconType.Other).HasChildren = lf.Panels.Count > 0;
             foreach (DockPanel dp in _DockManager.Panels)
                 if (dp is ToolbarPanel tp && tp.Panel != null)
                     pm.AddObject(tp.Panel, null, tp.DisplayName, false, IconType.Other);

@@ -23,8 +23,8 @@ namespace Console.Shared
                     string sModuleID = GetModuleID(String.Format("{0}\\module.xml", moduleFolder));
                     if (sModuleID.Length > 0)
                     {
-                        // "...\Device\Pump" gives the name "Pump".
-                        int nIndex = moduleFolder.LastIndexOf('\\');
+                        // "...\Device\Pump" gives the name "Pump" (Mono lists ".../Device/Pump").
+                        int nIndex = moduleFolder.LastIndexOfAny(new[] { '\\', '/' });
                         var sName = moduleFolder.Substring(nIndex + 1);
 
                         aModuleIDs.Add(sModuleID);

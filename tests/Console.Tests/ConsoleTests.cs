@@ -309,6 +309,24 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void PropertiesExpandAnOpenLayoutToItsPanels()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>", "rpm");
+            var main = Start();
+            LayoutForm lf = main.FindLayoutByFileName("A");
+
+            main.PanelProperties(null);
+            var pm = Application.OpenForms.OfType<Form>().SelectMany(f => f.Controls.OfType<ConsolePropertyManager>()).Single();
+            var node = pm.FindNode(lf);
+            node.Expand();
+
+            var panel = node.Nodes.Single();
+            Assert.Same(lf.Panels.Single().Panel, ((Shared.PropertyManager.ObjectData)panel.Tag).Object);
+            pm.treeList1.Selection.Set(panel);
+            Assert.Same(lf.Panels.Single().Panel, pm.propertyGridControl1.SelectedObject);
+        }
+
+        [Fact]
         public void RightClickOnAControlCoveringAPanelOpensThePanelMenu()
         {
             WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>", "rpm");

@@ -104,6 +104,34 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>A new device monitor shows its eight columns in the designer's order, a row for the system and each
+        /// device module of the solution (samples/modules/Pump), and empty fault info boxes.</summary>
+        [Fact]
+        public void FreshDeviceMonitorShowsItsColumnsAndModules()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "devmon-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "Modules", "Device", "Pump"));
+            File.Copy(Path.Combine(Env.Root, "samples/modules/Pump/module.xml"), Path.Combine(dir, "Modules", "Device", "Pump", "module.xml"));
+            Environment.SetEnvironmentVariable("SUPPORTDIR", dir);
+            try
+            {
+                using (Control panel = Create("Console.Panels.DeviceMonitorPanel"))
+                {
+                    var items = DuplicateTests.Items(panel).ToList();
+                    var grid = items.OfType<DevExpress.XtraGrid.GridControl>().Single();
+                    Assert.Equal(new[] { "Module ID", "Module Name", "Enable", "Display", "Connection", "Busy", "Fault", "Reset" },
+                        ((DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView).VisibleColumns.Select(c => c.Caption));
+                    Assert.Equal(new[] { "Sys System", "PMP Pump" }, ((System.Data.DataTable)grid.DataSource).Rows.Cast<System.Data.DataRow>().Select(r => r[0] + " " + r[1]));
+                    Assert.Equal(new[] { "", "", "" }, new[] { "textInfo", "textMID", "textAction" }.Select(n => items.Single(c => c.Name == n).Text));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("SUPPORTDIR", null);
+                Directory.Delete(dir, true);
+            }
+        }
+
         /// <summary>The items of a panel's menu, which the layout's panel menu takes in, carry their captions.</summary>
         [Fact]
         public void PanelMenuItemsHaveTheirCaptions()
