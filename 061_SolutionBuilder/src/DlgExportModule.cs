@@ -8,8 +8,8 @@ namespace SolutionBuilder
 {
 	/// <summary>
 	/// Asks where and under which name a module is exported, with a comment, and whether it also
-	/// goes to the LabCentral server. A locked module is not exported; an existing export file is
-	/// only replaced when the user agrees.
+	/// goes to the LabCentral server. A locked module is not exported; an existing export (a module
+	/// folder of that name) is only replaced when the user agrees.
 	/// </summary>
 	public class DlgExportModule : XtraForm
 	{
@@ -76,12 +76,12 @@ namespace SolutionBuilder
 				DialogResult = DialogResult.Cancel;
 				return;
 			}
-			if (DstPath.Length == 0 || NewName.Length == 0 || !Module.ValidateName(NewName))
+			if (DstPath.Length == 0 || !Module.ValidateName(NewName))
 			{
 				e.Cancel = true;
 				return;
 			}
-			if (Directory.Exists(DstPath) && Directory.GetFiles(DstPath, NewName + ".*").Length > 0
+			if (Directory.Exists(Path.Combine(DstPath, NewName))
 				&& MsgBox.Show(string.Format(Resources.EXPORT_MODULE_EXISTS, DstPath), MessageBoxButtons.YesNo) != DialogResult.Yes)
 				e.Cancel = true;
 		}

@@ -492,20 +492,67 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
-        public void ModuleDuplicatedUnderANewPrefixThenItsPrefixChanged()
+        public void ModuleDuplicatedUnderANewPrefixWithItsDriversThenItsPrefixChanged()
         {
             string ini = Path.Combine(_Dir, "zenrelia.ini");
             File.WriteAllText(ini, File.ReadAllText(ini).Replace("Modularity=FALSE", "Modularity=TRUE"));
             Open();
             Assert.True(SolutionData.Module.Add(Path.Combine(Bin, "modules", "Pump"), "PMP", "Pump"));
+            File.WriteAllText(Path.Combine(_Dir, "Modules", "Device", "Pump", "config.drv"), "Pump1,MODULE_ID,PMP,0\r\n");
             // the Modules tile's Duplicate (TestMgr centres its boxes on the program's form), then Change Prefix on the copy
             _Form.Show();
             Assert.True(SolutionData.Module.Copy("PMP", "Fan", "FAN1", new System.Collections.Generic.List<string>()));
+            // the copy's driver is its own, and the solution's
+            Assert.Contains("Pump1,MODULE_ID,FAN1", File.ReadAllText(Path.Combine(_Dir, "Modules", "Device", "Fan", "config.drv")));
+            Assert.Contains("Pump1,MODULE_ID,FAN1", File.ReadAllText(Path.Combine(_Dir, "config.drv")));
             SolutionData.Module.PropogatePrefix(Path.Combine(_Dir, "Modules", "Device", "Fan"), "FAN1", "fan_2");
             Solution.Reset();
             Open();
             Assert.Equal("fan_2", Solution.Modules.List.Single(m => m.ModuleName == "Fan").prefix);
             Assert.Equal("Pump", Solution.Modules.FindByID("PMP").ModuleName);
+        }
+
+        [Fact]
+        public void ModuleRenamedIsListedUnderItsNewName()
+        {
+            string ini = Path.Combine(_Dir, "zenrelia.ini");
+            File.WriteAllText(ini, File.ReadAllText(ini).Replace("Modularity=FALSE", "Modularity=TRUE"));
+            Open();
+            Assert.True(SolutionData.Module.Add(Path.Combine(Bin, "modules", "Pump"), "PMP", "Pump"));
+            // the Modules tile's Rename, then its Reload
+            _Form.Show();
+            Assert.True(Solution.Modules.FindByID("PMP").Rename("PumpX"));
+            Solution.Reset();
+            Open();
+            Assert.Equal("PumpX", Solution.Modules.FindByID("PMP").ModuleName);
+        }
+
+        [Fact]
+        public void ModuleExportedIsAddedToASecondSolution()
+        {
+            string ini = Path.Combine(_Dir, "zenrelia.ini");
+            File.WriteAllText(ini, File.ReadAllText(ini).Replace("Modularity=FALSE", "Modularity=TRUE"));
+            Open();
+            Assert.True(SolutionData.Module.Add(Path.Combine(Bin, "modules", "Pump"), "PMP", "Pump"));
+            // the Modules tile's Export, as its dialog gives it
+            _Form.Show();
+            string dst = Path.Combine(_Root, "Export");
+            var errors = new System.Collections.Generic.List<string>();
+            Assert.True(SolutionData.Module.Export("PMP", Path.Combine(_Dir, "Modules", "Device", "Pump"), false, dst, "PumpX", "first cut", errors), string.Join("\n", errors));
+            // the export put into a second copy of the sample by the Modules tile's Add
+            Solution.Reset();
+            string dir2 = Path.Combine(_Root, "Sample2");
+            Copy(Path.Combine(Bin, "solution"), dir2);
+            File.Copy(ini, Path.Combine(dir2, "zenrelia.ini"), true);
+            Environment.SetEnvironmentVariable("ZENRELIA_INI", Path.Combine(dir2, "zenrelia.ini"));
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(dir2));
+            Assert.True(SolutionData.Module.Add(Path.Combine(dst, "PumpX"), "PMP2", "PumpX"));
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(dir2));
+            var added = Solution.Modules.List.Single();
+            Assert.Equal("PumpX", added.ModuleName);
+            Assert.Equal("PMP2", added.prefix);
+            Assert.Contains("first cut", File.ReadAllText(added.FilePath));
         }
 
         [Fact]

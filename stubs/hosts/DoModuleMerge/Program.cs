@@ -14,7 +14,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
-using System.Xml;
 
 namespace DoModuleMerge
 {
@@ -36,7 +35,7 @@ namespace DoModuleMerge
                 if (string.Compare(a[0], "Remove", true) == 0)
                 {
                     string xml = Directory.GetFiles(Path.Combine(sol, "Modules"), "module.xml", SearchOption.AllDirectories)
-                        .FirstOrDefault(f => string.Compare(Load(f).SelectSingleNode("//module/prefix")?.InnerText, id, true) == 0);
+                        .FirstOrDefault(f => string.Compare(ModuleFiles.Element(f, "prefix", null), id, true) == 0);
                     if (xml == null)
                         throw new ArgumentException("Module " + id + " is not in " + sol + ".");
                     Directory.Delete(Path.GetDirectoryName(xml), true);
@@ -50,23 +49,9 @@ namespace DoModuleMerge
                 else
                 {
                     string src = Existing(Path.Combine(sol, a[0])), name = a.Count > 4 ? a[4] : "";
-                    XmlDocument doc = Load(Path.Combine(src, "module.xml"));
-                    XmlNode module = doc.SelectSingleNode("//module");
-                    string dst = Path.Combine(sol, "Modules", module["class"]?.InnerText ?? "", name);
-                    if (Directory.Exists(dst))
-                        throw new ArgumentException(dst + " already exists.");
-                    Copy(src, dst);
-                    (module["prefix"] ?? module.AppendChild(doc.CreateElement("prefix"))).InnerText = id;
-                    doc.Save(Path.Combine(dst, "module.xml"));
-                    string mdrv = Path.Combine(dst, "config.drv");
-                    if (File.Exists(mdrv))
-                    {
-                        var lines = File.ReadAllLines(mdrv, Encoding.Default).Select(l => l.Split(','))
-                            .Select(f => string.Join(",", f.Length > 2 && f[1].Trim() == "MODULE_ID" ? f.Take(2).Concat(new[] { id }).Concat(f.Skip(3)) : f)).ToList();
-                        File.WriteAllLines(mdrv, lines, Encoding.Default);
-                        if (!skip)
-                            File.AppendAllLines(drv, lines, Encoding.Default);
-                    }
+                    string dst = Path.Combine(sol, "Modules", ModuleFiles.Element(Path.Combine(src, "module.xml"), "class", null) ?? "", name);
+                    ModuleFiles.Copy(src, dst);
+                    ModuleFiles.SetId(dst, id, skip ? null : drv);
                 }
             }
             catch (Exception ex)
@@ -79,13 +64,6 @@ namespace DoModuleMerge
             return 0;
         }
 
-        static XmlDocument Load(string file)
-        {
-            var doc = new XmlDocument();
-            doc.Load(file);
-            return doc;
-        }
-
         /// <summary>A Windows path that Mono took the backslashes out of ("$SYSTEMDIR\Modules\Pump" as "...ModulesPump"), with its separators put back after the folders that exist.</summary>
         static string Existing(string path)
         {
@@ -94,15 +72,6 @@ namespace DoModuleMerge
             foreach (string s in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
                 p = Directory.Exists(Path.Combine(p, s)) ? Path.Combine(p, s) : MonoArgs.Rejoin(p, s);
             return p;
-        }
-
-        static void Copy(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (string d in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
-                Directory.CreateDirectory(to + d.Substring(from.Length));
-            foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-                File.Copy(f, to + f.Substring(from.Length));
         }
     }
 }

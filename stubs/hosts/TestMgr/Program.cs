@@ -1,20 +1,30 @@
 // Stand-in for TestMgr.exe, the runtime's test manager, for the commands SolutionBuilder starts and waits for
 // ("/NoRDBErrDlg /Standalone /Solution "<solution>" [/Center x,y] <command>"). /ExportSolution (Export) exports
-// nothing: it checks that the folder is a solution (holds zenrelia.ini). /CopyModule <prefix> <new name> <new prefix>
-// (the Modules tile's Duplicate) copies the folder of the module with that prefix beside it under the new name, with
-// the new prefix in its module.xml. /PropogatePrefix "<module folder>" <old prefix> <new prefix> (the module editor's
-// Change Prefix) writes the new prefix into the module's module.xml; it renames no channels. A module command that
-// fails writes why to <solution>\logs\SolutionErr.log, where SolutionBuilder reads it. Exit code 0, 1 when it is not
-// a solution or the command fails, 2 for a command line without /Solution and a command.
+// nothing: it checks that the folder is a solution (holds zenrelia.ini). The Modules tile's commands act on the
+// folder of the module with the prefix given, in the solution's Modules folder: /CopyModule <prefix> <new name>
+// <new prefix> (Duplicate) copies it beside it under the new name and gives the copy the new prefix, as
+// DoModuleMerge's Add gives a module its ID (module.xml, its config.drv's MODULE_ID, its drivers' lines added to the
+// solution's config.drv); /RenameModule <prefix> <new name> (Rename) renames it; /ExportModule <prefix> <module
+// folder> <LabCentral> <export folder> <name> "<comment>" (Export) copies it to <export folder>\<name> (replacing
+// it), a module folder that the Modules tile's Add takes, with the comment in its module.xml, and with LabCentral
+// True reports that the LabCentral server can't be reached (there is none here). /PropogatePrefix "<module folder>"
+// <old prefix> <new prefix> (the module editor's Change Prefix) writes the new prefix into the module's module.xml;
+// it renames no channels. A module command that fails writes why to <solution>\logs\SolutionErr.log, where
+// SolutionBuilder reads it. Exit code 0, 1 when it is not a solution or the command fails, 2 for a command line
+// without /Solution and a command.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Xml;
 
 namespace TestMgr
 {
     static class Program
     {
+        /// <summary>The commands and the number of their parameters.</summary>
+        static readonly Dictionary<string, int> Commands = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase)
+            { { "/ExportSolution", 0 }, { "/CopyModule", 3 }, { "/PropogatePrefix", 3 }, { "/RenameModule", 2 }, { "/ExportModule", 6 } };
+
         static int Main(string[] args)
         {
             string dir = null, command = null;
@@ -23,18 +33,16 @@ namespace TestMgr
             {
                 if (string.Compare(args[i], "/Solution", true) == 0 && i + 1 < args.Length)
                     dir = args[++i];
-                else if (string.Compare(args[i], "/ExportSolution", true) == 0)
-                    command = args[i];
-                else if ((string.Compare(args[i], "/CopyModule", true) == 0 || string.Compare(args[i], "/PropogatePrefix", true) == 0) && i + 3 < args.Length)
+                else if (Commands.TryGetValue(args[i], out int n) && i + n < args.Length)
                 {
                     command = args[i];
-                    p = args.Skip(i + 1).Take(3).ToArray();
-                    i += 3;
+                    p = args.Skip(i + 1).Take(n).ToArray();
+                    i += n;
                 }
             }
             if (command == null || string.IsNullOrEmpty(dir))
             {
-                Console.Error.WriteLine("usage: TestMgr /Solution <solution folder> /ExportSolution|/CopyModule <prefix> <new name> <new prefix>|/PropogatePrefix <module folder> <old prefix> <new prefix>");
+                Console.Error.WriteLine("usage: TestMgr /Solution <solution folder> /ExportSolution|/CopyModule <prefix> <new name> <new prefix>|/RenameModule <prefix> <new name>|/ExportModule <prefix> <module folder> <LabCentral> <export folder> <name> <comment>|/PropogatePrefix <module folder> <old prefix> <new prefix>");
                 return 2;
             }
             if (!File.Exists(Path.Combine(dir, "zenrelia.ini")))
@@ -46,22 +54,27 @@ namespace TestMgr
             {
                 if (string.Compare(command, "/CopyModule", true) == 0)
                 {
-                    string xml = Directory.GetFiles(Path.Combine(dir, "Modules"), "module.xml", SearchOption.AllDirectories)
-                        .FirstOrDefault(f => string.Compare(Prefix(f, null), p[0], true) == 0);
-                    if (xml == null)
-                        throw new ArgumentException("Module " + p[0] + " is not in " + dir + ".");
-                    string src = Path.GetDirectoryName(xml), dst = Path.Combine(Path.GetDirectoryName(src), p[1]);
+                    string src = Module(dir, p[0]), dst = Path.Combine(Path.GetDirectoryName(src), p[1]);
+                    ModuleFiles.Copy(src, dst);
+                    ModuleFiles.SetId(dst, p[2], Path.Combine(dir, "config.drv"));
+                }
+                else if (string.Compare(command, "/RenameModule", true) == 0)
+                {
+                    string src = Module(dir, p[0]);
+                    Directory.Move(src, Path.Combine(Path.GetDirectoryName(src), p[1]));
+                }
+                else if (string.Compare(command, "/ExportModule", true) == 0)
+                {
+                    string dst = Path.Combine(p[3], p[4]);
                     if (Directory.Exists(dst))
-                        throw new ArgumentException(dst + " already exists.");
-                    Directory.CreateDirectory(dst);
-                    foreach (string d in Directory.GetDirectories(src, "*", SearchOption.AllDirectories))
-                        Directory.CreateDirectory(dst + d.Substring(src.Length));
-                    foreach (string f in Directory.GetFiles(src, "*", SearchOption.AllDirectories))
-                        File.Copy(f, dst + f.Substring(src.Length));
-                    Prefix(Path.Combine(dst, "module.xml"), p[2]);
+                        Directory.Delete(dst, true);    // SolutionBuilder asked whether to replace it
+                    ModuleFiles.Copy(Module(dir, p[0]), dst);
+                    ModuleFiles.Element(Path.Combine(dst, "module.xml"), "comment", p[5]);
+                    if (string.Compare(p[2], "True", true) == 0)
+                        throw new InvalidOperationException("The LabCentral server can't be reached: module " + p[0] + " is exported to " + dst + " only.");
                 }
                 else if (string.Compare(command, "/PropogatePrefix", true) == 0)
-                    Prefix(Path.Combine(p[0].Replace('\\', '/'), "module.xml"), p[2]);
+                    ModuleFiles.Element(Path.Combine(p[0].Replace('\\', '/'), "module.xml"), "prefix", p[2]);
             }
             catch (Exception ex)
             {
@@ -73,18 +86,14 @@ namespace TestMgr
             return 0;
         }
 
-        /// <summary>The prefix in a module.xml; a new prefix given is written into it first.</summary>
-        static string Prefix(string file, string value)
+        /// <summary>The folder of the module with that prefix in the solution dir.</summary>
+        static string Module(string dir, string prefix)
         {
-            var doc = new XmlDocument();
-            doc.Load(file);
-            XmlNode module = doc.SelectSingleNode("//module");
-            if (value != null)
-            {
-                (module["prefix"] ?? module.AppendChild(doc.CreateElement("prefix"))).InnerText = value;
-                doc.Save(file);
-            }
-            return module["prefix"]?.InnerText;
+            string xml = Directory.GetFiles(Path.Combine(dir, "Modules"), "module.xml", SearchOption.AllDirectories)
+                .FirstOrDefault(f => string.Compare(ModuleFiles.Element(f, "prefix", null), prefix, true) == 0);
+            if (xml == null)
+                throw new ArgumentException("Module " + prefix + " is not in " + dir + ".");
+            return Path.GetDirectoryName(xml);
         }
     }
 }
