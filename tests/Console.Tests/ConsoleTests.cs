@@ -364,6 +364,24 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void RightClickOnAMessageColumnHeaderOpensTheColumnMenuAlone()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            var messages = (ConsolePanelBase)lf.AddPanel("Console.Panels.MessagesPanel, AutomationPanel.Panels", null, null, new Point(10, 10)).Panel;
+            var view = (DevExpress.XtraGrid.Views.Grid.GridView)Field(messages, "gridView1");
+            var shown = DevExpress.XtraGrid.Views.Grid.GridMenuType.User;
+            view.PopupMenuShowing += (s, e) => shown = e.MenuType;
+
+            var table = ((Control)Field(messages, "gridControlSys")).Controls.OfType<DataGridView>().Single();
+            RightClick(table, table.GetCellDisplayRectangle(table.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index, -1, true).Location + new Size(5, 5));
+            Pump(() => shown != DevExpress.XtraGrid.Views.Grid.GridMenuType.User);
+
+            Assert.Equal(DevExpress.XtraGrid.Views.Grid.GridMenuType.Column, shown);
+            Assert.False(((DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1")).Visible, "the layout's panel menu");
+        }
+
+        [Fact]
         public void AlignIsOfferedForSeveralSelectedPanelsInTheLayoutEditor()
         {
             WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");

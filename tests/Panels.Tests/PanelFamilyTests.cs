@@ -78,6 +78,27 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>A right press on the master schedule picker drops no list (the left button and Alt+Down or F4 do).</summary>
+        [Fact]
+        public void MasterSchedulePickerOpensNoListOnARightPress()
+        {
+            using (var answer = new Timer { Interval = 100 })
+            using (var form = new Form { ClientSize = new System.Drawing.Size(800, 300) })
+            {
+                answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+                answer.Start();
+                var panel = Create("Console.MasterSchedulePanel");
+                panel.Dock = DockStyle.Fill;
+                form.Controls.Add(panel);
+                form.Show();
+                var picker = DuplicateTests.Items(form).OfType<ComboBox>().Single(c => c.Parent.Parent is DevExpress.XtraEditors.ComboBoxEdit);
+                // on its text and on its arrow
+                foreach (int x in new[] { 5, picker.Width - 5 })
+                    typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(picker, new object[] { Message.Create(picker.Handle, 0x204, (IntPtr)2, (IntPtr)(5 << 16 | x)) });
+                Assert.False(picker.DroppedDown);
+            }
+        }
+
         static void RoundTrip(string TypeName)
         {
             // a panel may settle a default on the first read (a setting its solution does not offer), so

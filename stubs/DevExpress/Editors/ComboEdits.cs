@@ -10,6 +10,9 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
+    // the list drops on a press of the left button only, as the real combo's (and Windows'): Mono's combo box drops it on a press
+    // of any button on its arrow, and the handler in CreateTextPart on any press
+    sealed class LeftButtonComboBox : ComboBox { protected override void OnMouseDown(MouseEventArgs e) { if (e.Button == MouseButtons.Left) base.OnMouseDown(e); } }
     /// <summary>Combo box editor over a WinForms ComboBox filled from Properties.Items; EditValue is the chosen item (or the typed text).</summary>
     public class PopupBaseAutoSearchEdit : PopupBaseEdit
     {
@@ -17,7 +20,7 @@ namespace DevExpress.XtraEditors
         int lastIndex = -1;
         protected override Control CreateTextPart()
         {
-            combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDown, IntegralHeight = false };
+            combo = new LeftButtonComboBox { DropDownStyle = ComboBoxStyle.DropDown, IntegralHeight = false };
             combo.SelectedIndexChanged += (s, e) => { if (!updatingDisplay) OnComboIndexChanged(); };
             combo.TextChanged += (s, e) => { if (!updatingDisplay && combo.SelectedIndex < 0) OnTextPartChanged(); };
             combo.DropDown += (s, e) => { if (Properties.RaiseQueryPopUp(this)) Properties.RaisePopup(this); };

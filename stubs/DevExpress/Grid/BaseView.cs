@@ -1034,7 +1034,7 @@ namespace DevExpress.XtraGrid.Views.Base
             // a row not selected becomes the focused and only selected one; a selected row keeps the selection
             if (hi.RowIndex >= 0 && !IsRowSelected(h)) { var c = ColumnAt(hi.ColumnIndex); if (c != null) focusedColumn = c; FocusedRowHandle = h; if (OptionsSelection.MultiSelect) { selected.Clear(); SelectRow(h); } }
         }
-        internal virtual void Dgv_ShowPopupMenu(MouseEventArgs e) { }
+        internal virtual bool Dgv_ShowPopupMenu(MouseEventArgs e) => false;
         internal override void RaiseKeyPress(KeyPressEventArgs e)
         {
             base.RaiseKeyPress(e);

@@ -238,7 +238,17 @@ namespace DevExpress.XtraGrid
             if (v != null && e.Button == MouseButtons.Left && v.FocusedRowHandle == row && HitTest(e.X, e.Y).RowIndex >= 0) v.Dgv_SelectionChanged();
             Owner.Forward(0, e);
         }
-        protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); View?.RaiseMouse(1, e); Owner.Forward(1, e); if (e.Button == MouseButtons.Right) View?.Dgv_ShowPopupMenu(e); }
+        protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); View?.RaiseMouse(1, e); Owner.Forward(1, e); }
+        // the grid's own menu opens on the release's WM_CONTEXTMENU (sent before MouseUp) and takes it: it goes no further up (to a panel frame's menu)
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == 0x007B)
+            {
+                var p = PointToClient(new Point((short)(int)m.LParam, (short)((int)m.LParam >> 16)));
+                if (View?.Dgv_ShowPopupMenu(new MouseEventArgs(MouseButtons.Right, 1, p.X, p.Y, 0)) == true) return;
+            }
+            base.WndProc(ref m);
+        }
         protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); View?.RaiseMouse(2, e); Owner.Forward(2, e); }
         protected override void OnMouseClick(MouseEventArgs e) { base.OnMouseClick(e); Owner.Forward(12, e); }
         protected override void OnMouseDoubleClick(MouseEventArgs e) { base.OnMouseDoubleClick(e); Owner.Forward(13, e); }

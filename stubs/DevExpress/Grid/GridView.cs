@@ -331,7 +331,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             try { return Dgv.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false).Location; } catch (ArgumentOutOfRangeException) { return Point.Empty; }
         }
-        internal override void Dgv_ShowPopupMenu(MouseEventArgs e)
+        internal override bool Dgv_ShowPopupMenu(MouseEventArgs e)
         {
             var hi = CalcHitInfo(e.Location);
             GridViewMenu menu = null;
@@ -342,10 +342,12 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 var a = new PopupMenuShowingEventArgs(type, menu, hi, e.Location);
                 PopupMenuShowing(this, a);
-                if (!a.Allow) return;
+                if (!a.Allow) return false;
                 menu = a.Menu;
             }
-            if (menu != null && menu.Items.Count > 0) menu.ShowPopup(Dgv, e.Location);
+            if (menu == null || menu.Items.Count == 0) return false;
+            menu.ShowPopup(Dgv, e.Location);
+            return true;
         }
     }
     public enum ScrollVisibility { Auto, Always, Never }
