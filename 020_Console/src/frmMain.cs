@@ -716,6 +716,8 @@ namespace Console
         public void LayoutClosed(LayoutForm lf, bool Dirty = true)
         {
             Layouts.Remove(lf);
+            foreach (ChildForm cf in lf.Panels)
+                OnPanelRemoved(cf.Panel);
             if (DefaultLayout == lf)
                 DefaultLayout = null;
         }
@@ -776,6 +778,7 @@ namespace Console
         public void OnPanelRemoved(object ucPanelRemoved)
         {
             if (ucPanelRemoved is IAutomationSupport a) AutomatedProperties.Remove(a);
+            if (ucPanelRemoved is Control c) LayoutForm.HandlePanelRemoved(c);   // a single-instance panel may be added again
         }
 
         public bool IsPanelToHide(string strPanelType) => false;

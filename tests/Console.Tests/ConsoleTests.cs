@@ -609,6 +609,28 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void SingleInstancePanelComesBackWhenItsLayoutIsReloadedAndWhenAddedAgainAfterRemove()
+        {
+            const string type = "Console.DataLogPanel, AutomationPanel.Panels";
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels><Panel><Type>" + type +
+                "</Type><Position><X>0</X><Y>0</Y><Width>300</Width><Height>200</Height></Position><Properties /></Panel></Panels><Connectors /></Layout>");
+            var main = Start();
+            Assert.Single(main.FindLayoutByFileName("A").Panels);
+
+            // a refused panel's box ("already exists") is answered
+            var answer = new System.Windows.Forms.Timer { Interval = 100 };
+            answer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+            answer.Start();
+            main.ReloadLayout(new OpenLayoutArgs { FileName = "A" });
+            answer.Dispose();
+            LayoutForm lf = main.FindLayoutByFileName("A");
+            Assert.Single(lf.Panels);
+
+            Assert.True(lf.RemovePanel(lf.Panels.Single()));
+            Assert.True(main.CanAddPanel(type, false));
+        }
+
+        [Fact]
         public void MessageEditorOffersTheMailslotsAndMessagesOfTheSystemCommandList()
         {
             // the system folder with the installation's files, as out/'s programs find it (the repository root)
