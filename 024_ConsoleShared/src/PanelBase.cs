@@ -385,11 +385,21 @@ namespace Console
             var lf = ParentLayout;
             bool design = AppInfo.DesignMode;
             bool showBorder = lf == null || lf.ShowPanelBorder;
-            if (design && _Movable)
-                FormBorderStyle = showBorder ? FormBorderStyle.Sizable : FormBorderStyle.SizableToolWindow;
-            else
-                FormBorderStyle = showBorder ? FormBorderStyle.FixedSingle : FormBorderStyle.None;
+            var style = design && _Movable ? (showBorder ? FormBorderStyle.Sizable : FormBorderStyle.SizableToolWindow)
+                : (showBorder ? FormBorderStyle.FixedSingle : FormBorderStyle.None);
             ControlBox = design && (_CloseBox || HelpButton);
+            // Mono drops the frame (caption, edges) of a form in another whose style is set there: it is set out of the layout
+            // (Mono's frame takes the caption's buttons as they are when the form is put in, and lays the panel out before its new client size)
+            if (style != FormBorderStyle)
+            {
+                Control p = Parent;
+                int i = p?.Controls.GetChildIndex(this) ?? 0;
+                p?.Controls.Remove(this);
+                FormBorderStyle = style;
+                p?.Controls.Add(this);
+                p?.Controls.SetChildIndex(this, i);
+                PerformLayout();
+            }
             if (Activate && design && Visible) BringToFront();
             Invalidate(true);
         }
@@ -488,14 +498,29 @@ namespace Console
             base.OnMove(e);
         }
 
+        // Mono counts a thin frame's edges, until the frame has a window, 1 px narrower than its frame painter draws them, so a panel's
+        // size would differ between a layout shown and one only loaded: they are counted as the sizable frame's (WS_THICKFRAME), as drawn
+        protected override CreateParams CreateParams { get { var cp = base.CreateParams; if (FormBorderStyle == FormBorderStyle.FixedSingle && Type.GetType("Mono.Runtime") != null) cp.Style |= 0x40000; return cp; } }
+
+        private bool _FrameDrag;
+
         protected override void WndProc(ref Message m)
         {
-            const int WM_NCLBUTTONDOWN = 0x00A1, HTCAPTION = 2, WM_CONTEXTMENU = 0x007B;
+            const int WM_NCLBUTTONDOWN = 0x00A1, HTCAPTION = 2, WM_CONTEXTMENU = 0x007B, WM_NCRBUTTONUP = 0x00A5, WM_LBUTTONUP = 0x0202,
+                WM_ENTERSIZEMOVE = 0x0231, WM_EXITSIZEMOVE = 0x0232;
             // a frame that may not be moved ignores drags of its caption
             if (!_Movable && m.Msg == WM_NCLBUTTONDOWN && m.WParam.ToInt32() == HTCAPTION) return;
-            // a right click on the panel or a control on it that no menu of its own takes comes up to the frame (on release)
-            if (m.Msg == WM_CONTEXTMENU) { ContextMenu?.Invoke(this, EventArgs.Empty); return; }
+            // a right click on the panel or a control on it that no menu of its own takes comes up to the frame (on release);
+            // one on the caption comes as WM_NCRBUTTONUP under Mono (on Windows its default handling sends WM_CONTEXTMENU)
+            if (m.Msg == WM_CONTEXTMENU || m.Msg == WM_NCRBUTTONUP) { ContextMenu?.Invoke(this, EventArgs.Empty); return; }
+            // Mono's frame moves and sizes the form itself from the press on its caption or edge, which takes the mouse, to the release,
+            // without the WM_ENTERSIZEMOVE and WM_EXITSIZEMOVE that begin and end a move or size on Windows (those Mono sends on seeing
+            // the window moved in between, before the frame's last move, are left out)
+            if (_FrameDrag && (m.Msg == WM_ENTERSIZEMOVE || m.Msg == WM_EXITSIZEMOVE)) return;
+            bool dropped = _FrameDrag && m.Msg == WM_LBUTTONUP;
             base.WndProc(ref m);
+            if (m.Msg == WM_NCLBUTTONDOWN && Capture) { _FrameDrag = true; OnResizeBegin(EventArgs.Empty); }
+            if (dropped) { _FrameDrag = false; OnResizeEnd(EventArgs.Empty); }
         }
     }
 

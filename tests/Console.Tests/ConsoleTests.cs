@@ -325,6 +325,28 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void RightClickOnAPanelsCaptionOpensThePanelMenu()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup><ShowPanelBorder>true</ShowPanelBorder>", "rpm");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            ChildForm cf = lf.Panels.Single();
+
+            // the frame's caption lies above the panel (WM_NCHITTEST there answers HTCAPTION)
+            Point p = cf.PointToScreen(new Point(cf.ClientSize.Width / 2, -5));
+            var hit = new object[] { Message.Create(cf.Handle, 0x84, IntPtr.Zero, (IntPtr)(p.Y << 16 | p.X)) };
+            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cf, hit);
+            Assert.Equal((IntPtr)2, ((Message)hit[0]).Result);
+            RightButton(cf, 0xA4, p);
+            RightButton(cf, 0xA5, p);
+            var menu = (DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1");
+            Pump(() => menu.Visible);
+
+            Assert.True(menu.Visible);
+            Assert.Same(cf, Field(lf, "_TargetPanel"));
+            menu.HidePopup();
+        }
+
+        [Fact]
         public void RightClickOnATileButtonOpensTheTileMenuAlone()
         {
             WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
