@@ -457,6 +457,14 @@ namespace Console
             Panel_MouseDown(this, e);
         }
 
+        // a new name (Rename…) goes under Mono only to the window's title, and Mono's frame paints its caption again only
+        // where it is uncovered, so the caption showed parts of the old name: the frame is painted anew (on Windows it paints itself)
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (IsHandleCreated) { var m = Message.Create(Handle, 0x0085 /* WM_NCPAINT */, (IntPtr)1, IntPtr.Zero); WndProc(ref m); }
+        }
+
         protected override void OnActivated(EventArgs e)
         {
             base.OnActivated(e);

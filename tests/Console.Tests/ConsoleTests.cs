@@ -365,6 +365,28 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void ARenamedPanelsCaptionShowsTheNewName()
+        {
+            string panel = "<Panel><Type>" + PanelType + "</Type>{0}<Position><X>{1}</X><Y>10</Y><Width>200</Width><Height>100</Height></Position><Properties /></Panel>";
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><ShowPanelBorder>true</ShowPanelBorder><Panels>" +
+                string.Format(panel, "", 10) + string.Format(panel, "<DisplayName>Tiles</DisplayName>", 250) + "</Panels><Connectors /></Layout>");
+            List<ChildForm> cf = Start().FindLayoutByFileName("A").Panels;
+
+            // Rename… sets the frame's DisplayName; its caption then reads as that of a frame loaded with the name
+            cf[0].DisplayName = "Tiles";
+            Func<ChildForm, Bitmap> caption = f =>
+            {
+                Rectangle c = f.RectangleToScreen(f.ClientRectangle), r = new Rectangle(c.X, c.Y - 18, c.Width, 18);
+                var b = new Bitmap(r.Width, r.Height);
+                using (var g = Graphics.FromImage(b)) g.CopyFromScreen(r.Location, Point.Empty, r.Size);
+                return b;
+            };
+            Func<bool> same = () => { Bitmap a = caption(cf[0]), b = caption(cf[1]); return Enumerable.Range(0, a.Width * a.Height).All(i => a.GetPixel(i % a.Width, i / a.Width) == b.GetPixel(i % a.Width, i / a.Width)); };
+            Pump(same, 5000);
+            Assert.True(same());
+        }
+
+        [Fact]
         public void RightClickOnATileButtonOpensTheTileMenuAlone()
         {
             WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
