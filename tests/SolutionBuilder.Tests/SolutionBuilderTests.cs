@@ -491,13 +491,19 @@ namespace SolutionBuilder.Tests
             Assert.Empty(Solution.Modules.List);
         }
 
-        [Fact]
-        public void ModuleDuplicatedUnderANewPrefixWithItsDriversThenItsPrefixChanged()
+        /// <summary>The sample made modular and opened, with the sample module added as PMP (the Modules tile's Add).</summary>
+        void OpenWithPump()
         {
             string ini = Path.Combine(_Dir, "zenrelia.ini");
             File.WriteAllText(ini, File.ReadAllText(ini).Replace("Modularity=FALSE", "Modularity=TRUE"));
             Open();
             Assert.True(SolutionData.Module.Add(Path.Combine(Bin, "modules", "Pump"), "PMP", "Pump"));
+        }
+
+        [Fact]
+        public void ModuleDuplicatedUnderANewPrefixWithItsDriversThenItsPrefixChanged()
+        {
+            OpenWithPump();
             File.WriteAllText(Path.Combine(_Dir, "Modules", "Device", "Pump", "config.drv"), "Pump1,MODULE_ID,PMP,0\r\n");
             // the Modules tile's Duplicate (TestMgr centres its boxes on the program's form), then Change Prefix on the copy
             _Form.Show();
@@ -515,10 +521,7 @@ namespace SolutionBuilder.Tests
         [Fact]
         public void ModuleRenamedIsListedUnderItsNewName()
         {
-            string ini = Path.Combine(_Dir, "zenrelia.ini");
-            File.WriteAllText(ini, File.ReadAllText(ini).Replace("Modularity=FALSE", "Modularity=TRUE"));
-            Open();
-            Assert.True(SolutionData.Module.Add(Path.Combine(Bin, "modules", "Pump"), "PMP", "Pump"));
+            OpenWithPump();
             // the Modules tile's Rename, then its Reload
             _Form.Show();
             Assert.True(Solution.Modules.FindByID("PMP").Rename("PumpX"));
@@ -530,10 +533,7 @@ namespace SolutionBuilder.Tests
         [Fact]
         public void ModuleExportedIsAddedToASecondSolution()
         {
-            string ini = Path.Combine(_Dir, "zenrelia.ini");
-            File.WriteAllText(ini, File.ReadAllText(ini).Replace("Modularity=FALSE", "Modularity=TRUE"));
-            Open();
-            Assert.True(SolutionData.Module.Add(Path.Combine(Bin, "modules", "Pump"), "PMP", "Pump"));
+            OpenWithPump();
             // the Modules tile's Export, as its dialog gives it
             _Form.Show();
             string dst = Path.Combine(_Root, "Export");
@@ -543,7 +543,7 @@ namespace SolutionBuilder.Tests
             Solution.Reset();
             string dir2 = Path.Combine(_Root, "Sample2");
             Copy(Path.Combine(Bin, "solution"), dir2);
-            File.Copy(ini, Path.Combine(dir2, "zenrelia.ini"), true);
+            File.Copy(Path.Combine(_Dir, "zenrelia.ini"), Path.Combine(dir2, "zenrelia.ini"), true);
             Environment.SetEnvironmentVariable("ZENRELIA_INI", Path.Combine(dir2, "zenrelia.ini"));
             Assert.Equal(Solution.OpenResult.OK, Solution.Open(dir2));
             Assert.True(SolutionData.Module.Add(Path.Combine(dst, "PumpX"), "PMP2", "PumpX"));
