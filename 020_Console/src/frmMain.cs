@@ -764,7 +764,19 @@ namespace Console
             n.HasChildren = true;
         }
 
-        public void FillDuplicateMenu(BarSubItem menuDuplicate, ItemClickEventHandler Handler, LayoutForm Layout) { }
+        /// <summary>Lists the open layouts in the panel menu's Duplicate, in place of the designer's links (Space Evenly's Across and Down) and the last popup's items; Handler reads the layout from the item's Tag.</summary>
+        public void FillDuplicateMenu(BarSubItem menuDuplicate, ItemClickEventHandler Handler, LayoutForm Layout)
+        {
+            foreach (BarItemLink l in menuDuplicate.ItemLinks.Cast<BarItemLink>().ToList())
+                if (l.Item.Tag is LayoutForm) menuDuplicate.Manager.Items.Remove(l.Item);
+            menuDuplicate.ClearLinks();
+            foreach (LayoutForm lf in Layouts)
+            {
+                BarButtonItem b = new BarButtonItem(menuDuplicate.Manager, lf.DisplayName) { Tag = lf };
+                b.ItemClick += Handler;
+                menuDuplicate.AddItem(b);
+            }
+        }
 
         public bool IsLayoutFloating(LayoutForm lf) => lf != null && !lf.IsToolbar && !lf.IsMdiChild;
 

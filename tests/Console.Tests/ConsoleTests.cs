@@ -472,6 +472,29 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void DuplicateListsTheOpenLayoutsAndCopiesThePanelIntoThePickedOne()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>", "rpm");
+            WriteLayout("B", "<LoadOnStartup>true</LoadOnStartup>");
+            var main = Start();
+            LayoutForm a = main.FindLayoutByFileName("A"), b = main.FindLayoutByFileName("B");
+            ChildForm cf = a.Panels.Single();
+            cf.DisplayName = "Speed";
+
+            a.Panel_ContextMenu(cf, EventArgs.Empty);
+            var menu = (DevExpress.XtraBars.PopupMenu)Field(a, "popupMenu1");
+            Pump(() => menu.Visible);
+            var items = ((DevExpress.XtraBars.BarSubItem)Field(a, "menuDuplicate")).ItemLinks.Select(l => l.Item).ToList();
+            Assert.Equal(new[] { "A", "B" }, items.Select(i => i.Caption).OrderBy(c => c));
+            menu.HidePopup();
+            items.Single(i => i.Caption == "B").PerformClick();
+
+            ChildForm copy = b.Panels.Single();
+            Assert.Equal(("rpm", "Speed", cf.Size), (Caption(b), copy.DisplayName, copy.Size));
+            Assert.Single(a.Panels);
+        }
+
+        [Fact]
         public void NewLayoutIsSavedUnderANameOfItsOwn()
         {
             var main = Start();
