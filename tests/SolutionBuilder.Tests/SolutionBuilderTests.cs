@@ -556,6 +556,27 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void ExportDialogsLabCentralBoxShowsItsTickWhenClicked()
+        {
+            OpenWithPump();
+            // the Modules tile's Export dialog, its LabCentral box clicked once
+            using (var dlg = (Form)New("DlgExportModule"))
+            {
+                Call(dlg, "Init", Solution.Modules.FindByID("PMP"));
+                dlg.Show();
+                var box = (DevExpress.XtraEditors.CheckEdit)Field(dlg, "_iCentral");
+                var inner = (CheckBox)Field(box, "check");
+                int changed = 0;
+                box.CheckedChanged += (s, e) => changed++;
+                Call(inner, "OnClick", EventArgs.Empty);
+                Application.DoEvents();
+                Assert.True((bool)dlg.GetType().GetProperty("iCentral").GetValue(dlg));
+                Assert.Equal(1, changed);
+                Assert.Equal(CheckState.Checked, inner.CheckState);
+            }
+        }
+
+        [Fact]
         public void ReportButtonWritesThePdfBesideTheReport()
         {
             Open();

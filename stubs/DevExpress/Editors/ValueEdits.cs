@@ -30,6 +30,7 @@ namespace DevExpress.XtraEditors
             if (radio && Checked) return;
             CheckState next = CheckState == CheckState.Checked ? (Properties.AllowGrayed ? CheckState.Indeterminate : CheckState.Unchecked) : CheckState == CheckState.Indeterminate ? CheckState.Unchecked : CheckState.Checked;
             SetEditValue(ValueOf(next), true);
+            UpdateDisplay(); // AutoCheck is off: the box shows the new state only when told
         }
         object ValueOf(CheckState s) { return s == CheckState.Checked ? Properties.ValueChecked : s == CheckState.Indeterminate ? Properties.ValueGrayed : Properties.ValueUnchecked; }
         public bool Checked { get { return CheckState == CheckState.Checked; } set { EditValue = value ? Properties.ValueChecked : Properties.ValueUnchecked; } }
