@@ -500,6 +500,41 @@ namespace SolutionBuilder.Tests
             Assert.True(SolutionData.Module.Add(Path.Combine(Bin, "modules", "Pump"), "PMP", "Pump"));
         }
 
+        /// <summary>OpenWithPump, then PumpA with a driver's lines added as PMPA (the Modules tile's Add) and the program's form shown.</summary>
+        void OpenWithPumpA()
+        {
+            OpenWithPump();
+            string src = Path.Combine(_Root, "PumpA");
+            Copy(Path.Combine(Bin, "modules", "Pump"), src);
+            File.WriteAllText(Path.Combine(src, "config.drv"), "Pump1,MODULE_ID,PMP,0\r\nPump1,SETPOINT,5,0\r\n");
+            Assert.True(SolutionData.Module.Add(src, "PMPA", "PumpA"));
+            _Form.Show();
+        }
+
+        string[] SolutionDrivers() => File.ReadAllLines(Path.Combine(_Dir, "config.drv")).Where(l => l.StartsWith("Pump1")).ToArray();
+
+        [Fact]
+        public void ModuleDuplicatedThenTheCopyRemovedLeavesTheOriginalsDrivers()
+        {
+            OpenWithPumpA();
+            // the Modules tile's Duplicate (same driver names, new MODULE_ID), then Remove on the copy
+            Assert.True(SolutionData.Module.Copy("PMPA", "Fan", "FAN1", new System.Collections.Generic.List<string>()));
+            Assert.True(SolutionData.Module.Remove("FAN1"));
+            Assert.Equal(new[] { "Pump1,MODULE_ID,PMPA,0", "Pump1,SETPOINT,5,0" }, SolutionDrivers());
+        }
+
+        [Fact]
+        public void ModulePrefixChangedThenRemovedLeavesNoneOfItsDrivers()
+        {
+            OpenWithPumpA();
+            // the module editor's Change Prefix, then the Modules tile's Remove under the new prefix
+            SolutionData.Module.PropogatePrefix(Path.Combine(_Dir, "Modules", "Device", "PumpA"), "PMPA", "PMQ");
+            Assert.Contains("Pump1,MODULE_ID,PMQ,0", File.ReadAllLines(Path.Combine(_Dir, "Modules", "Device", "PumpA", "config.drv")));
+            Assert.Contains("Pump1,MODULE_ID,PMQ,0", SolutionDrivers());
+            Assert.True(SolutionData.Module.Remove("PMQ"));
+            Assert.Empty(SolutionDrivers());
+        }
+
         [Fact]
         public void ModuleDuplicatedUnderANewPrefixWithItsDriversThenItsPrefixChanged()
         {
@@ -528,6 +563,17 @@ namespace SolutionBuilder.Tests
             Solution.Reset();
             Open();
             Assert.Equal("PumpX", Solution.Modules.FindByID("PMP").ModuleName);
+        }
+
+        [Fact]
+        public void ModuleRenamedWithASpaceKeepsTheWholeName()
+        {
+            OpenWithPump();
+            _Form.Show();
+            Assert.True(Solution.Modules.FindByID("PMP").Rename("Pump Two"));
+            Solution.Reset();
+            Open();
+            Assert.Equal("Pump Two", Solution.Modules.FindByID("PMP").ModuleName);
         }
 
         [Fact]

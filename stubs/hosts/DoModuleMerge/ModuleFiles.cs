@@ -1,7 +1,7 @@
 // Part of the stand-ins for DoModuleMerge.exe and TestMgr.exe, which put modules into a solution (DoModuleMerge's
 // Add, TestMgr's /CopyModule) and read and write their module.xml: a module folder copied, a module.xml element,
-// and a module given its ID (the prefix of its module.xml and the MODULE_ID of the drivers in its config.drv, whose
-// lines then go into the solution's config.drv).
+// a module given its ID (the prefix of its module.xml and the MODULE_ID of the drivers in its config.drv, whose
+// lines then go into the solution's config.drv), and the drivers of a config.drv given a new MODULE_ID.
 using System;
 using System.IO;
 using System.Linq;
@@ -43,11 +43,18 @@ static class ModuleFiles
         string mdrv = Path.Combine(dir, "config.drv");
         if (File.Exists(mdrv))
         {
-            var lines = File.ReadAllLines(mdrv, Encoding.Default).Select(l => l.Split(','))
-                .Select(f => string.Join(",", f.Length > 2 && f[1].Trim() == "MODULE_ID" ? f.Take(2).Concat(new[] { id }).Concat(f.Skip(3)) : f)).ToList();
-            File.WriteAllLines(mdrv, lines, Encoding.Default);
+            var lines = SetDriversId(mdrv, id, null);
             if (drv != null)
                 File.AppendAllLines(drv, lines, Encoding.Default);
         }
+    }
+
+    /// <summary>Gives the drivers in the config.drv file whose MODULE_ID is old (any, if null) the MODULE_ID id; returns its lines.</summary>
+    public static string[] SetDriversId(string file, string id, string old)
+    {
+        var lines = File.ReadAllLines(file, Encoding.Default).Select(l => l.Split(','))
+            .Select(f => string.Join(",", f.Length > 2 && f[1].Trim() == "MODULE_ID" && (old == null || f[2].Trim() == old) ? f.Take(2).Concat(new[] { id }).Concat(f.Skip(3)) : f)).ToArray();
+        File.WriteAllLines(file, lines, Encoding.Default);
+        return lines;
     }
 }

@@ -5,7 +5,8 @@
 // module.xml>\<module name>, where the solution reads its modules, and gives it the new ID: the prefix of its
 // module.xml and the MODULE_ID of the drivers in its config.drv, whose lines also go into the solution's
 // config.drv unless /skipconfigdrv. Remove deletes the folder of the module with that prefix and, unless
-// /skipconfigdrv, the solution's config.drv lines of the drivers with that MODULE_ID. Other files of a module
+// /skipconfigdrv, the lines its Add put into the solution's config.drv: its config.drv's lines, the block there
+// with its MODULE_ID line, leaving another module's lines of the same drivers. Other files of a module
 // are not merged into the solution's folders. Done, it writes DoModuleMergeFail=FALSE into the root INI file;
 // else DoModuleMergeFailMsg says why and the exit code is -1 (under Mono it arrives as 255).
 using System;
@@ -38,12 +39,21 @@ namespace DoModuleMerge
                         .FirstOrDefault(f => string.Compare(ModuleFiles.Element(f, "prefix", null), id, true) == 0);
                     if (xml == null)
                         throw new ArgumentException("Module " + id + " is not in " + sol + ".");
+                    string mdrv = Path.Combine(Path.GetDirectoryName(xml), "config.drv");
+                    var mine = File.Exists(mdrv) ? File.ReadAllLines(mdrv, Encoding.Default) : new string[0];
                     Directory.Delete(Path.GetDirectoryName(xml), true);
                     if (!skip && File.Exists(drv))
                     {
-                        var lines = File.ReadAllLines(drv, Encoding.Default);
-                        var names = new HashSet<string>(lines.Select(l => l.Split(',')).Where(f => f.Length > 2 && f[1].Trim() == "MODULE_ID" && f[2].Trim() == id).Select(f => f[0].Trim()));
-                        File.WriteAllLines(drv, lines.Where(l => !names.Contains(l.Split(',')[0].Trim())), Encoding.Default);
+                        // the block of lines that Add put in (the module's config.drv), found by its MODULE_ID line, as far
+                        // as its lines' drivers and keys match: another module's lines of the same drivers stay
+                        var lines = File.ReadAllLines(drv, Encoding.Default).ToList();
+                        Predicate<string> ofId = l => { var f = l.Split(','); return f.Length > 2 && f[1].Trim() == "MODULE_ID" && f[2].Trim() == id; };
+                        Func<string, string> key = l => string.Join(",", l.Split(',').Take(2));
+                        int j = Array.FindIndex(mine, ofId), k = lines.FindIndex(ofId) - j, n = 0;
+                        while (j >= 0 && k >= 0 && n < mine.Length && k + n < lines.Count && key(lines[k + n]) == key(mine[n]))
+                            n++;
+                        lines.RemoveRange(Math.Max(k, 0), n);
+                        File.WriteAllLines(drv, lines, Encoding.Default);
                     }
                 }
                 else

@@ -4,14 +4,15 @@
 // folder of the module with the prefix given, in the solution's Modules folder: /CopyModule <prefix> <new name>
 // <new prefix> (Duplicate) copies it beside it under the new name and gives the copy the new prefix, as
 // DoModuleMerge's Add gives a module its ID (module.xml, its config.drv's MODULE_ID, its drivers' lines added to the
-// solution's config.drv); /RenameModule <prefix> <new name> (Rename) renames it; /ExportModule <prefix> <module
-// folder> <LabCentral> <export folder> <name> "<comment>" (Export) copies it to <export folder>\<name> (replacing
-// it), a module folder that the Modules tile's Add takes, with the comment in its module.xml, and with LabCentral
-// True reports that the LabCentral server can't be reached (there is none here). /PropogatePrefix "<module folder>"
-// <old prefix> <new prefix> (the module editor's Change Prefix) writes the new prefix into the module's module.xml;
-// it renames no channels. A module command that fails writes why to <solution>\logs\SolutionErr.log, where
-// SolutionBuilder reads it. Exit code 0, 1 when it is not a solution or the command fails, 2 for a command line
-// without /Solution and a command.
+// solution's config.drv); /RenameModule <prefix> <new name> (Rename) renames it, the new name being the rest of the
+// line; /ExportModule <prefix> <module folder> <LabCentral> <export folder> <name> "<comment>" (Export) copies it to
+// <export folder>\<name> (replacing it), a module folder that the Modules tile's Add takes, with the comment in its
+// module.xml, and with LabCentral True reports that the LabCentral server can't be reached (there is none here).
+// /PropogatePrefix "<module folder>" <old prefix> <new prefix> (the module editor's Change Prefix) writes the new
+// prefix into the module's module.xml and makes it the MODULE_ID of its drivers (those with the old prefix in the
+// solution's config.drv) as Add does; it renames no channels. A module command that fails writes why to
+// <solution>\logs\SolutionErr.log, where SolutionBuilder reads it. Exit code 0, 1 when it is not a solution or the
+// command fails, 2 for a command line without /Solution and a command.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,7 +62,8 @@ namespace TestMgr
                 else if (string.Compare(command, "/RenameModule", true) == 0)
                 {
                     string src = Module(dir, p[0]);
-                    Directory.Move(src, Path.Combine(Path.GetDirectoryName(src), p[1]));
+                    // the new name is the rest of the line: SolutionBuilder passes it last and unquoted, spaces and all
+                    Directory.Move(src, Path.Combine(Path.GetDirectoryName(src), string.Join(" ", args.Skip(Array.IndexOf(args, command) + 2))));
                 }
                 else if (string.Compare(command, "/ExportModule", true) == 0)
                 {
@@ -74,7 +76,12 @@ namespace TestMgr
                         throw new InvalidOperationException("The LabCentral server can't be reached: module " + p[0] + " is exported to " + dst + " only.");
                 }
                 else if (string.Compare(command, "/PropogatePrefix", true) == 0)
-                    ModuleFiles.Element(Path.Combine(p[0].Replace('\\', '/'), "module.xml"), "prefix", p[2]);
+                {
+                    // the new ID, as Add gives it, and the drivers' MODULE_ID in the solution's config.drv too
+                    ModuleFiles.SetId(p[0].Replace('\\', '/'), p[2], null);
+                    if (File.Exists(Path.Combine(dir, "config.drv")))
+                        ModuleFiles.SetDriversId(Path.Combine(dir, "config.drv"), p[2], p[1]);
+                }
             }
             catch (Exception ex)
             {
