@@ -126,15 +126,11 @@ namespace Panels.Tests
         }
 
         /// <summary>A new device monitor shows its eight columns in the designer's order, a row for the system and each
-        /// device module of the solution (samples/modules/Pump), and empty fault info boxes.</summary>
+        /// device module of the solution (samples/modules/Pump), and empty fault info boxes and spacers.</summary>
         [Fact]
         public void FreshDeviceMonitorShowsItsColumnsAndModules()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "devmon-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(dir, "Modules", "Device", "Pump"));
-            File.Copy(Path.Combine(Env.Root, "samples/modules/Pump/module.xml"), Path.Combine(dir, "Modules", "Device", "Pump", "module.xml"));
-            Environment.SetEnvironmentVariable("SUPPORTDIR", dir);
-            try
+            WithPumpModule(dir =>
             {
                 using (Control panel = Create("Console.Panels.DeviceMonitorPanel"))
                 {
@@ -143,14 +139,89 @@ namespace Panels.Tests
                     Assert.Equal(new[] { "Module ID", "Module Name", "Enable", "Display", "Connection", "Busy", "Fault", "Reset" },
                         ((DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView).VisibleColumns.Select(c => c.Caption));
                     Assert.Equal(new[] { "Sys System", "PMP Pump" }, ((System.Data.DataTable)grid.DataSource).Rows.Cast<System.Data.DataRow>().Select(r => r[0] + " " + r[1]));
-                    Assert.Equal(new[] { "", "", "" }, new[] { "textInfo", "textMID", "textAction" }.Select(n => items.Single(c => c.Name == n).Text));
+                    Assert.Equal(new[] { "", "", "", "", "" }, new[] { "textInfo", "textMID", "textAction", "labelControl1", "labelControl2" }.Select(n => items.Single(c => c.Name == n).Text));
                 }
-            }
+            });
+        }
+
+        /// <summary>Body with a solution of the sample device module (samples/modules/Pump) as SUPPORTDIR.</summary>
+        static void WithPumpModule(Action<string> Body)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "devmon-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "Modules", "Device", "Pump"));
+            File.Copy(Path.Combine(Env.Root, "samples/modules/Pump/module.xml"), Path.Combine(dir, "Modules", "Device", "Pump", "module.xml"));
+            Environment.SetEnvironmentVariable("SUPPORTDIR", dir);
+            try { Body(dir); }
             finally
             {
                 Environment.SetEnvironmentVariable("SUPPORTDIR", null);
                 Directory.Delete(dir, true);
             }
+        }
+
+        /// <summary>The grid of a device monitor shown in Form, and the index of its column Caption.</summary>
+        static DataGridView ShowDeviceMonitor(Form Form, string Caption, out int Column)
+        {
+            var panel = Create("Console.Panels.DeviceMonitorPanel");
+            panel.Dock = DockStyle.Fill;
+            Form.Controls.Add(panel);
+            Form.Show();
+            Application.DoEvents();
+            var dgv = DuplicateTests.Items(panel).OfType<DataGridView>().Single();
+            Column = dgv.Columns.Cast<DataGridViewColumn>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).Caption == Caption).Index;
+            return dgv;
+        }
+
+        /// <summary>A click on a module row's Reset button, at the mouse as the window system hands it on, sends that
+        /// module's fault reset sequence to the data engine.</summary>
+        [Fact]
+        public void DeviceMonitorResetButtonResetsItsRowsModule()
+        {
+            WithPumpModule(dir =>
+            {
+                using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 300) })
+                {
+                    var dgv = ShowDeviceMonitor(form, "Reset", out int col);
+                    var cell = dgv.GetCellDisplayRectangle(col, 1, false);
+                    var at = new System.Drawing.Point(cell.Right - 8, cell.Top + cell.Height / 2);
+                    string slot = Mailbox.SlotPath("Data_Engine");
+                    Directory.CreateDirectory(slot);
+                    var before = Directory.GetFiles(slot, "*.msg");
+                    Cursor.Position = dgv.PointToScreen(at);
+                    foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
+                        typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dgv, new object[] { Message.Create(dgv.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)(at.Y << 16 | at.X)) });
+                    Assert.Equal(new[] { "Sequence Start PMPResetFaults" }, Directory.GetFiles(slot, "*.msg").Except(before).Select(File.ReadAllText));
+                }
+            });
+        }
+
+        /// <summary>A row's Display button is drawn disabled (no dark glyph) while the module's display file is missing,
+        /// and enabled when it is there.</summary>
+        [Fact]
+        public void DeviceMonitorDrawsTheDisplayButtonOfAMissingFileDisabled()
+        {
+            WithPumpModule(dir =>
+            {
+                Directory.CreateDirectory(Path.Combine(dir, "EXECUTE", "CUSTOM"));
+                File.WriteAllText(Path.Combine(dir, "EXECUTE", "CUSTOM", "Pump"), "");
+                using (var form = new Form { ClientSize = new System.Drawing.Size(1000, 300) })
+                using (var bmp = new System.Drawing.Bitmap(1000, 300))
+                {
+                    var dgv = ShowDeviceMonitor(form, "Display", out int col);
+                    dgv.DrawToBitmap(bmp, new System.Drawing.Rectangle(System.Drawing.Point.Empty, dgv.Size));
+                    Func<int, int> dark = row =>
+                    {
+                        var r = dgv.GetCellDisplayRectangle(col, row, false);
+                        int n = 0;
+                        for (int x = r.Right - 16; x < r.Right - 2; x++)
+                            for (int y = r.Top + 2; y < r.Bottom - 2; y++)
+                                if (bmp.GetPixel(x, y).GetBrightness() < 0.3) n++;
+                        return n;
+                    };
+                    Assert.Equal(0, dark(0));
+                    Assert.NotEqual(0, dark(1));
+                }
+            });
         }
 
         /// <summary>The items of a panel's menu, which the layout's panel menu takes in, carry their captions.</summary>

@@ -10,6 +10,7 @@ using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Localization;
 using DevExpress.XtraGrid.Menu;
@@ -280,7 +281,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             var c = ColumnAt(e.ColumnIndex);
             if (c == null) return;
             if (CellMerge != null || OptionsView.AllowCellMerge) PaintMerged(e, c);
-            if (CustomDrawCell == null) return;
+            if (CustomDrawCell == null) { PaintButtons(e, hdl, c); return; }
             var app = CellAppearance(hdl, c);
             bool sel = (e.State & DataGridViewElementStates.Selected) != 0;
             if (sel && (OptionsSelection.EnableAppearanceFocusedRow || OptionsSelection.MultiSelect)) { app.BackColor = e.CellStyle.SelectionBackColor; app.ForeColor = e.CellStyle.SelectionForeColor; }
@@ -298,6 +299,58 @@ namespace DevExpress.XtraGrid.Views.Grid
                 TextRenderer.DrawText(e.Graphics, args.DisplayText, app.Options.UseFont ? app.Font : e.CellStyle.Font, e.CellBounds, sel ? e.CellStyle.SelectionForeColor : app.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
                 e.Handled = true;
             }
+            PaintButtons(e, hdl, c);
+        }
+        // a plain button-edit cell shows its visible buttons over its ends (the right ones from the right edge), each in the
+        // state of the cell's drawn view info (which CustomDrawCell may set); the editors built on a button edit (combo,
+        // spin, date...) keep text cells, their buttons come with their in-place editor
+        List<KeyValuePair<EditorButtonObjectInfoArgs, Rectangle>> CellButtons(int h, GridColumn c, Rectangle cell)
+        {
+            var list = new List<KeyValuePair<EditorButtonObjectInfoArgs, Rectangle>>();
+            if (!(GetRowCellRepositoryItem(h, c) is RepositoryItemButtonEdit be) || be.GetType() != typeof(RepositoryItemButtonEdit)) return list;
+            var info = ButtonEditInfo(h, c, be);
+            int l = cell.Left, r = cell.Right - 1;
+            foreach (var b in info.LeftButtons.Concat(Enumerable.Reverse(info.RightButtons)).Where(b => b.Button.Visible))
+            {
+                var img = b.Button.Image ?? b.Button.ImageOptions.Image;
+                int w = b.Button.Width > 0 ? b.Button.Width : Math.Max(18, img == null ? TextRenderer.MeasureText(b.Button.DisplayText, Dgv.Font).Width + 8 : img.Width + 2);
+                list.Add(new KeyValuePair<EditorButtonObjectInfoArgs, Rectangle>(b, new Rectangle(b.Button.IsLeft ? l : r - w, cell.Top, w, cell.Height - 1)));
+                if (b.Button.IsLeft) l += w; else r -= w;
+            }
+            return list;
+        }
+        void PaintButtons(DataGridViewCellPaintingEventArgs e, int h, GridColumn c)
+        {
+            var buttons = CellButtons(h, c, e.CellBounds);
+            if (buttons.Count == 0) return;
+            if (!e.Handled) e.Paint(e.ClipBounds, e.PaintParts);
+            foreach (var kv in buttons)
+            {
+                var b = kv.Key.Button; var r = kv.Value; var img = b.Image ?? b.ImageOptions.Image;
+                bool on = kv.Key.State != ObjectState.Disabled;
+                ControlPaint.DrawButton(e.Graphics, r, on ? ButtonState.Normal : ButtonState.Inactive);
+                if (img == null) TextRenderer.DrawText(e.Graphics, b.DisplayText, Dgv.Font, r, on ? SystemColors.ControlText : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+                else if (on) e.Graphics.DrawImage(img, r.X + (r.Width - img.Width) / 2, r.Y + (r.Height - img.Height) / 2);
+                else ControlPaint.DrawImageDisabled(e.Graphics, img, r.X + (r.Width - img.Width) / 2, r.Y + (r.Height - img.Height) / 2, SystemColors.Control);
+            }
+            e.Handled = true;
+        }
+        // a left click on an enabled cell button of a column that allows editing: the cell takes the focus and the button
+        // is clicked, through the cell's in-place editor where one opens (as the grid's editor does), else on its item
+        bool ClickCellButton(DataGridViewCellMouseEventArgs e)
+        {
+            var c = ColumnAt(e.ColumnIndex); int h = HandleAt(e.RowIndex);
+            if (c == null || h < 0 || e.Button != MouseButtons.Left || !Editable || !OptionsBehavior.Editable || !c.OptionsColumn.AllowEdit) return false;
+            var hit = CellButtons(h, c, new Rectangle(Point.Empty, Dgv[e.ColumnIndex, e.RowIndex].Size)).FirstOrDefault(b => b.Value.Contains(e.Location)).Key;
+            if (hit == null || hit.State == ObjectState.Disabled) return false;
+            FocusedRowHandle = h; FocusedColumn = c;
+            ShowEditor();
+            if (ActiveEditor is DevExpress.XtraEditors.ButtonEdit ed) { ed.PerformClick(hit.Button); return true; }
+            var a = new DevExpress.XtraEditors.Controls.ButtonPressedEventArgs(hit.Button);
+            var be = (RepositoryItemButtonEdit)GetRowCellRepositoryItem(h, c);
+            be.RaiseButtonPressed(this, a);
+            be.RaiseButtonClick(this, a);
+            return true;
         }
         void PaintMerged(DataGridViewCellPaintingEventArgs e, GridColumn c)
         {
@@ -318,6 +371,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 var me = new MouseEventArgs(e.Button, e.Clicks, e.X + CellOrigin(e).X, e.Y + CellOrigin(e).Y, 0);
                 if (c != null && RowCellClick != null) RowCellClick(this, new RowCellClickEventArgs(me, HandleAt(e.RowIndex), c, GetRowCellValue(HandleAt(e.RowIndex), c)));
             }
+            if (ClickCellButton(e)) return;
             base.Dgv_CellMouseClick(e);
         }
         internal override void Dgv_CellDoubleClick(DataGridViewCellMouseEventArgs e)
