@@ -100,6 +100,7 @@ namespace Console.Shared
                 if (_Selected == value) return;
                 _Selected = value;
                 Invalidate(true);
+                ChildForm?.Parent?.Invalidate(); // the layout draws the mark around the panel's frame
             }
         }
 
@@ -416,7 +417,7 @@ namespace Console
             (_Panel as ConsolePanelBase)?.DoDockChanged();
         }
 
-        /// <summary>In design mode a left click on the panel or any control on it (they cover the panel) selects the panel,
+        /// <summary>In design mode a press on the panel or any control on it (they cover the panel) selects the panel, a left one
         /// with Ctrl or Shift adds it to the selection or takes it out.</summary>
         private void HookMouseDown(Control c, bool Hook)
         {
@@ -443,9 +444,12 @@ namespace Console
             // a control that passes its child's press on raises it again (the same event args): it is one press
             if (e == _Press) return;
             _Press = e;
-            if (e.Button == MouseButtons.Left && AppInfo.DesignMode && ParentLayout?.MainFrame != null)
+            if ((e.Button == MouseButtons.Left || e.Button == MouseButtons.Right) && AppInfo.DesignMode && ParentLayout?.MainFrame != null)
             {
-                var sel = (ModifierKeys & (Keys.Control | Keys.Shift)) != 0 ? ParentLayout.SelectedPanels.Select(cf => cf.Panel).ToList<object>() : new List<object>();
+                bool add = e.Button == MouseButtons.Left && (ModifierKeys & (Keys.Control | Keys.Shift)) != 0;
+                // a press on a panel of the selection keeps it (LayoutEditor.SubObjectsSelected): a caption drag moves them all, the menu acts on them all
+                if (!add && (_Panel as ConsolePanelBase)?.Selected == true) return;
+                var sel = add ? ParentLayout.SelectedPanels.Select(cf => cf.Panel).ToList<object>() : new List<object>();
                 if (!sel.Remove(_Panel)) sel.Add(_Panel);
                 ParentLayout.MainFrame.SubObjectsSelected(sel);
             }
@@ -504,6 +508,14 @@ namespace Console
                 }
             }
             base.OnMove(e);
+            if ((_Panel as ConsolePanelBase)?.Selected == true) Parent?.Invalidate();
+        }
+
+        // the layout draws a selected panel's mark around its frame (LayoutForm.OnPaintBackground): it follows a move or resize
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            if ((_Panel as ConsolePanelBase)?.Selected == true) Parent?.Invalidate();
         }
 
         // Mono counts a thin frame's edges, until the frame has a window, 1 px narrower than its frame painter draws them, so a panel's
@@ -514,8 +526,11 @@ namespace Console
 
         protected override void WndProc(ref Message m)
         {
-            const int WM_NCLBUTTONDOWN = 0x00A1, HTCAPTION = 2, WM_CONTEXTMENU = 0x007B, WM_NCRBUTTONUP = 0x00A5, WM_LBUTTONUP = 0x0202,
+            const int WM_NCLBUTTONDOWN = 0x00A1, HTCAPTION = 2, WM_CONTEXTMENU = 0x007B, WM_NCRBUTTONDOWN = 0x00A4, WM_NCRBUTTONUP = 0x00A5, WM_LBUTTONUP = 0x0202,
                 WM_ENTERSIZEMOVE = 0x0231, WM_EXITSIZEMOVE = 0x0232;
+            // a press on the caption or an edge selects the panel as one inside does (before a drag moves the selection along)
+            if (m.Msg == WM_NCLBUTTONDOWN || m.Msg == WM_NCRBUTTONDOWN)
+                Panel_MouseDown(this, new MouseEventArgs(m.Msg == WM_NCLBUTTONDOWN ? MouseButtons.Left : MouseButtons.Right, 1, 0, 0, 0));
             // a frame that may not be moved ignores drags of its caption
             if (!_Movable && m.Msg == WM_NCLBUTTONDOWN && m.WParam.ToInt32() == HTCAPTION) return;
             // a right click on the panel or a control on it that no menu of its own takes comes up to the frame (on release);

@@ -180,6 +180,11 @@ namespace Console
                 if (null != gc) e.Graphics.EndContainer(gc);
             }
 
+            // A selected panel's mark goes around its frame: the panel's own (ConsolePanelBase.OnPaint) lies under its controls.
+            if (AppInfo.DesignMode)
+                foreach (ChildForm cf in SelectedPanels)
+                    DrawingHelper.DrawSelection(e.Graphics, Rectangle.Inflate(cf.Bounds, 2, 2));
+
             // The rubber-band selection rectangle is drawn only when no connector drag is active.
             if (null == _ConnectorDrag && _posDragSelStart != Point.Empty && _posDragSelEnd != Point.Empty)
             {

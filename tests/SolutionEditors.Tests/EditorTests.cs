@@ -345,17 +345,32 @@ namespace SolutionEditors.Tests
             Assert.True(rows[2].Visible);
         }
 
-        [Fact]
-        public void LayoutEditorSelectsPanelsByBandAndClickAndAlignsThem()
+        /// <summary>The layout editor on the sample's Main layout with three gauge panels added; the last one, c, is selected.</summary>
+        LayoutForm LayoutEditorWithThreePanels(out ChildForm a, out ChildForm b, out ChildForm c)
         {
             _Form.Size = new System.Drawing.Size(1280, 1024);
             var editor = Show(new LayoutEditor(), Item(Solution.Layouts, "Main"));
             var lf = ((IBaseLayout)editor.Item).Form;
             const string Gauge = "Console.Panels.GaugePanel, AutomationPanel.Panels";
-            ChildForm a = lf.AddPanel(Gauge, null, null, lf.PointToScreen(new System.Drawing.Point(40, 40)));
-            ChildForm b = lf.AddPanel(Gauge, null, null, lf.PointToScreen(new System.Drawing.Point(a.Right + 40, 80)));
-            ChildForm c = lf.AddPanel(Gauge, null, null, lf.PointToScreen(new System.Drawing.Point(40, b.Bottom + 40)));
+            a = lf.AddPanel(Gauge, null, null, lf.PointToScreen(new System.Drawing.Point(40, 40)));
+            b = lf.AddPanel(Gauge, null, null, lf.PointToScreen(new System.Drawing.Point(a.Right + 40, 80)));
+            c = lf.AddPanel(Gauge, null, null, lf.PointToScreen(new System.Drawing.Point(40, b.Bottom + 40)));
             foreach (ChildForm cf in lf.Panels) editor.OnPanelAdded(cf.Panel); // as the layout's own adds tell its host
+            return lf;
+        }
+
+        /// <summary>A message on a panel's caption (the frame's non-client area under Mono), as the window system hands it on.</summary>
+        static void OnCaption(ChildForm cf, int Msg)
+        {
+            System.Drawing.Point p = cf.PointToScreen(new System.Drawing.Point(cf.ClientSize.Width / 2, -5));
+            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(cf, new object[] { Message.Create(cf.Handle, Msg, (IntPtr)2 /* HTCAPTION */, (IntPtr)(p.Y << 16 | p.X)) });
+        }
+
+        [Fact]
+        public void LayoutEditorSelectsPanelsByBandAndClickAndAlignsThem()
+        {
+            var lf = LayoutEditorWithThreePanels(out ChildForm a, out ChildForm b, out ChildForm c);
             // a band dragged rightwards on the empty canvas selects the panels wholly inside it
             Raise(lf, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, a.Left - 5, a.Top - 5, 0));
             Raise(lf, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, b.Right + 5, b.Bottom + 5, 0));
@@ -368,6 +383,48 @@ namespace SolutionEditors.Tests
             // a click on a panel selects it alone
             Raise(c.Panel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             Assert.Equal(new[] { c }, lf.SelectedPanels);
+        }
+
+        [Fact]
+        public void LayoutEditorDragOfACaptionMovesThatPanelAlone()
+        {
+            var lf = LayoutEditorWithThreePanels(out ChildForm a, out ChildForm b, out ChildForm c);
+            System.Drawing.Point at = c.Location;
+            OnCaption(b, 0xA1); // WM_NCLBUTTONDOWN: Mono's frame takes the drag from here
+            b.Location += new System.Drawing.Size(40, 30);
+            OnCaption(b, 0x202); // WM_LBUTTONUP drops it
+            Assert.Equal(at, c.Location);
+            Assert.Equal(new[] { b }, lf.SelectedPanels);
+        }
+
+        [Fact]
+        public void LayoutEditorRemoveOnACaptionsMenuRemovesThatPanel()
+        {
+            var lf = LayoutEditorWithThreePanels(out ChildForm a, out ChildForm b, out ChildForm c);
+            OnCaption(a, 0xA4); // WM_NCRBUTTONDOWN
+            OnCaption(a, 0xA5); // WM_NCRBUTTONUP opens the menu
+            ((DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1")).HidePopup();
+            Click(lf, "menuRemove");
+            Assert.Equal(new[] { b, c }, lf.Panels);
+        }
+
+        [Fact]
+        public void LayoutEditorShowsTheSelectedPanelsMark()
+        {
+            var lf = LayoutEditorWithThreePanels(out ChildForm a, out ChildForm b, out ChildForm c);
+            // the screen's row just above a panel's frame holds the selection's colour
+            Func<ChildForm, bool> marked = cf =>
+            {
+                var r = lf.RectangleToScreen(new System.Drawing.Rectangle(cf.Left - 2, cf.Top - 2, cf.Width + 4, 1));
+                using (var bmp = new System.Drawing.Bitmap(r.Width, 1))
+                {
+                    using (var g = System.Drawing.Graphics.FromImage(bmp)) g.CopyFromScreen(r.Location, System.Drawing.Point.Empty, r.Size);
+                    return Enumerable.Range(0, r.Width).Any(x => bmp.GetPixel(x, 0).ToArgb() == System.Drawing.SystemColors.Highlight.ToArgb());
+                }
+            };
+            for (DateTime end = DateTime.Now.AddSeconds(5); !marked(c) && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+            Assert.True(marked(c), "the selected panel");
+            Assert.False(marked(a), "a panel not selected");
         }
 
         static System.Collections.Generic.IEnumerable<Control> ControlsOf(Control c)
