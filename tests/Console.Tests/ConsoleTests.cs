@@ -471,6 +471,52 @@ namespace Console.Tests
             }
         }
 
+        /// <summary>Keys pressed together and let go, as Mono's keyboard hands them to the focused control (with the modifier state they set).</summary>
+        static void Press(Control C, params Keys[] Keys)
+        {
+            Assembly swf = typeof(Control).Assembly;
+            Type msg = swf.GetType("System.Windows.Forms.MSG");
+            var queue = new System.Collections.Queue();
+            foreach (var (key, up) in Keys.Select(k => (k, false)).Concat(Keys.Reverse().Select(k => (k, true))))
+            {
+                object m = Activator.CreateInstance(msg);
+                FieldInfo message = msg.GetField("message", BindingFlags.Instance | BindingFlags.NonPublic);
+                message.SetValue(m, Enum.ToObject(message.FieldType, up ? 0x101 : 0x100));
+                msg.GetField("wParam", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m, (IntPtr)(int)key);
+                queue.Enqueue(m);
+            }
+            swf.GetType("System.Windows.Forms.XplatUI").GetMethod("SendInput", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { C.Handle, queue });
+        }
+
+        [Fact]
+        public void CopyPasteAndUndoKeysActOnceInTheLayoutEditor()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>", "rpm");
+            AppInfo.DesignMode = true;
+            try
+            {
+                LayoutForm lf = Start().FindLayoutByFileName("A");
+                ChildForm cf = lf.Panels.Single();
+                ((ConsolePanelBase)cf.Panel).Selected = true;
+                cf.Focus();
+                Press(cf, Keys.ControlKey, Keys.C);
+                Pump(() => Clipboard.ContainsData("CF_PANELS"));
+                Press(cf, Keys.ControlKey, Keys.V);
+                Pump(() => lf.Panels.Count > 1);
+                Assert.Equal(2, lf.Panels.Count);
+                Press(cf, Keys.ControlKey, Keys.V);
+                Pump(() => lf.Panels.Count > 2);
+                Assert.Equal(3, lf.Panels.Count);
+                Press(cf, Keys.ControlKey, Keys.Z);
+                Pump(() => lf.Panels.Count < 3);
+                Assert.Equal(2, lf.Panels.Count);
+            }
+            finally
+            {
+                AppInfo.DesignMode = false;
+            }
+        }
+
         [Fact]
         public void NewLayoutIsSavedUnderANameOfItsOwn()
         {

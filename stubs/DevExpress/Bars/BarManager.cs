@@ -21,7 +21,7 @@ namespace DevExpress.XtraBars
         public Bars Bars { get; }
         public BarManagerItems Items { get; }
         public BarDockControls DockControls { get; }
-        public Control Form { get => form; set { if (form == value) return; if (form != null) form.KeyDown -= Form_KeyDown; form = value; if (form != null) { form.KeyDown += Form_KeyDown; if (form is Form f) f.KeyPreview = true; } if (initCount == 0) Build(); } }
+        public Control Form { get => form; set { if (form == value) return; if (form != null) form.KeyDown -= Form_KeyDown; form = value; if (form != null) form.KeyDown += Form_KeyDown; if (initCount == 0) Build(); } }
         public Bar MainMenu { get; set; }
         public Bar StatusBar { get; set; }
         public int MaxItemId { get => Math.Max(lastId + 1, maxItemId); set => maxItemId = value; }
@@ -79,6 +79,7 @@ namespace DevExpress.XtraBars
             if (!a.Cancel) menu.ShowPopup(pos);
             lastPos = pos; lastTick = Environment.TickCount;
         }
+        // keys of the form itself, or that it hands on as its own: a form sees its children's keys only if it asks to (KeyPreview)
         void Form_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Handled || e.KeyData == Keys.None) return;
