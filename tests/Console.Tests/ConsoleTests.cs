@@ -518,6 +518,34 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void TilesShowThroughTheirOverlayInTheLayoutEditor()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels><Panel><Type>Console.Panels.TilePanel, " +
+                "AutomationPanel.Panels</Type><Position><X>10</X><Y>10</Y><Width>300</Width><Height>200</Height></Position><Properties><Items><Button /></Items></Properties></Panel></Panels><Connectors /></Layout>");
+            AppInfo.DesignMode = true;
+            try
+            {
+                Control tile = Start().FindLayoutByFileName("A").Panels.Single().Panel;
+
+                // the screen over the button shows its face and its text
+                var button = All(tile).OfType<IConsolePanelItem>().Cast<Control>().Single();
+                Rectangle r = button.RectangleToScreen(button.ClientRectangle);
+                var shot = new Bitmap(r.Width, r.Height);
+                Func<int> colours = () =>
+                {
+                    using (var g = Graphics.FromImage(shot)) g.CopyFromScreen(r.Location, Point.Empty, r.Size);
+                    return Enumerable.Range(0, r.Width * r.Height).Select(i => shot.GetPixel(i % r.Width, i / r.Width)).Distinct().Count();
+                };
+                Pump(() => colours() > 1, 3000);
+                Assert.True(colours() > 1);
+            }
+            finally
+            {
+                AppInfo.DesignMode = false;
+            }
+        }
+
+        [Fact]
         public void NewLayoutIsSavedUnderANameOfItsOwn()
         {
             var main = Start();
