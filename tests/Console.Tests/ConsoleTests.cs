@@ -471,6 +471,80 @@ namespace Console.Tests
             }
         }
 
+        /// <summary>Keys pressed together and let go, as Mono's keyboard hands them to the focused control (with the modifier state they set).</summary>
+        static void Press(Control C, params Keys[] Keys)
+        {
+            Assembly swf = typeof(Control).Assembly;
+            Type msg = swf.GetType("System.Windows.Forms.MSG");
+            var queue = new System.Collections.Queue();
+            foreach (var (key, up) in Keys.Select(k => (k, false)).Concat(Keys.Reverse().Select(k => (k, true))))
+            {
+                object m = Activator.CreateInstance(msg);
+                FieldInfo message = msg.GetField("message", BindingFlags.Instance | BindingFlags.NonPublic);
+                message.SetValue(m, Enum.ToObject(message.FieldType, up ? 0x101 : 0x100));
+                msg.GetField("wParam", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m, (IntPtr)(int)key);
+                queue.Enqueue(m);
+            }
+            swf.GetType("System.Windows.Forms.XplatUI").GetMethod("SendInput", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { C.Handle, queue });
+        }
+
+        [Fact]
+        public void CopyPasteAndUndoKeysActOnceInTheLayoutEditor()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>", "rpm");
+            AppInfo.DesignMode = true;
+            try
+            {
+                LayoutForm lf = Start().FindLayoutByFileName("A");
+                ChildForm cf = lf.Panels.Single();
+                ((ConsolePanelBase)cf.Panel).Selected = true;
+                cf.Focus();
+                Press(cf, Keys.ControlKey, Keys.C);
+                Pump(() => Clipboard.ContainsData("CF_PANELS"));
+                Press(cf, Keys.ControlKey, Keys.V);
+                Pump(() => lf.Panels.Count > 1);
+                Assert.Equal(2, lf.Panels.Count);
+                Press(cf, Keys.ControlKey, Keys.V);
+                Pump(() => lf.Panels.Count > 2);
+                Assert.Equal(3, lf.Panels.Count);
+                Press(cf, Keys.ControlKey, Keys.Z);
+                Pump(() => lf.Panels.Count < 3);
+                Assert.Equal(2, lf.Panels.Count);
+            }
+            finally
+            {
+                AppInfo.DesignMode = false;
+            }
+        }
+
+        [Fact]
+        public void TilesShowThroughTheirOverlayInTheLayoutEditor()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels><Panel><Type>Console.Panels.TilePanel, " +
+                "AutomationPanel.Panels</Type><Position><X>10</X><Y>10</Y><Width>300</Width><Height>200</Height></Position><Properties><Items><Button /></Items></Properties></Panel></Panels><Connectors /></Layout>");
+            AppInfo.DesignMode = true;
+            try
+            {
+                Control tile = Start().FindLayoutByFileName("A").Panels.Single().Panel;
+
+                // the screen over the button shows its face and its text
+                var button = All(tile).OfType<IConsolePanelItem>().Cast<Control>().Single();
+                Rectangle r = button.RectangleToScreen(button.ClientRectangle);
+                var shot = new Bitmap(r.Width, r.Height);
+                Func<int> colours = () =>
+                {
+                    using (var g = Graphics.FromImage(shot)) g.CopyFromScreen(r.Location, Point.Empty, r.Size);
+                    return Enumerable.Range(0, r.Width * r.Height).Select(i => shot.GetPixel(i % r.Width, i / r.Width)).Distinct().Count();
+                };
+                Pump(() => colours() > 1, 3000);
+                Assert.True(colours() > 1);
+            }
+            finally
+            {
+                AppInfo.DesignMode = false;
+            }
+        }
+
         [Fact]
         public void DuplicateListsTheOpenLayoutsAndCopiesThePanelIntoThePickedOne()
         {
