@@ -117,6 +117,13 @@ namespace Console
             MainFrame.PanelProperties(this, this.Name);
         }
 
+        // a removed panel's selection mark (OnPaintBackground) goes with it
+        protected override void OnControlRemoved(ControlEventArgs e)
+        {
+            base.OnControlRemoved(e);
+            Invalidate(Rectangle.Inflate(e.Control.Bounds, 3, 3));
+        }
+
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             // Captured before base painting runs.

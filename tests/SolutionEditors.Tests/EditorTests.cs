@@ -401,30 +401,42 @@ namespace SolutionEditors.Tests
         public void LayoutEditorRemoveOnACaptionsMenuRemovesThatPanel()
         {
             var lf = LayoutEditorWithThreePanels(out ChildForm a, out ChildForm b, out ChildForm c);
+            // after a drag and its Undo (then the canvas was left unpainted around a removed panel)
+            OnCaption(b, 0xA1);
+            b.Location += new System.Drawing.Size(40, 30);
+            OnCaption(b, 0x202);
+            Click(lf, "menuUndo");
             OnCaption(a, 0xA4); // WM_NCRBUTTONDOWN
             OnCaption(a, 0xA5); // WM_NCRBUTTONUP opens the menu
             ((DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1")).HidePopup();
+            for (DateTime end = DateTime.Now.AddSeconds(5); !Marked(lf, a) && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+            Assert.True(Marked(lf, a));
             Click(lf, "menuRemove");
             Assert.Equal(new[] { b, c }, lf.Panels);
+            // and its selection mark went with it
+            for (DateTime end = DateTime.Now.AddSeconds(3); Marked(lf, a) && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+            Assert.False(Marked(lf, a));
         }
 
         [Fact]
         public void LayoutEditorShowsTheSelectedPanelsMark()
         {
             var lf = LayoutEditorWithThreePanels(out ChildForm a, out ChildForm b, out ChildForm c);
-            // the screen's row just above a panel's frame holds the selection's colour
-            Func<ChildForm, bool> marked = cf =>
-            {
-                var r = lf.RectangleToScreen(new System.Drawing.Rectangle(cf.Left - 2, cf.Top - 2, cf.Width + 4, 1));
-                using (var bmp = new System.Drawing.Bitmap(r.Width, 1))
-                {
-                    using (var g = System.Drawing.Graphics.FromImage(bmp)) g.CopyFromScreen(r.Location, System.Drawing.Point.Empty, r.Size);
-                    return Enumerable.Range(0, r.Width).Any(x => bmp.GetPixel(x, 0).ToArgb() == System.Drawing.SystemColors.Highlight.ToArgb());
-                }
-            };
+            Func<ChildForm, bool> marked = cf => Marked(lf, cf);
             for (DateTime end = DateTime.Now.AddSeconds(5); !marked(c) && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
             Assert.True(marked(c), "the selected panel");
             Assert.False(marked(a), "a panel not selected");
+        }
+
+        /// <summary>The screen's row just above where the panel's frame is (or was) holds the selection's colour.</summary>
+        static bool Marked(LayoutForm lf, ChildForm cf)
+        {
+            var r = lf.RectangleToScreen(new System.Drawing.Rectangle(cf.Left - 2, cf.Top - 2, cf.Width + 4, 1));
+            using (var bmp = new System.Drawing.Bitmap(r.Width, 1))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(bmp)) g.CopyFromScreen(r.Location, System.Drawing.Point.Empty, r.Size);
+                return Enumerable.Range(0, r.Width).Any(x => bmp.GetPixel(x, 0).ToArgb() == System.Drawing.SystemColors.Highlight.ToArgb());
+            }
         }
 
         static System.Collections.Generic.IEnumerable<Control> ControlsOf(Control c)
