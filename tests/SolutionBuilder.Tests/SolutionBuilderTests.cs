@@ -554,21 +554,10 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
-        public void ModuleRenamedIsListedUnderItsNewName()
+        public void ModuleRenamedIsListedUnderItsWholeNewName()
         {
             OpenWithPump();
-            // the Modules tile's Rename, then its Reload
-            _Form.Show();
-            Assert.True(Solution.Modules.FindByID("PMP").Rename("PumpX"));
-            Solution.Reset();
-            Open();
-            Assert.Equal("PumpX", Solution.Modules.FindByID("PMP").ModuleName);
-        }
-
-        [Fact]
-        public void ModuleRenamedWithASpaceKeepsTheWholeName()
-        {
-            OpenWithPump();
+            // the Modules tile's Rename (a name with a space), then its Reload
             _Form.Show();
             Assert.True(Solution.Modules.FindByID("PMP").Rename("Pump Two"));
             Solution.Reset();
