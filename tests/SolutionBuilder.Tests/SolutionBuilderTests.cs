@@ -542,14 +542,14 @@ namespace SolutionBuilder.Tests
             File.WriteAllText(Path.Combine(_Dir, "Modules", "Device", "Pump", "config.drv"), "Pump1,MODULE_ID,PMP,0\r\n");
             // the Modules tile's Duplicate (TestMgr centres its boxes on the program's form), then Change Prefix on the copy
             _Form.Show();
-            Assert.True(SolutionData.Module.Copy("PMP", "Fan", "FAN1", new System.Collections.Generic.List<string>()));
+            Assert.True(SolutionData.Module.Copy("PMP", "Fan Two", "FAN3", new System.Collections.Generic.List<string>()));
             // the copy's driver is its own, and the solution's
-            Assert.Contains("Pump1,MODULE_ID,FAN1", File.ReadAllText(Path.Combine(_Dir, "Modules", "Device", "Fan", "config.drv")));
-            Assert.Contains("Pump1,MODULE_ID,FAN1", File.ReadAllText(Path.Combine(_Dir, "config.drv")));
-            SolutionData.Module.PropogatePrefix(Path.Combine(_Dir, "Modules", "Device", "Fan"), "FAN1", "fan_2");
+            Assert.Contains("Pump1,MODULE_ID,FAN3", File.ReadAllText(Path.Combine(_Dir, "Modules", "Device", "Fan Two", "config.drv")));
+            Assert.Contains("Pump1,MODULE_ID,FAN3", File.ReadAllText(Path.Combine(_Dir, "config.drv")));
+            SolutionData.Module.PropogatePrefix(Path.Combine(_Dir, "Modules", "Device", "Fan Two"), "FAN3", "fan_2");
             Solution.Reset();
             Open();
-            Assert.Equal("fan_2", Solution.Modules.List.Single(m => m.ModuleName == "Fan").prefix);
+            Assert.Equal("fan_2", Solution.Modules.List.Single(m => m.ModuleName == "Fan Two").prefix);
             Assert.Equal("Pump", Solution.Modules.FindByID("PMP").ModuleName);
         }
 
@@ -588,6 +588,24 @@ namespace SolutionBuilder.Tests
             Assert.Equal("PumpX", added.ModuleName);
             Assert.Equal("PMP2", added.prefix);
             Assert.Contains("first cut", File.ReadAllText(added.FilePath));
+        }
+
+        [Fact]
+        public void ModuleRenamedThenExportedReplacesOnlyItsEarlierExport()
+        {
+            OpenWithPump();
+            _Form.Show();
+            Assert.True(Solution.Modules.FindByID("PMP").Rename("Pump Three"));
+            // the Modules tile's Export into a folder holding the module's earlier export and other files
+            string dst = Path.Combine(_Root, "Export"), own = Path.Combine(dst, "Pump Three");
+            Directory.CreateDirectory(own);
+            File.WriteAllText(Path.Combine(own, "old.txt"), "");
+            File.WriteAllText(Path.Combine(dst, "other.txt"), "");
+            var errors = new System.Collections.Generic.List<string>();
+            Assert.True(SolutionData.Module.Export("PMP", Path.Combine(_Dir, "Modules", "Device", "Pump Three"), false, dst, "Pump Three", "second cut", errors), string.Join("\n", errors));
+            Assert.Contains("second cut", File.ReadAllText(Path.Combine(own, "module.xml")));
+            Assert.False(File.Exists(Path.Combine(own, "old.txt")));
+            Assert.True(File.Exists(Path.Combine(dst, "other.txt")));
         }
 
         [Fact]

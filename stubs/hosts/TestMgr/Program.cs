@@ -2,12 +2,16 @@
 // ("/NoRDBErrDlg /Standalone /Solution "<solution>" [/Center x,y] <command>"). /ExportSolution (Export) exports
 // nothing: it checks that the folder is a solution (holds zenrelia.ini). The Modules tile's commands act on the
 // folder of the module with the prefix given, in the solution's Modules folder: /CopyModule <prefix> <new name>
-// <new prefix> (Duplicate) copies it beside it under the new name and gives the copy the new prefix, as
+// <new prefix> (Duplicate; the new prefix is the last argument, the name the words between) copies it beside it
+// under the new name and gives the copy the new prefix, as
 // DoModuleMerge's Add gives a module its ID (module.xml, its config.drv's MODULE_ID, its drivers' lines added to the
 // solution's config.drv); /RenameModule <prefix> <new name> (Rename) renames it, the new name being the rest of the
 // line; /ExportModule <prefix> <module folder> <LabCentral> <export folder> <name> "<comment>" (Export) copies it to
 // <export folder>\<name> (replacing it), a module folder that the Modules tile's Add takes, with the comment in its
-// module.xml, and with LabCentral True reports that the LabCentral server can't be reached (there is none here).
+// module.xml, and with LabCentral True reports that the LabCentral server can't be reached (there is none here); its
+// folders and name may hold spaces: LabCentral is True or False, the comment the last argument, both folders existing
+// ones (a new export folder only when neither it nor the name has a space), and a line that reads in no way or in
+// more than one is refused.
 // /PropogatePrefix "<module folder>" <old prefix> <new prefix> (the module editor's Change Prefix) writes the new
 // prefix into the module's module.xml and makes it the MODULE_ID of its drivers (those with the old prefix in the
 // solution's config.drv) as Add does; it renames no channels. A module command that fails writes why to
@@ -55,9 +59,11 @@ namespace TestMgr
             {
                 if (string.Compare(command, "/CopyModule", true) == 0)
                 {
-                    string src = Module(dir, p[0]), dst = Path.Combine(Path.GetDirectoryName(src), p[1]);
+                    // the new prefix is the last argument, the new name the words between: SolutionBuilder passes them unquoted
+                    string[] w = args.Skip(Array.IndexOf(args, command) + 2).ToArray();
+                    string src = Module(dir, p[0]), dst = Path.Combine(Path.GetDirectoryName(src), string.Join(" ", w, 0, w.Length - 1));
                     ModuleFiles.Copy(src, dst);
-                    ModuleFiles.SetId(dst, p[2], Path.Combine(dir, "config.drv"));
+                    ModuleFiles.SetId(dst, w.Last(), Path.Combine(dir, "config.drv"));
                 }
                 else if (string.Compare(command, "/RenameModule", true) == 0)
                 {
@@ -67,12 +73,24 @@ namespace TestMgr
                 }
                 else if (string.Compare(command, "/ExportModule", true) == 0)
                 {
-                    string dst = Path.Combine(p[3], p[4]);
+                    // SolutionBuilder passes the folders and the name unquoted, the comment last and quoted: the words are
+                    // <module folder> True|False <export folder> <name>, both folders existing ones (a new export folder as
+                    // long as neither it nor the name has a space); read in one way only
+                    string[] w = args.Skip(Array.IndexOf(args, command) + 2).ToArray();
+                    Func<int, int, string> words = (from, to) => string.Join(" ", w, from, to - from);
+                    var read = (from k in Enumerable.Range(1, Math.Max(0, w.Length - 4))
+                                where bool.TryParse(w[k], out _) && Directory.Exists(words(0, k))
+                                from j in Enumerable.Range(k + 2, w.Length - k - 3)
+                                where Directory.Exists(words(k + 1, j)) || w.Length == k + 4
+                                select new { k, dst = Path.Combine(words(k + 1, j), words(j, w.Length - 1)) }).ToList();
+                    if (read.Count != 1)
+                        throw new ArgumentException("Cannot read the export command line \"" + string.Join(" ", w) + "\": nothing is exported.");
+                    string dst = read[0].dst;
                     if (Directory.Exists(dst))
                         Directory.Delete(dst, true);    // SolutionBuilder asked whether to replace it
                     ModuleFiles.Copy(Module(dir, p[0]), dst);
-                    ModuleFiles.Element(Path.Combine(dst, "module.xml"), "comment", p[5]);
-                    if (string.Compare(p[2], "True", true) == 0)
+                    ModuleFiles.Element(Path.Combine(dst, "module.xml"), "comment", w.Last());
+                    if (string.Compare(w[read[0].k], "True", true) == 0)
                         throw new InvalidOperationException("The LabCentral server can't be reached: module " + p[0] + " is exported to " + dst + " only.");
                 }
                 else if (string.Compare(command, "/PropogatePrefix", true) == 0)
