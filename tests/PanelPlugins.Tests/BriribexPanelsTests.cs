@@ -75,6 +75,59 @@ namespace PanelPlugins.Tests
         }
 
         [Fact]
+        public void CircuitMonitor_TopStartAsksBatteryIDsAndStartsTickedCircuits_StopOnlyTicked()
+        {
+            var p = Env.Create<CircuitMonitorPanel>("Panels.dll", Props);
+            using (Env.Show(p))
+            {
+                var grid = Env.Field<DevExpress.XtraGrid.Views.Grid.GridView>(p, "gridView1");
+                int mode = Env.Field<int>(p, "idxColMode");
+                grid.SetRowCellValue(1, grid.Columns[mode + 1], "Charge");
+                grid.SetRowCellValue(1, grid.Columns[mode + 3], "Cell18650");
+                IConsolePanel cp = p;
+                for (int i = 1; i <= 2; i++)
+                {
+                    BcTS.SetCircuitChanStr("vsBattID", i, "None");
+                    BcTS.SetCircuitChanInt("CctStatus", i, 0);
+                    grid.SetRowCellValue(i - 1, grid.Columns[CircuitMonitorPanel.IDX_CHECK], 1);
+                }
+                cp.OnUpdateData();
+                cp.OnUpdateUI();
+                Env.Drain("Data_Engine");
+
+                // the battery ID dialog lists both; IDs given, OK
+                int listed = 0;
+                var t = new Timer { Interval = 200 };
+                t.Tick += (s, e) =>
+                {
+                    var dlg = Application.OpenForms.OfType<CircuitInfoDlg>().FirstOrDefault();
+                    if (dlg == null) return;
+                    t.Stop();
+                    var edits = Env.Field<List<TextBox>>(dlg, "_edits");
+                    listed = edits.Count;
+                    edits[0].Text = "B-101"; edits[1].Text = "B-102";
+                    dlg.Controls.OfType<Button>().First().PerformClick();
+                };
+                t.Start();
+                Env.Field<DevExpress.XtraEditors.SimpleButton>(p, "btnStart").PerformClick();
+                t.Stop();
+                Assert.Equal(2, listed);
+                Assert.Equal("sequence start CctControl(1, \"Charge\")", Env.Mail("data_engine"));
+                Assert.Equal("sequence start CctControl(2, \"Charge\")", Env.Mail("data_engine"));
+                Assert.Equal(new[] { "B-101", "B-102" }, new[] { 1, 2 }.Select(i => BcTS.GetCircuitChanStrValue("vsBattID", i)));
+                Assert.Equal(new[] { 1.0, 1.0 }, new[] { Env.Read("CctControl[1]"), Env.Read("CctControl[2]") });
+
+                // both running; Stop with Cct1 alone ticked stops Cct1 only
+                BcTS.SetCircuitChanInt("CctStatus", 1, 1);
+                BcTS.SetCircuitChanInt("CctStatus", 2, 1);
+                cp.OnUpdateData();
+                grid.SetRowCellValue(1, grid.Columns[CircuitMonitorPanel.IDX_CHECK], 0);
+                Env.Field<DevExpress.XtraEditors.SimpleButton>(p, "btnStop").PerformClick();
+                Assert.Equal(new[] { 3.0, 1.0 }, new[] { Env.Read("CctControl[1]"), Env.Read("CctControl[2]") });
+            }
+        }
+
+        [Fact]
         public void CellVoltage_ChartPerCircuitWithABarPerCell_PlainAxisWithoutCells()
         {
             RDB.RDBGetHandleWriteDouble("vCellPack1CAN[2]", 3.71);

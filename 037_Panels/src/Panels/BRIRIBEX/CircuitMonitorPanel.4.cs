@@ -524,6 +524,76 @@ namespace Panels.BRIRIBEX
 
             gridView1.LayoutChanged();
         }
+        /// <summary>
+        /// Asks the battery IDs of the checked circuits (not in supervisor mode, as a row's Start),
+        /// then starts them one after another in the start-circuit thread.
+        /// </summary>
+        private void btnStart_Click(object sender, EventArgs e)
+        {
+            if (bSupervisorMode || CheckCircuitBatteryID("startcircuits", -1))
+            {
+                bStartCircuitThreadStarted = true;
+                bStopCirctuiBtnClicked = false;
+                btnStart.Enabled = false;
+                new System.Threading.Thread(StartCircuitThread) { IsBackground = true }.Start(CheckedCircuitRows);
+            }
+        }
+        /// <summary>
+        /// Each circuit is started on the UI thread and, where that sent a master schedule
+        /// CheckRestart (StartTest resets _MSStartWait), waited for until StartMasterSchedule or
+        /// the restart dialog sets it. A dialog closed otherwise than by the user, or the Stop
+        /// button, ends the run.
+        /// </summary>
+        private void StartCircuitThread(object rows)
+        {
+            _MSStartApplyAll = _MSStartExiting = false;
+            foreach (int idxRow in (List<int>)rows)
+            {
+                if (_MSStartExiting || bStopCirctuiBtnClicked)
+                {
+                    break;
+                }
+                _MSStartWait.Set();
+                Invoke(new Action<int>(StartCheckedCircuit), idxRow);
+                _MSStartWait.WaitOne();
+            }
+            bStartCircuitThreadStarted = false;
+        }
+        /// <summary>
+        /// As the row's Start; once a restart dialog chose Apply All, its result starts the other
+        /// master schedules without asking again.
+        /// </summary>
+        private void StartCheckedCircuit(int idxRow)
+        {
+            CI_CIRCUIT_DATA cirData = aryCirData[idxRow];
+            if (_MSStartApplyAll && cirData.IsMasterSchedule && cirData.bBtnEnabled[BTN_START] && GetStatus(idxRow) != STATUS_PAUSED)
+            {
+                StartMasterSchedule(_MSStartResult, cirData.iCircuitIdx);
+            }
+            else
+            {
+                GridButtonClicked(idxRow, gridView1.Columns[IDX_BTN_START]);
+            }
+        }
+        private void btnStop_Click(object sender, EventArgs e)
+        {
+            bStopCirctuiBtnClicked = true;
+            foreach (int idxRow in CheckedCircuitRows)
+            {
+                GridButtonClicked(idxRow, gridView1.Columns[IDX_BTN_STOP]);
+            }
+        }
+        private void btnPause_Click(object sender, EventArgs e)
+        {
+            foreach (int idxRow in CheckedCircuitRows)
+            {
+                GridButtonClicked(idxRow, gridView1.Columns[IDX_BTN_PAUSE]);
+            }
+        }
+        private void btnCirInfo_Click(object sender, EventArgs e)
+        {
+            CheckCircuitBatteryID("all", -1);
+        }
         private void StartTest(int iRow, bool bResume)
         {
             if(!bResume && !CheckTestBattery(iRow))
@@ -545,6 +615,8 @@ namespace Panels.BRIRIBEX
                 // else is started through CctControl with the circuit index and test name.
                 if (IsMasterSchedule(objTest.ToString()))
                 {
+                    // The start-circuit thread waits for the answer to this.
+                    _MSStartWait.Reset();
                     strPkt = string.Format("GenericMsg MasterSchedule[{0}] CheckRestart {1}\tCMP",
                         aryCirData[iRow].iCircuitIdx, objTest.ToString());
                 }

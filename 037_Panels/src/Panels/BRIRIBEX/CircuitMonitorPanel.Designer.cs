@@ -54,6 +54,10 @@ namespace Panels.BRIRIBEX
             this.btnStop.Text = Resource1.CIRMON_DLG_STOP;
             this.btnPause.Text = Resource1.CIRMON_PAUSE;
             this.btnCirInfo.Text = Resource1.CIRMON_DLG_BATTID;
+            this.btnStart.Click += new System.EventHandler(this.btnStart_Click);
+            this.btnStop.Click += new System.EventHandler(this.btnStop_Click);
+            this.btnPause.Click += new System.EventHandler(this.btnPause_Click);
+            this.btnCirInfo.Click += new System.EventHandler(this.btnCirInfo_Click);
             this.tableLayoutPanel2.ColumnCount = 8;
             this.tableLayoutPanel2.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel2.Controls.Add(this.labelControl1, 0, 0);
