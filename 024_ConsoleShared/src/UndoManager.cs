@@ -75,22 +75,19 @@ namespace Console.Shared
             else if (batch.Items.Count > 1) Add(batch);
         }
 
-        /// <summary>Whether there is something to undo (or redo), for Object when given.</summary>
+        /// <summary>Whether there is something to undo (or redo). Object is the asking editor (or null):
+        /// an editor's manager is its own file's, so every step counts.</summary>
         public bool CanUndoRedo(bool Undo, object Object = null)
         {
-            var list = Undo ? _UndoItems : _RedoItems;
-            if (Object == null) return list.Count > 0;
-            return list.Any(x => IsFor(x, Object, true));
+            return (Undo ? _UndoItems : _RedoItems).Count > 0;
         }
 
-        /// <summary>Undoes (or redoes) the last step, or the last step for Object when given.</summary>
+        /// <summary>Undoes (or redoes) the last step; Object is the asking editor, as for CanUndoRedo.</summary>
         public bool UndoRedo(bool Undo, object Object = null)
         {
             var from = Undo ? _UndoItems : _RedoItems;
             var to = Undo ? _RedoItems : _UndoItems;
             int i = from.Count - 1;
-            if (Object != null)
-                while (i >= 0 && !IsFor(from[i], Object, true)) i--;
             if (i < 0) return false;
             IUndoItem item = from[i];
             from.RemoveAt(i);

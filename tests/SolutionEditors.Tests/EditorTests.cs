@@ -248,6 +248,23 @@ namespace SolutionEditors.Tests
         }
 
         [Fact]
+        public void DataLogsEditorUndoesAnEditOnceAndRedoesIt()
+        {
+            var editor = Show(new DataLogsEditor(), Solution.DataLogs.List.Single());
+            var view = (GridView)Field(editor, "gridView1");
+            var undo = (DevExpress.XtraBars.BarItem)Field(editor, "btnUndo");
+            Edit(view, 0, "OutputFilename", "Snap.dat");
+            view.CloseEditor();
+            Assert.True(undo.Enabled);
+            Click(editor, "btnUndo");
+            Assert.Equal("Snapshot.dat", view.GetRowCellValue(0, "OutputFilename"));
+            Assert.False(undo.Enabled);
+            Assert.True(((DevExpress.XtraBars.BarItem)Field(editor, "btnRedo")).Enabled);
+            Click(editor, "btnRedo");
+            Assert.Equal("Snap.dat", view.GetRowCellValue(0, "OutputFilename"));
+        }
+
+        [Fact]
         public void PlotBufferEditorDeletesAChannel()
         {
             var editor = Show(new PlotBufferEditor(), Solution.PlotBuffer.List.Single());
