@@ -81,8 +81,9 @@ namespace ScintillaNET
 
         public new LineCollection Lines { get { return new LineCollection(this); } }
 
-        public int CurrentLine { get { return GetLineFromCharIndex(SelectionStart); } }
-        public int LineFromPosition(int pos) { return GetLineFromCharIndex(pos); }
+        // counted from the text: Mono's GetLineFromCharIndex counts lines from 1
+        public int CurrentLine { get { return LineFromPosition(SelectionStart); } }
+        public int LineFromPosition(int pos) { return Text.Substring(0, Math.Max(0, Math.Min(pos, Text.Length))).Split('\n').Length - 1; }
 
         public void UsePopup(PopupMode mode)
         {
@@ -102,12 +103,22 @@ namespace ScintillaNET
 
         public void EmptyUndoBuffer() { ClearUndo(); }
 
-        // The text box knows one undo step; redo is the undo of that undo.
+        // The text box knows one undo step; redo puts back the text an undo took (Mono's text box
+        // does not undo an undo): the changed part is replaced, so the caret stays there and Undo undoes the redo.
         bool undoing;
-        public bool CanRedo { get; private set; }
-        public new void Undo() { undoing = true; base.Undo(); undoing = false; CanRedo = true; }
-        public void Redo() { if (!CanRedo) return; undoing = true; base.Undo(); undoing = false; CanRedo = false; }
-        protected override void OnTextChanged(EventArgs e) { if (!undoing) CanRedo = false; base.OnTextChanged(e); }
+        string redoText;
+        public bool CanRedo { get { return redoText != null; } }
+        public new void Undo() { string t = Text; undoing = true; base.Undo(); undoing = false; if (Text != t) redoText = t; }
+        public void Redo()
+        {
+            if (redoText == null) return;
+            string t = Text, r = redoText;
+            int s = 0, e = 0;
+            while (s < t.Length && s < r.Length && t[s] == r[s]) s++;
+            while (e < t.Length - s && e < r.Length - s && t[t.Length - 1 - e] == r[r.Length - 1 - e]) e++;
+            undoing = true; Select(s, t.Length - s - e); SelectedText = r.Substring(s, r.Length - s - e); undoing = false; redoText = null;
+        }
+        protected override void OnTextChanged(EventArgs e) { if (!undoing) redoText = null; base.OnTextChanged(e); }
 
         // Modified compares against the text of the last save point.
         public void SetSavePoint() { savedText = Text; base.Modified = false; }

@@ -394,6 +394,50 @@ namespace SolutionBuilder.Tests
             finally { CloseMainForm(f); }
         }
 
+        [System.Runtime.InteropServices.DllImport("libX11")] static extern IntPtr XOpenDisplay(IntPtr name);
+        [System.Runtime.InteropServices.DllImport("libX11")] static extern int XSetInputFocus(IntPtr d, IntPtr w, int revertTo, IntPtr time);
+        [System.Runtime.InteropServices.DllImport("libX11")] static extern int XCloseDisplay(IntPtr d);
+
+        [Fact]
+        public void KeysReachTheProcedureEditorPickedInTheTestsDropDown()
+        {
+            var f = NewMainForm();
+            try
+            {
+                f.Show();
+                _Opened = true;
+                Assert.True((bool)Call(f, "SelectSupport", _Dir, false));
+                // with the development licence (simulated) the procedure is editable
+                typeof(SolutionBuilderLock).GetField("_AllowDevelopmentFeatures", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+                // the Tests tile's drop-down (as the tile's click, wired in the constructor, opens it), and in it the Procedures tile
+                ((DevExpress.XtraBars.Navigation.TileBarItem)Field(f, "btnTests")).ShowDropDown();
+                ((DevExpress.XtraBars.Navigation.TileBarItem)Call(f, "LookupEditorButton", "Procedures")).PerformItemClick();
+                var script = Solution.VCLScripts.List.Single(x => x.Name == "Startup");
+                var view = (TreeView)Field(f, "_View");
+                view.Item = script;
+                Func<Control, System.Collections.Generic.IEnumerable<Control>> all = null;
+                all = c => c.Controls.Cast<Control>().SelectMany(x => all(x).Concat(new[] { x }));
+                var text = all(view).OfType<TextEditorControl>().Single();
+                text.Focus();
+                // a key typed through the message loop (Mono's DoEvents passes keys by its keyboard capture); SendKeys
+                // types into the window with the X focus, put on the form as a window manager would
+                IntPtr d = XOpenDisplay(IntPtr.Zero);
+                XSetInputFocus(d, f.Handle, 2, IntPtr.Zero);
+                XCloseDisplay(d);
+                var loop = new ApplicationContext();
+                using (var timeout = new Timer { Interval = 20000, Enabled = true })
+                {
+                    EventHandler done = (s, e) => { if (timeout.Enabled) { timeout.Stop(); loop.ExitThread(); } };
+                    timeout.Tick += done;
+                    text.TextChanged += done;
+                    SendKeys.Send("Q");
+                    Application.Run(loop);
+                }
+                Assert.StartsWith("Q", script.Text);
+            }
+            finally { CloseMainForm(f); SolutionBuilderLock.ResetDevelopmentFeaturesCache(); }
+        }
+
         /// <summary>A solution zip: its files under Solution.Sample.</summary>
         string Zip(string name, Action<string> change)
         {

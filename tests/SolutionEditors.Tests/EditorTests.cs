@@ -190,6 +190,35 @@ namespace SolutionEditors.Tests
         }
 
         [Fact]
+        public void ProcedureEditorRedoPutsBackTheEditThatUndoTookOut()
+        {
+            typeof(SolutionBuilderLock).GetField("_AllowDevelopmentFeatures", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+            try
+            {
+                var script = Item(Solution.VCLScripts, "Startup");
+                var editor = Show(new ScriptEditor(script), script);
+                TextEditorControl text = ControlsOf(editor).OfType<TextEditorControl>().Single();
+                text.Select(text.Lines[2].Position, 0);
+                text.SelectedText = "Power = 0;\n";
+                Click(editor, "btnUndo");
+                Assert.DoesNotContain("Power", script.Text);
+                Click(editor, "btnRedo");
+                Assert.Contains("Voltage = 0;\nPower = 0;\nCurrent = 0;", script.Text.Replace("\r", ""));
+            }
+            finally { SolutionBuilderLock.ResetDevelopmentFeaturesCache(); }
+        }
+
+        [Fact]
+        public void ProcedureEditorCtrlF2BookmarksTheCaretsLine()
+        {
+            var script = Item(Solution.VCLScripts, "Startup");
+            TextEditorControl text = ControlsOf(Show(new ScriptEditor(script), script)).OfType<TextEditorControl>().Single();
+            text.Lines[1].Goto();
+            Raise(text, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.F2));
+            Assert.Equal(new uint[] { 0, 2, 0 }, Enumerable.Range(0, 3).Select(i => text.Lines[i].MarkerGet()));
+        }
+
+        [Fact]
         public void DynamicCalcInsertFunctionPutsTheChosenSystemFormulaFunctionIntoTheFormula()
         {
             Directory.CreateDirectory(Path.Combine(_Dir, "Calculations", "Dynamic"));

@@ -267,6 +267,9 @@ namespace DevExpress.XtraBars.Navigation
                 Visible = true;
                 if (Appearance.Options.UseBackColor) BackColor = Appearance.BackColor;
                 host = new ToolStripDropDown { Padding = Padding.Empty, AutoClose = true };
+                // Mono's drop-down takes the keyboard as it opens and keeps it after Close() (only its own
+                // item clicks hand it back), dropping every key for the form: it is handed back as it closes
+                host.Closed += (s, e) => typeof(ToolStrip).GetProperty("KeyboardActive", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.SetValue(host, false, null);
                 host.Items.Add(new ToolStripControlHost(this) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty });
             }
             var top = bar ?? anchor;
