@@ -52,7 +52,7 @@ namespace SolutionData
 			int I;
 
 			if ( (I=dirName.IndexOf('?')) >= 0 )
-                _dirName = Solution.GetRelativePath(INI.Read( dirName.Substring( 0, I ), dirName.Substring( I + 1 ), "" )); // support reading folder from ini file an optional redirection
+                _dirName = Solution.GetRelativePath(INI.FixPath(INI.Read( dirName.Substring( 0, I ), dirName.Substring( I + 1 ), "" ))); // support reading folder from ini file an optional redirection (the folder as spelt on disk)
 			else
 				_dirName = dirName;
 

@@ -518,6 +518,60 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void AChannelListIsCutAndBroughtBackAndTakenOutAgainWithCtrlKeys()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels><Panel><Type>Console.Panels.ChannelListPanel, " +
+                "AutomationPanel.Panels</Type><Position><X>10</X><Y>10</Y><Width>300</Width><Height>200</Height></Position><Properties><ChannelLists><ChannelList><Label>A</Label><Type>USER</Type><CHs><CH>Speed</CH></CHs>" +
+                "</ChannelList></ChannelLists></Properties></Panel></Panels><Connectors /></Layout>");
+            AppInfo.DesignMode = true;
+            try
+            {
+                LayoutForm lf = Start().FindLayoutByFileName("A");
+                ChildForm cf = lf.Panels.Single();
+                ((ConsolePanelBase)cf.Panel).Selected = true;
+                cf.Focus();
+                // each time the list's grid leaves the layout with Ctrl held
+                Press(cf, Keys.ControlKey, Keys.X);
+                Pump(() => lf.Panels.Count == 0);
+                lf.Focus();
+                Press(lf, Keys.ControlKey, Keys.Z);
+                Pump(() => lf.Panels.Count == 1);
+                Press(lf, Keys.ControlKey, Keys.Y);
+                Pump(() => lf.Panels.Count == 0);
+                Assert.Empty(lf.Panels);
+                Assert.True(_Main.UndoManager.CanUndoRedo(true));
+            }
+            finally
+            {
+                AppInfo.DesignMode = false;
+            }
+        }
+
+        [Fact]
+        public void AChannelListResizedIsOneUndoStep()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels><Panel><Type>Console.Panels.ChannelListPanel, " +
+                "AutomationPanel.Panels</Type><Position><X>10</X><Y>10</Y><Width>300</Width><Height>200</Height></Position><Properties /></Panel></Panels><Connectors /></Layout>");
+            AppInfo.DesignMode = true;
+            try
+            {
+                LayoutForm lf = Start().FindLayoutByFileName("A");
+                ChildForm cf = lf.Panels.Single();
+                // as the drag of the frame's edge: its columns are laid out anew over the wider grid
+                lf.PanelMoveResizeBegin(cf);
+                cf.Width += 200;
+                lf.PanelMoveResizeEnd();
+                Assert.True(_Main.UndoManager.UndoRedo(true));
+                Assert.Equal(300, cf.Width);
+                Assert.False(_Main.UndoManager.CanUndoRedo(true));
+            }
+            finally
+            {
+                AppInfo.DesignMode = false;
+            }
+        }
+
+        [Fact]
         public void TilesShowThroughTheirOverlayInTheLayoutEditor()
         {
             File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels><Panel><Type>Console.Panels.TilePanel, " +

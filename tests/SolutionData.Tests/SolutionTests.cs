@@ -85,6 +85,19 @@ namespace SolutionData.Tests
         }
 
         [Fact]
+        public void ANewLogOrderListSavedIsUnmarkedAndReadBackWithItsRows()
+        {
+            // the list goes to the folder its setting names by default ($SUPPORTDIR\DATA), which the sample spells "Data"
+            var list = (LogOrderList)Solution.LogOrderLists.AddNew("", null);
+            list.Rows.AddNew().ChannelName = "Voltage";
+            Assert.True(Solution.Save());
+            Assert.False(Solution.IsDirty);
+
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir, "", true));
+            Assert.Equal("Voltage", Item(Solution.LogOrderLists, list.Name).Rows.Single().ChannelName);
+        }
+
+        [Fact]
         public void FindFindsAChannelInSchedulesAndReplaceRenamesIt()
         {
             var p = new FindParams();

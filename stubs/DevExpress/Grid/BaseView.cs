@@ -999,6 +999,9 @@ namespace DevExpress.XtraGrid.Views.Base
             foreach (DataGridViewCell cell in g.SelectedCells) selected.Add(HandleAt(cell.RowIndex));
             RaiseSelectionChanged(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle);
         }
+        // Mono's grid rebinds when it leaves or joins a form: it clears its selection and current cell and sets them again,
+        // no change of the view's (which the real view doesn't report); they are set back from the view
+        internal void Dgv_Rebind(Action rebind) { bool old = syncing; syncing = true; try { rebind(); } finally { syncing = old; } SyncGridFocus(); SyncGridSelection(); }
         internal void Dgv_HeaderClick(int columnIndex)
         {
             var c = ColumnAt(columnIndex);
@@ -1010,7 +1013,7 @@ namespace DevExpress.XtraGrid.Views.Base
             lockUpdate--;
             OnSortChanged();
         }
-        internal void Dgv_ColumnWidthChanged(DataGridViewColumn dc) { if (!syncing && dc.Tag is GridColumn c) { SetWidthSilently(c, dc.Width); ColumnWidthChanged?.Invoke(this, new ColumnEventArgs(c)); } }
+        internal void Dgv_ColumnWidthChanged(DataGridViewColumn dc, bool user) { if (!syncing && dc.Tag is GridColumn c) { SetWidthSilently(c, dc.Width); if (user) ColumnWidthChanged?.Invoke(this, new ColumnEventArgs(c)); } }
         internal void Dgv_Scrolled() { TopRowChanged?.Invoke(this, EventArgs.Empty); }
         internal virtual void Dgv_CellMouseClick(DataGridViewCellMouseEventArgs e)
         {

@@ -222,14 +222,18 @@ namespace DevExpress.XtraGrid
         protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e) { base.OnCellPainting(e); if (!e.Handled) View?.Dgv_CellPainting(e); }
         protected override void OnCurrentCellChanged(EventArgs e) { base.OnCurrentCellChanged(e); View?.Dgv_CurrentCellChanged(); }
         protected override void OnSelectionChanged(EventArgs e) { base.OnSelectionChanged(e); if (!Owner.Disposing && !Owner.IsDisposed) View?.Dgv_SelectionChanged(); }
+        protected override void OnBindingContextChanged(EventArgs e) { if (View != null) View.Dgv_Rebind(() => base.OnBindingContextChanged(e)); else base.OnBindingContextChanged(e); }
         protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e) { base.OnColumnHeaderMouseClick(e); if (e.Button == MouseButtons.Left) View?.Dgv_HeaderClick(e.ColumnIndex); }
-        protected override void OnColumnWidthChanged(DataGridViewColumnEventArgs e) { base.OnColumnWidthChanged(e); View?.Dgv_ColumnWidthChanged(e.Column); }
+        // the view reports a width the user's drag of a header edge sets (Mono sets it on the release of a press where it shows VSplit), not those its automatic sizing sets
+        bool sizing;
+        protected override void OnColumnWidthChanged(DataGridViewColumnEventArgs e) { base.OnColumnWidthChanged(e); View?.Dgv_ColumnWidthChanged(e.Column, sizing); }
         protected override void OnScroll(ScrollEventArgs e) { View?.EndEditing(true); base.OnScroll(e); View?.Dgv_Scrolled(); }
         protected override void OnCellMouseClick(DataGridViewCellMouseEventArgs e) { base.OnCellMouseClick(e); View?.Dgv_CellMouseClick(e); }
         protected override void OnCellMouseDoubleClick(DataGridViewCellMouseEventArgs e) { base.OnCellMouseDoubleClick(e); View?.Dgv_CellDoubleClick(e); }
         protected override void OnMouseDown(MouseEventArgs e)
         {
             var v = View;
+            sizing = e.Button == MouseButtons.Left && Cursor == Cursors.VSplit;
             if (v != null && e.Button == MouseButtons.Right) v.Dgv_RightDown(e);
             int row = v?.FocusedRowHandle ?? 0;
             v?.RaiseMouse(0, e); // before the grid moves the focused row, as the view raises it
@@ -238,7 +242,7 @@ namespace DevExpress.XtraGrid
             if (v != null && e.Button == MouseButtons.Left && v.FocusedRowHandle == row && HitTest(e.X, e.Y).RowIndex >= 0) v.Dgv_SelectionChanged();
             Owner.Forward(0, e);
         }
-        protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); View?.RaiseMouse(1, e); Owner.Forward(1, e); }
+        protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); sizing = false; View?.RaiseMouse(1, e); Owner.Forward(1, e); }
         // the grid's own menu opens on the release's WM_CONTEXTMENU (sent before MouseUp) and takes it: it goes no further up (to a panel frame's menu)
         protected override void WndProc(ref Message m)
         {
