@@ -397,11 +397,17 @@ namespace SolutionEditors
 
         /// <summary>
         /// After an undo or redo of a cell edit, focus moves to the affected cell so the user can
-        /// see what changed. List add, remove and move items only refresh the menu.
+        /// see what changed. A row move writes its two rows back (a second time, the moved order);
+        /// list add and remove items only refresh the menu.
         /// </summary>
         private void UndoManager_UndoCalled(bool Undo, IUndoItem Item)
         {
             EnableMenuItems();
+            if (Item is LogOrderListUndoListRowMove mv)
+            {
+                _LogOrderList.Rows[mv.MovedRowIdx] = mv.MovedToRow;
+                _LogOrderList.Rows[mv.MovedRowIdx + mv.MoveRowOffset] = mv.MovedRow;
+            }
             UndoPropertyChange ur = Item as UndoPropertyChange;
             if (ur == null)
                 return;

@@ -137,7 +137,7 @@ namespace SolutionEditors.Tests
         }
 
         [Fact]
-        public void LogOrderListEditorMovesAChannelDown()
+        public void LogOrderListEditorMovesAChannelDownAndUndoesTheMove()
         {
             var lol = Item(Solution.LogOrderLists, "Main");
             var editor = Show(new LogOrderListEditor(), lol);
@@ -145,6 +145,22 @@ namespace SolutionEditors.Tests
             view.FocusedRowHandle = 0;
             Click(editor, "barMoveDown");
             Assert.StartsWith("Current\tV\nVoltage\tV", Saved("Data", "Main.lol").Replace("\r", ""));
+            Click(editor, "btnUndo");
+            Assert.Equal("Voltage", view.GetRowCellValue(0, "ChannelName"));
+        }
+
+        [Fact]
+        public void LogOrderListEditorUndoesATickedBoxAndRedoesIt()
+        {
+            var editor = Show(new LogOrderListEditor(), Item(Solution.LogOrderLists, "Main"));
+            GridView view = (GridView)Field(editor, "gridView1");
+            view.FocusedRowHandle = 0;
+            view.FocusedColumn = view.Columns.ColumnByFieldName("Min");
+            view.ShowEditor();  // a check box's cell ticks at once
+            Click(editor, "btnUndo");
+            Assert.Equal(false, view.GetRowCellValue(0, "Min"));
+            Click(editor, "btnRedo");
+            Assert.Equal(true, view.GetRowCellValue(0, "Min"));
         }
 
         [Fact]

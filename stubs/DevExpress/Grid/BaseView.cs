@@ -710,6 +710,7 @@ namespace DevExpress.XtraGrid.Views.Base
             var e = new BaseContainerValidateEditorEventArgs(!b);
             RaiseValidatingEditor(e);
             if (!e.Valid) return;
+            CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(h, c, e.Value));
             SetRowCellValue(h, c, e.Value);
         }
         void Editor_KeyDown(object sender, KeyEventArgs e)
