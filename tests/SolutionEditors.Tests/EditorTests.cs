@@ -123,6 +123,78 @@ namespace SolutionEditors.Tests
             Assert.Contains("Description=Pack current", Saved("DB", "Channels.fil"));
         }
 
+        /// <summary>Keys pressed together and let go, as Mono's keyboard hands them to the focused control (with the modifier state
+        /// they set); a single key (Delete: Mono's keyboard would make it the keypad's '.') as the window system posts it. Waits till the first is let go.</summary>
+        static void Press(Control C, params Keys[] Keys)
+        {
+            Assembly swf = typeof(Control).Assembly;
+            Type msg = swf.GetType("System.Windows.Forms.MSG"), xplat = swf.GetType("System.Windows.Forms.XplatUI");
+            var queue = new System.Collections.Queue();
+            FieldInfo message = msg.GetField("message", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (var (key, up) in Keys.Select(k => (k, false)).Concat(Keys.Reverse().Select(k => (k, true))))
+            {
+                object m = Activator.CreateInstance(msg);
+                message.SetValue(m, Enum.ToObject(message.FieldType, up ? 0x101 : 0x100));
+                msg.GetField("wParam", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m, (IntPtr)(int)key);
+                queue.Enqueue(m);
+            }
+            var last = new KeyUpOf(Keys[0]);
+            Application.AddMessageFilter(last);
+            if (Keys.Length > 1)
+                xplat.GetMethod("SendInput", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { C.Handle, queue });
+            else
+                foreach (int m in new[] { 0x100, 0x101 })
+                    xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), message.FieldType, typeof(IntPtr), typeof(IntPtr) }, null)
+                        .Invoke(null, new object[] { C.Handle, Enum.ToObject(message.FieldType, m), (IntPtr)(int)Keys[0], IntPtr.Zero });
+            for (DateTime end = DateTime.Now.AddSeconds(10); !last.Seen && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+            Application.RemoveMessageFilter(last);
+        }
+
+        class KeyUpOf : IMessageFilter
+        {
+            readonly Keys _Key;
+            public bool Seen;
+            public KeyUpOf(Keys Key) { _Key = Key; }
+            public bool PreFilterMessage(ref Message m) { Seen |= m.Msg == 0x101 && (Keys)(int)m.WParam == _Key; return false; }
+        }
+
+        [Fact]
+        public void DeleteKeyInTheChannelGridAsksOnceAsTheMenusDeleteDoes()
+        {
+            // with the development licence (simulated) channels can be deleted
+            typeof(SolutionBuilderLock).GetField("_AllowDevelopmentFeatures", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+            int asked = 0;
+            Solution.HandleMsgBox = (text, buttons, icon, parent) => { asked++; return DialogResult.No; };
+            try
+            {
+                var db = Item(Solution.DBFiles, "Channels");
+                GridView view = (GridView)Field(Show(new DBFileEditor(), db), "gridView1");
+                int channels = db.GetNumChannels();
+                view.FocusedRowHandle = 1;
+                view.SelectRow(1);
+                var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+                table.Focus();
+                Press(table, Keys.Delete);
+                Assert.Equal(1, asked);
+                Assert.Equal(channels, view.RowCount);
+            }
+            finally { Solution.HandleMsgBox = null; SolutionBuilderLock.ResetDevelopmentFeaturesCache(); }
+        }
+
+        [Fact]
+        public void DeleteKeyInAScheduleGridRemovesNoStep()
+        {
+            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            GridView view = ControlsOf(editor).OfType<GridControl>().Select(g => g.MainView).OfType<GridView>().Single(v => v.Name == "Steps");
+            int steps = view.RowCount;
+            view.FocusedRowHandle = 2;
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            view.HideEditor();
+            Press(table, Keys.Delete);
+            Assert.Equal(steps, view.RowCount);
+        }
+
         [Fact]
         public void LimitGroupsEditorPutsAnEditedLimitInTheGroup()
         {
@@ -159,6 +231,24 @@ namespace SolutionEditors.Tests
             Click(editor, "btnComment");
             Assert.False(editor.Modified);
             Assert.DoesNotContain("*Voltage", Saved("Test", "User", "Startup.tsc"));
+        }
+
+        [Fact]
+        public void CtrlFInTheProcedureEditorOpensOneFindWindow()
+        {
+            // with the development licence (simulated) the editor's menu items are enabled
+            typeof(SolutionBuilderLock).GetField("_AllowDevelopmentFeatures", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+            try
+            {
+                var script = Item(Solution.VCLScripts, "Startup");
+                TextEditorControl text = ControlsOf(Show(new ScriptEditor(script), script)).OfType<TextEditorControl>().Single();
+                text.Focus();
+                Press(text, Keys.ControlKey, Keys.F);
+                var finds = Application.OpenForms.Cast<Form>().Where(f => f.Text == "Find").ToList();
+                finds.ForEach(f => f.Close());
+                Assert.Single(finds);
+            }
+            finally { SolutionBuilderLock.ResetDevelopmentFeaturesCache(); }
         }
 
         [Fact]

@@ -21,7 +21,7 @@ namespace DevExpress.XtraBars
         public Bars Bars { get; }
         public BarManagerItems Items { get; }
         public BarDockControls DockControls { get; }
-        public Control Form { get => form; set { if (form == value) return; if (form != null) form.KeyDown -= Form_KeyDown; form = value; if (form != null) form.KeyDown += Form_KeyDown; if (initCount == 0) Build(); } }
+        public Control Form { get => form; set { if (form == value) return; form = value; managers.Remove(this); if (form != null) { managers.Add(this); Application.RemoveMessageFilter(shortcuts); Application.AddMessageFilter(shortcuts); } if (initCount == 0) Build(); } }
         public Bar MainMenu { get; set; }
         public Bar StatusBar { get; set; }
         public int MaxItemId { get => Math.Max(lastId + 1, maxItemId); set => maxItemId = value; }
@@ -79,21 +79,31 @@ namespace DevExpress.XtraBars
             if (!a.Cancel) menu.ShowPopup(pos);
             lastPos = pos; lastTick = Environment.TickCount;
         }
-        // keys of the form itself, or that it hands on as its own: a form sees its children's keys only if it asks to (KeyPreview)
-        void Form_KeyDown(object sender, KeyEventArgs e)
+        // a bar item's shortcut acts while the focus is anywhere inside the manager's control, ahead of that control, and the
+        // key goes no further (the nearest manager first); a cancelled ShortcutItemClick hands the key on to the focused control
+        static readonly List<BarManager> managers = new List<BarManager>();
+        static readonly ShortcutFilter shortcuts = new ShortcutFilter();
+        class ShortcutFilter : IMessageFilter
         {
-            if (e.Handled || e.KeyData == Keys.None) return;
-            foreach (var item in Items.ToArray())
+            public bool PreFilterMessage(ref Message m)
             {
-                if (!item.ItemShortcut.IsExist || item.ItemShortcut.Key != e.KeyData || !item.Enabled || item.Visibility == BarItemVisibility.Never) continue;
-                // a menu strip that takes the key itself stops it before KeyDown
-                var a = new ShortcutItemClickEventArgs(item, item.ItemShortcut);
-                ShortcutItemClick?.Invoke(this, a);
-                if (!a.Cancel) item.PerformClick();
-                e.Handled = true; e.SuppressKeyPress = true;
-                return;
+                if (m.Msg != 0x100 && m.Msg != 0x104) return false; // WM_KEYDOWN, WM_SYSKEYDOWN
+                var keys = (Keys)(int)m.WParam | Control.ModifierKeys;
+                for (var c = Control.FromChildHandle(m.HWnd); c != null; c = c.Parent)
+                    foreach (var bm in managers.ToArray()) if (bm.form == c && bm.ClickShortcut(keys)) return true;
+                return false;
             }
         }
+        bool ClickShortcut(Keys keys)
+        {
+            var item = Items.FirstOrDefault(i => i.ItemShortcut.IsExist && i.ItemShortcut.Key == keys && i.Enabled && i.Visibility != BarItemVisibility.Never);
+            if (item == null) return false;
+            var a = new ShortcutItemClickEventArgs(item, item.ItemShortcut);
+            ShortcutItemClick?.Invoke(this, a);
+            if (!a.Cancel) item.PerformClick();
+            return !a.Cancel;
+        }
+        protected override void Dispose(bool disposing) { managers.Remove(this); base.Dispose(disposing); }
         internal void RaiseItemClick(ItemClickEventArgs e) { ItemPress?.Invoke(this, e); ItemClick?.Invoke(this, e); }
 
         internal void Build()

@@ -16,7 +16,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool AllowIncrementalSearch { get; set; }
         public bool AutoSelectAllInEditor { get; set; } = true;
         public DefaultBoolean AllowAddRows { get; set; }
-        public DefaultBoolean AllowDeleteRows { get; set; }
+        public DefaultBoolean AllowDeleteRows { get; set; } = DefaultBoolean.Default;
         public bool AutoExpandAllGroups { get; set; }
         public DefaultBoolean AllowFixedGroups { get; set; }
         public EditorShowMode EditorShowMode { get; set; }
