@@ -43,6 +43,9 @@ namespace TcNgiTarget
             }
             Root = Path.GetFullPath(opt["--root"]);
             Directory.CreateDirectory(Root);
+            // a target on this machine keeps its capability file (read by TcNgiInfoClient for 127.0.0.1) at <root drive>\AND
+            string info = Path.Combine(Path.GetPathRoot(Path.GetTempPath()), "AND", "dspsys4winpc_tcngiinfo");
+            if (!File.Exists(info)) { Directory.CreateDirectory(Path.GetDirectoryName(info)); File.WriteAllText(info, "SystemType,WinPC\r\nDataLog,1\r\nIOCfg,1\r\n"); }
             Shell.Install();
             User = opt["--user"];
             Password = opt["--password"];
