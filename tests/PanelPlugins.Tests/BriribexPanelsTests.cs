@@ -128,6 +128,55 @@ namespace PanelPlugins.Tests
         }
 
         [Fact]
+        public void CircuitMonitor_EachColumnOnce()
+        {
+            var p = Env.Create<CircuitMonitorPanel>("Panels.dll", Props);
+            using (Env.Show(p))
+                Assert.Equal(Env.Field<List<string>>(p, "ColNames"), Env.Field<DevExpress.XtraGrid.Views.Grid.GridView>(p, "gridView1").Columns.Select(c => c.FieldName));
+        }
+
+        [Fact]
+        public void CircuitMonitor_PickTestAndBatteryInTheGrid_CircuitStarts()
+        {
+            var p = Env.Create<CircuitMonitorPanel>("Panels.dll", Props);
+            using (Env.Show(p))
+            {
+                var grid = Env.Field<DevExpress.XtraGrid.Views.Grid.GridView>(p, "gridView1");
+                int mode = Env.Field<int>(p, "idxColMode");
+                IConsolePanel cp = p;
+                BcTS.SetCircuitChanInt("CctStatus", 2, 0);
+                // a new battery spec asks the circuit's battery ID: one given, OK (any other box: OK)
+                var t = new Timer { Interval = 200 };
+                t.Tick += (s, e) =>
+                {
+                    var dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                    if (dlg is CircuitInfoDlg) { Env.Field<List<TextBox>>(dlg, "_edits")[0].Text = "B-202"; dlg.Controls.OfType<Button>().First().PerformClick(); }
+                    else if (dlg != null) dlg.DialogResult = DialogResult.OK;
+                };
+                t.Start();
+                // Cct2's test and battery cells: the editor opens, stays through the panel's refresh, the pick is taken
+                foreach (var (col, pick) in new[] { (mode + 1, "Charge"), (mode + 3, "Cell18650") })
+                {
+                    grid.FocusedRowHandle = 1;
+                    grid.FocusedColumn = grid.Columns[col];
+                    grid.ShowEditor();
+                    cp.OnUpdateUI();
+                    var ed = (DevExpress.XtraEditors.ComboBoxEdit)grid.ActiveEditor;
+                    ed.SelectedIndex = ed.Properties.Items.IndexOf(pick);
+                    grid.CloseEditor();
+                }
+                t.Stop();
+                Env.Drain("Data_Engine");
+                cp.OnMessage("$StartCircuit;Cct2");
+                Assert.Equal("sequence start CctControl(2, \"Charge\")", Env.Mail("data_engine"));
+                Assert.Equal("B-202", BcTS.GetCircuitChanStrValue("vsBattID", 2));
+                string ini = Path.Combine(Env.Dir, "support/Cct2.ini");
+                Assert.Equal(new[] { "vsTestName=Charge", "vsSpecFile=Cell18650" }, File.ReadAllLines(ini).Where(l => l.StartsWith("vs")));
+                File.Copy(Path.Combine(Env.Root, "samples/Briribex/support/Cct2.ini"), ini, true);
+            }
+        }
+
+        [Fact]
         public void CellVoltage_ChartPerCircuitWithABarPerCell_PlainAxisWithoutCells()
         {
             RDB.RDBGetHandleWriteDouble("vCellPack1CAN[2]", 3.71);

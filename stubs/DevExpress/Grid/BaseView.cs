@@ -224,6 +224,8 @@ namespace DevExpress.XtraGrid.Views.Base
             var grp = GroupColumn;
             if (grp != null) { sorted.Remove(grp); sorted.Insert(0, grp); }
             if (sorted.Count > 0) nr = SortRows(nr, sorted, grp);
+            // the same rows (a refresh of their values): an open cell editor stays
+            bool same = grp == null && disp == null && nr.SequenceEqual(rows);
             rows = nr;
             BuildDisplay(grp);
             SortInfo.Sync(sorted);
@@ -231,7 +233,7 @@ namespace DevExpress.XtraGrid.Views.Base
             if (focusedObj != null) { int h = GetRowHandleOfObject(focusedObj); if (h >= 0) newFocus = h; else if (focusedRow >= 0) newFocus = Math.Min(focusedRow, rows.Count - 1); }
             else if (!resetFocus && focusedRow >= 0 && rows.Count > 0) newFocus = Math.Min(focusedRow, rows.Count - 1);
             selected.RemoveWhere(h => h >= rows.Count || h < 0 && DgvRow(h) < 0);
-            SyncGridRows();
+            SyncGridRows(same);
             SetFocusedRowCore(newFocus, true);
             if (oldCount != rows.Count) RowCountChanged?.Invoke(this, EventArgs.Empty);
         }
@@ -688,7 +690,10 @@ namespace DevExpress.XtraGrid.Views.Base
             editRow = h; editColumn = column; editOriginal = GetListValue(ListIndex(h), column);
             ed.EditValue = editOriginal;
             ed.Bounds = r;
+            // under Mono the grid rebinds when the editor's list first makes a binding context, moving its current cell to the first: put it back
+            bool old = syncing; syncing = true;
             dgv.Controls.Add(ed);
+            syncing = old; dgv.SafeSetCurrent(ci, di);
             activeEditor = ed;
             ed.KeyDown += Editor_KeyDown;
             ed.Leave += Editor_Leave;
@@ -837,11 +842,11 @@ namespace DevExpress.XtraGrid.Views.Base
             if (Appearance.HeaderPanel.Options.UseFont) g.ColumnHeadersDefaultCellStyle.Font = Appearance.HeaderPanel.Font;
             if (Appearance.HeaderPanel.Options.UseTextOptions && Appearance.HeaderPanel.TextOptions.HAlignment == HorzAlignment.Center) g.ColumnHeadersDefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
         }
-        void SyncGridRows()
+        void SyncGridRows(bool keepEditor = false)
         {
             var g = Dgv;
             if (g == null) return;
-            HideEditor();
+            if (!keepEditor) HideEditor();
             syncing = true;
             try { g.RowCount = g.Columns.Count == 0 ? 0 : DisplayCount; g.Invalidate(); }
             finally { syncing = false; }

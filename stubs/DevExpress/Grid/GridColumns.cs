@@ -183,7 +183,7 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumn AddField(string fieldName) { var c = view.CreateColumn(); c.FieldName = fieldName; Add(c); return c; }
         public GridColumn AddVisible(string fieldName) { var c = AddField(fieldName); c.Visible = true; return c; }
         public GridColumn AddVisible(string fieldName, string caption) { var c = AddVisible(fieldName); c.Caption = caption; return c; }
-        public void Insert(int index, GridColumn column) { column.view = view; InnerList.Insert(Math.Max(0, Math.Min(index, InnerList.Count)), column); view.OnColumnAdded(column); }
+        public void Insert(int index, GridColumn column) { if (InnerList.Contains(column)) { Move(column, index); return; } column.view = view; InnerList.Insert(Math.Max(0, Math.Min(index, InnerList.Count)), column); view.OnColumnAdded(column); }
         public GridColumn Insert(int index) { var c = view.CreateColumn(); Insert(index, c); return c; }
         public void Remove(GridColumn column) { if (InnerList.Contains(column)) { InnerList.Remove(column); column.view = null; view.OnColumnsReset(); } }
         public new void RemoveAt(int index) => Remove(this[index]);
