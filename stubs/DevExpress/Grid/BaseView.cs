@@ -690,10 +690,7 @@ namespace DevExpress.XtraGrid.Views.Base
             editRow = h; editColumn = column; editOriginal = GetListValue(ListIndex(h), column);
             ed.EditValue = editOriginal;
             ed.Bounds = r;
-            // under Mono the grid rebinds when the editor's list first makes a binding context, moving its current cell to the first: put it back
-            bool old = syncing; syncing = true;
             dgv.Controls.Add(ed);
-            syncing = old; dgv.SafeSetCurrent(ci, di);
             activeEditor = ed;
             ed.KeyDown += Editor_KeyDown;
             ed.Leave += Editor_Leave;
