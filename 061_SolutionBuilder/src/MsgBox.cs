@@ -15,7 +15,13 @@ namespace SolutionBuilder
 				if (!mf.InvokeRequired)
 					Parent = mf;
 			}
-			return XtraMessageBox.Show(Parent, Text, Resources.SOLUTIONBUILDER, btns, icon);
+			DialogResult r = XtraMessageBox.Show(Parent, Text, Resources.SOLUTIONBUILDER, btns, icon);
+			// the keyboard goes back to the owner's focused control, as on Windows (Mono leaves that to a window
+			// manager; without one no control had it and every key was dropped)
+			Control c = Parent as Control;
+			while (c is ContainerControl cc && cc.ActiveControl != null) c = cc.ActiveControl;
+			c?.Focus();
+			return r;
 		}
 
         public MsgBox()

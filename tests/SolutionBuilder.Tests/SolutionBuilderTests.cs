@@ -438,6 +438,53 @@ namespace SolutionBuilder.Tests
             finally { CloseMainForm(f); SolutionBuilderLock.ResetDevelopmentFeaturesCache(); }
         }
 
+        [Fact]
+        public void TypingReachesTheChannelGridAfterTheDeleteBoxIsAnsweredNo()
+        {
+            var f = NewMainForm();
+            try
+            {
+                // MainForm is the program's first form, the owner of its message boxes: forms that other tests left open are closed first
+                foreach (Form o in Application.OpenForms.Cast<Form>().ToList())
+                    o.Close();
+                f.Show();
+                _Opened = true;
+                Assert.True((bool)Call(f, "SelectSupport", _Dir, false));
+                // with the development licence (simulated) channels can be deleted; message boxes go through MainForm, as its constructor sets
+                typeof(SolutionBuilderLock).GetField("_AllowDevelopmentFeatures", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+                Solution.HandleMsgBox = f.HandleMsgBox;
+                ((DevExpress.XtraBars.Navigation.TileBarItem)Call(f, "LookupEditorButton", "ChannelDefinitions")).PerformItemClick();
+                var view = (TreeView)Field(f, "_View");
+                view.Item = Solution.DBFiles.List.Single(x => x.Name == "Channels");
+                var editor = Descendants(view).OfType<DBFileEditor>().Single();
+                var grid = (DevExpress.XtraGrid.Views.Grid.GridView)Field(editor, "gridView1");
+                grid.FocusedColumn = grid.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().Single(c => c.Caption == "Description");
+                grid.GridControl.Controls.OfType<DataGridView>().Single().Focus();
+                // the menu's Delete asks; the box is answered No as it opens
+                int asked = 0;
+                using (var answer = new Timer { Interval = 100, Enabled = true })
+                {
+                    answer.Tick += (s, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(x => x.Modal).ToList()) { box.DialogResult = DialogResult.No; asked++; } };
+                    ((DevExpress.XtraBars.BarItem)Field(editor, "btnDelete")).PerformClick();
+                }
+                Assert.Equal(1, asked);
+                // a key typed through the message loop into the window with the X focus, as in the test above
+                IntPtr d = XOpenDisplay(IntPtr.Zero);
+                XSetInputFocus(d, f.Handle, 2, IntPtr.Zero);
+                XCloseDisplay(d);
+                var loop = new ApplicationContext();
+                using (var timeout = new Timer { Interval = 20000, Enabled = true })
+                {
+                    timeout.Tick += (s, e) => loop.ExitThread();
+                    grid.ShownEditor += (s, e) => loop.ExitThread();
+                    SendKeys.Send("Q");
+                    Application.Run(loop);
+                }
+                Assert.Equal("Q", grid.ActiveEditor?.Text);
+            }
+            finally { Solution.HandleMsgBox = null; CloseMainForm(f); SolutionBuilderLock.ResetDevelopmentFeaturesCache(); }
+        }
+
         /// <summary>A solution zip: its files under Solution.Sample.</summary>
         string Zip(string name, Action<string> change)
         {
