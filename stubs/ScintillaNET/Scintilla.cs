@@ -108,7 +108,7 @@ namespace ScintillaNET
         bool undoing;
         string redoText;
         public bool CanRedo { get { return redoText != null; } }
-        public new void Undo() { string t = Text; undoing = true; base.Undo(); undoing = false; if (Text != t) redoText = t; }
+        public new void Undo() { string t = Text; undoing = true; base.Undo(); undoing = false; if (Text != t) { redoText = t; Invalidate(); } } // Mono's text box doesn't repaint after an Undo
         public void Redo()
         {
             if (redoText == null) return;
