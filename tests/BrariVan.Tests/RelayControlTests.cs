@@ -95,6 +95,10 @@ namespace BrariVan.Tests
         {
             DataGridView dgv = Find<DataGridView>(grid).Single();
             int col = dgv.Columns.Cast<DataGridViewColumn>().First(c => (c.Tag as GridColumn)?.FieldName == column).Index;
+            // the press, then the click, as a click on the cell gives them
+            var r = dgv.GetCellDisplayRectangle(col, 0, false);
+            typeof(DataGridView).GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(dgv, new object[] { new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0) });
             typeof(DataGridView).GetMethod("OnCellMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                 .Invoke(dgv, new object[] { new DataGridViewCellMouseEventArgs(col, 0, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
         }
