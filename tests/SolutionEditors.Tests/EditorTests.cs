@@ -182,6 +182,37 @@ namespace SolutionEditors.Tests
         }
 
         [Fact]
+        public void DownKeyInAChannelCellsEditorMovesTheFocusedRow()
+        {
+            // with the development licence (simulated) the cells can be edited
+            typeof(SolutionBuilderLock).GetField("_AllowDevelopmentFeatures", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+            try
+            {
+                GridView view = (GridView)Field(Show(new DBFileEditor(), Item(Solution.DBFiles, "Channels")), "gridView1");
+                view.FocusedColumn = view.Columns[DBFile.CFields.Description];
+                view.ShowEditor();
+                Press(ControlsOf(view.ActiveEditor).OfType<TextBox>().Single(), Keys.Down);
+                Assert.Equal(1, view.FocusedRowHandle);
+                Assert.Equal(new[] { 1 }, view.GetSelectedRows());
+            }
+            finally { SolutionBuilderLock.ResetDevelopmentFeaturesCache(); }
+        }
+
+        [Fact]
+        public void ARowHeaderClickInTheChannelGridFocusesThatRowAndDownGoesOnFromIt()
+        {
+            GridView view = (GridView)Field(Show(new DBFileEditor(), Item(Solution.DBFiles, "Channels")), "gridView1");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            var r = table.GetRowDisplayRectangle(3, false);
+            Raise(table, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, r.Top + r.Height / 2, 0));
+            Raise(table, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, r.Top + r.Height / 2, 0));
+            Assert.Equal(3, view.FocusedRowHandle);
+            Press(table, Keys.Down);
+            Assert.Equal(4, view.FocusedRowHandle);
+        }
+
+        [Fact]
         public void DeleteKeyInAScheduleGridRemovesNoStep()
         {
             var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));

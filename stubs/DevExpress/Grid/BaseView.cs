@@ -720,6 +720,8 @@ namespace DevExpress.XtraGrid.Views.Base
             if (e.KeyCode == Keys.Escape) { e.Handled = true; HideEditor(); GridControl?.Grid.Focus(); }
             else if (e.KeyCode == Keys.Enter) { e.Handled = true; if (PostEditor()) { HideEditor(); GridControl?.Grid.Focus(); } }
             else if (e.KeyCode == Keys.Tab) { e.Handled = true; if (PostEditor()) { HideEditor(); var v = VisibleColumns; int i = v.IndexOf(editColumn ?? FocusedColumn); FocusedColumn = v[(i + 1) % v.Count]; GridControl?.Grid.Focus(); } }
+            // Up/Down close a one-line editor and move to the next/previous row as the grid's own keys do, as in the real grid
+            else if ((e.KeyCode == Keys.Down || e.KeyCode == Keys.Up) && !(sender is MemoEdit || sender is PopupBaseEdit)) { e.Handled = true; if (PostEditor()) { HideEditor(); var g = Dgv; g.Focus(); if (g.CurrentCell != null) g.SafeSetCurrent(g.CurrentCell.ColumnIndex, Math.Max(0, g.CurrentCell.RowIndex + (e.KeyCode == Keys.Down ? 1 : -1))); } }
         }
         void Editor_Leave(object sender, EventArgs e) { if (activeEditor != null && PostEditor()) HideEditor(); }
         public bool PostEditor()

@@ -238,6 +238,9 @@ namespace DevExpress.XtraGrid
             int row = v?.FocusedRowHandle ?? 0;
             v?.RaiseMouse(0, e); // before the grid moves the focused row, as the view raises it
             base.OnMouseDown(e);
+            // a row-indicator click focuses that row, as .NET's grid makes it current (Mono's selects it only)
+            var hit = HitTest(e.X, e.Y);
+            if (v != null && e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.RowHeader && CurrentCell != null) SetCurrentCellAddressCore(CurrentCell.ColumnIndex, hit.RowIndex, true, false, true);
             // a click on the focused row makes it the selection again, which the view reports too
             if (v != null && e.Button == MouseButtons.Left && v.FocusedRowHandle == row && HitTest(e.X, e.Y).RowIndex >= 0) v.Dgv_SelectionChanged();
             Owner.Forward(0, e);
