@@ -398,6 +398,23 @@ namespace SolutionBuilder.Tests
         [System.Runtime.InteropServices.DllImport("libX11")] static extern int XSetInputFocus(IntPtr d, IntPtr w, int revertTo, IntPtr time);
         [System.Runtime.InteropServices.DllImport("libX11")] static extern int XCloseDisplay(IntPtr d);
 
+        /// <summary>Types Q through the message loop (Mono's DoEvents passes keys by its keyboard capture) into the window
+        /// with the X focus, put on the form as a window manager would; the loop runs until the hook's call, or 20 s.</summary>
+        static void TypeQ(Form f, Action<Action> hook)
+        {
+            IntPtr d = XOpenDisplay(IntPtr.Zero);
+            XSetInputFocus(d, f.Handle, 2, IntPtr.Zero);
+            XCloseDisplay(d);
+            var loop = new ApplicationContext();
+            using (var timeout = new Timer { Interval = 20000, Enabled = true })
+            {
+                timeout.Tick += (s, e) => loop.ExitThread();
+                hook(loop.ExitThread);
+                SendKeys.Send("Q");
+                Application.Run(loop);
+            }
+        }
+
         [Fact]
         public void KeysReachTheProcedureEditorPickedInTheTestsDropDown()
         {
@@ -415,24 +432,9 @@ namespace SolutionBuilder.Tests
                 var script = Solution.VCLScripts.List.Single(x => x.Name == "Startup");
                 var view = (TreeView)Field(f, "_View");
                 view.Item = script;
-                Func<Control, System.Collections.Generic.IEnumerable<Control>> all = null;
-                all = c => c.Controls.Cast<Control>().SelectMany(x => all(x).Concat(new[] { x }));
-                var text = all(view).OfType<TextEditorControl>().Single();
+                var text = Descendants(view).OfType<TextEditorControl>().Single();
                 text.Focus();
-                // a key typed through the message loop (Mono's DoEvents passes keys by its keyboard capture); SendKeys
-                // types into the window with the X focus, put on the form as a window manager would
-                IntPtr d = XOpenDisplay(IntPtr.Zero);
-                XSetInputFocus(d, f.Handle, 2, IntPtr.Zero);
-                XCloseDisplay(d);
-                var loop = new ApplicationContext();
-                using (var timeout = new Timer { Interval = 20000, Enabled = true })
-                {
-                    EventHandler done = (s, e) => { if (timeout.Enabled) { timeout.Stop(); loop.ExitThread(); } };
-                    timeout.Tick += done;
-                    text.TextChanged += done;
-                    SendKeys.Send("Q");
-                    Application.Run(loop);
-                }
+                TypeQ(f, done => text.TextChanged += (s, e) => done());
                 Assert.StartsWith("Q", script.Text);
             }
             finally { CloseMainForm(f); SolutionBuilderLock.ResetDevelopmentFeaturesCache(); }
@@ -468,18 +470,7 @@ namespace SolutionBuilder.Tests
                     ((DevExpress.XtraBars.BarItem)Field(editor, "btnDelete")).PerformClick();
                 }
                 Assert.Equal(1, asked);
-                // a key typed through the message loop into the window with the X focus, as in the test above
-                IntPtr d = XOpenDisplay(IntPtr.Zero);
-                XSetInputFocus(d, f.Handle, 2, IntPtr.Zero);
-                XCloseDisplay(d);
-                var loop = new ApplicationContext();
-                using (var timeout = new Timer { Interval = 20000, Enabled = true })
-                {
-                    timeout.Tick += (s, e) => loop.ExitThread();
-                    grid.ShownEditor += (s, e) => loop.ExitThread();
-                    SendKeys.Send("Q");
-                    Application.Run(loop);
-                }
+                TypeQ(f, done => grid.ShownEditor += (s, e) => done());
                 Assert.Equal("Q", grid.ActiveEditor?.Text);
             }
             finally { Solution.HandleMsgBox = null; CloseMainForm(f); SolutionBuilderLock.ResetDevelopmentFeaturesCache(); }
