@@ -394,6 +394,22 @@ namespace SolutionBuilder.Tests
             finally { CloseMainForm(f); }
         }
 
+        [Fact]
+        public void LimitGroupsWarnsOfLegacyLimitsInTwoParagraphs()
+        {
+            var f = NewMainForm();
+            string shown = null;
+            try
+            {
+                _Opened = true;
+                Assert.True((bool)Call(f, "SelectSupport", _Dir, false));
+                Solution.HandleMsgBox = (text, b, i, p) => { shown = text; return DialogResult.OK; };
+                ((DevExpress.XtraBars.Navigation.TileBarItem)Call(f, "LookupEditorButton", "LimitGroups")).PerformItemClick();
+                Assert.Contains("installation.\n\nHowever", shown);
+            }
+            finally { Solution.HandleMsgBox = null; CloseMainForm(f); }
+        }
+
         [System.Runtime.InteropServices.DllImport("libX11")] static extern IntPtr XOpenDisplay(IntPtr name);
         [System.Runtime.InteropServices.DllImport("libX11")] static extern int XSetInputFocus(IntPtr d, IntPtr w, int revertTo, IntPtr time);
         [System.Runtime.InteropServices.DllImport("libX11")] static extern int XCloseDisplay(IntPtr d);

@@ -243,6 +243,20 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void LoadPowerMapOfAMissingFileSaysItCannotLoadIt()
+        {
+            string shown = null;
+            using (UTT utt = Open())
+            using (var t = new Timer { Interval = 100, Enabled = true })
+            {
+                t.Tick += (s, e) => { foreach (Form f in Application.OpenForms) if (f.GetType().Name == "MessageBoxForm") { shown = (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f); f.DialogResult = DialogResult.OK; return; } };
+                Field<TextBox>(utt, "txtMapFilename").Text = "missing.csv";
+                Call(utt, "btnLoadPowerMap_Click");
+            }
+            Assert.Equal("The power map file does not exist: unable to load the power map.\r\nPlease select an existing file.", shown);
+        }
+
+        [Fact]
         public void ChannelConfigurationSavesNamesTheCycleReads()
         {
             using (ChannelConfiguration cc = new ChannelConfiguration())
