@@ -575,8 +575,6 @@ namespace SolutionBuilder
             public void RemoveItem(object Item)
             {
                 TreeListNode node = Item as TreeListNode;
-                // Removes only from the root collection, so nested nodes may not be found by this
-                // call.
                 if (node != null)
                     _tl.Nodes.Remove(node);
             }

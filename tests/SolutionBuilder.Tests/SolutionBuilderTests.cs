@@ -394,6 +394,33 @@ namespace SolutionBuilder.Tests
             finally { CloseMainForm(f); }
         }
 
+        [Fact]
+        public void RemoveTakesAnUnsavedLogOrderListsNodeOutOfTheTree()
+        {
+            var f = NewMainForm();
+            try
+            {
+                f.Show();
+                _Opened = true;
+                Assert.True((bool)Call(f, "SelectSupport", _Dir, false));
+                ((DevExpress.XtraBars.Navigation.TileBarItem)Call(f, "LookupEditorButton", "LogOrderLists")).PerformItemClick();
+                var view = (TreeView)Field(f, "_View");
+                var tree = Descendants(view).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+                // the tree's Add in its group, then Remove on the new list (the focused node, as the menu's close-up takes it)
+                tree.FocusedNode = tree.Nodes.FirstNode;
+                ((DevExpress.XtraBars.BarItem)Field(view, "btnAdd")).PerformClick();
+                var added = Solution.LogOrderLists.List.Single();
+                Assert.Same(added, view.Item);
+                ((DevExpress.XtraBars.BarItem)Field(view, "btnRemove")).PerformClick();
+                Application.DoEvents();
+                Assert.Empty(Solution.LogOrderLists.List);
+                Assert.DoesNotContain(tree.NodesIterator.All, n => n.Tag == added);
+                Assert.Null(view.Item);
+                Assert.DoesNotContain(Descendants(view).OfType<ISolutionEditor>(), e => e.Item == added);
+            }
+            finally { CloseMainForm(f); }
+        }
+
         [System.Runtime.InteropServices.DllImport("libX11")] static extern IntPtr XOpenDisplay(IntPtr name);
         [System.Runtime.InteropServices.DllImport("libX11")] static extern int XSetInputFocus(IntPtr d, IntPtr w, int revertTo, IntPtr time);
         [System.Runtime.InteropServices.DllImport("libX11")] static extern int XCloseDisplay(IntPtr d);

@@ -109,6 +109,8 @@ namespace DevExpress.XtraTreeList.Nodes
         public void Remove(TreeListNode node)
         {
             var tl = TreeList;
+            // a node of the same tree in another collection (a child node asked of TreeList.Nodes) goes from its own
+            if (node.owner != null && node.owner != this && node.TreeList == tl) { node.owner.Remove(node); return; }
             // the focus moves to the next node, else the one before, else the parent
             int i = list.IndexOf(node);
             if (tl != null && (tl.FocusedNode == node || node.Nodes.Count > 0 && tl.FocusedNode != null && tl.FocusedNode.HasAsParent(node)))
