@@ -2268,6 +2268,8 @@ namespace Console
 		private bool Paste(bool Check, ref string Error)
 		{
 			IDataObject obj = Clipboard.GetDataObject();
+			if (obj == null)
+				return false;
 			if (obj.GetDataPresent(FormatMasterScheduleSteps))
 			{
 				if (Check)

@@ -782,7 +782,7 @@ namespace Console.Tests
         }
 
         [Fact]
-        public void MasterSchedulePickerListsAndOpensTheSolutionsMasterSchedules()
+        public void MasterSchedulePickerOpensTheSolutionsMasterScheduleWhoseEditMenuOpensWithAnEmptyClipboard()
         {
             // the sample solution's master schedule, and a layout with a master schedule panel
             Directory.CreateDirectory(Path.Combine(_Dir, "MasterSchedules"));
@@ -801,6 +801,17 @@ namespace Console.Tests
             picker.SelectedIndex = picker.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf("Cycle");
             var tree = All(panel).OfType<DevExpress.XtraTreeList.TreeList>().Single();
             Assert.Equal("Charge", tree.Nodes.Single().GetDisplayText("element"));
+
+            // (the master schedules' folder is read once in a process: a second test would not find this one)
+            ((DevExpress.XtraBars.BarButtonItem)Field(panel, "barButtonEdit")).PerformClick();
+            Clipboard.Clear();   // GetDataObject then gives null, as with nothing ever copied
+            var rows = All(tree).OfType<TreeView>().Single();
+            RightClick(rows, rows.Nodes[0].Bounds.Location + new Size(5, 5));
+            var menu = (DevExpress.XtraBars.PopupMenu)Field(panel, "popupMenu2");
+            Pump(() => menu.Visible);
+            Assert.True(menu.Visible);
+            Assert.False(((DevExpress.XtraBars.BarItem)Field(panel, "menuPaste")).Enabled);
+            menu.HidePopup();
         }
 
         [Fact]
