@@ -34,6 +34,8 @@ namespace SolutionEditors.Tests
             File.WriteAllText(Path.Combine(_Dir, "Limits", "Hot.LIM"), "Voltage\t2.5\t2.8\t4.2\t4.3\t0.0\t0.0\tNone\tNone\tNone\tNone\t0\t1\r\n");
             Directory.CreateDirectory(Path.Combine(_Dir, "Data"));
             File.WriteAllText(Path.Combine(_Dir, "Data", "Main.lol"), "Voltage\tV\r\nCurrent\tV\r\n");
+            Directory.CreateDirectory(Path.Combine(_Dir, "DigitalOutConds"));
+            File.WriteAllText(Path.Combine(_Dir, "DigitalOutConds", "Out.dco"), "+0.00 SET Voltage 1.0\r\n");
             Environment.SetEnvironmentVariable("ZENRELIA_INI", Path.Combine(_Dir, "zenrelia.ini"));
             Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(_Root, "rdb"));
             Environment.SetEnvironmentVariable("RDB_CHANNELS", Path.Combine(_Dir, "DB", "Channels.fil"));
@@ -106,6 +108,49 @@ namespace SolutionEditors.Tests
             string saved = Saved("Schedules", "Charge.sc2");
             Assert.Contains("60\t3.60\tRest\tVoltage", saved);
             Assert.Equal(saved.IndexOf("[STARTDEFINITION]"), saved.LastIndexOf("[STARTDEFINITION]"));
+        }
+
+        [Fact]
+        public void ScheduleEditorFormatsATypedStepTimeAndSavesIt()
+        {
+            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            GridView view = ControlsOf(editor).OfType<GridControl>().Select(g => g.MainView).OfType<GridView>().Single(v => v.Name == "Steps");
+            Edit(view, 1, view.Columns[0].FieldName, "90");
+            Assert.Equal("000:01:30.00", view.GetRowCellValue(1, view.Columns[0]));
+            Assert.Contains("90\t3.60\tCharge", Saved("Schedules", "Charge.sc2"));
+        }
+
+        /// <summary>Shows the Set Value Tables editor on Out.dco with the cell's editor open, the text typed in its box.</summary>
+        GridView TypeInSetValueTable(string field, string text)
+        {
+            var view = (GridView)Field(Show(new SetValueTablesEditor(), Item(Solution.SetValueTables, "Out")), "gridView1");
+            view.FocusedRowHandle = 0;
+            view.FocusedColumn = view.Columns.ColumnByFieldName(field);
+            view.ShowEditor();
+            ControlsOf(view.ActiveEditor).OfType<TextBox>().Single().Text = text;
+            return view;
+        }
+
+        [Fact]
+        public void SetValueTablesEditorTakesATypedDelay()
+        {
+            var view = TypeInSetValueTable("Delay", "1.5");
+            Assert.True(view.PostEditor());
+            Assert.Contains("\n+1.5 SET Voltage", Saved("DigitalOutConds", "Out.dco"));
+        }
+
+        [Fact]
+        public void SetValueTablesEditorShowsWhyATypedValueIsRefused()
+        {
+            var view = TypeInSetValueTable("SetValue", "abc");
+            string shown = null;
+            using (var ok = new Timer { Interval = 100, Enabled = true })
+            {
+                ok.Tick += (s, e) => { foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) { shown = (string)Field(f, "msgbox_text"); f.Close(); } };
+                Assert.False(view.PostEditor());
+            }
+            Assert.Equal("Set value invalid value", shown);
+            Assert.NotNull(view.ActiveEditor);
         }
 
         [Fact]

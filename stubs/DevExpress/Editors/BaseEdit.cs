@@ -318,7 +318,8 @@ namespace DevExpress.XtraEditors
                 try { return Convert.ChangeType(decimal.Parse(s, NumberStyles.Any, Properties.Mask.Culture), old.GetType(), CultureInfo.CurrentCulture); }
                 catch (Exception) { if (old is DateTime) { DateTime d; if (DateTime.TryParse(s, out d)) return d; } return s; }
             }
-            if (numericMask) { decimal d; if (s.Length == 0) return null; if (decimal.TryParse(s, NumberStyles.Any, Properties.Mask.Culture, out d)) return d; }
+            // a numeric mask keeps a string value a string (a cell that holds text gets text back)
+            if (numericMask && !(old is string)) { decimal d; if (s.Length == 0) return null; if (decimal.TryParse(s, NumberStyles.Any, Properties.Mask.Culture, out d)) return d; }
             return s;
         }
         protected override void UpdateDisplay()

@@ -29,7 +29,7 @@ namespace DevExpress.XtraEditors.Controls
     public enum CheckBoxStyle { Default, Custom, SvgCheckBox, SvgCheckBox1, SvgFlag1, SvgStar1, SvgToggle1, SvgRadio1, SvgRadio2, SvgThumb1, SvgYesNo, Radio, CheckBox }
     public enum CheckStyles { Standard, Radio, Style1, Style2, UserDefined }
     public enum ProgressViewStyle { Solid, Broken }
-    public enum ExceptionMode { Default, DisplayError, ThrowException, NoAction, Ignore }
+    public enum ExceptionMode { DisplayError, ThrowException, NoAction, Ignore }
     public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
 
     /// <summary>A button of a ButtonEdit; a click raises the editor's ButtonClick/ButtonPressed with this button.</summary>

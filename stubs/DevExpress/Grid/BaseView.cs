@@ -727,10 +727,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool PostEditor()
         {
             if (activeEditor == null) return true;
+            // a changed value is validated by the editor first (its item's Validating, the editor as sender), then by ValidatingEditor
+            bool valid = Equals(activeEditor.EditValue, editOriginal) || activeEditor.DoValidate();
             var value = activeEditor.EditValue;
-            if (Equals(value, editOriginal) || value is string s && s.Length == 0 && (editOriginal == null || editOriginal is DBNull)) return true;
-            var e = new BaseContainerValidateEditorEventArgs(value);
-            RaiseValidatingEditor(e);
+            if (valid && (Equals(value, editOriginal) || value is string s && s.Length == 0 && (editOriginal == null || editOriginal is DBNull))) return true;
+            var e = new BaseContainerValidateEditorEventArgs(value) { Valid = valid };
+            if (valid) RaiseValidatingEditor(e);
             if (!e.Valid)
             {
                 var ie = new InvalidValueExceptionEventArgs(e.ErrorText, null, value);
