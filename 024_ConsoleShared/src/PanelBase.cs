@@ -537,9 +537,9 @@ namespace Console
             // one on the caption comes as WM_NCRBUTTONUP under Mono (on Windows its default handling sends WM_CONTEXTMENU)
             if (m.Msg == WM_CONTEXTMENU || m.Msg == WM_NCRBUTTONUP) { ContextMenu?.Invoke(this, EventArgs.Empty); return; }
             // Mono's frame moves and sizes the form itself from the press on its caption or edge, which takes the mouse, to the release,
-            // without the WM_ENTERSIZEMOVE and WM_EXITSIZEMOVE that begin and end a move or size on Windows (those Mono sends on seeing
-            // the window moved in between, before the frame's last move, are left out)
-            if (_FrameDrag && (m.Msg == WM_ENTERSIZEMOVE || m.Msg == WM_EXITSIZEMOVE)) return;
+            // without the WM_ENTERSIZEMOVE and WM_EXITSIZEMOVE that begin and end a move or size on Windows (those Mono sends whenever it
+            // sees the window's size or place lag the form's, in a drag or after code sized the frame, are left out)
+            if (Type.GetType("Mono.Runtime") != null && (m.Msg == WM_ENTERSIZEMOVE || m.Msg == WM_EXITSIZEMOVE)) return;
             bool dropped = _FrameDrag && m.Msg == WM_LBUTTONUP;
             base.WndProc(ref m);
             if (m.Msg == WM_NCLBUTTONDOWN && Capture) { _FrameDrag = true; OnResizeBegin(EventArgs.Empty); }

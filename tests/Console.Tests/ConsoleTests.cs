@@ -572,6 +572,34 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void MakeSameSizeBothIsOneUndoStep()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            ChildForm a = lf.AddPanel(PanelType, null, null, new Point(10, 10)), b = lf.AddPanel(PanelType, null, null, new Point(300, 60));
+            b.Size = a.Size + new Size(100, 50);
+            Size was = b.Size;
+            AppInfo.DesignMode = true;
+            try
+            {
+                ((ConsolePanelBase)a.Panel).Selected = ((ConsolePanelBase)b.Panel).Selected = true;
+                lf.Panel_ContextMenu(a, EventArgs.Empty);
+                ((DevExpress.XtraBars.PopupMenu)Field(lf, "popupMenu1")).HidePopup();
+                ((DevExpress.XtraBars.BarItem)Field(lf, "menuMakeSameSizeBoth")).PerformClick();
+                // Mono, answering late, reports the frame's window at the new width alone, then at the new size, each between
+                // the WM_ENTERSIZEMOVE and WM_EXITSIZEMOVE it sends on seeing the window's size differ from the frame's
+                foreach (int h in new[] { was.Height, a.Height }) { RightButton(b, 0x231, Point.Empty); b.Height = h; RightButton(b, 0x232, Point.Empty); }
+                Assert.True(_Main.UndoManager.UndoRedo(true));
+                Assert.Equal(was, b.Size);
+                Assert.False(_Main.UndoManager.CanUndoRedo(true));
+            }
+            finally
+            {
+                AppInfo.DesignMode = false;
+            }
+        }
+
+        [Fact]
         public void TilesShowThroughTheirOverlayInTheLayoutEditor()
         {
             File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels><Panel><Type>Console.Panels.TilePanel, " +
