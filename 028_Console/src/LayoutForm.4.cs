@@ -446,6 +446,7 @@ namespace Console
                     MainFrame.UndoManager?.Add(new UndoPanelAddRemove(this, cp, true));
                     e.Cancel = true;
                     Controls.Remove(cp);
+                    if (cp.ContainsFocus) Focus(); // as in RemovePanel
                 }
             }
             else

@@ -305,6 +305,8 @@ namespace Console
             lock (Controls)
             {
                 Controls.Remove(cfPanel);
+                // Windows moves the focus out of a removed control, Mono leaves it there: the layout takes the keys back
+                if (cfPanel.ContainsFocus) Focus();
                 Panels.Remove(cfPanel);
                 ConsolePanels.Remove(cp);
                 MainFrame.OnPanelRemoved(cfPanel.Panel);

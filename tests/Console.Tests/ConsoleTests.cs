@@ -489,7 +489,7 @@ namespace Console.Tests
         }
 
         [Fact]
-        public void CopyPasteAndUndoKeysActOnceInTheLayoutEditor()
+        public void CopyPasteUndoAndRedoKeysActOnceInTheLayoutEditor()
         {
             WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>", "rpm");
             AppInfo.DesignMode = true;
@@ -510,6 +510,9 @@ namespace Console.Tests
                 Press(cf, Keys.ControlKey, Keys.Z);
                 Pump(() => lf.Panels.Count < 3);
                 Assert.Equal(2, lf.Panels.Count);
+                Press(cf, Keys.ControlKey, Keys.Y);
+                Pump(() => lf.Panels.Count > 2);
+                Assert.Equal(3, lf.Panels.Count);
             }
             finally
             {
@@ -529,13 +532,13 @@ namespace Console.Tests
                 LayoutForm lf = Start().FindLayoutByFileName("A");
                 ChildForm cf = lf.Panels.Single();
                 ((ConsolePanelBase)cf.Panel).Selected = true;
-                cf.Focus();
+                All(cf).OfType<DevExpress.XtraGrid.GridControl>().Single().Focus();
                 // each time the list's grid leaves the layout with Ctrl held
                 Press(cf, Keys.ControlKey, Keys.X);
                 Pump(() => lf.Panels.Count == 0);
-                lf.Focus();
                 Press(lf, Keys.ControlKey, Keys.Z);
                 Pump(() => lf.Panels.Count == 1);
+                Assert.Single(lf.Panels);
                 Press(lf, Keys.ControlKey, Keys.Y);
                 Pump(() => lf.Panels.Count == 0);
                 Assert.Empty(lf.Panels);
