@@ -154,6 +154,19 @@ namespace SolutionEditors.Tests
         }
 
         [Fact]
+        public void OneClickOnASetValueCellWithAButtonPutsTheFocusInItsText()
+        {
+            var view = (GridView)Field(Show(new SetValueTablesEditor(), Item(Solution.SetValueTables, "Out")), "gridView1");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            var r = table.GetCellDisplayRectangle(table.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Set Value").Index, 0, false);
+            Raise(table, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, r.Left + 5, r.Top + 5, 0));
+            Raise(table, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, r.Left + 5, r.Top + 5, 0));
+            Raise(table, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, r.Left + 5, r.Top + 5, 0));
+            Assert.True(ControlsOf(view.ActiveEditor).OfType<TextBox>().Single().Focused);
+        }
+
+        [Fact]
         public void DBFileEditorWritesAnEditedChannelFieldToTheDBFile()
         {
             var db = Item(Solution.DBFiles, "Channels");

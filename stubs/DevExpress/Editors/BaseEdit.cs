@@ -405,6 +405,7 @@ namespace DevExpress.XtraEditors
             buttonBar = new Panel { Dock = DockStyle.Right, Width = 0 };
             host.Controls.Add(part);
             host.Controls.Add(buttonBar);
+            host.GotFocus += (s, e) => { if (TextPart.CanFocus) TextPart.Focus(); };  // focus on the editor goes to its text, as in the real one
             return host;
         }
         protected override Control CreateTextPart() { return base.CreateTextPart(); }
