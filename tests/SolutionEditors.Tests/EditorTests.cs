@@ -153,6 +153,29 @@ namespace SolutionEditors.Tests
             Assert.NotNull(view.ActiveEditor);
         }
 
+        /// <summary>A click on another cell (whose column has no check) with a refused value: the message once, the editor
+        /// stays open in its own cell, and Esc gives the old value back.</summary>
+        [Fact]
+        public void SetValueTablesEditorKeepsARefusedValueInItsCellWhenAnotherCellIsClicked()
+        {
+            var view = TypeInSetValueTable("SetValue", "abc");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            var r = table.GetCellDisplayRectangle(table.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == view.Columns.ColumnByFieldName("Alias")).Index, 0, false);
+            int shown = 0;
+            using (var ok = new Timer { Interval = 100, Enabled = true })
+            {
+                ok.Tick += (s, e) => { foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) { shown++; f.Close(); } };
+                foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP on the Alias cell, as the window system hands them on
+                    typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(table, new object[] { Message.Create(table.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)((r.Y + 5) << 16 | r.X + 5)) });
+            }
+            Assert.Equal(1, shown);
+            Assert.Equal("SetValue", view.FocusedColumn.FieldName);
+            Press(ControlsOf(view.ActiveEditor).OfType<TextBox>().Single(), Keys.Escape);
+            Assert.Null(view.ActiveEditor);
+            Assert.Equal("1.0", view.GetRowCellValue(0, "SetValue"));
+        }
+
         [Fact]
         public void DBFileEditorWritesAnEditedChannelFieldToTheDBFile()
         {

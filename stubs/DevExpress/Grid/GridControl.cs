@@ -249,6 +249,14 @@ namespace DevExpress.XtraGrid
         // the grid's own menu opens on the release's WM_CONTEXTMENU (sent before MouseUp) and takes it: it goes no further up (to a panel frame's menu)
         protected override void WndProc(ref Message m)
         {
+            // a press elsewhere in the grid first closes the open editor against its own cell (before Mono's press takes the
+            // focus and moves the current cell): a refused value keeps the editor open there and the press is dropped
+            var v = View;
+            if ((m.Msg == 0x0201 || m.Msg == 0x0204) && v?.ActiveEditor != null)
+            {
+                if (!v.PostEditor()) { v.ActiveEditor.Focus(); return; }
+                v.HideEditor();
+            }
             if (m.Msg == 0x007B)
             {
                 var p = PointToClient(new Point((short)(int)m.LParam, (short)((int)m.LParam >> 16)));
