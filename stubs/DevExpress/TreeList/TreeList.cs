@@ -230,7 +230,7 @@ namespace DevExpress.XtraTreeList
             Nodes = new TreeListNodes(this, null);
             Selection = new TreeListMultiSelection(this);
             header = new HeaderStrip(this) { Dock = DockStyle.Top, Height = 22 };
-            tree = new TreeView { Dock = DockStyle.Fill, DrawMode = TreeViewDrawMode.OwnerDrawText, HideSelection = false, FullRowSelect = true, BorderStyle = BorderStyle.None, ShowLines = false };
+            tree = new Rows { Owner = this, Dock = DockStyle.Fill, DrawMode = TreeViewDrawMode.OwnerDrawText, HideSelection = false, FullRowSelect = true, BorderStyle = BorderStyle.None, ShowLines = false };
             Controls.Add(tree);
             Controls.Add(header);
             tree.DrawNode += Tree_DrawNode;
@@ -735,6 +735,21 @@ namespace DevExpress.XtraTreeList
         public void CloseEditor() { if (activeEditor != null && PostEditor()) HideEditor(); }
         public void CancelCurrentEdit() { HideEditor(); }
 
+        /// <summary>The rows. A press first closes the open editor against its own cell (before Mono's press takes the focus and
+        /// its release moves the focused node and column): a refused value keeps the editor open there and the press is dropped.</summary>
+        class Rows : TreeView
+        {
+            internal TreeList Owner;
+            protected override void WndProc(ref Message m)
+            {
+                if ((m.Msg == 0x0201 || m.Msg == 0x0204) && Owner?.activeEditor != null)
+                {
+                    if (!Owner.PostEditor()) { Owner.activeEditor.Focus(); return; }
+                    Owner.HideEditor();
+                }
+                base.WndProc(ref m);
+            }
+        }
         /// <summary>The column captions above the tree.</summary>
         class HeaderStrip : Control
         {
