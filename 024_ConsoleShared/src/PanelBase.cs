@@ -380,14 +380,12 @@ namespace Console
             ParentLayout?.MainFrame?.SubObjectsSelected(SubObjects);
         }
 
-        /// <summary>Sets the border for the layout's mode (edit: sizable frame; run: border only where the layout shows them).</summary>
+        /// <summary>Sets the border the layout asks for (LayoutForm.GetChildBorder: sizable in an editable layout).</summary>
         public void UpdateFrame(bool Activate = true)
         {
             var lf = ParentLayout;
             bool design = AppInfo.DesignMode;
-            bool showBorder = lf == null || lf.ShowPanelBorder;
-            var style = design && _Movable ? (showBorder ? FormBorderStyle.Sizable : FormBorderStyle.SizableToolWindow)
-                : (showBorder ? FormBorderStyle.FixedSingle : FormBorderStyle.None);
+            var style = lf?.GetChildBorder(lf.ActiveControl == this) ?? FormBorderStyle;
             ControlBox = design && (_CloseBox || HelpButton);
             // Mono drops the frame (caption, edges) of a form in another whose style is set there: it is set out of the layout
             // (Mono's frame takes the caption's buttons as they are when the form is put in, and lays the panel out before its new client size)
@@ -518,9 +516,9 @@ namespace Console
             if ((_Panel as ConsolePanelBase)?.Selected == true) Parent?.Invalidate();
         }
 
-        // Mono counts a thin frame's edges, until the frame has a window, 1 px narrower than its frame painter draws them, so a panel's
+        // Mono counts a fixed frame's edges, until the frame has a window, 1 px narrower than its frame painter draws them, so a panel's
         // size would differ between a layout shown and one only loaded: they are counted as the sizable frame's (WS_THICKFRAME), as drawn
-        protected override CreateParams CreateParams { get { var cp = base.CreateParams; if (FormBorderStyle == FormBorderStyle.FixedSingle && Type.GetType("Mono.Runtime") != null) cp.Style |= 0x40000; return cp; } }
+        protected override CreateParams CreateParams { get { var cp = base.CreateParams; if (FormBorderStyle == FormBorderStyle.FixedDialog && Type.GetType("Mono.Runtime") != null) cp.Style |= 0x40000; return cp; } }
 
         private bool _FrameDrag;
 

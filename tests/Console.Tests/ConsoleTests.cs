@@ -365,6 +365,32 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void APanelOfAnEditableLayoutIsSizedByItsEdgeAtRunTime()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>", "rpm");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            ChildForm cf = lf.Panels.Single();
+            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            Func<int, int, Point, Message> send = (Msg, W, P) =>
+            {
+                var m = new object[] { Message.Create(cf.Handle, Msg, (IntPtr)W, (IntPtr)(P.Y << 16 | P.X)) };
+                wndProc.Invoke(cf, m);
+                return (Message)m[0];
+            };
+
+            // the mouse on the frame's right edge (WM_NCHITTEST there answers HTRIGHT) pressed, moved 50 px to the right and let go
+            Point p = Cursor.Position = lf.PointToScreen(new Point(cf.Right - 1, cf.Top + cf.Height / 2));
+            Assert.Equal((IntPtr)11, send(0x84, 0, p).Result);
+            send(0xA1, 11, p);
+            Cursor.Position = p + new Size(50, 0);
+            send(0x200, 1, cf.PointToClient(Cursor.Position));
+            send(0x202, 0, cf.PointToClient(Cursor.Position));
+
+            Assert.Equal(lf.PointToClient(Cursor.Position).X, cf.Right);
+            Assert.True(lf.IsDirty, "the layout asks to be saved");
+        }
+
+        [Fact]
         public void ARenamedPanelsCaptionShowsTheNewName()
         {
             string panel = "<Panel><Type>" + PanelType + "</Type>{0}<Position><X>{1}</X><Y>10</Y><Width>200</Width><Height>100</Height></Position><Properties /></Panel>";
