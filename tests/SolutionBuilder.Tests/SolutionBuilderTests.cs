@@ -301,6 +301,40 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void MasterScheduleSavedIsOpenedAgainWithItsStepsTypesAndComment()
+        {
+            Open();
+            var ms = Solution.MasterSchedules.List.Single(x => x.Name == "Cycle");
+            ms.Data.Steps.Single().comment = "note1";
+            Assert.True(ms.Save(null));
+            ms.IsLoaded = false;   // read from the file again, as the solution opened again reads it
+            var step = ms.Data.Steps.Single();
+            Assert.Equal(Console.MasterScheduleData.STEP_TYPE.Schedule, step.type);
+            Assert.Equal("note1", step.comment);
+        }
+
+        [Fact]
+        public void MasterScheduleStepCopiedPastesAsOneMoreStepThatUndoTakesOut()
+        {
+            Open();
+            var ms = Solution.MasterSchedules.List.Single(x => x.Name == "Cycle");
+            using (var answer = new Timer { Interval = 100, Enabled = true })
+            {
+                // the panel's licence box, as the editor is made
+                answer.Tick += (s, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(x => x.Modal).ToList()) box.Close(); };
+                var editor = Show(new MasterScheduleEditor());
+                editor.Item = ms;
+                var panel = Field(editor, "_Panel");
+                ((Console.MasterSchedulePanel)panel).treeList1.Nodes[0].Checked = true;   // as a click on the row checks it
+                ((DevExpress.XtraBars.BarItem)Field(panel, "menuCopy")).PerformClick();
+                ((DevExpress.XtraBars.BarItem)Field(panel, "menuPaste")).PerformClick();
+                Assert.Equal(new[] { "Schedule Charge", "Schedule Charge" }, ms.Data.Steps.Select(x => x.type + " " + x.element));
+                ((DevExpress.XtraBars.BarItem)Field(panel, "btnUndo")).PerformClick();
+                Assert.Single(ms.Data.Steps);
+            }
+        }
+
+        [Fact]
         public void ProcedureSettingsAreSavedToTheSolution()
         {
             Open();
