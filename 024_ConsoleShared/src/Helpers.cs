@@ -87,11 +87,8 @@ namespace Console.Shared
             if (pi == null) throw new ArgumentException(obj.GetType().Name + " has no property " + Name);
             if (Read)
             {
-                // a property that can't hold a T (an enum with a text default) reads its element as its own
-                // type; an unreadable one keeps the property's value
                 if (pi.CanWrite)
-                    pi.SetValue(obj, pi.PropertyType.IsAssignableFrom(typeof(T)) || node?.SelectSingleNode(Name) == null ? ReadChildElement(node, Name, Default)
-                        : typeof(Xml).GetMethod("ReadChildElement").MakeGenericMethod(pi.PropertyType).Invoke(null, new[] { node, Name, pi.GetValue(obj, null) }), null);
+                    pi.SetValue(obj, ReadChildElement(node, Name, Default), null);
             }
             else
             {

@@ -278,7 +278,7 @@ namespace Console
 			AutomatedProperties.Remove(this);
 			if (null != UndoManager)
 			{
-				UndoManager.UndoCalled -= new UndoCalledEventHandler(UndoManager_UndoCalled);
+				UndoManager.Changed -= UndoManager_UndoCalled;
 			}
 		}
 
@@ -1486,10 +1486,10 @@ namespace Console
 			lock (treeList1)
 			{
 				if (null != UndoManager)
-					UndoManager.UndoCalled -= new UndoCalledEventHandler(UndoManager_UndoCalled);
+					UndoManager.Changed -= UndoManager_UndoCalled;
 				_data = newData;
 				if (null != UndoManager)
-					UndoManager.UndoCalled += new UndoCalledEventHandler(UndoManager_UndoCalled);
+					UndoManager.Changed += UndoManager_UndoCalled;
 				treeList1.DataSource = _data.Steps;
 				treeList1.RefreshDataSource();
 				treeList1.ExpandAll();
@@ -1518,7 +1518,7 @@ namespace Console
 			}
 		}
 
-		void UndoManager_UndoCalled(bool Undo, IUndoItem Item)
+		void UndoManager_UndoCalled(object sender, EventArgs e)
 		{
 			EnableMenuItems();
 		}

@@ -326,10 +326,13 @@ namespace SolutionBuilder.Tests
                 editor.Item = ms;
                 var panel = Field(editor, "_Panel");
                 ((Console.MasterSchedulePanel)panel).treeList1.Nodes[0].Checked = true;   // as a click on the row checks it
+                Call(panel, "EnableMenuItems");   // as the right-click opening the menu does: nothing to undo yet
                 ((DevExpress.XtraBars.BarItem)Field(panel, "menuCopy")).PerformClick();
                 ((DevExpress.XtraBars.BarItem)Field(panel, "menuPaste")).PerformClick();
                 Assert.Equal(new[] { "Schedule Charge", "Schedule Charge" }, ms.Data.Steps.Select(x => x.type + " " + x.element));
-                ((DevExpress.XtraBars.BarItem)Field(panel, "btnUndo")).PerformClick();
+                var undo = (DevExpress.XtraBars.BarItem)Field(panel, "btnUndo");
+                Assert.True(undo.Enabled);   // its Ctrl+Z is taken
+                undo.PerformClick();
                 Assert.Single(ms.Data.Steps);
             }
         }
