@@ -143,6 +143,43 @@ namespace Panels.Tests
             File.Delete(msf);
         }
 
+        /// <summary>A new step name typed over the first step's, then a click on the second step: the name is posted and the keyboard is with the tree.</summary>
+        [Fact]
+        public void MasterScheduleLeavesTheKeyboardWithTheTreeWhenAnotherStepIsClicked()
+        {
+            string msf = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".msf");
+            File.WriteAllText(msf, "<masterschedule><steps><step><type>Schedule</type><name>Charge</name><element>Charge</element><steptasks /></step>" +
+                "<step><type>Schedule</type><name>Drive</name><element>Drive</element><steptasks /></step></steps></masterschedule>");
+            void Send(Control c, int Msg, int W, int L) => typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { Message.Create(c.Handle, Msg, (IntPtr)W, (IntPtr)L) });
+            using (var answer = new Timer { Interval = 100 }) // the licence message
+            using (var form = new Form { ClientSize = new System.Drawing.Size(800, 300) })
+            {
+                answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+                answer.Start();
+                var panel = (MasterSchedulePanel)Create("Console.MasterSchedulePanel");
+                panel.Dock = DockStyle.Fill;
+                form.Controls.Add(panel);
+                form.Show();
+                var file = new MasterScheduleData.MasterScheduleFile();
+                file.SetPath(msf);
+                panel.RefreshFiles(new System.Collections.Generic.List<MasterScheduleData.MasterScheduleFile> { file });
+                DuplicateTests.Items(form).OfType<ComboBox>().Single(c => c.Parent.Parent is DevExpress.XtraEditors.ComboBoxEdit).SelectedItem = file;
+                ((DevExpress.XtraBars.BarButtonItem)typeof(MasterSchedulePanel).GetField("barButtonEdit", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel)).PerformClick();
+                var tree = DuplicateTests.Items(panel).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+                var rows = DuplicateTests.Items(tree).OfType<TreeView>().Single();
+                tree.FocusedNode = tree.Nodes[0];
+                tree.FocusedColumn = tree.Columns["name"];
+                tree.ShowEditor();
+                tree.ActiveEditor.EditValue = "Park";
+                // WM_LBUTTONDOWN, WM_LBUTTONUP on the second step's name, as the window system hands them on
+                Send(rows, 0x201, 1, (rows.Nodes[1].Bounds.Y + 5) << 16 | rows.Nodes[1].Bounds.X + 5);
+                Send(rows, 0x202, 0, (rows.Nodes[1].Bounds.Y + 5) << 16 | rows.Nodes[1].Bounds.X + 5);
+                Assert.Equal("Park", tree.Nodes[0].GetDisplayText("name"));
+                Assert.True(rows.Focused);
+            }
+            File.Delete(msf);
+        }
+
         static void RoundTrip(string TypeName)
         {
             // a panel may settle a default on the first read (a setting its solution does not offer), so

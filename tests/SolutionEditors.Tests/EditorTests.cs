@@ -176,6 +176,20 @@ namespace SolutionEditors.Tests
             Assert.Equal("1.0", view.GetRowCellValue(0, "SetValue"));
         }
 
+        /// <summary>A good value typed, then a click on another cell: the value is posted and the keyboard is with the grid.</summary>
+        [Fact]
+        public void SetValueTablesEditorLeavesTheKeyboardWithTheGridWhenAnotherCellIsClicked()
+        {
+            var view = TypeInSetValueTable("SetValue", "2.5");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            var r = table.GetCellDisplayRectangle(table.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == view.Columns.ColumnByFieldName("Alias")).Index, 0, false);
+            foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP on the Alias cell, as the window system hands them on
+                typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(table, new object[] { Message.Create(table.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)((r.Y + 5) << 16 | r.X + 5)) });
+            Assert.Equal("2.5", view.GetRowCellValue(0, "SetValue"));
+            Assert.True(table.Focused);
+        }
+
         [Fact]
         public void OneClickOnASetValueCellWithAButtonPutsTheFocusInItsText()
         {

@@ -249,13 +249,15 @@ namespace DevExpress.XtraGrid
         // the grid's own menu opens on the release's WM_CONTEXTMENU (sent before MouseUp) and takes it: it goes no further up (to a panel frame's menu)
         protected override void WndProc(ref Message m)
         {
-            // a press elsewhere in the grid first closes the open editor against its own cell (before Mono's press takes the
-            // focus and moves the current cell): a refused value keeps the editor open there and the press is dropped
+            // a press elsewhere in the grid first closes the open editor against its own cell (before Mono's press moves the
+            // current cell): a refused value keeps the editor open there and the press is dropped; a posted one hands the grid the
+            // focus, which Mono's press does not (taking out the focused editor makes the grid active without focusing it)
             var v = View;
             if ((m.Msg == 0x0201 || m.Msg == 0x0204) && v?.ActiveEditor != null)
             {
                 if (!v.PostEditor()) { v.ActiveEditor.Focus(); return; }
                 v.HideEditor();
+                Focus();
             }
             if (m.Msg == 0x007B)
             {

@@ -735,8 +735,9 @@ namespace DevExpress.XtraTreeList
         public void CloseEditor() { if (activeEditor != null && PostEditor()) HideEditor(); }
         public void CancelCurrentEdit() { HideEditor(); }
 
-        /// <summary>The rows. A press first closes the open editor against its own cell (before Mono's press takes the focus and
-        /// its release moves the focused node and column): a refused value keeps the editor open there and the press is dropped.</summary>
+        /// <summary>The rows. A press first closes the open editor against its own cell (before the release of Mono's press moves
+        /// the focused node and column): a refused value keeps the editor open there and the press is dropped; a posted one hands the
+        /// rows the focus, which Mono's press does not (taking out the focused editor makes them active without focusing them).</summary>
         class Rows : TreeView
         {
             internal TreeList Owner;
@@ -746,6 +747,7 @@ namespace DevExpress.XtraTreeList
                 {
                     if (!Owner.PostEditor()) { Owner.activeEditor.Focus(); return; }
                     Owner.HideEditor();
+                    Focus();
                 }
                 base.WndProc(ref m);
             }
