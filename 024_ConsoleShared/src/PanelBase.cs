@@ -386,10 +386,12 @@ namespace Console
             var lf = ParentLayout;
             bool design = AppInfo.DesignMode;
             var style = lf?.GetChildBorder(lf.ActiveControl == this) ?? FormBorderStyle;
+            bool box = ControlBox;
             ControlBox = design && (_CloseBox || HelpButton);
             // Mono drops the frame (caption, edges) of a form in another whose style is set there: it is set out of the layout
-            // (Mono's frame takes the caption's buttons as they are when the form is put in, and lays the panel out before its new client size)
-            if (style != FormBorderStyle)
+            // (Mono's frame takes the caption's buttons as they are when the form is put in, so it is put in anew when they change,
+            // and lays the panel out before its new client size)
+            if (style != FormBorderStyle || box != ControlBox)
             {
                 Control p = Parent;
                 int i = p?.Controls.GetChildIndex(this) ?? 0;

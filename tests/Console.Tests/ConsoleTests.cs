@@ -391,6 +391,23 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void APanelAddedAtRunTimeHasNoCloseBox()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            ChildForm cf = lf.AddPanel(PanelType, null, null, new Point(10, 10));
+            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            // a click at the caption's right end, where a close box sits
+            Point p = Cursor.Position = cf.PointToScreen(new Point(cf.ClientSize.Width - 10, -10));
+            foreach (int msg in new[] { 0xA1, 0xA2 })
+                wndProc.Invoke(cf, new object[] { Message.Create(cf.Handle, msg, (IntPtr)2, (IntPtr)(p.Y << 16 | p.X)) });
+            Pump(() => !lf.Panels.Contains(cf), 1000);
+
+            Assert.Contains(cf, lf.Panels);
+        }
+
+        [Fact]
         public void ARenamedPanelsCaptionShowsTheNewName()
         {
             string panel = "<Panel><Type>" + PanelType + "</Type>{0}<Position><X>{1}</X><Y>10</Y><Width>200</Width><Height>100</Height></Position><Properties /></Panel>";
