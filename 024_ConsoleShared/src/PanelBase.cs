@@ -395,6 +395,9 @@ namespace Console
                 int i = p?.Controls.GetChildIndex(this) ?? 0;
                 p?.Controls.Remove(this);
                 FormBorderStyle = style;
+                // Mono makes a form's window anew when it is put in; the new one, shown before the old child windows are destroyed,
+                // takes those in (Control.WmShowWindow) and keeps them: the windows go while the form is out, and come anew with it
+                if (p != null) DestroyHandle();
                 p?.Controls.Add(this);
                 p?.Controls.SetChildIndex(this, i);
                 PerformLayout();
@@ -444,6 +447,12 @@ namespace Console
             _Press = e;
             if ((e.Button == MouseButtons.Left || e.Button == MouseButtons.Right) && AppInfo.DesignMode && ParentLayout?.MainFrame != null)
             {
+                // a left press makes the panel the layout's active one, with the keyboard (a press on its frame moves neither by itself);
+                // the frames follow it (LayoutForm.GetChildBorder) once the press is handled, and the panel, put in anew, takes both again
+                var lf = ParentLayout;
+                Action activate = () => { if (!ContainsFocus) { lf.ActiveControl = this; Focus(); } };
+                if (e.Button == MouseButtons.Left) activate();
+                if (e.Button == MouseButtons.Left && lf.GetChildBorder(true) != FormBorderStyle) BeginInvoke((Action)lf.FixupPanelBorders + activate);
                 bool add = e.Button == MouseButtons.Left && (ModifierKeys & (Keys.Control | Keys.Shift)) != 0;
                 // a press on a panel of the selection keeps it (LayoutEditor.SubObjectsSelected): a caption drag moves them all, the menu acts on them all
                 if (!add && (_Panel as ConsolePanelBase)?.Selected == true) return;

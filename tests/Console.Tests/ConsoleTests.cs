@@ -391,6 +391,69 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void WithoutPanelBordersTheLayoutEditorFramesThePanelPressedLastAndUndoesItsCaptionDrag()
+        {
+            string panel = "<Panel><Type>" + PanelType + "</Type><Position><X>{0}</X><Y>10</Y><Width>200</Width><Height>100</Height></Position><Properties /></Panel>";
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><ShowPanelBorder>false</ShowPanelBorder><Panels>" +
+                string.Format(panel, 10) + string.Format(panel, 250) + "</Panels><Connectors /></Layout>");
+            AppInfo.DesignMode = true;
+            try
+            {
+                LayoutForm lf = Start().FindLayoutByFileName("A");
+                ChildForm a = lf.Panels[0], b = lf.Panels[1];
+                MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+                Action<Control, int, int, Point> send = (C, Msg, W, P) => wndProc.Invoke(C, new object[] { Message.Create(C.Handle, Msg, (IntPtr)W, (IntPtr)(P.Y << 16 | P.X)) });
+
+                // a click on a panel frames it, and the one framed before loses its frame
+                foreach (var (on, off) in new[] { (a, b), (b, a) })
+                {
+                    send(((TestPanel)on.Panel).Cover, 0x201, 1, new Point(20, 20));
+                    send(((TestPanel)on.Panel).Cover, 0x202, 0, new Point(20, 20));
+                    Pump(() => on.FormBorderStyle == FormBorderStyle.Sizable);
+                    Assert.Equal((FormBorderStyle.Sizable, FormBorderStyle.None), (on.FormBorderStyle, off.FormBorderStyle));
+                }
+
+                // its caption dragged 50 px to the right, then Ctrl+Z
+                int was = b.Left;
+                Point p = Cursor.Position = lf.PointToScreen(new Point(b.Left + b.Width / 2, b.Top + 8));
+                send(b, 0xA1, 2, p);
+                Cursor.Position = p + new Size(50, 0);
+                send(b, 0x200, 1, b.PointToClient(Cursor.Position));
+                send(b, 0x202, 0, b.PointToClient(Cursor.Position));
+                Assert.NotEqual(was, b.Left);
+                Press(b, Keys.ControlKey, Keys.Z);
+                Pump(() => b.Left == was);
+                Assert.Equal(was, b.Left);
+            }
+            finally
+            {
+                AppInfo.DesignMode = false;
+            }
+        }
+
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")]
+        static extern int XQueryTree(IntPtr Display, IntPtr W, out IntPtr Root, out IntPtr Parent, out IntPtr Children, out int N);
+
+        /// <summary>The windows the window system has inside W, at every depth (asked on the program's own connection).</summary>
+        static int Windows(IntPtr W)
+        {
+            var display = (IntPtr)typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("DisplayHandle", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            XQueryTree(display, W, out _, out _, out IntPtr children, out int n);
+            return n + Enumerable.Range(0, n).Sum(i => Windows(System.Runtime.InteropServices.Marshal.ReadIntPtr(children, i * IntPtr.Size)));
+        }
+
+        [Fact]
+        public void ShowPanelBorderSwitchedLeavesNoOldWindowOfAPanelBehind()
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>", "rpm");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            int was = Windows(lf.Handle);
+
+            lf.ShowPanelBorder = false;
+            Assert.Equal(was, Windows(lf.Handle));
+        }
+
+        [Fact]
         public void ARenamedPanelsCaptionShowsTheNewName()
         {
             string panel = "<Panel><Type>" + PanelType + "</Type>{0}<Position><X>{1}</X><Y>10</Y><Width>200</Width><Height>100</Height></Position><Properties /></Panel>";
