@@ -143,6 +143,39 @@ namespace Panels.Tests
             File.Delete(msf);
         }
 
+        /// <summary>Edit mode on shows the steps' check boxes at once, edit mode off hides them; a checked step stays checked.</summary>
+        [Fact]
+        public void MasterScheduleShowsItsCheckBoxesAsEditModeOpensAndHidesThemAsItEnds()
+        {
+            string msf = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".msf");
+            File.WriteAllText(msf, "<masterschedule><steps><step><type>Schedule</type><name>Charge</name><element>Charge</element><steptasks /></step></steps></masterschedule>");
+            using (var answer = new Timer { Interval = 100 })
+            using (var form = new Form { ClientSize = new System.Drawing.Size(800, 300) })
+            {
+                answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+                answer.Start();
+                var panel = (MasterSchedulePanel)Create("Console.MasterSchedulePanel");
+                panel.Dock = DockStyle.Fill;
+                form.Controls.Add(panel);
+                form.Show();
+                var file = new MasterScheduleData.MasterScheduleFile();
+                file.SetPath(msf);
+                panel.RefreshFiles(new System.Collections.Generic.List<MasterScheduleData.MasterScheduleFile> { file });
+                DuplicateTests.Items(form).OfType<ComboBox>().Single(c => c.Parent.Parent is DevExpress.XtraEditors.ComboBoxEdit).SelectedItem = file;
+                var edit = (DevExpress.XtraBars.BarButtonItem)typeof(MasterSchedulePanel).GetField("barButtonEdit", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
+                var rows = DuplicateTests.Items(panel.treeList1).OfType<TreeView>().Single();
+                edit.PerformClick();
+                ((IConsolePanel)panel).OnUpdateUI();   // as the Console's timer does
+                Assert.True(rows.CheckBoxes);
+                rows.Nodes[0].Checked = true;   // as a click on its box
+                edit.PerformClick();
+                ((IConsolePanel)panel).OnUpdateUI();
+                Assert.False(rows.CheckBoxes);
+                Assert.True(panel.treeList1.Nodes[0].Checked);
+            }
+            File.Delete(msf);
+        }
+
         static void RoundTrip(string TypeName)
         {
             // a panel may settle a default on the first read (a setting its solution does not offer), so

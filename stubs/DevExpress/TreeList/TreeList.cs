@@ -30,13 +30,14 @@ namespace DevExpress.XtraTreeList
 
     public class TreeListOptionsView
     {
+        internal TreeList owner; bool showCheckBoxes;
         public bool ShowColumns { get; set; } = true;
         public bool ShowHorzLines { get; set; } = true;
         public bool ShowVertLines { get; set; } = true;
         public bool ShowIndicator { get; set; } = true;
         public bool ShowRoot { get; set; } = true;
         public bool ShowButtons { get; set; } = true;
-        public bool ShowCheckBoxes { get; set; }
+        public bool ShowCheckBoxes { get => showCheckBoxes; set { showCheckBoxes = value; owner?.ShowCheckBoxesChanged(); } }
         public DefaultBoolean ShowTreeLines { get; set; }
         public bool ShowFirstLines { get; set; } = true;
         public bool ShowFocusedFrame { get; set; } = true;
@@ -233,6 +234,7 @@ namespace DevExpress.XtraTreeList
             tree = new Rows { Owner = this, Dock = DockStyle.Fill, DrawMode = TreeViewDrawMode.OwnerDrawText, HideSelection = false, FullRowSelect = true, BorderStyle = BorderStyle.None, ShowLines = false };
             Controls.Add(tree);
             Controls.Add(header);
+            OptionsView.owner = this;
             tree.DrawNode += Tree_DrawNode;
             tree.AfterSelect += (s, e) => { if (!syncing) SetFocusedNode(e.Node?.Tag as TreeListNode); };
             tree.BeforeExpand += (s, e) => { var n = e.Node.Tag as TreeListNode; if (n == null || syncing) return; var a = new BeforeExpandEventArgs(n); BeforeExpand?.Invoke(this, a); if (!a.CanExpand) e.Cancel = true; };
@@ -328,7 +330,9 @@ namespace DevExpress.XtraTreeList
         public void BeginUnboundLoad() => BeginUpdate();
         public void EndUnboundLoad() => EndUpdate();
         public void ForceInitialize() { }
-        void Rebuild() { OnColumnsChanged(); tree.CheckBoxes = OptionsView.ShowCheckBoxes; tree.ShowPlusMinus = OptionsView.ShowButtons; tree.ShowRootLines = OptionsView.ShowRoot; }
+        void Rebuild() { OnColumnsChanged(); tree.ShowPlusMinus = OptionsView.ShowButtons; tree.ShowRootLines = OptionsView.ShowRoot; }
+        // the tree's boxes follow at once; Mono unchecks and collapses every node as they go, so the nodes' states are put back
+        internal void ShowCheckBoxesChanged() { if (tree.CheckBoxes == OptionsView.ShowCheckBoxes) return; syncing = true; try { tree.CheckBoxes = OptionsView.ShowCheckBoxes; foreach (var n in Walk(Nodes, false)) if (n.view != null) { n.view.Checked = n.Checked; if (n.Expanded) n.view.Expand(); } } finally { syncing = false; } }
         public void LayoutChanged() { header.Invalidate(); tree.Invalidate(); }
         public override void Refresh() { header.Invalidate(); tree.Invalidate(); base.Refresh(); }
         public void RefreshNode(TreeListNode node) { if (node?.view != null) { node.view.Text = node.GetDisplayText(FirstColumn); tree.Invalidate(node.view.Bounds); } }
