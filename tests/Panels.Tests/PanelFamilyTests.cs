@@ -99,15 +99,12 @@ namespace Panels.Tests
             }
         }
 
-        /// <summary>A step name the schedule has (in other case) typed over the first step's, then a click on the second step:
-        /// the message once, the editor stays open in its own cell, and Esc gives the old name back.</summary>
-        [Fact]
-        public void MasterScheduleKeepsARefusedStepNameInItsCellWhenAnotherStepIsClicked()
+        /// <summary>The Console's master schedule panel on a form with a schedule of the steps named, in edit mode; its
+        /// messages (the licence message first) are closed and counted.</summary>
+        static void InMasterSchedule(string[] Steps, Action<MasterSchedulePanel, TreeView, Func<int>> Test)
         {
             string msf = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".msf");
-            File.WriteAllText(msf, "<masterschedule><steps><step><type>Schedule</type><name>Charge</name><element>Charge</element><steptasks /></step>" +
-                "<step><type>Schedule</type><name>Drive</name><element>Drive</element><steptasks /></step></steps></masterschedule>");
-            void Send(Control c, int Msg, int W, int L) => typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { Message.Create(c.Handle, Msg, (IntPtr)W, (IntPtr)L) });
+            File.WriteAllText(msf, "<masterschedule><steps>" + string.Concat(Steps.Select(n => "<step><type>Schedule</type><name>" + n + "</name><element>" + n + "</element><steptasks /></step>")) + "</steps></masterschedule>");
             int shown = 0;
             using (var answer = new Timer { Interval = 100 })
             using (var form = new Form { ClientSize = new System.Drawing.Size(800, 300) })
@@ -122,62 +119,72 @@ namespace Panels.Tests
                 file.SetPath(msf);
                 panel.RefreshFiles(new System.Collections.Generic.List<MasterScheduleData.MasterScheduleFile> { file });
                 DuplicateTests.Items(form).OfType<ComboBox>().Single(c => c.Parent.Parent is DevExpress.XtraEditors.ComboBoxEdit).SelectedItem = file;
-                ((DevExpress.XtraBars.BarButtonItem)typeof(MasterSchedulePanel).GetField("barButtonEdit", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel)).PerformClick();
-                var tree = DuplicateTests.Items(panel).OfType<DevExpress.XtraTreeList.TreeList>().Single();
-                var rows = DuplicateTests.Items(tree).OfType<TreeView>().Single();
-                tree.FocusedNode = tree.Nodes[0];
-                tree.FocusedColumn = tree.Columns["name"];
-                tree.ShowEditor();
-                tree.ActiveEditor.EditValue = "drive";
-                shown = 0;
-                // WM_LBUTTONDOWN, WM_LBUTTONUP on the second step's name, as the window system hands them on
-                Send(rows, 0x201, 1, (rows.Nodes[1].Bounds.Y + 5) << 16 | rows.Nodes[1].Bounds.X + 5);
-                Send(rows, 0x202, 0, (rows.Nodes[1].Bounds.Y + 5) << 16 | rows.Nodes[1].Bounds.X + 5);
-                Assert.Equal(1, shown);
+                EditButton(panel).PerformClick();
+                Test(panel, DuplicateTests.Items(panel.treeList1).OfType<TreeView>().Single(), () => shown);
+            }
+            File.Delete(msf);
+        }
+
+        static DevExpress.XtraBars.BarButtonItem EditButton(MasterSchedulePanel Panel) => (DevExpress.XtraBars.BarButtonItem)typeof(MasterSchedulePanel).GetField("barButtonEdit", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Panel);
+
+        static void Send(Control c, int Msg, int W, int L) => typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { Message.Create(c.Handle, Msg, (IntPtr)W, (IntPtr)L) });
+
+        /// <summary>A new name typed over the first step's, then a press and release on the second step's name, as the window system hands them on.</summary>
+        static void RenameFirstStepAndClickTheSecond(DevExpress.XtraTreeList.TreeList Tree, TreeView Rows, string Name)
+        {
+            Tree.FocusedNode = Tree.Nodes[0];
+            Tree.FocusedColumn = Tree.Columns["name"];
+            Tree.ShowEditor();
+            Tree.ActiveEditor.EditValue = Name;
+            Send(Rows, 0x201, 1, (Rows.Nodes[1].Bounds.Y + 5) << 16 | Rows.Nodes[1].Bounds.X + 5);
+            Send(Rows, 0x202, 0, (Rows.Nodes[1].Bounds.Y + 5) << 16 | Rows.Nodes[1].Bounds.X + 5);
+        }
+
+        /// <summary>A step name the schedule has (in other case) typed over the first step's, then a click on the second step:
+        /// the message once, the editor stays open in its own cell, and Esc gives the old name back.</summary>
+        [Fact]
+        public void MasterScheduleKeepsARefusedStepNameInItsCellWhenAnotherStepIsClicked()
+        {
+            InMasterSchedule(new[] { "Charge", "Drive" }, (panel, rows, shown) =>
+            {
+                var tree = panel.treeList1;
+                int was = shown();
+                RenameFirstStepAndClickTheSecond(tree, rows, "drive");
+                Assert.Equal(was + 1, shown());
                 Assert.Same(tree.Nodes[0], tree.FocusedNode);
                 Assert.Equal("name", tree.FocusedColumn.FieldName);
                 Send(DuplicateTests.Items(tree.ActiveEditor).OfType<TextBox>().Single(), 0x100, (int)Keys.Escape, 0);
                 Assert.Null(tree.ActiveEditor);
                 Assert.Equal("Charge", tree.Nodes[0].GetDisplayText("name"));
-            }
-            File.Delete(msf);
+            });
         }
 
         /// <summary>A new step name typed over the first step's, then a click on the second step: the name is posted and the keyboard is with the tree.</summary>
         [Fact]
         public void MasterScheduleLeavesTheKeyboardWithTheTreeWhenAnotherStepIsClicked()
         {
-            string msf = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".msf");
-            File.WriteAllText(msf, "<masterschedule><steps><step><type>Schedule</type><name>Charge</name><element>Charge</element><steptasks /></step>" +
-                "<step><type>Schedule</type><name>Drive</name><element>Drive</element><steptasks /></step></steps></masterschedule>");
-            void Send(Control c, int Msg, int W, int L) => typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { Message.Create(c.Handle, Msg, (IntPtr)W, (IntPtr)L) });
-            using (var answer = new Timer { Interval = 100 }) // the licence message
-            using (var form = new Form { ClientSize = new System.Drawing.Size(800, 300) })
+            InMasterSchedule(new[] { "Charge", "Drive" }, (panel, rows, shown) =>
             {
-                answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
-                answer.Start();
-                var panel = (MasterSchedulePanel)Create("Console.MasterSchedulePanel");
-                panel.Dock = DockStyle.Fill;
-                form.Controls.Add(panel);
-                form.Show();
-                var file = new MasterScheduleData.MasterScheduleFile();
-                file.SetPath(msf);
-                panel.RefreshFiles(new System.Collections.Generic.List<MasterScheduleData.MasterScheduleFile> { file });
-                DuplicateTests.Items(form).OfType<ComboBox>().Single(c => c.Parent.Parent is DevExpress.XtraEditors.ComboBoxEdit).SelectedItem = file;
-                ((DevExpress.XtraBars.BarButtonItem)typeof(MasterSchedulePanel).GetField("barButtonEdit", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel)).PerformClick();
-                var tree = DuplicateTests.Items(panel).OfType<DevExpress.XtraTreeList.TreeList>().Single();
-                var rows = DuplicateTests.Items(tree).OfType<TreeView>().Single();
-                tree.FocusedNode = tree.Nodes[0];
-                tree.FocusedColumn = tree.Columns["name"];
-                tree.ShowEditor();
-                tree.ActiveEditor.EditValue = "Park";
-                // WM_LBUTTONDOWN, WM_LBUTTONUP on the second step's name, as the window system hands them on
-                Send(rows, 0x201, 1, (rows.Nodes[1].Bounds.Y + 5) << 16 | rows.Nodes[1].Bounds.X + 5);
-                Send(rows, 0x202, 0, (rows.Nodes[1].Bounds.Y + 5) << 16 | rows.Nodes[1].Bounds.X + 5);
-                Assert.Equal("Park", tree.Nodes[0].GetDisplayText("name"));
+                RenameFirstStepAndClickTheSecond(panel.treeList1, rows, "Park");
+                Assert.Equal("Park", panel.treeList1.Nodes[0].GetDisplayText("name"));
                 Assert.True(rows.Focused);
-            }
-            File.Delete(msf);
+            });
+        }
+
+        /// <summary>Edit mode on shows the steps' check boxes at once, edit mode off hides them; a checked step stays checked.</summary>
+        [Fact]
+        public void MasterScheduleShowsItsCheckBoxesAsEditModeOpensAndHidesThemAsItEnds()
+        {
+            InMasterSchedule(new[] { "Charge" }, (panel, rows, shown) =>
+            {
+                ((IConsolePanel)panel).OnUpdateUI();   // as the Console's timer does
+                Assert.True(rows.CheckBoxes);
+                rows.Nodes[0].Checked = true;   // as a click on its box
+                EditButton(panel).PerformClick();
+                ((IConsolePanel)panel).OnUpdateUI();
+                Assert.False(rows.CheckBoxes);
+                Assert.True(panel.treeList1.Nodes[0].Checked);
+            });
         }
 
         static void RoundTrip(string TypeName)
