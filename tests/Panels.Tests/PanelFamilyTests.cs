@@ -171,6 +171,30 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>A step renamed, then Ctrl+Z while the second step's name editor has the keyboard: the name is undone and the
+        /// keyboard is with the tree.</summary>
+        [Fact]
+        public void MasterScheduleLeavesTheKeyboardWithTheTreeWhenAnUndoTakesOutTheEditor()
+        {
+            InMasterSchedule(new[] { "Charge", "Drive" }, (panel, rows, shown) =>
+            {
+                var tree = panel.treeList1;
+                // the schedule's own undo history, as SolutionBuilder's editor gives it (MasterSchedule.Load)
+                AppInfo.DesignMode = true;
+                ((MasterScheduleData)typeof(MasterSchedulePanel).GetField("_data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel)).UndoManager = new UndoManager();
+                try
+                {
+                    RenameFirstStepAndClickTheSecond(tree, rows, "Park");
+                    tree.ShowEditor();
+                    Assert.True(tree.ActiveEditor.ContainsFocus);
+                    ((DevExpress.XtraBars.BarButtonItem)typeof(MasterSchedulePanel).GetField("btnUndo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel)).PerformClick();   // as Ctrl+Z does
+                    Assert.Equal("Charge", tree.Nodes[0].GetDisplayText("name"));
+                    Assert.True(rows.Focused);
+                }
+                finally { AppInfo.DesignMode = false; }
+            });
+        }
+
         /// <summary>Edit mode on shows the steps' check boxes at once, edit mode off hides them; a checked step stays checked.</summary>
         [Fact]
         public void MasterScheduleShowsItsCheckBoxesAsEditModeOpensAndHidesThemAsItEnds()

@@ -731,17 +731,20 @@ namespace DevExpress.XtraTreeList
         {
             var ed = activeEditor;
             if (ed == null) return;
+            // the keyboard an editor had stays with the rows (taking it out gives the focus to nothing)
+            bool hadFocus = ed.ContainsFocus;
             activeEditor = null;
             ed.Parent?.Controls.Remove(ed);
             ed.Dispose();
+            if (hadFocus) tree.Focus();
             HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
         public void CloseEditor() { if (activeEditor != null && PostEditor()) HideEditor(); }
         public void CancelCurrentEdit() { HideEditor(); }
 
         /// <summary>The rows. A press first closes the open editor against its own cell (before the release of Mono's press moves
-        /// the focused node and column): a refused value keeps the editor open there and the press is dropped; a posted one hands the
-        /// rows the focus, which Mono's press does not (taking out the focused editor makes them active without focusing them).</summary>
+        /// the focused node and column): a refused value keeps the editor open there and the press is dropped; a posted one is taken
+        /// out, HideEditor handing its focus to the rows (Mono's press does not focus them).</summary>
         class Rows : TreeView
         {
             internal TreeList Owner;
@@ -751,7 +754,6 @@ namespace DevExpress.XtraTreeList
                 {
                     if (!Owner.PostEditor()) { Owner.activeEditor.Focus(); return; }
                     Owner.HideEditor();
-                    Focus();
                 }
                 base.WndProc(ref m);
             }
