@@ -190,6 +190,22 @@ namespace SolutionEditors.Tests
             Assert.True(table.Focused);
         }
 
+        /// <summary>A posted value, then Ctrl+Z with a cell's editor open: the undo takes the editor out and the keyboard is with
+        /// the grid, where Ctrl+Y redoes.</summary>
+        [Fact]
+        public void SetValueTablesEditorLeavesTheKeyboardWithTheGridAfterCtrlZInACellsEditor()
+        {
+            var view = TypeInSetValueTable("SetValue", "4.5");
+            view.CloseEditor();
+            view.ShowEditor();
+            Press(ControlsOf(view.ActiveEditor).OfType<TextBox>().Single(), Keys.ControlKey, Keys.Z);
+            Assert.Equal("1.0", view.GetRowCellValue(0, "SetValue"));
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            Assert.True(table.Focused);
+            Press(table, Keys.ControlKey, Keys.Y);
+            Assert.Equal("4.5", view.GetRowCellValue(0, "SetValue"));
+        }
+
         [Fact]
         public void OneClickOnASetValueCellWithAButtonPutsTheFocusInItsText()
         {

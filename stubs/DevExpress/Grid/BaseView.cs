@@ -766,8 +766,11 @@ namespace DevExpress.XtraGrid.Views.Base
             if (ed == null) return;
             activeEditor = null; editRow = GridControl.InvalidRowHandle; editColumn = null;
             ed.KeyDown -= Editor_KeyDown; ed.Leave -= Editor_Leave;
+            // an editor that has the keyboard leaves it with the grid (taking it out gives the focus to no control)
+            bool focused = ed.ContainsFocus;
             ed.Parent?.Controls.Remove(ed);
             ed.Dispose();
+            if (focused) GridControl?.Grid.Focus();
             HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
         public void CloseEditor() { if (PostEditor()) HideEditor(); }

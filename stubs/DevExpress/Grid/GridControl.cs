@@ -250,14 +250,13 @@ namespace DevExpress.XtraGrid
         protected override void WndProc(ref Message m)
         {
             // a press elsewhere in the grid first closes the open editor against its own cell (before Mono's press moves the
-            // current cell): a refused value keeps the editor open there and the press is dropped; a posted one hands the grid the
-            // focus, which Mono's press does not (taking out the focused editor makes the grid active without focusing it)
+            // current cell): a refused value keeps the editor open there and the press is dropped; a posted one is taken out,
+            // which leaves the keyboard with the grid
             var v = View;
             if ((m.Msg == 0x0201 || m.Msg == 0x0204) && v?.ActiveEditor != null)
             {
                 if (!v.PostEditor()) { v.ActiveEditor.Focus(); return; }
                 v.HideEditor();
-                Focus();
             }
             if (m.Msg == 0x007B)
             {
