@@ -187,6 +187,28 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>A checked step disabled from the menu is drawn struck out: across its name runs a dark line longer than
+        /// half the name.</summary>
+        [Fact]
+        public void MasterScheduleDrawsADisabledStepStruckOut()
+        {
+            InMasterSchedule(new[] { "Charge", "Drive" }, (panel, rows, shown) =>
+            {
+                rows.Nodes[1].Checked = true;   // as a click on its box
+                ((DevExpress.XtraBars.BarButtonItem)typeof(MasterSchedulePanel).GetField("menuEnable", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel)).PerformClick();
+                using (var bmp = new System.Drawing.Bitmap(rows.Width, rows.Height))
+                {
+                    rows.DrawToBitmap(bmp, new System.Drawing.Rectangle(System.Drawing.Point.Empty, rows.Size));
+                    var b = rows.Nodes[1].Bounds;
+                    int longest = 0;
+                    for (int y = b.Top; y < b.Bottom - 1; y++)
+                        for (int x = b.Left, run = 0; x < rows.ClientSize.Width; x++)
+                            longest = Math.Max(longest, run = bmp.GetPixel(x, y).GetBrightness() < 0.75 ? run + 1 : 0);
+                    Assert.True(longest > TextRenderer.MeasureText("Drive", rows.Font).Width / 2, "longest dark run " + longest);
+                }
+            });
+        }
+
         static void RoundTrip(string TypeName)
         {
             // a panel may settle a default on the first read (a setting its solution does not offer), so

@@ -334,6 +334,29 @@ namespace SolutionEditors.Tests
             Assert.True(lim.IsDirty);
         }
 
+        /// <summary>A channel of the group file that the default limits lack is drawn struck out: across its name runs a
+        /// dark line longer than half the name.</summary>
+        [Fact]
+        public void LimitGroupsEditorDrawsAGroupOnlyChannelStruckOut()
+        {
+            File.AppendAllText(Path.Combine(_Dir, "Limits", "Hot.LIM"), "Current\t2.5\t2.8\t4.2\t4.3\t0.0\t0.0\tNone\tNone\tNone\tNone\t0\t1\r\n");
+            _Form.ClientSize = new System.Drawing.Size(1000, 500);
+            GridView view = (GridView)Field(Show(new LimitGroupsEditor(), Item(Solution.Limits, "Hot")), "gridView1");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            int row = Enumerable.Range(0, view.RowCount).Single(r => ((LimitRow)view.GetRow(r)).Label == "Current");
+            view.FocusedRowHandle = row == 0 ? 1 : 0;
+            using (var bmp = new System.Drawing.Bitmap(table.Width, table.Height))
+            {
+                table.DrawToBitmap(bmp, new System.Drawing.Rectangle(System.Drawing.Point.Empty, table.Size));
+                var cell = table.GetCellDisplayRectangle(table.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == view.Columns["Label"]).Index, row, false);
+                int longest = 0;
+                for (int y = cell.Top; y < cell.Bottom - 1; y++)
+                    for (int x = cell.Left, run = 0; x < cell.Right - 1; x++)
+                        longest = Math.Max(longest, run = bmp.GetPixel(x, y).GetBrightness() < 0.75 ? run + 1 : 0);
+                Assert.True(longest > TextRenderer.MeasureText("Current", table.Font).Width / 2, "longest dark run " + longest);
+            }
+        }
+
         [Fact]
         public void LogOrderListEditorMovesAChannelDownAndUndoesTheMove()
         {

@@ -219,7 +219,16 @@ namespace DevExpress.XtraGrid
         ColumnView View => Owner.MainView as ColumnView;
         protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e) { View?.Dgv_CellValueNeeded(e); base.OnCellValueNeeded(e); }
         protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e) { base.OnCellFormatting(e); View?.Dgv_CellFormatting(e); }
-        protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e) { base.OnCellPainting(e); if (!e.Handled) View?.Dgv_CellPainting(e); }
+        protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
+        {
+            base.OnCellPainting(e);
+            if (!e.Handled) View?.Dgv_CellPainting(e);
+            // a struck-out cell's text is drawn smoothed (PaintHelper.DrawSmoothed), the rest of it as before
+            if (e.Handled || !e.CellStyle.Font.Strikeout) return;
+            e.Paint(e.ClipBounds, e.PaintParts & ~DataGridViewPaintParts.ContentForeground);
+            DevExpress.Utils.Drawing.PaintHelper.DrawSmoothed(e.Graphics, () => e.Paint(e.ClipBounds, e.PaintParts & DataGridViewPaintParts.ContentForeground));
+            e.Handled = true;
+        }
         protected override void OnCurrentCellChanged(EventArgs e) { base.OnCurrentCellChanged(e); View?.Dgv_CurrentCellChanged(); }
         protected override void OnSelectionChanged(EventArgs e) { base.OnSelectionChanged(e); if (!Owner.Disposing && !Owner.IsDisposed) View?.Dgv_SelectionChanged(); }
         protected override void OnBindingContextChanged(EventArgs e) { if (View != null) View.Dgv_Rebind(() => base.OnBindingContextChanged(e)); else base.OnBindingContextChanged(e); }

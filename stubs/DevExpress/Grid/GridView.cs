@@ -296,7 +296,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (args.DisplayText != Convert.ToString(e.FormattedValue))
             {
                 e.PaintBackground(e.ClipBounds, sel);
-                TextRenderer.DrawText(e.Graphics, args.DisplayText, app.Options.UseFont ? app.Font : e.CellStyle.Font, e.CellBounds, sel ? e.CellStyle.SelectionForeColor : app.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+                PaintHelper.DrawSmoothed(e.Graphics, () => TextRenderer.DrawText(e.Graphics, args.DisplayText, app.Options.UseFont ? app.Font : e.CellStyle.Font, e.CellBounds, sel ? e.CellStyle.SelectionForeColor : app.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis));
                 e.Handled = true;
             }
             PaintButtons(e, hdl, c);

@@ -641,7 +641,7 @@ namespace DevExpress.XtraTreeList
                 {
                     var a = new CustomDrawNodeCellEventArgs(cache, cell, app, c, n, text) { Focused = n == focused };
                     var cellCopy = cell; var fnt = app.Options.UseFont ? app.Font : tree.Font;
-                    a.defaultDraw = () => TextRenderer.DrawText(e.Graphics, a.CellText, fnt, new Rectangle(cellCopy.X + 2, cellCopy.Y, cellCopy.Width - 4, cellCopy.Height), a.Appearance.Options.UseForeColor ? a.Appearance.ForeColor : tree.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+                    a.defaultDraw = () => PaintHelper.DrawSmoothed(e.Graphics, () => TextRenderer.DrawText(e.Graphics, a.CellText, fnt, new Rectangle(cellCopy.X + 2, cellCopy.Y, cellCopy.Width - 4, cellCopy.Height), a.Appearance.Options.UseForeColor ? a.Appearance.ForeColor : tree.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix));
                     CustomDrawNodeCell(this, a);
                     if (a.Handled) continue;
                     text = a.CellText;
@@ -654,8 +654,8 @@ namespace DevExpress.XtraTreeList
                     bool chk = val is bool bv && bv;
                     ControlPaint.DrawCheckBox(e.Graphics, new Rectangle(cell.X + (cell.Width - 13) / 2, cell.Y + (cell.Height - 13) / 2, 13, 13), chk ? ButtonState.Checked | ButtonState.Flat : ButtonState.Normal | ButtonState.Flat);
                 }
-                else TextRenderer.DrawText(e.Graphics, text, app.Options.UseFont ? app.Font : tree.Font, new Rectangle(cell.X + 2, cell.Y, cell.Width - 4, cell.Height), fore,
-                    TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | (app.TextOptions.HAlignment == HorzAlignment.Far ? TextFormatFlags.Right : app.TextOptions.HAlignment == HorzAlignment.Center ? TextFormatFlags.HorizontalCenter : TextFormatFlags.Left));
+                else PaintHelper.DrawSmoothed(e.Graphics, () => TextRenderer.DrawText(e.Graphics, text, app.Options.UseFont ? app.Font : tree.Font, new Rectangle(cell.X + 2, cell.Y, cell.Width - 4, cell.Height), fore,
+                    TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | (app.TextOptions.HAlignment == HorzAlignment.Far ? TextFormatFlags.Right : app.TextOptions.HAlignment == HorzAlignment.Center ? TextFormatFlags.HorizontalCenter : TextFormatFlags.Left)));
                 if (OptionsView.ShowVertLines) e.Graphics.DrawLine(SystemPens.ControlLight, cell.Right - 1, cell.Top, cell.Right - 1, cell.Bottom);
             }
             if (OptionsView.ShowHorzLines) e.Graphics.DrawLine(SystemPens.ControlLight, 0, e.Bounds.Bottom - 1, rowRight, e.Bounds.Bottom - 1);

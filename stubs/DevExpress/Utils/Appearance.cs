@@ -193,6 +193,9 @@ namespace DevExpress.Utils.Drawing
     public static class PaintHelper
     {
         public static SizeF CalcTextSize(GraphicsCache cache, string text, Font font, int maxWidth, StringFormat format) { return cache.CalcTextSize(text, font, format, maxWidth); }
+        // libgdiplus draws a struck-out font's line, thinner than a pixel, unsmoothed only where it covers pixel centres (for
+        // 8.25pt text at a whole pixel nowhere); smoothed it shows, the glyphs as before (.NET's TextRenderer draws by GDI)
+        internal static void DrawSmoothed(Graphics g, Action draw) { var m = g.SmoothingMode; g.SmoothingMode = SmoothingMode.AntiAlias; draw(); g.SmoothingMode = m; }
     }
 
     public enum ObjectState { Normal = 0, Hot = 1, Pressed = 2, Disabled = 4, Selected = 8 }
