@@ -395,6 +395,8 @@ namespace Console
             {
                 Control p = Parent;
                 int i = p?.Controls.GetChildIndex(this) ?? 0;
+                // the layout is laid out once the panel is back in: without it the rest may fit and scroll back, which the others alone follow
+                p?.SuspendLayout();
                 p?.Controls.Remove(this);
                 FormBorderStyle = style;
                 // Mono makes a form's window anew when it is put in; the new one, shown before the old child windows are destroyed,
@@ -402,6 +404,7 @@ namespace Console
                 if (p != null) DestroyHandle();
                 p?.Controls.Add(this);
                 p?.Controls.SetChildIndex(this, i);
+                p?.ResumeLayout();
                 PerformLayout();
             }
             if (Activate && design && Visible) BringToFront();

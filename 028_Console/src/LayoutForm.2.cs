@@ -677,6 +677,14 @@ namespace Console
             return base.ScrollToControl(activeControl);
         }
 
+        // Mono's ScrollControlIntoView (on a press on a panel, on each layout pass) scrolls to the active panel without asking ScrollToControl:
+        // in design mode it is told AutoScroll is off, the one thing it asks (read by Mono nowhere else that counts), so the scroll is kept as above
+        public override bool AutoScroll
+        {
+            get { return base.AutoScroll && !(AppInfo.DesignMode && Type.GetType("Mono.Runtime") != null); }
+            set { base.AutoScroll = value; }
+        }
+
         /// <summary>
         /// This runs on every layout pass while AutoScroll is on.
         /// </summary>

@@ -448,6 +448,66 @@ namespace Console.Tests
             }
         }
 
+        /// <summary>The layout editor over two panels, the second reaching half out of view, pressed as Press says.</summary>
+        void PressAPanelPartlyOutOfView(bool Border, Action<LayoutForm, ChildForm, Action<Control, int, int, Point>> Press)
+        {
+            string panel = "<Panel><Type>" + PanelType + "</Type><Position><X>{0}</X><Y>10</Y><Width>200</Width><Height>100</Height></Position><Properties /></Panel>";
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><ShowPanelBorder>" + Border +
+                "</ShowPanelBorder><Panels>" + string.Format(panel, 10) + string.Format(panel, 250) + "</Panels><Connectors /></Layout>");
+            AppInfo.DesignMode = true;
+            try
+            {
+                LayoutForm lf = Start().FindLayoutByFileName("A");
+                ChildForm b = lf.Panels[1];
+                b.Left = lf.ClientSize.Width - b.Width / 2;
+                Pump(() => lf.HorizontalScroll.Visible);
+                MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+                Press(lf, b, (C, Msg, W, P) => wndProc.Invoke(C, new object[] { Message.Create(C.Handle, Msg, (IntPtr)W, (IntPtr)(P.Y << 16 | P.X)) }));
+            }
+            finally
+            {
+                AppInfo.DesignMode = false;
+            }
+        }
+
+        [Fact]
+        public void AClickOnAPanelPartlyOutOfViewNeitherScrollsTheLayoutEditorNorMovesAPanel()
+        {
+            PressAPanelPartlyOutOfView(false, (lf, b, send) =>
+            {
+                // that panel clicked, then the first with the layout scrolled to its end
+                foreach (ChildForm on in new[] { b, lf.Panels[0] })
+                {
+                    if (on != b) lf.AutoScrollPosition = new Point(b.Width, 0);
+                    var was = lf.Panels.Select(cf => cf.Location).Concat(new[] { lf.AutoScrollPosition }).ToList();
+                    send(((TestPanel)on.Panel).Cover, 0x201, 1, new Point(20, 20));
+                    send(((TestPanel)on.Panel).Cover, 0x202, 0, new Point(20, 20));
+                    Pump(() => on.FormBorderStyle == FormBorderStyle.Sizable);
+                    Assert.Equal(was, lf.Panels.Select(cf => cf.Location).Concat(new[] { lf.AutoScrollPosition }));
+                }
+                Assert.False(_Main.UndoManager.CanUndoRedo(true));
+            });
+        }
+
+        [Fact]
+        public void AnEdgeDragOfAPanelPartlyOutOfViewSizesItInOneUndoStep()
+        {
+            PressAPanelPartlyOutOfView(true, (lf, b, send) =>
+            {
+                // the frame's left edge pressed, moved 50 px to the left and let go
+                int was = b.Width;
+                Point p = Cursor.Position = lf.PointToScreen(new Point(b.Left, b.Top + b.Height / 2));
+                send(b, 0xA1, 10, p);
+                Cursor.Position = p - new Size(50, 0);
+                send(b, 0x200, 1, b.PointToClient(Cursor.Position));
+                send(b, 0x202, 0, b.PointToClient(Cursor.Position));
+                Assert.Equal(was + 50, b.Width);
+                Assert.True(_Main.UndoManager.UndoRedo(true));
+                Assert.Equal(was, b.Width);
+                Assert.False(_Main.UndoManager.CanUndoRedo(true));
+            });
+        }
+
         [System.Runtime.InteropServices.DllImport("libX11.so.6")]
         static extern int XQueryTree(IntPtr Display, IntPtr W, out IntPtr Root, out IntPtr Parent, out IntPtr Children, out int N);
 
