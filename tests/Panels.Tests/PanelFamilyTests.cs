@@ -195,6 +195,49 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>Key messages (WM_KEYDOWN or WM_KEYUP) for the keys in order, put to the control by the window system.</summary>
+        static void Input(Control C, int Msg, params Keys[] Keys)
+        {
+            Assembly swf = typeof(Control).Assembly;
+            Type msg = swf.GetType("System.Windows.Forms.MSG");
+            FieldInfo message = msg.GetField("message", BindingFlags.Instance | BindingFlags.NonPublic);
+            var queue = new System.Collections.Queue();
+            foreach (Keys key in Keys)
+            {
+                object m = Activator.CreateInstance(msg);
+                message.SetValue(m, Enum.ToObject(message.FieldType, Msg));
+                msg.GetField("wParam", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m, (IntPtr)(int)key);
+                queue.Enqueue(m);
+            }
+            swf.GetType("System.Windows.Forms.XplatUI").GetMethod("SendInput", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { C.Handle, queue });
+        }
+
+        /// <summary>A step renamed, then Ctrl+Z in the second step's name editor, in SolutionBuilder's editable panel: the name is
+        /// undone and the second step, the focused one, is the only step selected.</summary>
+        [Fact]
+        public void MasterScheduleSelectsOnlyTheFocusedStepWhenCtrlZTakesOutTheEditor()
+        {
+            InMasterSchedule(new[] { "Charge", "Drive" }, (panel, rows, shown) =>
+            {
+                var tree = panel.treeList1;
+                AppInfo.DesignMode = true;
+                ((MasterScheduleData)typeof(MasterSchedulePanel).GetField("_data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel)).UndoManager = new UndoManager();
+                panel.Editable = true;   // as MasterScheduleEditor sets it: the undo button and its shortcut
+                try
+                {
+                    RenameFirstStepAndClickTheSecond(tree, rows, "Park");
+                    tree.ShowEditor();
+                    Input(DuplicateTests.Items(tree.ActiveEditor).OfType<TextBox>().Single(), 0x100, Keys.ControlKey, Keys.Z);
+                    for (DateTime end = DateTime.Now.AddSeconds(10); tree.Nodes[0].GetDisplayText("name") != "Charge" && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+                    Input(rows, 0x101, Keys.Z, Keys.ControlKey);   // released where the keyboard now is
+                    for (DateTime end = DateTime.Now.AddSeconds(10); Control.ModifierKeys != Keys.None && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+                    Assert.Equal("Charge", tree.Nodes[0].GetDisplayText("name"));
+                    Assert.Equal(new[] { tree.Nodes[1] }, tree.Nodes.Where(tree.Selection.Contains));
+                }
+                finally { AppInfo.DesignMode = false; }
+            });
+        }
+
         /// <summary>Edit mode on shows the steps' check boxes at once, edit mode off hides them; a checked step stays checked.</summary>
         [Fact]
         public void MasterScheduleShowsItsCheckBoxesAsEditModeOpensAndHidesThemAsItEnds()

@@ -731,12 +731,13 @@ namespace DevExpress.XtraTreeList
         {
             var ed = activeEditor;
             if (ed == null) return;
-            // the keyboard an editor had stays with the rows (taking it out gives the focus to nothing)
+            // the keyboard an editor had stays with the rows (taking it out gives the focus to nothing); the first node they select
+            // on getting it while none is (the nodes rebuilt under the editor) is not the user's pick
             bool hadFocus = ed.ContainsFocus;
             activeEditor = null;
             ed.Parent?.Controls.Remove(ed);
             ed.Dispose();
-            if (hadFocus) tree.Focus();
+            if (hadFocus) { syncing = true; try { tree.Focus(); } finally { syncing = false; } }
             HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
         public void CloseEditor() { if (activeEditor != null && PostEditor()) HideEditor(); }
