@@ -233,6 +233,38 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>A checked step disabled from the menu, once the rows were drawn: the repaint that follows, and no other,
+        /// strikes out its Element cell on the screen as well as its name.</summary>
+        [Fact]
+        public void MasterScheduleRepaintsTheWholeRowOfADisabledStep()
+        {
+            InMasterSchedule(new[] { "Charge", "Drive" }, (panel, rows, shown) =>
+            {
+                bool drawn = false;
+                rows.DrawNode += (s, e) => drawn |= e.Node == rows.Nodes[1];
+                var until = DateTime.UtcNow.AddSeconds(20);
+                while (!drawn && DateTime.UtcNow < until) Application.DoEvents();
+                rows.Nodes[1].Checked = true;   // as a click on its box
+                while (drawn && DateTime.UtcNow < until) { drawn = false; Application.DoEvents(); }   // till no paint of the step is pending
+                ((DevExpress.XtraBars.BarButtonItem)typeof(MasterSchedulePanel).GetField("menuEnable", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel)).PerformClick();
+                while (!drawn && DateTime.UtcNow < until) Application.DoEvents();
+                var b = rows.Nodes[1].Bounds;
+                var r = rows.RectangleToScreen(new System.Drawing.Rectangle(b.Left, b.Top, rows.ClientSize.Width - b.Left, b.Height - 1));
+                using (var shot = new System.Drawing.Bitmap(r.Width, r.Height))
+                {
+                    using (var g = System.Drawing.Graphics.FromImage(shot)) g.CopyFromScreen(r.Location, System.Drawing.Point.Empty, r.Size);
+                    // the columns under a dark line longer than half the name, and the separate stretches they make
+                    int half = TextRenderer.MeasureText("Drive", rows.Font).Width / 2, stretches = 0;
+                    var struck = new bool[r.Width];
+                    for (int y = 0; y < r.Height; y++)
+                        for (int x = 0, run = 0; x < r.Width; x++)
+                            if ((run = shot.GetPixel(x, y).GetBrightness() < 0.75 ? run + 1 : 0) > half) for (int i = x - run + 1; i <= x; i++) struck[i] = true;
+                    for (int x = 0; x < r.Width; x++) if (struck[x] && (x == 0 || !struck[x - 1])) stretches++;
+                    Assert.Equal(2, stretches);   // name and Element
+                }
+            });
+        }
+
         static void RoundTrip(string TypeName)
         {
             // a panel may settle a default on the first read (a setting its solution does not offer), so

@@ -335,7 +335,7 @@ namespace DevExpress.XtraTreeList
         internal void ShowCheckBoxesChanged() { if (tree.CheckBoxes == OptionsView.ShowCheckBoxes) return; syncing = true; try { tree.CheckBoxes = OptionsView.ShowCheckBoxes; foreach (var n in Walk(Nodes, false)) if (n.view != null) { n.view.Checked = n.Checked; if (n.Expanded) n.view.Expand(); } } finally { syncing = false; } }
         public void LayoutChanged() { header.Invalidate(); tree.Invalidate(); }
         public override void Refresh() { header.Invalidate(); tree.Invalidate(); base.Refresh(); }
-        public void RefreshNode(TreeListNode node) { if (node?.view != null) { node.view.Text = node.GetDisplayText(FirstColumn); tree.Invalidate(node.view.Bounds); } }
+        public void RefreshNode(TreeListNode node) { if (node?.view != null) { node.view.Text = node.GetDisplayText(FirstColumn); tree.Invalidate(new Rectangle(0, node.view.Bounds.Y, tree.ClientSize.Width, node.view.Bounds.Height)); } }
         public void InvalidateNode(TreeListNode node) => RefreshNode(node);
         public void SaveLayoutToXml(string file) { }
         public void RestoreLayoutFromXml(string file) { }
