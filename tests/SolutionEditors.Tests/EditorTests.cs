@@ -206,6 +206,27 @@ namespace SolutionEditors.Tests
             Assert.Equal("4.5", view.GetRowCellValue(0, "SetValue"));
         }
 
+        /// <summary>F2 on a cell with no editor open opens its editor, Enter in the editor posts it, and Enter on the cell opens it again.</summary>
+        [Fact]
+        public void SetValueTablesEditorOpensACellsEditorOnF2AndOnEnter()
+        {
+            var view = (GridView)Field(Show(new SetValueTablesEditor(), Item(Solution.SetValueTables, "Out")), "gridView1");
+            view.FocusedRowHandle = 0;
+            view.FocusedColumn = view.Columns.ColumnByFieldName("SetValue");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            PressInTheLoop(table, Keys.F2);
+            Assert.NotNull(view.ActiveEditor);
+            var box = ControlsOf(view.ActiveEditor).OfType<TextBox>().Single();
+            box.Text = "2.5";
+            PressInTheLoop(box, Keys.Enter);
+            Assert.Null(view.ActiveEditor);
+            Assert.Equal("2.5", view.GetRowCellValue(0, "SetValue"));
+            PressInTheLoop(table, Keys.Enter);
+            Assert.NotNull(view.ActiveEditor);
+            Assert.Equal("SetValue", view.FocusedColumn.FieldName);
+        }
+
         [Fact]
         public void OneClickOnASetValueCellWithAButtonPutsTheFocusInItsText()
         {
@@ -259,6 +280,14 @@ namespace SolutionEditors.Tests
                         .Invoke(null, new object[] { C.Handle, Enum.ToObject(message.FieldType, m), (IntPtr)(int)Keys[0], IntPtr.Zero });
             for (DateTime end = DateTime.Now.AddSeconds(10); !last.Seen && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
             Application.RemoveMessageFilter(last);
+        }
+
+        /// <summary>A key as Application.Run's loop hands it on (Application.DoEvents skips this step): offered to the control's
+        /// pre-processing (command and dialog keys) first, and posted as Press does only if that leaves it.</summary>
+        static void PressInTheLoop(Control C, Keys Key)
+        {
+            var m = Message.Create(C.Handle, 0x100, (IntPtr)(int)Key, IntPtr.Zero);
+            if (C.PreProcessControlMessage(ref m) != PreProcessControlState.MessageProcessed) Press(C, Key);
         }
 
         class KeyUpOf : IMessageFilter

@@ -290,6 +290,8 @@ namespace DevExpress.XtraGrid
         protected override void OnKeyPress(KeyPressEventArgs e) { View?.RaiseKeyPress(e); if (!e.Handled) Owner.Forward(7, e); if (!e.Handled) base.OnKeyPress(e); }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); View?.RaiseFocus(true); }
         protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); View?.RaiseFocus(false); }
+        // F2 and Enter come to ProcessDialogKey, on Mono too, whose grid takes them as input keys for its own OnKeyDown
+        protected override bool IsInputKey(Keys keyData) => keyData != Keys.F2 && keyData != Keys.Enter && base.IsInputKey(keyData);
         protected override bool ProcessDialogKey(Keys keyData)
         {
             var v = View;
