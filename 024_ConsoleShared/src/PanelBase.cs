@@ -550,12 +550,14 @@ namespace Console
             if (m.Msg == WM_CONTEXTMENU || m.Msg == WM_NCRBUTTONUP) { ContextMenu?.Invoke(this, EventArgs.Empty); return; }
             // Mono's frame moves and sizes the form itself from the press on its caption or edge, which takes the mouse, to the release,
             // without the WM_ENTERSIZEMOVE and WM_EXITSIZEMOVE that begin and end a move or size on Windows (those Mono sends whenever it
-            // sees the window's size or place lag the form's, in a drag or after code sized the frame, are left out)
+            // sees the window's size or place lag the form's, in a drag or after code sized the frame, are left out); the layout is not laid out
+            // meanwhile: the frame keeps the panel's place in the layout's view and sets it again at the release, so a scroll by the layout
+            // (its canvas fitted to the panel) would move the panel in the layout
             if (Type.GetType("Mono.Runtime") != null && (m.Msg == WM_ENTERSIZEMOVE || m.Msg == WM_EXITSIZEMOVE)) return;
             bool dropped = _FrameDrag && m.Msg == WM_LBUTTONUP;
             base.WndProc(ref m);
-            if (m.Msg == WM_NCLBUTTONDOWN && Capture) { _FrameDrag = true; OnResizeBegin(EventArgs.Empty); }
-            if (dropped) { _FrameDrag = false; OnResizeEnd(EventArgs.Empty); }
+            if (m.Msg == WM_NCLBUTTONDOWN && Capture) { _FrameDrag = true; Parent?.SuspendLayout(); OnResizeBegin(EventArgs.Empty); }
+            if (dropped) { _FrameDrag = false; Parent?.ResumeLayout(); OnResizeEnd(EventArgs.Empty); }
         }
     }
 

@@ -678,12 +678,15 @@ namespace Console
         }
 
         // Mono's ScrollControlIntoView (on a press on a panel, on each layout pass) scrolls to the active panel without asking ScrollToControl:
-        // in design mode it is told AutoScroll is off, the one thing it asks (read by Mono nowhere else that counts), so the scroll is kept as above
+        // in design mode it is told AutoScroll is off, the one thing it asks (read by Mono nowhere else that counts), so the scroll is kept as above,
+        // and in a layout pass, where .NET scrolls nothing (at run time the one after a panel's frame drag took the view back to the active panel)
         public override bool AutoScroll
         {
-            get { return base.AutoScroll && !(AppInfo.DesignMode && Type.GetType("Mono.Runtime") != null); }
+            get { return base.AutoScroll && !((AppInfo.DesignMode || _AdjustingScrollbars) && Type.GetType("Mono.Runtime") != null); }
             set { base.AutoScroll = value; }
         }
+
+        bool _AdjustingScrollbars;
 
         /// <summary>
         /// This runs on every layout pass while AutoScroll is on.
@@ -694,7 +697,9 @@ namespace Console
             if (Control.MouseButtons.HasFlag(MouseButtons.Left) && this.ContainsFocus)
                 return;
 
+            _AdjustingScrollbars = true;
             base.AdjustFormScrollbars(displayScrollbars);
+            _AdjustingScrollbars = false;
             // Make sure the scroll area covers all connectors
 
             if (Connectors != null && GetSmallestConnectorRect(Connectors.Items, ref _ConnectorRect))

@@ -508,6 +508,37 @@ namespace Console.Tests
             });
         }
 
+        [Fact]
+        public void EdgeAndCaptionDragsAtRunTimeInAScrolledLayoutMoveNoPanelByTheScroll()
+        {
+            string panel = "<Panel><Type>" + PanelType + "</Type><Position><X>{0}</X><Y>{1}</Y><Width>200</Width><Height>420</Height></Position><Properties /></Panel>";
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><ShowPanelBorder>true</ShowPanelBorder><Panels>" +
+                string.Format(panel, 0, 0) + string.Format(panel, 300, 0) + string.Format(panel, 1000, 560) + "</Panels><Connectors /></Layout>");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            Action<Control, int, int, Point> send = (C, Msg, W, P) => wndProc.Invoke(C, new object[] { Message.Create(C.Handle, Msg, (IntPtr)W, (IntPtr)(P.Y << 16 | P.X)) });
+
+            // scrolled to its bottom right: the second panel's right edge (HTRIGHT) dragged 50 px to the right, the third's left edge
+            // (HTLEFT) 50 px to the left, then its caption (HTCAPTION) 30 px to the left and 20 px up, each pressed, moved and let go
+            lf.AutoScrollPosition = new Point(1000, 1000);
+            Point scroll = lf.AutoScrollPosition;
+            foreach (var (cf, hit, at, by) in new[] { (lf.Panels[1], 11, new Point(200, 200), new Size(50, 0)), (lf.Panels[2], 10, new Point(0, 200), new Size(-50, 0)),
+                (lf.Panels[2], 2, new Point(100, 8), new Size(-30, -20)) })
+            {
+                Point p = Cursor.Position = lf.PointToScreen(cf.Location + (Size)at);
+                send(cf, 0xA1, hit, p);
+                Cursor.Position = p + by;
+                send(cf, 0x200, 1, cf.PointToClient(Cursor.Position));
+                send(cf, 0x202, 0, cf.PointToClient(Cursor.Position));
+            }
+
+            // each panel stands in the layout where its drag put it, and the view gave back only what the layout lost by the drop
+            Point now = lf.AutoScrollPosition;
+            Assert.Equal(new[] { new Rectangle(0, 0, 200, 420), new Rectangle(300, 0, 250, 420), new Rectangle(920, 540, 250, 420) },
+                lf.Panels.Select(cf => new Rectangle(cf.Left - now.X, cf.Top - now.Y, cf.Width, cf.Height)));
+            Assert.Equal(scroll + new Size(30, 20), now);
+        }
+
         [System.Runtime.InteropServices.DllImport("libX11.so.6")]
         static extern int XQueryTree(IntPtr Display, IntPtr W, out IntPtr Root, out IntPtr Parent, out IntPtr Children, out int N);
 
