@@ -503,21 +503,36 @@ namespace Console
             ParentLayout?.PanelMoveResizeEnd();
         }
 
+        /// <summary>Bounds R of a move by the user put on the layout's grid; of a left or top edge drag (a size other than at the drag's
+        /// start), the opposite edge stays.</summary>
+        private Rectangle Snap(Rectangle R)
+        {
+            var lf = ParentLayout;
+            if (!InteractivelyMovingResizing || lf == null || !lf.SnapToGrid || lf.SnapGridSpacing <= 1) return R;
+            int g = lf.SnapGridSpacing;
+            var dr = lf.DisplayRectangle;
+            int x = (int)Math.Round((R.X - dr.X) / (double)g) * g + dr.X;
+            int y = (int)Math.Round((R.Y - dr.Y) / (double)g) * g + dr.Y;
+            return new Rectangle(x, y, R.Width == DragBoundsStart.Width ? R.Width : R.Right - x, R.Height == DragBoundsStart.Height ? R.Height : R.Bottom - y);
+        }
+
+        // Mono's frame moves and sizes the form by its bounds, and raises the move (OnMove) before its window takes them, so bounds set again
+        // there were undone by the rest of the move and came back with the window's next move, after the drop: they are snapped before
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            var r = new Rectangle(x, y, width, height);
+            if (x != Left || y != Top) r = Snap(r);
+            base.SetBoundsCore(r.X, r.Y, r.Width, r.Height, specified);
+        }
+
         protected override void OnMove(EventArgs e)
         {
-            // a move by the user snaps to the layout's grid
-            var lf = ParentLayout;
-            if (InteractivelyMovingResizing && lf != null && lf.SnapToGrid && lf.SnapGridSpacing > 1)
+            // a move by the user snaps to the layout's grid (Windows' frame moves the window itself)
+            var r = Snap(Bounds);
+            if (r != Bounds)
             {
-                int g = lf.SnapGridSpacing;
-                var dr = lf.DisplayRectangle;
-                int x = (int)Math.Round((Left - dr.X) / (double)g) * g + dr.X;
-                int y = (int)Math.Round((Top - dr.Y) / (double)g) * g + dr.Y;
-                if (x != Left || y != Top)
-                {
-                    Location = new Point(x, y);
-                    return;
-                }
+                Bounds = r;
+                return;
             }
             base.OnMove(e);
             if ((_Panel as ConsolePanelBase)?.Selected == true) Parent?.Invalidate();

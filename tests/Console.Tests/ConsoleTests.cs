@@ -508,6 +508,43 @@ namespace Console.Tests
             });
         }
 
+        [Fact]
+        public void WithSnapToGridAnEdgeOrCaptionDragEndsOnTheGridWhereItsUndoStepPutsItBack()
+        {
+            PressAPanelPartlyOutOfView(true, (lf, b, send) =>
+            {
+                Assert.True(lf.SnapToGrid);
+                MethodInfo windowPos = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("GetWindowPos", BindingFlags.Static | BindingFlags.NonPublic);
+                // pressed at At (Hit 10: the frame's left edge, 2: its caption), moved by By and let go; the window system's place of the
+                // panel's window, which its next move brings back, is waited for
+                Func<int, Point, Size, Rectangle> drag = (Hit, At, By) =>
+                {
+                    Point p = Cursor.Position = lf.PointToScreen(At);
+                    send(b, 0xA1, Hit, p);
+                    Cursor.Position = p + By;
+                    send(b, 0x200, 1, b.PointToClient(Cursor.Position));
+                    send(b, 0x202, 0, b.PointToClient(Cursor.Position));
+                    var pos = new object[] { b.Handle, true, 0, 0, 0, 0, 0, 0 };
+                    Pump(() => { windowPos.Invoke(null, pos); return new Rectangle((int)pos[2], (int)pos[3], (int)pos[4], (int)pos[5]) == b.Bounds; });
+                    return b.Bounds;
+                };
+                Rectangle was = b.Bounds;
+                Rectangle sized = drag(10, new Point(b.Left, b.Top + b.Height / 2), new Size(-49, 0));
+                Rectangle moved = drag(2, new Point(b.Left + b.Width / 2, b.Top + 8), new Size(-21, 33));
+
+                Assert.Equal(was.Right, sized.Right);
+                Assert.Equal(sized.Size, moved.Size);
+                foreach (Rectangle r in new[] { sized, moved })
+                    Assert.Equal(Point.Empty, new Point((r.X - lf.DisplayRectangle.X) % 10, (r.Y - lf.DisplayRectangle.Y) % 10));
+                // Ctrl+Z twice, then Ctrl+Y twice
+                foreach (var (undo, then) in new[] { (true, sized), (true, was), (false, sized), (false, moved) })
+                {
+                    Assert.True(_Main.UndoManager.UndoRedo(undo));
+                    Assert.Equal(then, b.Bounds);
+                }
+            });
+        }
+
         [System.Runtime.InteropServices.DllImport("libX11.so.6")]
         static extern int XQueryTree(IntPtr Display, IntPtr W, out IntPtr Root, out IntPtr Parent, out IntPtr Children, out int N);
 
