@@ -321,6 +321,7 @@ namespace Console
 			_ConnectorDrag = null;
 			_ConnectorHitItem = null;
 			_ConnectorHoverPanel = null;
+			_posDragSelStart = Point.Empty;
 			// An empty rectangle releases the cursor clip set when the drag started.
 			Cursor.Clip = new Rectangle();
 			

@@ -732,6 +732,30 @@ namespace SolutionEditors.Tests
         }
 
         [Fact]
+        public void LayoutEditorWithoutPanelBordersClearsTheSelectionOnTheFirstCanvasClickAfterPanelPresses()
+        {
+            var lf = LayoutEditorWithThreePanels(out ChildForm a, out ChildForm b, out ChildForm c);
+            lf.ShowPanelBorder = false;
+            var empty = new MouseEventArgs(MouseButtons.Left, 1, b.Right + 20, c.Top + 10, 0);
+            // a click on the empty canvas, then presses on a and on b; while a pressed panel's window is made anew for its frame,
+            // Mono hands the canvas a move with the left button down where the press was
+            Raise(lf, "OnMouseDown", empty);
+            Raise(lf, "OnMouseUp", empty);
+            foreach (ChildForm cf in new[] { a, b })
+            {
+                Raise(cf.Panel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                for (DateTime end = DateTime.Now.AddSeconds(5); cf.FormBorderStyle == FormBorderStyle.None && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+                System.Drawing.Point at = lf.PointToClient(cf.Panel.PointToScreen(new System.Drawing.Point(5, 5)));
+                Raise(lf, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, at.X, at.Y, 0));
+                Assert.Equal(new[] { cf }, lf.SelectedPanels);
+            }
+            // the next click on the empty canvas clears the selection
+            Raise(lf, "OnMouseDown", empty);
+            Raise(lf, "OnMouseUp", empty);
+            Assert.Empty(lf.SelectedPanels);
+        }
+
+        [Fact]
         public void LayoutEditorDragOfACaptionMovesThatPanelAlone()
         {
             var lf = LayoutEditorWithThreePanels(out ChildForm a, out ChildForm b, out ChildForm c);
