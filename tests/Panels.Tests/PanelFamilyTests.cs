@@ -159,6 +159,28 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>A step name the schedule has (in other case) typed over the first step's, then Enter: the message once, the
+        /// editor stays open with the keyboard, and Esc gives the old name back.</summary>
+        [Fact]
+        public void MasterScheduleKeepsARefusedStepNameInItsEditorOnEnter()
+        {
+            InMasterSchedule(new[] { "Charge", "Drive" }, (panel, rows, shown) =>
+            {
+                var tree = panel.treeList1;
+                tree.FocusedNode = tree.Nodes[0];
+                tree.FocusedColumn = tree.Columns["name"];
+                tree.ShowEditor();
+                tree.ActiveEditor.EditValue = "drive";
+                int was = shown();
+                Send(DuplicateTests.Items(tree.ActiveEditor).OfType<TextBox>().Single(), 0x100, (int)Keys.Enter, 0);
+                Assert.Equal(was + 1, shown());
+                Assert.True(tree.ActiveEditor.ContainsFocus);
+                Send(DuplicateTests.Items(tree.ActiveEditor).OfType<TextBox>().Single(), 0x100, (int)Keys.Escape, 0);
+                Assert.Null(tree.ActiveEditor);
+                Assert.Equal("Charge", tree.Nodes[0].GetDisplayText("name"));
+            });
+        }
+
         /// <summary>A new step name typed over the first step's, then a click on the second step: the name is posted and the keyboard is with the tree.</summary>
         [Fact]
         public void MasterScheduleLeavesTheKeyboardWithTheTreeWhenAnotherStepIsClicked()

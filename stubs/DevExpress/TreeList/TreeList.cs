@@ -695,7 +695,7 @@ namespace DevExpress.XtraTreeList
             ed.Bounds = r;
             tree.Controls.Add(ed);
             activeEditor = ed;
-            ed.KeyDown += (s, e) => { if (e.KeyCode == Keys.Escape) { e.Handled = true; HideEditor(); tree.Focus(); } else if (e.KeyCode == Keys.Enter) { e.Handled = true; CloseEditor(); tree.Focus(); } };
+            ed.KeyDown += (s, e) => { if (e.KeyCode == Keys.Escape) { e.Handled = true; HideEditor(); tree.Focus(); } else if (e.KeyCode == Keys.Enter) { e.Handled = true; if (PostEditor()) { HideEditor(); tree.Focus(); } else ed.Focus(); } };
             ed.Leave += (s, e) => CloseEditor();
             ed.Focus();
             ShownEditor?.Invoke(this, EventArgs.Empty);
