@@ -308,6 +308,43 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>While data_engine reports the schedule running at its second step (its master schedule channels), the
+        /// panel draws that step's row as its CustomDrawNodeCell sets it: white text on blue.</summary>
+        [Fact]
+        public void MasterScheduleDrawsTheRunningStepWhiteOnBlue()
+        {
+            string chans = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(chans, "MasterScheduleStatus, System, dEU=1\nMasterScheduleStepNumber, System, dEU=0\nMasterScheduleName, Virtual String\n");
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Environment.GetEnvironmentVariable("RDB_CHANNELS") + ":" + chans);
+            RDB.RDBConnect(".");
+            try
+            {
+                InMasterSchedule(new[] { "Charge", "Drive", "Soak" }, (panel, rows, shown) =>
+                {
+                    var data = (MasterScheduleData)typeof(MasterSchedulePanel).GetField("_data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
+                    data.RuntimeInfo.Name = data.name;
+                    Env.Write("MasterScheduleStepNumber", 2);
+                    Env.Write("MasterScheduleStatus", 2);   // Running
+                    panel.OnUpdateUI();
+                    using (var bmp = new System.Drawing.Bitmap(rows.Width, rows.Height))
+                    {
+                        rows.DrawToBitmap(bmp, new System.Drawing.Rectangle(System.Drawing.Point.Empty, rows.Size));
+                        var b = rows.Nodes[1].Bounds;
+                        int blue = 0, white = 0;
+                        for (int y = b.Top; y < b.Bottom - 1; y++)
+                            for (int x = b.Left; x < b.Right; x++)
+                            {
+                                var p = bmp.GetPixel(x, y);
+                                if (p.B > 200 && p.R < 80 && p.G < 80) blue++;
+                                else if (p.GetBrightness() > 0.9) white++;
+                            }
+                        Assert.True(blue > (b.Bottom - 1 - b.Top) * b.Width / 2 && white > 0, "blue " + blue + ", white " + white + " in " + b);
+                    }
+                });
+            }
+            finally { Env.Write("MasterScheduleStatus", 1); }   // Loaded, as for the other tests
+        }
+
         static void RoundTrip(string TypeName)
         {
             // a panel may settle a default on the first read (a setting its solution does not offer), so

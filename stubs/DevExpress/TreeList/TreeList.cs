@@ -637,16 +637,22 @@ namespace DevExpress.XtraTreeList
                 foreach (var fc in StyleFormatConditions) if ((fc.Column == null || fc.Column == c || fc.ApplyToRow) && fc.Matches(n.GetValue(fc.Column ?? c))) DevExpress.XtraGrid.Views.Base.ColumnView.Merge(app, fc.Appearance);
                 if (!sel && app.Options.UseBackColor && app.BackColor != back) using (var b = new SolidBrush(app.BackColor)) e.Graphics.FillRectangle(b, cell);
                 var text = DisplayText(n, c);
+                bool foreSet = false;
                 if (CustomDrawNodeCell != null)
                 {
                     var a = new CustomDrawNodeCellEventArgs(cache, cell, app, c, n, text) { Focused = n == focused };
                     var cellCopy = cell; var fnt = app.Options.UseFont ? app.Font : tree.Font;
                     a.defaultDraw = () => PaintHelper.DrawSmoothed(e.Graphics, () => TextRenderer.DrawText(e.Graphics, a.CellText, fnt, new Rectangle(cellCopy.X + 2, cellCopy.Y, cellCopy.Width - 4, cellCopy.Height), a.Appearance.Options.UseForeColor ? a.Appearance.ForeColor : tree.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix));
+                    Color back0 = app.BackColor, back20 = app.BackColor2, fore0 = app.ForeColor;
                     CustomDrawNodeCell(this, a);
                     if (a.Handled) continue;
                     text = a.CellText;
+                    // the colours the handler left in e.Appearance are drawn: its back colour (a gradient to BackColor2) and fore colour
+                    if (app.Options.UseBackColor && (app.BackColor != back0 || app.BackColor2 != back20))
+                        using (var b = app.BackColor2.IsEmpty ? (Brush)new SolidBrush(app.BackColor) : new System.Drawing.Drawing2D.LinearGradientBrush(cell, app.BackColor, app.BackColor2, app.GradientMode)) e.Graphics.FillRectangle(b, cell);
+                    foreSet = app.Options.UseForeColor && app.ForeColor != fore0;
                 }
-                var fore = sel && !(app.Options.UseForeColor && (n == focused ? Appearance.FocusedRow : Appearance.SelectedRow).Options.UseForeColor) ? (tree.Focused ? SystemColors.HighlightText : SystemColors.ControlText) : app.Options.UseForeColor ? app.ForeColor : tree.ForeColor;
+                var fore = !foreSet && sel && !(app.Options.UseForeColor && (n == focused ? Appearance.FocusedRow : Appearance.SelectedRow).Options.UseForeColor) ? (tree.Focused ? SystemColors.HighlightText : SystemColors.ControlText) : app.Options.UseForeColor ? app.ForeColor : tree.ForeColor;
                 var ri = c.ColumnEdit as RepositoryItemCheckEdit;
                 var val = GetNodeValue(n, c);
                 if (ri != null || val is bool)
