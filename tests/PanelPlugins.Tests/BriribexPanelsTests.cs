@@ -127,6 +127,36 @@ namespace PanelPlugins.Tests
             }
         }
 
+        /// <summary>Two clicks on the focused row's tick button, each handed to the control under the mouse as the window
+        /// system does: each toggles the tick, nothing is thrown, and the cell is left to the grid's drawing (no editor over it).</summary>
+        [Fact]
+        public void CircuitMonitor_TickButtonOfTheFocusedRowTogglesOnEachClick()
+        {
+            var p = Env.Create<CircuitMonitorPanel>("Panels.dll", Props);
+            using (Env.Show(p))
+            {
+                var grid = Env.Field<DevExpress.XtraGrid.Views.Grid.GridView>(p, "gridView1");
+                var dgv = grid.GridControl.Controls.OfType<DataGridView>().Single();
+                var tick = grid.Columns[CircuitMonitorPanel.IDX_CHECK];
+                grid.FocusedRowHandle = 0;   // Cct1, which has its test and battery
+                var r = dgv.GetCellDisplayRectangle(dgv.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == tick).Index, 0, false);
+                var at = new Point(r.Right - 8, r.Top + r.Height / 2);
+                var seen = new List<string>();
+                for (int i = 0; i < 2; i++)
+                {
+                    Cursor.Position = dgv.PointToScreen(at);
+                    Control under = dgv;
+                    for (Control c; (c = under.GetChildAtPoint(under.PointToClient(Cursor.Position))) != null && c.Visible; ) under = c;
+                    var pt = under.PointToClient(Cursor.Position);
+                    foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
+                        typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                            .Invoke(under, new object[] { Message.Create(under.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)(pt.Y << 16 | pt.X)) });
+                    seen.Add(grid.GetRowCellValue(0, tick) + (grid.ActiveEditor == null ? "" : " under an editor"));
+                }
+                Assert.Equal(new[] { "1", "0" }, seen);
+            }
+        }
+
         [Fact]
         public void CircuitMonitor_EachColumnOnce()
         {

@@ -665,7 +665,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool IsEditing => activeEditor != null;
         public virtual RepositoryItem GetRowCellRepositoryItem(int rowHandle, GridColumn column) => column?.ColumnEdit;
         internal bool CanEditCell(int rowHandle, GridColumn column) =>
-            column != null && IsDataRow(rowHandle) && Editable && OptionsBehavior.Editable && column.OptionsColumn.AllowEdit && !column.OptionsColumn.ReadOnly && !(column.ColumnEdit?.ReadOnly ?? false)
+            column != null && IsDataRow(rowHandle) && Editable && OptionsBehavior.Editable && column.OptionsColumn.AllowEdit && !column.OptionsColumn.ReadOnly && !(GetRowCellRepositoryItem(rowHandle, column)?.ReadOnly ?? false)
             && (Prop(column) == null ? column.UnboundType != UnboundColumnType.Bound : !Prop(column).IsReadOnly);
         public void ShowEditor()
         {
