@@ -115,6 +115,7 @@ namespace SolutionEditors
                 {
                     dgv.MoveNext();
                 }
+                e.Handled = true;
             }
         }
         #region Column Order

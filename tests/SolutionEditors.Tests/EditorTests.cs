@@ -206,9 +206,9 @@ namespace SolutionEditors.Tests
             Assert.Equal("4.5", view.GetRowCellValue(0, "SetValue"));
         }
 
-        /// <summary>F2 on a cell with no editor open opens its editor, Enter in the editor posts it, and Enter on the cell opens it again.</summary>
+        /// <summary>F2 on a cell with no editor open opens its editor, and Enter in the editor posts it.</summary>
         [Fact]
-        public void SetValueTablesEditorOpensACellsEditorOnF2AndOnEnter()
+        public void SetValueTablesEditorOpensACellsEditorOnF2AndPostsItOnEnter()
         {
             var view = (GridView)Field(Show(new SetValueTablesEditor(), Item(Solution.SetValueTables, "Out")), "gridView1");
             view.FocusedRowHandle = 0;
@@ -222,9 +222,57 @@ namespace SolutionEditors.Tests
             PressInTheLoop(box, Keys.Enter);
             Assert.Null(view.ActiveEditor);
             Assert.Equal("2.5", view.GetRowCellValue(0, "SetValue"));
+        }
+
+        /// <summary>In a grid whose view has no Enter handler of its own, Enter on a cell with no editor open opens its editor.</summary>
+        [Fact]
+        public void DataQualityGroupEditorOpensACellsEditorOnEnter()
+        {
+            var view = (GridView)Field(Show(new DataQualityGroupEditor(), Item(Solution.DataQualityGroups, "Pack")), "gridView1");
+            view.FocusedRowHandle = 0;
+            view.FocusedColumn = view.Columns.ColumnByFieldName("High");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
             PressInTheLoop(table, Keys.Enter);
             Assert.NotNull(view.ActiveEditor);
+            Assert.Equal(0, view.FocusedRowHandle);
+        }
+
+        /// <summary>In a row editor's grid (GridViewSolutionEditor) Enter ends one row down and Shift+Enter one row up, in the same
+        /// column, with no editor open and from an open editor (its value posted first); on the first row Shift+Enter stays.</summary>
+        [Fact]
+        public void SetValueTablesEditorMovesARowOnEnterAndBackOnShiftEnter()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "DigitalOutConds", "Out.dco"), "+0.00 SET Voltage 1.0\r\n+1.00 SET Voltage 2.0\r\n+2.00 SET Voltage 3.0\r\n+3.00 SET Voltage 4.0\r\n");
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            var view = (GridView)Field(Show(new SetValueTablesEditor(), Item(Solution.SetValueTables, "Out")), "gridView1");
+            view.FocusedRowHandle = 1;
+            view.FocusedColumn = view.Columns.ColumnByFieldName("SetValue");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            PressInTheLoop(table, Keys.Enter);
+            Assert.Equal(2, view.FocusedRowHandle);
+            Assert.Null(view.ActiveEditor);
+            PressInTheLoop(table, Keys.ShiftKey, Keys.Enter);
+            Assert.Equal(1, view.FocusedRowHandle);
+            view.ShowEditor();
+            ControlsOf(view.ActiveEditor).OfType<TextBox>().Single().Text = "2.5";
+            // keys sent to the grid's window: Mono's keyboard hands them to the focused control, the editor's text box (and the
+            // key-ups to the grid once the box is gone)
+            PressInTheLoop(table, Keys.Enter);
+            Assert.Equal("2.5", view.GetRowCellValue(1, "SetValue"));
+            Assert.Equal(2, view.FocusedRowHandle);
+            view.ShowEditor();
+            ControlsOf(view.ActiveEditor).OfType<TextBox>().Single().Text = "3.5";
+            PressInTheLoop(table, Keys.ShiftKey, Keys.Enter);
+            Assert.Equal("3.5", view.GetRowCellValue(2, "SetValue"));
+            Assert.Equal(1, view.FocusedRowHandle);
+            Assert.Null(view.ActiveEditor);
             Assert.Equal("SetValue", view.FocusedColumn.FieldName);
+            view.FocusedRowHandle = 0;
+            PressInTheLoop(table, Keys.ShiftKey, Keys.Enter);
+            Assert.Equal(0, view.FocusedRowHandle);
         }
 
         [Fact]
@@ -282,12 +330,19 @@ namespace SolutionEditors.Tests
             Application.RemoveMessageFilter(last);
         }
 
-        /// <summary>A key as Application.Run's loop hands it on (Application.DoEvents skips this step): offered to the control's
-        /// pre-processing (command and dialog keys) first, and posted as Press does only if that leaves it.</summary>
-        static void PressInTheLoop(Control C, Keys Key)
+        /// <summary>Keys as Application.Run's loop hands them on (Application.DoEvents skips this step): pressed as Press does, each
+        /// key-down offered to its control's pre-processing (command and dialog keys) first, and handed on only if that leaves it.</summary>
+        static void PressInTheLoop(Control C, params Keys[] Keys)
         {
-            var m = Message.Create(C.Handle, 0x100, (IntPtr)(int)Key, IntPtr.Zero);
-            if (C.PreProcessControlMessage(ref m) != PreProcessControlState.MessageProcessed) Press(C, Key);
+            var loop = new PreProcessing();
+            Application.AddMessageFilter(loop);
+            try { Press(C, Keys); }
+            finally { Application.RemoveMessageFilter(loop); }
+        }
+
+        class PreProcessing : IMessageFilter
+        {
+            public bool PreFilterMessage(ref Message m) => m.Msg == 0x100 && Control.FromHandle(m.HWnd)?.PreProcessControlMessage(ref m) == PreProcessControlState.MessageProcessed;
         }
 
         class KeyUpOf : IMessageFilter

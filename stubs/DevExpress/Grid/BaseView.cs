@@ -718,10 +718,20 @@ namespace DevExpress.XtraGrid.Views.Base
         void Editor_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Escape) { e.Handled = true; HideEditor(); GridControl?.Grid.Focus(); }
-            else if (e.KeyCode == Keys.Enter) { e.Handled = true; if (PostEditor()) { HideEditor(); GridControl?.Grid.Focus(); } }
+            else if (e.KeyCode == Keys.Enter) { e.Handled = true; EnterKey(e.KeyData); }
             else if (e.KeyCode == Keys.Tab) { e.Handled = true; if (PostEditor()) { HideEditor(); var v = VisibleColumns; int i = v.IndexOf(editColumn ?? FocusedColumn); FocusedColumn = v[(i + 1) % v.Count]; GridControl?.Grid.Focus(); } }
             // Up/Down close a one-line editor and move to the next/previous row as the grid's own keys do, as in the real grid
             else if ((e.KeyCode == Keys.Down || e.KeyCode == Keys.Up) && !(sender is MemoEdit || sender is PopupBaseEdit)) { e.Handled = true; if (PostEditor()) { HideEditor(); var g = Dgv; g.Focus(); if (g.CurrentCell != null) g.SafeSetCurrent(g.CurrentCell.ColumnIndex, Math.Max(0, g.CurrentCell.RowIndex + (e.KeyCode == Keys.Down ? 1 : -1))); } }
+        }
+        // Enter or Shift+Enter: an open editor's value is posted first (a refused one keeps the editor open), then the view's KeyDown
+        // gets the key; if it leaves it, Enter on a cell with no editor open opens the cell's editor
+        internal void EnterKey(Keys keyData)
+        {
+            bool open = activeEditor != null;
+            if (open) { if (!PostEditor()) return; HideEditor(); GridControl?.Grid.Focus(); }
+            var e = new KeyEventArgs(keyData);
+            RaiseKey(e);
+            if (!e.Handled && !open) ShowEditor();
         }
         void Editor_Leave(object sender, EventArgs e) { if (activeEditor != null && PostEditor()) HideEditor(); }
         public bool PostEditor()

@@ -296,8 +296,7 @@ namespace DevExpress.XtraGrid
         {
             var v = View;
             if (v != null && v.ActiveEditor == null && keyData == Keys.F2) { v.ShowEditor(); return true; }
-            if (v != null && v.ActiveEditor == null && keyData == Keys.Enter && v.FocusedRowHandle >= 0) { v.ShowEditor(); return true; }
-            if (v != null && v.ActiveEditor != null && keyData == Keys.Enter) { if (v.PostEditor()) { v.HideEditor(); Focus(); } return true; }
+            if (v != null && (v.ActiveEditor != null ? (keyData & ~Keys.Shift) == Keys.Enter : keyData == Keys.Enter && v.FocusedRowHandle >= 0)) { v.EnterKey(keyData); return true; }
             return base.ProcessDialogKey(keyData);
         }
         protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e) { e.ThrowException = false; }
