@@ -308,6 +308,39 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>A master schedule panel made small, as New Panel… makes it, then enlarged step by step: at every size the
+        /// status bar shows its items in their order, none over another (the loop-progress box too).</summary>
+        [Fact]
+        public void MasterScheduleStatusBarKeepsItsItemsApartAsThePanelIsEnlarged()
+        {
+            using (var answer = new Timer { Interval = 100 })
+            using (var form = new Form { ClientSize = new System.Drawing.Size(150, 150) })
+            {
+                answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+                answer.Start();
+                var panel = Create("Console.MasterSchedulePanel");
+                panel.Dock = DockStyle.Fill;
+                form.Controls.Add(panel);
+                form.Show();
+                ((IConsolePanel)panel).OnUpdateUI();   // as the Console's timer does: the edit mode's status caption
+                var bar = DuplicateTests.Items(panel).OfType<StatusStrip>().Single();
+                for (int width = 150; width <= 900; width += 10)
+                {
+                    form.ClientSize = new System.Drawing.Size(width, 300);
+                    int right = 0;
+                    foreach (ToolStripItem item in bar.Items)
+                    {
+                        var shown = item is ToolStripControlHost host ? (host.Control.Visible ? host.Control.Bounds : System.Drawing.Rectangle.Empty)
+                            : item.Placement == ToolStripItemPlacement.Main && item.Available ? item.Bounds : System.Drawing.Rectangle.Empty;
+                        if (shown.IsEmpty) continue;
+                        Assert.True(shown.Left >= right, "at " + width + ": " + (item.Text == "" ? item.GetType().Name : item.Text) + " at " + shown.Left + ", over the item before it up to " + right);
+                        right = shown.Right;
+                    }
+                }
+                Assert.True(bar.Items.OfType<ToolStripControlHost>().Single().Control.Visible);   // the loop box, last, where all fit
+            }
+        }
+
         static void RoundTrip(string TypeName)
         {
             // a panel may settle a default on the first read (a setting its solution does not offer), so

@@ -242,6 +242,8 @@ namespace DevExpress.XtraBars
                 strip.Visible = visible;
                 if (Appearance.Options.UseFont) strip.Font = Appearance.Font;
                 if (Appearance.Options.UseBackColor) strip.BackColor = Appearance.BackColor;
+                // a status bar shows the items that fit; Mono's StatusStrip leaves the editor of one that does not where it stood
+                if (strip is StatusStrip) strip.LayoutCompleted += (s, e) => { foreach (var h in ((ToolStrip)s).Items.OfType<ToolStripControlHost>()) h.Control.Visible = h.Available && h.Placement == ToolStripItemPlacement.Main; };
             }
             if (strip.Parent != host) { strip.Parent?.Controls.Remove(strip); host.Controls.Add(strip); }
             strip.SuspendLayout();
