@@ -82,8 +82,21 @@ namespace Panels.Tests
         [Fact]
         public void MasterSchedulePickerOpensNoListOnARightPress()
         {
+            InShownMasterSchedulePanel(800, (form, panel) =>
+            {
+                var picker = DuplicateTests.Items(form).OfType<ComboBox>().Single(c => c.Parent.Parent is DevExpress.XtraEditors.ComboBoxEdit);
+                // on its text and on its arrow
+                foreach (int x in new[] { 5, picker.Width - 5 })
+                    typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(picker, new object[] { Message.Create(picker.Handle, 0x204, (IntPtr)2, (IntPtr)(5 << 16 | x)) });
+                Assert.False(picker.DroppedDown);
+            });
+        }
+
+        /// <summary>A master schedule panel filling a form of the given width, shown; modal boxes it opens are answered.</summary>
+        static void InShownMasterSchedulePanel(int width, Action<Form, Control> act)
+        {
             using (var answer = new Timer { Interval = 100 })
-            using (var form = new Form { ClientSize = new System.Drawing.Size(800, 300) })
+            using (var form = new Form { ClientSize = new System.Drawing.Size(width, 300) })
             {
                 answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
                 answer.Start();
@@ -91,11 +104,7 @@ namespace Panels.Tests
                 panel.Dock = DockStyle.Fill;
                 form.Controls.Add(panel);
                 form.Show();
-                var picker = DuplicateTests.Items(form).OfType<ComboBox>().Single(c => c.Parent.Parent is DevExpress.XtraEditors.ComboBoxEdit);
-                // on its text and on its arrow
-                foreach (int x in new[] { 5, picker.Width - 5 })
-                    typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(picker, new object[] { Message.Create(picker.Handle, 0x204, (IntPtr)2, (IntPtr)(5 << 16 | x)) });
-                Assert.False(picker.DroppedDown);
+                act(form, panel);
             }
         }
 
@@ -372,15 +381,8 @@ namespace Panels.Tests
         [Fact]
         public void MasterScheduleStatusBarKeepsItsItemsApartAsThePanelIsEnlarged()
         {
-            using (var answer = new Timer { Interval = 100 })
-            using (var form = new Form { ClientSize = new System.Drawing.Size(150, 150) })
+            InShownMasterSchedulePanel(150, (form, panel) =>
             {
-                answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
-                answer.Start();
-                var panel = Create("Console.MasterSchedulePanel");
-                panel.Dock = DockStyle.Fill;
-                form.Controls.Add(panel);
-                form.Show();
                 ((IConsolePanel)panel).OnUpdateUI();   // as the Console's timer does: the edit mode's status caption
                 var bar = DuplicateTests.Items(panel).OfType<StatusStrip>().Single();
                 for (int width = 150; width <= 900; width += 10)
@@ -397,7 +399,7 @@ namespace Panels.Tests
                     }
                 }
                 Assert.True(bar.Items.OfType<ToolStripControlHost>().Single().Control.Visible);   // the loop box, last, where all fit
-            }
+            });
         }
 
         static void RoundTrip(string TypeName)
