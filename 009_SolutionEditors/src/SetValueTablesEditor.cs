@@ -242,8 +242,8 @@ namespace SolutionEditors
 
         private void gridView1_CellValueChanged(object sender, CellValueChangedEventArgs e)
         {
-            // _OldValue is null when no editor was opened through ShowingEditor, as with a paste.
-            // That path records its own undo entry, so none is added here.
+            // _OldValue is null when no editor was opened through ShowingEditor, and a paste or a cut
+            // clears it first. Those paths record their own undo entry, so none is added here.
             if (_OldValue != null) {
                 var gridView = sender as GridViewSolutionEditor;
                 var setValueTablesRow = gridView.GetRow(e.RowHandle) as SetValueTablesRow;
@@ -372,9 +372,12 @@ namespace SolutionEditors
                 // Cut clears the copied cells and records them as one undo entry. Copy only fills
                 // the clipboard.
                 UndoPropertyChangeMany undoPropertyChangeMany = new UndoPropertyChangeMany(null);
+                _OldValue = null;
                 CopyPasteHelper.Cut(this.gridView1, undoPropertyChangeMany);
                 this._UndoManager.Add(undoPropertyChangeMany);
                 this._SetValueTables.IsDirty = true;
+                UpdateTotalDelayTime();
+                EnableMenuItems();
             }
         }
 

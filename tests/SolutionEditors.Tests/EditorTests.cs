@@ -275,6 +275,32 @@ namespace SolutionEditors.Tests
             Assert.Equal(0, view.FocusedRowHandle);
         }
 
+        /// <summary>Ctrl+X on a cell after another row's editor was opened and left with Esc is one undo step: Ctrl+Z gives back the
+        /// cut value, and a second Ctrl+Z has nothing left to undo.</summary>
+        [Fact]
+        public void SetValueTablesEditorUndoesACutInOneStepAfterAnotherRowsEditor()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "DigitalOutConds", "Out.dco"), "+1.25 SET Voltage 1.0\r\n+1.00 SET Voltage 2.0\r\n+0.00 SET Voltage 3.0\r\n+3.00 SET Voltage 4.0\r\n");
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            var view = (GridView)Field(Show(new SetValueTablesEditor(), Item(Solution.SetValueTables, "Out")), "gridView1");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            view.FocusedRowHandle = 0;
+            view.FocusedColumn = view.Columns.ColumnByFieldName("Delay");
+            view.ShowEditor();
+            Press(ControlsOf(view.ActiveEditor).OfType<TextBox>().Single(), Keys.Escape);
+            Assert.Null(view.ActiveEditor);
+            view.FocusedRowHandle = 2;
+            Press(table, Keys.ControlKey, Keys.X);
+            Assert.Equal("", view.GetRowCellValue(2, "Delay"));
+            Press(table, Keys.ControlKey, Keys.Z);
+            Assert.Equal("0.00", view.GetRowCellValue(2, "Delay"));
+            Press(table, Keys.ControlKey, Keys.Z);
+            Assert.Equal("0.00", view.GetRowCellValue(2, "Delay"));
+            Assert.Equal("1.25", view.GetRowCellValue(0, "Delay"));
+        }
+
         [Fact]
         public void OneClickOnASetValueCellWithAButtonPutsTheFocusInItsText()
         {
