@@ -275,6 +275,30 @@ namespace SolutionEditors.Tests
             Assert.Equal(0, view.FocusedRowHandle);
         }
 
+        /// <summary>In the schedule's cell-select grid, a click on step 1's Voltage, Esc, Enter, Enter: Copy takes step 3's
+        /// Voltage, the cell the focus (and the selection) moved to.</summary>
+        [Fact]
+        public void ScheduleEditorCopiesTheCellEnterMovedTo()
+        {
+            string sc = Path.Combine(_Dir, "Schedules", "Charge.sc2");
+            File.WriteAllText(sc, File.ReadAllText(sc).Replace("30\t4.20\tTop up\tCellTemp\r\n", "30\t3.75\tTop up\tCellTemp\r\n30\t3.80\tRest\tVoltage\r\n30\t4.20\tTop up\tCellTemp\r\n"));
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            GridView view = ControlsOf(editor).OfType<GridControl>().Select(g => g.MainView).OfType<GridView>().Single(v => v.Name == "Steps");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            var r = table.GetCellDisplayRectangle(1, 1, false);
+            var click = new MouseEventArgs(MouseButtons.Left, 1, r.Left + 5, r.Top + 5, 0);
+            foreach (string on in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" }) Raise(table, on, click);
+            PressInTheLoop(table, Keys.Escape);
+            PressInTheLoop(table, Keys.Enter);
+            PressInTheLoop(table, Keys.Enter);
+            Assert.Equal(3, view.FocusedRowHandle);
+            Click(editor, "menuMatrixCopy");
+            Assert.StartsWith("3.80" + Environment.NewLine, Clipboard.GetText());
+        }
+
         [Fact]
         public void OneClickOnASetValueCellWithAButtonPutsTheFocusInItsText()
         {

@@ -614,7 +614,9 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 if (value != focusedRow && value != GridControl.InvalidRowHandle && !IsValidRowHandle(value) && value != GridControl.NewItemRowHandle) value = rows.Count > 0 ? Math.Max(0, Math.Min(rows.Count - 1, value)) : GridControl.InvalidRowHandle;
                 if (value == GridControl.NewItemRowHandle) { AddNewRow(); return; }
+                int prev = focusedRow;
                 SetFocusedRowCore(value, false);
+                if (OptionsSelection.MultiSelect && focusedRow != prev) RaiseSelectionChanged(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle);
             }
         }
         void SetFocusedRowCore(int value, bool force)
@@ -623,7 +625,8 @@ namespace DevExpress.XtraGrid.Views.Base
             if (value != focusedRow && focusedRow >= 0) { EndEditing(true); if (BeforeLeaveRow != null) BeforeLeaveRow(this, new RowEventArgs(focusedRow)); }
             int prev = focusedRow;
             focusedRow = value;
-            if (!OptionsSelection.MultiSelect) { selected.Clear(); if (value >= 0) selected.Add(value); }
+            // a row change (not a refresh) selects the new row alone, as the grid's own arrow keys do
+            if (!OptionsSelection.MultiSelect || !force) { selected.Clear(); if (value >= 0) selected.Add(value); }
             if (value >= 0 && disp != null && DgvRow(value) < 0) { int gi = GroupOf(value); if (gi >= 0) { groupExpanded[groups[gi].Value ?? DBNull.Value] = true; BuildDisplay(GroupColumn); SyncGridRows(); } }
             SyncGridFocus();
             if (prev != value)
