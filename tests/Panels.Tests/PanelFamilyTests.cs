@@ -376,6 +376,52 @@ namespace Panels.Tests
             finally { Env.Write("MasterScheduleStatus", 1); }   // Loaded, as for the other tests
         }
 
+        /// <summary>A step clicked, then data_engine reports the schedule running at another step: the panel turns the
+        /// focused row's appearance off, so the clicked row is drawn as the others beside the running step's; idle again,
+        /// it shows as focused.</summary>
+        [Fact]
+        public void MasterScheduleDrawsAClickedStepAsTheOthersWhileRunning()
+        {
+            string chans = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(chans, "MasterScheduleStatus, System, dEU=1\nMasterScheduleStepNumber, System, dEU=0\nMasterScheduleName, Virtual String\n");
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Environment.GetEnvironmentVariable("RDB_CHANNELS") + ":" + chans);
+            RDB.RDBConnect(".");
+            try
+            {
+                InMasterSchedule(new[] { "Charge", "Drive", "Soak" }, (panel, rows, shown) =>
+                {
+                    var data = (MasterScheduleData)typeof(MasterSchedulePanel).GetField("_data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
+                    data.RuntimeInfo.Name = data.name;
+                    var b = rows.Nodes[2].Bounds;
+                    Send(rows, 0x201, 1, (b.Y + 5) << 16 | b.X + 5);
+                    Send(rows, 0x202, 0, (b.Y + 5) << 16 | b.X + 5);
+                    Assert.Same(panel.treeList1.Nodes[2], panel.treeList1.FocusedNode);
+                    // the pixels of the clicked row in the tree's own back colour
+                    Func<int> plain = () =>
+                    {
+                        using (var bmp = new System.Drawing.Bitmap(rows.Width, rows.Height))
+                        {
+                            rows.DrawToBitmap(bmp, new System.Drawing.Rectangle(System.Drawing.Point.Empty, rows.Size));
+                            int n = 0;
+                            for (int y = b.Top; y < b.Bottom - 1; y++)
+                                for (int x = 0; x < rows.ClientSize.Width; x++) if (bmp.GetPixel(x, y).ToArgb() == rows.BackColor.ToArgb()) n++;
+                            return n;
+                        }
+                    };
+                    int half = (b.Bottom - 1 - b.Top) * rows.ClientSize.Width / 2;
+                    Env.Write("MasterScheduleStepNumber", 2);
+                    Env.Write("MasterScheduleStatus", 2);   // Running
+                    panel.OnUpdateUI();
+                    int running = plain();
+                    Env.Write("MasterScheduleStatus", 1);   // Loaded
+                    panel.OnUpdateUI();
+                    int idle = plain();
+                    Assert.True(running > half && idle < half, "plain pixels of " + 2 * half + " in the clicked row: " + running + " while running, " + idle + " idle");
+                });
+            }
+            finally { Env.Write("MasterScheduleStatus", 1); }
+        }
+
         /// <summary>A master schedule panel made small, as New Panel… makes it, then enlarged step by step: at every size the
         /// status bar shows its items in their order, none over another (the loop-progress box too).</summary>
         [Fact]

@@ -68,10 +68,11 @@ namespace DevExpress.XtraTreeList
     }
     public class TreeListOptionsSelection
     {
+        internal TreeList owner; bool focusedRow = true;
         public bool MultiSelect { get; set; }
         public TreeListMultiSelectMode MultiSelectMode { get; set; }
         public bool EnableAppearanceFocusedCell { get; set; } = true;
-        public bool EnableAppearanceFocusedRow { get; set; } = true;
+        public bool EnableAppearanceFocusedRow { get => focusedRow; set { if (focusedRow == value) return; focusedRow = value; owner?.LayoutChanged(); } }
         public bool UseIndicatorForSelection { get; set; }
         public bool SelectNodesOnRightClick { get; set; }
     }
@@ -235,6 +236,7 @@ namespace DevExpress.XtraTreeList
             Controls.Add(tree);
             Controls.Add(header);
             OptionsView.owner = this;
+            OptionsSelection.owner = this;
             tree.DrawNode += Tree_DrawNode;
             tree.AfterSelect += (s, e) => { if (!syncing) SetFocusedNode(e.Node?.Tag as TreeListNode); };
             tree.BeforeExpand += (s, e) => { var n = e.Node.Tag as TreeListNode; if (n == null || syncing) return; var a = new BeforeExpandEventArgs(n); BeforeExpand?.Invoke(this, a); if (!a.CanExpand) e.Cancel = true; };
@@ -615,7 +617,7 @@ namespace DevExpress.XtraTreeList
             var n = e.Node.Tag as TreeListNode;
             if (n == null || e.Bounds.IsEmpty) { e.DrawDefault = true; return; }
             var cache = new GraphicsCache(e.Graphics);
-            bool sel = Selection.Contains(n) || n == focused;
+            bool sel = n == focused ? OptionsSelection.EnableAppearanceFocusedRow : Selection.Contains(n);
             int rowRight = tree.ClientSize.Width;
             var rowRect = new Rectangle(e.Bounds.X, e.Bounds.Y, Math.Max(rowRight - e.Bounds.X, 1), e.Bounds.Height);
             var rowApp = new AppearanceObject();
