@@ -157,6 +157,34 @@ namespace PanelPlugins.Tests
             }
         }
 
+        /// <summary>One click on Cct1's Start button, handed to the control under the mouse as the window system does: the
+        /// circuit is started once (one sequence start to data_engine).</summary>
+        [Fact]
+        public void CircuitMonitor_OneClickOnARowsStartStartsTheCircuitOnce()
+        {
+            var p = Env.Create<CircuitMonitorPanel>("Panels.dll", Props);
+            using (Env.Show(p))
+            {
+                var grid = Env.Field<DevExpress.XtraGrid.Views.Grid.GridView>(p, "gridView1");
+                var dgv = grid.GridControl.Controls.OfType<DataGridView>().Single();
+                var start = grid.Columns[CircuitMonitorPanel.IDX_BTN_START];
+                BcTS.SetCircuitChanStr("vsBattID", 1, "B-001");
+                BcTS.SetCircuitChanInt("CctStatus", 1, 0);
+                ((IConsolePanel)p).OnUpdateData();
+                Env.Drain("Data_Engine");
+                var r = dgv.GetCellDisplayRectangle(dgv.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == start).Index, 0, false);
+                Cursor.Position = dgv.PointToScreen(new Point(r.Right - 8, r.Top + r.Height / 2));
+                Control under = dgv;
+                for (Control c; (c = under.GetChildAtPoint(under.PointToClient(Cursor.Position))) != null && c.Visible; ) under = c;
+                var pt = under.PointToClient(Cursor.Position);
+                foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
+                    typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(under, new object[] { Message.Create(under.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)(pt.Y << 16 | pt.X)) });
+                Assert.Equal("sequence start CctControl(1, \"Charge\")", Env.Mail("data_engine", "sequence"));
+                Assert.Null(Env.Mail("data_engine", "sequence", 300));
+            }
+        }
+
         [Fact]
         public void CircuitMonitor_EachColumnOnce()
         {

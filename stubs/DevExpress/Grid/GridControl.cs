@@ -283,7 +283,7 @@ namespace DevExpress.XtraGrid
         protected override void OnDragLeave(EventArgs e) { base.OnDragLeave(e); Owner.Forward(11, e); }
         protected override void OnGiveFeedback(GiveFeedbackEventArgs e) { base.OnGiveFeedback(e); Owner.Forward(15, e); }
         protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e) { base.OnQueryContinueDrag(e); Owner.Forward(16, e); }
-        protected override void OnClick(EventArgs e) { base.OnClick(e); View?.RaiseClick(false, e); Owner.Forward(3, e); }
+        protected override void OnClick(EventArgs e) { base.OnClick(e); if ((View as DevExpress.XtraGrid.Views.Grid.GridView)?.IsCellButtonClick(PointToClient(MousePosition)) != true) View?.RaiseClick(false, e); Owner.Forward(3, e); }
         protected override void OnDoubleClick(EventArgs e) { base.OnDoubleClick(e); View?.RaiseClick(true, e); Owner.Forward(4, e); }
         protected override void OnKeyDown(KeyEventArgs e) { Owner.RaiseProcessGridKey(e); if (!e.Handled) View?.RaiseKey(e); if (!e.Handled) Owner.Forward(5, e); if (!e.Handled) base.OnKeyDown(e); }
         protected override void OnKeyUp(KeyEventArgs e) { View?.RaiseKeyUp(e); if (!e.Handled) Owner.Forward(6, e); if (!e.Handled) base.OnKeyUp(e); }

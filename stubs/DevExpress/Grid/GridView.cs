@@ -336,20 +336,35 @@ namespace DevExpress.XtraGrid.Views.Grid
             e.Handled = true;
         }
         // a left click on an enabled cell button of a column that allows editing: the cell takes the focus and the button
-        // is clicked, through the cell's in-place editor where one opens (as the grid's editor does), else on its item
+        // is clicked, through the cell's in-place editor where one opens (as the grid's editor does), else on its item;
+        // the click is the editor's (its Click follows), the view raises no Click for it (IsCellButtonClick)
+        EditorButtonObjectInfoArgs CellButtonAt(int col, int row, Point p)
+        {
+            var c = ColumnAt(col); int h = HandleAt(row);
+            if (c == null || h < 0 || !Editable || !OptionsBehavior.Editable || !c.OptionsColumn.AllowEdit) return null;
+            var hit = CellButtons(h, c, new Rectangle(Point.Empty, Dgv[col, row].Size)).FirstOrDefault(b => b.Value.Contains(p)).Key;
+            return hit?.State == ObjectState.Disabled ? null : hit;
+        }
+        internal bool IsCellButtonClick(Point p)
+        {
+            var t = Dgv.HitTest(p.X, p.Y);
+            if (t.Type != DataGridViewHitTestType.Cell) return false;
+            var r = Dgv.GetCellDisplayRectangle(t.ColumnIndex, t.RowIndex, false);   // Mono's hit gives no cell origin (ColumnX/RowY)
+            return CellButtonAt(t.ColumnIndex, t.RowIndex, new Point(p.X - r.X, p.Y - r.Y)) != null;
+        }
         bool ClickCellButton(DataGridViewCellMouseEventArgs e)
         {
             var c = ColumnAt(e.ColumnIndex); int h = HandleAt(e.RowIndex);
-            if (c == null || h < 0 || e.Button != MouseButtons.Left || !Editable || !OptionsBehavior.Editable || !c.OptionsColumn.AllowEdit) return false;
-            var hit = CellButtons(h, c, new Rectangle(Point.Empty, Dgv[e.ColumnIndex, e.RowIndex].Size)).FirstOrDefault(b => b.Value.Contains(e.Location)).Key;
-            if (hit == null || hit.State == ObjectState.Disabled) return false;
+            var hit = e.Button == MouseButtons.Left ? CellButtonAt(e.ColumnIndex, e.RowIndex, e.Location) : null;
+            if (hit == null) return false;
             FocusedRowHandle = h; FocusedColumn = c;
             ShowEditor();
-            if (ActiveEditor is DevExpress.XtraEditors.ButtonEdit ed) { ed.PerformClick(hit.Button); return true; }
+            if (ActiveEditor is DevExpress.XtraEditors.ButtonEdit ed) { ed.PerformClick(hit.Button); ed.Properties.RaiseClick(ed); return true; }
             var a = new DevExpress.XtraEditors.Controls.ButtonPressedEventArgs(hit.Button);
             var be = (RepositoryItemButtonEdit)GetRowCellRepositoryItem(h, c);
             be.RaiseButtonPressed(this, a);
             be.RaiseButtonClick(this, a);
+            be.RaiseClick(this);
             return true;
         }
         void PaintMerged(DataGridViewCellPaintingEventArgs e, GridColumn c)
