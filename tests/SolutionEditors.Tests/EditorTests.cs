@@ -421,6 +421,23 @@ namespace SolutionEditors.Tests
             Assert.Equal(steps, view.RowCount);
         }
 
+        /// <summary>Ctrl+X in a schedule grid clicks the notes menu's Cut, whose handler fails with no notes page: the exception
+        /// goes to Application.ThreadException, as one from a clicked item's handler does, and not out of the message loop.</summary>
+        [Fact]
+        public void AnExceptionInAShortcutsHandlerInAScheduleGridGoesToThreadException()
+        {
+            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            GridView view = ControlsOf(editor).OfType<GridControl>().Select(g => g.MainView).OfType<GridView>().Single(v => v.Name == "Steps");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            Exception seen = null;
+            System.Threading.ThreadExceptionEventHandler handler = (s, e) => seen = e.Exception;
+            Application.ThreadException += handler;
+            try { Press(table, Keys.ControlKey, Keys.X); }
+            finally { Application.ThreadException -= handler; }
+            Assert.IsType<NullReferenceException>(seen);
+        }
+
         [Fact]
         public void LimitGroupsEditorPutsAnEditedLimitInTheGroup()
         {

@@ -80,7 +80,8 @@ namespace DevExpress.XtraBars
             lastPos = pos; lastTick = Environment.TickCount;
         }
         // a bar item's shortcut acts while the focus is anywhere inside the manager's control, ahead of that control, and the
-        // key goes no further (the nearest manager first); a cancelled ShortcutItemClick hands the key on to the focused control
+        // key goes no further (the nearest manager first); a cancelled ShortcutItemClick hands the key on to the focused control;
+        // an exception in the item's handler goes to Application.ThreadException, as one in a clicked item's handler does
         static readonly List<BarManager> managers = new List<BarManager>();
         static readonly ShortcutFilter shortcuts = new ShortcutFilter();
         class ShortcutFilter : IMessageFilter
@@ -100,7 +101,7 @@ namespace DevExpress.XtraBars
             if (item == null) return false;
             var a = new ShortcutItemClickEventArgs(item, item.ItemShortcut);
             ShortcutItemClick?.Invoke(this, a);
-            if (!a.Cancel) item.PerformClick();
+            if (!a.Cancel) try { item.PerformClick(); } catch (Exception e) { Application.OnThreadException(e); }
             return !a.Cancel;
         }
         protected override void Dispose(bool disposing) { managers.Remove(this); base.Dispose(disposing); }
