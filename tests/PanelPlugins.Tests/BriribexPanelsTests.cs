@@ -127,6 +127,18 @@ namespace PanelPlugins.Tests
             }
         }
 
+        /// <summary>A left click at a point of the grid, handed to the control under the mouse as the window system does.</summary>
+        static void ClickUnderTheMouse(DataGridView dgv, Point at)
+        {
+            Cursor.Position = dgv.PointToScreen(at);
+            Control under = dgv;
+            for (Control c; (c = under.GetChildAtPoint(under.PointToClient(Cursor.Position))) != null && c.Visible; ) under = c;
+            var pt = under.PointToClient(Cursor.Position);
+            foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
+                typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(under, new object[] { Message.Create(under.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)(pt.Y << 16 | pt.X)) });
+        }
+
         /// <summary>Two clicks on the focused row's tick button, each handed to the control under the mouse as the window
         /// system does: each toggles the tick, nothing is thrown, and the cell is left to the grid's drawing (no editor over it).</summary>
         [Fact]
@@ -144,13 +156,7 @@ namespace PanelPlugins.Tests
                 var seen = new List<string>();
                 for (int i = 0; i < 2; i++)
                 {
-                    Cursor.Position = dgv.PointToScreen(at);
-                    Control under = dgv;
-                    for (Control c; (c = under.GetChildAtPoint(under.PointToClient(Cursor.Position))) != null && c.Visible; ) under = c;
-                    var pt = under.PointToClient(Cursor.Position);
-                    foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
-                        typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                            .Invoke(under, new object[] { Message.Create(under.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)(pt.Y << 16 | pt.X)) });
+                    ClickUnderTheMouse(dgv, at);
                     seen.Add(grid.GetRowCellValue(0, tick) + (grid.ActiveEditor == null ? "" : " under an editor"));
                 }
                 Assert.Equal(new[] { "1", "0" }, seen);
@@ -173,13 +179,7 @@ namespace PanelPlugins.Tests
                 ((IConsolePanel)p).OnUpdateData();
                 Env.Drain("Data_Engine");
                 var r = dgv.GetCellDisplayRectangle(dgv.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == start).Index, 0, false);
-                Cursor.Position = dgv.PointToScreen(new Point(r.Right - 8, r.Top + r.Height / 2));
-                Control under = dgv;
-                for (Control c; (c = under.GetChildAtPoint(under.PointToClient(Cursor.Position))) != null && c.Visible; ) under = c;
-                var pt = under.PointToClient(Cursor.Position);
-                foreach (int msg in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP
-                    typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                        .Invoke(under, new object[] { Message.Create(under.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)(pt.Y << 16 | pt.X)) });
+                ClickUnderTheMouse(dgv, new Point(r.Right - 8, r.Top + r.Height / 2));
                 Assert.Equal("sequence start CctControl(1, \"Charge\")", Env.Mail("data_engine", "sequence"));
                 Assert.Null(Env.Mail("data_engine", "sequence", 300));
             }

@@ -108,6 +108,26 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>A master schedule panel of three steps whose schedule data_engine can report running (its master schedule
+        /// channels); the status is Loaded again afterwards, as for the other tests.</summary>
+        static void InRunnableMasterSchedule(Action<MasterSchedulePanel, TreeView> Test)
+        {
+            string chans = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(chans, "MasterScheduleStatus, System, dEU=1\nMasterScheduleStepNumber, System, dEU=0\nMasterScheduleName, Virtual String\n");
+            Environment.SetEnvironmentVariable("RDB_CHANNELS", Environment.GetEnvironmentVariable("RDB_CHANNELS") + ":" + chans);
+            RDB.RDBConnect(".");
+            try
+            {
+                InMasterSchedule(new[] { "Charge", "Drive", "Soak" }, (panel, rows, shown) =>
+                {
+                    var data = (MasterScheduleData)typeof(MasterSchedulePanel).GetField("_data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
+                    data.RuntimeInfo.Name = data.name;
+                    Test(panel, rows);
+                });
+            }
+            finally { Env.Write("MasterScheduleStatus", 1); }   // Loaded, as for the other tests
+        }
+
         /// <summary>The Console's master schedule panel on a form with a schedule of the steps named, in edit mode; its
         /// messages (the licence message first) are closed and counted.</summary>
         static void InMasterSchedule(string[] Steps, Action<MasterSchedulePanel, TreeView, Func<int>> Test)
@@ -344,36 +364,26 @@ namespace Panels.Tests
         [Fact]
         public void MasterScheduleDrawsTheRunningStepWhiteOnBlue()
         {
-            string chans = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllText(chans, "MasterScheduleStatus, System, dEU=1\nMasterScheduleStepNumber, System, dEU=0\nMasterScheduleName, Virtual String\n");
-            Environment.SetEnvironmentVariable("RDB_CHANNELS", Environment.GetEnvironmentVariable("RDB_CHANNELS") + ":" + chans);
-            RDB.RDBConnect(".");
-            try
+            InRunnableMasterSchedule((panel, rows) =>
             {
-                InMasterSchedule(new[] { "Charge", "Drive", "Soak" }, (panel, rows, shown) =>
+                Env.Write("MasterScheduleStepNumber", 2);
+                Env.Write("MasterScheduleStatus", 2);   // Running
+                panel.OnUpdateUI();
+                using (var bmp = new System.Drawing.Bitmap(rows.Width, rows.Height))
                 {
-                    var data = (MasterScheduleData)typeof(MasterSchedulePanel).GetField("_data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
-                    data.RuntimeInfo.Name = data.name;
-                    Env.Write("MasterScheduleStepNumber", 2);
-                    Env.Write("MasterScheduleStatus", 2);   // Running
-                    panel.OnUpdateUI();
-                    using (var bmp = new System.Drawing.Bitmap(rows.Width, rows.Height))
-                    {
-                        rows.DrawToBitmap(bmp, new System.Drawing.Rectangle(System.Drawing.Point.Empty, rows.Size));
-                        var b = rows.Nodes[1].Bounds;
-                        int blue = 0, white = 0;
-                        for (int y = b.Top; y < b.Bottom - 1; y++)
-                            for (int x = b.Left; x < b.Right; x++)
-                            {
-                                var p = bmp.GetPixel(x, y);
-                                if (p.B > 200 && p.R < 80 && p.G < 80) blue++;
-                                else if (p.GetBrightness() > 0.9) white++;
-                            }
-                        Assert.True(blue > (b.Bottom - 1 - b.Top) * b.Width / 2 && white > 0, "blue " + blue + ", white " + white + " in " + b);
-                    }
-                });
-            }
-            finally { Env.Write("MasterScheduleStatus", 1); }   // Loaded, as for the other tests
+                    rows.DrawToBitmap(bmp, new System.Drawing.Rectangle(System.Drawing.Point.Empty, rows.Size));
+                    var b = rows.Nodes[1].Bounds;
+                    int blue = 0, white = 0;
+                    for (int y = b.Top; y < b.Bottom - 1; y++)
+                        for (int x = b.Left; x < b.Right; x++)
+                        {
+                            var p = bmp.GetPixel(x, y);
+                            if (p.B > 200 && p.R < 80 && p.G < 80) blue++;
+                            else if (p.GetBrightness() > 0.9) white++;
+                        }
+                    Assert.True(blue > (b.Bottom - 1 - b.Top) * b.Width / 2 && white > 0, "blue " + blue + ", white " + white + " in " + b);
+                }
+            });
         }
 
         /// <summary>A step clicked, then data_engine reports the schedule running at another step: the panel turns the
@@ -382,44 +392,34 @@ namespace Panels.Tests
         [Fact]
         public void MasterScheduleDrawsAClickedStepAsTheOthersWhileRunning()
         {
-            string chans = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
-            File.WriteAllText(chans, "MasterScheduleStatus, System, dEU=1\nMasterScheduleStepNumber, System, dEU=0\nMasterScheduleName, Virtual String\n");
-            Environment.SetEnvironmentVariable("RDB_CHANNELS", Environment.GetEnvironmentVariable("RDB_CHANNELS") + ":" + chans);
-            RDB.RDBConnect(".");
-            try
+            InRunnableMasterSchedule((panel, rows) =>
             {
-                InMasterSchedule(new[] { "Charge", "Drive", "Soak" }, (panel, rows, shown) =>
+                var b = rows.Nodes[2].Bounds;
+                Send(rows, 0x201, 1, (b.Y + 5) << 16 | b.X + 5);
+                Send(rows, 0x202, 0, (b.Y + 5) << 16 | b.X + 5);
+                Assert.Same(panel.treeList1.Nodes[2], panel.treeList1.FocusedNode);
+                // the pixels of the clicked row in the tree's own back colour
+                Func<int> plain = () =>
                 {
-                    var data = (MasterScheduleData)typeof(MasterSchedulePanel).GetField("_data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
-                    data.RuntimeInfo.Name = data.name;
-                    var b = rows.Nodes[2].Bounds;
-                    Send(rows, 0x201, 1, (b.Y + 5) << 16 | b.X + 5);
-                    Send(rows, 0x202, 0, (b.Y + 5) << 16 | b.X + 5);
-                    Assert.Same(panel.treeList1.Nodes[2], panel.treeList1.FocusedNode);
-                    // the pixels of the clicked row in the tree's own back colour
-                    Func<int> plain = () =>
+                    using (var bmp = new System.Drawing.Bitmap(rows.Width, rows.Height))
                     {
-                        using (var bmp = new System.Drawing.Bitmap(rows.Width, rows.Height))
-                        {
-                            rows.DrawToBitmap(bmp, new System.Drawing.Rectangle(System.Drawing.Point.Empty, rows.Size));
-                            int n = 0;
-                            for (int y = b.Top; y < b.Bottom - 1; y++)
-                                for (int x = 0; x < rows.ClientSize.Width; x++) if (bmp.GetPixel(x, y).ToArgb() == rows.BackColor.ToArgb()) n++;
-                            return n;
-                        }
-                    };
-                    int half = (b.Bottom - 1 - b.Top) * rows.ClientSize.Width / 2;
-                    Env.Write("MasterScheduleStepNumber", 2);
-                    Env.Write("MasterScheduleStatus", 2);   // Running
-                    panel.OnUpdateUI();
-                    int running = plain();
-                    Env.Write("MasterScheduleStatus", 1);   // Loaded
-                    panel.OnUpdateUI();
-                    int idle = plain();
-                    Assert.True(running > half && idle < half, "plain pixels of " + 2 * half + " in the clicked row: " + running + " while running, " + idle + " idle");
-                });
-            }
-            finally { Env.Write("MasterScheduleStatus", 1); }
+                        rows.DrawToBitmap(bmp, new System.Drawing.Rectangle(System.Drawing.Point.Empty, rows.Size));
+                        int n = 0;
+                        for (int y = b.Top; y < b.Bottom - 1; y++)
+                            for (int x = 0; x < rows.ClientSize.Width; x++) if (bmp.GetPixel(x, y).ToArgb() == rows.BackColor.ToArgb()) n++;
+                        return n;
+                    }
+                };
+                int half = (b.Bottom - 1 - b.Top) * rows.ClientSize.Width / 2;
+                Env.Write("MasterScheduleStepNumber", 2);
+                Env.Write("MasterScheduleStatus", 2);   // Running
+                panel.OnUpdateUI();
+                int running = plain();
+                Env.Write("MasterScheduleStatus", 1);   // Loaded
+                panel.OnUpdateUI();
+                int idle = plain();
+                Assert.True(running > half && idle < half, "plain pixels of " + 2 * half + " in the clicked row: " + running + " while running, " + idle + " idle");
+            });
         }
 
         /// <summary>A master schedule panel made small, as New Panel… makes it, then enlarged step by step: at every size the
