@@ -405,6 +405,7 @@ namespace SolutionEditors
                 this._SetValueTables.IsDirty = true;
                 this._UndoManager.Add(undoPropertyChangeMany);
                 UpdateTotalDelayTime();
+                EnableMenuItems();
             }
         }
 

@@ -276,9 +276,9 @@ namespace SolutionEditors.Tests
         }
 
         /// <summary>Ctrl+X on a cell after another row's editor was opened and left with Esc is one undo step: Ctrl+Z gives back the
-        /// cut value, and a second Ctrl+Z has nothing left to undo.</summary>
+        /// cut value, and a second Ctrl+Z has nothing left to undo; a Ctrl+V on another row is one step too, undone at once.</summary>
         [Fact]
-        public void SetValueTablesEditorUndoesACutInOneStepAfterAnotherRowsEditor()
+        public void SetValueTablesEditorUndoesACutAndAPasteInOneStepEach()
         {
             File.WriteAllText(Path.Combine(_Dir, "DigitalOutConds", "Out.dco"), "+1.25 SET Voltage 1.0\r\n+1.00 SET Voltage 2.0\r\n+0.00 SET Voltage 3.0\r\n+3.00 SET Voltage 4.0\r\n");
             Solution.Reset();
@@ -299,6 +299,13 @@ namespace SolutionEditors.Tests
             Press(table, Keys.ControlKey, Keys.Z);
             Assert.Equal("0.00", view.GetRowCellValue(2, "Delay"));
             Assert.Equal("1.25", view.GetRowCellValue(0, "Delay"));
+            view.FocusedRowHandle = 0;
+            Press(table, Keys.ControlKey, Keys.C);
+            view.FocusedRowHandle = 3;
+            Press(table, Keys.ControlKey, Keys.V);
+            Assert.Equal("1.25", view.GetRowCellValue(3, "Delay"));
+            Press(table, Keys.ControlKey, Keys.Z);
+            Assert.Equal("3.00", view.GetRowCellValue(3, "Delay"));
         }
 
         /// <summary>In the schedule's cell-select grid, a click on step 1's Voltage, Esc, Enter, Enter: Copy takes step 3's
