@@ -185,6 +185,54 @@ namespace PanelPlugins.Tests
             }
         }
 
+        /// <summary>One click on Cct1's detail button, handed to the control under the mouse as the window system does, with
+        /// Cct1's battery spec and battery ID set as data_engine and the panel set them: the detail dialog opens on Cct1 without
+        /// a box, shows the circuit's values and refreshes them.</summary>
+        [Fact]
+        public void CircuitMonitor_DetailButtonOpensTheCircuitsDialogFilledAndRefreshed()
+        {
+            var p = Env.Create<CircuitMonitorPanel>("Panels.dll", Props);
+            using (Env.Show(p))
+            {
+                var grid = Env.Field<DevExpress.XtraGrid.Views.Grid.GridView>(p, "gridView1");
+                var dgv = grid.GridControl.Controls.OfType<DataGridView>().Single();
+                BcTS.SetCircuitChanStr("vsSpecFile", 1, "Cell18650");
+                BcTS.SetCircuitChanStr("vsBattID", 1, "B-001");
+                BcTS.SetCircuitChanInt("TestTimer", 1, 65);
+                var boxes = new List<string>();
+                var t = new Timer { Interval = 200 };
+                t.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                    if (box != null) { boxes.Add(box.GetType().Name == "MessageBoxForm" ? Env.Field<string>(box, "msgbox_text") : box.Text); box.DialogResult = DialogResult.OK; }
+                };
+                t.Start();
+                var detail = grid.Columns[CircuitMonitorPanel.IDX_BTN_DETAIL];
+                var r = dgv.GetCellDisplayRectangle(dgv.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == detail).Index, 0, false);
+                try
+                {
+                    ClickUnderTheMouse(dgv, new Point(r.Right - 8, r.Top + r.Height / 2));
+                    var dlg = Application.OpenForms.OfType<CircuitMonitorDlg>().Single();
+                    var items = Env.Field<List<CircuitMonitorDlg.CIRMON_ROW_ITEM>>(dlg, "aryCirItems");
+                    var rows = Env.Field<System.Data.DataTable>(dlg, "dataGrid").Rows;
+                    Func<string, string> shown = chan => rows[items.FindIndex(i => i.strChanName == chan)][2] as string;   // the value column
+                    Env.Until(() => shown("TestTimer") == "00:01:05.0");
+                    Assert.Equal(new[] { "Cct1", "B-001", "00:01:05.0" }, new[] { dlg.strCirID, shown("vsBattID"), shown("TestTimer") });
+                    // the dialog's timer shows the circuit's next value, read as the host's update reads it
+                    BcTS.SetCircuitChanInt("TestTimer", 1, 66);
+                    RealtimeValue.SharedDoubleReader.ReadMany();
+                    Env.Until(() => shown("TestTimer") == "00:01:06.0");
+                    Assert.Equal("00:01:06.0", shown("TestTimer"));
+                    Assert.Empty(boxes);
+                }
+                finally
+                {
+                    t.Stop();
+                    foreach (var d in Application.OpenForms.OfType<CircuitMonitorDlg>().ToList()) d.Dispose();
+                }
+            }
+        }
+
         [Fact]
         public void CircuitMonitor_EachColumnOnce()
         {
