@@ -101,24 +101,35 @@ namespace ScintillaNET
 
         public void SetSel(int start, int end) { SetSelection(start, end); }
 
-        public void EmptyUndoBuffer() { ClearUndo(); }
-
-        // The text box knows one undo step; redo puts back the text an undo took (Mono's text box
-        // does not undo an undo): the changed part is replaced, so the caret stays there and Undo undoes the redo.
-        bool undoing;
-        string redoText;
-        public bool CanRedo { get { return redoText != null; } }
-        public new void Undo() { string t = Text; undoing = true; base.Undo(); undoing = false; if (Text != t) { redoText = t; Invalidate(); } } // Mono's text box doesn't repaint after an Undo
-        public void Redo()
+        // Scintilla's undo history of its own changes, each the text before it (typed characters that follow on
+        // join the last step); Undo and Redo replace only the changed part, so the caret stays there. (Mono's text
+        // box keeps one step and gives a cut back short of its last character.)
+        readonly Stack<string> undoTexts = new Stack<string>(), redoTexts = new Stack<string>();
+        string lastText = "";
+        bool undoing, typing;
+        int typedAt = -1;
+        public void EmptyUndoBuffer() { undoTexts.Clear(); redoTexts.Clear(); lastText = Text; }
+        public new bool CanUndo { get { return undoTexts.Count > 0; } }
+        public bool CanRedo { get { return redoTexts.Count > 0; } }
+        public new void Undo() { if (CanUndo) Put(undoTexts.Pop(), redoTexts); }
+        public void Redo() { if (CanRedo) Put(redoTexts.Pop(), undoTexts); }
+        void Put(string r, Stack<string> other)
         {
-            if (redoText == null) return;
-            string t = Text, r = redoText;
+            string t = Text;
             int s = 0, e = 0;
             while (s < t.Length && s < r.Length && t[s] == r[s]) s++;
             while (e < t.Length - s && e < r.Length - s && t[t.Length - 1 - e] == r[r.Length - 1 - e]) e++;
-            undoing = true; Select(s, t.Length - s - e); SelectedText = r.Substring(s, r.Length - s - e); undoing = false; redoText = null;
+            other.Push(t);
+            undoing = true; Select(s, t.Length - s - e); SelectedText = r.Substring(s, r.Length - s - e); undoing = false;
         }
-        protected override void OnTextChanged(EventArgs e) { if (!undoing) redoText = null; base.OnTextChanged(e); }
+        protected override void WndProc(ref Message m) { typing = m.Msg == 0x102; base.WndProc(ref m); typing = false; } // WM_CHAR
+        protected override void OnTextChanged(EventArgs e)
+        {
+            if (!undoing && !(typing && SelectionStart == typedAt + 1)) { undoTexts.Push(lastText); redoTexts.Clear(); }
+            typedAt = typing ? SelectionStart : -1;
+            lastText = Text;
+            base.OnTextChanged(e);
+        }
 
         // Modified compares against the text of the last save point.
         public void SetSavePoint() { savedText = Text; base.Modified = false; }

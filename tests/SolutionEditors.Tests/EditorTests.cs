@@ -495,6 +495,38 @@ namespace SolutionEditors.Tests
             Assert.IsType<NullReferenceException>(seen);
         }
 
+        /// <summary>On a schedule's notes page, Home, Shift+End, Ctrl+X cuts the first line; Ctrl+Z gives it back whole and Ctrl+Y
+        /// cuts it again; the same for a word cut by the menu's Cut.</summary>
+        [Fact]
+        public void ScheduleNotesPageUndoesACutWholeAndRedoesIt()
+        {
+            string sc = Path.Combine(_Dir, "Schedules", "Charge.sc2");
+            File.WriteAllText(sc, File.ReadAllText(sc).Replace("[ENDDEFINITION]", "[PAGE2]\r\npagetype= NOTE\r\nname= Notes\r\n[ENDDEFINITION]")
+                .Replace("[ENDCONTENTS]", "[Notes]\r\nFirst note line\r\nSecond note line\r\n[ENDCONTENTS]"));
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            ((DevExpress.XtraTab.XtraTabControl)Field(editor, "SchTabCtrl")).SelectedTabPageIndex = 1;
+            var note = ControlsOf(editor).OfType<ScintillaNET.Scintilla>().Single();
+            string text = note.Text;
+            note.Focus();
+            note.Select(3, 0);
+            Press(note, Keys.Home);
+            Press(note, Keys.ShiftKey, Keys.End);
+            Press(note, Keys.ControlKey, Keys.X);
+            Assert.Equal(text.Substring("First note line".Length), note.Text);
+            Press(note, Keys.ControlKey, Keys.Z);
+            Assert.Equal(text, note.Text);
+            Press(note, Keys.ControlKey, Keys.Y);
+            Assert.Equal(text.Substring("First note line".Length), note.Text);
+            Press(note, Keys.ControlKey, Keys.Z);
+            note.Select(text.IndexOf("note"), 4);
+            Click(editor, "menuNoteCut");
+            Assert.Equal(text.Replace("First note", "First "), note.Text);
+            Press(note, Keys.ControlKey, Keys.Z);
+            Assert.Equal(text, note.Text);
+        }
+
         [Fact]
         public void LimitGroupsEditorPutsAnEditedLimitInTheGroup()
         {
