@@ -674,6 +674,38 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>The messages panel's Errors button hides the error notices while it is down and shows them again as it comes up.</summary>
+        [Fact]
+        public void MessagesPanelErrorsButtonHidesTheErrorsAndShowsThemAgain()
+        {
+            MessageQueues.Softpanel.Clear();   // the notices other tests left in the shared queue
+            try
+            {
+                using (var form = new Form { ClientSize = new System.Drawing.Size(800, 400) })
+                {
+                    var panel = Create("Console.Panels.MessagesPanel");
+                    panel.Dock = DockStyle.Fill;
+                    form.Controls.Add(panel);
+                    form.Show();
+                    int id = MessageQueues.Softpanel.LastID;
+                    MessageQueues.Softpanel.Add(new SoftpanelMsg(SoftpanelMsg.MSG_TYPE.MSG_TYPE_ERROR, "test", "Overheat") { _id = id + 1 });
+                    MessageQueues.Softpanel.Add(new SoftpanelMsg(SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "test", "Coolant low") { _id = id + 2 });
+                    MessageQueues.Softpanel.Add(new SoftpanelMsg(SoftpanelMsg.MSG_TYPE.MSG_TYPE_ERROR, "test", "Pump fault") { _id = id + 3 });
+                    ((IConsolePanel)panel).OnUpdateData();
+                    Application.DoEvents();
+                    var items = DuplicateTests.Items(panel).ToList();
+                    var view = (DevExpress.XtraGrid.Views.Grid.GridView)((DevExpress.XtraGrid.GridControl)items.Single(c => c.Name == "gridControlSys")).MainView;
+                    var errors = (Button)items.Single(c => c.Name == "checkButtonSysErrors");
+                    Func<object[]> shown = () => Enumerable.Range(0, view.RowCount).Select(h => view.GetRowCellValue(h, "displaymsg")).ToArray();
+                    errors.PerformClick();
+                    Assert.Equal(new[] { "Coolant low" }, shown());
+                    errors.PerformClick();
+                    Assert.Equal(new[] { "Overheat", "Coolant low", "Pump fault" }, shown());
+                }
+            }
+            finally { MessageQueues.Softpanel.Clear(); }
+        }
+
         /// <summary>A channel list panel of Pump and DspStatus, shown in the form.</summary>
         static Control ShowChannelList(Form form)
         {

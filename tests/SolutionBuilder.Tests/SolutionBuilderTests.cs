@@ -673,6 +673,70 @@ namespace SolutionBuilder.Tests
             _Form.Show();
         }
 
+        /// <summary>Keys pressed in order and released in reverse on the control, put to it by the window system; waits for the first key's release.</summary>
+        static void Press(Control C, params Keys[] Keys)
+        {
+            Assembly swf = typeof(Control).Assembly;
+            Type msg = swf.GetType("System.Windows.Forms.MSG");
+            FieldInfo message = msg.GetField("message", BindingFlags.Instance | BindingFlags.NonPublic);
+            var queue = new System.Collections.Queue();
+            foreach (var (key, up) in Keys.Select(k => (k, false)).Concat(Keys.Reverse().Select(k => (k, true))))
+            {
+                object m = Activator.CreateInstance(msg);
+                message.SetValue(m, Enum.ToObject(message.FieldType, up ? 0x101 : 0x100));
+                msg.GetField("wParam", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m, (IntPtr)(int)key);
+                queue.Enqueue(m);
+            }
+            var last = new KeyUpOf(Keys[0]);
+            Application.AddMessageFilter(last);
+            swf.GetType("System.Windows.Forms.XplatUI").GetMethod("SendInput", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { C.Handle, queue });
+            for (DateTime end = DateTime.Now.AddSeconds(10); !last.Seen && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+            Application.RemoveMessageFilter(last);
+        }
+
+        class KeyUpOf : IMessageFilter
+        {
+            readonly Keys _Key;
+            public bool Seen;
+            public KeyUpOf(Keys Key) { _Key = Key; }
+            public bool PreFilterMessage(ref Message m) { Seen |= m.Msg == 0x101 && (Keys)(int)m.WParam == _Key; return false; }
+        }
+
+        [Fact]
+        public void ModulesSelectedTogetherAreRemovedTogether()
+        {
+            var f = NewMainForm();
+            try
+            {
+                // MainForm is the program's first form, the one the view's reload after Remove goes through
+                foreach (Form o in Application.OpenForms.Cast<Form>().ToList())
+                    o.Close();
+                f.Show();
+                _Opened = true;
+                string ini = Path.Combine(_Dir, "zenrelia.ini");
+                File.WriteAllText(ini, File.ReadAllText(ini).Replace("Modularity=FALSE", "Modularity=TRUE"));
+                Assert.True((bool)Call(f, "SelectSupport", _Dir, false));
+                // the Device modules tile, its Add of the sample module twice, and the reload the Add ends with
+                ((DevExpress.XtraBars.Navigation.TileBarItem)Call(f, "LookupEditorButton", "ModulesDevice")).PerformItemClick();
+                Assert.True(SolutionData.Module.Add(Path.Combine(Bin, "modules", "Pump"), "PMP", "Pump"));
+                Assert.True(SolutionData.Module.Add(Path.Combine(Bin, "modules", "Pump"), "PMP2", "Pump2"));
+                Assert.True((bool)Call(f, "SelectSupport", _Dir, true));
+                var view = Field(f, "_View");
+                var list = (DevExpress.XtraGrid.Views.Grid.GridView)Field(view, "gridView1");
+                var table = list.GridControl.Controls.OfType<DataGridView>().Single();
+                Assert.Equal(2, list.RowCount);
+                // Ctrl+A in the list, then the menu's Remove; its message box is answered OK
+                table.Focus();
+                Press(table, Keys.ControlKey, Keys.A);
+                Solution.HandleMsgBox = (text, b, i, p) => DialogResult.OK;
+                ((DevExpress.XtraBars.BarItem)Field(view, "btnRemove")).PerformClick();
+                // the reload after the Remove
+                for (DateTime end = DateTime.Now.AddSeconds(20); Solution.Modules.List.Count > 0 && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+                Assert.Empty(Solution.Modules.List);
+            }
+            finally { Solution.HandleMsgBox = null; CloseMainForm(f); }
+        }
+
         string[] SolutionDrivers() => File.ReadAllLines(Path.Combine(_Dir, "config.drv")).Where(l => l.StartsWith("Pump1")).ToArray();
 
         [Fact]

@@ -104,7 +104,7 @@ namespace DevExpress.XtraGrid.Views.Base
         GridColumn editColumn;
         object editOriginal;
 
-        protected ColumnView() { Columns = new GridColumnCollection(this); SortInfo = new GridColumnSortInfoCollection(this); }
+        protected ColumnView() { Columns = new GridColumnCollection(this); SortInfo = new GridColumnSortInfoCollection(this); OptionsSelection.Changed = LayoutChanged; }
         protected ColumnView(GridControl grid) : this() { GridControl = grid; }
         public GridColumnCollection Columns { get; }
         public GridColumnSortInfoCollection SortInfo { get; }
@@ -245,9 +245,9 @@ namespace DevExpress.XtraGrid.Views.Base
                 CustomRowFilter(this, a);
                 if (a.Handled) return a.Visible;
             }
-            if (OptionsFilter.Enabled && ActiveFilterEnabled && !string.IsNullOrEmpty(activeFilterString) && !FilterMatches(listIndex)) return false;
+            if (OptionsFilter.Enabled && ActiveFilterEnabled && !string.IsNullOrEmpty(activeFilterString) && !FilterMatches(listIndex, activeFilterString)) return false;
             foreach (var c in Columns)
-                if (!string.IsNullOrEmpty(c.FilterInfo?.FilterString) && c.FilterInfo.Value != null && StyleFormatCondition.Cmp(GetListValue(listIndex, c), c.FilterInfo.Value) != 0) return false;
+                if (!string.IsNullOrEmpty(c.FilterInfo?.FilterString) && (c.FilterInfo.Value != null ? StyleFormatCondition.Cmp(GetListValue(listIndex, c), c.FilterInfo.Value) != 0 : !FilterMatches(listIndex, c.FilterInfo.FilterString))) return false;
             if (!string.IsNullOrEmpty(FindFilterText))
             {
                 bool any = false;
@@ -256,20 +256,23 @@ namespace DevExpress.XtraGrid.Views.Base
             }
             return true;
         }
-        bool FilterMatches(int listIndex)
+        bool FilterMatches(int listIndex, string filter)
         {
             // "[Field] = 'value'" style filters (the form the suite builds), ANDed
-            foreach (var part in activeFilterString.Split(new[] { " And ", " AND ", " and " }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (var part in filter.Split(new[] { " And ", " AND ", " and " }, StringSplitOptions.RemoveEmptyEntries))
             {
                 var p = part.Trim().Trim('(', ')');
                 int lb = p.IndexOf('['), rb = p.IndexOf(']');
                 if (lb < 0 || rb < lb) continue;
-                var col = Columns.ColumnByFieldName(p.Substring(lb + 1, rb - lb - 1));
+                var field = p.Substring(lb + 1, rb - lb - 1);
+                // a name no column has is the data source's field of that name
+                var col = Columns.ColumnByFieldName(field);
+                var pd = col == null ? props.Find(field, true) : null;
                 var rest = p.Substring(rb + 1).Trim();
                 string op = rest.StartsWith("<>") ? "<>" : rest.StartsWith("!=") ? "<>" : rest.StartsWith("=") ? "=" : rest.StartsWith("Like", StringComparison.OrdinalIgnoreCase) ? "like" : null;
-                if (col == null || op == null) continue;
+                if (col == null && pd == null || op == null) continue;
                 var lit = rest.Substring(op == "like" ? 4 : op.Length).Trim().Trim('\'', '#');
-                var v = GetListValue(listIndex, col);
+                var v = col != null ? GetListValue(listIndex, col) : pd.GetValue(list[listIndex]);
                 var s = v == null || v is DBNull ? "" : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
                 if (op == "like") { var pat = lit.Replace("%", ""); if (s.IndexOf(pat, StringComparison.OrdinalIgnoreCase) < 0) return false; }
                 else { bool eq = string.Equals(s, lit, StringComparison.OrdinalIgnoreCase); if (op == "=" ? !eq : eq) return false; }
@@ -305,6 +308,7 @@ namespace DevExpress.XtraGrid.Views.Base
             return res;
         }
         public List<GridColumn> SortedColumns => Columns.Where(c => c.SortOrder != ColumnSortOrder.None).OrderBy(c => c.sortStamp).ToList();
+        internal void OnFilterChanged() { if (list != null && lockUpdate == 0) BuildRows(false); }
         internal void OnSortChanged() { if (list != null && lockUpdate == 0) { BuildRows(false); InvalidateHeaders(); } }
         public void ClearSorting() { BeginUpdate(); foreach (var c in Columns) c.SortOrder = ColumnSortOrder.None; lockUpdate--; OnSortChanged(); }
         public void BeginSort() { BeginUpdate(); }

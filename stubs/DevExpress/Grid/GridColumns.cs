@@ -131,7 +131,8 @@ namespace DevExpress.XtraGrid.Columns
         public int GroupIndex { get => groupIndex; set { if (groupIndex == value) return; groupIndex = value; view?.OnGroupingChanged(); } }
         int groupIndex = -1;
         public ColumnFilterMode FilterMode { get; set; }
-        public ColumnFilterInfo FilterInfo { get; set; } = new ColumnFilterInfo();
+        public ColumnFilterInfo FilterInfo { get => filterInfo; set { filterInfo = value; view?.OnFilterChanged(); } }
+        ColumnFilterInfo filterInfo = new ColumnFilterInfo();
         public UnboundColumnType UnboundType { get; set; }
         public FixedStyle Fixed { get; set; }
         public ShowButtonModeEnum ShowButtonMode { get; set; }

@@ -24,8 +24,10 @@ namespace DevExpress.XtraGrid.Views.Base
     }
     public class ViewOptionsSelection
     {
-        public bool MultiSelect { get; set; }
-        public GridMultiSelectMode MultiSelectMode { get; set; }
+        internal Action Changed;
+        bool multiSelect; GridMultiSelectMode multiSelectMode;
+        public bool MultiSelect { get => multiSelect; set { multiSelect = value; Changed?.Invoke(); } }
+        public GridMultiSelectMode MultiSelectMode { get => multiSelectMode; set { multiSelectMode = value; Changed?.Invoke(); } }
         public bool EnableAppearanceFocusedCell { get; set; } = true;
         public bool EnableAppearanceFocusedRow { get; set; } = true;
         public bool EnableAppearanceHideSelection { get; set; } = true;
