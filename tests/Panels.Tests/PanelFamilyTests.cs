@@ -674,11 +674,11 @@ namespace Panels.Tests
             }
         }
 
-        /// <summary>A channel list panel of Pump and DspStatus, shown in the form.</summary>
-        static Control ShowChannelList(Form form)
+        /// <summary>A channel list panel of Pump and DspStatus (or of Channels), shown in the form.</summary>
+        static Control ShowChannelList(Form form, params string[] Channels)
         {
             var doc = new XmlDocument();
-            doc.LoadXml("<Properties><ChannelLists><ChannelList><Label>Out</Label><Type>USER</Type><CHs><CH>Pump</CH><CH>DspStatus</CH></CHs></ChannelList></ChannelLists></Properties>");
+            doc.LoadXml("<Properties><ChannelLists><ChannelList><Label>Out</Label><Type>USER</Type><CHs>" + string.Concat((Channels.Length > 0 ? Channels : new[] { "Pump", "DspStatus" }).Select(c => "<CH>" + c + "</CH>")) + "</CHs></ChannelList></ChannelLists></Properties>");
             var panel = Create("Console.Panels.ChannelListPanel");
             ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
             panel.Dock = DockStyle.Fill;
@@ -731,6 +731,121 @@ namespace Panels.Tests
                 remove.PerformClick();
                 Assert.Equal("Pump", ((Console.Panels.Record)view.GetRow(0)).Name);
                 Assert.Equal(1, view.RowCount);
+            }
+        }
+
+        /// <summary>Keys, a modifier first, pressed together, Act done while they are down, and the keys let go, as the window
+        /// system hands them on.</summary>
+        static void Held(Control C, Keys[] Keys, Action Act = null)
+        {
+            Input(C, 0x100, Keys);
+            for (DateTime end = DateTime.Now.AddSeconds(10); Control.ModifierKeys == System.Windows.Forms.Keys.None && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+            Act?.Invoke();
+            Input(C, 0x101, Keys.Reverse().ToArray());
+            for (DateTime end = DateTime.Now.AddSeconds(10); Control.ModifierKeys != System.Windows.Forms.Keys.None && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+        }
+
+        /// <summary>A press and release of the left button on a row of Cells, as the window system hands them on.</summary>
+        static void ClickRow(DataGridView Cells, int Row)
+        {
+            var r = Cells.GetCellDisplayRectangle(Cells.Columns.Cast<DataGridViewColumn>().Last(c => c.Visible).Index, Row, false);
+            Send(Cells, 0x201, 1, (r.Y + 3) << 16 | r.X + 3);
+            Send(Cells, 0x202, 0, (r.Y + 3) << 16 | r.X + 3);
+        }
+
+        /// <summary>A channel list of four channels: a Ctrl+click adds a row to the one clicked, Shift+Down adds the next row
+        /// to the one clicked, and the menu's Copy takes the rows chosen.</summary>
+        [Fact]
+        public void ChannelListCopiesTheRowsCtrlClickedAndShiftDownAdded()
+        {
+            using (var form = new Form { ClientSize = new System.Drawing.Size(400, 300) })
+            {
+                var panel = ShowChannelList(form, "Speed", "Torque", "CoolantTemp", "Pump");
+                Application.DoEvents();
+                var cells = DuplicateTests.Items(panel).OfType<DataGridView>().Single();
+                var copy = (DevExpress.XtraBars.BarItem)panel.GetType().GetField("menuActionCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+                cells.Focus();
+                ClickRow(cells, 0);
+                Held(cells, new[] { Keys.ControlKey }, () => ClickRow(cells, 2));
+                copy.PerformClick();
+                Assert.Equal("Speed\nCoolantTemp", Clipboard.GetText());
+                ClickRow(cells, 1);
+                Held(cells, new[] { Keys.ShiftKey, Keys.Down });
+                copy.PerformClick();
+                Assert.Equal("Torque\nCoolantTemp", Clipboard.GetText());
+            }
+        }
+
+        /// <summary>A channel list of four channels, the first to the third chosen by a click and a Shift+click: the rows drawn
+        /// chosen are those its view has chosen, after the panel's refresh and after a click on the Name header sorts the rows by
+        /// name, and the menu's Copy takes the rows drawn.</summary>
+        [Fact]
+        public void ChannelListDrawsTheRowsChosenAfterItsRefreshAndASort()
+        {
+            using (var form = new Form { ClientSize = new System.Drawing.Size(400, 300) })
+            {
+                var panel = ShowChannelList(form, "Speed", "Torque", "CoolantTemp", "Pump");
+                Application.DoEvents();
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)DuplicateTests.Items(panel).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView;
+                var cells = DuplicateTests.Items(panel).OfType<DataGridView>().Single();
+                Func<int[]> drawn = () => Enumerable.Range(0, cells.RowCount).Where(i => cells.Rows[i].Selected).ToArray();
+                cells.Focus();
+                ClickRow(cells, 0);
+                Held(cells, new[] { Keys.ShiftKey }, () => ClickRow(cells, 2));
+                ((IConsolePanel)panel).OnUpdateUI();
+                Assert.Equal(new[] { 0, 1, 2 }, view.GetSelectedRows());
+                Assert.Equal(new[] { 0, 1, 2 }, drawn());
+                var h = cells.GetCellDisplayRectangle(cells.Columns.Cast<DataGridViewColumn>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == "Label").Index, -1, true);
+                Send(cells, 0x201, 1, (h.Y + 3) << 16 | h.X + 5);
+                Send(cells, 0x202, 0, (h.Y + 3) << 16 | h.X + 5);
+                Assert.Equal("CoolantTemp", ((Console.Panels.Record)view.GetRow(0)).Name);
+                Assert.Equal(view.GetSelectedRows(), drawn());
+                ((DevExpress.XtraBars.BarItem)panel.GetType().GetField("menuActionCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).PerformClick();
+                Assert.Equal(string.Join("\n", drawn().Select(r => ((Console.Panels.Record)view.GetRow(r)).Name)), Clipboard.GetText());
+            }
+        }
+
+        /// <summary>In a messages panel of five notices, the second to the fourth chosen, a right-click on the third and
+        /// the menu's Remove: the three are removed.</summary>
+        [Fact]
+        public void MessagesPanelRemovesTheRowsChosenWhenOneOfThemIsRightClicked()
+        {
+            WithFiveNotices((panel, view, cells) =>
+            {
+                ClickRow(cells, 1);
+                Held(cells, new[] { Keys.ShiftKey }, () => ClickRow(cells, 3));
+                var r = cells.GetCellDisplayRectangle(1, 2, false);
+                Send(cells, 0x204, 2, (r.Y + 3) << 16 | r.X + 3);
+                Send(cells, 0x205, 0, (r.Y + 3) << 16 | r.X + 3);
+                ((DevExpress.XtraBars.BarItem)panel.GetType().GetField("menuActionRemove", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).PerformClick();
+                Assert.Equal(new[] { "N1", "N5" }, Enumerable.Range(0, view.RowCount).Select(h => view.GetRowCellValue(h, "displaymsg")));
+            });
+        }
+
+        /// <summary>Body with a messages panel, shown in a form, listing the notices N1 to N5, its view and its cell grid.</summary>
+        static void WithFiveNotices(Action<Control, DevExpress.XtraGrid.Views.Grid.GridView, DataGridView> Body)
+        {
+            using (var form = new Form { ClientSize = new System.Drawing.Size(800, 400) })
+            {
+                var panel = Create("Console.Panels.MessagesPanel");
+                panel.Dock = DockStyle.Fill;
+                form.Controls.Add(panel);
+                form.Show();
+                // the process's queue holds these five alone, and nothing of theirs is left to other tests
+                MessageQueues.Softpanel.Clear();
+                int id = MessageQueues.Softpanel.LastID;
+                for (int i = 1; i <= 5; i++)
+                    MessageQueues.Softpanel.Add(new SoftpanelMsg(SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "test", "N" + i) { _id = id + i });
+                try
+                {
+                    ((IConsolePanel)panel).OnUpdateData();
+                    Application.DoEvents();
+                    var grid = DuplicateTests.Items(panel).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridControlSys");
+                    var cells = grid.Controls.OfType<DataGridView>().Single();
+                    cells.Focus();
+                    Body(panel, (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView, cells);
+                }
+                finally { MessageQueues.Softpanel.Clear(); }
             }
         }
 

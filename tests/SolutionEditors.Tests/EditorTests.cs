@@ -332,6 +332,56 @@ namespace SolutionEditors.Tests
             Assert.StartsWith("3.80" + Environment.NewLine, Clipboard.GetText());
         }
 
+        /// <summary>In the schedule's cell-select grid, whose editor opens on a press, a click on step 1's Voltage and Shift+Down
+        /// in its editor: Copy takes steps 1 and 2; a Shift+click on step 3's Voltage then opens no editor, and Copy takes the
+        /// three cells from step 1 to step 3.</summary>
+        [Fact]
+        public void ScheduleEditorCopiesTheCellsShiftDownAndShiftClickSelect()
+        {
+            string sc = Path.Combine(_Dir, "Schedules", "Charge.sc2");
+            File.WriteAllText(sc, File.ReadAllText(sc).Replace("30\t4.20\tTop up\tCellTemp\r\n", "30\t3.75\tTop up\tCellTemp\r\n30\t3.80\tRest\tVoltage\r\n30\t4.20\tTop up\tCellTemp\r\n"));
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            GridView view = ControlsOf(editor).OfType<GridControl>().Select(g => g.MainView).OfType<GridView>().Single(v => v.Name == "Steps");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            Action<int> click = row =>
+            {
+                var r = table.GetCellDisplayRectangle(1, row, false);
+                var e = new MouseEventArgs(MouseButtons.Left, 1, r.Left + 5, r.Top + 5, 0);
+                foreach (string on in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" }) Raise(table, on, e);
+            };
+            click(1);
+            Assert.NotNull(view.ActiveEditor);
+            PressInTheLoop(table, Keys.ShiftKey, Keys.Down);
+            Click(editor, "menuMatrixCopy");
+            Assert.StartsWith("3.60" + Environment.NewLine + "3.75" + Environment.NewLine + "[ColumnTypes]", Clipboard.GetText());
+            Held(table, Keys.ShiftKey, () => click(3));
+            Assert.Null(view.ActiveEditor);
+            Click(editor, "menuMatrixCopy");
+            Assert.StartsWith("3.60" + Environment.NewLine + "3.75" + Environment.NewLine + "3.80" + Environment.NewLine + "[ColumnTypes]", Clipboard.GetText());
+        }
+
+        /// <summary>Key pressed (a modifier), Act done while it is down, and the key let go, as Mono's keyboard hands them on.</summary>
+        static void Held(Control C, Keys Key, Action Act)
+        {
+            Assembly swf = typeof(Control).Assembly;
+            Type msg = swf.GetType("System.Windows.Forms.MSG");
+            FieldInfo message = msg.GetField("message", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (int m in new[] { 0x100, 0x101 })
+            {
+                object key = Activator.CreateInstance(msg);
+                message.SetValue(key, Enum.ToObject(message.FieldType, m));
+                msg.GetField("wParam", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(key, (IntPtr)(int)Key);
+                var queue = new System.Collections.Queue();
+                queue.Enqueue(key);
+                swf.GetType("System.Windows.Forms.XplatUI").GetMethod("SendInput", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { C.Handle, queue });
+                for (DateTime end = DateTime.Now.AddSeconds(10); (Control.ModifierKeys == Keys.None) == (m == 0x100) && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+                if (m == 0x100) Act();
+            }
+        }
+
         [Fact]
         public void OneClickOnASetValueCellWithAButtonPutsTheFocusInItsText()
         {

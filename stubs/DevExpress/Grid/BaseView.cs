@@ -629,6 +629,7 @@ namespace DevExpress.XtraGrid.Views.Base
             if (!OptionsSelection.MultiSelect || !force) { selected.Clear(); if (value >= 0) selected.Add(value); }
             if (value >= 0 && disp != null && DgvRow(value) < 0) { int gi = GroupOf(value); if (gi >= 0) { groupExpanded[groups[gi].Value ?? DBNull.Value] = true; BuildDisplay(GroupColumn); SyncGridRows(); } }
             SyncGridFocus();
+            if (force) SyncGridSelection();   // the grid selects the row its focus moves to alone: a refresh draws the view's selection again
             if (prev != value)
             {
                 FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, value));
@@ -723,8 +724,8 @@ namespace DevExpress.XtraGrid.Views.Base
             if (e.KeyCode == Keys.Escape) { e.Handled = true; HideEditor(); GridControl?.Grid.Focus(); }
             else if (e.KeyCode == Keys.Enter) { e.Handled = true; EnterKey(e.KeyData); }
             else if (e.KeyCode == Keys.Tab) { e.Handled = true; if (PostEditor()) { HideEditor(); var v = VisibleColumns; int i = v.IndexOf(editColumn ?? FocusedColumn); FocusedColumn = v[(i + 1) % v.Count]; GridControl?.Grid.Focus(); } }
-            // Up/Down close a one-line editor and move to the next/previous row as the grid's own keys do, as in the real grid
-            else if ((e.KeyCode == Keys.Down || e.KeyCode == Keys.Up) && !(sender is MemoEdit || sender is PopupBaseEdit)) { e.Handled = true; if (PostEditor()) { HideEditor(); var g = Dgv; g.Focus(); if (g.CurrentCell != null) g.SafeSetCurrent(g.CurrentCell.ColumnIndex, Math.Max(0, g.CurrentCell.RowIndex + (e.KeyCode == Keys.Down ? 1 : -1))); } }
+            // Up/Down (Shift+Up/Down) close a one-line editor and move to (select up to) the next/previous row as the grid's own keys do, as in the real grid
+            else if ((e.KeyCode == Keys.Down || e.KeyCode == Keys.Up) && !(sender is MemoEdit || sender is PopupBaseEdit)) { e.Handled = true; if (PostEditor()) { HideEditor(); var g = Dgv; g.Focus(); g.Key(e.KeyData & (Keys.KeyCode | Keys.Shift)); } }
         }
         // Enter or Shift+Enter: an open editor's value is posted first (a refused one keeps the editor open), then the view's KeyDown
         // gets the key; if it leaves it, Enter on a cell with no editor open opens the cell's editor
@@ -1010,7 +1011,7 @@ namespace DevExpress.XtraGrid.Views.Base
             var c = ColumnAt(cell.ColumnIndex);
             if (c != null && c != focusedColumn) { var prev = focusedColumn; focusedColumn = c; HideEditorIfMoved(); FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(prev, c)); }
             int ch = HandleAt(cell.RowIndex);
-            // the grid selects the row it moves to while the focus syncs back (ignored then): take its selection after
+            // the grid moves its current cell before it changes its selection (which it reports then): take its selection as it is
             if (ch != focusedRow) { SetFocusedRowCore(ch, false); Dgv_SelectionChanged(); }
         }
         void HideEditorIfMoved() { if (activeEditor != null && (editColumn != focusedColumn || editRow != focusedRow)) CloseEditor(); }
@@ -1047,7 +1048,8 @@ namespace DevExpress.XtraGrid.Views.Base
             if (IsGroupHandle(hh)) { SetRowExpanded(hh, !GetRowExpanded(hh)); return; }
             if (Dgv.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn) { if (CanEditCell(hh, c)) ShowEditor(); return; }
             var mode = OptionsBehavior.EditorShowMode;
-            if (mode == EditorShowMode.MouseDown || mode == EditorShowMode.MouseUp || mode == EditorShowMode.Click || mode == EditorShowMode.Default && (Control.ModifierKeys & (Keys.Shift | Keys.Control)) == 0 && (e.Clicks > 1 || wasFocusedCell(e)))
+            // a Shift or Ctrl press selects and opens no editor
+            if ((Control.ModifierKeys & (Keys.Shift | Keys.Control)) == 0 && (mode == EditorShowMode.MouseDown || mode == EditorShowMode.MouseUp || mode == EditorShowMode.Click || mode == EditorShowMode.Default && (e.Clicks > 1 || wasFocusedCell(e))))
                 ShowEditor();
         }
         int lastRow = -1, lastCol = -1;

@@ -246,7 +246,7 @@ namespace DevExpress.XtraGrid
             if (v != null && e.Button == MouseButtons.Right) v.Dgv_RightDown(e);
             int row = v?.FocusedRowHandle ?? 0;
             v?.RaiseMouse(0, e); // before the grid moves the focused row, as the view raises it
-            base.OnMouseDown(e);
+            if (e.Button != MouseButtons.Right) base.OnMouseDown(e);   // a right press is the view's (Dgv_RightDown): Mono's grid, unlike .NET's, would select the row alone
             // a row-indicator click focuses that row, as .NET's grid makes it current (Mono's selects it only)
             var hit = HitTest(e.X, e.Y);
             if (v != null && e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.RowHeader && CurrentCell != null) SetCurrentCellAddressCore(CurrentCell.ColumnIndex, hit.RowIndex, true, false, true);
@@ -309,11 +309,12 @@ namespace DevExpress.XtraGrid
             {
                 if (row < 0 || row >= RowCount || Columns.Count == 0) { if (row < 0) CurrentCell = null; return; }
                 if (col < 0 || col >= Columns.Count || !Columns[col].Visible) col = FirstVisibleColumnIndex();
-                if (col < 0) return;
+                if (col < 0 || MultiSelect && CurrentCellAddress == new Point(col, row)) return;   // Mono's setter selects the cell alone, even the current one
                 CurrentCell = this[col, row];
             }
             catch (InvalidOperationException) { }
         }
+        internal void Key(Keys keyData) => ProcessDataGridViewKey(new KeyEventArgs(keyData));
         internal int FirstVisibleColumnIndex() { DataGridViewColumn first = null; foreach (DataGridViewColumn c in Columns) if (c.Visible && (first == null || c.DisplayIndex < first.DisplayIndex)) first = c; return first?.Index ?? -1; }
     }
 }
