@@ -103,13 +103,58 @@ namespace TorveVia.Tests
             Assert.Empty(failed.Messages);
         }
 
+        [Fact]
+        public void AckThatComesBackBeforeTheSenderWaitsForIt_IsNotLost()
+        {
+            // the project on the target, as the upload leaves it
+            string project = Path.Combine(m_target.Root, "home/devuser/vcrproject/Proj");
+            Directory.CreateDirectory(project);
+            File.WriteAllText(Path.Combine(project, "vcrpjfile.vcrapf"), "apf");
+
+            // each command's sender is held after its header went out until the ack has been read,
+            // as a busy machine may hold it
+            var held = new SenderHeldUntilTheAck();
+            bool globalLock = Trace.UseGlobalLock;
+            Trace.UseGlobalLock = false;
+            Trace.Listeners.Add(held);
+            try
+            {
+                var daemon = new cVCNADXDaemonF();
+                daemon.PostInitialize(SysInfo("Proj"));
+                daemon.ExecuteVCR();
+                daemon.TerminateVCR();
+            }
+            finally
+            {
+                Trace.Listeners.Remove(held);
+                Trace.UseGlobalLock = globalLock;
+            }
+            Assert.Empty(held.Messages);
+        }
+
         /// <summary>Keeps the messages of the assertions that fail (the code asserts on the errors it swallows).</summary>
-        private sealed class FailedAssertions : TraceListener
+        private class FailedAssertions : TraceListener
         {
             public readonly List<string> Messages = new List<string>();
             public override void Fail(string message, string detail) { Messages.Add(message); }
             public override void Write(string message) { }
             public override void WriteLine(string message) { }
+        }
+
+        /// <summary>
+        /// Holds the thread that sends a command, in the trace of its header's second int going out,
+        /// until the receive thread has traced the ack (all daemon commands here have no parameter).
+        /// </summary>
+        private sealed class SenderHeldUntilTheAck : FailedAssertions
+        {
+            private readonly AutoResetEvent m_ackRead = new AutoResetEvent(false);
+            private int m_sent;
+            public override bool IsThreadSafe => true;
+            public override void WriteLine(string message)
+            {
+                if (message.StartsWith("[CmdSocket] Command Ack Header received")) m_ackRead.Set();
+                else if (message == "[CmdSocket] receive event <m_rtSocket_SendComplete>" && ++m_sent % 2 == 0) m_ackRead.WaitOne(10000);
+            }
         }
 
         [Fact]

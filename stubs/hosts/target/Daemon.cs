@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
+using System.Threading;
 
 namespace TcNgiTarget
 {
@@ -20,15 +21,19 @@ namespace TcNgiTarget
         private readonly List<NetworkStream> events = new List<NetworkStream>();
         private int status;     // 0 not executing, 1 executing
 
-        public void ServeEvents(TcpClient client)
+        // The event port. Its connections are taken when an event is raised: a client connects it before
+        // it sends the command, so its connection is queued there by then (a thread accepting it could
+        // come later than the command's).
+        public TcpListener EventPort;
+
+        private void ServeEvents(NetworkStream s)
         {
-            NetworkStream s = client.GetStream();
-            lock (events) events.Add(s);
             try
             {
                 while (true) Program.ReadExactly(s, 8);     // the acks of the events
             }
-            finally { lock (events) events.Remove(s); }
+            catch (Exception) { }
+            finally { lock (events) events.Remove(s); s.Close(); }
         }
 
         public void ServeCommands(TcpClient client)
@@ -78,6 +83,12 @@ namespace TcNgiTarget
             BitConverter.GetBytes(id).CopyTo(packet, 0);
             lock (events)
             {
+                while (EventPort.Pending())
+                {
+                    NetworkStream s = EventPort.AcceptTcpClient().GetStream();
+                    events.Add(s);
+                    new Thread(() => ServeEvents(s)) { IsBackground = true }.Start();
+                }
                 foreach (NetworkStream s in events)
                 {
                     try { s.Write(packet, 0, packet.Length); } catch (IOException) { }

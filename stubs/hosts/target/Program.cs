@@ -58,7 +58,7 @@ namespace TcNgiTarget
             Start(bind, opt["--telnet-port"], Telnet.Serve);
             Start(bind, opt["--ftp-port"], c => Ftp.Serve(c, bind));
             var daemon = new Daemon();
-            Start(bind, opt["--daemon-evt-port"], daemon.ServeEvents);
+            if (opt["--daemon-evt-port"] != "0") { daemon.EventPort = new TcpListener(bind, int.Parse(opt["--daemon-evt-port"])); daemon.EventPort.Start(); }
             Start(bind, opt["--daemon-cmd-port"], daemon.ServeCommands);
             Start(bind, opt["--commd-port"], c => Commd.Serve(c, model));
             var dataLoader = new DataLoader(model);

@@ -385,7 +385,8 @@ namespace TorveVia.ADXProject.ProjXfer
           m_receivedBytes = new MemoryStream();
           try
           {
-            var result = m_socket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, ReceiveDataCallback, buffer);
+            Socket socket = m_socket;
+            var result = socket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, ar => ReceiveDataCallback(ar, socket), buffer);
           }
           catch (SocketException ex)
           {
@@ -399,12 +400,9 @@ namespace TorveVia.ADXProject.ProjXfer
       }
     }
 
-    private void ReceiveDataCallback(IAsyncResult asyncResult)
+    private void ReceiveDataCallback(IAsyncResult asyncResult, Socket socket)
     {
       int receivedBytes = -1;
-      // BytesReceived reads -1 from here until the new length is stored below, so a reader polling
-      // from another thread can see -1 while a receive is being processed.
-      m_bytesReceived = -1;
       try
       {
         object syncSocket = this.syncSocket;
@@ -413,10 +411,16 @@ namespace TorveVia.ADXProject.ProjXfer
         try
         {
           Monitor.Enter(syncSocket, ref lockTaken);
-          // Close may already have cleared the socket under the same lock. In that case EndReceive
-          // is skipped, receivedBytes stays -1, and the disconnect branch below returns at once.
-          if (m_socket != null)
+          // Close may already have cleared the socket the receive was begun on under the same lock,
+          // and a later Connect replaced it. In that case EndReceive is skipped, receivedBytes stays
+          // -1, and the disconnect branch below returns at once, leaving the new connection alone.
+          // BytesReceived reads -1 from here until the new length is stored below, so a reader
+          // polling from another thread can see -1 while a receive is being processed.
+          if (m_socket == socket)
+          {
+            m_bytesReceived = -1;
             receivedBytes = m_socket.EndReceive(asyncResult);
+          }
         }
         finally
         {
@@ -465,7 +469,7 @@ namespace TorveVia.ADXProject.ProjXfer
             // The next receive reuses the same 1024-byte array that came back as AsyncState. It is
             // issued before DataArrival is raised, so the handler runs while the next read is
             // already pending.
-            var result = m_socket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, ReceiveDataCallback, buffer);
+            var result = m_socket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, ar => ReceiveDataCallback(ar, socket), buffer);
           }
           finally
           {
@@ -487,7 +491,7 @@ namespace TorveVia.ADXProject.ProjXfer
       }
       else
       {
-        if (m_socket == null || !m_socket.Connected)
+        if (m_socket != socket || !m_socket.Connected)
           return;
         // A zero-byte read is treated as a disconnect only when the socket polls readable and has
         // nothing available, which is how a graceful close from the peer appears.

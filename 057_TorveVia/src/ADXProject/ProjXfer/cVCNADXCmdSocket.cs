@@ -183,8 +183,17 @@ namespace TorveVia.ADXProject.ProjXfer
             // パラメータの送信サイズが非対応の場合
             Debug.Assert((in_lPrmSize == 0) | (in_lPrmSize == 4), "");
 
-            // The state must be reset before the header goes out, or a fast reply could be parsed
-            // against the previous command's state.
+            // Clearing the slots means a disconnect before the ack leaves null rather than the
+            // previous command's values.
+            eReceivedAckIndex vTempInd = eReceivedAckIndex.RecdAckIndex_CmdAckID;
+            this.m_vReceivedAck.SetValue(null, (int)vTempInd);
+            vTempInd = eReceivedAckIndex.RecdAckIndex_PrmSize;
+            this.m_vReceivedAck.SetValue(null, (int)vTempInd);
+            vTempInd = eReceivedAckIndex.RecdAckIndex_Prm;
+            this.m_vReceivedAck.SetValue(null, (int)vTempInd);
+
+            // The slots and the state must be reset before the header goes out, or a fast reply
+            // could be parsed against the previous command's state, or cleared after it was read.
             this.m_eAckReception = eAckReceptionStatus.AckReception_Waiting;
 
             this.SendHeader(in_eCmdID, in_lPrmSize);
@@ -411,15 +420,6 @@ namespace TorveVia.ADXProject.ProjXfer
 
         private void WaitAck()
         {
-            // Clearing the slots means a disconnect before the ack leaves null rather than the
-            // previous command's values.
-            eReceivedAckIndex vTempInd = eReceivedAckIndex.RecdAckIndex_CmdAckID;
-            this.m_vReceivedAck.SetValue(null, (int)vTempInd);
-            vTempInd = eReceivedAckIndex.RecdAckIndex_PrmSize;
-            this.m_vReceivedAck.SetValue(null, (int)vTempInd);
-            vTempInd = eReceivedAckIndex.RecdAckIndex_Prm;
-            this.m_vReceivedAck.SetValue(null, (int)vTempInd);
-
             // Also stops when the connection drops, so a lost daemon cannot hang the caller
             // forever.
             while (!((m_eAckReception == eAckReceptionStatus.AckReception_Completed) | !this.m_bConnected))
