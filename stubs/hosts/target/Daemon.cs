@@ -83,7 +83,7 @@ namespace TcNgiTarget
             BitConverter.GetBytes(id).CopyTo(packet, 0);
             lock (events)
             {
-                while (EventPort.Pending())
+                while (EventPort != null && EventPort.Pending())   // none with --daemon-evt-port 0
                 {
                     NetworkStream s = EventPort.AcceptTcpClient().GetStream();
                     events.Add(s);
