@@ -673,35 +673,6 @@ namespace SolutionBuilder.Tests
             _Form.Show();
         }
 
-        /// <summary>Keys pressed in order and released in reverse on the control, put to it by the window system; waits for the first key's release.</summary>
-        static void Press(Control C, params Keys[] Keys)
-        {
-            Assembly swf = typeof(Control).Assembly;
-            Type msg = swf.GetType("System.Windows.Forms.MSG");
-            FieldInfo message = msg.GetField("message", BindingFlags.Instance | BindingFlags.NonPublic);
-            var queue = new System.Collections.Queue();
-            foreach (var (key, up) in Keys.Select(k => (k, false)).Concat(Keys.Reverse().Select(k => (k, true))))
-            {
-                object m = Activator.CreateInstance(msg);
-                message.SetValue(m, Enum.ToObject(message.FieldType, up ? 0x101 : 0x100));
-                msg.GetField("wParam", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m, (IntPtr)(int)key);
-                queue.Enqueue(m);
-            }
-            var last = new KeyUpOf(Keys[0]);
-            Application.AddMessageFilter(last);
-            swf.GetType("System.Windows.Forms.XplatUI").GetMethod("SendInput", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { C.Handle, queue });
-            for (DateTime end = DateTime.Now.AddSeconds(10); !last.Seen && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
-            Application.RemoveMessageFilter(last);
-        }
-
-        class KeyUpOf : IMessageFilter
-        {
-            readonly Keys _Key;
-            public bool Seen;
-            public KeyUpOf(Keys Key) { _Key = Key; }
-            public bool PreFilterMessage(ref Message m) { Seen |= m.Msg == 0x101 && (Keys)(int)m.WParam == _Key; return false; }
-        }
-
         [Fact]
         public void ModulesSelectedTogetherAreRemovedTogether()
         {
@@ -727,7 +698,7 @@ namespace SolutionBuilder.Tests
                 Assert.Equal(2, list.RowCount);
                 // Ctrl+A in the list, then the menu's Remove; its message box is answered OK
                 table.Focus();
-                Press(table, Keys.ControlKey, Keys.A);
+                typeof(DataGridView).GetMethod("ProcessDataGridViewKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(table, new object[] { new KeyEventArgs(Keys.Control | Keys.A) });
                 Solution.HandleMsgBox = (text, b, i, p) => DialogResult.OK;
                 ((DevExpress.XtraBars.BarItem)Field(view, "btnRemove")).PerformClick();
                 // the reload after the Remove
