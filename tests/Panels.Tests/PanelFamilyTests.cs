@@ -678,32 +678,16 @@ namespace Panels.Tests
         [Fact]
         public void MessagesPanelErrorsButtonHidesTheErrorsAndShowsThemAgain()
         {
-            MessageQueues.Softpanel.Clear();   // the notices other tests left in the shared queue
-            try
+            var E = SoftpanelMsg.MSG_TYPE.MSG_TYPE_ERROR;
+            WithNotices((panel, view, cells) =>
             {
-                using (var form = new Form { ClientSize = new System.Drawing.Size(800, 400) })
-                {
-                    var panel = Create("Console.Panels.MessagesPanel");
-                    panel.Dock = DockStyle.Fill;
-                    form.Controls.Add(panel);
-                    form.Show();
-                    int id = MessageQueues.Softpanel.LastID;
-                    MessageQueues.Softpanel.Add(new SoftpanelMsg(SoftpanelMsg.MSG_TYPE.MSG_TYPE_ERROR, "test", "Overheat") { _id = id + 1 });
-                    MessageQueues.Softpanel.Add(new SoftpanelMsg(SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "test", "Coolant low") { _id = id + 2 });
-                    MessageQueues.Softpanel.Add(new SoftpanelMsg(SoftpanelMsg.MSG_TYPE.MSG_TYPE_ERROR, "test", "Pump fault") { _id = id + 3 });
-                    ((IConsolePanel)panel).OnUpdateData();
-                    Application.DoEvents();
-                    var items = DuplicateTests.Items(panel).ToList();
-                    var view = (DevExpress.XtraGrid.Views.Grid.GridView)((DevExpress.XtraGrid.GridControl)items.Single(c => c.Name == "gridControlSys")).MainView;
-                    var errors = (Button)items.Single(c => c.Name == "checkButtonSysErrors");
-                    Func<object[]> shown = () => Enumerable.Range(0, view.RowCount).Select(h => view.GetRowCellValue(h, "displaymsg")).ToArray();
-                    errors.PerformClick();
-                    Assert.Equal(new[] { "Coolant low" }, shown());
-                    errors.PerformClick();
-                    Assert.Equal(new[] { "Overheat", "Coolant low", "Pump fault" }, shown());
-                }
-            }
-            finally { MessageQueues.Softpanel.Clear(); }
+                var errors = (Button)DuplicateTests.Items(panel).Single(c => c.Name == "checkButtonSysErrors");
+                Func<object[]> shown = () => Enumerable.Range(0, view.RowCount).Select(h => view.GetRowCellValue(h, "displaymsg")).ToArray();
+                errors.PerformClick();
+                Assert.Equal(new[] { "Coolant low" }, shown());
+                errors.PerformClick();
+                Assert.Equal(new[] { "Overheat", "Coolant low", "Pump fault" }, shown());
+            }, (E, "Overheat"), (SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "Coolant low"), (E, "Pump fault"));
         }
 
         /// <summary>A channel list panel of Pump and DspStatus (or of Channels), shown in the form.</summary>
@@ -842,7 +826,7 @@ namespace Panels.Tests
         [Fact]
         public void MessagesPanelRemovesTheRowsChosenWhenOneOfThemIsRightClicked()
         {
-            WithFiveNotices((panel, view, cells) =>
+            WithNotices((panel, view, cells) =>
             {
                 ClickRow(cells, 1);
                 Held(cells, new[] { Keys.ShiftKey }, () => ClickRow(cells, 3));
@@ -854,8 +838,8 @@ namespace Panels.Tests
             });
         }
 
-        /// <summary>Body with a messages panel, shown in a form, listing the notices N1 to N5, its view and its cell grid.</summary>
-        static void WithFiveNotices(Action<Control, DevExpress.XtraGrid.Views.Grid.GridView, DataGridView> Body)
+        /// <summary>Body with a messages panel, shown in a form, listing the Notices (by default the warnings N1 to N5), its view and its cell grid.</summary>
+        static void WithNotices(Action<Control, DevExpress.XtraGrid.Views.Grid.GridView, DataGridView> Body, params (SoftpanelMsg.MSG_TYPE Type, string Text)[] Notices)
         {
             using (var form = new Form { ClientSize = new System.Drawing.Size(800, 400) })
             {
@@ -863,11 +847,12 @@ namespace Panels.Tests
                 panel.Dock = DockStyle.Fill;
                 form.Controls.Add(panel);
                 form.Show();
-                // the process's queue holds these five alone, and nothing of theirs is left to other tests
+                // the process's queue holds these alone, and nothing of theirs is left to other tests
                 MessageQueues.Softpanel.Clear();
                 int id = MessageQueues.Softpanel.LastID;
-                for (int i = 1; i <= 5; i++)
-                    MessageQueues.Softpanel.Add(new SoftpanelMsg(SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "test", "N" + i) { _id = id + i });
+                if (Notices.Length == 0) Notices = Enumerable.Range(1, 5).Select(i => (SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "N" + i)).ToArray();
+                for (int i = 0; i < Notices.Length; i++)
+                    MessageQueues.Softpanel.Add(new SoftpanelMsg(Notices[i].Type, "test", Notices[i].Text) { _id = id + i + 1 });
                 try
                 {
                     ((IConsolePanel)panel).OnUpdateData();

@@ -520,18 +520,24 @@ namespace SolutionBuilder.Tests
             finally { CloseMainForm(f); SolutionBuilderLock.ResetDevelopmentFeaturesCache(); }
         }
 
+        /// <summary>F shown as the program's first form, the owner of its message boxes and the one a view's reload goes through
+        /// (forms that other tests left open are closed first), with the sample open.</summary>
+        void ShowFirst(MainForm f)
+        {
+            foreach (Form o in Application.OpenForms.Cast<Form>().ToList())
+                o.Close();
+            f.Show();
+            _Opened = true;
+            Assert.True((bool)Call(f, "SelectSupport", _Dir, false));
+        }
+
         [Fact]
         public void TypingReachesTheChannelGridAfterTheDeleteBoxIsAnsweredNo()
         {
             var f = NewMainForm();
             try
             {
-                // MainForm is the program's first form, the owner of its message boxes: forms that other tests left open are closed first
-                foreach (Form o in Application.OpenForms.Cast<Form>().ToList())
-                    o.Close();
-                f.Show();
-                _Opened = true;
-                Assert.True((bool)Call(f, "SelectSupport", _Dir, false));
+                ShowFirst(f);
                 // with the development licence (simulated) channels can be deleted; message boxes go through MainForm, as its constructor sets
                 typeof(SolutionBuilderLock).GetField("_AllowDevelopmentFeatures", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
                 Solution.HandleMsgBox = f.HandleMsgBox;
@@ -676,17 +682,12 @@ namespace SolutionBuilder.Tests
         [Fact]
         public void ModulesSelectedTogetherAreRemovedTogether()
         {
+            string ini = Path.Combine(_Dir, "zenrelia.ini");
+            File.WriteAllText(ini, File.ReadAllText(ini).Replace("Modularity=FALSE", "Modularity=TRUE"));
             var f = NewMainForm();
             try
             {
-                // MainForm is the program's first form, the one the view's reload after Remove goes through
-                foreach (Form o in Application.OpenForms.Cast<Form>().ToList())
-                    o.Close();
-                f.Show();
-                _Opened = true;
-                string ini = Path.Combine(_Dir, "zenrelia.ini");
-                File.WriteAllText(ini, File.ReadAllText(ini).Replace("Modularity=FALSE", "Modularity=TRUE"));
-                Assert.True((bool)Call(f, "SelectSupport", _Dir, false));
+                ShowFirst(f);
                 // the Device modules tile, its Add of the sample module twice, and the reload the Add ends with
                 ((DevExpress.XtraBars.Navigation.TileBarItem)Call(f, "LookupEditorButton", "ModulesDevice")).PerformItemClick();
                 Assert.True(SolutionData.Module.Add(Path.Combine(Bin, "modules", "Pump"), "PMP", "Pump"));

@@ -308,22 +308,36 @@ namespace SolutionEditors.Tests
             Assert.Equal("3.00", view.GetRowCellValue(3, "Delay"));
         }
 
-        /// <summary>In the schedule's cell-select grid, a click on step 1's Voltage, Esc, Enter, Enter: Copy takes step 3's
-        /// Voltage, the cell the focus (and the selection) moved to.</summary>
-        [Fact]
-        public void ScheduleEditorCopiesTheCellEnterMovedTo()
+        /// <summary>The sample's Charge schedule with four steps (Voltage 3.60, 3.75, 3.80, 4.20) in its editor; its steps' view and
+        /// cell grid, which has the keyboard.</summary>
+        DataGridView FourStepCharge(out ScheduleEditor editor, out GridView view)
         {
             string sc = Path.Combine(_Dir, "Schedules", "Charge.sc2");
             File.WriteAllText(sc, File.ReadAllText(sc).Replace("30\t4.20\tTop up\tCellTemp\r\n", "30\t3.75\tTop up\tCellTemp\r\n30\t3.80\tRest\tVoltage\r\n30\t4.20\tTop up\tCellTemp\r\n"));
             Solution.Reset();
             Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
-            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
-            GridView view = ControlsOf(editor).OfType<GridControl>().Select(g => g.MainView).OfType<GridView>().Single(v => v.Name == "Steps");
+            editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            view = ControlsOf(editor).OfType<GridControl>().Select(g => g.MainView).OfType<GridView>().Single(v => v.Name == "Steps");
             var table = view.GridControl.Controls.OfType<DataGridView>().Single();
             table.Focus();
-            var r = table.GetCellDisplayRectangle(1, 1, false);
+            return table;
+        }
+
+        /// <summary>A left click on the Voltage cell of a row of the schedule's cell grid.</summary>
+        static void ClickVoltage(DataGridView Table, int Row)
+        {
+            var r = Table.GetCellDisplayRectangle(1, Row, false);
             var click = new MouseEventArgs(MouseButtons.Left, 1, r.Left + 5, r.Top + 5, 0);
-            foreach (string on in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" }) Raise(table, on, click);
+            foreach (string on in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" }) Raise(Table, on, click);
+        }
+
+        /// <summary>In the schedule's cell-select grid, a click on step 1's Voltage, Esc, Enter, Enter: Copy takes step 3's
+        /// Voltage, the cell the focus (and the selection) moved to.</summary>
+        [Fact]
+        public void ScheduleEditorCopiesTheCellEnterMovedTo()
+        {
+            var table = FourStepCharge(out ScheduleEditor editor, out GridView view);
+            ClickVoltage(table, 1);
             PressInTheLoop(table, Keys.Escape);
             PressInTheLoop(table, Keys.Enter);
             PressInTheLoop(table, Keys.Enter);
@@ -338,26 +352,13 @@ namespace SolutionEditors.Tests
         [Fact]
         public void ScheduleEditorCopiesTheCellsShiftDownAndShiftClickSelect()
         {
-            string sc = Path.Combine(_Dir, "Schedules", "Charge.sc2");
-            File.WriteAllText(sc, File.ReadAllText(sc).Replace("30\t4.20\tTop up\tCellTemp\r\n", "30\t3.75\tTop up\tCellTemp\r\n30\t3.80\tRest\tVoltage\r\n30\t4.20\tTop up\tCellTemp\r\n"));
-            Solution.Reset();
-            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
-            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
-            GridView view = ControlsOf(editor).OfType<GridControl>().Select(g => g.MainView).OfType<GridView>().Single(v => v.Name == "Steps");
-            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
-            table.Focus();
-            Action<int> click = row =>
-            {
-                var r = table.GetCellDisplayRectangle(1, row, false);
-                var e = new MouseEventArgs(MouseButtons.Left, 1, r.Left + 5, r.Top + 5, 0);
-                foreach (string on in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" }) Raise(table, on, e);
-            };
-            click(1);
+            var table = FourStepCharge(out ScheduleEditor editor, out GridView view);
+            ClickVoltage(table, 1);
             Assert.NotNull(view.ActiveEditor);
             PressInTheLoop(table, Keys.ShiftKey, Keys.Down);
             Click(editor, "menuMatrixCopy");
             Assert.StartsWith("3.60" + Environment.NewLine + "3.75" + Environment.NewLine + "[ColumnTypes]", Clipboard.GetText());
-            Held(table, Keys.ShiftKey, () => click(3));
+            Held(table, Keys.ShiftKey, () => ClickVoltage(table, 3));
             Assert.Null(view.ActiveEditor);
             Click(editor, "menuMatrixCopy");
             Assert.StartsWith("3.60" + Environment.NewLine + "3.75" + Environment.NewLine + "3.80" + Environment.NewLine + "[ColumnTypes]", Clipboard.GetText());
