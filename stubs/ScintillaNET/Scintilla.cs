@@ -125,7 +125,7 @@ namespace ScintillaNET
         protected override void WndProc(ref Message m) { typing = m.Msg == 0x102; base.WndProc(ref m); typing = false; } // WM_CHAR
         protected override void OnTextChanged(EventArgs e)
         {
-            if (!undoing && !(typing && SelectionStart == typedAt + 1)) { undoTexts.Push(lastText); redoTexts.Clear(); }
+            if (!undoing && Text != lastText && !(typing && SelectionStart == typedAt + 1)) { undoTexts.Push(lastText); redoTexts.Clear(); }
             typedAt = typing ? SelectionStart : -1;
             lastText = Text;
             base.OnTextChanged(e);

@@ -551,16 +551,8 @@ namespace SolutionEditors.Tests
         [Fact]
         public void ScheduleNotesPageUndoesACutWholeAndRedoesIt()
         {
-            string sc = Path.Combine(_Dir, "Schedules", "Charge.sc2");
-            File.WriteAllText(sc, File.ReadAllText(sc).Replace("[ENDDEFINITION]", "[PAGE2]\r\npagetype= NOTE\r\nname= Notes\r\n[ENDDEFINITION]")
-                .Replace("[ENDCONTENTS]", "[Notes]\r\nFirst note line\r\nSecond note line\r\n[ENDCONTENTS]"));
-            Solution.Reset();
-            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
-            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
-            ((DevExpress.XtraTab.XtraTabControl)Field(editor, "SchTabCtrl")).SelectedTabPageIndex = 1;
-            var note = ControlsOf(editor).OfType<ScintillaNET.Scintilla>().Single();
+            var note = ChargeNotes(out ScheduleEditor editor);
             string text = note.Text;
-            note.Focus();
             note.Select(3, 0);
             Press(note, Keys.Home);
             Press(note, Keys.ShiftKey, Keys.End);
@@ -574,6 +566,39 @@ namespace SolutionEditors.Tests
             note.Select(text.IndexOf("note"), 4);
             Click(editor, "menuNoteCut");
             Assert.Equal(text.Replace("First note", "First "), note.Text);
+            Press(note, Keys.ControlKey, Keys.Z);
+            Assert.Equal(text, note.Text);
+        }
+
+        /// <summary>The sample's Charge schedule with a notes page ("First note line", "Second note line") in its editor, on that
+        /// page; the page's text editor, which has the keyboard.</summary>
+        ScintillaNET.Scintilla ChargeNotes(out ScheduleEditor editor)
+        {
+            string sc = Path.Combine(_Dir, "Schedules", "Charge.sc2");
+            File.WriteAllText(sc, File.ReadAllText(sc).Replace("[ENDDEFINITION]", "[PAGE2]\r\npagetype= NOTE\r\nname= Notes\r\n[ENDDEFINITION]")
+                .Replace("[ENDCONTENTS]", "[Notes]\r\nFirst note line\r\nSecond note line\r\n[ENDCONTENTS]"));
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            ((DevExpress.XtraTab.XtraTabControl)Field(editor, "SchTabCtrl")).SelectedTabPageIndex = 1;
+            var note = ControlsOf(editor).OfType<ScintillaNET.Scintilla>().Single();
+            note.Focus();
+            return note;
+        }
+
+        /// <summary>On the notes page, "Hello" typed and two Ctrl+X with nothing selected: the cuts change nothing and add no undo
+        /// step, so one Ctrl+Z takes "Hello" away.</summary>
+        [Fact]
+        public void ScheduleNotesPageAddsNoUndoStepForACutOfNothing()
+        {
+            var note = ChargeNotes(out ScheduleEditor editor);
+            string text = note.Text;
+            note.Select(0, 0);
+            Press(note, Keys.ShiftKey, Keys.H);
+            foreach (Keys k in new[] { Keys.E, Keys.L, Keys.L, Keys.O }) Press(note, k);
+            Assert.Equal("Hello" + text, note.Text);
+            Press(note, Keys.ControlKey, Keys.X);
+            Press(note, Keys.ControlKey, Keys.X);
             Press(note, Keys.ControlKey, Keys.Z);
             Assert.Equal(text, note.Text);
         }
