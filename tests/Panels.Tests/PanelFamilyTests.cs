@@ -838,6 +838,20 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>In a messages panel of five notices, a click on the second, Shift+Down twice and Shift+Up: the range shrinks
+        /// back to the second and the third, and the menu's Remove takes those two.</summary>
+        [Fact]
+        public void MessagesPanelShiftUpShrinksTheRangeShiftDownGrew()
+        {
+            WithNotices((panel, view, cells) =>
+            {
+                ClickRow(cells, 1);
+                Held(cells, new[] { Keys.ShiftKey, Keys.Down, Keys.Down, Keys.Up });
+                ((DevExpress.XtraBars.BarItem)panel.GetType().GetField("menuActionRemove", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).PerformClick();
+                Assert.Equal(new[] { "N1", "N4", "N5" }, Enumerable.Range(0, view.RowCount).Select(h => view.GetRowCellValue(h, "displaymsg")));
+            });
+        }
+
         /// <summary>Body with a messages panel, shown in a form, listing the Notices (by default the warnings N1 to N5), its view and its cell grid.</summary>
         static void WithNotices(Action<Control, DevExpress.XtraGrid.Views.Grid.GridView, DataGridView> Body, params (SoftpanelMsg.MSG_TYPE Type, string Text)[] Notices)
         {

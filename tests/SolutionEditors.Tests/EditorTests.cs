@@ -364,6 +364,20 @@ namespace SolutionEditors.Tests
             Assert.StartsWith("3.60" + Environment.NewLine + "3.75" + Environment.NewLine + "3.80" + Environment.NewLine + "[ColumnTypes]", Clipboard.GetText());
         }
 
+        /// <summary>In the schedule's cell-select grid, a click on step 1's Voltage, Esc, Enter (the focus on step 2) and a
+        /// Shift+click on step 4's Voltage: Copy takes the cells from step 2, the focused one, to step 4.</summary>
+        [Fact]
+        public void ScheduleEditorShiftClickRangesFromTheFocusedCell()
+        {
+            var table = FourStepCharge(out ScheduleEditor editor, out GridView view);
+            ClickVoltage(table, 1);
+            PressInTheLoop(table, Keys.Escape);
+            PressInTheLoop(table, Keys.Enter);
+            Held(table, Keys.ShiftKey, () => ClickVoltage(table, 4));
+            Click(editor, "menuMatrixCopy");
+            Assert.StartsWith("3.75" + Environment.NewLine + "3.80" + Environment.NewLine + "4.20" + Environment.NewLine + "[ColumnTypes]", Clipboard.GetText());
+        }
+
         /// <summary>Key pressed (a modifier), Act done while it is down, and the key let go, as Mono's keyboard hands them on.</summary>
         static void Held(Control C, Keys Key, Action Act)
         {

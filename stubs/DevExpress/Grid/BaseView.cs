@@ -1027,6 +1027,20 @@ namespace DevExpress.XtraGrid.Views.Base
             foreach (DataGridViewCell cell in g.SelectedCells) selected.Add(HandleAt(cell.RowIndex));
             RaiseSelectionChanged(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle);
         }
+        internal void Dgv_SelectRange(Point from, Point to)
+        {
+            var g = Dgv;
+            bool old = syncing; syncing = true;
+            try
+            {
+                g.ClearSelection();
+                for (int r = Math.Min(from.Y, to.Y); r <= Math.Max(from.Y, to.Y); r++)
+                    if (g.SelectionMode == DataGridViewSelectionMode.FullRowSelect) g.Rows[r].Selected = true;
+                    else for (int c = Math.Min(from.X, to.X); c <= Math.Max(from.X, to.X); c++) g[c, r].Selected = true;
+            }
+            finally { syncing = old; }
+            Dgv_SelectionChanged();
+        }
         // Mono's grid rebinds when it leaves or joins a form: it clears its selection and current cell and sets them again,
         // no change of the view's (which the real view doesn't report); they are set back from the view
         internal void Dgv_Rebind(Action rebind) { bool old = syncing; syncing = true; try { rebind(); } finally { syncing = old; } SyncGridFocus(); SyncGridSelection(); }

@@ -229,7 +229,7 @@ namespace DevExpress.XtraGrid
             DevExpress.Utils.Drawing.PaintHelper.DrawSmoothed(e.Graphics, () => e.Paint(e.ClipBounds, e.PaintParts & DataGridViewPaintParts.ContentForeground));
             e.Handled = true;
         }
-        protected override void OnCurrentCellChanged(EventArgs e) { base.OnCurrentCellChanged(e); View?.Dgv_CurrentCellChanged(); }
+        protected override void OnCurrentCellChanged(EventArgs e) { if (!ranging) rangeStart = null; base.OnCurrentCellChanged(e); View?.Dgv_CurrentCellChanged(); }
         protected override void OnSelectionChanged(EventArgs e) { base.OnSelectionChanged(e); if (!Owner.Disposing && !Owner.IsDisposed) View?.Dgv_SelectionChanged(); }
         protected override void OnBindingContextChanged(EventArgs e) { if (View != null) View.Dgv_Rebind(() => base.OnBindingContextChanged(e)); else base.OnBindingContextChanged(e); }
         protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e) { base.OnColumnHeaderMouseClick(e); if (e.Button == MouseButtons.Left) View?.Dgv_HeaderClick(e.ColumnIndex); }
@@ -246,7 +246,8 @@ namespace DevExpress.XtraGrid
             if (v != null && e.Button == MouseButtons.Right) v.Dgv_RightDown(e);
             int row = v?.FocusedRowHandle ?? 0;
             v?.RaiseMouse(0, e); // before the grid moves the focused row, as the view raises it
-            if (e.Button != MouseButtons.Right) base.OnMouseDown(e);   // a right press is the view's (Dgv_RightDown): Mono's grid, unlike .NET's, would select the row alone
+            if (e.Button == MouseButtons.Left && ModifierKeys == Keys.Shift && HitTest(e.X, e.Y).Type == DataGridViewHitTestType.Cell) Range(() => { base.OnMouseDown(e); return true; });
+            else if (e.Button != MouseButtons.Right) { rangeStart = null; base.OnMouseDown(e); }   // a right press is the view's (Dgv_RightDown): Mono's grid, unlike .NET's, would select the row alone
             // a row-indicator click focuses that row, as .NET's grid makes it current (Mono's selects it only)
             var hit = HitTest(e.X, e.Y);
             if (v != null && e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.RowHeader && CurrentCell != null) SetCurrentCellAddressCore(CurrentCell.ColumnIndex, hit.RowIndex, true, false, true);
@@ -315,6 +316,21 @@ namespace DevExpress.XtraGrid
             catch (InvalidOperationException) { }
         }
         internal void Key(Keys keyData) => ProcessDataGridViewKey(new KeyEventArgs(keyData));
+        protected override bool ProcessDataGridViewKey(KeyEventArgs e) => e.Modifiers == Keys.Shift && (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down) ? Range(() => base.ProcessDataGridViewKey(e)) : base.ProcessDataGridViewKey(e);
+        // Shift+Up/Down and a Shift+click select the range from the cell current when the Shift range began to the new one, as the
+        // real grid does from its focused row (Mono's grid adds the new cell to its selection, or ranges from its last plain click)
+        Point? rangeStart;
+        bool ranging;
+        bool Range(Func<bool> move)
+        {
+            var start = rangeStart ?? CurrentCellAddress;
+            bool r;
+            ranging = true;
+            try { r = move(); } finally { ranging = false; }
+            rangeStart = start;
+            if (MultiSelect && start.Y >= 0 && CurrentCellAddress.Y >= 0) View?.Dgv_SelectRange(start, CurrentCellAddress);
+            return r;
+        }
         internal int FirstVisibleColumnIndex() { DataGridViewColumn first = null; foreach (DataGridViewColumn c in Columns) if (c.Visible && (first == null || c.DisplayIndex < first.DisplayIndex)) first = c; return first?.Index ?? -1; }
     }
 }
