@@ -792,9 +792,9 @@ namespace Panels.Tests
             }
         }
 
-        /// <summary>A channel list of four channels, the first to the third chosen by a click and a Shift+click: the rows drawn
-        /// chosen are those its view has chosen, after the panel's refresh and after a click on the Name header sorts the rows by
-        /// name, and the menu's Copy takes the rows drawn.</summary>
+        /// <summary>A channel list of four channels, the first to the third (Speed, Torque, CoolantTemp) chosen by a click and a
+        /// Shift+click: those channels stay chosen and drawn chosen, as its view gives them, after the panel's refresh and after a
+        /// click on the Label header sorts the rows by name, and the menu's Copy takes them.</summary>
         [Fact]
         public void ChannelListDrawsTheRowsChosenAfterItsRefreshAndASort()
         {
@@ -815,9 +815,10 @@ namespace Panels.Tests
                 Send(cells, 0x201, 1, (h.Y + 3) << 16 | h.X + 5);
                 Send(cells, 0x202, 0, (h.Y + 3) << 16 | h.X + 5);
                 Assert.Equal("CoolantTemp", ((Console.Panels.Record)view.GetRow(0)).Name);
+                Assert.Equal(new[] { "CoolantTemp", "Speed", "Torque" }, drawn().Select(r => ((Console.Panels.Record)view.GetRow(r)).Name));
                 Assert.Equal(view.GetSelectedRows(), drawn());
                 ((DevExpress.XtraBars.BarItem)panel.GetType().GetField("menuActionCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).PerformClick();
-                Assert.Equal(string.Join("\n", drawn().Select(r => ((Console.Panels.Record)view.GetRow(r)).Name)), Clipboard.GetText());
+                Assert.Equal("CoolantTemp\nSpeed\nTorque", Clipboard.GetText());
             }
         }
 
@@ -836,6 +837,35 @@ namespace Panels.Tests
                 ((DevExpress.XtraBars.BarItem)panel.GetType().GetField("menuActionRemove", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).PerformClick();
                 Assert.Equal(new[] { "N1", "N5" }, Enumerable.Range(0, view.RowCount).Select(h => view.GetRowCellValue(h, "displaymsg")));
             });
+        }
+
+        /// <summary>In a messages panel of warnings and errors, an error and two warnings chosen (a click and two Ctrl+clicks) and the
+        /// Errors button pressed (errors hidden): the two warnings are drawn chosen, as the view gives them; a right-click on one and
+        /// the menu's Remove removes those two alone, and then the focused row alone (no row that slid into their places) is drawn
+        /// chosen.</summary>
+        [Fact]
+        public void MessagesPanelKeepsTheRowsChosenThroughTheErrorsFilterAndRemove()
+        {
+            var E = SoftpanelMsg.MSG_TYPE.MSG_TYPE_ERROR;
+            var W = SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING;
+            WithNotices((panel, view, cells) =>
+            {
+                Func<int[]> drawn = () => Enumerable.Range(0, cells.RowCount).Where(i => cells.Rows[i].Selected).ToArray();
+                Func<int[], object[]> texts = rows => rows.Select(h => view.GetRowCellValue(h, "displaymsg")).ToArray();
+                ClickRow(cells, 1);
+                Held(cells, new[] { Keys.ControlKey }, () => ClickRow(cells, 2));
+                Held(cells, new[] { Keys.ControlKey }, () => ClickRow(cells, 6));
+                ((Button)DuplicateTests.Items(panel).Single(c => c.Name == "checkButtonSysErrors")).PerformClick();
+                Assert.Equal(new[] { "N3", "N7" }, texts(drawn()));
+                Assert.Equal(view.GetSelectedRows(), drawn());
+                var r = cells.GetCellDisplayRectangle(1, 1, false);
+                Send(cells, 0x204, 2, (r.Y + 3) << 16 | r.X + 3);
+                Send(cells, 0x205, 0, (r.Y + 3) << 16 | r.X + 3);
+                ((DevExpress.XtraBars.BarItem)panel.GetType().GetField("menuActionRemove", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).PerformClick();
+                Assert.Equal(new[] { "N1", "N4", "N5", "N6" }, texts(Enumerable.Range(0, view.RowCount).ToArray()));
+                Assert.Equal(new[] { view.FocusedRowHandle }, view.GetSelectedRows());
+                Assert.Equal(view.GetSelectedRows(), drawn());
+            }, (W, "N1"), (E, "E2"), (W, "N3"), (W, "N4"), (W, "N5"), (W, "N6"), (W, "N7"));
         }
 
         /// <summary>Body with a messages panel, shown in a form, listing the Notices (by default the warnings N1 to N5), its view and its cell grid.</summary>

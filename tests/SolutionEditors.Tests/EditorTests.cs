@@ -324,9 +324,12 @@ namespace SolutionEditors.Tests
         }
 
         /// <summary>A left click on the Voltage cell of a row of the schedule's cell grid.</summary>
-        static void ClickVoltage(DataGridView Table, int Row)
+        static void ClickVoltage(DataGridView Table, int Row) => ClickCell(Table, 1, Row);
+
+        /// <summary>A left click on a cell of a cell grid (Row -1: on the column's header).</summary>
+        static void ClickCell(DataGridView Table, int Column, int Row)
         {
-            var r = Table.GetCellDisplayRectangle(1, Row, false);
+            var r = Table.GetCellDisplayRectangle(Column, Row, false);
             var click = new MouseEventArgs(MouseButtons.Left, 1, r.Left + 5, r.Top + 5, 0);
             foreach (string on in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" }) Raise(Table, on, click);
         }
@@ -589,6 +592,62 @@ namespace SolutionEditors.Tests
             view.SetRowCellValue(row, view.Columns["HighLimit"], "4.35");
             Assert.Equal("4.35", lim.Rows.Single(r => r.Label == "Voltage").HighLimit);
             Assert.True(lim.IsDirty);
+        }
+
+        /// <summary>The limit groups Hot and Cold over the default limits of Voltage, Current, CellTemp and StepTime, Hot in its
+        /// editor; its channel grid's view and cell grid, which has the keyboard, and a click on a row's Channel cell.</summary>
+        DataGridView LimitGroupsOfFourChannels(out LimitGroupsEditor editor, out GridView view, out Action<int> clickChannel)
+        {
+            File.WriteAllText(Path.Combine(_Dir, "Limits", "default.lim"), string.Concat(new[] { "Voltage", "Current", "CellTemp", "StepTime" }.Select(c => c + "\t2.5\t2.8\t4.2\t4.3\t0.0\t0.0\tNone\tNone\tNone\tNone\t0\t1\r\n")));
+            File.Copy(Path.Combine(_Dir, "Limits", "Hot.LIM"), Path.Combine(_Dir, "Limits", "Cold.LIM"));
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            _Form.ClientSize = new System.Drawing.Size(1000, 500);
+            editor = Show(new LimitGroupsEditor(), Item(Solution.Limits, "Hot"));
+            view = (GridView)Field(editor, "gridView1");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            var channel = view.Columns["Label"];
+            int column = table.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == channel).Index;
+            clickChannel = row => ClickCell(table, column, row);
+            return table;
+        }
+
+        /// <summary>In the limit groups' cell-select grid, Voltage's and CellTemp's Channel cells chosen (a click and a Ctrl+click)
+        /// and a click on the Channel header (the rows sorted by name): those two cells are drawn chosen, and Copy takes them.</summary>
+        [Fact]
+        public void LimitGroupsEditorCopiesTheCellsChosenAfterASort()
+        {
+            var table = LimitGroupsOfFourChannels(out LimitGroupsEditor editor, out GridView view, out Action<int> clickChannel);
+            Func<string, int> row = label => Enumerable.Range(0, view.RowCount).Single(r => ((LimitRow)view.GetRow(r)).Label == label);
+            clickChannel(row("Voltage"));
+            Held(table, Keys.ControlKey, () => clickChannel(row("CellTemp")));
+            clickChannel(-1);
+            Assert.Equal(new[] { "CellTemp", "Current", "StepTime", "Voltage" }, Enumerable.Range(0, view.RowCount).Select(r => ((LimitRow)view.GetRow(r)).Label));
+            Assert.Equal(new[] { "CellTemp", "Voltage" }, table.SelectedCells.Cast<DataGridViewCell>().OrderBy(c => c.RowIndex).Select(c => c.FormattedValue));
+            Click(editor, "btnCopy");
+            Assert.Equal("CellTemp\nVoltage", Clipboard.GetText());
+        }
+
+        /// <summary>In the limit group Hot all four rows chosen (a click and a Shift+click), then the group Cold opened in the same
+        /// editor: its first row alone is chosen, and a Delay Time typed in the property panel is written to that row alone.</summary>
+        [Fact]
+        public void LimitGroupsEditorWritesADelayTypedAfterAGroupSwitchToTheRowDrawn()
+        {
+            var table = LimitGroupsOfFourChannels(out LimitGroupsEditor editor, out GridView view, out Action<int> clickChannel);
+            clickChannel(0);
+            Held(table, Keys.ShiftKey, () => clickChannel(3));
+            Assert.Equal(new[] { 0, 1, 2, 3 }, view.GetSelectedRows());
+            var cold = Item(Solution.Limits, "Cold");
+            editor.Item = cold;
+            Assert.Equal(new[] { 0 }, view.GetSelectedRows());
+            Assert.Equal(new[] { 0 }, table.SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex).Distinct());
+            var props = (DevExpress.XtraVerticalGrid.VGridControl)Field(editor, "vGridLimitProps");
+            props.FocusedRow = props.GetRowByFieldName("Delay");
+            props.ShowEditor();
+            props.ActiveEditor.EditValue = "7";
+            props.CloseEditor();
+            Assert.Equal(new[] { "7", "0", "0", "0" }, Enumerable.Range(0, view.RowCount).Select(r => ((LimitRow)view.GetRow(r)).Delay));
         }
 
         /// <summary>A channel of the group file that the default limits lack is drawn struck out: across its name runs a

@@ -168,7 +168,10 @@ namespace DevExpress.XtraGrid.Views.Base
             DetachList();
             if (GridControl == null || GridControl.MainView != this && ParentView == null) { base.OnDataSourceChanged(); return; }
             if (GridControl.IsLoading || lockUpdate > 0) return;
+            var old = list;
             list = GridControl.ResolveList();
+            // a new data source starts a new selection
+            if (list != old) selected.Clear();
             props = GridControl.ResolveProperties(list);
             if (list is IBindingList bl) bl.ListChanged += List_ListChanged;
             if (Columns.Count == 0 && list != null && OptionsBehavior.AutoPopulateColumns) PopulateColumns();
@@ -216,6 +219,9 @@ namespace DevExpress.XtraGrid.Views.Base
             if (lockUpdate > 0) return;
             OnRowsRebuilding();
             object focusedObj = resetFocus ? null : GetRow(focusedRow);
+            // the rows chosen (in a cell-select grid with the cells chosen in them) are found again after the rows move
+            var chosen = new Dictionary<object, GridColumn[]>();
+            foreach (int h in selected) { var o = GetRow(h); if (o != null) chosen[o] = ChosenCells(h); }
             int oldCount = rows.Count;
             var nr = new List<int>();
             int n = list?.Count ?? 0;
@@ -232,9 +238,14 @@ namespace DevExpress.XtraGrid.Views.Base
             int newFocus = rows.Count == 0 ? GridControl.InvalidRowHandle : 0;
             if (focusedObj != null) { int h = GetRowHandleOfObject(focusedObj); if (h >= 0) newFocus = h; else if (focusedRow >= 0) newFocus = Math.Min(focusedRow, rows.Count - 1); }
             else if (!resetFocus && focusedRow >= 0 && rows.Count > 0) newFocus = Math.Min(focusedRow, rows.Count - 1);
-            selected.RemoveWhere(h => h >= rows.Count || h < 0 && DgvRow(h) < 0);
+            selected.RemoveWhere(h => h >= 0 || DgvRow(h) < 0);
+            var cells = new Dictionary<int, GridColumn[]>();
+            for (int h = 0; h < rows.Count; h++) { var o = list[rows[h]]; if (o != null && chosen.TryGetValue(o, out var cs)) { selected.Add(h); cells[h] = cs; } }
+            // hidden or removed rows leave the selection; where none is left, the focused row is selected
+            if (selected.Count == 0 && newFocus >= 0) { selected.Add(newFocus); cells[newFocus] = null; }
             SyncGridRows(same);
             SetFocusedRowCore(newFocus, true);
+            SyncGridSelection(cells);   // the grid selects the row its focus moves to alone: a refresh draws the view's selection again
             if (oldCount != rows.Count) RowCountChanged?.Invoke(this, EventArgs.Empty);
         }
         bool RowVisible(int listIndex)
@@ -595,6 +606,7 @@ namespace DevExpress.XtraGrid.Views.Base
             lockUpdate++;
             try { foreach (var o in items) { if (o is DataRowView drv) drv.Delete(); else list.Remove(o); } }
             finally { lockUpdate--; }
+            selected.Clear();   // the rows removed (the handles would name the rows that slid into their places)
             BuildRows(false);
         }
         public bool UpdateCurrentRow() { return PostEditor() && ValidateCurrentRow(); }
@@ -633,7 +645,6 @@ namespace DevExpress.XtraGrid.Views.Base
             if (!OptionsSelection.MultiSelect || !force) { selected.Clear(); if (value >= 0) selected.Add(value); }
             if (value >= 0 && disp != null && DgvRow(value) < 0) { int gi = GroupOf(value); if (gi >= 0) { groupExpanded[groups[gi].Value ?? DBNull.Value] = true; BuildDisplay(GroupColumn); SyncGridRows(); } }
             SyncGridFocus();
-            if (force) SyncGridSelection();   // the grid selects the row its focus moves to alone: a refresh draws the view's selection again
             if (prev != value)
             {
                 FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, value));
@@ -883,7 +894,9 @@ namespace DevExpress.XtraGrid.Views.Base
             try { g.SafeSetCurrent(GridColumnIndex(FocusedColumn), DgvRow(focusedRow)); }
             finally { syncing = old; }
         }
-        void SyncGridSelection()
+        /// <summary>Draws the view's selection; in a cell-select grid the cells of each row selected are those cells gives for it
+        /// (null: all of them), else those drawn, or all of them where none is (a row SelectRow selected).</summary>
+        void SyncGridSelection(Dictionary<int, GridColumn[]> cells = null)
         {
             var g = Dgv;
             if (g == null || !g.MultiSelect || g.Columns.Count == 0) return;
@@ -892,9 +905,25 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 if (g.SelectionMode == DataGridViewSelectionMode.FullRowSelect)
                     for (int i = 0; i < g.RowCount; i++) { bool s = selected.Contains(HandleAt(i)); if (g.Rows[i].Selected != s) g.Rows[i].Selected = s; }
+                else
+                    for (int i = 0; i < g.RowCount; i++)
+                    {
+                        int h = HandleAt(i);
+                        var row = g.Rows[i].Cells.Cast<DataGridViewCell>().ToList();
+                        GridColumn[] cs = null;
+                        bool given = cells != null && cells.TryGetValue(h, out cs), none = !row.Any(c => c.Selected);
+                        foreach (var c in row) { bool s = selected.Contains(h) && (given ? cs == null || cs.Contains(ColumnAt(c.ColumnIndex)) : c.Selected || none); if (c.Selected != s) c.Selected = s; }
+                    }
             }
             catch (InvalidOperationException) { }
             finally { syncing = old; }
+        }
+        // the columns of a row's cells drawn selected in a cell-select grid (null: all, as in a row-select grid)
+        GridColumn[] ChosenCells(int h)
+        {
+            var g = Dgv; int i = DgvRow(h);
+            var cs = g == null || g.SelectionMode == DataGridViewSelectionMode.FullRowSelect || i < 0 || i >= g.RowCount ? null : g.Rows[i].Cells.Cast<DataGridViewCell>().Where(c => c.Selected).Select(c => ColumnAt(c.ColumnIndex)).ToArray();
+            return cs?.Length > 0 ? cs : null;
         }
         public void RefreshRow(int rowHandle) { var g = Dgv; int i = DgvRow(rowHandle); if (g != null && i >= 0 && i < g.RowCount) g.InvalidateRow(i); }
         public void InvalidateRow(int rowHandle) => RefreshRow(rowHandle);
