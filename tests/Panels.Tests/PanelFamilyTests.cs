@@ -690,6 +690,26 @@ namespace Panels.Tests
             }, (E, "Overheat"), (SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "Coolant low"), (E, "Pump fault"));
         }
 
+        /// <summary>A messages panel of forty notices, its Errors button down, up (the newest notice focused, in view) and down again,
+        /// which leaves the first three: they are drawn, the first at the top.</summary>
+        [Fact]
+        public void MessagesPanelShowsTheFirstNoticeWhenTheErrorsButtonLeavesFewerThanFill()
+        {
+            WithNotices((panel, view, cells) =>
+            {
+                var errors = (Button)DuplicateTests.Items(panel).Single(c => c.Name == "checkButtonSysErrors");
+                Func<int> top = () => cells.HitTest(5, cells.ColumnHeadersHeight + 3).RowIndex;
+                errors.PerformClick();
+                errors.PerformClick();
+                Application.DoEvents();
+                Assert.True(top() > 0);
+                errors.PerformClick();
+                Application.DoEvents();
+                Assert.Equal(3, view.RowCount);
+                Assert.Equal(0, top());
+            }, Enumerable.Range(1, 40).Select(i => (i <= 3 ? SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING : SoftpanelMsg.MSG_TYPE.MSG_TYPE_ERROR, "N" + i)).ToArray());
+        }
+
         /// <summary>A channel list panel of Pump and DspStatus (or of Channels), shown in the form.</summary>
         static Control ShowChannelList(Form form, params string[] Channels)
         {

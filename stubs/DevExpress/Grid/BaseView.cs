@@ -882,7 +882,7 @@ namespace DevExpress.XtraGrid.Views.Base
             if (g == null) return;
             if (!keepEditor) HideEditor();
             syncing = true;
-            try { g.RowCount = g.Columns.Count == 0 ? 0 : DisplayCount; g.Invalidate(); }
+            try { g.RowCount = g.Columns.Count == 0 ? 0 : DisplayCount; g.FitRows(); g.Invalidate(); }
             finally { syncing = false; }
             SyncGridSelection();
         }
@@ -988,7 +988,8 @@ namespace DevExpress.XtraGrid.Views.Base
             if (c == null || e.RowIndex < 0) return;
             int h = HandleAt(e.RowIndex);
             var g = Dgv;
-            if (h < 0) { e.Value = e.Value ?? ""; e.FormattingApplied = true; return; }
+            // a group row, or a row the grid still has as it removes rows (Mono's grid paints then): an image cell takes no text
+            if (h < 0) { if (!(g.Columns[e.ColumnIndex] is DataGridViewImageColumn)) e.Value = e.Value ?? ""; e.FormattingApplied = true; return; }
             if (!(g.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn || g.Columns[e.ColumnIndex] is DataGridViewImageColumn))
             {
                 e.Value = DisplayText(h, c, GetRowCellValue(h, c));

@@ -315,6 +315,13 @@ namespace DevExpress.XtraGrid
             }
             catch (InvalidOperationException) { }
         }
+        // Mono's grid keeps its scroll offset when rows go, so the first rows stay out of view, with no scroll bar, once all rows
+        // fit: .NET's scrolls back to the top (the current cell that the view sets again follows)
+        internal void FitRows()
+        {
+            int room = ClientSize.Height - (ColumnHeadersVisible ? ColumnHeadersHeight : 0) - (HorizontalScrollBar.Visible ? HorizontalScrollBar.Height : 0);
+            if (VerticalScrollingOffset > 0 && RowCount > 0 && Rows.GetRowsHeight(DataGridViewElementStates.Visible) <= room) { CurrentCell = null; SafeSetCurrent(FirstVisibleColumnIndex(), 0); }
+        }
         internal void Key(Keys keyData) => ProcessDataGridViewKey(new KeyEventArgs(keyData));
         protected override bool ProcessDataGridViewKey(KeyEventArgs e) => e.Modifiers == Keys.Shift && (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down) ? Range(() => base.ProcessDataGridViewKey(e)) : base.ProcessDataGridViewKey(e);
         // Shift+Up/Down and a Shift+click select the range from the cell current when the Shift range began to the new one, as the
