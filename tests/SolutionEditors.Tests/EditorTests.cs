@@ -335,7 +335,8 @@ namespace SolutionEditors.Tests
         }
 
         /// <summary>In the schedule's cell-select grid, a click on step 1's Voltage, Esc, Enter, Enter: Copy takes step 3's
-        /// Voltage, the cell the focus (and the selection) moved to.</summary>
+        /// Voltage, the cell the focus (and the selection) moved to; a Shift+click on step 4's Voltage then selects the range from
+        /// that focused cell, not from the cell clicked last.</summary>
         [Fact]
         public void ScheduleEditorCopiesTheCellEnterMovedTo()
         {
@@ -346,7 +347,10 @@ namespace SolutionEditors.Tests
             PressInTheLoop(table, Keys.Enter);
             Assert.Equal(3, view.FocusedRowHandle);
             Click(editor, "menuMatrixCopy");
-            Assert.StartsWith("3.80" + Environment.NewLine, Clipboard.GetText());
+            Assert.StartsWith("3.80" + Environment.NewLine + "[ColumnTypes]", Clipboard.GetText());
+            Held(table, Keys.ShiftKey, () => ClickVoltage(table, 4));
+            Click(editor, "menuMatrixCopy");
+            Assert.StartsWith("3.80" + Environment.NewLine + "4.20" + Environment.NewLine + "[ColumnTypes]", Clipboard.GetText());
         }
 
         /// <summary>In the schedule's cell-select grid, whose editor opens on a press, a click on step 1's Voltage and Shift+Down
@@ -365,20 +369,6 @@ namespace SolutionEditors.Tests
             Assert.Null(view.ActiveEditor);
             Click(editor, "menuMatrixCopy");
             Assert.StartsWith("3.60" + Environment.NewLine + "3.75" + Environment.NewLine + "3.80" + Environment.NewLine + "[ColumnTypes]", Clipboard.GetText());
-        }
-
-        /// <summary>In the schedule's cell-select grid, a click on step 1's Voltage, Esc, Enter (the focus on step 2) and a
-        /// Shift+click on step 4's Voltage: Copy takes the cells from step 2, the focused one, to step 4.</summary>
-        [Fact]
-        public void ScheduleEditorShiftClickRangesFromTheFocusedCell()
-        {
-            var table = FourStepCharge(out ScheduleEditor editor, out GridView view);
-            ClickVoltage(table, 1);
-            PressInTheLoop(table, Keys.Escape);
-            PressInTheLoop(table, Keys.Enter);
-            Held(table, Keys.ShiftKey, () => ClickVoltage(table, 4));
-            Click(editor, "menuMatrixCopy");
-            Assert.StartsWith("3.75" + Environment.NewLine + "3.80" + Environment.NewLine + "4.20" + Environment.NewLine + "[ColumnTypes]", Clipboard.GetText());
         }
 
         /// <summary>Key pressed (a modifier), Act done while it is down, and the key let go, as Mono's keyboard hands them on.</summary>
