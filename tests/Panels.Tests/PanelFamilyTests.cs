@@ -859,6 +859,24 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>In a messages panel of five notices shown newest first (its New Message Order), N4 and N2 (focused) chosen
+        /// and removed: the focus goes to N1, the row shown next after N2, and N1 alone is chosen.</summary>
+        [Fact]
+        public void MessagesPanelFocusesTheRowShownNextAfterARemoveInASortedList()
+        {
+            WithNotices((panel, view, cells) =>
+            {
+                var order = panel.GetType().GetProperty("NewMessageOrder");
+                order.SetValue(panel, Enum.Parse(order.PropertyType, "NewPrepend"));
+                ClickRow(cells, 1);
+                Held(cells, new[] { Keys.ControlKey }, () => ClickRow(cells, 3));
+                ((DevExpress.XtraBars.BarItem)panel.GetType().GetField("menuActionRemove", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).PerformClick();
+                Assert.Equal(new[] { "N5", "N3", "N1" }, Enumerable.Range(0, view.RowCount).Select(r => view.GetRowCellValue(r, "displaymsg")));
+                Assert.Equal("N1", view.GetRowCellValue(view.FocusedRowHandle, "displaymsg"));
+                Assert.Equal(new[] { view.FocusedRowHandle }, view.GetSelectedRows());
+            });
+        }
+
         /// <summary>In a messages panel of five notices, a click on the second, Shift+Down twice and Shift+Up: the range shrinks
         /// back to the second and the third, and the menu's Remove takes those two.</summary>
         [Fact]

@@ -214,11 +214,11 @@ namespace DevExpress.XtraGrid.Views.Base
             if (list == null) { OnDataSourceChanged(); return; }
             BuildRows(false);
         }
-        internal void BuildRows(bool resetFocus)
+        internal void BuildRows(bool resetFocus, object focusTo = null)
         {
             if (lockUpdate > 0) return;
             OnRowsRebuilding();
-            object focusedObj = resetFocus ? null : GetRow(focusedRow);
+            object focusedObj = resetFocus ? null : focusTo ?? GetRow(focusedRow);
             // the rows chosen (in a cell-select grid with the cells chosen in them) are found again after the rows move
             var chosen = new Dictionary<object, GridColumn[]>();
             foreach (int h in selected) { var o = GetRow(h); if (o != null) chosen[o] = ChosenCells(h); }
@@ -603,11 +603,15 @@ namespace DevExpress.XtraGrid.Views.Base
         public void DeleteSelectedRows()
         {
             var items = GetSelectedRows().Select(GetRow).Where(o => o != null).ToList();
+            // the focus goes to the row shown next after the focused row that stays (or the last one before it)
+            object next = null;
+            for (int h = focusedRow; h >= 0 && h < rows.Count && next == null; h++) if (!items.Contains(GetRow(h))) next = GetRow(h);
+            for (int h = Math.Min(focusedRow, rows.Count) - 1; h >= 0 && next == null; h--) if (!items.Contains(GetRow(h))) next = GetRow(h);
             lockUpdate++;
             try { foreach (var o in items) { if (o is DataRowView drv) drv.Delete(); else list.Remove(o); } }
             finally { lockUpdate--; }
             selected.Clear();   // the rows removed (the handles would name the rows that slid into their places)
-            BuildRows(false);
+            BuildRows(false, next);
         }
         public bool UpdateCurrentRow() { return PostEditor() && ValidateCurrentRow(); }
         bool ValidateCurrentRow()
