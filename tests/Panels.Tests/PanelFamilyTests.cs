@@ -877,6 +877,22 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>A messages panel, whose list the program makes unsortable (the panel's New Message Order keeps its order): a
+        /// right-click on the message column's header opens the column menu with Best Fit and no sort item.</summary>
+        [Fact]
+        public void MessagesPanelColumnMenuOffersNoSortingTheListForbids()
+        {
+            WithNotices((panel, view, cells) =>
+            {
+                DevExpress.Utils.Menu.DXPopupMenu menu = null;
+                view.PopupMenuShowing += (s, e) => menu = e.Menu;
+                var h = cells.GetCellDisplayRectangle(cells.Columns.Cast<DataGridViewColumn>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == "displaymsg").Index, -1, true);
+                Send(cells, 0x204, 2, (h.Y + 3) << 16 | h.X + 5);
+                Send(cells, 0x205, 0, (h.Y + 3) << 16 | h.X + 5);
+                Assert.Equal(new[] { "Best Fit", "Best Fit (all columns)" }, menu?.Items.Select(i => i.Caption));
+            });
+        }
+
         /// <summary>In a messages panel of five notices, a click on the second, Shift+Down twice and Shift+Up: the range shrinks
         /// back to the second and the third, and the menu's Remove takes those two.</summary>
         [Fact]

@@ -463,9 +463,13 @@ namespace DevExpress.XtraGrid.Menu
         {
             Column = column;
             if (column == null) return;
-            Items.Add(new DXMenuItem(GridLocalizer.Active.GetLocalizedString(GridStringId.MenuColumnSortAscending), (s, e) => Sort(ColumnSortOrder.Ascending)) { Tag = GridStringId.MenuColumnSortAscending });
-            Items.Add(new DXMenuItem(GridLocalizer.Active.GetLocalizedString(GridStringId.MenuColumnSortDescending), (s, e) => Sort(ColumnSortOrder.Descending)) { Tag = GridStringId.MenuColumnSortDescending });
-            Items.Add(new DXMenuItem(GridLocalizer.Active.GetLocalizedString(GridStringId.MenuColumnClearSorting), (s, e) => Sort(ColumnSortOrder.None)) { Tag = GridStringId.MenuColumnClearSorting });
+            // the sort items only where the user may sort by the column, as a header click may
+            if (column.OptionsColumn.AllowSort != DefaultBoolean.False && view.OptionsCustomization.AllowSort)
+            {
+                Items.Add(new DXMenuItem(GridLocalizer.Active.GetLocalizedString(GridStringId.MenuColumnSortAscending), (s, e) => Sort(ColumnSortOrder.Ascending)) { Tag = GridStringId.MenuColumnSortAscending });
+                Items.Add(new DXMenuItem(GridLocalizer.Active.GetLocalizedString(GridStringId.MenuColumnSortDescending), (s, e) => Sort(ColumnSortOrder.Descending)) { Tag = GridStringId.MenuColumnSortDescending });
+                Items.Add(new DXMenuItem(GridLocalizer.Active.GetLocalizedString(GridStringId.MenuColumnClearSorting), (s, e) => Sort(ColumnSortOrder.None)) { Tag = GridStringId.MenuColumnClearSorting });
+            }
             Items.Add(new DXMenuItem(GridLocalizer.Active.GetLocalizedString(GridStringId.MenuColumnBestFit), (s, e) => column.BestFit()) { Tag = GridStringId.MenuColumnBestFit, BeginGroup = true });
             Items.Add(new DXMenuItem(GridLocalizer.Active.GetLocalizedString(GridStringId.MenuColumnBestFitAllColumns), (s, e) => view.BestFitColumns()) { Tag = GridStringId.MenuColumnBestFitAllColumns });
         }
