@@ -606,7 +606,7 @@ namespace DevExpress.XtraGrid.Views.Base
             // the focus goes to the row shown next after the focused row that stays (or the last one before it)
             object next = null;
             for (int h = focusedRow; h >= 0 && h < rows.Count && next == null; h++) if (!items.Contains(GetRow(h))) next = GetRow(h);
-            for (int h = Math.Min(focusedRow, rows.Count) - 1; h >= 0 && next == null; h--) if (!items.Contains(GetRow(h))) next = GetRow(h);
+            for (int h = Math.Min(focusedRow, rows.Count) - 1; h >= 0 && h < rows.Count && next == null; h--) if (!items.Contains(GetRow(h))) next = GetRow(h);
             lockUpdate++;
             try { foreach (var o in items) { if (o is DataRowView drv) drv.Delete(); else list.Remove(o); } }
             finally { lockUpdate--; }
