@@ -876,6 +876,27 @@ namespace SolutionEditors.Tests
             Assert.StartsWith("Charge,1,Charge the pack", Saved("Picklist", "Modes.pkl"));
         }
 
+        /// <summary>A right-click on the Modes picklist's Label header, as the window system hands it on (press, release), opens
+        /// the grid's column menu alone, not the editor's menu over it.</summary>
+        [Fact]
+        public void RightClickOnAListColumnHeaderOpensTheColumnMenuAlone()
+        {
+            var editor = Show(new PicklistEditor(), Item(Solution.Picklists, "Modes"));
+            var view = (GridView)Field(editor, "gridView1");
+            var shown = GridMenuType.User;
+            view.PopupMenuShowing += (s, e) => shown = e.MenuType;
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            var r = table.GetCellDisplayRectangle(table.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Label").Index, -1, false);
+            foreach (int msg in new[] { 0x204, 0x205 })
+                typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(table, new object[] { Message.Create(table.Handle, msg, (IntPtr)(msg == 0x204 ? 2 : 0), (IntPtr)((r.Top + 5) << 16 | r.Left + 5)) });
+            Assert.Equal(GridMenuType.Column, shown);
+            Assert.False(((DevExpress.XtraBars.PopupMenu)Field(editor, "popupMenu1")).Visible, "the editor's menu");
+            // the menu that Mono hands keys and outside clicks to (Application.KeyboardCapture, which Escape closes) is the column menu
+            var menu = (ToolStripDropDown)typeof(Application).GetProperty("KeyboardCapture", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Assert.Contains("Sort Ascending", menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+            menu.Close();
+        }
+
         [Fact]
         public void DataLogsEditorUndoesAnEditOnceAndRedoesIt()
         {

@@ -74,6 +74,7 @@ namespace DevExpress.XtraBars
             // the clicked control: a part of a stand-in control (the grid's table) is that control
             var clicked = (Control)sender;
             while (!clicked.GetType().IsVisible && clicked != c) clicked = clicked.Parent;
+            if (clicked is DevExpress.XtraGrid.GridControl g && g.Grid.MenuTaken) return;   // the grid's own menu took the click
             var a = new QueryShowPopupMenuEventArgs(menu as PopupMenu, clicked, pos);
             QueryShowPopupMenu?.Invoke(this, a);
             if (!a.Cancel) menu.ShowPopup(pos);

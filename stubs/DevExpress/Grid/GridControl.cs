@@ -256,7 +256,9 @@ namespace DevExpress.XtraGrid
             Owner.Forward(0, e);
         }
         protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); sizing = false; View?.RaiseMouse(1, e); Owner.Forward(1, e); }
-        // the grid's own menu opens on the release's WM_CONTEXTMENU (sent before MouseUp) and takes it: it goes no further up (to a panel frame's menu)
+        // the grid's own menu opens on the release's WM_CONTEXTMENU (sent before MouseUp) and takes it: it goes no further up (to a panel frame's menu),
+        // and the release opens no bar manager's menu (MenuTaken) over it
+        internal bool MenuTaken;
         protected override void WndProc(ref Message m)
         {
             // a press elsewhere in the grid first closes the open editor against its own cell (before Mono's press moves the
@@ -271,7 +273,7 @@ namespace DevExpress.XtraGrid
             if (m.Msg == 0x007B)
             {
                 var p = PointToClient(new Point((short)(int)m.LParam, (short)((int)m.LParam >> 16)));
-                if (View?.Dgv_ShowPopupMenu(new MouseEventArgs(MouseButtons.Right, 1, p.X, p.Y, 0)) == true) return;
+                if (MenuTaken = View?.Dgv_ShowPopupMenu(new MouseEventArgs(MouseButtons.Right, 1, p.X, p.Y, 0)) == true) return;
             }
             base.WndProc(ref m);
         }
