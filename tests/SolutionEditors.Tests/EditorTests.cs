@@ -658,6 +658,20 @@ namespace SolutionEditors.Tests
             Assert.Equal("CellTemp\nVoltage", Clipboard.GetText());
         }
 
+        /// <summary>In the limit groups' grid, whose list the user may sort, a click on the Channel header sorts the rows by name,
+        /// and a Ctrl+click on it clears that sort: the rows come back in the list's own order.</summary>
+        [Fact]
+        public void LimitGroupsEditorCtrlClickOnTheSortedHeaderClearsItsSort()
+        {
+            var table = LimitGroupsOfFourChannels(out LimitGroupsEditor editor, out GridView view, out Action<int> clickChannel);
+            Func<string[]> labels = () => Enumerable.Range(0, view.RowCount).Select(r => ((LimitRow)view.GetRow(r)).Label).ToArray();
+            var own = labels();
+            clickChannel(-1);
+            Assert.Equal(new[] { "CellTemp", "Current", "StepTime", "Voltage" }, labels());
+            Held(table, Keys.ControlKey, () => clickChannel(-1));
+            Assert.Equal(own, labels());
+        }
+
         /// <summary>In the limit group Hot all four rows chosen (a click and a Shift+click), then the group Cold opened in the same
         /// editor: its first row alone is chosen, and a Delay Time typed in the property panel is written to that row alone.</summary>
         [Fact]
@@ -874,6 +888,29 @@ namespace SolutionEditors.Tests
             Click(editor, "btnUndo");
             Assert.Equal("Charge", view.GetRowCellDisplayText(0, "Label"));
             Assert.StartsWith("Charge,1,Charge the pack", Saved("Picklist", "Modes.pkl"));
+        }
+
+        /// <summary>In the picklist's grid, whose columns fill its width, Best Fit (all columns), then a click on a Messages cell that
+        /// opens its editor, a click on the Label header (a sort) and a refresh: the columns keep their best widths, and the editor
+        /// is drawn over its cell.</summary>
+        [Fact]
+        public void PicklistEditorKeepsTheBestFitWidthsWhenACellEditorOpens()
+        {
+            _Form.ClientSize = new System.Drawing.Size(1000, 500);
+            var view = (GridView)Field(Show(new PicklistEditor(), Item(Solution.Picklists, "Modes")), "gridView1");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            view.BestFitColumns();
+            Func<int[]> widths = () => table.Columns.Cast<DataGridViewColumn>().Select(c => c.Width).ToArray();
+            var best = widths();
+            ClickCell(table, 2, 0);
+            Assert.NotNull(view.ActiveEditor);
+            Assert.Equal(best, widths());
+            Assert.Equal(table.GetCellDisplayRectangle(2, 0, false), view.ActiveEditor.Bounds);
+            ClickCell(table, 0, -1);
+            view.RefreshData();
+            Application.DoEvents();
+            Assert.Equal(best, widths());
         }
 
         [Fact]

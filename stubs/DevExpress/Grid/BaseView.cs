@@ -956,7 +956,16 @@ namespace DevExpress.XtraGrid.Views.Base
             if (g == null || i < 0 || i >= g.RowCount) return Rectangle.Empty;
             try { return ci < 0 ? g.GetRowDisplayRectangle(i, false) : g.GetCellDisplayRectangle(ci, i, false); } catch (ArgumentOutOfRangeException) { return Rectangle.Empty; }
         }
-        internal void BestFitColumn(GridColumn c) { int ci = GridColumnIndex(c); if (ci >= 0) { Dgv.AutoResizeColumn(ci, DataGridViewAutoSizeColumnMode.AllCells); SetWidthSilently(c, Dgv.Columns[ci].Width); } }
+        internal void BestFitColumn(GridColumn c) { int ci = GridColumnIndex(c); if (ci >= 0) { Dgv.AutoResizeColumn(ci, DataGridViewAutoSizeColumnMode.AllCells); KeepWidth(Dgv.Columns[ci]); } }
+        // Mono's grid sizes its fill columns (ColumnAutoWidth) by their fill weights at each layout (an editor added, rows added, a resize),
+        // which a width set on a column leaves as they were: a column the user or Best Fit sizes leaves the fill, the others fill the rest
+        void KeepWidth(DataGridViewColumn dc)
+        {
+            bool old = syncing; syncing = true;
+            try { if (dc.InheritedAutoSizeMode == DataGridViewAutoSizeColumnMode.Fill) dc.AutoSizeMode = DataGridViewAutoSizeColumnMode.None; }
+            finally { syncing = old; }
+            foreach (DataGridViewColumn o in dc.DataGridView.Columns) if (o.Tag is GridColumn c) SetWidthSilently(c, o.Width);
+        }
         static void SetWidthSilently(GridColumn c, int w) { typeof(GridColumn).GetField("width", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c, w); }
         public void BestFitColumns() { foreach (var c in VisibleColumns) BestFitColumn(c); }
         public void BestFitColumns(bool b) => BestFitColumns();
@@ -1082,14 +1091,15 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             var c = ColumnAt(columnIndex);
             if (c == null || c.OptionsColumn.AllowSort == DefaultBoolean.False || !OptionsCustomization.AllowSort) return;
-            var next = c.SortOrder == ColumnSortOrder.Ascending ? ColumnSortOrder.Descending : ColumnSortOrder.Ascending;
+            // Ctrl+click clears the column's sort, Shift+click adds the column to the sort
+            var next = (Control.ModifierKeys & Keys.Control) != 0 ? ColumnSortOrder.None : c.SortOrder == ColumnSortOrder.Ascending ? ColumnSortOrder.Descending : ColumnSortOrder.Ascending;
             BeginUpdate();
-            if ((Control.ModifierKeys & Keys.Shift) == 0) foreach (var o in Columns) if (o != c) o.SortOrder = ColumnSortOrder.None;
+            if ((Control.ModifierKeys & (Keys.Shift | Keys.Control)) == 0) foreach (var o in Columns) if (o != c) o.SortOrder = ColumnSortOrder.None;
             c.SortOrder = next;
             lockUpdate--;
             OnSortChanged();
         }
-        internal void Dgv_ColumnWidthChanged(DataGridViewColumn dc, bool user) { if (!syncing && dc.Tag is GridColumn c) { SetWidthSilently(c, dc.Width); if (user) ColumnWidthChanged?.Invoke(this, new ColumnEventArgs(c)); } }
+        internal void Dgv_ColumnWidthChanged(DataGridViewColumn dc, bool user) { if (!syncing && dc.Tag is GridColumn c) { SetWidthSilently(c, dc.Width); if (user) { KeepWidth(dc); ColumnWidthChanged?.Invoke(this, new ColumnEventArgs(c)); } } }
         internal void Dgv_Scrolled() { TopRowChanged?.Invoke(this, EventArgs.Empty); }
         internal virtual void Dgv_CellMouseClick(DataGridViewCellMouseEventArgs e)
         {
