@@ -308,6 +308,47 @@ namespace SolutionEditors.Tests
             Assert.Equal("3.00", view.GetRowCellValue(3, "Delay"));
         }
 
+        /// <summary>A click on row 1's Delay and Shift+Down choose the Delay cells of rows 1 and 2; Ctrl+X, which sets the Delay
+        /// column's caption (its total) and so rebuilds the columns, leaves those two cells chosen: after Ctrl+Z Copy takes them alone.</summary>
+        [Fact]
+        public void SetValueTablesEditorKeepsTheCellsChosenThroughACut()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "DigitalOutConds", "Out.dco"), "+1.25 SET Voltage 1.0\r\n+1.00 SET Voltage 2.0\r\n+0.00 SET Voltage 3.0\r\n+3.00 SET Voltage 4.0\r\n");
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            var view = (GridView)Field(Show(new SetValueTablesEditor(), Item(Solution.SetValueTables, "Out")), "gridView1");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            ClickCell(table, table.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == view.Columns.ColumnByFieldName("Delay")).Index, 1);
+            PressInTheLoop(table, Keys.ShiftKey, Keys.Down);
+            Press(table, Keys.ControlKey, Keys.X);
+            Assert.Equal("", view.GetRowCellValue(2, "Delay"));
+            Press(table, Keys.ControlKey, Keys.Z);
+            Press(table, Keys.ControlKey, Keys.C);
+            Assert.Equal("1.00\n0.00", Clipboard.GetText());
+        }
+
+        /// <summary>In Set Value Tables' cell-select grid, a click on row 0's Set Value and then on row 2's header: row 2 is the focused
+        /// row and the one chosen, and Copy takes its cells.</summary>
+        [Fact]
+        public void SetValueTablesEditorChoosesTheRowWhoseHeaderIsClicked()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "DigitalOutConds", "Out.dco"), "+1.25 SET Voltage 1.0\r\n+1.00 SET Voltage 2.0\r\n+0.00 SET Voltage 3.0\r\n+3.00 SET Voltage 4.0\r\n");
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            var view = (GridView)Field(Show(new SetValueTablesEditor(), Item(Solution.SetValueTables, "Out")), "gridView1");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            ClickCell(table, table.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == view.Columns.ColumnByFieldName("SetValue")).Index, 0);
+            PressInTheLoop(table, Keys.Escape);
+            var r = table.GetRowDisplayRectangle(2, false);
+            var click = new MouseEventArgs(MouseButtons.Left, 1, 5, r.Top + r.Height / 2, 0);
+            foreach (string on in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" }) Raise(table, on, click);
+            Assert.Equal(2, view.FocusedRowHandle);
+            Press(table, Keys.ControlKey, Keys.C);
+            Assert.Equal("0.00\tVoltage\t\t3.0", Clipboard.GetText());
+        }
+
         /// <summary>The sample's Charge schedule with four steps (Voltage 3.60, 3.75, 3.80, 4.20) in its editor; its steps' view and
         /// cell grid, which has the keyboard.</summary>
         DataGridView FourStepCharge(out ScheduleEditor editor, out GridView view)

@@ -832,6 +832,8 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             var g = Dgv;
             if (g == null || lockUpdate > 0 || GridControl.IsLoading) { if (g != null && lockUpdate == 0) GridControl.sourceChanged = true; return; }
+            // the cells chosen in each row chosen are drawn again in the new columns, as after a refresh (BuildRows)
+            var cells = selected.ToDictionary(h => h, ChosenCells);
             syncing = true;
             try
             {
@@ -862,7 +864,7 @@ namespace DevExpress.XtraGrid.Views.Base
             }
             finally { syncing = false; }
             SyncGridFocus();
-            SyncGridSelection();
+            SyncGridSelection(cells);
         }
         internal virtual void ApplyViewOptions(DataGridView g)
         {

@@ -248,9 +248,10 @@ namespace DevExpress.XtraGrid
             v?.RaiseMouse(0, e); // before the grid moves the focused row, as the view raises it
             if (e.Button == MouseButtons.Left && ModifierKeys == Keys.Shift && HitTest(e.X, e.Y).Type == DataGridViewHitTestType.Cell) Range(() => { base.OnMouseDown(e); return true; });
             else if (e.Button != MouseButtons.Right) { rangeStart = null; base.OnMouseDown(e); }   // a right press is the view's (Dgv_RightDown): Mono's grid, unlike .NET's, would select the row alone
-            // a row-indicator click focuses that row, as .NET's grid makes it current (Mono's selects it only)
+            // a row-indicator click focuses that row, as .NET's grid makes it current (Mono's selects it only); in a cell-select grid,
+            // where neither grid selects it, it chooses that row's cells
             var hit = HitTest(e.X, e.Y);
-            if (v != null && e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.RowHeader && CurrentCell != null) SetCurrentCellAddressCore(CurrentCell.ColumnIndex, hit.RowIndex, true, false, true);
+            if (v != null && e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.RowHeader && CurrentCell != null) { SetCurrentCellAddressCore(CurrentCell.ColumnIndex, hit.RowIndex, true, false, true); if (MultiSelect && SelectionMode == DataGridViewSelectionMode.CellSelect) v.Dgv_SelectRange(new Point(0, hit.RowIndex), new Point(ColumnCount - 1, hit.RowIndex)); }
             // a click on the focused row makes it the selection again, which the view reports too
             if (v != null && e.Button == MouseButtons.Left && v.FocusedRowHandle == row && HitTest(e.X, e.Y).RowIndex >= 0) v.Dgv_SelectionChanged();
             Owner.Forward(0, e);
