@@ -275,17 +275,24 @@ namespace SolutionEditors.Tests
             Assert.Equal(0, view.FocusedRowHandle);
         }
 
+        /// <summary>The set value table Out with four rows (Delays 1.25, 1.00, 0.00, 3.00) in its editor; its cell grid, which has the keyboard.</summary>
+        DataGridView FourRowOut(out GridView view)
+        {
+            File.WriteAllText(Path.Combine(_Dir, "DigitalOutConds", "Out.dco"), "+1.25 SET Voltage 1.0\r\n+1.00 SET Voltage 2.0\r\n+0.00 SET Voltage 3.0\r\n+3.00 SET Voltage 4.0\r\n");
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            view = (GridView)Field(Show(new SetValueTablesEditor(), Item(Solution.SetValueTables, "Out")), "gridView1");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            return table;
+        }
+
         /// <summary>Ctrl+X on a cell after another row's editor was opened and left with Esc is one undo step: Ctrl+Z gives back the
         /// cut value, and a second Ctrl+Z has nothing left to undo; a Ctrl+V on another row is one step too, undone at once.</summary>
         [Fact]
         public void SetValueTablesEditorUndoesACutAndAPasteInOneStepEach()
         {
-            File.WriteAllText(Path.Combine(_Dir, "DigitalOutConds", "Out.dco"), "+1.25 SET Voltage 1.0\r\n+1.00 SET Voltage 2.0\r\n+0.00 SET Voltage 3.0\r\n+3.00 SET Voltage 4.0\r\n");
-            Solution.Reset();
-            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
-            var view = (GridView)Field(Show(new SetValueTablesEditor(), Item(Solution.SetValueTables, "Out")), "gridView1");
-            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
-            table.Focus();
+            var table = FourRowOut(out GridView view);
             view.FocusedRowHandle = 0;
             view.FocusedColumn = view.Columns.ColumnByFieldName("Delay");
             view.ShowEditor();
@@ -313,12 +320,7 @@ namespace SolutionEditors.Tests
         [Fact]
         public void SetValueTablesEditorKeepsTheCellsChosenThroughACut()
         {
-            File.WriteAllText(Path.Combine(_Dir, "DigitalOutConds", "Out.dco"), "+1.25 SET Voltage 1.0\r\n+1.00 SET Voltage 2.0\r\n+0.00 SET Voltage 3.0\r\n+3.00 SET Voltage 4.0\r\n");
-            Solution.Reset();
-            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
-            var view = (GridView)Field(Show(new SetValueTablesEditor(), Item(Solution.SetValueTables, "Out")), "gridView1");
-            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
-            table.Focus();
+            var table = FourRowOut(out GridView view);
             ClickCell(table, table.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == view.Columns.ColumnByFieldName("Delay")).Index, 1);
             PressInTheLoop(table, Keys.ShiftKey, Keys.Down);
             Press(table, Keys.ControlKey, Keys.X);
@@ -333,12 +335,7 @@ namespace SolutionEditors.Tests
         [Fact]
         public void SetValueTablesEditorChoosesTheRowWhoseHeaderIsClicked()
         {
-            File.WriteAllText(Path.Combine(_Dir, "DigitalOutConds", "Out.dco"), "+1.25 SET Voltage 1.0\r\n+1.00 SET Voltage 2.0\r\n+0.00 SET Voltage 3.0\r\n+3.00 SET Voltage 4.0\r\n");
-            Solution.Reset();
-            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
-            var view = (GridView)Field(Show(new SetValueTablesEditor(), Item(Solution.SetValueTables, "Out")), "gridView1");
-            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
-            table.Focus();
+            var table = FourRowOut(out GridView view);
             ClickCell(table, table.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == view.Columns.ColumnByFieldName("SetValue")).Index, 0);
             PressInTheLoop(table, Keys.Escape);
             var r = table.GetRowDisplayRectangle(2, false);
