@@ -57,6 +57,8 @@ namespace Console.Shared
                 tbl.SuspendLayout();
                 if (other != null) tbl.SetCellPosition(other, old);
                 tbl.SetCellPosition(Item, cell);
+                // The control order swaps too: the panels renumber and save their items in that order.
+                if (other != null) { int i = Controls.GetChildIndex(Item); Controls.SetChildIndex(Item, Controls.GetChildIndex(other)); Controls.SetChildIndex(other, i); }
                 tbl.ResumeLayout(true);
                 return true;
             }

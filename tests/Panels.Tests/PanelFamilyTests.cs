@@ -1362,5 +1362,31 @@ namespace Panels.Tests
                 Assert.Equal(new[] { first }, panel.Gauges.ToArray());
             }
         }
+
+        /// <summary>Speed > Move Next, then OilTemp > Remove: Torque, Speed are shown and saved in that order.</summary>
+        [Fact]
+        public void GaugeMovedNextKeepsItsPlaceThroughARemoveAndASave()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><Gauges><Gauge><CurrentValue>Speed</CurrentValue></Gauge><Gauge><CurrentValue>Torque</CurrentValue></Gauge>" +
+                "<Gauge><CurrentValue>OilTemp</CurrentValue></Gauge></Gauges></Properties>");
+            using (var form = new Form { ClientSize = new System.Drawing.Size(600, 200) })
+            using (var panel = new Console.Panels.GaugePanel { Dock = DockStyle.Fill })
+            {
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                form.Controls.Add(panel);
+                form.Show();
+                RightClick(panel.Gauges.Single(g => g.CurrentValue == "Speed").Controls[0]);
+                Click(panel, "menuMoveNext");
+                Assert.Equal(new[] { "Torque", "Speed", "OilTemp" }, panel.Gauges.OrderBy(g => g.Left).Select(g => g.CurrentValue).ToArray());
+                RightClick(panel.Gauges.Single(g => g.CurrentValue == "OilTemp").Controls[0]);
+                Click(panel, "menuActionRemoveGauge");
+
+                Assert.Equal(new[] { "Torque", "Speed" }, panel.Gauges.OrderBy(g => g.Left).Select(g => g.CurrentValue).ToArray());
+                var saved = new XmlDocument().CreateElement("Properties");
+                ((IXmlNodeSerialize)panel).ReadWrite(false, saved);
+                Assert.Equal(new[] { "Torque", "Speed" }, saved.SelectNodes("Gauges/Gauge/CurrentValue").Cast<XmlNode>().Select(n => n.InnerText).ToArray());
+            }
+        }
     }
 }
