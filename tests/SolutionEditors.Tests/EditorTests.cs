@@ -972,6 +972,28 @@ namespace SolutionEditors.Tests
             Assert.Equal(best, widths());
         }
 
+        /// <summary>In Set Value Tables' grid, whose columns fill its width, the Delay header's right edge dragged to 150 px, then
+        /// Ctrl+X on a Delay cell, which sets the Delay column's caption (its total) and so rebuilds the columns: Delay keeps the width
+        /// dragged and the others theirs.</summary>
+        [Fact]
+        public void SetValueTablesEditorKeepsADraggedWidthThroughACut()
+        {
+            _Form.ClientSize = new System.Drawing.Size(1000, 500);
+            var table = FourRowOut(out GridView view);
+            Func<int[]> widths = () => table.Columns.Cast<DataGridViewColumn>().Select(c => c.Width).ToArray();
+            var r = table.GetCellDisplayRectangle(0, -1, false);
+            foreach (var (on, x) in new[] { ("OnMouseMove", r.Right - 1), ("OnMouseDown", r.Right - 1), ("OnMouseMove", r.Left + 149), ("OnMouseUp", r.Left + 149) })
+                Raise(table, on, new MouseEventArgs(on == "OnMouseMove" ? MouseButtons.None : MouseButtons.Left, 1, x, r.Top + 5, 0));
+            var dragged = widths();
+            Assert.Equal(150, dragged[0]);
+            view.FocusedRowHandle = 2;
+            view.FocusedColumn = view.Columns.ColumnByFieldName("Delay");
+            Press(table, Keys.ControlKey, Keys.X);
+            Assert.Equal("Delay (5.25)", table.Columns[0].HeaderText);
+            Assert.Equal(dragged, widths());
+        }
+
+
         [Fact]
         public void DataLogsEditorUndoesAnEditOnceAndRedoesIt()
         {

@@ -850,6 +850,7 @@ namespace DevExpress.XtraGrid.Views.Base
                     dc.HeaderText = c.OptionsColumn.ShowCaption ? c.Caption : "";
                     dc.Name = string.IsNullOrEmpty(c.Name) ? c.FieldName : c.Name;
                     dc.Width = Math.Max(c.Width, 5);
+                    dc.FillWeight = dc.Width;
                     dc.MinimumWidth = Math.Max(2, Math.Min(c.MinWidth, dc.Width));
                     dc.Resizable = c.OptionsColumn.AllowSize && !c.OptionsColumn.FixedWidth ? DataGridViewTriState.True : DataGridViewTriState.False;
                     dc.SortMode = DataGridViewColumnSortMode.Programmatic;
@@ -958,18 +959,42 @@ namespace DevExpress.XtraGrid.Views.Base
             if (g == null || i < 0 || i >= g.RowCount) return Rectangle.Empty;
             try { return ci < 0 ? g.GetRowDisplayRectangle(i, false) : g.GetCellDisplayRectangle(ci, i, false); } catch (ArgumentOutOfRangeException) { return Rectangle.Empty; }
         }
-        internal void BestFitColumn(GridColumn c) { int ci = GridColumnIndex(c); if (ci >= 0) { Dgv.AutoResizeColumn(ci, DataGridViewAutoSizeColumnMode.AllCells); KeepWidth(Dgv.Columns[ci]); } }
-        // Mono's grid sizes its fill columns (ColumnAutoWidth) by their fill weights at each layout (an editor added, rows added, a resize),
-        // which a width set on a column leaves as they were: a column the user or Best Fit sizes leaves the fill, the others fill the rest
-        void KeepWidth(DataGridViewColumn dc)
+        internal void BestFitColumn(GridColumn c) => BestFit(c);
+        void BestFit(params GridColumn[] cs)
         {
+            var g = Dgv; if (g == null) return;
+            var fit = cs.Select(GridColumnIndex).Where(i => i >= 0).Select(i => g.Columns[i]).ToList();
             bool old = syncing; syncing = true;
-            try { if (dc.InheritedAutoSizeMode == DataGridViewAutoSizeColumnMode.Fill) dc.AutoSizeMode = DataGridViewAutoSizeColumnMode.None; }
+            try { foreach (var dc in fit) g.AutoResizeColumn(dc.Index, DataGridViewAutoSizeColumnMode.AllCells); }
             finally { syncing = old; }
-            foreach (DataGridViewColumn o in dc.DataGridView.Columns) if (o.Tag is GridColumn c) SetWidthSilently(c, o.Width);
+            KeepWidth(g, fit.Count == 1 ? fit[0] : null);
+        }
+        // the columns of a fill grid (ColumnAutoWidth) share its width by their fill weights, their widths (LayoutColumns), at each layout
+        // (an editor or rows added, a resize); a width set on a column (a drag, Best Fit) leaves the weights as they were in Mono's grid,
+        // where .NET's takes it from the other columns: the weights are taken from the widths again, the column kept keeping its width and
+        // the others sharing the rest of the grid's width (the columns' total once laid out) by theirs
+        void KeepWidth(DataGridView g, DataGridViewColumn kept)
+        {
+            int w = kept?.Width ?? 0;
+            bool old = syncing; syncing = true;
+            try
+            {
+                var fill = g.Columns.Cast<DataGridViewColumn>().Where(o => o.InheritedAutoSizeMode == DataGridViewAutoSizeColumnMode.Fill).ToList();
+                foreach (var o in fill) o.FillWeight = o.Width;
+                g.PerformLayout();
+                if (fill.Contains(kept))
+                {
+                    int all = fill.Sum(o => o.Width);
+                    float k = Math.Max(1, all - w) / (float)Math.Max(1, all - kept.Width);
+                    foreach (var o in fill) o.FillWeight = o == kept ? w : o.Width * k;
+                    g.PerformLayout();
+                }
+            }
+            finally { syncing = old; }
+            foreach (DataGridViewColumn o in g.Columns) if (o.Tag is GridColumn c) SetWidthSilently(c, o.Width);
         }
         static void SetWidthSilently(GridColumn c, int w) { typeof(GridColumn).GetField("width", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c, w); }
-        public void BestFitColumns() { foreach (var c in VisibleColumns) BestFitColumn(c); }
+        public void BestFitColumns() => BestFit(VisibleColumns.ToArray());
         public void BestFitColumns(bool b) => BestFitColumns();
         public int CalcColumnBestWidth(GridColumn c)
         {
@@ -1101,7 +1126,7 @@ namespace DevExpress.XtraGrid.Views.Base
             lockUpdate--;
             OnSortChanged();
         }
-        internal void Dgv_ColumnWidthChanged(DataGridViewColumn dc, bool user) { if (!syncing && dc.Tag is GridColumn c) { SetWidthSilently(c, dc.Width); if (user) { KeepWidth(dc); ColumnWidthChanged?.Invoke(this, new ColumnEventArgs(c)); } } }
+        internal void Dgv_ColumnWidthChanged(DataGridViewColumn dc, bool user) { if (!syncing && dc.Tag is GridColumn c) { SetWidthSilently(c, dc.Width); if (user) { KeepWidth(dc.DataGridView, dc); ColumnWidthChanged?.Invoke(this, new ColumnEventArgs(c)); } } }
         internal void Dgv_Scrolled() { TopRowChanged?.Invoke(this, EventArgs.Empty); }
         internal virtual void Dgv_CellMouseClick(DataGridViewCellMouseEventArgs e)
         {
