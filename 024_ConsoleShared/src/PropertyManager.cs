@@ -1,11 +1,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
@@ -81,12 +83,14 @@ namespace Console.Shared
             treeList1.Height = 160;
             treeList1.Columns.Add(new DevExpress.XtraTreeList.Columns.TreeListColumn { FieldName = "Name", Caption = "Name", Visible = true });
             treeList1.OptionsSelection.MultiSelect = true;
+            treeList1.OptionsSelection.SelectNodesOnRightClick = true;   // the node whose actions a right-click opens is the one shown
             treeList1.OptionsView.ShowColumns = false;
             treeList1.OptionsBehavior.Editable = false;
             treeList1.SelectionChanged += (s, e) => ShowSelectedNodes();
             treeList1.FocusedNodeChanged += (s, e) => ShowSelectedNodes();
             treeList1.BeforeExpand += (s, e) => HandleBeforeExpand(s, e);
             treeList1.DoubleClick += (s, e) => { if (treeList1.FocusedNode != null) OnShow(treeList1.FocusedNode); };
+            treeList1.MouseUp += TreeList1_MouseUp;
 
             propertyGridControl1.Dock = DockStyle.Fill;
             propertyGridControl1.BrowsableAttributes = new AttributeCollection(new ConsoleBrowsableAttribute(true));
@@ -117,14 +121,58 @@ namespace Console.Shared
         }
 
         #region Tree
-        /// <summary>Adds an object node (below Parent, or at the root) named Name.</summary>
+        /// <summary>Adds an object node (below Parent, or at the root) named Name, with the items of the object below it.</summary>
         public TreeListNode AddObject(object o, TreeListNode Parent, string Name, bool Select = true, IconType Icon = IconType.Other, IPropertiesObject PropertiesObject = null)
         {
             var od = new ObjectData { Object = o, Name = Name, Icon = Icon, PropertiesObject = PropertiesObject ?? o as IPropertiesObject };
             TreeListNode node = treeList1.AppendNode(new object[] { Name }, Parent);
             node.Tag = od;
+            AddItems(node);
+            // listed again when a collection changes (a handler of a node no longer in the tree takes itself off)
+            foreach (var ncc in ItemCollections(o).OfType<INotifyCollectionChanged>())
+            {
+                NotifyCollectionChangedEventHandler h = null;
+                h = (s, e) =>
+                {
+                    if (node.TreeList == null) { ncc.CollectionChanged -= h; return; }
+                    var selected = SelectedObjects;
+                    _Selecting = true;
+                    try { AddItems(node); }
+                    finally { _Selecting = false; }
+                    SelectSubItems(selected);
+                };
+                ncc.CollectionChanged += h;
+            }
             if (Select) SelectNode(node, true);
             return node;
+        }
+
+        /// <summary>The collections of an object's items: its properties marked [ConsoleBrowsableObjects].</summary>
+        private static IEnumerable<IEnumerable<object>> ItemCollections(object o)
+        {
+            if (o == null) return Enumerable.Empty<IEnumerable<object>>();
+            return o.GetType().GetProperties().Where(p => Attribute.IsDefined(p, typeof(ConsoleBrowsableObjectsAttribute)))
+                .Select(p => p.GetValue(o, null) as IEnumerable<object>).Where(c => c != null);
+        }
+
+        /// <summary>Lists the items of a node's object below it (chart > Y axes > series), in place of those listed before.</summary>
+        private void AddItems(TreeListNode node)
+        {
+            foreach (TreeListNode n in node.Nodes) n.Remove();
+            foreach (var items in ItemCollections((node.Tag as ObjectData)?.Object))
+                foreach (object item in items.ToList())
+                    AddObject(item, node, GetName(item), false);
+        }
+
+        /// <summary>A right-click on the node of an object with actions opens its menu, for that object (the items' Tag, as their handlers read it).</summary>
+        private void TreeList1_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Right) return;
+            object o = (treeList1.CalcHitInfo(e.Location).Node?.Tag as ObjectData)?.Object;
+            PopupMenu menu = (o as IPropertyManagerSupport)?.ContextMenuActions;
+            if (menu == null) return;
+            foreach (BarItemLink l in menu.ItemLinks) l.Item.Tag = o;
+            menu.ShowPopup(treeList1.PointToScreen(e.Location));
         }
 
         private IEnumerable<TreeListNode> AllNodes(TreeListNodes nodes)
@@ -139,7 +187,13 @@ namespace Console.Shared
         public TreeListNode FindNode(object o)
         {
             if (o == null) return null;
-            return AllNodes(treeList1.Nodes).FirstOrDefault(n => (n.Tag as ObjectData)?.Object == o || (n.Tag as ObjectData)?.PropertiesObject == o);
+            Func<TreeListNode> find = () => AllNodes(treeList1.Nodes).FirstOrDefault(n => (n.Tag as ObjectData)?.Object == o || (n.Tag as ObjectData)?.PropertiesObject == o);
+            TreeListNode node = find();
+            if (node != null) return node;
+            // not listed yet: the panels of an open layout (and their items) are listed when its node is expanded
+            foreach (TreeListNode n in AllNodes(treeList1.Nodes).Where(n => n.HasChildren && n.FirstNode == null && (n.Tag as ObjectData)?.Object is Control).ToList())
+                HandleBeforeExpand(treeList1, new BeforeExpandEventArgs(n));
+            return find();
         }
 
         /// <summary>Shows the whole tree (uc null) or the object uc (added when not in the tree) with its sub-object selected.</summary>
@@ -238,7 +292,9 @@ namespace Console.Shared
                 foreach (var o in list)
                 {
                     var n = FindNode(o);
-                    if (n != null) treeList1.Selection.Add(n);
+                    if (n == null) continue;
+                    treeList1.Selection.Add(n);
+                    treeList1.MakeNodeVisible(n);
                 }
             ShowSelectedNodes();
         }

@@ -1120,5 +1120,163 @@ namespace Console.Tests
             Assert.Equal(@"\\.\mailslot\Softpanel>>$RELOADLAYOUT;<layout>", new MessageEditor().EditValue(null, null, ""));
             Assert.Contains("$RELOADLAYOUT;<layout>", offered);
         }
+
+        /// <summary>View > Properties: the Console's property manager.</summary>
+        static ConsolePropertyManager Properties(frmMain Main)
+        {
+            Main.PanelProperties(null);
+            return Application.OpenForms.OfType<Form>().SelectMany(f => f.Controls.OfType<ConsolePropertyManager>()).Single();
+        }
+
+        static object Obj(DevExpress.XtraTreeList.Nodes.TreeListNode n) => (n?.Tag as Shared.PropertyManager.ObjectData)?.Object;
+
+        static IEnumerable<object> Children(Shared.PropertyManager pm, object o) => pm.FindNode(o).Nodes.Select(Obj);
+
+        /// <summary>A chart, a gauge panel and a tile panel with two indicators in the open layout A.</summary>
+        LayoutForm ItemsLayout(out ChartPanel Chart, out ConsolePanelBase Gauges, out ConsolePanelBase Tiles)
+        {
+            WriteLayout("A", "<LoadOnStartup>true</LoadOnStartup>");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            Chart = (ChartPanel)lf.AddPanel("Console.ChartPanel, AutomationPanel.Panels", null, null, new Point(10, 10)).Panel;
+            Gauges = (ConsolePanelBase)lf.AddPanel("Console.Panels.GaugePanel, AutomationPanel.Panels", null, null, new Point(420, 10)).Panel;
+            Tiles = (ConsolePanelBase)lf.AddPanel("Console.Panels.TilePanel, AutomationPanel.Panels", null, null, new Point(10, 320)).Panel;
+            ((DevExpress.XtraBars.BarItem)Field(Tiles, "barButtonItem1")).PerformClick();   // Add Indicator
+            ((DevExpress.XtraBars.BarItem)Field(Tiles, "barButtonItem1")).PerformClick();
+            return lf;
+        }
+
+        [Fact]
+        public void PropertiesListThePanelsItemsAndSelectTheItemAPanelAsksForWithoutASecondNodeForItsPanel()
+        {
+            LayoutForm lf = ItemsLayout(out ChartPanel chart, out ConsolePanelBase gauges, out ConsolePanelBase tiles);
+            var indicator = All(tiles).OfType<Console.Panels.Components.IndicatorPanelIndicator>().First();
+            var pm = Properties(Program.mainWnd);
+            int roots = pm.treeList1.Nodes.Count;
+
+            // the gauge panel's Add Gauge asks to show the new gauge: it is selected below its panel, its properties in the grid
+            ((DevExpress.XtraBars.BarItem)Field(gauges, "menuActionAddGauge")).PerformClick();
+            object gauge = ((System.Collections.IEnumerable)gauges.GetType().GetProperty("Gauges").GetValue(gauges, null)).Cast<object>().Last();
+            Assert.Same(gauge, pm.propertyGridControl1.SelectedObject);
+            Assert.Same(gauges, Obj(pm.FindNode(gauge).ParentNode));
+            Assert.Same(lf, Obj(pm.FindNode(gauges).ParentNode));
+            Assert.True(pm.FindNode(lf).Expanded && pm.FindNode(gauges).Expanded, "the gauge's node in view");
+
+            // chart > Y axes > series (a new chart's one); tile panel > indicators > states
+            Assert.Equal(chart.AxesY.Cast<object>(), Children(pm, chart));
+            Assert.Equal(chart.AxesY[0].Series.Cast<object>(), Children(pm, chart.AxesY[0]));
+            Assert.Single(chart.AxesY[0].Series);
+            Assert.Equal(tiles.GetType().GetProperty("Items").GetValue(tiles, null) as IEnumerable<object>, Children(pm, tiles));
+            indicator.ContextMenuActions.ItemLinks[0].Item.PerformClick();   // Add State
+            Assert.Equal(indicator.States.Cast<object>(), Children(pm, indicator));
+            Assert.Single(indicator.States);
+
+            // a tile's move asks to show the tile (PanelActivated): it is selected, and its panel gets no node of its own
+            RightClick(indicator, new Point(5, 5));
+            ((DevExpress.XtraBars.BarItem)Field(tiles, "menuMoveNext")).PerformClick();
+            ((DevExpress.XtraBars.PopupMenu)Field(tiles, "popupMenu1")).HidePopup();
+            Assert.Same(indicator, pm.propertyGridControl1.SelectedObject);
+            Assert.Same(tiles, Obj(pm.FindNode(indicator).ParentNode));
+            Assert.Equal(roots, pm.treeList1.Nodes.Count);
+        }
+
+        [Fact]
+        public void AnItemsPropertyChangedInThePropertiesIsSetOnTheItemAndUndone()
+        {
+            ItemsLayout(out ChartPanel chart, out _, out _);
+            var pm = Properties(Program.mainWnd);
+            var axis = chart.AxesY[0];
+            pm.SelectSubItem(axis, true);
+            Assert.Same(axis, pm.propertyGridControl1.SelectedObject);
+
+            // the row focused, then a value typed in it, as the grid takes an edit
+            var grid = pm.propertyGridControl1;
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            IEnumerable<GridItem> Walk(GridItem g) => g.GridItems.Cast<GridItem>().SelectMany(c => new[] { c }.Concat(Walk(c)));
+            GridItem units = Walk(root).Single(g => g.PropertyDescriptor?.Name == "UserUnits");
+            grid.SelectedGridItem = units;
+            string old = axis.UserUnits;
+            units.PropertyDescriptor.SetValue(axis, "bar");
+            typeof(PropertyGrid).GetMethod("OnPropertyValueChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new PropertyValueChangedEventArgs(units, old) });
+            Assert.Equal("bar", axis.UserUnits);
+
+            Assert.True(pm.UndoManager.UndoRedo(true));
+            Assert.Equal(old, axis.UserUnits);
+            Assert.Same(axis, pm.propertyGridControl1.SelectedObject);
+        }
+
+        /// <summary>A right-click on the node of o in the property tree, where the tree shows it.</summary>
+        static void RightClickNode(Shared.PropertyManager pm, object o)
+        {
+            var node = pm.FindNode(o);
+            Assert.True(node != null, "a node for " + o);
+            pm.treeList1.MakeNodeVisible(node);
+            var rows = pm.treeList1.Controls.OfType<TreeView>().Single();
+            IEnumerable<TreeNode> Walk(TreeNodeCollection c) => c.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Walk(n.Nodes)));
+            Rectangle b = Walk(rows.Nodes).Single(v => v.Tag == node).Bounds;
+            RightClick(rows, new Point(b.X + 5, b.Y + b.Height / 2));
+        }
+
+        /// <summary>The item Caption of the menu that a right-click on o's node opened, clicked.</summary>
+        static void NodeMenu(Shared.PropertyManager pm, object o, string Caption)
+        {
+            RightClickNode(pm, o);
+            var menu = ((IPropertyManagerSupport)o).ContextMenuActions;
+            Pump(() => menu.Visible, 5000);
+            Assert.True(menu.Visible, "the actions of " + o);
+            Assert.All(menu.ItemLinks, l => Assert.Same(o, l.Item.Tag));
+            Assert.Same(o, pm.propertyGridControl1.SelectedObject);
+            var item = menu.ItemLinks.Select(l => l.Item).Single(i => i.Caption == Caption);
+            menu.HidePopup();
+            item.PerformClick();
+        }
+
+        [Fact]
+        public void TheActionsOfANodesMenuActOnItsObject()
+        {
+            ItemsLayout(out ChartPanel chart, out _, out ConsolePanelBase tiles);
+            var indicator = All(tiles).OfType<Console.Panels.Components.IndicatorPanelIndicator>().First();
+            var pm = Properties(Program.mainWnd);
+
+            // the chart's Add Y Axis, shown below the chart
+            NodeMenu(pm, chart, "Add Y Axis");
+            Assert.Equal(2, chart.AxesY.Count);
+            var axis = chart.AxesY[1];
+            Assert.Same(axis, pm.propertyGridControl1.SelectedObject);
+
+            // the new axis's Add Series: the series to pick a channel for is on that axis (and listed), the picker cancelled takes it off
+            List<object> picking = null;
+            var picker = new System.Windows.Forms.Timer { Interval = 100 };
+            picker.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.Modal && x.Text == Shared.Resources.SELECT_CHANNEL);
+                if (f == null) return;
+                picker.Stop();
+                picking = Children(pm, axis).ToList();
+                f.DialogResult = DialogResult.Cancel;
+            };
+            picker.Start();
+            NodeMenu(pm, axis, "Add Series");
+            picker.Dispose();
+            Assert.Equal(1, picking?.Count);
+            Assert.IsType<ChartPanel.PanelSeries>(picking[0]);
+            Assert.Empty(axis.Series);
+            Assert.Empty(Children(pm, axis));
+
+            // the first axis's series removed (its menu's Duplicate Series takes the series from the same Tag), then the new axis
+            NodeMenu(pm, chart.AxesY[0].Series.Single(), "Remove Series");
+            Assert.Empty(chart.AxesY[0].Series);
+            Assert.Empty(Children(pm, chart.AxesY[0]));
+            NodeMenu(pm, axis, "Remove Y Axis");
+            Assert.Equal(new object[] { chart.AxesY[0] }, Children(pm, chart));
+
+            // the indicator's Add State, the state's Remove State
+            NodeMenu(pm, indicator, indicator.ContextMenuActions.ItemLinks[0].Item.Caption);
+            var state = indicator.States.Single();
+            Assert.Equal(new object[] { state }, Children(pm, indicator));
+            NodeMenu(pm, state, state.ContextMenuActions.ItemLinks[0].Item.Caption);
+            Assert.Empty(indicator.States);
+            Assert.Empty(Children(pm, indicator));
+        }
     }
 }
