@@ -439,7 +439,7 @@ namespace Console.Shared
             return Utility.Clone(Value);
         }
 
-        /// <summary>A copy of one object (ICloneable, else serialized).</summary>
+        /// <summary>A copy of one object (as Utility.Clone makes it).</summary>
         public static T Clone<T>(T Value)
         {
             return Value == null ? Value : Utility.Clone(Value);
@@ -664,6 +664,10 @@ namespace Console.Shared
             if (o == null) return o;
             var c = o as ICloneable;
             if (c != null) return (T)c.Clone();
+            // what cannot be serialized: a panel item (a chart series, a field list) through its properties XML, as a
+            // new item of its own; other objects (a schedule page or column) field by field
+            if (!o.GetType().IsSerializable)
+                return o is IXmlNodeSerialize ? (T)CloneExtensions.Clone<object>(o) : (T)CopyFields(o);
             using (var ms = new MemoryStream())
             {
                 var bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
@@ -671,6 +675,29 @@ namespace Console.Shared
                 ms.Position = 0;
                 return (T)bf.Deserialize(ms);
             }
+        }
+
+        /// <summary>
+        /// A copy with the same field values, but with copies of the lists (their items copied) and tables it holds, so a
+        /// later change of the original does not change the copy; the other objects it refers to (an editor) are shared.
+        /// </summary>
+        static object CopyFields(object o)
+        {
+            object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, null);
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    object v = f.GetValue(o);
+                    if (v is System.Data.DataTable)
+                        f.SetValue(copy, ((System.Data.DataTable)v).Copy());
+                    else if (v is IList && !(v is Array))
+                    {
+                        var l = (IList)Activator.CreateInstance(v.GetType());
+                        foreach (object x in (IList)v) l.Add(Clone(x));
+                        f.SetValue(copy, l);
+                    }
+                }
+            return copy;
         }
     }
 

@@ -784,6 +784,54 @@ namespace Console.Tests
             }
         }
 
+        /// <summary>A channel list's Select Fields with one more field ticked, OK: the list shows that field too; Ctrl+Z gives
+        /// back the fields it had, and Ctrl+Y takes the field in again.</summary>
+        [Fact]
+        public void AChannelListsSelectedFieldsAreUndoneAndRedoneWithCtrlKeys()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels><Panel><Type>Console.Panels.ChannelListPanel, " +
+                "AutomationPanel.Panels</Type><Position><X>10</X><Y>10</Y><Width>300</Width><Height>200</Height></Position><Properties><ChannelLists><ChannelList><Label>A</Label><Type>USER</Type><CHs><CH>Speed</CH></CHs>" +
+                "</ChannelList></ChannelLists><LabelValueColFixed>False</LabelValueColFixed><RDBFields><RDBField>Label</RDBField><RDBField>Value</RDBField></RDBFields></Properties></Panel></Panels>" +
+                "<Connectors /></Layout>");
+            AppInfo.DesignMode = true;
+            try
+            {
+                LayoutForm lf = Start().FindLayoutByFileName("A");
+                Control panel = lf.Panels.Single().Panel;
+                var fields = (List<string>)Field(panel, "Fields");
+                var grid = All(panel).OfType<DevExpress.XtraGrid.GridControl>().Single();
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+                Func<string[]> columns = () => view.VisibleColumns.Select(c => c.Caption).ToArray();
+                var had = fields.ToArray();
+                var shown = columns();
+                string added = null;
+                OnDialog<Console.Panels.ChannelListPanelFieldsDlg>(d =>
+                {
+                    var list = All(d).OfType<CheckedListBox>().Single();
+                    int i = Enumerable.Range(0, list.Items.Count).First(n => !list.GetItemChecked(n));
+                    added = (string)list.Items[i];
+                    list.SetItemChecked(i, true);
+                    ((Button)d.AcceptButton).PerformClick();
+                });
+                ((DevExpress.XtraBars.BarItem)Field(panel, "menuActionSelectFields")).PerformClick();
+                Assert.Contains(added, fields);
+                Assert.Contains(added, columns());
+                var now = fields.ToArray();
+                grid.Focus();
+                Press(lf, Keys.ControlKey, Keys.Z);
+                Pump(() => fields.SequenceEqual(had));
+                Assert.Equal(had, fields);
+                Assert.Equal(shown, columns());
+                Press(lf, Keys.ControlKey, Keys.Y);
+                Pump(() => fields.SequenceEqual(now));
+                Assert.Equal(now, fields);
+            }
+            finally
+            {
+                AppInfo.DesignMode = false;
+            }
+        }
+
         [Fact]
         public void AChannelListResizedIsOneUndoStep()
         {

@@ -648,6 +648,149 @@ namespace SolutionEditors.Tests
             Assert.Equal(text, note.Text);
         }
 
+        /// <summary>Runs Act on the first open form of type T once it shows (a modal dialog the job opens).</summary>
+        static void OnDialog<T>(Action<T> Act) where T : Form
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dlg == null) return;
+                timer.Dispose();
+                Act(dlg);
+            };
+            timer.Start();
+        }
+
+        /// <summary>The tab strip menu's Add List Page or Add Matrix Page (Handler: its item's handler, as the menu is a context
+        /// menu whose Show keeps the thread until it closes), the template page chosen in its list (index 0: none).</summary>
+        static void AddPage(ScheduleEditor Editor, string Handler, object Template)
+        {
+            OnDialog<DlgList>(d =>
+            {
+                var list = (CheckedListBox)Field(d, "lstItems");
+                if (Template is int) list.SelectedIndex = (int)Template; else list.SelectedItem = Template;
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            typeof(ScheduleEditor).GetMethod(Handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Editor, new object[] { null, EventArgs.Empty });
+        }
+
+        static string[] Pages(ScheduleEditor Editor) =>
+            ((DevExpress.XtraTab.XtraTabControl)Field(Editor, "SchTabCtrl")).TabPages.Select(p => p.Text).ToArray();
+
+        /// <summary>The grid of a schedule page's tab, which has the keyboard.</summary>
+        static DataGridView PageTable(ScheduleEditor Editor, string Page)
+        {
+            var table = ((DevExpress.XtraTab.XtraTabControl)Field(Editor, "SchTabCtrl")).TabPages.Single(p => p.Text == Page).Controls.OfType<GridControl>().Single().Controls.OfType<DataGridView>().Single();
+            table.Focus();
+            return table;
+        }
+
+        static string[][] Cells(ScheduleEditor Editor, string Page)
+        {
+            var view = (GridView)((DevExpress.XtraTab.XtraTabControl)Field(Editor, "SchTabCtrl")).TabPages.Single(p => p.Text == Page).Controls.OfType<GridControl>().Single().MainView;
+            return Enumerable.Range(0, view.RowCount).Select(r => view.Columns.Select(c => Convert.ToString(view.GetRowCellValue(r, c))).ToArray()).ToArray();
+        }
+
+        /// <summary>On the Charge schedule's tab strip, Add List Page (no template) adds NewListPage1, and Delete Page (its item's
+        /// handler) on Steps deletes that page; Ctrl+Z takes each back (Steps with its steps) and Ctrl+Y does it again.</summary>
+        [Fact]
+        public void ScheduleEditorAddsAndDeletesAPageAndUndoesAndRedoesEach()
+        {
+            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            var steps = Cells(editor, "Steps");
+            AddPage(editor, "onAddListPage", 0);
+            Assert.Equal(new[] { "Steps", "NewListPage1" }, Pages(editor));
+            Press(PageTable(editor, "NewListPage1"), Keys.ControlKey, Keys.Z);
+            Assert.Equal(new[] { "Steps" }, Pages(editor));
+            Press(PageTable(editor, "Steps"), Keys.ControlKey, Keys.Y);
+            Assert.Equal(new[] { "Steps", "NewListPage1" }, Pages(editor));
+
+            ((DevExpress.XtraTab.XtraTabControl)Field(editor, "SchTabCtrl")).SelectedTabPageIndex = 0;
+            typeof(ScheduleEditor).GetMethod("onDeletePage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, EventArgs.Empty });
+            Assert.Equal(new[] { "NewListPage1" }, Pages(editor));
+            Press(PageTable(editor, "NewListPage1"), Keys.ControlKey, Keys.Z);
+            Assert.Equal(new[] { "Steps", "NewListPage1" }, Pages(editor));
+            Assert.Equal(steps, Cells(editor, "Steps"));
+            Press(PageTable(editor, "Steps"), Keys.ControlKey, Keys.Y);
+            Assert.Equal(new[] { "NewListPage1" }, Pages(editor));
+        }
+
+        /// <summary>Add Matrix Page with the Steps page as its template adds NewMatrixPage1 with Steps' columns and steps; Ctrl+Z
+        /// takes it away.</summary>
+        [Fact]
+        public void ScheduleEditorAddsAMatrixPageFromATemplatePage()
+        {
+            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            AddPage(editor, "onAddMatrixPage", "Steps");
+            Assert.Equal(new[] { "Steps", "NewMatrixPage1" }, Pages(editor));
+            Assert.Equal(Cells(editor, "Steps"), Cells(editor, "NewMatrixPage1"));
+            Press(PageTable(editor, "NewMatrixPage1"), Keys.ControlKey, Keys.Z);
+            Assert.Equal(new[] { "Steps" }, Pages(editor));
+        }
+
+        /// <summary>A right-click on a cell of a cell grid (Row -1: on the column's header), as the window system hands it on, and
+        /// the editor's menu that opens closed on its item Menu.</summary>
+        static void RightClickAndChoose(ScheduleEditor Editor, DataGridView Table, int Column, int Row, string Menu)
+        {
+            var r = Table.GetCellDisplayRectangle(Column, Row, false);
+            foreach (int msg in new[] { 0x204, 0x205 })
+                typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Table, new object[] { Message.Create(Table.Handle, msg, (IntPtr)(msg == 0x204 ? 2 : 0), (IntPtr)((r.Top + 5) << 16 | r.Left + 5)) });
+            ((ToolStripDropDown)typeof(Application).GetProperty("KeyboardCapture", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Close();
+            Click(Editor, Menu);
+        }
+
+        /// <summary>The Steps page's Message column: its header menu's Edit Column, the title changed to "Note", OK: the header
+        /// says Note; the menu's Undo gives back the title it had, and Redo Note again.</summary>
+        [Fact]
+        public void ScheduleEditorEditsAMatrixColumnAndUndoesAndRedoesIt()
+        {
+            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            var table = PageTable(editor, "Steps");
+            var view = (GridView)((GridControl)table.Parent).MainView;
+            OnDialog<DlgColumnSetup>(d =>
+            {
+                ((Control)Field(d, "txtDescription")).Text = "Note";
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            RightClickAndChoose(editor, table, 2, -1, "menuEditColumn");
+            Assert.Equal("Note", view.Columns[2].Caption);
+            Click(editor, "menuMatrixUndo");
+            Assert.Equal("Operator message", view.Columns[2].Caption);
+            Click(editor, "menuMatrixRedo");
+            Assert.Equal("Note", view.Columns[2].Caption);
+        }
+
+        /// <summary>The Charge schedule with a list page Setup of one parameter (Operator, a text), in its editor on that page: the
+        /// row's menu Edit, its name and description changed, OK: the row has them; the menu's Undo gives back the name and
+        /// description it had, and Redo the new ones again.</summary>
+        [Fact]
+        public void ScheduleEditorEditsAListRowAndUndoesAndRedoesIt()
+        {
+            string sc = Path.Combine(_Dir, "Schedules", "Charge.sc2");
+            File.WriteAllText(sc, File.ReadAllText(sc).Replace("[ENDDEFINITION]", "[PAGE2]\r\npagetype= LIST\r\nname= Setup\r\nParameters=1\r\n" +
+                "ColumnDefFields= Channel, Type, Required, Default, Description, Runtime Show, Lock Column, Allow Edit, TM Hide, Col Width\r\n" +
+                "Parameter.1= \"Operator\" TEXT 0 ? \"Operator name\" 1 0 1 0 16\r\n[ENDDEFINITION]").Replace("[ENDCONTENTS]", "[Setup]\r\nOperator= Ann\r\n[ENDCONTENTS]"));
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            ((DevExpress.XtraTab.XtraTabControl)Field(editor, "SchTabCtrl")).SelectedTabPageIndex = 1;
+            var table = PageTable(editor, "Setup");
+            Func<object[]> row = () => ((GridView)((GridControl)table.Parent).MainView).GetDataRow(0).ItemArray;
+            OnDialog<DlgColumnSetup>(d =>
+            {
+                ((Control)Field(d, "txtChannel")).Text = "Shift";
+                ((Control)Field(d, "txtDescription")).Text = "Shift leader";
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            RightClickAndChoose(editor, table, 0, 0, "menuListEdit");
+            Assert.Equal(new object[] { "Shift", "Ann", "Shift leader" }, row());
+            Click(editor, "menuListUndo");
+            Assert.Equal(new object[] { "Operator", "Ann", "Operator name" }, row());
+            Click(editor, "menuListRedo");
+            Assert.Equal(new object[] { "Shift", "Ann", "Shift leader" }, row());
+        }
+
         [Fact]
         public void LimitGroupsEditorPutsAnEditedLimitInTheGroup()
         {

@@ -128,7 +128,9 @@ namespace DevExpress.XtraTab
                 if (!want.SequenceEqual(have.OfType<XtraTabPage>()) || have.Count != want.Count)
                 {
                     SuspendLayout();
-                    foreach (var p in have) if (!want.Contains(p as XtraTabPage)) base.TabPages.Remove(p);
+                    // a page that has the focus hands it to the tab control before it leaves: Mono, moving the focus on as the
+                    // page goes, asks the tab control for its selected page at an index already past its pages' end
+                    foreach (var p in have) if (!want.Contains(p as XtraTabPage)) { if (p.ContainsFocus) Focus(); base.TabPages.Remove(p); }
                     for (int i = 0; i < want.Count; i++)
                     {
                         int at = base.TabPages.IndexOf(want[i]);
