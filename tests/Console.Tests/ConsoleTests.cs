@@ -1311,8 +1311,11 @@ namespace Console.Tests
             Assert.Empty(axis.Series);
             Assert.Empty(Children(pm, axis));
 
-            // the first axis's series removed (its menu's Duplicate Series takes the series from the same Tag), then the new axis
-            NodeMenu(pm, chart.AxesY[0].Series.Single(), "Remove Series");
+            // the first axis's series duplicated (the copy listed beside it), both removed, then the new axis
+            NodeMenu(pm, chart.AxesY[0].Series.Single(), "Duplicate Series");
+            Assert.Equal(2, chart.AxesY[0].Series.Count);
+            Assert.Equal(chart.AxesY[0].Series.Cast<object>(), Children(pm, chart.AxesY[0]));
+            foreach (var s in chart.AxesY[0].Series.ToList()) NodeMenu(pm, s, "Remove Series");
             Assert.Empty(chart.AxesY[0].Series);
             Assert.Empty(Children(pm, chart.AxesY[0]));
             NodeMenu(pm, axis, "Remove Y Axis");
