@@ -1443,7 +1443,9 @@ namespace Console
                 int iOffset = posDelta.Column != 0 ? posDelta.Column : posDelta.Row;
                 if (Undo)
                     iOffset = -iOffset;
-                return PanelItemHelper.MoveItem(_panel.tableLayoutPanel1.Controls, _bar, iOffset, _panel.Stacking == STACKING_TYPE.HORIZONTAL);
+                bool bMoved = PanelItemHelper.MoveItem(_panel.tableLayoutPanel1.Controls, _bar, iOffset, _panel.Stacking == STACKING_TYPE.HORIZONTAL);
+                _panel.UpdateCollection();
+                return bMoved;
             }
         }
         #endregion BarPanel UndoIem classes

@@ -1216,6 +1216,31 @@ namespace SolutionEditors.Tests
             Assert.False(marked(a), "a panel not selected");
         }
 
+        /// <summary>A gauge moved with Move Next, then Ctrl+Z and Ctrl+Y on it as the program gets keys: the panel shows, and lists
+        /// (its Gauges, as the property tree does), the old order and then the moved one again.</summary>
+        [Fact]
+        public void LayoutEditorUndoesAndRedoesAGaugesMoveWithCtrlZAndCtrlY()
+        {
+            LayoutEditorWithThreePanels(out ChildForm a, out ChildForm b, out ChildForm c);
+            var panel = (Console.Panels.GaugePanel)a.Panel;
+            Click(panel, "menuActionAddGauge");
+            Click(panel, "menuActionAddGauge");
+            var table = (TableLayoutPanel)Field(panel, "tableLayoutPanel1");
+            var gauges = table.Controls.Cast<Control>().ToArray();
+            Func<Control[]> shown = () => gauges.OrderBy(g => table.GetPositionFromControl(g).Column).ToArray();
+            var moved = new[] { gauges[1], gauges[0], gauges[2] };
+            // Move Next on the first gauge, as its menu's item does
+            panel.GetType().GetField("_gaugePopupTarget", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(panel, gauges[0]);
+            Click(panel, "menuMoveNext");
+            Assert.Equal(moved, shown());
+            PressInTheLoop(gauges[0], Keys.ControlKey, Keys.Z);
+            Assert.Equal(gauges, shown());
+            Assert.Equal(gauges, panel.Gauges.ToArray<Control>());
+            PressInTheLoop(gauges[0], Keys.ControlKey, Keys.Y);
+            Assert.Equal(moved, shown());
+            Assert.Equal(moved, panel.Gauges.ToArray<Control>());
+        }
+
         /// <summary>The screen's row just above where the panel's frame is (or was) holds the selection's colour.</summary>
         static bool Marked(LayoutForm lf, ChildForm cf)
         {

@@ -433,9 +433,11 @@ namespace Console.Panels
                 if( Undo )
                     iOffset = -iOffset;
 
-                return PanelItemHelper.MoveItem(_panel.tableLayoutPanel1.Controls, _gauge, iOffset,
+                bool bMoved = PanelItemHelper.MoveItem(_panel.tableLayoutPanel1.Controls, _gauge, iOffset,
                     _panel.Stacking == STACKING_TYPE.HORIZONTAL
                     );
+                _panel.UpdateCollection();
+                return bMoved;
             }
         }
 
