@@ -433,9 +433,6 @@ namespace Console.Shared
         public static T Clone<T>(T Value, T Default)
         {
             if (Value == null) return Default;
-            // a panel item (a control) is copied through its properties XML, as it cannot be serialized
-            if (Value is System.Windows.Forms.Control && Value is IXmlNodeSerialize)
-                return (T)CloneExtensions.Clone<object>(Value);
             return Utility.Clone(Value);
         }
 
