@@ -187,7 +187,11 @@ namespace Console
         public void ShowLayout(LayoutForm lf, bool Activate)
         {
             if (!Layouts.Contains(lf))
+            {
                 Layouts.Add(lf);
+                if (_PropertyForm != null && _PropertyForm.Visible)
+                    _PropertyManager.RefreshTree();
+            }
             if (lf.Dockable)
                 lf.MdiParent = this;
             else
@@ -720,6 +724,8 @@ namespace Console
                 OnPanelRemoved(cf.Panel);
             if (DefaultLayout == lf)
                 DefaultLayout = null;
+            if (_PropertyForm != null && _PropertyForm.Visible)
+                _PropertyManager.RefreshTree();   // the tree lists the open layouts, as View > Properties builds it
         }
 
         public bool CanAddPanel(string strPanelType, bool Precheck) => LayoutForm.CanAddPanel(strPanelType, Precheck, this);

@@ -140,6 +140,7 @@ namespace Console.Shared
                     try { AddItems(node); }
                     finally { _Selecting = false; }
                     SelectSubItems(selected);
+                    if (selected.Count > 0 && treeList1.Selection.Count == 0) SelectNode(node, true);   // a removed item's parent shows in its place
                 };
                 ncc.CollectionChanged += h;
             }

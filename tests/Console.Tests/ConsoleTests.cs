@@ -1329,5 +1329,61 @@ namespace Console.Tests
             Assert.Empty(indicator.States);
             Assert.Empty(Children(pm, indicator));
         }
+
+        [Fact]
+        public void APropertiesItemRemovedFromItsNodesMenuLeavesItsParentShown()
+        {
+            ItemsLayout(out ChartPanel chart, out _, out ConsolePanelBase tiles);
+            var indicator = All(tiles).OfType<Console.Panels.Components.IndicatorPanelIndicator>().First();
+            var pm = Properties(Program.mainWnd);
+
+            // the node left highlighted (the removed item's parent) is the one whose properties show
+            void Removed(object Parent)
+            {
+                Assert.Same(Parent, Obj(pm.treeList1.FocusedNode));
+                Assert.Same(Parent, pm.propertyGridControl1.SelectedObject);
+            }
+            NodeMenu(pm, chart.AxesY[0].Series.Single(), "Remove Series");
+            Removed(chart.AxesY[0]);
+            NodeMenu(pm, chart, "Add Y Axis");
+            NodeMenu(pm, chart.AxesY[1], "Remove Y Axis");
+            Removed(chart);
+            NodeMenu(pm, indicator, indicator.ContextMenuActions.ItemLinks[0].Item.Caption);
+            var state = indicator.States.Single();
+            NodeMenu(pm, state, state.ContextMenuActions.ItemLinks[0].Item.Caption);
+            Removed(indicator);
+        }
+
+        [Fact]
+        public void PropertiesFollowALayoutClosedAndOpenedAgainAndShowTheGaugeItsPanelMovesWithoutASecondNodeForThePanel()
+        {
+            LayoutForm lf = ItemsLayout(out _, out ConsolePanelBase gauges, out _);
+            ((DevExpress.XtraBars.BarItem)Field(gauges, "menuActionAddGauge")).PerformClick();
+            Assert.True(lf.Save());
+            lf.IsDirty = false;
+            var pm = Properties(Program.mainWnd);
+            int roots = pm.treeList1.Nodes.Count;
+
+            // Close Layout: its node goes; Open Layout of the same file: the new one is listed at the root
+            lf.Close();
+            Assert.Null(pm.FindNode(lf));
+            LayoutForm again = Program.mainWnd.OpenLayout("A");
+            Assert.Null(pm.FindNode(again)?.ParentNode);
+            Assert.NotNull(pm.FindNode(again));
+            Assert.Equal(roots, pm.treeList1.Nodes.Count);
+
+            // the reopened gauge panel's Move Next shows the gauge moved, its Properties... no second node for the panel
+            var panel = (Console.Panels.GaugePanel)again.Panels.Select(cf => cf.Panel).Single(p => p is Console.Panels.GaugePanel);
+            var gauge = panel.Gauges.First();
+            RightClick(gauge.Controls[0], new Point(5, 5));
+            ((DevExpress.XtraBars.BarItem)Field(panel, "menuMoveNext")).PerformClick();
+            ((DevExpress.XtraBars.PopupMenu)Field(panel, "popupMenu1")).HidePopup();
+            Assert.Same(gauge, pm.propertyGridControl1.SelectedObject);
+            Assert.Same(panel, Obj(pm.FindNode(gauge).ParentNode));
+            Program.mainWnd.PanelProperties(panel, panel.Parent.Text);
+            Assert.Same(panel, pm.propertyGridControl1.SelectedObject);
+            Assert.Same(again, Obj(pm.FindNode(panel).ParentNode));
+            Assert.Equal(roots, pm.treeList1.Nodes.Count);
+        }
     }
 }
