@@ -346,6 +346,27 @@ namespace SolutionEditors.Tests
             Assert.Equal("0.00\tVoltage\t\t3.0", Clipboard.GetText());
         }
 
+        /// <summary>Voltage with an alias and a customer name; the row menu's Show Customer Name ticked: the third column shows
+        /// "Customer Name" over the customer name, and unticked "Alias" over the alias, at once.</summary>
+        [Fact]
+        public void SetValueTablesEditorShowsTheCaptionOfTheNamesShownAtOnce()
+        {
+            string fil = Path.Combine(_Dir, "DB", "Channels.fil");
+            File.WriteAllText(fil, File.ReadAllText(fil).Replace("Description=Pack voltage", "Alias=PackV, Customer Name=Pack Volts, Description=Pack voltage"));
+            // a new channel database, which loads the channels anew
+            Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(_Root, "rdb2"));
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            var editor = Show(new SetValueTablesEditor(), Item(Solution.SetValueTables, "Out"));
+            var table = ((GridView)Field(editor, "gridView1")).GridControl.Controls.OfType<DataGridView>().Single();
+            Func<string> shown = () => table.Columns[2].HeaderText + ": " + table.Rows[0].Cells[2].FormattedValue;
+            Assert.Equal("Alias: PackV", shown());
+            Click(editor, "menuShowCustomerName");
+            Assert.Equal("Customer Name: Pack Volts", shown());
+            Click(editor, "menuShowCustomerName");
+            Assert.Equal("Alias: PackV", shown());
+        }
+
         /// <summary>The sample's Charge schedule with four steps (Voltage 3.60, 3.75, 3.80, 4.20) in its editor; its steps' view and
         /// cell grid, which has the keyboard.</summary>
         DataGridView FourStepCharge(out ScheduleEditor editor, out GridView view)

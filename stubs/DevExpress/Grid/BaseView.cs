@@ -55,7 +55,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual void EndUpdate() { if (lockUpdate > 0 && --lockUpdate == 0) { LayoutChanged(); } }
         public virtual void CancelUpdate() { if (lockUpdate > 0) lockUpdate--; }
         public void BeginDataUpdate() { BeginUpdate(); }
-        public void EndDataUpdate() { if (lockUpdate > 0) lockUpdate--; if (lockUpdate == 0) RefreshData(); }
+        public void EndDataUpdate() { if (lockUpdate > 0) lockUpdate--; if (lockUpdate == 0) { RefreshData(); LayoutChanged(); } }
         public virtual void LayoutChanged() { }
         public virtual void RefreshData() { }
         public void Invalidate() { GridControl?.Grid.Invalidate(); }
