@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -761,18 +762,26 @@ namespace SolutionEditors.Tests
             Assert.Equal("Note", view.Columns[2].Caption);
         }
 
+        /// <summary>The Charge schedule with a list page Setup after Steps, of the text parameters given with their values; the
+        /// solution opened again.</summary>
+        void ChargeWithASetupPage(params (string Name, string Description, string Value)[] Rows)
+        {
+            string sc = Path.Combine(_Dir, "Schedules", "Charge.sc2");
+            File.WriteAllText(sc, File.ReadAllText(sc).Replace("[ENDDEFINITION]", "[PAGE2]\r\npagetype= LIST\r\nname= Setup\r\nParameters=" + Rows.Length + "\r\n" +
+                "ColumnDefFields= Channel, Type, Required, Default, Description, Runtime Show, Lock Column, Allow Edit, TM Hide, Col Width\r\n" +
+                string.Concat(Rows.Select((r, i) => "Parameter." + (i + 1) + "= \"" + r.Name + "\" TEXT 0 ? \"" + r.Description + "\" 1 0 1 0 16\r\n")) + "[ENDDEFINITION]")
+                .Replace("[ENDCONTENTS]", "[Setup]\r\n" + string.Concat(Rows.Select(r => r.Name + "= " + r.Value + "\r\n")) + "[ENDCONTENTS]"));
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+        }
+
         /// <summary>The Charge schedule with a list page Setup of one parameter (Operator, a text), in its editor on that page: the
         /// row's menu Edit, its name and description changed, OK: the row has them; the menu's Undo gives back the name and
         /// description it had, and Redo the new ones again.</summary>
         [Fact]
         public void ScheduleEditorEditsAListRowAndUndoesAndRedoesIt()
         {
-            string sc = Path.Combine(_Dir, "Schedules", "Charge.sc2");
-            File.WriteAllText(sc, File.ReadAllText(sc).Replace("[ENDDEFINITION]", "[PAGE2]\r\npagetype= LIST\r\nname= Setup\r\nParameters=1\r\n" +
-                "ColumnDefFields= Channel, Type, Required, Default, Description, Runtime Show, Lock Column, Allow Edit, TM Hide, Col Width\r\n" +
-                "Parameter.1= \"Operator\" TEXT 0 ? \"Operator name\" 1 0 1 0 16\r\n[ENDDEFINITION]").Replace("[ENDCONTENTS]", "[Setup]\r\nOperator= Ann\r\n[ENDCONTENTS]"));
-            Solution.Reset();
-            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            ChargeWithASetupPage(("Operator", "Operator name", "Ann"));
             var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
             ((DevExpress.XtraTab.XtraTabControl)Field(editor, "SchTabCtrl")).SelectedTabPageIndex = 1;
             var table = PageTable(editor, "Setup");
@@ -789,6 +798,82 @@ namespace SolutionEditors.Tests
             Assert.Equal(new object[] { "Operator", "Ann", "Operator name" }, row());
             Click(editor, "menuListRedo");
             Assert.Equal(new object[] { "Shift", "Ann", "Shift leader" }, row());
+        }
+
+        /// <summary>Lets the paints asked for so far be done: the form invalidated, and the loop run until it has painted (paints
+        /// are done in the order they were asked for).</summary>
+        void Painted()
+        {
+            bool painted = false;
+            PaintEventHandler paint = (s, e) => painted = true;
+            _Form.Paint += paint;
+            _Form.Invalidate();
+            for (DateTime end = DateTime.Now.AddSeconds(10); !painted && DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents();
+            _Form.Paint -= paint;
+            Assert.True(painted);
+        }
+
+        /// <summary>The Charge schedule with a list page Setup of two rows, in its editor on that page: Delete Page (its grid still to
+        /// be drawn, as where the tab strip's menu closed over it), Ctrl+Z and Ctrl+Y of it, then Add List Page with Setup as the
+        /// template, Ctrl+Z and Ctrl+Y of that: each leaves the pages it should, and no exception reaches Application.ThreadException
+        /// while the pages left are drawn.</summary>
+        [Fact]
+        public void ScheduleEditorDeletesAListPageWithRowsAndUndoesAndRedoesItWithNoException()
+        {
+            ChargeWithASetupPage(("Operator", "Operator name", "Ann"), ("Shift", "Shift leader", "Day"));
+            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            ((DevExpress.XtraTab.XtraTabControl)Field(editor, "SchTabCtrl")).SelectedTabPageIndex = 1;
+            Painted();
+            string step = null;
+            var seen = new List<string>();
+            System.Threading.ThreadExceptionEventHandler handler = (s, e) => seen.Add(step + ": " + e.Exception.GetType().Name + " in " + e.Exception.TargetSite?.Name);
+            Application.ThreadException += handler;
+            try
+            {
+                step = "Delete Page";
+                PageTable(editor, "Setup").Invalidate();
+                typeof(ScheduleEditor).GetMethod("onDeletePage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, EventArgs.Empty });
+                Painted();
+                Assert.Equal(new[] { "Steps" }, Pages(editor));
+                step = "Ctrl+Z of Delete Page";
+                Press(PageTable(editor, "Steps"), Keys.ControlKey, Keys.Z);
+                Painted();
+                Assert.Equal(new[] { "Steps", "Setup" }, Pages(editor));
+                step = "Ctrl+Y of Delete Page";
+                Press(PageTable(editor, "Setup"), Keys.ControlKey, Keys.Y);
+                Painted();
+                Assert.Equal(new[] { "Steps" }, Pages(editor));
+                Press(PageTable(editor, "Steps"), Keys.ControlKey, Keys.Z);
+                step = "Add List Page from Setup";
+                AddPage(editor, "onAddListPage", "Setup");
+                Painted();
+                Assert.Equal(new[] { "Steps", "Setup", "NewListPage1" }, Pages(editor));
+                step = "Ctrl+Z of Add List Page";
+                Press(PageTable(editor, "NewListPage1"), Keys.ControlKey, Keys.Z);
+                Painted();
+                Assert.Equal(new[] { "Steps", "Setup" }, Pages(editor));
+                step = "Ctrl+Y of Add List Page";
+                Press(PageTable(editor, "Setup"), Keys.ControlKey, Keys.Y);
+                Painted();
+                Assert.Equal(new[] { "Steps", "Setup", "NewListPage1" }, Pages(editor));
+            }
+            finally { Application.ThreadException -= handler; }
+            Assert.True(seen.Count == 0, string.Join("; ", seen));
+        }
+
+        /// <summary>The Charge schedule with a list page Setup after Steps, in its editor on Steps: Delete Page selects Setup and shows
+        /// it with its grid.</summary>
+        [Fact]
+        public void ScheduleEditorShowsTheNextPageWithItsGridAfterDeletingTheSelectedFirstPage()
+        {
+            ChargeWithASetupPage(("Operator", "Operator name", "Ann"), ("Shift", "Shift leader", "Day"));
+            var editor = Show(new ScheduleEditor(), Item(Solution.Schedules, "Charge"));
+            var tabs = (DevExpress.XtraTab.XtraTabControl)Field(editor, "SchTabCtrl");
+            tabs.SelectedTabPageIndex = 0;
+            typeof(ScheduleEditor).GetMethod("onDeletePage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, EventArgs.Empty });
+            Assert.Equal(new[] { "Setup" }, Pages(editor));
+            Assert.Equal("Setup", tabs.SelectedTabPage.Text);
+            Assert.True(PageTable(editor, "Setup").Visible, "Setup's grid is not shown");
         }
 
         [Fact]

@@ -129,8 +129,9 @@ namespace DevExpress.XtraTab
                 {
                     SuspendLayout();
                     // a page that has the focus hands it to the tab control before it leaves: Mono, moving the focus on as the
-                    // page goes, asks the tab control for its selected page at an index already past its pages' end
-                    foreach (var p in have) if (!want.Contains(p as XtraTabPage)) { if (p.ContainsFocus) Focus(); base.TabPages.Remove(p); }
+                    // page goes, asks the tab control for its selected page at an index already past its pages' end; and it is
+                    // hidden as it leaves, or Mono would still draw it from an invalidation asked for before
+                    foreach (var p in have) if (!want.Contains(p as XtraTabPage)) { if (p.ContainsFocus) Focus(); p.Hide(); base.TabPages.Remove(p); }
                     for (int i = 0; i < want.Count; i++)
                     {
                         int at = base.TabPages.IndexOf(want[i]);
@@ -140,6 +141,8 @@ namespace DevExpress.XtraTab
                     }
                     ResumeLayout(true);
                     if (sel != null && base.TabPages.Contains(sel)) SelectedTab = sel;
+                    // the page selected is shown: Mono, taking out the selected page where a page follows, selects that one unshown
+                    SelectedTab?.Show();
                 }
             }
             finally { syncing = false; }
