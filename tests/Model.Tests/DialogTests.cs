@@ -142,6 +142,34 @@ namespace Model.Tests
             }
         }
 
+        /// <summary>The mapping dialog's All list, whose columns fill its width, opens with Map Status and Type (given widths of 10
+        /// and 5) no narrower than their MinWidth.</summary>
+        [Fact]
+        public void AllListOpensWithNoColumnNarrowerThanItsMinWidth()
+        {
+            using (var sol = new SampleSolution())
+            {
+                var form = new MappingForm(MappingForm.DialogModeEnum.Modeless, MappingForm.FuncFilterEnum.DispApplyButton);
+                form.RequiredUpdateCoreListEvent += (s, e) => e.CoreList = MappingDialogHelper.GetAllCores(MappingDialogHelper.GetLocalConfigFile(), false);
+                var grid = (DevExpress.XtraGrid.GridControl)form.Controls.Find("m_allGridControl", true).Single();
+                var cells = grid.Controls.OfType<DataGridView>().Single();
+                var narrow = new List<string>();
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    if (cells.RowCount < 2) return;
+                    timer.Stop();
+                    var view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+                    foreach (DataGridViewColumn c in cells.Columns)
+                        if (c.Width < view.Columns.Single(x => x.Caption == c.HeaderText).MinWidth) narrow.Add(c.HeaderText + " " + c.Width);
+                    form.Close();
+                };
+                form.Shown += (s, e) => timer.Start();
+                form.ShowDialog(string.Empty, string.Empty, true);
+                Assert.Empty(narrow);
+            }
+        }
+
         /// <summary>OK in the mapping dialog (as /displaymapping opens it) with two items on one channel shows the error
         /// and keeps the dialog open with the edits.</summary>
         [Fact]

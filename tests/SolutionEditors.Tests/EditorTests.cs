@@ -1136,6 +1136,37 @@ namespace SolutionEditors.Tests
             Assert.Equal(dragged, widths());
         }
 
+        /// <summary>Set Value Tables' grid, whose four columns fill its width, opened 1003 px wide (979 px for the columns, where
+        /// shares rounded on their own would make 4 x 245), drawn, then a cell of the last column focused: the columns fill the
+        /// width exactly, with no horizontal scroll bar, and the grid is not scrolled sideways.</summary>
+        [Fact]
+        public void SetValueTablesEditorFillsItsWidthWithNoHorizontalScrollBar()
+        {
+            _Form.ClientSize = new System.Drawing.Size(1003, 500);
+            var table = FourRowOut(out GridView view);
+            table.Refresh();
+            view.FocusedColumn = view.VisibleColumns.Last();
+            table.Refresh();
+            Assert.False(table.Controls.OfType<HScrollBar>().Single().Visible, "horizontal scroll bar");
+            Assert.Equal(0, table.HorizontalScrollingOffset);
+            Assert.Equal(table.ClientSize.Width - table.RowHeadersWidth, table.Columns.Cast<DataGridViewColumn>().Sum(c => c.Width));
+        }
+
+        /// <summary>In Set Value Tables' grid (1000 px wide, four columns of 244 px) the second header's right edge dragged 40 px to
+        /// the right: the edge stays where the mouse let go, the first column keeping its width and the two on the right sharing
+        /// the rest.</summary>
+        [Fact]
+        public void SetValueTablesEditorLeavesADraggedHeaderEdgeWhereTheMouseLetGo()
+        {
+            _Form.ClientSize = new System.Drawing.Size(1000, 500);
+            var table = FourRowOut(out GridView view);
+            var r = table.GetCellDisplayRectangle(1, -1, false);
+            foreach (var (on, x) in new[] { ("OnMouseMove", r.Right - 1), ("OnMouseDown", r.Right - 1), ("OnMouseMove", r.Right + 39), ("OnMouseUp", r.Right + 39) })
+                Raise(table, on, new MouseEventArgs(on == "OnMouseMove" ? MouseButtons.None : MouseButtons.Left, 1, x, r.Top + 5, 0));
+            Assert.Equal(r.Right + 40, table.GetCellDisplayRectangle(1, -1, false).Right);
+            Assert.Equal(new[] { 244, 284, 224, 224 }, table.Columns.Cast<DataGridViewColumn>().Select(c => c.Width));
+        }
+
 
         [Fact]
         public void DataLogsEditorUndoesAnEditOnceAndRedoesIt()

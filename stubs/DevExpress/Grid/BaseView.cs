@@ -864,6 +864,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 g.RowCount = g.Columns.Count == 0 ? 0 : DisplayCount;
             }
             finally { syncing = false; }
+            g.PerformLayout();
             SyncGridFocus();
             SyncGridSelection(cells);
         }
@@ -970,25 +971,27 @@ namespace DevExpress.XtraGrid.Views.Base
             KeepWidth(g, fit.Count == 1 ? fit[0] : null);
         }
         // the columns of a fill grid (ColumnAutoWidth) share its width by their fill weights, their widths (LayoutColumns), at each layout
-        // (an editor or rows added, a resize); a width set on a column (a drag, Best Fit) leaves the weights as they were in Mono's grid,
-        // where .NET's takes it from the other columns: the weights are taken from the widths again, the column kept keeping its width and
-        // the others sharing the rest of the grid's width (the columns' total once laid out) by theirs
+        // (GridDataGridView.OnLayout); a width set on a column (a drag of its header's edge, Best Fit) leaves the weights as they were in
+        // Mono's grid, where .NET's takes it from the columns on its right: the weights are taken from the widths again, the columns left
+        // of the edge and the column kept keeping their widths, and those on its right sharing the rest of the grid's width by theirs
         void KeepWidth(DataGridView g, DataGridViewColumn kept)
         {
-            int w = kept?.Width ?? 0;
+            var grid = (GridDataGridView)g;
             bool old = syncing; syncing = true;
             try
             {
-                var fill = g.Columns.Cast<DataGridViewColumn>().Where(o => o.InheritedAutoSizeMode == DataGridViewAutoSizeColumnMode.Fill).ToList();
+                var fill = grid.FillColumns;
                 foreach (var o in fill) o.FillWeight = o.Width;
-                g.PerformLayout();
-                if (fill.Contains(kept))
+                int at = fill.IndexOf(kept);
+                if (at >= 0)
                 {
-                    int all = fill.Sum(o => o.Width);
-                    float k = Math.Max(1, all - w) / (float)Math.Max(1, all - kept.Width);
-                    foreach (var o in fill) o.FillWeight = o == kept ? w : o.Width * k;
-                    g.PerformLayout();
+                    var right = fill.Skip(at + 1).ToList();
+                    int rest = grid.FillRoom - fill.Take(at).Sum(o => o.Width);
+                    kept.FillWeight = Math.Max(kept.MinimumWidth, right.Count == 0 ? rest : Math.Min(kept.Width, rest - right.Sum(o => o.MinimumWidth)));
+                    float k = (rest - kept.FillWeight) / Math.Max(1f, right.Sum(o => o.FillWeight));
+                    foreach (var o in right) o.FillWeight = Math.Max(1f, o.FillWeight * k);
                 }
+                g.PerformLayout();
             }
             finally { syncing = old; }
             foreach (DataGridViewColumn o in g.Columns) if (o.Tag is GridColumn c) SetWidthSilently(c, o.Width);
@@ -1126,7 +1129,8 @@ namespace DevExpress.XtraGrid.Views.Base
             lockUpdate--;
             OnSortChanged();
         }
-        internal void Dgv_ColumnWidthChanged(DataGridViewColumn dc, bool user) { if (!syncing && dc.Tag is GridColumn c) { SetWidthSilently(c, dc.Width); if (user) { KeepWidth(dc.DataGridView, dc); ColumnWidthChanged?.Invoke(this, new ColumnEventArgs(c)); } } }
+        // a fill grid's own sharing of its width (ColumnAutoWidth) leaves the columns' widths, their shares, as they were set
+        internal void Dgv_ColumnWidthChanged(DataGridViewColumn dc, bool user) { if (!syncing && dc.Tag is GridColumn c && (user || dc.InheritedAutoSizeMode != DataGridViewAutoSizeColumnMode.Fill)) { SetWidthSilently(c, dc.Width); if (user) { KeepWidth(dc.DataGridView, dc); ColumnWidthChanged?.Invoke(this, new ColumnEventArgs(c)); } } }
         internal void Dgv_Scrolled() { TopRowChanged?.Invoke(this, EventArgs.Empty); }
         internal virtual void Dgv_CellMouseClick(DataGridViewCellMouseEventArgs e)
         {

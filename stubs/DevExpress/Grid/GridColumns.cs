@@ -78,7 +78,7 @@ namespace DevExpress.XtraGrid.Columns
     {
         string fieldName = "", caption;
         bool visible;
-        int visibleIndex = -1, width = 75;
+        int visibleIndex = -1, width = 75, minWidth = 20;
         ColumnSortOrder sortOrder;
         internal int sortStamp;
         internal ColumnView view;
@@ -99,8 +99,9 @@ namespace DevExpress.XtraGrid.Columns
             get => visibleIndex;
             set { visibleIndex = value < 0 ? -1 : value; visible = value >= 0; view?.OnVisibleIndexChanged(this); Changed(false); }
         }
-        public int Width { get => width; set { width = value; Changed(false); } }
-        public int MinWidth { get; set; } = 20;
+        // a width below MinWidth is taken as MinWidth
+        public int Width { get => width; set { width = Math.Max(value, MinWidth); Changed(false); } }
+        public int MinWidth { get => minWidth; set { minWidth = value; if (width < value) Width = value; } }
         public int MaxWidth { get; set; }
         public int VisibleWidth => Width;
         public int AbsoluteIndex { get => view == null ? -1 : view.Columns.IndexOf(this); set => view?.Columns.Move(this, value); }

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Base;
@@ -340,6 +341,36 @@ namespace DevExpress.XtraGrid
             rangeStart = start;
             if (MultiSelect && start.Y >= 0 && CurrentCellAddress.Y >= 0) View?.Dgv_SelectRange(start, CurrentCellAddress);
             return r;
+        }
+        // Mono's fill (ColumnAutoWidth) rounds each column's share of the room by itself (AutoFillColumnsInternal, at each layout, resize
+        // and rows added), so that the columns can pass the room by a pixel or more: the next paint (RefreshScrollBars) shows a horizontal
+        // bar, and a current cell in the last column, not wholly shown, scrolls the grid sideways (MoveCurrentCell). After each of them
+        // the fill columns share the room exactly by their fill weights, none narrower than its MinimumWidth
+        internal List<DataGridViewColumn> FillColumns => Columns.Cast<DataGridViewColumn>().Where(c => c.Visible && c.InheritedAutoSizeMode == DataGridViewAutoSizeColumnMode.Fill).OrderBy(c => c.DisplayIndex).ToList();
+        internal int FillRoom => ClientSize.Width - (VerticalScrollBar.Visible ? VerticalScrollBar.Width : 0) - (RowHeadersVisible ? RowHeadersWidth : 0)
+            - Columns.Cast<DataGridViewColumn>().Where(c => c.Visible && c.InheritedAutoSizeMode != DataGridViewAutoSizeColumnMode.Fill).Sum(c => c.Width);
+        protected override void OnLayout(LayoutEventArgs e) { base.OnLayout(e); Fill(); }
+        protected override void OnResize(EventArgs e) { base.OnResize(e); Fill(); }
+        protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e) { base.OnRowsAdded(e); Fill(); }
+        void Fill()
+        {
+            var fill = FillColumns;
+            if (!Visible || fill.Count == 0) return;
+            int edge = 0;
+            double total = 0, rest = 0, at = 0;
+            // a column whose share would be narrower than its MinimumWidth has that width, the others share the rest
+            var low = new List<DataGridViewColumn>();
+            for (List<DataGridViewColumn> under = null; under == null || under.Count > 0; low.AddRange(under))
+            {
+                total = fill.Except(low).Sum(c => (double)c.FillWeight); rest = FillRoom - low.Sum(c => c.MinimumWidth);
+                under = fill.Except(low).Where(c => rest * c.FillWeight < c.MinimumWidth * total).ToList();
+            }
+            foreach (var c in fill)
+            {
+                int w = c.MinimumWidth;
+                if (!low.Contains(c)) { at += c.FillWeight; int next = (int)Math.Round(rest * at / total); w = Math.Max(next - edge, w); edge = next; }
+                c.Width = w;
+            }
         }
         internal int FirstVisibleColumnIndex() { DataGridViewColumn first = null; foreach (DataGridViewColumn c in Columns) if (c.Visible && (first == null || c.DisplayIndex < first.DisplayIndex)) first = c; return first?.Index ?? -1; }
     }
