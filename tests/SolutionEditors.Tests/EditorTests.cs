@@ -851,32 +851,24 @@ namespace SolutionEditors.Tests
             Application.ThreadException += handler;
             try
             {
-                step = "Delete Page";
                 PageTable(editor, "Setup").Invalidate();
-                typeof(ScheduleEditor).GetMethod("onDeletePage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, EventArgs.Empty });
-                Painted();
-                Assert.Equal(new[] { "Steps" }, Pages(editor));
-                step = "Ctrl+Z of Delete Page";
-                Press(PageTable(editor, "Steps"), Keys.ControlKey, Keys.Z);
-                Painted();
-                Assert.Equal(new[] { "Steps", "Setup" }, Pages(editor));
-                step = "Ctrl+Y of Delete Page";
-                Press(PageTable(editor, "Setup"), Keys.ControlKey, Keys.Y);
-                Painted();
-                Assert.Equal(new[] { "Steps" }, Pages(editor));
-                Press(PageTable(editor, "Steps"), Keys.ControlKey, Keys.Z);
-                step = "Add List Page from Setup";
-                AddPage(editor, "onAddListPage", "Setup");
-                Painted();
-                Assert.Equal(new[] { "Steps", "Setup", "NewListPage1" }, Pages(editor));
-                step = "Ctrl+Z of Add List Page";
-                Press(PageTable(editor, "NewListPage1"), Keys.ControlKey, Keys.Z);
-                Painted();
-                Assert.Equal(new[] { "Steps", "Setup" }, Pages(editor));
-                step = "Ctrl+Y of Add List Page";
-                Press(PageTable(editor, "Setup"), Keys.ControlKey, Keys.Y);
-                Painted();
-                Assert.Equal(new[] { "Steps", "Setup", "NewListPage1" }, Pages(editor));
+                var steps = new (string Step, Action Do, string[] Pages)[]
+                {
+                    ("Delete Page", () => typeof(ScheduleEditor).GetMethod("onDeletePage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, EventArgs.Empty }), new[] { "Steps" }),
+                    ("Ctrl+Z of Delete Page", () => Press(PageTable(editor, "Steps"), Keys.ControlKey, Keys.Z), new[] { "Steps", "Setup" }),
+                    ("Ctrl+Y of Delete Page", () => Press(PageTable(editor, "Setup"), Keys.ControlKey, Keys.Y), new[] { "Steps" }),
+                    ("Ctrl+Z of Delete Page", () => Press(PageTable(editor, "Steps"), Keys.ControlKey, Keys.Z), new[] { "Steps", "Setup" }),
+                    ("Add List Page from Setup", () => AddPage(editor, "onAddListPage", "Setup"), new[] { "Steps", "Setup", "NewListPage1" }),
+                    ("Ctrl+Z of Add List Page", () => Press(PageTable(editor, "NewListPage1"), Keys.ControlKey, Keys.Z), new[] { "Steps", "Setup" }),
+                    ("Ctrl+Y of Add List Page", () => Press(PageTable(editor, "Setup"), Keys.ControlKey, Keys.Y), new[] { "Steps", "Setup", "NewListPage1" }),
+                };
+                foreach (var (Step, Do, Left) in steps)
+                {
+                    step = Step;
+                    Do();
+                    Painted();
+                    Assert.Equal(Left, Pages(editor));
+                }
             }
             finally { Application.ThreadException -= handler; }
             Assert.True(seen.Count == 0, string.Join("; ", seen));
