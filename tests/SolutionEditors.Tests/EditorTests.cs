@@ -951,6 +951,46 @@ namespace SolutionEditors.Tests
             Assert.Equal(own, labels());
         }
 
+        /// <summary>The four channels of LimitGroupsOfFourChannels with the aliases D, B, A, C (the list's order Voltage, Current,
+        /// CellTemp, StepTime); the grid's Alias column.</summary>
+        DataGridView LimitGroupsOfFourAliasedChannels(out GridView view, out Action<int> clickChannel, out int alias)
+        {
+            string fil = Path.Combine(_Dir, "DB", "Channels.fil");
+            File.WriteAllText(fil, File.ReadAllText(fil).Replace("Description=Pack voltage", "Alias=D, Description=Pack voltage").Replace("Description=Pack current", "Alias=B, Description=Pack current")
+                .Replace("Description=Cell temperature", "Alias=A, Description=Cell temperature").Replace("Description=Time in step", "Alias=C, Description=Time in step"));
+            // a new channel database, which loads the channels anew
+            Environment.SetEnvironmentVariable("RDB_DIR", Path.Combine(_Root, "rdb2"));
+            var table = LimitGroupsOfFourChannels(out LimitGroupsEditor editor, out view, out clickChannel);
+            var column = view.Columns["Alias"];
+            alias = table.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == column).Index;
+            return table;
+        }
+
+        /// <summary>A click on Channel, a Shift+click on Alias and a Shift+click on Channel: the rows are sorted by Channel
+        /// descending, then by Alias; Channel keeps its place among the sort keys.</summary>
+        [Fact]
+        public void LimitGroupsEditorShiftClickOnASortedHeaderFlipsItsOrderInItsPlace()
+        {
+            var table = LimitGroupsOfFourAliasedChannels(out GridView view, out Action<int> clickChannel, out int alias);
+            clickChannel(-1);
+            Held(table, Keys.ShiftKey, () => ClickCell(table, alias, -1));
+            Held(table, Keys.ShiftKey, () => clickChannel(-1));
+            Assert.Equal(new[] { "Voltage", "StepTime", "Current", "CellTemp" }, Enumerable.Range(0, view.RowCount).Select(r => ((LimitRow)view.GetRow(r)).Label));
+        }
+
+        /// <summary>A press on the Channel header let go over the Alias header (as Mono hands on the release and its click
+        /// there) sorts nothing: the rows stay in the list's order.</summary>
+        [Fact]
+        public void LimitGroupsEditorSortsNothingOnAPressOnOneHeaderLetGoOverAnother()
+        {
+            var table = LimitGroupsOfFourAliasedChannels(out GridView view, out Action<int> clickChannel, out int alias);
+            var from = table.GetCellDisplayRectangle(table.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == view.Columns["Label"]).Index, -1, false);
+            var to = table.GetCellDisplayRectangle(alias, -1, false);
+            Raise(table, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.Right - 8, from.Top + 5, 0));
+            foreach (string on in new[] { "OnMouseMove", "OnMouseClick", "OnMouseUp" }) Raise(table, on, new MouseEventArgs(MouseButtons.Left, 1, to.Left + 20, to.Top + 5, 0));
+            Assert.Equal(new[] { "Voltage", "Current", "CellTemp", "StepTime" }, Enumerable.Range(0, view.RowCount).Select(r => ((LimitRow)view.GetRow(r)).Label));
+        }
+
         /// <summary>In the limit group Hot all four rows chosen (a click and a Shift+click), then the group Cold opened in the same
         /// editor: its first row alone is chosen, and a Delay Time typed in the property panel is written to that row alone.</summary>
         [Fact]

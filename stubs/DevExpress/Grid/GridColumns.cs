@@ -121,7 +121,7 @@ namespace DevExpress.XtraGrid.Columns
         public ColumnSortOrder SortOrder
         {
             get => sortOrder;
-            set { sortOrder = value; sortStamp = value == ColumnSortOrder.None ? 0 : ++sortCounter; view?.OnSortChanged(); }
+            set { sortOrder = value; sortStamp = value == ColumnSortOrder.None ? 0 : sortStamp > 0 ? sortStamp : ++sortCounter; view?.OnSortChanged(); }
         }
         public int SortIndex
         {

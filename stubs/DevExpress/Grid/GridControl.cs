@@ -233,7 +233,9 @@ namespace DevExpress.XtraGrid
         protected override void OnCurrentCellChanged(EventArgs e) { if (!ranging) rangeStart = null; base.OnCurrentCellChanged(e); View?.Dgv_CurrentCellChanged(); }
         protected override void OnSelectionChanged(EventArgs e) { base.OnSelectionChanged(e); if (!Owner.Disposing && !Owner.IsDisposed) View?.Dgv_SelectionChanged(); }
         protected override void OnBindingContextChanged(EventArgs e) { if (View != null) View.Dgv_Rebind(() => base.OnBindingContextChanged(e)); else base.OnBindingContextChanged(e); }
-        protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e) { base.OnColumnHeaderMouseClick(e); if (e.Button == MouseButtons.Left) View?.Dgv_HeaderClick(e.ColumnIndex); }
+        // a header click sorts where the press was on the same header (Mono reports the header under the release)
+        int pressedHeader = -1;
+        protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e) { base.OnColumnHeaderMouseClick(e); if (e.Button == MouseButtons.Left && e.ColumnIndex == pressedHeader) View?.Dgv_HeaderClick(e.ColumnIndex); }
         // the view reports a width the user's drag of a header edge sets (Mono sets it on the release of a press where it shows VSplit), not those its automatic sizing sets
         bool sizing;
         protected override void OnColumnWidthChanged(DataGridViewColumnEventArgs e) { base.OnColumnWidthChanged(e); View?.Dgv_ColumnWidthChanged(e.Column, sizing); }
@@ -252,6 +254,7 @@ namespace DevExpress.XtraGrid
             // a row-indicator click focuses that row, as .NET's grid makes it current (Mono's selects it only); in a cell-select grid,
             // where neither grid selects it, it chooses that row's cells
             var hit = HitTest(e.X, e.Y);
+            pressedHeader = hit.Type == DataGridViewHitTestType.ColumnHeader ? hit.ColumnIndex : -1;
             if (v != null && e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.RowHeader && CurrentCell != null) { SetCurrentCellAddressCore(CurrentCell.ColumnIndex, hit.RowIndex, true, false, true); if (MultiSelect && SelectionMode == DataGridViewSelectionMode.CellSelect) v.Dgv_SelectRange(new Point(0, hit.RowIndex), new Point(ColumnCount - 1, hit.RowIndex)); }
             // a click on the focused row makes it the selection again, which the view reports too
             if (v != null && e.Button == MouseButtons.Left && v.FocusedRowHandle == row && HitTest(e.X, e.Y).RowIndex >= 0) v.Dgv_SelectionChanged();
