@@ -737,6 +737,7 @@ namespace Console
         /// <summary>Shows the property manager (one window, made once), with uc selected (null: the whole tree).</summary>
         public void PanelProperties(object uc, string DisplayName = null)
         {
+            bool Shown = _PropertyForm != null && _PropertyForm.Visible;
             if (_PropertyForm == null || _PropertyForm.IsDisposed)
             {
                 _PropertyForm = new XtraForm();
@@ -754,6 +755,8 @@ namespace Console
                 };
             }
             _PropertyForm.Show();
+            if (!Shown && uc != null)
+                _PropertyManager.RefreshTree();   // the layouts opened and closed while the window was hidden
             _PropertyManager.ShowProperties(uc, DisplayName);
         }
 
@@ -791,6 +794,8 @@ namespace Console
         public void OnPanelAdded(object ucPanelAdded)
         {
             if (ucPanelAdded is IAutomationSupport a) AutomatedProperties.Add(a);
+            if (_PropertyForm != null && _PropertyForm.Visible)
+                _PropertyManager.RefreshTree();
         }
 
         public void OnPanelRemoved(object ucPanelRemoved)

@@ -211,10 +211,11 @@ namespace Console.Shared
             return node;
         }
 
-        /// <summary>Builds the tree again from the root (IPropertiesRoot.ShowAllProperties), keeping the selection.</summary>
+        /// <summary>Builds the tree again from the root (IPropertiesRoot.ShowAllProperties), keeping the selection and the expanded nodes.</summary>
         public void RefreshTree()
         {
             var selected = SelectedObjects;
+            var expanded = AllNodes(treeList1.Nodes).Where(n => n.Expanded).Select(n => (n.Tag as ObjectData)?.Object).ToList();   // a parent before its children
             _Selecting = true;
             try
             {
@@ -222,6 +223,11 @@ namespace Console.Shared
                 treeList1.ClearNodes();
                 _ipr?.ShowAllProperties(this);
                 treeList1.EndUpdate();
+                foreach (object o in expanded)
+                {
+                    var n = FindNode(o);
+                    if (n != null) n.Expanded = true;
+                }
             }
             finally
             {

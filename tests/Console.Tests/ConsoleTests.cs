@@ -1173,8 +1173,11 @@ namespace Console.Tests
         static ConsolePropertyManager Properties(frmMain Main)
         {
             Main.PanelProperties(null);
-            return Application.OpenForms.OfType<Form>().SelectMany(f => f.Controls.OfType<ConsolePropertyManager>()).Single();
+            return Manager();
         }
+
+        /// <summary>The Console's property manager, as its window holds it.</summary>
+        static ConsolePropertyManager Manager() => Application.OpenForms.OfType<Form>().SelectMany(f => f.Controls.OfType<ConsolePropertyManager>()).Single();
 
         static object Obj(DevExpress.XtraTreeList.Nodes.TreeListNode n) => (n?.Tag as Shared.PropertyManager.ObjectData)?.Object;
 
@@ -1383,6 +1386,77 @@ namespace Console.Tests
             Program.mainWnd.PanelProperties(panel, panel.Parent.Text);
             Assert.Same(panel, pm.propertyGridControl1.SelectedObject);
             Assert.Same(again, Obj(pm.FindNode(panel).ParentNode));
+            Assert.Equal(roots, pm.treeList1.Nodes.Count);
+        }
+
+        [Fact]
+        public void APanelsOrLayoutsPropertiesShowTheTreeAsViewPropertiesBuildsItWhenTheWindowWasClosedOrNeverOpened()
+        {
+            LayoutForm lf = ItemsLayout(out _, out ConsolePanelBase gauges, out _);
+            Assert.True(lf.Save());
+            lf.IsDirty = false;
+            frmMain main = Program.mainWnd;
+
+            // o selected below Parent (a layout at the root), the roots those View > Properties lists
+            void Shows(object o, object Parent)
+            {
+                var pm = Manager();
+                Assert.Same(o, pm.propertyGridControl1.SelectedObject);
+                Assert.Same(Parent, Obj(pm.FindNode(o).ParentNode));
+                var roots = pm.treeList1.Nodes.Select(Obj).ToList();
+                Properties(main);
+                Assert.Equal(pm.treeList1.Nodes.Select(Obj), roots);
+            }
+            // the window closed (its close box hides it), then Close Layout and Open Layout of the same file
+            LayoutForm Reopened()
+            {
+                Form f = Manager().FindForm();
+                f.Close();
+                Assert.False(f.Visible);
+                main.FindLayoutByFileName("A").Close();
+                return main.OpenLayout("A");
+            }
+
+            // before View > Properties was ever chosen
+            main.PanelProperties(gauges, gauges.Parent.Text);
+            Shows(gauges, lf);
+            // a panel's Properties... and the canvas's Layout Properties... of the layout opened again
+            LayoutForm again = Reopened();
+            var panel = again.Panels.Select(cf => cf.Panel).Single(p => p is Console.Panels.GaugePanel);
+            main.PanelProperties(panel, panel.Parent.Text);
+            Shows(panel, again);
+            again = Reopened();
+            ((DevExpress.XtraBars.BarItem)Field(again, "barButtonLayoutProperties")).PerformClick();
+            Shows(again, null);
+        }
+
+        [Fact]
+        public void APanelAddedByNewPanelIsListedUnderItsLayoutsExpandedNodeAndItsPropertiesSelectItThere()
+        {
+            LayoutForm lf = ItemsLayout(out ChartPanel chart, out _, out _);
+            var pm = Properties(Program.mainWnd);
+            int roots = pm.treeList1.Nodes.Count;
+            pm.FindNode(lf).Expanded = true;
+            Assert.Contains(chart, Children(pm, lf));
+
+            // canvas > New Panel... > Gauge
+            OnDialog<PanelSelect>(dlg =>
+            {
+                var tree = All(dlg).OfType<DevExpress.XtraTreeList.TreeList>().Single();
+                tree.FocusedNode = tree.FindNode(n => (n.Tag as PanelItem)?.TypePanel == typeof(Console.Panels.GaugePanel));
+                if (tree.FocusedNode == null)
+                    dlg.DialogResult = DialogResult.Cancel;
+                dlg.AcceptButton.PerformClick();
+            });
+            ((DevExpress.XtraBars.BarItem)Field(lf, "menuNewPanel")).PerformClick();
+            Control added = lf.Panels.Last().Panel;
+            Assert.IsType<Console.Panels.GaugePanel>(added);
+
+            Assert.True(pm.FindNode(lf).Expanded, "the layout's node still expanded");
+            Assert.Equal(lf.Panels.Select(cf => cf.Panel), Children(pm, lf));
+            Program.mainWnd.PanelProperties(added, added.Parent.Text);
+            Assert.Same(added, pm.propertyGridControl1.SelectedObject);
+            Assert.Same(lf, Obj(pm.FindNode(added).ParentNode));
             Assert.Equal(roots, pm.treeList1.Nodes.Count);
         }
     }
