@@ -907,6 +907,28 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>In a messages panel of eleven notices, N4, N7 and N9 removed (N10 focused), the Sys Id header's edge dragged far
+        /// right and the panel's refresh (which turns its column auto width off): N10 stays focused, the grid's current row.</summary>
+        [Fact]
+        public void MessagesPanelKeepsTheFocusedRowThroughAHeaderEdgeDrag()
+        {
+            WithNotices((panel, view, cells) =>
+            {
+                ((IConsolePanel)panel).OnUpdateUI();
+                ClickRow(cells, 3);
+                Held(cells, new[] { Keys.ControlKey }, () => { ClickRow(cells, 6); ClickRow(cells, 8); });
+                ((DevExpress.XtraBars.BarItem)panel.GetType().GetField("menuActionRemove", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).PerformClick();
+                Assert.StartsWith("N10 ", (string)view.GetRowCellValue(view.FocusedRowHandle, "displaymsg"));
+                var r = cells.GetCellDisplayRectangle(0, -1, false);
+                foreach (var (on, x) in new[] { ("OnMouseMove", r.Right - 1), ("OnMouseDown", r.Right - 1), ("OnMouseMove", r.Left + 699), ("OnMouseUp", r.Left + 699) })
+                    Key(cells, on, new MouseEventArgs(on == "OnMouseMove" ? MouseButtons.None : MouseButtons.Left, 1, x, r.Top + 5, 0));
+                ((IConsolePanel)panel).OnUpdateUI();
+                ((IConsolePanel)panel).OnUpdateUI();
+                Assert.StartsWith("N10 ", (string)view.GetRowCellValue(view.FocusedRowHandle, "displaymsg"));
+                Assert.Equal(view.FocusedRowHandle, cells.CurrentCellAddress.Y);
+            }, Enumerable.Range(1, 11).Select(i => (SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "N" + i + " from the bench")).ToArray());
+        }
+
         /// <summary>In a messages panel of warnings and errors, an error and two warnings chosen (a click and two Ctrl+clicks) and the
         /// Errors button pressed (errors hidden): the two warnings are drawn chosen, as the view gives them; a right-click on one and
         /// the menu's Remove removes those two alone, and then the focused row alone (no row that slid into their places) is drawn

@@ -170,13 +170,14 @@ namespace DevExpress.XtraGrid.Views.Base
             if (GridControl.IsLoading || lockUpdate > 0) return;
             var old = list;
             list = GridControl.ResolveList();
-            // a new data source starts a new selection
+            // a new data source starts a new selection and focuses its first row; the same one (rebound after its columns changed in an
+            // update) keeps them
             if (list != old) selected.Clear();
             props = GridControl.ResolveProperties(list);
             if (list is IBindingList bl) bl.ListChanged += List_ListChanged;
             if (Columns.Count == 0 && list != null && OptionsBehavior.AutoPopulateColumns) PopulateColumns();
             unbound.Clear();
-            BuildRows(true);
+            BuildRows(list != old);
             LayoutColumns();
             base.OnDataSourceChanged();
         }
