@@ -1265,6 +1265,53 @@ namespace SolutionEditors.Tests
             Assert.Equal(new[] { 244, 284, 224, 224 }, table.Columns.Cast<DataGridViewColumn>().Select(c => c.Width));
         }
 
+        /// <summary>In Set Value Tables' grid (1000 px wide, four columns of 244 px) the Alias header's right edge dragged 200 px to
+        /// the left, then Channel Name's 400 px to the right, which leaves Alias (44 px) and Set Value (444 px) 88 px, where Alias's
+        /// share would be under its MinWidth (20 px): the edge stays where the mouse let go, Delay keeping its width, Alias at its
+        /// MinWidth and Set Value taking the rest.</summary>
+        [Fact]
+        public void SetValueTablesEditorLeavesADraggedHeaderEdgeWhereTheMouseLetGoOverAColumnAtItsMinWidth()
+        {
+            _Form.ClientSize = new System.Drawing.Size(1000, 500);
+            var table = FourRowOut(out GridView view);
+            foreach (var (column, by) in new[] { (2, -200), (1, 400) })
+            {
+                var r = table.GetCellDisplayRectangle(column, -1, false);
+                foreach (var (on, x) in new[] { ("OnMouseMove", r.Right - 1), ("OnMouseDown", r.Right - 1), ("OnMouseMove", r.Right - 1 + by), ("OnMouseUp", r.Right - 1 + by) })
+                    Raise(table, on, new MouseEventArgs(on == "OnMouseMove" ? MouseButtons.None : MouseButtons.Left, 1, x, r.Top + 5, 0));
+            }
+            Assert.Equal(new[] { 244, 644, 20, 68 }, table.Columns.Cast<DataGridViewColumn>().Select(c => c.Width));
+        }
+
+        /// <summary>In the picklist's grid, whose columns fill its width (1000 px), Best Fit of the last column (Messages): it takes
+        /// its content's width and the other columns share the rest.</summary>
+        [Fact]
+        public void PicklistEditorBestFitsItsLastColumn()
+        {
+            _Form.ClientSize = new System.Drawing.Size(1000, 500);
+            var view = (GridView)Field(Show(new PicklistEditor(), Item(Solution.Picklists, "Modes")), "gridView1");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            view.VisibleColumns.Last().BestFit();
+            var last = table.Columns.Cast<DataGridViewColumn>().Last();
+            Assert.Equal(table.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[last.Index].PreferredSize.Width).Append(last.HeaderCell.PreferredSize.Width).Max(), last.Width);
+            Assert.Equal(table.ClientSize.Width - table.RowHeadersWidth, table.Columns.Cast<DataGridViewColumn>().Sum(c => c.Width));
+        }
+
+        /// <summary>The Log Order List's grid, whose columns fill its width and are all FixedWidth, opened 1000 px wide, then widened
+        /// to 1200 px: the columns keep the widths they are given.</summary>
+        [Fact]
+        public void LogOrderListEditorKeepsItsFixedWidthColumnsWidths()
+        {
+            _Form.ClientSize = new System.Drawing.Size(1000, 500);
+            var view = (GridView)Field(Show(new LogOrderListEditor(), Item(Solution.LogOrderLists, "Main")), "gridView1");
+            var table = view.GridControl.Controls.OfType<DataGridView>().Single();
+            var given = view.VisibleColumns.Select(c => c.Width).ToArray();
+            Assert.Equal(given, table.Columns.Cast<DataGridViewColumn>().Select(c => c.Width));
+            _Form.ClientSize = new System.Drawing.Size(1200, 500);
+            Application.DoEvents();
+            Assert.Equal(given, table.Columns.Cast<DataGridViewColumn>().Select(c => c.Width));
+        }
+
 
         [Fact]
         public void DataLogsEditorUndoesAnEditOnceAndRedoesIt()

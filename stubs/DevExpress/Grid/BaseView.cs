@@ -853,6 +853,7 @@ namespace DevExpress.XtraGrid.Views.Base
                     dc.FillWeight = dc.Width;
                     dc.MinimumWidth = Math.Max(2, Math.Min(c.MinWidth, dc.Width));
                     dc.Resizable = c.OptionsColumn.AllowSize && !c.OptionsColumn.FixedWidth ? DataGridViewTriState.True : DataGridViewTriState.False;
+                    if (c.OptionsColumn.FixedWidth) dc.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;   // a fill grid (ColumnAutoWidth) leaves its width as it is
                     dc.SortMode = DataGridViewColumnSortMode.Programmatic;
                     dc.Frozen = c.Fixed == FixedStyle.Left;
                     dc.ToolTipText = c.ToolTip;
@@ -972,8 +973,9 @@ namespace DevExpress.XtraGrid.Views.Base
         }
         // the columns of a fill grid (ColumnAutoWidth) share its width by their fill weights, their widths (LayoutColumns), at each layout
         // (GridDataGridView.OnLayout); a width set on a column (a drag of its header's edge, Best Fit) leaves the weights as they were in
-        // Mono's grid, where .NET's takes it from the columns on its right: the weights are taken from the widths again, the columns left
-        // of the edge and the column kept keeping their widths, and those on its right sharing the rest of the grid's width by theirs
+        // Mono's grid, where .NET's takes it from the columns on its right: the column kept keeps its width as far as the others can keep
+        // their MinimumWidth, those on its right (right of the last column, those on its left) share the rest of the grid's width by their
+        // widths as the grid's fill shares it, the others keep theirs, and the weights are taken from the widths again
         void KeepWidth(DataGridView g, DataGridViewColumn kept)
         {
             var grid = (GridDataGridView)g;
@@ -985,11 +987,11 @@ namespace DevExpress.XtraGrid.Views.Base
                 int at = fill.IndexOf(kept);
                 if (at >= 0)
                 {
-                    var right = fill.Skip(at + 1).ToList();
-                    int rest = grid.FillRoom - fill.Take(at).Sum(o => o.Width);
-                    kept.FillWeight = Math.Max(kept.MinimumWidth, right.Count == 0 ? rest : Math.Min(kept.Width, rest - right.Sum(o => o.MinimumWidth)));
-                    float k = (rest - kept.FillWeight) / Math.Max(1f, right.Sum(o => o.FillWeight));
-                    foreach (var o in right) o.FillWeight = Math.Max(1f, o.FillWeight * k);
+                    var share = at + 1 < fill.Count ? fill.Skip(at + 1).ToList() : fill.Take(at).ToList();
+                    int rest = grid.FillRoom - fill.Except(share).Where(o => o != kept).Sum(o => o.Width);
+                    kept.Width = Math.Max(kept.MinimumWidth, Math.Min(kept.Width, rest - share.Sum(o => o.MinimumWidth)));
+                    grid.Fill(share, rest - kept.Width);
+                    foreach (var o in fill) o.FillWeight = o.Width;
                 }
                 g.PerformLayout();
             }

@@ -352,9 +352,9 @@ namespace DevExpress.XtraGrid
         protected override void OnLayout(LayoutEventArgs e) { base.OnLayout(e); Fill(); }
         protected override void OnResize(EventArgs e) { base.OnResize(e); Fill(); }
         protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e) { base.OnRowsAdded(e); Fill(); }
-        void Fill()
+        void Fill() => Fill(FillColumns, FillRoom);
+        internal void Fill(List<DataGridViewColumn> fill, int room)
         {
-            var fill = FillColumns;
             if (!Visible || fill.Count == 0) return;
             int edge = 0;
             double total = 0, rest = 0, at = 0;
@@ -362,7 +362,7 @@ namespace DevExpress.XtraGrid
             var low = new List<DataGridViewColumn>();
             for (List<DataGridViewColumn> under = null; under == null || under.Count > 0; low.AddRange(under))
             {
-                total = fill.Except(low).Sum(c => (double)c.FillWeight); rest = FillRoom - low.Sum(c => c.MinimumWidth);
+                total = fill.Except(low).Sum(c => (double)c.FillWeight); rest = room - low.Sum(c => c.MinimumWidth);
                 under = fill.Except(low).Where(c => rest * c.FillWeight < c.MinimumWidth * total).ToList();
             }
             foreach (var c in fill)
