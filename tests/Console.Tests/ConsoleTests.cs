@@ -856,6 +856,43 @@ namespace Console.Tests
             }
         }
 
+        /// <summary>A Channel list whose Order, Label and Value columns (75 px each, as the panel makes them) fill its grid: the
+        /// Label|Value header edge dragged 30 px to the left, the panel not selected at the press, is one undo step, which gives
+        /// back the widths before it and then those after it.</summary>
+        [Fact]
+        public void AChannelListsHeaderEdgeDragIsOneUndoStep()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels><Panel><Type>Console.Panels.ChannelListPanel, " +
+                "AutomationPanel.Panels</Type><Position><X>10</X><Y>10</Y><Width>263</Width><Height>200</Height></Position><Properties /></Panel></Panels><Connectors /></Layout>");
+            AppInfo.DesignMode = true;
+            try
+            {
+                LayoutForm lf = Start().FindLayoutByFileName("A");
+                Properties(_Main); // a press selects the panel, as in the layout editor
+                ChildForm cf = lf.Panels.Single();
+                var table = All(cf).OfType<DevExpress.XtraGrid.GridControl>().Single().Controls.OfType<DataGridView>().Single();
+                Func<int[]> widths = () => table.Columns.Cast<DataGridViewColumn>().Select(c => c.Width).ToArray();
+                var before = widths();
+                Assert.Equal(new[] { 75, 75, 75 }, before);
+                Assert.False(((ConsolePanelBase)cf.Panel).Selected);
+                var r = table.GetCellDisplayRectangle(1, -1, false);
+                MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+                foreach (var (msg, w, x) in new[] { (0x200, 0, r.Right - 1), (0x201, 1, r.Right - 1), (0x200, 1, r.Right - 31), (0x202, 0, r.Right - 31) })
+                    wndProc.Invoke(table, new object[] { Message.Create(table.Handle, msg, (IntPtr)w, (IntPtr)((r.Top + 5) << 16 | x)) });
+                var after = widths();
+                Assert.Equal(new[] { 75, 45, 105 }, after);
+                Assert.True(_Main.UndoManager.UndoRedo(true));
+                Assert.Equal(before, widths());
+                Assert.False(_Main.UndoManager.CanUndoRedo(true));
+                Assert.True(_Main.UndoManager.UndoRedo(false));
+                Assert.Equal(after, widths());
+            }
+            finally
+            {
+                AppInfo.DesignMode = false;
+            }
+        }
+
         [Fact]
         public void MakeSameSizeBothIsOneUndoStep()
         {

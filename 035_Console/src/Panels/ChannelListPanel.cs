@@ -2515,8 +2515,11 @@ namespace Console.Panels
                     NewColumnWidths.Add(column.Caption, column.Width);
                 }
             }
-            // Only visible user columns are kept, so widths for fields that are no longer selected
-            // are dropped instead of saved.
+            // Only visible columns are kept, so widths for fields that are no longer selected
+            // are dropped instead of saved; the base columns keep theirs, from which a drag of
+            // their header edges is undone.
+            foreach (GridColumn col in gridView1.VisibleColumns)
+                NewColumnWidths[col.Caption] = col.Width;
             _ColumnWidths = NewColumnWidths;
 
             // Prevent the right column (eg Status) from having trailing edge issues when Order column (eg Index) is shown.

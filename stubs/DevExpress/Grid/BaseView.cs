@@ -818,6 +818,17 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void OnColumnAdded(GridColumn c) { if (c.Visible && c.VisibleIndex < 0) c.VisibleIndex = NextVisibleIndex(); LayoutColumns(); }
         internal void OnColumnsReset() { if (focusedColumn != null && !Columns.Contains(focusedColumn)) focusedColumn = null; LayoutColumns(); }
         internal void OnColumnChanged(GridColumn c, bool data) { if (lockUpdate == 0) { LayoutColumns(); ColumnChanged?.Invoke(this, new ColumnEventArgs(c)); } }
+        // a width set on a column of a fill grid (ColumnAutoWidth) keeps the columns on its left, as a drag of its right edge does (KeepWidth):
+        // the widths of those on its right, their shares, are scaled to the rest of the grid's width
+        internal void ShareRest(GridColumn c)
+        {
+            var g = Dgv; int i = GridColumnIndex(c);
+            if (i < 0 || g.Columns[i].InheritedAutoSizeMode != DataGridViewAutoSizeColumnMode.Fill) return;
+            var fill = g.FillColumns.Select(o => (GridColumn)o.Tag).ToList();
+            var right = fill.Skip(fill.IndexOf(c) + 1).ToList();
+            int rest = g.FillRoom - fill.TakeWhile(o => o != c).Sum(o => o.Width) - c.Width, all = right.Sum(o => o.Width), at = 0, edge = 0;
+            foreach (var o in right) { at += o.Width; int next = (int)Math.Round((double)rest * at / Math.Max(1, all)); SetWidthSilently(o, Math.Max(o.MinWidth, next - edge)); edge = next; }
+        }
         internal void OnVisibleIndexChanged(GridColumn c)
         {
             if (c.VisibleIndex < 0) return;

@@ -100,7 +100,7 @@ namespace DevExpress.XtraGrid.Columns
             set { visibleIndex = value < 0 ? -1 : value; visible = value >= 0; view?.OnVisibleIndexChanged(this); Changed(false); }
         }
         // a width below MinWidth is taken as MinWidth
-        public int Width { get => width; set { width = Math.Max(value, MinWidth); Changed(false); } }
+        public int Width { get => width; set { width = Math.Max(value, MinWidth); view?.ShareRest(this); Changed(false); } }
         public int MinWidth { get => minWidth; set { minWidth = value; if (width < value) Width = value; } }
         public int MaxWidth { get; set; }
         public int VisibleWidth => Width;
