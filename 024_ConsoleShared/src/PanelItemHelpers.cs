@@ -17,7 +17,8 @@ namespace Console.Shared
     {
         /// <summary>
         /// Where an item moved by Offset would go: in a table the cell Offset columns (Horizontal)
-        /// or rows away, else Offset places in the control order; false when that is outside.
+        /// or rows away, else Offset places in the control order; false when that is outside the items
+        /// (the panels' spare last cell included).
         /// </summary>
         private static bool Target(Control.ControlCollection Controls, Control Item, int Offset, bool Horizontal, out TableLayoutPanelCellPosition Cell, out int Index)
         {
@@ -29,8 +30,7 @@ namespace Console.Shared
             {
                 var pos = tbl.GetPositionFromControl(Item);
                 Cell = Horizontal ? new TableLayoutPanelCellPosition(pos.Column + Offset, pos.Row) : new TableLayoutPanelCellPosition(pos.Column, pos.Row + Offset);
-                int max = Horizontal ? Math.Max(tbl.ColumnCount, Controls.Count) : Math.Max(tbl.RowCount, Controls.Count);
-                return (Horizontal ? Cell.Column : Cell.Row) >= 0 && (Horizontal ? Cell.Column : Cell.Row) < max;
+                return (Horizontal ? Cell.Column : Cell.Row) >= 0 && (Horizontal ? Cell.Column : Cell.Row) < Controls.Count;
             }
             Index = Controls.GetChildIndex(Item) + Offset;
             return Index >= 0 && Index < Controls.Count;

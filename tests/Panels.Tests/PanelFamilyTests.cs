@@ -1410,5 +1410,31 @@ namespace Panels.Tests
                 Assert.Equal(new[] { "Torque", "Speed" }, saved.SelectNodes("Gauges/Gauge/CurrentValue").Cast<XmlNode>().Select(n => n.InnerText).ToArray());
             }
         }
+
+        /// <summary>Move Next on the last gauge (Torque) and on a bar panel's only bar is greyed, and a move there moves nothing.</summary>
+        [Fact]
+        public void MoveNextIsGreyedAndMovesNothingOnTheLastGaugeOrBar()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><Gauges><Gauge><CurrentValue>Speed</CurrentValue></Gauge><Gauge><CurrentValue>Torque</CurrentValue></Gauge></Gauges></Properties>");
+            using (var form = new Form { ClientSize = new System.Drawing.Size(600, 200) })
+            using (var gauges = new Console.Panels.GaugePanel { Dock = DockStyle.Fill })
+            using (var bars = new Console.BarPanel { Dock = DockStyle.Right })
+            {
+                ((IXmlNodeSerialize)gauges).ReadWrite(true, doc.DocumentElement);
+                form.Controls.Add(gauges);
+                form.Controls.Add(bars);
+                form.Show();
+                foreach (var item in new Control[] { gauges.Gauges.Single(g => g.CurrentValue == "Torque"), bars.Bars.Single() })
+                {
+                    var panel = item.Parent.Parent;
+                    var cell = ((TableLayoutPanel)item.Parent).GetPositionFromControl(item);
+                    RightClick(item.Controls[0]);
+                    Assert.False(((DevExpress.XtraBars.BarItem)panel.GetType().GetField("menuMoveNext", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel)).Enabled, panel.GetType().Name);
+                    Click(panel, "menuMoveNext");
+                    Assert.Equal(cell, ((TableLayoutPanel)item.Parent).GetPositionFromControl(item));
+                }
+            }
+        }
     }
 }
