@@ -893,6 +893,33 @@ namespace Console.Tests
             }
         }
 
+        /// <summary>A Channel list (Order, Label and Value filling 400 px): Select Fields with one more field ticked, OK, then with
+        /// it unticked, OK: each time the columns fill the grid's width, with no blank band and no horizontal scroll bar.</summary>
+        [Fact]
+        public void AChannelListFillsItsWidthAfterSelectFieldsAddsOrRemovesAColumn()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels><Panel><Type>Console.Panels.ChannelListPanel, " +
+                "AutomationPanel.Panels</Type><Position><X>10</X><Y>10</Y><Width>400</Width><Height>200</Height></Position><Properties /></Panel></Panels><Connectors /></Layout>");
+            Control panel = Start().FindLayoutByFileName("A").Panels.Single().Panel;
+            var table = All(panel).OfType<DevExpress.XtraGrid.GridControl>().Single().Controls.OfType<DataGridView>().Single();
+            string added = null;
+            foreach (bool tick in new[] { true, false })
+            {
+                OnDialog<Console.Panels.ChannelListPanelFieldsDlg>(d =>
+                {
+                    var list = All(d).OfType<CheckedListBox>().Single();
+                    added = added ?? (string)list.Items[Enumerable.Range(0, list.Items.Count).First(n => !list.GetItemChecked(n))];
+                    list.SetItemChecked(list.Items.IndexOf(added), tick);
+                    ((Button)d.AcceptButton).PerformClick();
+                });
+                ((DevExpress.XtraBars.BarItem)Field(panel, "menuActionSelectFields")).PerformClick();
+                table.Refresh();
+                Assert.Equal(tick, table.Columns.Cast<DataGridViewColumn>().Any(c => c.HeaderText == added));
+                Assert.Equal(table.ClientSize.Width - (table.RowHeadersVisible ? table.RowHeadersWidth : 0), table.Columns.Cast<DataGridViewColumn>().Sum(c => c.Width));
+                Assert.False(table.Controls.OfType<HScrollBar>().Single().Visible, "horizontal scroll bar");
+            }
+        }
+
         [Fact]
         public void MakeSameSizeBothIsOneUndoStep()
         {

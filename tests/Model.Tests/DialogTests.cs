@@ -170,6 +170,38 @@ namespace Model.Tests
             }
         }
 
+        /// <summary>The mapping dialog's All list, whose columns fill its width, opens with its columns in the proportions of the
+        /// widths the dialog gives them in an update (Map Status 10 and Type 5, taken as their MinWidth 20, label 30, the others
+        /// 75): each within a pixel of its share of the list's width.</summary>
+        [Fact]
+        public void AllListOpensWithItsColumnsInTheProportionsOfTheWidthsGiven()
+        {
+            using (var sol = new SampleSolution())
+            {
+                var form = new MappingForm(MappingForm.DialogModeEnum.Modeless, MappingForm.FuncFilterEnum.DispApplyButton);
+                form.RequiredUpdateCoreListEvent += (s, e) => e.CoreList = MappingDialogHelper.GetAllCores(MappingDialogHelper.GetLocalConfigFile(), false);
+                var grid = (DevExpress.XtraGrid.GridControl)form.Controls.Find("m_allGridControl", true).Single();
+                var cells = grid.Controls.OfType<DataGridView>().Single();
+                var given = new Dictionary<string, int> { { "MapStatus", 20 }, { "Type", 20 }, { "SigLabel", 30 } };
+                List<string> widths = null, shares = null;
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    if (cells.RowCount < 2) return;
+                    timer.Stop();
+                    var columns = cells.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).ToList();
+                    Func<DataGridViewColumn, int> weight = c => given.TryGetValue(((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName, out int w) ? w : 75;
+                    double room = columns.Sum(c => c.Width), total = columns.Sum(weight);
+                    widths = columns.Select(c => c.HeaderText + " " + c.Width).ToList();
+                    shares = columns.Select(c => c.HeaderText + " " + (Math.Abs(c.Width - room * weight(c) / total) <= 1 ? c.Width : Math.Round(room * weight(c) / total))).ToList();
+                    form.Close();
+                };
+                form.Shown += (s, e) => timer.Start();
+                form.ShowDialog(string.Empty, string.Empty, true);
+                Assert.Equal(shares, widths);
+            }
+        }
+
         /// <summary>OK in the mapping dialog (as /displaymapping opens it) with two items on one channel shows the error
         /// and keeps the dialog open with the edits.</summary>
         [Fact]

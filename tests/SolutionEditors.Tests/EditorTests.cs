@@ -1352,6 +1352,20 @@ namespace SolutionEditors.Tests
             Assert.Equal(given, table.Columns.Cast<DataGridViewColumn>().Select(c => c.Width));
         }
 
+        /// <summary>The Log Order List's grid (Channel Name, Alias, Module ID, ...), Show customer name, then Show alias: the column
+        /// shown again each time goes back to its place, second.</summary>
+        [Fact]
+        public void LogOrderListEditorShowsCustomerNameAndAliasAgainInTheirPlace()
+        {
+            var editor = Show(new LogOrderListEditor(), Item(Solution.LogOrderLists, "Main"));
+            var table = ((GridView)Field(editor, "gridView1")).GridControl.Controls.OfType<DataGridView>().Single();
+            foreach (var shown in new[] { "CustomerName", "Alias" })
+            {
+                Click(editor, "btnShowAliasCustomerName");
+                Assert.Equal(new[] { "ChannelName", shown, "ModuleID" }, table.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).Take(3).Select(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName));
+            }
+        }
+
 
         [Fact]
         public void DataLogsEditorUndoesAnEditOnceAndRedoesIt()

@@ -820,11 +820,12 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void OnColumnsReset() { if (focusedColumn != null && !Columns.Contains(focusedColumn)) focusedColumn = null; LayoutColumns(); }
         internal void OnColumnChanged(GridColumn c, bool data) { if (lockUpdate == 0) { LayoutColumns(); ColumnChanged?.Invoke(this, new ColumnEventArgs(c)); } }
         // a width set on a column of a fill grid (ColumnAutoWidth) keeps the columns on its left, as a drag of its right edge does (KeepWidth):
-        // the widths of those on its right, their shares, are scaled to the rest of the grid's width
+        // the widths of those on its right, their shares, are scaled to the rest of the grid's width; widths set in an update or at
+        // load are the columns' shares as they are
         internal void ShareRest(GridColumn c)
         {
             var g = Dgv; int i = GridColumnIndex(c);
-            if (i < 0 || g.Columns[i].InheritedAutoSizeMode != DataGridViewAutoSizeColumnMode.Fill) return;
+            if (i < 0 || lockUpdate > 0 || GridControl.IsLoading || g.Columns[i].InheritedAutoSizeMode != DataGridViewAutoSizeColumnMode.Fill) return;
             var fill = g.FillColumns.Select(o => (GridColumn)o.Tag).ToList();
             var right = fill.Skip(fill.IndexOf(c) + 1).ToList();
             int rest = g.FillRoom - fill.TakeWhile(o => o != c).Sum(o => o.Width) - c.Width, all = right.Sum(o => o.Width), at = 0, edge = 0;

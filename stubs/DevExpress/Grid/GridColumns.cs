@@ -23,7 +23,9 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowSize { get; set; } = true;
         public DefaultBoolean AllowGroup { get; set; }
         public DefaultBoolean AllowMerge { get; set; }
-        public bool FixedWidth { get; set; }
+        internal Action Changed;
+        bool fixedWidth;
+        public bool FixedWidth { get => fixedWidth; set { if (fixedWidth == value) return; fixedWidth = value; Changed?.Invoke(); } }
         public bool ShowCaption { get; set; } = true;
         public bool ShowInCustomizationForm { get; set; } = true;
         public bool ShowInExpressionEditor { get; set; } = true;
@@ -83,7 +85,7 @@ namespace DevExpress.XtraGrid.Columns
         internal int sortStamp;
         internal ColumnView view;
         static int sortCounter;
-        public GridColumn() { }
+        public GridColumn() { OptionsColumn.Changed = () => Changed(false); }
         [Browsable(false)] public ColumnView View => view;
         public string Name { get; set; } = "";
         public string FieldName { get => fieldName; set { fieldName = value ?? ""; Changed(true); } }
@@ -92,15 +94,16 @@ namespace DevExpress.XtraGrid.Columns
         public bool Visible
         {
             get => visible;
-            set { if (visible == value) return; visible = value; if (value && visibleIndex < 0) visibleIndex = view != null ? view.NextVisibleIndex() : 0; if (!value) visibleIndex = -1; Changed(false); }
+            // a column hidden keeps its index, to which it goes back when shown again
+            set { if (visible == value) return; visible = value; if (value && visibleIndex < 0) visibleIndex = view != null ? view.NextVisibleIndex() : 0; else if (value) view?.OnVisibleIndexChanged(this); Changed(false); }
         }
         public int VisibleIndex
         {
-            get => visibleIndex;
+            get => visible ? visibleIndex : -1;
             set { visibleIndex = value < 0 ? -1 : value; visible = value >= 0; view?.OnVisibleIndexChanged(this); Changed(false); }
         }
-        // a width below MinWidth is taken as MinWidth
-        public int Width { get => width; set { width = Math.Max(value, MinWidth); view?.ShareRest(this); Changed(false); } }
+        // a width below MinWidth is taken as MinWidth; a new one set outside an update keeps the columns on its left (ShareRest)
+        public int Width { get => width; set { int was = width; width = Math.Max(value, MinWidth); if (width != was) view?.ShareRest(this); Changed(false); } }
         public int MinWidth { get => minWidth; set { minWidth = value; if (width < value) Width = value; } }
         public int MaxWidth { get; set; }
         public int VisibleWidth => Width;
