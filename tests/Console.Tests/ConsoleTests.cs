@@ -1467,6 +1467,21 @@ namespace Console.Tests
             Shows(again, null);
         }
 
+        /// <summary>A panel's Properties... with its layout's node collapsed opens the node to show the panel; it stays open when
+        /// the Global node is selected and the tree is built again (as File > New Layout builds it).</summary>
+        [Fact]
+        public void APanelsPropertiesOpenItsLayoutsNodeForGoodWhenItWasCollapsed()
+        {
+            LayoutForm lf = ItemsLayout(out _, out ConsolePanelBase gauges, out _);
+            var pm = Properties(Program.mainWnd);
+            pm.FindNode(lf).Expanded = false;   // as a click on its box
+            Program.mainWnd.PanelProperties(gauges, gauges.Parent.Text);
+            Assert.True(pm.FindNode(gauges).ParentNode.Expanded, "the layout's node opened to show the panel");
+            pm.SelectSubItem(Program.mainWnd, true);
+            pm.RefreshTree();
+            Assert.True(pm.FindNode(lf).Expanded, "the layout's node still open");
+        }
+
         [Fact]
         public void APanelAddedByNewPanelIsListedUnderItsLayoutsExpandedNodeAndItsPropertiesSelectItThere()
         {

@@ -422,6 +422,22 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>The Step Element column's right header edge dragged 54 px to the right, the columns filling the panel's width
+        /// (auto width): the edge lands where the mouse let go, Step Name keeps its width and the columns on the right share the rest.</summary>
+        [Fact]
+        public void MasterSchedulesDraggedHeaderEdgeLandsWhereTheMouseLetGo()
+        {
+            InMasterSchedule(new[] { "Charge" }, (panel, rows, shown) =>
+            {
+                var cols = panel.treeList1.Columns.VisibleColumnsOrdered;
+                var header = DuplicateTests.Items(panel.treeList1).Single(c => c.GetType().Name == "HeaderStrip");
+                int name = cols[0].VisibleWidth, edge = name + cols[1].VisibleWidth;
+                foreach (var (msg, w, x) in new[] { (0x200, 0, edge), (0x201, 1, edge), (0x200, 1, edge + 54), (0x202, 0, edge + 54) })
+                    Send(header, msg, w, 5 << 16 | x);
+                Assert.Equal(new[] { name, edge + 54, rows.ClientSize.Width }, new[] { cols[0].VisibleWidth, name + cols[1].VisibleWidth, cols.Sum(c => c.VisibleWidth) });
+            });
+        }
+
         /// <summary>A master schedule panel made small, as New Panel… makes it, then enlarged step by step: at every size the
         /// status bar shows its items in their order, none over another (the loop-progress box too).</summary>
         [Fact]

@@ -240,7 +240,8 @@ namespace DevExpress.XtraTreeList
             tree.DrawNode += Tree_DrawNode;
             tree.AfterSelect += (s, e) => { if (!syncing) SetFocusedNode(e.Node?.Tag as TreeListNode); };
             tree.BeforeExpand += (s, e) => { var n = e.Node.Tag as TreeListNode; if (n == null || syncing) return; var a = new BeforeExpandEventArgs(n); BeforeExpand?.Invoke(this, a); if (!a.CanExpand) e.Cancel = true; };
-            tree.AfterExpand += (s, e) => { if (e.Node.Tag is TreeListNode n && !syncing) { n.expanded = true; AfterExpand?.Invoke(this, new NodeEventArgs(n)); } };
+            // a parent the view opens to show the node focused by code (SetFocusedNode) is Expanded too
+            tree.AfterExpand += (s, e) => { if (e.Node.Tag is TreeListNode n) { n.expanded = true; if (!syncing) AfterExpand?.Invoke(this, new NodeEventArgs(n)); } };
             tree.BeforeCollapse += (s, e) => { var n = e.Node.Tag as TreeListNode; if (n == null || syncing) return; var a = new BeforeCollapseEventArgs(n); BeforeCollapse?.Invoke(this, a); if (!a.CanCollapse) e.Cancel = true; };
             tree.AfterCollapse += (s, e) => { if (e.Node.Tag is TreeListNode n && !syncing) { n.expanded = false; AfterCollapse?.Invoke(this, new NodeEventArgs(n)); } };
             tree.AfterCheck += (s, e) => { if (e.Node.Tag is TreeListNode n && !syncing) { n.SetCheckCore(e.Node.Checked ? CheckState.Checked : CheckState.Unchecked); if (OptionsBehavior.AllowRecursiveNodeChecking) SetNodeCheckState(n, n.CheckState, true); AfterCheckNode?.Invoke(this, new NodeEventArgs(n)); } };
@@ -604,6 +605,20 @@ namespace DevExpress.XtraTreeList
         TreeListColumn ColumnAtX(int x) { int l = 0; foreach (var v in Columns.VisibleColumnsOrdered) { int w = ColumnWidth(v); if (x >= l && x < l + w) return v; l += w; } return null; }
         internal void OnColumnsChanged() { if (update > 0) return; header.Visible = OptionsView.ShowColumns; foreach (var n in Walk(Nodes, false)) if (n.view != null) n.view.Text = n.GetDisplayText(FirstColumn); header.Invalidate(); tree.Invalidate(); }
         internal void RaiseColumnWidth(TreeListColumn c) => ColumnWidthChanged?.Invoke(this, new ColumnChangedEventArgs(c));
+        // a drag of c's right header edge by Dx from the shown widths At; in auto width, where the widths are shares of the client width
+        // (ColumnWidth), the edge lands at the mouse as in the grid stand-in (KeepWidth): the columns on its left keep their widths, those
+        // on its right share the rest by theirs (the last column's edge, the client's, stays) and the widths are the shown ones
+        internal void DragEdge(TreeListColumn c, List<int> At, int Dx)
+        {
+            var vis = Columns.VisibleColumnsOrdered; int i = vis.IndexOf(c);
+            if (!OptionsView.AutoWidth) { c.Width = Math.Max(c.MinWidth, At[i] + Dx); return; }
+            int rest = Math.Max(tree.ClientSize.Width, 50) - At.Take(i).Sum(), all = At.Skip(i + 1).Sum(), at = 0, edge = 0;
+            c.Width = Math.Max(i + 1 < vis.Count ? c.MinWidth : rest, Math.Min(At[i] + Dx, rest - vis.Skip(i + 1).Sum(v => v.MinWidth)));
+            rest -= c.Width;
+            for (int k = 0; k < vis.Count; k++)
+                if (k < i) vis[k].Width = At[k];
+                else if (k > i) { at += At[k]; int next = (int)Math.Round((double)rest * at / Math.Max(1, all)); vis[k].Width = Math.Max(vis[k].MinWidth, next - edge); edge = next; }
+        }
         internal string DisplayText(TreeListNode n, TreeListColumn c)
         {
             var v = GetNodeValue(n, c);
@@ -771,7 +786,8 @@ namespace DevExpress.XtraTreeList
         class HeaderStrip : Control
         {
             readonly TreeList owner;
-            int resizing = -1, startX, startW;
+            int resizing = -1, startX;
+            List<int> startW;
             public HeaderStrip(TreeList owner) { this.owner = owner; DoubleBuffered = true; }
             protected override void OnPaint(PaintEventArgs e)
             {
@@ -793,10 +809,10 @@ namespace DevExpress.XtraTreeList
             protected override void OnMouseMove(MouseEventArgs e)
             {
                 base.OnMouseMove(e);
-                if (resizing >= 0) { var c = owner.Columns[resizing]; c.Width = Math.Max(c.MinWidth, startW + e.X - startX); return; }
+                if (resizing >= 0) { owner.DragEdge(owner.Columns[resizing], startW, e.X - startX); return; }
                 Cursor = EdgeAt(e.X) != null && owner.OptionsCustomization.AllowColumnResizing ? Cursors.VSplit : Cursors.Default;
             }
-            protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); var c = EdgeAt(e.X); if (c != null && owner.OptionsCustomization.AllowColumnResizing) { resizing = owner.Columns.IndexOf(c); startX = e.X; startW = c.Width; } }
+            protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); var c = EdgeAt(e.X); if (c != null && owner.OptionsCustomization.AllowColumnResizing) { resizing = owner.Columns.IndexOf(c); startX = e.X; startW = owner.Columns.VisibleColumnsOrdered.Select(owner.ColumnWidth).ToList(); } }
             protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); if (resizing >= 0) { owner.RaiseColumnWidth(owner.Columns[resizing]); resizing = -1; } }
         }
     }
