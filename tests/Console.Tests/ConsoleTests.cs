@@ -893,6 +893,26 @@ namespace Console.Tests
             }
         }
 
+        /// <summary>A Channel list whose Order and Label columns (FixedWidth) and Value (75 px each, as the panel makes them) fill
+        /// its grid: the Label|Value header edge dragged 100 px to the right stops where Value is at its MinWidth (20 px), Order
+        /// keeping its width, and the columns fill the grid with no horizontal scroll bar.</summary>
+        [Fact]
+        public void AChannelListsHeaderEdgeDraggedFarStopsAtTheLastColumnsMinWidth()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels><Panel><Type>Console.Panels.ChannelListPanel, " +
+                "AutomationPanel.Panels</Type><Position><X>10</X><Y>10</Y><Width>263</Width><Height>200</Height></Position><Properties /></Panel></Panels><Connectors /></Layout>");
+            ChildForm cf = Start().FindLayoutByFileName("A").Panels.Single();
+            var table = All(cf).OfType<DevExpress.XtraGrid.GridControl>().Single().Controls.OfType<DataGridView>().Single();
+            Assert.Equal(new[] { 75, 75, 75 }, table.Columns.Cast<DataGridViewColumn>().Select(c => c.Width));
+            var r = table.GetCellDisplayRectangle(1, -1, false);
+            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (var (msg, w, x) in new[] { (0x200, 0, r.Right - 1), (0x201, 1, r.Right - 1), (0x200, 1, r.Right + 99), (0x202, 0, r.Right + 99) })
+                wndProc.Invoke(table, new object[] { Message.Create(table.Handle, msg, (IntPtr)w, (IntPtr)((r.Top + 5) << 16 | x)) });
+            table.Refresh();
+            Assert.Equal(new[] { 75, 130, 20 }, table.Columns.Cast<DataGridViewColumn>().Select(c => c.Width));
+            Assert.False(table.Controls.OfType<HScrollBar>().Single().Visible, "horizontal scroll bar");
+        }
+
         [Fact]
         public void MakeSameSizeBothIsOneUndoStep()
         {

@@ -170,6 +170,47 @@ namespace Model.Tests
             }
         }
 
+        /// <summary>The mapping dialog's All list (as /DEBUG opens it), whose columns fill its width: the Customer Name|ChannelName
+        /// header edge dragged far right (ChannelName at its MinWidth), then the Alias|Customer Name edge until Customer Name is
+        /// 54 px, narrower than its caption; Best Fit of Customer Name gives it its content width, the others sharing the rest.</summary>
+        [Fact]
+        public void AllListBestFitsAColumnWhoseRightHandNeighbourIsAtItsMinWidth()
+        {
+            using (var sol = new SampleSolution())
+            {
+                var form = new MappingForm(MappingForm.DialogModeEnum.Modeless, MappingForm.FuncFilterEnum.DispApplyButton | MappingForm.FuncFilterEnum.EnableDebug);
+                form.RequiredUpdateCoreListEvent += (s, e) => e.CoreList = MappingDialogHelper.GetAllCores(MappingDialogHelper.GetLocalConfigFile(), false);
+                var grid = (DevExpress.XtraGrid.GridControl)form.Controls.Find("m_allGridControl", true).Single();
+                var cells = grid.Controls.OfType<DataGridView>().Single();
+                int[] narrow = null, fit = null;
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    if (cells.RowCount < 2) return;
+                    timer.Stop();
+                    var customer = cells.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Customer Name");
+                    foreach (var column in new[] { customer.Index, customer.Index - 1 })
+                    {
+                        var r = cells.GetCellDisplayRectangle(column, -1, false);
+                        int x = column == customer.Index ? cells.ClientSize.Width + 100 : r.Right - 1 + customer.Width - 54;
+                        foreach (var (on, at) in new[] { ("OnMouseMove", r.Right - 1), ("OnMouseDown", r.Right - 1), ("OnMouseMove", x), ("OnMouseUp", x) })
+                            typeof(Control).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cells, new object[] { new MouseEventArgs(on == "OnMouseMove" ? MouseButtons.None : MouseButtons.Left, 1, at, r.Top + 5, 0) });
+                    }
+                    narrow = new[] { customer.Width, cells.Columns[customer.Index + 1].Width };
+                    ((DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView).Columns["CustomerName"].BestFit();
+                    // the content width as Mono's grid measures it (its header by its content bounds), and the width of all the columns
+                    int content = cells.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[customer.Index].PreferredSize.Width).Append(customer.HeaderCell.ContentBounds.Width).Max();
+                    var bar = cells.Controls.OfType<VScrollBar>().Single();
+                    fit = new[] { customer.Width - content, cells.Columns.Cast<DataGridViewColumn>().Sum(c => c.Width) - (cells.ClientSize.Width - (cells.RowHeadersVisible ? cells.RowHeadersWidth : 0) - (bar.Visible ? bar.Width : 0)) };
+                    form.Close();
+                };
+                form.Shown += (s, e) => timer.Start();
+                form.ShowDialog(string.Empty, string.Empty, true);
+                Assert.Equal(new[] { 54, 20 }, narrow);
+                Assert.Equal(new[] { 0, 0 }, fit);
+            }
+        }
+
         /// <summary>OK in the mapping dialog (as /displaymapping opens it) with two items on one channel shows the error
         /// and keeps the dialog open with the edits.</summary>
         [Fact]

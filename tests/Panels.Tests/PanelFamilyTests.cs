@@ -929,6 +929,43 @@ namespace Panels.Tests
             }, Enumerable.Range(1, 11).Select(i => (SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "N" + i + " from the bench")).ToArray());
         }
 
+        /// <summary>A messages panel of ten notices, whose columns fill its grid (Sys Id and Sys Msg sharing what the FixedWidth Sys
+        /// Type, Sys Time and Sys Source leave): the Sys Type|Sys Time header edge dragged 40 px to the right stays where the mouse
+        /// let go, Sys Id, left of it, keeping its width, and the columns fill the grid exactly.</summary>
+        [Fact]
+        public void MessagesPanelLeavesADraggedFixedWidthHeaderEdgeWhereTheMouseLetGo()
+        {
+            WithNotices((panel, view, cells) =>
+            {
+                ((IConsolePanel)panel).OnUpdateUI();
+                ((IConsolePanel)panel).OnUpdateUI();
+                Assert.True(view.Columns["MsgIcon"].OptionsColumn.FixedWidth);
+                int id = cells.Columns[0].Width;
+                var r = cells.GetCellDisplayRectangle(1, -1, false);
+                foreach (var (on, x) in new[] { ("OnMouseMove", r.Right - 1), ("OnMouseDown", r.Right - 1), ("OnMouseMove", r.Right + 39), ("OnMouseUp", r.Right + 39) })
+                    Key(cells, on, new MouseEventArgs(on == "OnMouseMove" ? MouseButtons.None : MouseButtons.Left, 1, x, r.Top + 5, 0));
+                Assert.Equal(new[] { id, r.Right + 40 }, new[] { cells.Columns[0].Width, cells.GetCellDisplayRectangle(1, -1, false).Right });
+                Assert.Equal(cells.ClientSize.Width - cells.RowHeadersWidth, cells.Columns.Cast<DataGridViewColumn>().Sum(c => c.Width));
+            }, Enumerable.Range(1, 10).Select(i => (SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "N" + i + " from the bench")).ToArray());
+        }
+
+        /// <summary>A messages panel of ten notices, whose columns fill its grid: Best Fit (all columns) leaves the FixedWidth Sys
+        /// Type, Sys Time and Sys Source at their widths.</summary>
+        [Fact]
+        public void MessagesPanelBestFitOfAllColumnsLeavesItsFixedWidthColumnsWidths()
+        {
+            WithNotices((panel, view, cells) =>
+            {
+                ((IConsolePanel)panel).OnUpdateUI();
+                ((IConsolePanel)panel).OnUpdateUI();
+                Func<int[]> fixedWidths = () => cells.Columns.Cast<DataGridViewColumn>().Where(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).OptionsColumn.FixedWidth).Select(c => c.Width).ToArray();
+                var given = fixedWidths();
+                Assert.Equal(3, given.Length);
+                view.BestFitColumns();
+                Assert.Equal(given, fixedWidths());
+            }, Enumerable.Range(1, 10).Select(i => (SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "N" + i + " from the bench")).ToArray());
+        }
+
         /// <summary>In a messages panel of warnings and errors, an error and two warnings chosen (a click and two Ctrl+clicks) and the
         /// Errors button pressed (errors hidden): the two warnings are drawn chosen, as the view gives them; a right-click on one and
         /// the menu's Remove removes those two alone, and then the focused row alone (no row that slid into their places) is drawn

@@ -864,7 +864,7 @@ namespace DevExpress.XtraGrid.Views.Base
                     dc.Width = Math.Max(c.Width, 5);
                     dc.FillWeight = dc.Width;
                     dc.MinimumWidth = Math.Max(2, Math.Min(c.MinWidth, dc.Width));
-                    dc.Resizable = c.OptionsColumn.AllowSize && !c.OptionsColumn.FixedWidth ? DataGridViewTriState.True : DataGridViewTriState.False;
+                    dc.Resizable = c.OptionsColumn.AllowSize ? DataGridViewTriState.True : DataGridViewTriState.False;   // a FixedWidth column too: the user may size it
                     if (c.OptionsColumn.FixedWidth) dc.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;   // a fill grid (ColumnAutoWidth) leaves its width as it is
                     dc.SortMode = DataGridViewColumnSortMode.Programmatic;
                     dc.Frozen = c.Fixed == FixedStyle.Left;
@@ -981,14 +981,15 @@ namespace DevExpress.XtraGrid.Views.Base
             bool old = syncing; syncing = true;
             try { foreach (var dc in fit) g.AutoResizeColumn(dc.Index, DataGridViewAutoSizeColumnMode.AllCells); }
             finally { syncing = old; }
-            KeepWidth(g, fit.Count == 1 ? fit[0] : null);
+            KeepWidth(g, fit.Count == 1 ? fit[0] : null, true);
         }
         // the columns of a fill grid (ColumnAutoWidth) share its width by their fill weights, their widths (LayoutColumns), at each layout
         // (GridDataGridView.OnLayout); a width set on a column (a drag of its header's edge, Best Fit) leaves the weights as they were in
-        // Mono's grid, where .NET's takes it from the columns on its right: the column kept keeps its width as far as the others can keep
-        // their MinimumWidth, those on its right (right of the last column, those on its left) share the rest of the grid's width by their
-        // widths as the grid's fill shares it, the others keep theirs, and the weights are taken from the widths again
-        void KeepWidth(DataGridView g, DataGridViewColumn kept)
+        // Mono's grid, where .NET's takes it from the columns on its right: the column kept (a FixedWidth one, outside the fill, too) keeps
+        // its width as far as the others can keep their MinimumWidth, the fill columns on its right (right of the last one, or for Best
+        // Fit, all the others) share the rest of the grid's width by their widths as the grid's fill shares it, the others keep theirs,
+        // and the weights are taken from the widths again
+        void KeepWidth(DataGridView g, DataGridViewColumn kept, bool fit = false)
         {
             var grid = (GridDataGridView)g;
             bool old = syncing; syncing = true;
@@ -996,11 +997,12 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 var fill = grid.FillColumns;
                 foreach (var o in fill) o.FillWeight = o.Width;
-                int at = fill.IndexOf(kept);
-                if (at >= 0)
+                var others = fill.Where(o => o != kept).ToList();
+                if (kept != null && others.Count > 0)
                 {
-                    var share = at + 1 < fill.Count ? fill.Skip(at + 1).ToList() : fill.Take(at).ToList();
-                    int rest = grid.FillRoom - fill.Except(share).Where(o => o != kept).Sum(o => o.Width);
+                    var share = others.Where(o => !fit && o.DisplayIndex > kept.DisplayIndex).ToList();
+                    if (share.Count == 0) share = others;
+                    int rest = grid.FillRoom + (fill.Contains(kept) ? 0 : kept.Width) - others.Except(share).Sum(o => o.Width);
                     kept.Width = Math.Max(kept.MinimumWidth, Math.Min(kept.Width, rest - share.Sum(o => o.MinimumWidth)));
                     grid.Fill(share, rest - kept.Width);
                     foreach (var o in fill) o.FillWeight = o.Width;
@@ -1011,7 +1013,7 @@ namespace DevExpress.XtraGrid.Views.Base
             foreach (DataGridViewColumn o in g.Columns) if (o.Tag is GridColumn c) SetWidthSilently(c, o.Width);
         }
         static void SetWidthSilently(GridColumn c, int w) { typeof(GridColumn).GetField("width", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c, w); }
-        public void BestFitColumns() => BestFit(VisibleColumns.ToArray());
+        public void BestFitColumns() => BestFit(VisibleColumns.Where(c => !c.OptionsColumn.FixedWidth).ToArray());
         public void BestFitColumns(bool b) => BestFitColumns();
         public int CalcColumnBestWidth(GridColumn c)
         {
