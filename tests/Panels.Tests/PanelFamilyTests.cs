@@ -946,8 +946,9 @@ namespace Panels.Tests
         }
 
         /// <summary>A messages panel of ten notices, whose columns fill its grid (Sys Id and Sys Msg sharing what the FixedWidth Sys
-        /// Type, Sys Time and Sys Source leave): the Sys Type|Sys Time header edge dragged 40 px to the right stays where the mouse
-        /// let go, Sys Id, left of it, keeping its width, and the columns fill the grid exactly.</summary>
+        /// Type, Sys Time and Sys Source leave): the Sys Type|Sys Time header edge dragged 60 px to the right, and the panel's refresh
+        /// (which then turns its column auto width off and best-fits Sys Msg): the edge stays where the mouse let go, Sys Id, left of
+        /// it, keeping its width, and the columns stay within the grid.</summary>
         [Fact]
         public void MessagesPanelLeavesADraggedFixedWidthHeaderEdgeWhereTheMouseLetGo()
         {
@@ -958,10 +959,11 @@ namespace Panels.Tests
                 Assert.True(view.Columns["MsgIcon"].OptionsColumn.FixedWidth);
                 int id = cells.Columns[0].Width;
                 var r = cells.GetCellDisplayRectangle(1, -1, false);
-                foreach (var (on, x) in new[] { ("OnMouseMove", r.Right - 1), ("OnMouseDown", r.Right - 1), ("OnMouseMove", r.Right + 39), ("OnMouseUp", r.Right + 39) })
+                foreach (var (on, x) in new[] { ("OnMouseMove", r.Right - 1), ("OnMouseDown", r.Right - 1), ("OnMouseMove", r.Right + 59), ("OnMouseUp", r.Right + 59) })
                     Key(cells, on, new MouseEventArgs(on == "OnMouseMove" ? MouseButtons.None : MouseButtons.Left, 1, x, r.Top + 5, 0));
-                Assert.Equal(new[] { id, r.Right + 40 }, new[] { cells.Columns[0].Width, cells.GetCellDisplayRectangle(1, -1, false).Right });
-                Assert.Equal(cells.ClientSize.Width - cells.RowHeadersWidth, cells.Columns.Cast<DataGridViewColumn>().Sum(c => c.Width));
+                ((IConsolePanel)panel).OnUpdateUI();
+                Assert.Equal(new[] { id, r.Right + 60 }, new[] { cells.Columns[0].Width, cells.GetCellDisplayRectangle(1, -1, false).Right });
+                Assert.True(cells.Columns.Cast<DataGridViewColumn>().Sum(c => c.Width) <= cells.ClientSize.Width - cells.RowHeadersWidth);
             }, Enumerable.Range(1, 10).Select(i => (SoftpanelMsg.MSG_TYPE.MSG_TYPE_WARNING, "N" + i + " from the bench")).ToArray());
         }
 

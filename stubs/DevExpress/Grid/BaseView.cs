@@ -104,7 +104,7 @@ namespace DevExpress.XtraGrid.Views.Base
         GridColumn editColumn;
         object editOriginal;
 
-        protected ColumnView() { Columns = new GridColumnCollection(this); SortInfo = new GridColumnSortInfoCollection(this); OptionsSelection.Changed = LayoutChanged; }
+        protected ColumnView() { Columns = new GridColumnCollection(this); SortInfo = new GridColumnSortInfoCollection(this); OptionsSelection.Changed = LayoutChanged; OptionsView.Changed = AutoWidthChanged; }
         protected ColumnView(GridControl grid) : this() { GridControl = grid; }
         public GridColumnCollection Columns { get; }
         public GridColumnSortInfoCollection SortInfo { get; }
@@ -1012,6 +1012,15 @@ namespace DevExpress.XtraGrid.Views.Base
             }
             finally { syncing = old; }
             foreach (DataGridViewColumn o in g.Columns) if (o.Tag is GridColumn c) SetWidthSilently(c, o.Width);
+        }
+        // a switch of ColumnAutoWidth reaches the grid at once, in an update too (the columns sharing its width by the widths they show),
+        // so a Best Fit that follows a switch off (the Messages panel's refresh) sizes that column alone, not the others of a grid still filling
+        void AutoWidthChanged()
+        {
+            var g = Dgv; if (g == null) return;
+            foreach (DataGridViewColumn o in g.Columns) o.FillWeight = o.Width;
+            g.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+            g.PerformLayout();
         }
         static void SetWidthSilently(GridColumn c, int w) { typeof(GridColumn).GetField("width", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c, w); }
         public void BestFitColumns() => BestFit(VisibleColumns.Where(c => !c.OptionsColumn.FixedWidth).ToArray());

@@ -49,7 +49,9 @@ namespace DevExpress.XtraGrid.Views.Base
         public DefaultBoolean ShowVerticalLines { get; set; }
         public bool ShowHorzLines { get => ShowHorizontalLines != DefaultBoolean.False; set => ShowHorizontalLines = value ? DefaultBoolean.True : DefaultBoolean.False; }
         public bool ShowVertLines { get => ShowVerticalLines != DefaultBoolean.False; set => ShowVerticalLines = value ? DefaultBoolean.True : DefaultBoolean.False; }
-        public bool ColumnAutoWidth { get; set; } = true;
+        internal Action Changed;
+        bool columnAutoWidth = true;
+        public bool ColumnAutoWidth { get => columnAutoWidth; set { if (columnAutoWidth == value) return; columnAutoWidth = value; Changed?.Invoke(); } }
         public bool RowAutoHeight { get; set; }
         public bool EnableAppearanceEvenRow { get; set; }
         public bool EnableAppearanceOddRow { get; set; }
