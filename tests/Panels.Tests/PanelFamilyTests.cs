@@ -1466,6 +1466,41 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>Torque, Speed, OilTemp: Copy Speed, Paste on Torque, Remove the first Speed: the copy stays second, shown, listed and saved.</summary>
+        [Fact]
+        public void ItemPastedBesideAnotherKeepsItsPlaceThroughARemoveAndASave()
+        {
+            foreach (var kind in new[] { "Gauge", "Bar" })
+            {
+                var doc = new XmlDocument();
+                doc.LoadXml("<Properties><" + kind + "s><" + kind + "><CurrentValue>Torque</CurrentValue></" + kind + "><" + kind + "><CurrentValue>Speed</CurrentValue></" + kind + ">" +
+                    "<" + kind + "><CurrentValue>OilTemp</CurrentValue></" + kind + "></" + kind + "s></Properties>");
+                using (var form = new Form { ClientSize = new System.Drawing.Size(600, 300) })
+                using (Control panel = kind == "Gauge" ? (Control)new Console.Panels.GaugePanel { Dock = DockStyle.Fill } : new Console.BarPanel { Dock = DockStyle.Fill })
+                {
+                    ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                    form.Controls.Add(panel);
+                    form.Show();
+                    Func<System.Collections.Generic.IList<Control>> items = () => kind == "Gauge" ? ((Console.Panels.GaugePanel)panel).Gauges.Cast<Control>().ToList() : ((Console.BarPanel)panel).Bars.Cast<Control>().ToList();
+                    Func<Control, string> name = c => c is Console.Bar ? ((Console.Bar)c).CurrentValue : ((Console.Panels.Components.Gauge)c).CurrentValue;
+                    var first = items();
+                    RightClick(first[1].Controls[0]);
+                    Click(panel, "menuCopy");
+                    RightClick(first[0].Controls[0]);
+                    Click(panel, "menuPaste");
+                    RightClick(first[1].Controls[0]);
+                    Click(panel, "menuActionRemove" + kind);
+
+                    var shown = new[] { "Torque", "Speed", "OilTemp" };
+                    Assert.Equal(shown, items().OrderBy(c => c.Left + c.Top).Select(name).ToArray());
+                    Assert.Equal(shown, items().Select(name).ToArray());
+                    var saved = new XmlDocument().CreateElement("Properties");
+                    ((IXmlNodeSerialize)panel).ReadWrite(false, saved);
+                    Assert.Equal(shown, saved.SelectNodes(kind + "s/" + kind + "/CurrentValue").Cast<XmlNode>().Select(n => n.InnerText).ToArray());
+                }
+            }
+        }
+
         /// <summary>Move Next on the last gauge (Torque) and on a bar panel's only bar is greyed, and a move there moves nothing.</summary>
         [Fact]
         public void MoveNextIsGreyedAndMovesNothingOnTheLastGaugeOrBar()

@@ -389,6 +389,7 @@ namespace Console.Panels
 
                 //add in after index
                 SetPosition(Panel, Item, nIndex + 1);
+                Panel.Controls.SetChildIndex(Item, Panel.Controls.GetChildIndex(addAfter) + 1);
             }
         }
 
