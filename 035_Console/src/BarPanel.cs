@@ -569,7 +569,7 @@ namespace Console
             // new one lands beside it.
             new Console.Panels.TableAddHelper(_Stacking).Add(tableLayoutPanel1, bar, addAfter);
             bar.AutomationParent = this;
-            _Bars.Insert(tableLayoutPanel1.Controls.GetChildIndex(bar), bar);
+            _Bars.Insert(addAfter == null ? _Bars.Count : _Bars.IndexOf(addAfter) + 1, bar);
             // Deselect all
             foreach (Bar ovn in _Bars)
                 ovn.Selected = false;

@@ -531,7 +531,7 @@ namespace Console.Panels
             // The automation parent is set before the gauge joins the collection, so it is in
             // place when other code finds the gauge there.
             gauge.AutomationParent = this;
-            _Gauges.Insert(tableLayoutPanel1.Controls.GetChildIndex(gauge), gauge);
+            _Gauges.Insert(addAfter == null ? _Gauges.Count : _Gauges.IndexOf(addAfter) + 1, gauge);
 
             // Every gauge is deselected after an addition, including the new one. Callers that
             // want the new gauge selected do so through SelectSubObject.
