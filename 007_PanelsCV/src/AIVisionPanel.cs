@@ -652,10 +652,15 @@ namespace Panels.CV
             {
                 var imageData = new List<byte>();
                 // Packets are joined in index order 0 to total-1. If the count was reached but
-                // some index in that range is missing, the lookup throws.
+                // some index in that range is missing, the frame is reported as dropped.
                 for (int i = 0; i < total_packets; i++)
                 {
-                    imageData.AddRange(packets[i]);
+                    byte[] part;
+                    if (!packets.TryGetValue(i, out part))
+                    {
+                        return new ImageRetunResult() { ret = ReturnCode.ERROR_DROPPED_FRAME, img = null };
+                    }
+                    imageData.AddRange(part);
                 }
 
                 byte[] imageBytes = imageData.ToArray();
@@ -664,8 +669,11 @@ namespace Panels.CV
                 {
                     using (MemoryStream ms = new MemoryStream(imageBytes))
                     {
-                        var image = System.Drawing.Image.FromStream(ms);
-                        return new ImageRetunResult() { ret = ReturnCode.SUCCESS, img = image };
+                        using (var decoded = System.Drawing.Image.FromStream(ms))
+                        {
+                            var image = new System.Drawing.Bitmap(decoded);
+                            return new ImageRetunResult() { ret = ReturnCode.SUCCESS, img = image };
+                        }
                     }
                 }
                 catch (Exception)
