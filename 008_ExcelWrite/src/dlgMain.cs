@@ -502,7 +502,7 @@ namespace ExcelWrite
 				m_blnFlgCmdLine = true;
 
 				// when Command Line Arguments are properly specified
-				if (Strings.InStr(m_strCmdValue, " -f", CompareMethod.Binary) != 0 && Strings.InStr(m_strCmdValue, " -s", CompareMethod.Binary) != 0 && Strings.InStr(m_strCmdValue, " -c", CompareMethod.Binary) != 0) {
+				if (Strings.InStr(m_strCmdValue, " -f", CompareMethod.Binary) != 0 && Strings.InStr(m_strCmdValue, " -s", CompareMethod.Binary) != 0 && Strings.InStr(m_strCmdValue, " -c", CompareMethod.Binary) != 0 && Strings.InStr(m_strCmdValue, " -f", CompareMethod.Binary) < Strings.InStr(m_strCmdValue, " -s", CompareMethod.Binary) && Strings.InStr(m_strCmdValue, " -s ", CompareMethod.Binary) < Strings.InStr(m_strCmdValue, " -c", CompareMethod.Binary)) {
 
 					// The path starts 4 characters after " -f " and runs up to " -s". InStr is
 					// 1-based and returns 0 when the text is absent. If " -f " is at 8 and " -s"
