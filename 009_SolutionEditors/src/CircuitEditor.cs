@@ -114,12 +114,12 @@ namespace SolutionEditors
             // set up can bus columns visibility
             if (false == INI.IsSolutionPackOrModule())
             {
-                gridView1.Columns[colCanBus1.VisibleIndex].Visible = false;
-                gridView1.Columns[colCanBus1Btn.VisibleIndex].Visible = false;
-                gridView1.Columns[colCanBus2.VisibleIndex].Visible = false;
-                gridView1.Columns[colCanBus2Btn.VisibleIndex].Visible = false;
-                gridView1.Columns[colCanBus3.VisibleIndex].Visible = false;
-                gridView1.Columns[colCanBus3Btn.VisibleIndex].Visible = false;
+                colCanBus1.Visible = false;
+                colCanBus1Btn.Visible = false;
+                colCanBus2.Visible = false;
+                colCanBus2Btn.Visible = false;
+                colCanBus3.Visible = false;
+                colCanBus3Btn.Visible = false;
 
                 menuCopyCirCanSig.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
                 menuPasteCirCanSig.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
@@ -1063,6 +1063,10 @@ namespace SolutionEditors
                 {
                     // no signal lines in the to drv, so take Support\config.drv
                     strConfigDrvFileTo = INI.Read("", "$SUPPORTDIR\\config.drv", "");
+                    if (File.Exists(strConfigDrvFileTo))
+                    {
+                        lstDrvLinesTo = File.ReadAllLines(strConfigDrvFileTo).ToList();
+                    }
                 }
             }
 
