@@ -149,7 +149,7 @@ namespace SolutionEditors {
         /// <param name="sender"></param>
         /// <param name="e"></param>
         protected bool HandleLookUpEditChanged(object sender, EventArgs e) {
-            if (_UndoManager.IsUndoing) {
+            if (_SettingItem || _UndoManager.IsUndoing) {
                 return false;
             }
 
