@@ -213,9 +213,9 @@ namespace SolutionEditors
                 return null;
 
             GridColumn[] Cols = View.GetSelectedCells(Rows[0]);
-            // Returns null unless every column is selected, so a partial cell selection never
+            // Returns null unless every visible column is selected, so a partial cell selection never
             // counts as whole rows.
-            if (Cols == null || Cols.Length == 0 || Cols.Length != View.Columns.Count)
+            if (Cols == null || Cols.Length == 0 || Cols.Length != View.VisibleColumns.Count)
                 return null;    // MUST BE ALL COLUMNS
 
             List<T> ret = new List<T>();
