@@ -1598,6 +1598,10 @@ namespace SolutionEditors
     private void CboLimitAction_Validating(object sender, System.ComponentModel.CancelEventArgs e)
     {
       var cboLimitActions = sender as DevExpress.XtraEditors.LookUpEdit;
+      if (cboLimitActions.EditValue == null)
+      {
+        return;
+      }
       string EditValue = cboLimitActions.EditValue.ToString();
       // "None" is accepted as is; any other name must resolve to a procedure whose argument
       // prototype can be built, and the text is then replaced by that prototype.
@@ -2700,8 +2704,8 @@ namespace SolutionEditors
         return;
       }
 
-      // Uses the first selected grid row handle as a row index.
-      CheckeGateChannelFields(Rows[0]);
+      // Uses the data row index of the first selected grid row.
+      CheckeGateChannelFields(gridView1.GetDataSourceRowIndex(Rows[0]));
 
       var props = new List<DevExpress.Data.UnboundSourceProperty>();
       foreach (SolutionData.DBFile.ColumnInfo ci in Intersection)
