@@ -265,24 +265,27 @@ namespace SolutionEditors
             set
             {
                 // Each action is expected to begin with "\\", so the text is split on that and the
-                // prefix is put back on every piece; empty pieces, including the one before the
-                // first prefix, are skipped without using up a slot.
+                // prefix is put back on every piece except a leading http action; empty pieces,
+                // including the one before the first prefix, are skipped without using up a slot.
                 string[] sDestMessages = value.Split(new [] {@"\\"}, StringSplitOptions.None);
 
                 int idx = 0;
+                bool bAfterPrefix = false;
                 foreach (string sDestMessage in sDestMessages)
                 {
                     if (!string.IsNullOrEmpty(sDestMessage))
                     {
                         // Example: "\\a>>x\\b>>y" splits into "", "a>>x" and "b>>y", which fill
                         // slot 0 with "\\a" and "x" and slot 1 with "\\b" and "y".
-                        string sValue = @"\\" + sDestMessage;
+                        string sValue = (!bAfterPrefix && sDestMessage.StartsWith("http", StringComparison.OrdinalIgnoreCase))
+                            ? sDestMessage : @"\\" + sDestMessage;
                         // Only slots 0 to 2 exist; any piece past the third reaches
                         // SetDestinationAndMessage with an index that selects no combo box, and it
                         // is dropped.
                         SetDestinationAndMessage(idx, sValue);
                         idx++;
                     }
+                    bAfterPrefix = true;
                 }
             }
         }
