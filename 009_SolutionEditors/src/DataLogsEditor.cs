@@ -182,9 +182,9 @@ namespace SolutionEditors
             }
             else if (e.Column == colName)
             {
-                // Guards the row lookup. The upper bound uses <=, so an index equal to Count is
-                // not excluded.
-                if (e.ListSourceRowIndex >= 0 && e.ListSourceRowIndex <= _DataLogs.Rows.Count)
+                // Guards the row lookup. The upper bound uses <, so an index equal to Count is
+                // excluded.
+                if (e.ListSourceRowIndex >= 0 && e.ListSourceRowIndex < _DataLogs.Rows.Count)
                 {
                     if (_DataLogs.Rows[e.ListSourceRowIndex].IsDirty)
                     {
@@ -727,7 +727,7 @@ namespace SolutionEditors
             int rIndex = ChannelName.IndexOf("]");
             if (lIndex >= 0 && rIndex < lIndex)
                 return Properties.Resources.DATALOG_CHANNEL_INVALID_INDEX_FORMAT;
-            if (lIndex <= 0 && rIndex > 0)
+            if (lIndex <= 0 && rIndex >= 0)
                 return Properties.Resources.DATALOG_CHANNEL_INVALID_INDEX_FORMAT;
 
             string name;
