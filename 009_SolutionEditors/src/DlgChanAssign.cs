@@ -73,11 +73,12 @@ namespace SolutionEditors
                     }
                     else
                     {
-                        // Otherwise " channel" anywhere in the entry marks an output mapping, and
-                        // the text before it is the source. Example: "Eng1 Speed" gives source
-                        // "Eng1" with Output checked.
-                        index = assigns[j].IndexOf(" " + channels[i]);
-                        if (index != -1)
+                        // Otherwise " channel" at the end of an entry that is not an input mapping
+                        // marks an output mapping, and the text before it is the source. Example:
+                        // "Eng1 Speed" gives source "Eng1" with Output checked.
+                        index = assigns[j].Length - channels[i].Length - 1;
+                        if (assigns[j].EndsWith(" " + channels[i]) &&
+                            !Array.Exists(channels, c => assigns[j].StartsWith(c + " ")))
                         {
                             row.SetField(dt.Columns[1], assigns[j].Substring(0, index));
                             row.SetField(dt.Columns[3], true);
