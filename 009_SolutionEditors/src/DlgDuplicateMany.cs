@@ -111,7 +111,13 @@ namespace SolutionEditors
             }
 
             // Only the last generated name is checked against MAX_CHANNAME_CHARS.
-            string lastName = Undo.GetChannelName(Undo.NumCopies - 1);
+            int oldNumCopies = Undo.NumCopies;
+            int oldStartIndex = Undo.StartIndex;
+            Undo.NumCopies = numCopies;
+            Undo.StartIndex = startIndex;
+            string lastName = Undo.GetChannelName(numCopies - 1);
+            Undo.NumCopies = oldNumCopies;
+            Undo.StartIndex = oldStartIndex;
             int maxLen = Console.Shared.calneNixLimits.MAX_CHANNAME_CHARS;
             if (lastName.Length > maxLen)
             {
