@@ -45,16 +45,16 @@ namespace SolutionEditors
             // The source file is rebuilt from the folder and the combo text, so the combo text
             // must match a file name with the .sc2 extension.
             BattSrcFile = strBattTypePath + "\\" + cboBatteryType.Text + ".sc2";
-            BattFile = SolutionData.Solution.Dir + "\\Specimen\\" + FolderName + "\\" + txtNewBattName.Text + ".sc2";
+            BattFile = SolutionData.Solution.Dir + "\\Specimen\\" + FolderName + "\\" + txtNewBattName.Text.Trim() + ".sc2";
             // Collapses doubled separators, for example when FolderName is empty and the path
             // would otherwise read "Specimen\\\\Name.sc2".
-            BattFile = BattFile.Replace("\\\\", "\\");
-            Value = txtNewBattName.Text;
+            BattFile = (BattFile.StartsWith("\\\\") ? "\\" : "") + BattFile.Replace("\\\\", "\\");
+            Value = txtNewBattName.Text.Trim();
             DialogResult = DialogResult.OK;
         }
         /// <summary>
         /// Checks run in order and stop at the first failure with its own message. The name is
-        /// trimmed for checking, but btnOK uses the untrimmed text.
+        /// trimmed for checking, and btnOK uses the trimmed text as well.
         /// </summary>
         private bool ValidateNewBattery()
         {
