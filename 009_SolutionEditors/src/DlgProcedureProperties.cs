@@ -351,8 +351,13 @@ namespace SolutionEditors
             if (!string.IsNullOrEmpty(this._Script.Returns)) { sRet = this._Script.Returns; }
             this.comboBoxReturns.SelectedItem = sRet;
 
-            // The grid is bound to this list, and edits in the grid change it directly.
-            this._Arguments = this._Script.Arguments;
+            // The grid is bound to a copy of the script's list, so edits reach the script only
+            // through Save.
+            this._Arguments = new BindingListEx<Argument>();
+            foreach (Argument a in this._Script.Arguments)
+            {
+                this._Arguments.Add(new Argument { Name = a.Name, Type = a.Type, PassAs = a.PassAs });
+            }
             // Rows can be added or removed only through Add to End and Delete; this allows both on
             // the list.
             this._Arguments.AllowNew = this._Arguments.AllowRemove = true;
