@@ -1,6 +1,7 @@
 using DevExpress.XtraEditors;
 using SolutionData;
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 using Console.Shared;
 using SolutionEditors;
@@ -74,7 +75,9 @@ namespace SolutionEditors
                     // wins.
                     if (strSetting == "RT")
                     {
-                        txtRampTime.Text = strVal;
+                        txtRampTime.Text = double.TryParse(strVal, NumberStyles.Float, CultureInfo.InvariantCulture, out var dLoadedRampTime)
+                            ? dLoadedRampTime.ToString("F2")
+                            : strVal;
                         chkRampCurrent.Checked = true;
                         chkOpenContactor.Checked = false;
                     }
@@ -106,10 +109,11 @@ namespace SolutionEditors
                 }
             }
 
-            // With no eCombiner units configured, both eCombiner fields are disabled; values
-            // loaded above are still shown.
+            // With no eCombiner units configured, both eCombiner fields are disabled and the
+            // cycler count is cleared; a loaded priority is still shown.
             if(Console.Shared.INI.ReadLong("eCombinerNum", 0, "") == 0)
             {
+                txtECombinerCyclers.Text = "";
                 txtECombinerCyclers.Enabled = false;
                 txtECombinerPriority.Enabled = false;
             }
@@ -157,7 +161,7 @@ namespace SolutionEditors
                 }
 
                 // Saved with two decimals, so 3.456 is stored as "RT=3.46".
-                strSettings = "RT=" + dRampTime.ToString("F2");
+                strSettings = "RT=" + dRampTime.ToString("F2", CultureInfo.InvariantCulture);
             }
             else if (bOpenContactor)
             {
