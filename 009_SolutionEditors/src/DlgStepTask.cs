@@ -511,7 +511,8 @@ namespace SolutionEditors
                 PositionControls(cboCondition.Bottom + (35) - cboAction.Top);
             }
 
-            GenerateAutoDescription();
+            if (bAutoName)
+                GenerateAutoDescription();
         }
 
         private void PositionControls(int offset)
