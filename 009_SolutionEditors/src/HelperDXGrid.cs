@@ -121,7 +121,7 @@ namespace SolutionEditors
         #region Column Order
         /// <summary>
         /// Comma-separated field names in visible order. Hidden columns have VisibleIndex -1, so
-        /// they sort first.
+        /// they are left out.
         /// </summary>
         public string ColumnOrder
         {
@@ -132,6 +132,8 @@ namespace SolutionEditors
                 lstOrd.Sort((x, y) => x.VisibleIndex - y.VisibleIndex);
                 foreach (GridColumn gc in lstOrd)
                 {
+                    if (gc.VisibleIndex < 0)
+                        continue;
                     if (!string.IsNullOrEmpty(Ret))
                         Ret += ",";
                     Ret += gc.FieldName;
