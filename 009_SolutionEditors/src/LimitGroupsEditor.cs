@@ -1103,7 +1103,7 @@ namespace SolutionEditors
 				if( r != null)
 				{					
 					limit.Rows.Remove(r);
-					limit.UndoManager.Add(new UndoListAddRemove<LimitRow>(limit.Rows, false, r, -1));
+					this._UndoManager.Add(new UndoListAddRemove<LimitRow>(limit.Rows, false, r, -1));
 
 					limit.Collection.IsDirty = true;
 				}
@@ -1187,6 +1187,7 @@ namespace SolutionEditors
 			{
                 // Cut records every cleared cell in one undo item.
                 UndoPropertyChangeMany undoProperty = new UndoPropertyChangeMany(null);
+				_OldValue = null;
 				CopyPasteHelper.Cut(this.gridView1, undoProperty);
 				_UndoManager.Add(undoProperty);
                 this._LimitGroups.IsDirty = true;
