@@ -239,11 +239,13 @@ namespace SolutionEditors
 				return;
 			}
 
-			// The limit check happens after duplicates are dropped so only new rows count; it only
-			// warns, and all remaining names are still added, which can pass the limit.
+			// The limit check happens after duplicates are dropped so only new rows count; it
+			// warns, and only the names that fit within the limit are added.
 			if (_LogHeaderForms.Rows.Count + chanNames.Count > calneNixLimits.MAX_UVL_CHANNELS)
 			{
 				DevExpress.XtraEditors.XtraMessageBox.Show(String.Format(SolutionEditors.Properties.Resources.LOG_LIST_CANNOT_ADD_ALL, calneNixLimits.MAX_UVL_CHANNELS));
+				int room = calneNixLimits.MAX_UVL_CHANNELS - _LogHeaderForms.Rows.Count;
+				chanNames.RemoveRange(room, chanNames.Count - room);
 			}
 
 			int row = -1;
