@@ -188,7 +188,8 @@ namespace SolutionEditors
                 _UndoManager.Add(new UndoListAdd(_LogOrderList.Rows, NewRow, Row));
                 // Index advances after each insert, so dropped items keep their dropped order
                 // instead of coming out reversed.
-                Index++;
+                if (Index != -1)
+                    Index++;
             }
             _UndoManager.BatchEnd();
             _LogOrderList.Collection.IsDirty = true;
