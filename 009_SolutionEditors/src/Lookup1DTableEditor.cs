@@ -143,6 +143,10 @@ namespace SolutionEditors
             // zero or negative adds nothing. Example: 5 values pasted at column 3 of a 6-column
             // grid gives 5 - (6 - 3) = 2 new columns.
             int numColsNeededForPaste = lines[0].Split(',').Length - (gridView1.Columns.Count - StartColIndex);
+            if (numColsNeededForPaste > 0 && !CanAdd(numColsNeededForPaste))
+            {
+                return;
+            }
 
             Cursor oldCursor = this.Cursor;
             Cursor.Current = Cursors.WaitCursor;
@@ -317,16 +321,22 @@ namespace SolutionEditors
             // One batch, so all deleted columns come back together on one undo.
             _UndoManager.BatchBegin(false);     // form called with multiple undo items (multiple columns) so that all columns are undone in one action
 
-            int colStart = selectedColumns[0].AbsoluteIndex;
-            int colEnd = selectedColumns[selectedColumns.Length - 1].AbsoluteIndex;
-            // True when the deleted block is not at the right end; only then do the remaining
-            // columns need renumbering afterwards.
-            bool isDeleteLastColumn = colEnd < _LookupTable.gridData.Columns.Count - 1;
+            List<int> selIdx = new List<int>();
+            foreach (GridColumn selCol in selectedColumns)
+            {
+                selIdx.Add(selCol.AbsoluteIndex);
+            }
+            selIdx.Sort();
+            int colStart = selIdx[0];
+            // True when the deleted columns are not all at the right end; only then do the
+            // remaining columns need renumbering afterwards.
+            bool isDeleteLastColumn = colStart < _LookupTable.gridData.Columns.Count - selIdx.Count;
 
             // Deleting from the highest index down keeps the lower indices of the block valid
             // while columns are removed.
-            for (int idx = colEnd; idx >= colStart; idx--)
+            for (int k = selIdx.Count - 1; k >= 0; k--)
             {
+                int idx = selIdx[k];
                 if (idx == 0)
                 {
                     continue;   // triggers error "Column Value1 Is Read Only", don's allow to delete column 0, testid and testlim specs 
@@ -370,6 +380,11 @@ namespace SolutionEditors
 
         private void MenuInsert_ItemClick(object sender, ItemClickEventArgs e)
         {
+            if (!CanAdd(1))
+            {
+                return;
+            }
+
             Cursor oldCursor = this.Cursor;
             Cursor.Current = Cursors.WaitCursor;
 
