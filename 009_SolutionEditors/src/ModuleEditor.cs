@@ -317,7 +317,7 @@ namespace SolutionEditors
 
             // Escape restores the value shown when editing began and leaves the control
             // unmodified, so no undo entry is created.
-            if (e.KeyData.HasFlag(Keys.Escape) && edit.OldEditValue != null)
+            if (e.KeyCode == Keys.Escape && edit.OldEditValue != null)
             {
                 edit.EditValue = edit.OldEditValue;
                 edit.Reset();
