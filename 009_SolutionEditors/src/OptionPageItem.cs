@@ -546,7 +546,7 @@ namespace SolutionEditors
             if (null == b) return;
             // Escape puts back the value the editor had when it was entered. This relies on
             // EditValue having been seeded from Value for text editors.
-            if ((e.KeyData).HasFlag(Keys.Escape) && (null != b.OldEditValue))
+            if ((e.KeyCode == Keys.Escape) && (null != b.OldEditValue))
             {
                 b.EditValue = b.OldEditValue;
                 b.Reset();
