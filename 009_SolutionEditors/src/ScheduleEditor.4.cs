@@ -52,7 +52,7 @@ public partial class ScheduleEditor : XtraUserControl, ISolutionEditor
 
         // In the list view each grid row describes one page column, so the row handle indexes
         // aryCols. Cells outside the first column get that column's editor.
-        if (e.RowHandle >= 0 && e.RowHandle < p.aryCols.Count && gv.FocusedColumn.AbsoluteIndex > 0)
+        if (e.RowHandle >= 0 && e.RowHandle < p.aryCols.Count && e.Column.AbsoluteIndex > 0)
         {
             e.RepositoryItem = p.aryCols[e.RowHandle].editor as RepositoryItem;
         }
