@@ -111,6 +111,7 @@ namespace SolutionEditors
                             menuListMoveUp.Enabled = false;
                             menuListMoveDown.Enabled = false;
                             menuListAddToEnd.Enabled = false;
+                            menuListPasteRow.Enabled = false;
                         }
                         else
                         {
@@ -410,12 +411,12 @@ namespace SolutionEditors
             }
 
             // Labels that parse as integers are excluded so they cannot be confused with step
-            // numbers; a duplicate label makes Dictionary.Add throw.
+            // numbers; a duplicate label stays mapped to its first step.
             for (int i = 1, val; i < curPage.gridData.Rows.Count; i++)
             {
                 string strValue = curPage.gridData.Rows[i][0].ToString().Trim();
                 // Step labels cannot be int values
-                if (strValue.Length > 0 && !int.TryParse(strValue, out val))
+                if (strValue.Length > 0 && !int.TryParse(strValue, out val) && !mapStepLabelNum.ContainsKey(strValue))
                 {
                     mapStepLabelNum.Add(strValue, i);
                 }
