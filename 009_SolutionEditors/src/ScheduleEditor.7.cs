@@ -105,8 +105,8 @@ namespace SolutionEditors
                     if (page.gridData.Rows.Count + numRowsToPaste > calneNixLimits.MAX_SCHEDULE_ROWS + 1)
                     {
                         numRowsToPaste = calneNixLimits.MAX_SCHEDULE_ROWS + 1 - page.gridData.Rows.Count;
-                        Solution.MsgBox(string.Format(Properties.Resources.SCHEDULE_EDITOR_PASTE_EXCEED_MAXROWS, numRows - (page.gridData.Rows.Count - idxRowClicked + numRowsToPaste), calneNixLimits.MAX_SCHEDULE_ROWS));
-                        numRows = page.gridData.Rows.Count - idxRowClicked + numRowsToPaste;
+                        Solution.MsgBox(string.Format(Properties.Resources.SCHEDULE_EDITOR_PASTE_EXCEED_MAXROWS, numRows - (page.gridData.Rows.Count - idxRowClicked + numRowsToPaste - iOffset), calneNixLimits.MAX_SCHEDULE_ROWS));
+                        numRows = page.gridData.Rows.Count - idxRowClicked + numRowsToPaste - iOffset;
                     }
 
                     // This can be zero or negative once the grid is already at the limit. In that
@@ -870,7 +870,11 @@ namespace SolutionEditors
                 }
                 else	// schedule columns were not copied - this else case is for if we are copying data directly from Excel or Notepad, and there was no type data
                 {
-                    if (ScheduleColDef.IsComboBoxColumn(strCellColType))
+                    if (strCellColType == ScheduleColType.TEXT)
+                    {
+                        gridViewClicked.SetRowCellValue(idxRowClicked + i, gridViewClicked.Columns[1], col[iOffset]);
+                    }
+                    else if (ScheduleColDef.IsComboBoxColumn(strCellColType))
                     {
                         PasteToComboBoxCell(strCellColType, 1, idxRowClicked + i, col[iOffset], page);
                     }
