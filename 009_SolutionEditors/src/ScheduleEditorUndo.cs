@@ -292,9 +292,14 @@ namespace SolutionEditors
                     }
                     else
                     {
-                        // Redo inserts at _idxRowBefore with no battery-page offset, and every row
-                        // goes in at that same index.
-                        _DataTable.Rows.InsertAt(_RowsRedo[i], _idxRowBefore);
+                        // Redo inserts at _idxRowBefore with the same battery-page offset as undo,
+                        // and every row goes in at that same index.
+                        idx = _idxRowBefore;
+                        if (_IsBattTestPage)
+                        {
+                            idx++;
+                        }
+                        _DataTable.Rows.InsertAt(_RowsRedo[i], idx);
                     }
                     // The re-inserted rows replace the originals, so a later undo works on the
                     // rows that are now in the table.
@@ -1012,9 +1017,9 @@ namespace SolutionEditors
             }
             else
             {
-                // Each row is removed at its recorded index in array order, using the same
+                // Each row is removed at its recorded index in reverse array order, using the same
                 // battery-page offset as undo.
-                for (int i = 0; i < _RowsUndo.Length; i++)
+                for (int i = _RowsUndo.Length - 1; i >= 0; i--)
                 {
                     // The only reason that I create a new row is to preserve old values for
                     // undo or redo later
