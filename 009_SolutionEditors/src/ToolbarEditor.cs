@@ -113,7 +113,10 @@ namespace SolutionEditors
                         _Toolbar.EditorCreated = true;
                     }
                 }
-                catch { }
+                catch
+                {
+                    throw;
+                }
 
                 // Attach a size changed event with the new item
                 if (_Toolbar != null && _Toolbar.Panel != null)
@@ -385,7 +388,7 @@ namespace SolutionEditors
             }
             set
             {
-                _ReadOnly = true;
+                _ReadOnly = value;
             }
         }
 
