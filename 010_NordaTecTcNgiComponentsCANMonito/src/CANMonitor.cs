@@ -44,10 +44,9 @@ namespace NordaTec.TcNgi.Components.CANMonitor
             client.EvtController.Regist(eventCanUpdateParam);
 
             // Start processing
-            SetMonitorEnable(true);
-            // The return value is always 0 here; the result of SetMonitorEnable and any failure of
-            // Connect or Regist are not reported through it.
-            return 0;
+            // The return value is the result of SetMonitorEnable; any failure of
+            // Connect or Regist is not reported through it.
+            return SetMonitorEnable(true);
         }
 
         /// <summary>
