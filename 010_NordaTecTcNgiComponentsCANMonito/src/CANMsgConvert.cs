@@ -190,7 +190,7 @@ namespace NordaTec.TcNgi.Components.CANMonitor
             }
 
             // Signed data
-            int tmp = (int)(sigValue * (1));
+            int tmp = (int)Math.Round(sigValue * (1));
             if ((tmp & valRank) != 0)
             {
                 if (tmp == valRank)
@@ -279,7 +279,7 @@ namespace NordaTec.TcNgi.Components.CANMonitor
             }
 
             // Unsigned data
-            uint tmp = (uint)(sigValue * (1));
+            uint tmp = (uint)Math.Round(sigValue * (1));
 
             // Bit shift
             if (startBit < 32)
