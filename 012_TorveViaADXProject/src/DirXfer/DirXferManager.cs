@@ -102,12 +102,13 @@ namespace TorveVia.ADXProject.DirXfer
 					setting.DestDirPath = setting.DestDirPath.Substring(0, setting.DestDirPath.Length - 1);
 
 				string[] srcDirList;
+				string srcDirPath;
 				try
 				{
 					// Macros are expanded before listing; any failure, including a missing folder,
 					// skips this setting with a warning.
-					setting.SourceDirPath = FileUtility.GetiTestMacroAbsolutePath(setting.SourceDirPath);
-					srcDirList = Directory.GetDirectories(setting.SourceDirPath, "*", SearchOption.AllDirectories);
+					srcDirPath = FileUtility.GetiTestMacroAbsolutePath(setting.SourceDirPath);
+					srcDirList = Directory.GetDirectories(srcDirPath, "*", SearchOption.AllDirectories);
 				}
 				catch
 				{
@@ -126,8 +127,8 @@ namespace TorveVia.ADXProject.DirXfer
 				string destPath = String.Empty;
 				foreach (string srcDir in srcDirList)
 				{
-					destPath = setting.DestDirPath + srcDir.Substring(setting.SourceDirPath.Length,
-						srcDir.Length - setting.SourceDirPath.Length);
+					destPath = setting.DestDirPath + srcDir.Substring(srcDirPath.Length,
+						srcDir.Length - srcDirPath.Length);
 					destPath = destPath.Replace("\\", "/");
 					if (!m_dirList.Contains(destPath))
 					{
@@ -135,14 +136,14 @@ namespace TorveVia.ADXProject.DirXfer
 					}
 				}
 
-				string[] srcFileList = Directory.GetFiles(setting.SourceDirPath, "*", SearchOption.AllDirectories);
+				string[] srcFileList = Directory.GetFiles(srcDirPath, "*", SearchOption.AllDirectories);
 				Array.Sort(srcFileList);
 				foreach (string srcFile in srcFileList)
 				{
 					if (IsMatchFilter(Path.GetFileName(srcFile), setting.Filefilter))
 					{
-						destPath = setting.DestDirPath + srcFile.Substring(setting.SourceDirPath.Length,
-							srcFile.Length - setting.SourceDirPath.Length);
+						destPath = setting.DestDirPath + srcFile.Substring(srcDirPath.Length,
+							srcFile.Length - srcDirPath.Length);
 						destPath = destPath.Replace("\\", "/");
 						if (setting.TransferTiming == TransferTimingEnum.BeforeLoading)
 						{
