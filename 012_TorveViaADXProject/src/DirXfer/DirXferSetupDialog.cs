@@ -45,6 +45,7 @@ namespace TorveVia.ADXProject.DirXfer
             // be selected at a time.
             m_mainDataGridView.MultiSelect = false;
             m_mainDataGridView.AllowUserToResizeRows = false;
+            m_mainDataGridView.CellEndEdit += M_mainDataGridView_CellEndEdit;
 
             // The combo box binds through this table so each row shows the localized text while
             // the cell holds the enum value.
@@ -275,6 +276,17 @@ namespace TorveVia.ADXProject.DirXfer
             }
             catch (System.Exception)
             {
+            }
+        }
+
+        private void M_mainDataGridView_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            // The grid commits the edited text to the bound setting after validating, so the
+            // setting is put back in macro form here.
+            FolderTransferSetting rowList = FileTransferSetup[e.RowIndex];
+            if (((DataGridView)sender).Columns[e.ColumnIndex].Name == k_columnName_srcDirPathColumn && rowList.SourceDirPath != null)
+            {
+                rowList.SourceDirPath = global::Model.FileUtility.ConvertToiTestMacroPath(rowList.SourceDirPath);
             }
         }
 
