@@ -182,8 +182,7 @@ namespace TorveVia.ADXProject.ProjXfer
         /// <param name="file">書き込み対象のファイル</param>
         public override void Save(BEBFile file)
         {
-            // Write failures are swallowed, so a block line can be left out with no sign reaching
-            // the caller.
+            // Write failures are passed on to the caller.
             if (file == null) { return; }
 
             try
@@ -201,6 +200,7 @@ namespace TorveVia.ADXProject.ProjXfer
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
