@@ -816,6 +816,7 @@ namespace TorveVia.ADXProject.ProjXfer
             this.Enabled = cdef.Enabled;
             this.Label = cdef.Label;
             this.Unit = cdef.Unit;
+            this.ModelDataType = cdef.ModelDataType;
             this.DataType = cdef.DataType;
             this.SelectString = cdef.SelectString;
             this.UpperLimit = cdef.UpperLimit;
@@ -825,7 +826,6 @@ namespace TorveVia.ADXProject.ProjXfer
             // Under the ArrayIndex rule this throws when both this entry and the source already
             // hold different real indexes.
             this.ArrayIndex = cdef.ArrayIndex;
-            this.ModelDataType = cdef.ModelDataType;
             this.FixedPointIDInSource = cdef.FixedPointIDInSource;
             this.LinkType = cdef.LinkType;
             this.LinkIDInSource = cdef.LinkIDInSource;
