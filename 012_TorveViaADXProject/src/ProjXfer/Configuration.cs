@@ -216,7 +216,7 @@ namespace TorveVia.ADXProject.ProjXfer
             {
                 // Returned as a new array on every read, so a caller changing the result cannot
                 // alter what later callers get.
-                return new string[] { "44" };
+                return new string[] { "/", "|", "+" };
             }
         }
 
