@@ -495,7 +495,8 @@ namespace TorveVia.ADXProject.ProjXfer
         return;
       }
 
-      // Any failure during the copy is swallowed, which can leave the collection partly copied.
+      // Any failure during the copy is passed on to the caller; the collection may be left partly
+      // copied.
       try
       {
         // The hook is called with true before the definitions are copied and with false after, so
@@ -555,6 +556,7 @@ namespace TorveVia.ADXProject.ProjXfer
       }
       catch(Exception)
       {
+        throw;
       }
     }
 
