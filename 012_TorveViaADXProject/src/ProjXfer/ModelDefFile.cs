@@ -141,6 +141,8 @@ namespace TorveVia.ADXProject.ProjXfer
             }
 
             OpenLoadFile(filePath);
+            try
+            {
 
             // Loads only the Systems section. Every other section is skipped up to its first End
             // line, and reading stops once Systems has been loaded.
@@ -226,9 +228,12 @@ namespace TorveVia.ADXProject.ProjXfer
                 }
             }
 
-            // This is not reached when an exception is thrown above, so the load file stays open
-            // in that case.
-            CloseLoadFile();
+            }
+            finally
+            {
+                // The load file is closed even when an exception is thrown above.
+                CloseLoadFile();
+            }
         }
 
         /// <summary>
