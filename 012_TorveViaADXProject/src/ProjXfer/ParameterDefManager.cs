@@ -512,7 +512,10 @@ namespace TorveVia.ADXProject.ProjXfer {
             ModelDefinition referenceModel = LoadSystemCodeParameter(file);
             ParameterDefinition referenceOffsetParamDef = null;
 
-            // This throws NullReferenceException if the default file could not be loaded.
+            // Nothing is done if the default file could not be loaded.
+            if (referenceModel == null) {
+                return;
+            }
             foreach (ParameterDefinition parameterDefinition in referenceModel.PrmDM.Values) {
                 if (parameterDefinition.Index == 1034701003) //Offset (Interval)
                 {
@@ -609,9 +612,9 @@ namespace TorveVia.ADXProject.ProjXfer {
             IList<double> initValueTable = null;
             if (setDefaultValue) {
                 PrepareInitValueTable(parameterDefinition);
-                // The table is loaded on demand here, so the indexer below finds an entry once
-                // LoadDefaultValue has filled it.
-                initValueTable = _InitValueTable[parameterDefinition.ModelIndex];
+                // The table is loaded on demand here; if LoadDefaultValue could not fill it, no
+                // default values are set.
+                _InitValueTable.TryGetValue(parameterDefinition.ModelIndex, out initValueTable);
             }
 
             int index = parameterDefinition.Index;
@@ -757,8 +760,10 @@ namespace TorveVia.ADXProject.ProjXfer {
 
             // Create Model Source File Object and Load Source
             ModelSourceFile sourceFile = CreateFile(systemDefinition.ModelSourceType);
-            // A RTWReport source gives a null file, and this call then throws
-            // NullReferenceException.
+            // A RTWReport source gives a null file, and nothing is loaded.
+            if (sourceFile == null) {
+                return;
+            }
             sourceFile.LoadInitValue(systemDefinition);
             sourceFile.Dispose();
         }
