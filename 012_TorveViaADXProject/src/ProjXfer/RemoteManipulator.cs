@@ -339,12 +339,14 @@ namespace TorveVia.ADXProject.ProjXfer
 				string folderPath = Path.Combine(Configuration.SolutionPath, k_VCFolderName) + "\\";
 				m_fileXfer = new cVCNADXFileXferF();
 				m_fileXfer.PostInitialize(k_MdfFileName, folderPath, false, 0);
+				bool acquired = false;
+				var mutex = new System.Threading.Mutex(false, typeof(RemoteManipulator).FullName);
 				try
 				{
-					m_mutex = new System.Threading.Mutex();
 					m_log?.LogMessage(LogLevel.Trace, $"Wait UploadProject.");
 					//gateway.dllの制限回避のため、ミューテックスで待機(Waiting with a mutex to avoid restrictions gateway.dll)
-					m_mutex.WaitOne(k_mutexTimeout);
+					try { acquired = mutex.WaitOne(k_mutexTimeout); }
+					catch (System.Threading.AbandonedMutexException) { acquired = true; }
 					m_log?.LogMessage(LogLevel.Trace, $"Start UploadProject.");
 					// A true result from UploadProject means failure.
 					if (m_fileXfer.UploadProject(m_sysinfo, k_notMultiUser))
@@ -355,7 +357,11 @@ namespace TorveVia.ADXProject.ProjXfer
 				}
 				finally
 				{
-					m_mutex?.ReleaseMutex();
+					if (acquired)
+					{
+						mutex.ReleaseMutex();
+					}
+					mutex.Dispose();
 				}
 				m_fileXfer = null;
 			}
