@@ -271,7 +271,7 @@ namespace TorveVia.ADXProject.ProjXfer {
                 file.WriteLine(strb.ToString());
             }
             catch (Exception) {
-                //do nothing
+                throw;
             }
         }
 
