@@ -1048,16 +1048,15 @@ namespace TorveVia.ADXProject.ProjXfer
                 {
                     CommonUtil.ExtractArrayName(splitText, out splitText, out arraySuffix);
 
-                    // From 6.0, each segment passes through ValidateOutputPortText. Each pass of
-                    // the loop overwrites splitText, so only the second-to-last segment survives,
-                    // and the last segment is never examined.
+                    // From 6.0, each segment passes through ValidateOutputPortText. The results
+                    // are appended in order, each preceded by the name delimiter.
                     string[] splits = splitText.Split('_');
                     if (splits.Length > 1)
                     {
                         splitText = string.Empty;
-                        for (int i = 0; i < splits.Length - 1; i++)
+                        for (int i = 0; i < splits.Length; i++)
                         {
-                            splitText = K_NAME_DELIMITER + this.ValidateOutputPortText(splits[i]);
+                            splitText += K_NAME_DELIMITER + this.ValidateOutputPortText(splits[i]);
                         }
 
                         if (splitText.StartsWith(K_NAME_DELIMITER))
