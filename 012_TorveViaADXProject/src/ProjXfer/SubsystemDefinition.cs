@@ -431,6 +431,7 @@ namespace TorveVia.ADXProject.ProjXfer
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -516,8 +517,8 @@ namespace TorveVia.ADXProject.ProjXfer
                 int startPos = 0;
                 int endPos = 0;
 
-                // IDInSource is taken from the first "<" to the first ">", with ">" kept in the
-                // slice because the length counts it, and lower-cased before conversion.
+                // IDInSource is taken between the first "<" and the first ">", and lower-cased
+                // before conversion.
                 startPos = lineText.IndexOf("<");
                 if (startPos < 0)
                 {
@@ -536,7 +537,7 @@ namespace TorveVia.ADXProject.ProjXfer
                 }
 
                 var substances = lineText.Substring( // case sensitive
-                    startPos + 1, endPos - startPos);
+                    startPos + 1, endPos - startPos - 1);
                 IDInSource = CommonUtil.GetSubsystemIDInSource(modelIndex, substances.ToLower());
 
                 //// Path, Name
