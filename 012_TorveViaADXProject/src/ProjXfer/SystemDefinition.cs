@@ -1019,6 +1019,8 @@ namespace TorveVia.ADXProject.ProjXfer
             IOProjectFilePath = system.IOProjectFilePath;
             SynchronousUpdate = system.SynchronousUpdate;
             UpdateType = system.UpdateType;
+            SignalIndexBounds = system.SignalIndexBounds;
+            ParameterIndexBounds = system.ParameterIndexBounds;
             ParameterSynchronousMethod = system.ParameterSynchronousMethod;
             ModelSynchronization = system.ModelSynchronization;
             SynchronizationOrder = system.SynchronizationOrder;
