@@ -81,6 +81,7 @@ namespace NordaTec.TcNgi.Components.RelayCfgInfo
         /// </summary>
         public RelayCfg(RelayCfg obj)
         {
+            this.Version = obj.Version;
             this.Enable = obj.Enable;
             Utility.Clone(obj.RelayConfigList, this.RelayConfigList);
             Utility.Clone(obj.PowerConfigList, this.PowerConfigList);
