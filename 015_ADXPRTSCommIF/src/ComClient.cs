@@ -91,7 +91,20 @@ namespace ADXPRTSCommIF
             }
 
             // 各ADXP-RTSのイベント通知処理を呼出し
-            NotifyEvent?.BeginInvoke(in_sender, eventType, obj, null, null);
+            foreach (NotifyEventHandler handler in NotifyEvent?.GetInvocationList() ?? new Delegate[0])
+            {
+                handler.BeginInvoke(in_sender, eventType, obj, ar =>
+                {
+                    try
+                    {
+                        ((NotifyEventHandler)ar.AsyncState).EndInvoke(ar);
+                    }
+                    catch (Exception)
+                    {
+                        // NOP
+                    }
+                }, handler);
+            }
         }
 
         //-------------------------------------------------------------------
@@ -206,6 +219,7 @@ namespace ADXPRTSCommIF
                     ret = m_iComServer.Connect(driverName);
                     if (ret < 0)
                     {
+                        m_iComServer = null;
                         return -1;
                     }
                 }
