@@ -57,6 +57,7 @@ namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
         /// </summary>
         private void CreateNativeIPAddressControl()
         {
+            IntPtr parent = this.Handle;
             if (_hWndIPAddress == IntPtr.Zero)
             {
                 // Create the IP Address Control as a child of this control
@@ -67,7 +68,7 @@ namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
                     WS_CHILD | WS_VISIBLE,
                     0, 0,
                     this.Width, this.Height,
-                    this.Handle,
+                    parent,
                     IntPtr.Zero,
                     IntPtr.Zero,
                     IntPtr.Zero
@@ -81,8 +82,8 @@ namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
         }
 
         /// <summary>
-        /// If the UserControl's handle is recreated, the native child is re-parented to the new
-        /// handle so it stays visible.
+        /// If the UserControl's handle is recreated, the native child, destroyed with the old
+        /// handle, is created again under the new handle so it stays visible.
         /// </summary>
         protected override void OnHandleCreated(EventArgs e)
         {
@@ -93,6 +94,18 @@ namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
             {
                 SetParent(_hWndIPAddress, this.Handle);
             }
+            else
+            {
+                CreateNativeIPAddressControl();
+            }
+        }
+
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            base.OnHandleDestroyed(e);
+
+            // The native child window is destroyed together with this window
+            _hWndIPAddress = IntPtr.Zero;
         }
 
         protected override void OnResize(EventArgs e)
