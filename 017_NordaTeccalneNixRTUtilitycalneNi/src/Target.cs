@@ -760,7 +760,8 @@ namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
                 return false;
             } else
             {
-                return true;
+                SetLogMessage((String.Format("Error uploading file {0}", strFileName)));
+                return false;
             }
         }
 
