@@ -287,10 +287,10 @@ namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
             {
                 Cursor.Current = Cursors.WaitCursor;
 
-                // Host PC local time is used; the device's time zone plays no part in this value.
-                DateTime now = DateTime.Now;
-                // 24-hour, zero-padded fields, with seconds only and no offset.
-                string cmd = $"date -s \"{now.ToString("yyyy-MM-dd HH:mm:ss")}\"";
+                // Host PC time is sent as UTC; the device's time zone plays no part in this value.
+                DateTime now = DateTime.UtcNow;
+                // 24-hour, zero-padded fields, with seconds only, marked as UTC.
+                string cmd = $"date -s \"{now.ToString("yyyy-MM-dd HH:mm:ss")} UTC\"";
                 string[] result = this.m_App.RunCmd(this.m_TargetIdx, cmd);
                 // Set once RunCmd returns, before its output is looked at. An exception from
                 // RunCmd leaves it false.
