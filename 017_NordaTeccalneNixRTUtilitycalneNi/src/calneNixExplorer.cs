@@ -1066,7 +1066,17 @@ namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
             {
                 // Any failure during the refresh rebuilds the interface nodes from the target's
                 // current list.
-                UpdateNetworkNodes();
+                if (m_Network != null)
+                {
+                    try
+                    {
+                        UpdateNetworkNodes();
+                    }
+                    catch (Exception ex)
+                    {
+                        tsslStatus.Text = String.Format("Exception updating network! {0}", ex.Message);
+                    }
+                }
             }
         }
 
