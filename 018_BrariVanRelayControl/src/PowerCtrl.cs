@@ -315,11 +315,14 @@ namespace BrariVan.RelayControl
         /// <param name="in_exportFilePath">出力ファイルパス</param>
         public void Export(string in_exportFilePath)
         {
-            // Errors are logged and not rethrown, so a failed export gives the caller no sign that
-            // it failed.
+            // Errors are logged and then rethrown, so the caller learns that the export failed.
             try
             {
                 cPowerSetting powerSetting = this.GetPowerSetting();
+                if (powerSetting == null)
+                {
+                    throw new InvalidOperationException("Power settings could not be built.");
+                }
 
                 // 不要名前空間除去
                 System.Xml.Serialization.XmlSerializerNamespaces namespace_ =
@@ -352,6 +355,7 @@ namespace BrariVan.RelayControl
                         ex.Message,
                         ex.StackTrace),
                     false);
+                throw;
             }
         }
 
