@@ -435,7 +435,7 @@ namespace BrariVan.RelayControl
 				cboTargetList = null;
 
 				// List型変数の初期化
-				m_txStatusSigList = null;
+				m_txStatusSigList = new List<MapInfo>();
 
 				// MapInfo型変数の初期化
 				m_updatePrm = null;
