@@ -1,6 +1,7 @@
 using TorveVia.Interface.Enum.MAPort;
 using TorveVia.Interface.MAPort;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -175,8 +176,9 @@ namespace TorveVia.calneNixCommon
             Model.ImportedAPI.DrvReadEx(DriverName, "ETHERNET_INET", RemoteServer, retrunValue, retrunValue.Capacity, ConfigDrvPath);
             RemoteServer = retrunValue.ToString();
 
-            Model.ImportedAPI.DrvReadEx(DriverName, "SYSCODEPARAM_SAMPINTERVAL", SamplingInterval.ToString(), retrunValue, retrunValue.Capacity, ConfigDrvPath);
-            if (double.TryParse(retrunValue.ToString(), out var dbSamplingInterval))
+            Model.ImportedAPI.DrvReadEx(DriverName, "SYSCODEPARAM_SAMPINTERVAL", SamplingInterval.ToString(CultureInfo.InvariantCulture), retrunValue, retrunValue.Capacity, ConfigDrvPath);
+            if (double.TryParse(retrunValue.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out var dbSamplingInterval)
+                || double.TryParse(retrunValue.ToString(), out dbSamplingInterval))
             {
                 SamplingInterval = dbSamplingInterval;
             }
