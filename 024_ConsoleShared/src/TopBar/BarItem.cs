@@ -115,7 +115,7 @@ namespace Console.Shared.TopBar
 
 
     [DisplayNameLocalized(typeof(Resources), "Ticker")]
-    public class Ticker : Indicator
+    public class Ticker : Indicator, IXmlNodeSerialize
     {
         [DisplayNameLocalized(typeof(Resources), "Width")]
         public int Width { get; set; }
