@@ -35,7 +35,8 @@ namespace Console
                 return;
             }
 
-            StreamReader str = new StreamReader(LogPath);
+            using (StreamReader str = new StreamReader(LogPath))
+            {
             if (str != null)
             {
                 while (!str.EndOfStream)
@@ -44,6 +45,7 @@ namespace Console
                     // Each line is re-joined with "\n", so the box ends with one trailing newline.
                     txtErrs.Text += line + "\n";
                 }
+            }
             }
 
             this.CenterToParent();
