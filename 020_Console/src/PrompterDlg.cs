@@ -211,17 +211,19 @@ namespace Console
             if (mode != Mode.Edit)
             {
                 // Any non-Edit mode with no second label shows one button, or Yes/No if neither
-                // label is given. Because the labels are passed by ref, DspQue's fields take on
-                // the Yes/No defaults, and those words are what Button replies then send.
+                // label is given; Input keeps its text box and both buttons. Because the labels
+                // are passed by ref, DspQue's fields take on the Yes/No defaults, and those words
+                // are what Button replies then send.
                 if (button2Text == "" || button2Text == null)
                 {
                     if (button1Text == "" || button1Text == null)
                     {
                         button1Text = "Yes";
                         button2Text = "No";
-                        mode = Mode.TwoButtons;
+                        if (mode != Mode.Input)
+                            mode = Mode.TwoButtons;
                     }
-                    else
+                    else if (mode != Mode.Input)
                     {
                         mode = Mode.OneButton;
                     }
@@ -465,7 +467,7 @@ namespace Console
             bool bAdded = false;
             // Once 100 prompts are waiting, new ones are dropped without an error; true is still
             // returned and the current head is shown again.
-            if (_MsgQueue.Count < MaxQueueCount)
+            if (_MsgQueue.Count < MaxQueueCount && mi.PrompterType != MsgInfo.ePrompterType.Unknown)
             {
                 bAdded = true;
 
@@ -553,9 +555,8 @@ namespace Console
                     mode = Mode.Input;
                     break;
 
-                // An Unknown prompt is not displayed. It stays at the head and blocks the queue
-                // until a button removes it, and the previous prompt's controls and answer state
-                // stay in effect.
+                // An Unknown prompt is not displayed. Such prompts are not queued, and the
+                // previous prompt's controls and answer state stay in effect.
                 default:
                     return true;
             }
