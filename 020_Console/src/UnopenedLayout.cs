@@ -37,7 +37,7 @@ namespace Console
         public bool Load()
         {
             // Exceptions are swallowed, so a failed read returns false. If NewLayout succeeded
-            // before the failure, _lf still holds that form and Unload will close it.
+            // before the failure, the half-read form is closed at once and never saved.
             bool rt = false;
             try
             {
@@ -53,6 +53,11 @@ namespace Console
             }
             catch (Exception)
             {
+                if (_lf != null)
+                {
+                    _lf.IsDirty = false;
+                    Unload();
+                }
             }
             // Set even when loading failed, so Loaded means a load was attempted, not that it
             // succeeded.
