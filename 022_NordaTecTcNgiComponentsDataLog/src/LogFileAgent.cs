@@ -152,12 +152,12 @@ namespace NordaTec.TcNgi.Components.DataLog
 
          SetFileName();
 
-         // The thread is started before the file is opened. Data queued in between waits in
-         // logDataList and is not lost.
-         StartFileWriter();
-
          // Passing true here appends to the existing file. Passing false overwrites it.
          writer.Open(filePath, (logSetting.LogFileCondition.SaveMode == SaveMode.Append || updateEventCount != 0));
+
+         // The thread is started after the file is opened. Data queued before that waits in
+         // logDataList and is not lost.
+         StartFileWriter();
 
          if (null != openFileHandler)
          {
@@ -478,11 +478,11 @@ namespace NordaTec.TcNgi.Components.DataLog
          if (logSetting.LogFileCondition.FileFormat == FileFormat.Csv && logSetting.LogFileCondition.DivisionLineCount != 0)
          {
             string allNameFormat = filePath + "-*.*";
-            // The path must contain a backslash. The directory and the search pattern are split at
-            // the last one.
-            int subIndex = allNameFormat.LastIndexOf('\\');
+            // The directory and the search pattern are split at the last path separator. Without
+            // one, the current directory is searched.
+            int subIndex = Math.Max(allNameFormat.LastIndexOf('\\'), allNameFormat.LastIndexOf('/'));
 
-            string dir = allNameFormat.Substring(0, subIndex);
+            string dir = subIndex < 0 ? "." : allNameFormat.Substring(0, subIndex);
             string filter = allNameFormat.Substring(subIndex + 1);
 
             string[] files = Directory.GetFiles(dir, filter);
@@ -509,9 +509,9 @@ namespace NordaTec.TcNgi.Components.DataLog
             if (logSetting.LogFileCondition.DivisionLineCount != 0)
             {
                string allNameFormat = filePath + "-*.*";
-               int subIndex = allNameFormat.LastIndexOf('\\');
+               int subIndex = Math.Max(allNameFormat.LastIndexOf('\\'), allNameFormat.LastIndexOf('/'));
 
-               string dir = allNameFormat.Substring(0, subIndex);
+               string dir = subIndex < 0 ? "." : allNameFormat.Substring(0, subIndex);
                string filter = allNameFormat.Substring(subIndex + 1);
 
                string[] files = Directory.GetFiles(dir, filter);
@@ -746,8 +746,8 @@ namespace NordaTec.TcNgi.Components.DataLog
          // bytes per item. With 3 items, a record is 32 bytes, so a 96-byte buffer holds 3
          // records.
          int pos = 0;
-         // This struct is reused for every value. Each value is a copy when it is added to the
-         // list.
+         // This struct is reused for every value of a record. Each value is a copy when it is
+         // added to the list.
          FileAccessorData data = new FileAccessorData();
 
 
@@ -756,6 +756,7 @@ namespace NordaTec.TcNgi.Components.DataLog
             List<FileAccessorData> list = new List<FileAccessorData>();
 
             // Time
+            data = new FileAccessorData();
             data.Type = LogFileAccessor.DataType.Double;
             data.Value.Dval = BitConverter.ToDouble(logData, pos);
             pos += sizeof(double);
