@@ -276,7 +276,10 @@ namespace NordaTec.AD_XPRTS.Utility
                 }
 
                 //一時ファイルを読み込んで結果を取得
-                m_ftpSession.Get(m_tmpLocalFilePath, m_tmpTargetFilePath, true);
+                if (!m_ftpSession.Get(m_tmpLocalFilePath, m_tmpTargetFilePath, true))
+                {
+                    return false;
+                }
                 using (StreamReader sr = new StreamReader(m_tmpLocalFilePath, Encoding.UTF8))
                 {
                     while (sr.Peek() >= 0)
