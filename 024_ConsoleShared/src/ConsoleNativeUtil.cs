@@ -103,6 +103,7 @@ namespace Console.Shared
             // Lookups ignore case, so "PSI" and "psi" share one cache entry and one native call.
             if (!_UnitTypes.TryGetValue(Unit, out UnitType))
             {
+                UnitType = "";
                 StringBuilder sb = new StringBuilder(64);           // Start small. Usually enough.
                 int rc = _GetUnitType(Unit, sb, sb.Capacity);
                 // Negative means the library call failed; the empty string is then cached and
