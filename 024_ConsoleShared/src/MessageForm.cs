@@ -135,8 +135,9 @@ namespace Console.Shared
 
         private void Properties_BeforeShowMenu( object sender, DevExpress.XtraEditors.Controls.BeforeShowMenuEventArgs e )
         {
-            // BeforeShowMenu fires on every opening, so the flag adds the two select items only
-            // the first time.
+            // BeforeShowMenu fires on every opening, so the two select items are added whenever
+            // the menu shown does not already hold them.
+            _bSelectMenuItemsAdded = e.Menu.Items.Cast<DevExpress.Utils.Menu.DXMenuItem>().Any( item => item.Caption == Resources.SELECT_CHANNEL );
             if( !_bSelectMenuItemsAdded )
             {
                 // Adding to the context menu
