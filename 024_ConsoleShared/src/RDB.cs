@@ -816,11 +816,10 @@ namespace Console.Shared
 			//process all instances of the delimiters and get the channel names between them
 			while( true )
 			{
-				// The end delimiter is searched from beginIdx, not past the begin delimiter, so
-				// when both delimiters are the same string the first match is the begin delimiter
-				// itself and the name comes out empty. A result of 0 also ends the loop; that only
-				// happens when the text starts with an end delimiter.
-				int endIdx = strAry.IndexOf(EndDelim, beginIdx);
+				// The end delimiter is searched past the begin delimiter, so when both delimiters
+				// are the same string the begin delimiter itself is never matched. A result of 0
+				// also ends the loop.
+				int endIdx = strAry.IndexOf(EndDelim, beginIdx + BeginDelim.Length);
 				if( endIdx <= 0 )
 					break;
 
@@ -1293,9 +1292,9 @@ namespace Console.Shared
 			if( nIndexLoc == -1 )
 				return false;
 
-			// The name is cut back to the part before '[' before the index is parsed. The search
-			// for ']' below then runs on the shortened name and finds none, so with bModifyName
-			// set and an index requested, Substring throws.
+			// The name may be cut back to the part before '[', but the index is parsed from the
+			// original name kept in sFullName.
+			string sFullName = psName;
 			if( bModifyName )
 				psName = psName.Substring(0, nIndexLoc);
 			// A null pointer means the caller only wants to know whether the name is indexed, and
@@ -1305,9 +1304,9 @@ namespace Console.Shared
 
 			// Without a ']' IndexOf returns -1, so the length passed to Substring goes negative
 			// and throws. An empty "[]" fails TryParse and returns false.
-			int nIndexLoc2 = psName.IndexOf("]", nIndexLoc);
+			int nIndexLoc2 = sFullName.IndexOf("]", nIndexLoc);
 			int index;
-			if( !int.TryParse(psName.Substring(nIndexLoc + 1, nIndexLoc2 - nIndexLoc - 1), out index) )
+			if( !int.TryParse(sFullName.Substring(nIndexLoc + 1, nIndexLoc2 - nIndexLoc - 1), out index) )
 				return false;
 
 			*piArrayIndex = index;
