@@ -71,8 +71,8 @@ namespace Console.Shared
     }
 
     /// <summary>
-    /// Groups many property changes into one undo step, all replayed in the order they were added,
-    /// in both directions.
+    /// Groups many property changes into one undo step, replayed in the order they were added on
+    /// redo and in reverse order on undo.
     /// </summary>
     public class UndoPropertyChangeMany : IUndoItemObject, IUndoItem, IUndoItemsObject
     {
@@ -106,7 +106,7 @@ namespace Console.Shared
         {
                 // A change that throws is skipped so that the remaining changes in the group still
                 // get replayed.
-                foreach (UndoPropertyChange upc in _List)
+                foreach (UndoPropertyChange upc in Undo ? Enumerable.Reverse(_List) : _List)
                 {
                     try
                     {
@@ -468,7 +468,7 @@ namespace Console.Shared
                     foreach( var r in items.SubItems)
                     {
                         var p = (IUndoItemObject)r;
-                        if (RemoveObject(o, bUndo))
+                        if (items.RemoveObject(o, bUndo))
                             bFound = true;
                     }
                 }
@@ -476,7 +476,7 @@ namespace Console.Shared
                 IUndoItemObject io = item as IUndoItemObject;
                 if (io != null)
                 {
-                    if (o == io)
+                    if (o == io.Object)
                         listRemove.Add(item);
                 }
             }
