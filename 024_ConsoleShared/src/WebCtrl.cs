@@ -62,7 +62,7 @@ namespace Console.Shared
             HandleCreated += WebView_HandleCreated;
         }
 
-        private void WebView_HandleCreated(object sender, EventArgs e)
+        private async void WebView_HandleCreated(object sender, EventArgs e)
         {
             try
             {
@@ -79,9 +79,9 @@ namespace Console.Shared
                     edgeUserDataFolder = pwszAppDataFolder.ToString();
                 }
                  var environmentTask = CoreWebView2Environment.CreateAsync(null, edgeUserDataFolder);
-                // This blocks the UI thread until the environment exists, so that its result can
-                // be handed to EnsureCoreWebView2Async below.
-                environmentTask.Wait();
+                // This waits, without blocking the UI thread, until the environment exists, so that
+                // its result can be handed to EnsureCoreWebView2Async below.
+                await environmentTask;
 
                 webView2 = new Microsoft.Web.WebView2.WinForms.WebView2
                 {
@@ -398,9 +398,9 @@ namespace Console.Shared
                 {
                     sRet = webBrowser1.StatusText;
                 }
-                if (webView2 != null)
+                if (webView2 != null && webView2.CoreWebView2 != null)
                 {
-                    // This throws if CoreWebView2 has not finished initialising yet.
+                    // CoreWebView2 is null until it has finished initialising.
                     sRet = webView2.CoreWebView2.StatusBarText;
                 }
                 return sRet;
@@ -415,7 +415,7 @@ namespace Console.Shared
                 {
                     sRet = webBrowser1.DocumentTitle;
                 }
-                if (webView2 != null)
+                if (webView2 != null && webView2.CoreWebView2 != null)
                 {
                     sRet = webView2.CoreWebView2.DocumentTitle;
                 }
@@ -525,7 +525,7 @@ namespace Console.Shared
                 {
                     webBrowser1.WebBrowserShortcutsEnabled = _WebBrowserShortcutsEnabled;
                 }
-                if (webView2 != null)
+                if (webView2 != null && webView2.CoreWebView2 != null)
                 {
                     webView2.CoreWebView2.Settings.AreBrowserAcceleratorKeysEnabled = _WebBrowserShortcutsEnabled;
                 }
@@ -545,11 +545,11 @@ namespace Console.Shared
                 {
                     try
                     {
-                        // This blocks on the script result; the returned text is JSON-encoded, so
-                        // it comes back quoted and escaped rather than as raw HTML.
+                        // This pumps messages until the script result arrives; the returned text is
+                        // JSON-encoded, so it is decoded back to the raw HTML.
                         var t = webView2.CoreWebView2.ExecuteScriptAsync("document.body.outerHTML");
-                        t.Wait();
-                        sRet = t.Result;
+                        while (!t.IsCompleted) { Application.DoEvents(); }
+                        sRet = (JsonToObject(t.Result) as string) ?? "";
                     }catch(Exception) { 
                     }
                 }
@@ -627,7 +627,7 @@ namespace Console.Shared
                     webBrowser1.ObjectForScripting = _ObjectForScripting;
                 }
                 // A null value does not remove an object that was registered earlier.
-                if (webView2 != null && _ObjectForScripting != null)
+                if (webView2 != null && webView2.CoreWebView2 != null && _ObjectForScripting != null)
                 {
                     webView2.CoreWebView2.AddHostObjectToScript("external", _ObjectForScripting);
                 }
@@ -758,9 +758,9 @@ namespace Console.Shared
                     }
                     else
                     {
-                        // Other values use ToString, which follows the current culture, so a
-                        // double may come out with a comma as its decimal separator.
-                        sA = Args[ii].ToString();
+                        // Other values are formatted with the invariant culture, so a double
+                        // always uses a dot as its decimal separator.
+                        sA = Convert.ToString(Args[ii], System.Globalization.CultureInfo.InvariantCulture);
                     }
 
                     if(ii > 0)
@@ -785,7 +785,7 @@ namespace Console.Shared
             object objRet = null;
 
             if (Text.StartsWith("\"") && Text.EndsWith("\"")){
-                objRet = Text.Substring(1, Text.Length-2).Replace("\\\"","\"").Replace("\\u003C","<");
+                objRet = System.Text.RegularExpressions.Regex.Unescape(Text.Substring(1, Text.Length-2));
             }else if(0 == string.Compare(Text, "true", true))
             {
                 objRet = true;
@@ -796,8 +796,8 @@ namespace Console.Shared
             else
             {
                 double dValue;
-                // Double.TryParse uses the current culture.
-                if (Double.TryParse(Text, out dValue))
+                // JSON numbers are parsed with the invariant culture.
+                if (Double.TryParse(Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dValue))
                 {
                     objRet = dValue;
                 }else if(0 == string.Compare(Text, "null", true))
