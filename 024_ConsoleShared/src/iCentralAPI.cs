@@ -100,7 +100,8 @@ namespace Console.Shared
             if (type == null)
             {
                 type = Type.GetTypeFromProgID("iCentralAPI.TestData");
-                instance = Activator.CreateInstance(type);
+                if (type != null)
+                    instance = Activator.CreateInstance(type);
             }
             if (type == null)
             {
@@ -215,7 +216,11 @@ namespace Console.Shared
                         Params[5] = strStatusChan;
                         Params[6] = true;
                         Params[7] = strStatus;
-                        Res = type.InvokeMember("iCentralWrite", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.InvokeMethod, null, instance, Params);
+                        // The status is passed by reference, so the value the COM method fills comes back in Params[7].
+                        System.Reflection.ParameterModifier byRef = new System.Reflection.ParameterModifier(8);
+                        byRef[7] = true;
+                        Res = type.InvokeMember("iCentralWrite", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.InvokeMethod, null, instance, Params, new System.Reflection.ParameterModifier[] { byRef }, null, null);
+                        strStatus = Params[7] as string;
                         if (Res.Equals(1) == false)
                         {
                             strTemp = $"Error: iCentralWrite failed. PartTracker={strPartID}, Param={strChan}, Value={strValue}";
@@ -226,6 +231,7 @@ namespace Console.Shared
                     }
                     catch (Exception e)
                     {
+                        bSuccess = false;
                     }
                 }
             }
