@@ -558,7 +558,7 @@ namespace TorveVia.Common.Error
         {
             // A null reason leaves the text ending in "Reason : ".
             string message = string.Format("Parameter {0} could not be written. Reason : {1}", parameter, reason);
-            return new TestbenchPortException_impl(innerEx, (uint)eCOMMON.eCOMMON_SCRIPT_PARAMETER_TYPE_NOT_WRITABLE, message, 0);
+            return new TestbenchPortException_impl(innerEx, (uint)eCOMMON.eCOMMON_SCRIPT_WRITE_PARAMETER_FAILED, message, 0);
         }
     }
 }
