@@ -13,9 +13,9 @@ namespace TorveVia.Implementation.TestBench.Common.ValueContainer
         #region ATTRIBUTES
         public string GetProperty(String name)
         {
-            // Reflection by name: a property name that does not exist, or a property holding null,
-            // fails here rather than returning a default.
-            return GetType().GetProperty(name).GetValue(this).ToString();
+            // Reflection by name: a property name that does not exist fails here rather than
+            // returning a default; a property holding null yields null.
+            return GetType().GetProperty(name).GetValue(this)?.ToString();
         }
 
         public void SetProperty(String name, String value)
