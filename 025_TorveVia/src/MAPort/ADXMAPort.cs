@@ -2278,7 +2278,7 @@ namespace TorveVia.MAPort
                     if (arrayInfo != null)
                     {
                         int index = ModelBasicInfo.GetRemoteStartingIndexByFullPath(name);
-                        if (index > arrayInfo.Length)
+                        if (index >= arrayInfo.Length)
                         {
                             throw TestbenchPortExceptionFactory.Create_eCOMMON_VARIABLE_NOT_FOUND(
                                 null, name);
