@@ -14,10 +14,10 @@ namespace TorveVia.MAPort
         private const long XFER_MONITOR_DOUBLE = 0x00040000;
         private const long SUPPORTED_64BIT_INT = 0x00080000;
         /// <summary>
-        /// Masks the version bits only, not the whole low word. For example, raw 0x0009000A gives
+        /// Masks the whole low word, below the capability flags. For example, raw 0x0009000A gives
         /// version 10, with 64-bit int and data type support set.
         /// </summary>
-        private const long SYSTEM_CODE_VERSION = 0x0000000A;
+        private const long SYSTEM_CODE_VERSION = 0x0000FFFF;
 
         // Member variable
         private readonly long _rawValue;
