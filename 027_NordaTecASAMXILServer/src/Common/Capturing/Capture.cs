@@ -63,8 +63,8 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                 CheckState(CaptureState.INITIALIZED);
                 if (m_cTALSATORConfig.Setting.LogFileCondition.FileFormat != FileFormat.Csv)
                     throw new TorveViaPortException(TestbenchPortExceptionFactory.Create_eCOMMON_NOT_SUPPORTED(MethodBase.GetCurrentMethod().Name), "Support CSV format only");
-                // The loaded result is cached for this object's lifetime. Later reads return the
-                // same result even if another recording has written to the file since.
+                // The loaded result is cached until the next Start, which discards it so the new
+                // recording is loaded on the next read.
                 if (m_captureResult == null)
                 {
                     var csvreader = new CaptureResultReader(taskInfo.Name, m_cTALSATORConfig.Setting.LogFileCondition.FileName, 0d);
@@ -325,7 +325,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                 this.Stop();
 
             this.Variables.Clear();
-            Variables2.Clear();
+            Variables2 = new List<IVariableRef>();
             StartTriggerWatcher = null;
             StartTriggerDelay = null;
             StopTriggerWatcher = null;
@@ -502,6 +502,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                 // The counter is reset before registering, so start events from the new
                 // registration are all counted.
                 StartTriggerCount = 0;
+                m_captureResult = null;
 
                 int retsult = m_maInstance.DataLogManager.RegisterDataLog(null, m_cTALSATORConfig);
                 if (retsult < 0)
