@@ -1,5 +1,6 @@
 using System.IO;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using NordaTec.ASAM.XIL.Server.Common.CaptureResult;
@@ -107,9 +108,9 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                 {
                     if (!isTimeReached)
                     {
-                        // Column 0 is the time, parsed with the current culture; an empty or
-                        // non-numeric line throws FormatException here.
-                        if (double.Parse(dataCells[0]) >= startTime)
+                        // Column 0 is the time, parsed with the invariant culture; an empty line
+                        // is skipped and a non-numeric line throws FormatException here.
+                        if (dataCells.Length > 0 && double.Parse(dataCells[0], CultureInfo.InvariantCulture) >= startTime)
                         {
                             isTimeReached = true;
                         }
@@ -126,7 +127,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                     {
                         for (var i = 0; i < dataCells.Length; i++)
                         {
-                            recordedValues[i].Add(double.Parse(dataCells[i]));
+                            recordedValues[i].Add(double.Parse(dataCells[i], CultureInfo.InvariantCulture));
                         }
                     }
                 }
@@ -179,9 +180,9 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                 // Variable names are the header cells except the first, time column.
                 signalGroupValue.VariableNames = new List<string>(columns).GetRange(1, columns.Length-1);
                 signalGroupValue.Attributes = factory.CreateAttributes();
-                // Throws InvalidOperationException when the header exists but no row reached the
+                // Stays at the start time when the header exists but no row reached the
                 // start time.
-                out_lastTime = recordedValues[0].Last();
+                out_lastTime = recordedValues[0].Count > 0 ? recordedValues[0].Last() : startTime;
             }
 
             // With no data, an empty signal group and an empty value are returned, so callers
