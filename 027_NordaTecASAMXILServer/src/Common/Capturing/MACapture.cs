@@ -512,6 +512,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                 // This is reset before registering, so start events from this run are counted from
                 // zero.
                 StartTriggerCount = 0;
+                m_captureResult = null;
 
                 error = m_maInstance.DataLogManager.RegisterDataLog(null, m_cTALSATORConfig);
 
