@@ -5,6 +5,7 @@ using ASAM.XIL.Interfaces.Testbench.Common.DocumentHandling;
 using ASAM.XIL.Interfaces.Testbench.Common.ValueContainer;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using ASAM.XIL.Implementation.Testbench.Common.Error;
@@ -118,7 +119,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
 
                         // Only the first column is tested against the start time, and only until
                         // one row meets it. After that every later row is kept, whatever its time.
-                        if (double.Parse(items[0]) >= startTime)
+                        if (items.Length > 0 && double.Parse(items[0], CultureInfo.InvariantCulture) >= startTime)
                         {
                             bIsStartDataCapture = true;
                         }
@@ -135,7 +136,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                     {
                         for (int i = 0; i < items.Length; i++)
                         {
-                            lists[i].Add(double.Parse(items[i]));
+                            lists[i].Add(double.Parse(items[i], CultureInfo.InvariantCulture));
                         }
                     }
                 }
@@ -171,7 +172,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
 
                 // This is the time of the last row kept. With kept times 0.5, 0.6 and 0.7 it is
                 // 0.7, and it can serve as the start time for the next read.
-                out_lastTime = lists[0].Last();
+                out_lastTime = lists[0].Count > 0 ? lists[0].Last() : startTime;
             } 
             #endregion
 
