@@ -500,6 +500,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                                 , newInterval
                                 , adjustedInterval)
                                 , true);
+                            in_config.Setting.LoggingCondition.Interval = Convert.ToDouble(adjustedInterval);
                         }
                     }
 
