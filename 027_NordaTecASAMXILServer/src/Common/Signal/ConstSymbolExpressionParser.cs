@@ -38,7 +38,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal
 
                 // The current culture is tried first, so a value written with that culture's
                 // decimal separator is accepted before the invariant fallback.
-                if (Double.TryParse(expression, out var number))
+                if (Double.TryParse(expression, NumberStyles.Float, CultureInfo.CurrentCulture, out var number))
                 {
                     return number;
                 }
