@@ -105,7 +105,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_0
         {
             m_fileName = fileName;
             var ds = new System.Xml.Serialization.XmlSerializer(typeof(SignalDescriptionFile));
-            using (var fs = new FileStream(fileName, FileMode.Open))
+            using (var fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             using (var reader = System.Xml.XmlReader.Create(fs, new System.Xml.XmlReaderSettings { DtdProcessing = System.Xml.DtdProcessing.Ignore, XmlResolver = null }))
             {
                 m_signalDescriptionFile = (SignalDescriptionFile)ds.Deserialize(reader);
