@@ -25,7 +25,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_2_0
         {
             m_fileName = fileName;
             var serializer = new XmlSerializer(typeof(SignalDescriptionFile));
-            using (var stream = new FileStream(fileName, FileMode.Open))
+            using (var stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 m_signalDescriptionFile = (SignalDescriptionFile)serializer.Deserialize(stream);
             }
