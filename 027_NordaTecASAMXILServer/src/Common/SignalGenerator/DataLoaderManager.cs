@@ -102,8 +102,8 @@ namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
                 throw new TorveViaPortException(TestbenchPortExceptionFactory.Create_eCOMMON_PORT_CONFIGURATION_FAILED(), msg);
             }
 
-            // Events are hooked only after a successful version check. Dispose unhooks them and
-            // assumes Connect has succeeded.
+            // Events are hooked only after a successful version check. Dispose unhooks them when
+            // the wrapper exists.
             this.m_dataLoaderWrapper.EndPlay += M_dataLoaderWrapper_EndPlay;
             this.m_dataLoaderWrapper.EndPreTransfer += M_dataLoaderWrapper_EndPreTransfer;
 
@@ -752,13 +752,13 @@ namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
         {
             if (!disposedValue)
             {
-                if (disposing)
+                if (disposing && this.m_dataLoaderWrapper != null)
                 {
                     this.m_dataLoaderWrapper.EndPlay -= M_dataLoaderWrapper_EndPlay;
                     this.m_dataLoaderWrapper.EndPreTransfer -= M_dataLoaderWrapper_EndPreTransfer;
 
-                    // This assumes Connect succeeded. If it never ran or failed,
-                    // m_dataLoaderWrapper is null and this throws.
+                    // If Connect never ran or failed, m_dataLoaderWrapper is null and
+                    // nothing is released here.
                     this.m_dataLoaderWrapper.Dispose();
                     this.m_dataLoaderWrapper = null;
                 }
