@@ -31,6 +31,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
         /// been reported; StartTransfer waits until this empties.
         /// </summary>
         private List<int> m_busyTransferList;
+        private string m_transferError;
         /// <summary>
         /// Transfer indexes still playing; when the last one ends, a RUNNING generator becomes
         /// FINISHED.
@@ -309,7 +310,6 @@ namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
             {
                 m_log?.LogMessage(LogLevel.Method, "Call SignalGenerator.Pause");
                 CheckState(global::ASAM.XIL.Interfaces.Testbench.Common.Script.Enum.ScriptState.RUNNING);
-                _state = global::ASAM.XIL.Interfaces.Testbench.Common.Script.Enum.ScriptState.PAUSED;
                 throw new NotImplementedException("Not Implemented");
             }
             catch (Exception ex)
@@ -440,13 +440,19 @@ namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
                 }
             }
 
+            m_transferError = null;
             m_dataLoaderManager.StartTransfer(args);
 
-            // Polls every 100 ms with no timeout; a transfer index that never reports, or whose
-            // handler throws on an error code, keeps this waiting forever.
+            // Polls every 100 ms with no timeout; a transfer index that never reports keeps this
+            // waiting forever. An error code reported by the handler is thrown once all indexes report.
             while (m_busyTransferList.Count > 0)
             {
                 System.Threading.Thread.Sleep(100);
+            }
+
+            if (m_transferError != null)
+            {
+                throw TestbenchPortExceptionFactory.Create_eCOMMON_LOADTOTARGET_FAILED(m_transferError);
             }
 
         }
@@ -529,10 +535,13 @@ namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
 
                 m_log?.LogMessage(LogLevel.Method, string.Format("SignalGenerator.EndPreTransfer Index:{0} ErrorNum:{1}", e.TransferIndex, e.ErrNum));
 
-                // On a negative error the index stays busy, so StartTransfer keeps polling.
+                // On a negative error the error is recorded and the index is released, so
+                // StartTransfer stops polling and reports it.
                 if (e.ErrNum < 0)
                 {
                     m_log?.LogMessage(LogLevel.Error, "Transfer Error Code:" + e.ErrNum.ToString());
+                    m_transferError = "Transfer Error Code:" + e.ErrNum.ToString();
+                    m_busyTransferList.Remove(e.TransferIndex);
                     throw TestbenchPortExceptionFactory.Create_eCOMMON_LOADTOTARGET_FAILED("Transfer Error Code:" + e.ErrNum.ToString());
                 }
                 m_busyTransferList.Remove(e.TransferIndex);
