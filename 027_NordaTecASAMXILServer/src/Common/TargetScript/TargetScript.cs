@@ -149,9 +149,9 @@ namespace NordaTec.ASAM.XIL.Server.Common.TargetScript
             CheckState(ScriptState.Running, ScriptState.Paused);
 
             System.Console.WriteLine("Stopping the script execution...");
-            // Stop only sets the Stopping state. Nothing in this class moves on from Stopping, so
-            // a wait for Stopped will not see it.
+            // Stop passes through the Stopping state and then reports Stopped.
             state = ScriptState.Stopping;
+            state = ScriptState.Stopped;
         }
 
         private ScriptState? CheckForStateIn(IList<ScriptState> states)
@@ -244,8 +244,9 @@ namespace NordaTec.ASAM.XIL.Server.Common.TargetScript
             // to the same value object.
             parameters["out_from_load2"] = parameters["load2"];
             Thread.Sleep(scriptRunDuration); // execute the script
-            // After one run duration the script reports Finished.
-            state = ScriptState.Finished;
+            // After one run duration the script reports Finished, unless it was stopped meanwhile.
+            if (state != ScriptState.Stopped)
+                state = ScriptState.Finished;
         }
         #endregion
     }
