@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -85,8 +86,8 @@ namespace NordaTec.ASAM.XIL.Server.Helper
             // Rows are split the same way as the header. A short row throws
             // IndexOutOfRangeException, and a non-numeric cell throws FormatException.
             var cells = lines[row].Replace(";", ",").Split(new char[] { ',' });
-            double time = double.Parse(cells[timeIndex]);
-            double value = double.Parse(cells[dataIndex]);
+            double time = double.Parse(cells[timeIndex], CultureInfo.InvariantCulture);
+            double value = double.Parse(cells[dataIndex], CultureInfo.InvariantCulture);
             // Start and duration are parsed again for every data row, so a parse error shows up on
             // the first data row, not before the loop.
             double start = ConstSymbolExpressionParser.Parse(segment.Start.Expression, parameters);
@@ -336,9 +337,9 @@ namespace NordaTec.ASAM.XIL.Server.Helper
       builder.AppendFormat("{0}" + separator + "{1}\n", "Time", "Column");
       for (int i = 0; i < time.Count(); i++)
       {
-        // Numbers are formatted with the current culture. Where the decimal separator is a comma,
-        // it clashes with the comma field separator.
-        builder.AppendFormat("{0}" + separator + "{1}\n", time[i], value[i]);
+        // Numbers are formatted with the invariant culture, so the decimal separator is a dot and
+        // does not clash with the comma field separator.
+        builder.AppendFormat(CultureInfo.InvariantCulture, "{0}" + separator + "{1}\n", time[i], value[i]);
       }
       File.WriteAllText(filepath, builder.ToString());
     }
