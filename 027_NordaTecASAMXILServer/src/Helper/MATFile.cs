@@ -770,8 +770,7 @@ namespace NordaTec.ASAM.XIL.Server.Helper
       if (data != null)
       {
         int count = data.Count();
-        // Both unmanaged buffers allocated here are never freed, in every path, so each call
-        // leaves this memory allocated.
+        // Both unmanaged buffers allocated here are freed once Mat_VarCreate has returned.
         cdata = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(double)) * count);
         Marshal.Copy(data, 0, cdata, count);
       }
@@ -788,8 +787,8 @@ namespace NordaTec.ASAM.XIL.Server.Helper
 
       try
       {
-        // The data is passed with opt as given. With opt 0 the returned variable refers to cdata
-        // without copying it, so cdata must stay allocated until the write.
+        // The data is passed with opt as given. With opt 0 the library copies dims and cdata into
+        // the returned variable.
         matvarr = Mat_VarCreate(name, class_type, data_type, rank, cdims, cdata, opt);
         if (matvarr == null)
         {
@@ -803,6 +802,11 @@ namespace NordaTec.ASAM.XIL.Server.Helper
       catch
       {
         throw new InvalidOperationException("Failed to create the mat variable.");
+      }
+      finally
+      {
+        Marshal.FreeCoTaskMem(cdata);
+        Marshal.FreeCoTaskMem(cdims);
       }
 
       matvar = matvarr;
