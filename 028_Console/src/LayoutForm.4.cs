@@ -232,8 +232,8 @@ namespace Console
             CDWindowHandles handles = null;
 
             // Failures while creating the control, reading its properties or rebuilding
-            // connections are swallowed. The frame below is still created, possibly without a
-            // panel or handles.
+            // connections are swallowed. The frame below is still created, possibly without
+            // handles, unless the panel itself could not be created.
             try
             {
                 // Check Panel Type is not Menu.
@@ -272,6 +272,10 @@ namespace Console
             }
             catch (Exception /*ex*/ )
             {
+                if (NewPanel_UserControl == null)
+                {
+                    return null;
+                }
             }
 
             try
