@@ -637,7 +637,7 @@ namespace Console
             if (SelectOne && listPanels.Count > 1)
             {
                 PanelSelect selectPanel = new PanelSelect(MainFrame, listPanels.Select(x => Xml.ReadChildElement(x, "Type", "")).ToList(), Location);
-                if (DialogResult.OK != selectPanel.ShowDialog()) return;
+                if (DialogResult.OK != selectPanel.ShowDialog()) { MainFrame.UndoManager?.BatchEnd(); return; }
 
                 XmlNode selectedPanel = listPanels[selectPanel.GetSelectedIndex()];
                 listPanels.Clear();
