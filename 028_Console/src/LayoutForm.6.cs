@@ -228,7 +228,8 @@ namespace Console
 		}
 		private void menuSavePanelTemplate_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
-			SavePanelTemplate(_PanelTemplatePath);
+			if (!SavePanelTemplate(_PanelTemplatePath))
+				MessageBox("Unable to save panel template: " + _PanelTemplatePath, MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
 		protected virtual void OnSaveAsTemplate(string sFilePath)
@@ -512,7 +513,7 @@ namespace Console
 				return;
 			foreach (ChildForm cf in Panels) {
 				ConsolePanelBase parent = cf.Panel as ConsolePanelBase;
-				if (GroupID.Equals(parent.GroupID, StringComparison.OrdinalIgnoreCase))
+				if (parent != null && GroupID.Equals(parent.GroupID, StringComparison.OrdinalIgnoreCase))
 					if (cf.IsHandleCreated)
 						cf.Visible = Show;
 			}
