@@ -114,13 +114,15 @@ namespace Console
         public static void Start(string tag)
         {
             if (!Enabled) return;
-            // The Total counter is created outside the lock, so two first calls at once could both
-            // try to add it.
-            if (_ctrTotal == null)
+            // The Total counter is created under the lock, so only the first call adds it.
+            lock (_mapCounters)
             {
-                _ctrTotal = new Counter("Total");
-                _mapCounters.Add(_ctrTotal.name.ToLower(), _ctrTotal);
-                _ctrTotal.stopwatch.Start();
+                if (_ctrTotal == null)
+                {
+                    _ctrTotal = new Counter("Total");
+                    _mapCounters.Add(_ctrTotal.name.ToLower(), _ctrTotal);
+                    _ctrTotal.stopwatch.Start();
+                }
             }
             Counter ctr = null;
             string s = tag.ToLower();
@@ -176,7 +178,7 @@ namespace Console
                             ctr.name,
                             ctr.stopwatch.Elapsed.TotalMilliseconds,
                             ctr.stopwatch.Elapsed.TotalMilliseconds * 100 / _ctrTotal.stopwatch.Elapsed.TotalMilliseconds,
-                            ctr.stopwatch.ElapsedTicks / 10 / ctr.nIntervals,
+                            ctr.stopwatch.Elapsed.Ticks / 10 / ctr.nIntervals,
                             ctr.tIntervalMin_us,
                             ctr.tIntervalMax_us);
                     }
