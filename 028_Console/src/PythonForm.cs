@@ -531,6 +531,10 @@ namespace Console
         bool ValidateCall()
         {
             PythonFunction function = GetFunction();
+            if(function == null)
+            {
+                return false;
+            }
             int PosArgs = 0;
             if(function.Arguments != null)
             {
