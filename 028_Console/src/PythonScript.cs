@@ -180,7 +180,7 @@ namespace Console
             foreach (string Arg in Args)
             {
                 bool ThisDefault = (Arg.IndexOf('=') >= 0);
-                if (!ThisDefault && PrevDefault)
+                if (!ThisDefault && PrevDefault && !Arg.StartsWith("*"))
                     return false;
                 if (ThisDefault)
                     PrevDefault = true;
