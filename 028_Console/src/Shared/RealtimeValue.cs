@@ -55,10 +55,10 @@ namespace Console.Shared
         //field units
         private double _UnitsGain = 1;
         /// <summary>
-        /// This initial offset of 1 is only replaced once UpdateUnits succeeds. Until then,
-        /// UnitsConvert adds 1 to every value.
+        /// This initial offset of 0 is only replaced once UpdateUnits succeeds. Until then,
+        /// UnitsConvert adds nothing to any value.
         /// </summary>
-        private double _UnitsOffset = 1;
+        private double _UnitsOffset = 0;
         private string _UnitsDefault = "";
         private string _UnitsDisplay = "";
 
@@ -258,10 +258,10 @@ namespace Console.Shared
 				}
 				else if (GetDisplayValue(ref v))
                 {
-                    // 1e30 is treated as the no-data marker and shown as asterisks. Only an exact
-                    // match counts here, while FormatValue treats anything at or above 1e30 as the
-                    // marker.
-                    if (1e30 == v)
+                    // 1e30, in engineering or display units, is treated as the no-data marker and
+                    // shown as asterisks. Only an exact match counts here, while FormatValue treats
+                    // anything at or above 1e30 as the marker.
+                    if (1e30 == v || 1e30 == _dEU)
 					{
                         return "*********";
 					}
@@ -1108,7 +1108,7 @@ namespace Console.Shared
                 {
                     _dEUmin = _dEU;
                 }
-                else if (_dEU > _dEUmax)
+                if (_dEU > _dEUmax)
                 {
                     _dEUmax = _dEU;
                 }
