@@ -1582,8 +1582,8 @@ namespace BrariVan
                 int selectIndex = 0;
 
                 // m_candbIndex above -1 comes from the index parameter read in CreateIndexTimer.
-                // It is used without an upper bound check here.
-                if (m_candbIndex > -1)
+                // It is used only when it lies within the list; otherwise the default at 0 is used.
+                if (m_candbIndex > -1 && m_candbIndex < m_CANDBListName.Length)
                 {
                     selectIndex = m_candbIndex;
                 }
