@@ -118,10 +118,9 @@ namespace BrariVan
                 m_InstanceCounterList.Clear();
                 m_InstanceCounterList = null;
             }
-            // The commander is dropped on every Dispose call, even when other references to this
-            // shared instance remain, and later transfers through it would then hit a null
-            // commander.
-            if (m_commander != null)
+            // The commander is dropped only when the last reference to this shared instance is
+            // released.
+            if (m_commander != null && (m_CANDBFileTransferList == null || !m_CANDBFileTransferList.ContainsKey(modelName)))
             {
                 m_commander = null;
             }
@@ -272,16 +271,23 @@ namespace BrariVan
                         }
                         else
                         {
-                    TransferCANDBFileChangeModelExecMode(selectIndex, status);
+                    int transferResult = TransferCANDBFileChangeModelExecMode(selectIndex, status);
+                    if (transferResult < 0)
+                    {
+                        return transferResult;
+                    }
                         }
                     }
                     else
                     {
-                        TransferCANDBFileChangeModelExecMode(selectIndex, status);
+                        int transferResult = TransferCANDBFileChangeModelExecMode(selectIndex, status);
+                        if (transferResult < 0)
+                        {
+                            return transferResult;
+                        }
                     }
-                    // Raised even when the transfer was skipped or failed inside
-                    // TransferCANDBFileChangeModelExecMode, because that method's return value is
-                    // ignored here.
+                    // Raised even when the transfer was skipped, but not when
+                    // TransferCANDBFileChangeModelExecMode reports a failure.
                     if (CANDBFileTransferred != null)
                     {
                         CANDBFileTransferredEventArgs arg = new CANDBFileTransferredEventArgs(selectIndex);
@@ -317,6 +323,7 @@ namespace BrariVan
             string szBinFilePath = string.Empty;
 
             int retVal = 0;
+            int previousIndex = m_Index;
                     //          △：他システムへの依存性あり：Exec/Pause(Stop)処理
             switch (status)
             {
@@ -326,8 +333,8 @@ namespace BrariVan
                         if (MessageBox.Show(Properties.Resources.Msg_ModelStopped_SinceModelRunning, Properties.Resources.CANDBLibrary, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning)
                             == DialogResult.OK)
                         {
-                            // m_Index is set before the upload, so a failed upload still leaves
-                            // this index recorded as current.
+                            // m_Index is set before the upload and put back if the upload
+                            // fails.
                             m_Index = selectIndex;
                             //Stopを押されたとき
                             m_commander.SetProperty(CANDBCommander.eCANDBPropID.CDPID_MdlExeMode, ExecMode.E_EXEMODE_END);
@@ -338,6 +345,7 @@ namespace BrariVan
                             makeCANDBCheckStatus = MakeUploadFilePath(selectIndex);
                     if (makeCANDBCheckStatus < 0)
                     {
+                                m_Index = previousIndex;
                                 return makeCANDBCheckStatus;
                     }
 
@@ -360,6 +368,7 @@ namespace BrariVan
                         makeCANDBCheckStatus = MakeUploadFilePath(selectIndex);
                         if (makeCANDBCheckStatus < 0)
                         {
+                            m_Index = previousIndex;
                             return makeCANDBCheckStatus;
                         }
 
@@ -378,6 +387,10 @@ namespace BrariVan
                             m_commander.SetProperty( CANDBCommander.eCANDBPropID.CDPID_MdlExeMode, ExecMode.E_EXEMODE_END);
 
                             retVal = MakeUploadFilePath(selectIndex);
+                            if (retVal < 0)
+                            {
+                                m_Index = previousIndex;
+                            }
                             return retVal;
                         }
                         else
@@ -392,6 +405,10 @@ namespace BrariVan
                         m_commander.SetProperty( CANDBCommander.eCANDBPropID.CDPID_MdlExeMode,  ExecMode.E_EXEMODE_END);
 
                         retVal = MakeUploadFilePath(selectIndex);
+                        if (retVal < 0)
+                        {
+                            m_Index = previousIndex;
+                        }
                         return retVal;
                     }
                 // Stopped or other states: the mode is read again, and if the model has meanwhile
@@ -406,6 +423,10 @@ namespace BrariVan
                     m_Index = selectIndex;
 
                     retVal = MakeUploadFilePath(selectIndex);
+                    if (retVal < 0)
+                    {
+                        m_Index = previousIndex;
+                    }
                     return retVal;
 
             }
@@ -436,14 +457,13 @@ namespace BrariVan
         /// <summary>
         /// Extracts the selected archive into CANDBtempPath and uploads candbcfg.bin plus every
         /// libtcngi_user_def_calc.* file to TargetPath on the target. Returns 0 on success, -1 if
-        /// the archive or candbcfg.bin is missing, or the archiver's negative code.
+        /// the archive or candbcfg.bin is missing or an upload fails, or the archiver's negative code.
         /// </summary>
         private int MakeUploadFilePath(int selectIndex)
         {
             //メニュー項目からcdbファイルの指定を取る
-            string CANDBFilePath = m_TransferProperty.CANDBListFile[selectIndex];
-            // Same path resolution as TransferCANDBFile, but quotes are stripped only after the
-            // existence checks.
+            string CANDBFilePath = m_TransferProperty.CANDBListFile[selectIndex].Replace("\"", "");
+            // Same path resolution as TransferCANDBFile.
             if (CANDBFilePath.IndexOf(@"\") < 0)
             {
                 CANDBFilePath = Path.Combine(m_TransferProperty.ProjectPath, "IO", CANDBFilePath);
@@ -456,7 +476,7 @@ namespace BrariVan
             //capl from here
             if (!File.Exists(CANDBFilePath))
             {
-                CANDBFilePath = Path.Combine(m_TransferProperty.ProjectPath, m_TransferProperty.CANDBListFile[selectIndex]);
+                CANDBFilePath = Path.Combine(m_TransferProperty.ProjectPath, m_TransferProperty.CANDBListFile[selectIndex].Replace("\"", ""));
                 if (!File.Exists(CANDBFilePath))
                 {
                     //ファイルが開けない　
@@ -472,9 +492,9 @@ namespace BrariVan
             //各CANDB用ファイルを一旦$(temp)に展開
             string szArg;
 
-            // Dialog off, extract all files into the temp folder. The archive path is not quoted,
-            // so a path with spaces splits into separate arguments.
-            szArg = "--display-dialog=0 -" + "xvf" + " " + CANDBFilePath + " -o " + m_TransferProperty.CANDBtempPath + " *.*";
+            // Dialog off, extract all files into the temp folder. The archive path is quoted so a
+            // path with spaces stays one argument.
+            szArg = "--display-dialog=0 -" + "xvf" + " \"" + CANDBFilePath + "\" -o " + m_TransferProperty.CANDBtempPath + " *.*";
 
             int iResult = Tar(IntPtr.Zero, szArg, "", 0);
             if (iResult < 0)
@@ -493,16 +513,21 @@ namespace BrariVan
             }
             targetFilePath = m_TransferProperty.TargetPath + "candbcfg.bin";
 
-            // UploadFile results are ignored, so a failed FTP upload still leads to a return value
-            // of 0.
-            UploadFile(m_TransferProperty.IPAddress, binFilePath, targetFilePath, m_TransferProperty.ProjectPath.Replace("\"", ""));
+            // A failed FTP upload leads to a return value of -1.
+            if (UploadFile(m_TransferProperty.IPAddress, binFilePath, targetFilePath, m_TransferProperty.ProjectPath.Replace("\"", "")) < 0)
+            {
+                return -1;
+            }
 
             var libFiles = Directory.GetFiles(m_TransferProperty.CANDBtempPath.Replace("\"", ""), "libtcngi_user_def_calc.*");
             for (int i = 0; i < libFiles.Length; i++)
             {
                 string uploadFilePath = libFiles[i];
                 string srcPath = m_TransferProperty.TargetPath + Path.GetFileName(libFiles[i]);
-                UploadFile(m_TransferProperty.IPAddress, uploadFilePath, srcPath, m_TransferProperty.ProjectPath);
+                if (UploadFile(m_TransferProperty.IPAddress, uploadFilePath, srcPath, m_TransferProperty.ProjectPath) < 0)
+                {
+                    return -1;
+                }
             
             }
 
