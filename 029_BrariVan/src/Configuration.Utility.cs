@@ -1129,10 +1129,9 @@ namespace BrariVan
                 if (!File.Exists(file2))
                     return true;
 
-                // Both files are opened for reading. FileMode.Open with the default access still
-                // needs write permission, so read-only files throw and are reported as equal.
-                using (FileStream fs1 = new FileStream(file1, FileMode.Open))
-                using (FileStream fs2 = new FileStream(file2, FileMode.Open))
+                // Both files are opened for reading only, so read-only files can be compared.
+                using (FileStream fs1 = new FileStream(file1, FileMode.Open, FileAccess.Read))
+                using (FileStream fs2 = new FileStream(file2, FileMode.Open, FileAccess.Read))
                 {
                     if (fs1.Length == fs2.Length)
                     {
