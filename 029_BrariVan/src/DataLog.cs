@@ -716,7 +716,7 @@ namespace BrariVan
                         for (int i = 0; i < dataArray.Length; i++)
                         {
                             // Reads from index i+1, which assumes a 1-based array. A failure here
-                            // is logged but still returns true.
+                            // is logged and returns false.
                             float fValue = (float)dataArray.GetValue(i + 1);
                             writer.Write(fValue);
                         }
@@ -730,6 +730,7 @@ namespace BrariVan
                     m_log.LogMessage(LogLevel.Error, "Error while writing data log: \"" + dataLogFilePath
                         + "\".  Error: " + ex.Message);
                 }
+                result = false;
             }
             return (result);
         }
@@ -907,11 +908,11 @@ namespace BrariVan
                                 double subSecond = allSecond - second;
                                 // The fraction is kept as whole microseconds. For example, 0.25 s
                                 // becomes 250000, which prints as "x.250000". Fractions under 0.1
-                                // s lose their leading zeros.
+                                // s keep their leading zeros.
                                 subSecond = Math.Floor(subSecond * 1000000.0f);
                                 // Eight fields, including an empty one and a trailing delimiter,
                                 // match the 7 time label columns, with the channels after them.
-                                dataRow = string.Format("1" + strDelimiter + "{0}.{1}" + strDelimiter + strDelimiter + "T" + strDelimiter + "DATA" + strDelimiter + "{2}" + strDelimiter + "{3}" + strDelimiter,
+                                dataRow = string.Format("1" + strDelimiter + "{0}.{1:000000}" + strDelimiter + strDelimiter + "T" + strDelimiter + "DATA" + strDelimiter + "{2}" + strDelimiter + "{3}" + strDelimiter,
                                     second, subSecond,
                                     dataLogTime2.ToString("yyyy/MM/dd"), dataLogTime2.ToString("HH:mm:ss.ffffff"));
                             }
