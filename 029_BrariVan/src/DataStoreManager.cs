@@ -28,6 +28,8 @@ namespace BrariVan
         private bool m_dataRedTimeStampSeconds;
         /** @brief GBM name format string */
         private const string k_gbmNameFormat = "{0}DS{1}GBM";
+        /** @brief Last queued write task for each buffer ID */
+        private readonly Dictionary<int, Task> m_logTaskList = new Dictionary<int, Task>();
         /** @brief Monitor event ID: Clear plot if ADXProc current motion sequence is x10000. */
         public const int k_monitorEvent_Clear = 10000;
         /** @brief Monitor event ID: Clear plot when ADXProc transisions from a standStill state to a running state. */
@@ -160,14 +162,21 @@ namespace BrariVan
             // then.
             if (m_dataLogList.TryGetValue(nBufferId, out DataLog dataLog))
             {
-                // The write runs in the background and is not awaited, so the result is discarded
-                // and call order is not guaranteed. Only DataLog's lock keeps file writes from
+                // The write runs in the background and is not awaited, so the result is discarded.
+                // Writes for one buffer run in call order, and DataLog's lock keeps file writes from
                 // overlapping.
-                Task.Run(() =>
+                lock (m_logTaskList)
                 {
-                    // データログ記録クラスを呼び出し
-                    dataLog.LogData(nChannelCount, dataArray);
-                });
+                    m_logTaskList.TryGetValue(nBufferId, out Task prevTask);
+                    Action write = () =>
+                    {
+                        // データログ記録クラスを呼び出し
+                        dataLog.LogData(nChannelCount, dataArray);
+                    };
+                    m_logTaskList[nBufferId] = (prevTask == null)
+                        ? Task.Run(write)
+                        : prevTask.ContinueWith(t => write(), TaskScheduler.Default);
+                }
             }
         }
         /**
