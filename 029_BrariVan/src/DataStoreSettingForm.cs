@@ -326,6 +326,7 @@ namespace BrariVan
                     m_idList.Remove(org_id);
                     move_data.ID = modified_id;
                     m_idList.Add(modified_id, move_data);
+                    SetDirty();
                     // Sorting is posted with BeginInvoke so it runs after AfterLabelEdit returns
                     // and the ListView has committed the new label text; sorting inside the
                     // handler would order by the old ID.
@@ -552,6 +553,10 @@ namespace BrariVan
                 if (m_currSetting != null)
                 {
                     DataStoreFileFormatEnum format = this.GetDataFileFormat();
+                    if (m_currSetting.DataStoreFileFormat != format)
+                    {
+                        SetDirty();
+                    }
                     m_currSetting.DataStoreFileFormat = format;
                     this.ChangeFileExtension(format);
                 }
