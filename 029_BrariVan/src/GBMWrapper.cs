@@ -485,7 +485,7 @@ namespace BrariVan
         this.m_tH_DateTimeSpan = this.m_tH_DateTimeSpan.Add(this.m_tH_IntervalSpan);
 
         // Calc base point is implemented before data update
-        var n400_ticks = Convert.ToUInt32(m_tH_IntervalSpan.Ticks) * 100;
+        var n400_ticks = m_tH_IntervalSpan.Ticks * 100;
         // Each row gets the current stopwatch value, then the interval is added, so rows are
         // spaced one interval apart.
         for (int sampleIdx = 0; sampleIdx < sampleNum; sampleIdx++)
@@ -506,18 +506,10 @@ namespace BrariVan
           }
           if (sampleIdx > 0)
           {
-            lTimeSecs[sampleIdx] = lTimeSecs[sampleIdx - 1];
+            lTimeSecs[sampleIdx] = lTimeSecs[sampleIdx - 1] + (uint)((lTimeNSecs[sampleIdx - 1] + n400_ticks) / nTimeScole);
             // Ticks are 100 ns, so ticks times 100 gives nanoseconds: 500000 ticks add 50000000 ns
             // per row.
-            lTimeNSecs[sampleIdx] = lTimeNSecs[sampleIdx - 1] + n400_ticks;
-
-            // Carry into seconds when nanoseconds reach one second; one carry is enough while the
-            // interval stays under one second.
-            if (lTimeNSecs[sampleIdx] >= nTimeScole)
-            {
-              lTimeSecs[sampleIdx]++;
-              lTimeNSecs[sampleIdx] -= System.Convert.ToUInt32(nTimeScole);
-            }
+            lTimeNSecs[sampleIdx] = (uint)((lTimeNSecs[sampleIdx - 1] + n400_ticks) % nTimeScole);
             // Update for next loop.
             this.m_tH_DateTimeSpan = this.m_tH_DateTimeSpan.Add(this.m_tH_IntervalSpan);
           }
