@@ -353,9 +353,9 @@ namespace Global
                 string bsStructNameOld;
                 if (bsFieldType.Substring(0, 4) == "rtB_") // Block signals
                 {
-                    // Block-signal structs have no alternative head form. An empty search string
-                    // matches any head, so the first recorded struct is chosen at this step.
-                    bsStructNameOld = "";
+                    // Block-signal structs have no alternative head form. The primary head is
+                    // reused here, so only the head and tail tests decide the match.
+                    bsStructNameOld = bsStructName;
                 }
                 else if (bsFieldType.Substring(0, 4) == "rtP_") // Parameter
                 {
