@@ -374,8 +374,9 @@ namespace BrariVan
                             return false;
                         }
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
+                        m_log?.LogMessage(TorveVia.Interface.Enum.Log.LogLevel.Error, string.Format("Error while running target session: {0}", e));
                         ReleaseReloadModel(MailSlotStatusEnum.Error);
                         m_bRemoteConnected = false;
                     }
@@ -1022,6 +1023,7 @@ namespace BrariVan
             }
             catch (Exception e)
             {
+                ret = false;
                 m_log?.LogMessage(TorveVia.Interface.Enum.Log.LogLevel.Error, string.Format("Error while updating rt mapping files. {0}", e));
             }
             return ret;
