@@ -687,7 +687,7 @@ namespace BrariVan
                                         ret = MailSlotStatusEnum.Error;
                                         // The break stops reading the file, but the lines already
                                         // collected are still sent by the SetParamHS call below,
-                                        // whose result replaces this Error.
+                                        // and this Error is still returned.
                                         break;
                                     }
                                 }
@@ -712,8 +712,8 @@ namespace BrariVan
                                     m_log?.LogMessage(LogLevel.ERROR, "There is an invalid value:" + map);
                                     ret = MailSlotStatusEnum.Error;
                                     // Parsing stops at the first bad value. As with a missing
-                                    // channel, earlier lines are still set, and the return value
-                                    // comes from that SetParamHS call.
+                                    // channel, earlier lines are still set, and Error is
+                                    // still returned.
                                     break;
                                 }
 
@@ -732,7 +732,11 @@ namespace BrariVan
                     valueArray.Add(info.DoubleValue);
                 }
 
-                ret = SetParamHS(fullPathArray.ToArray(), valueArray.ToArray(), eRemoteType.Parameter);
+                MailSlotStatusEnum setRet = SetParamHS(fullPathArray.ToArray(), valueArray.ToArray(), eRemoteType.Parameter);
+                if (ret != MailSlotStatusEnum.Error)
+                {
+                    ret = setRet;
+                }
             }
             catch (Exception ex)
             {
