@@ -495,6 +495,7 @@ namespace BrariVan
                             ModelCore.SettingInfoList[fullPath].MapStatus == Model.Map.MapStatusEnum.Connected)
                         {
                             Model.MapInfo settingParam = ModelCore.SettingInfoList[fullPath];
+                            mapInfo.Name = fullPath;
                             mapInfo.ChannelName = settingParam.ChannelName;
                             mapInfo.RDBFieldType = settingParam.RDBFieldType;
                             mapInfo.RDBWriteHandle = settingParam.RDBWriteHandle;
