@@ -244,7 +244,9 @@ namespace BrariVan
                 return;
             }
 
-            int rowCnt = 0;
+            int[] selectIndexes = gv.GetSelectedRows();
+            int rowIdx = selectIndexes.Length > 0 ? selectIndexes[0] : 0;
+            int rowCnt = gv.ViewRowHandleToDataSourceIndex(rowIdx);
             if (rowCnt >= 0)
             {
                 DataRow row = m_gridItem.Rows[rowCnt];
@@ -2629,8 +2631,14 @@ namespace BrariVan
                 // overlap the next tick. The restart reads CDPID_Interval again, so a changed
                 // interval takes effect on the next cycle.
                 StopMonitorTimer();
-                GetMonitorData();
-                StartMonitorTimer();
+                try
+                {
+                    GetMonitorData();
+                }
+                finally
+                {
+                    StartMonitorTimer();
+                }
             }
             catch (Exception ex)
             {
@@ -2991,7 +2999,7 @@ namespace BrariVan
             {
                 return false;
             }
-            int rowIdx = selectIndexes[0];
+            int rowIdx = gridView1.ViewRowHandleToDataSourceIndex(selectIndexes[0]);
             if (rowIdx < 0)
             {
                 return false;
