@@ -229,10 +229,9 @@ namespace BrariVan
                             // パラメータメッセージ属性
                             minIndex = msgInfo.PrmOffset;
                             maxIndex = minIndex + prmDef_MaxIndex;
-                            // Both bounds are inclusive, so index == maxIndex also counts as a
-                            // message parameter. That index is also the first index of the signal
-                            // range checked next.
-                            if (index >= minIndex && index <= maxIndex)
+                            // The upper bound is exclusive, so index == maxIndex is left for the
+                            // signal range checked next.
+                            if (index >= minIndex && index < maxIndex)
                             {
                                 // paramOffset is relative to the message block. For example,
                                 // PrmOffset 1000 and index 1003 give 3. Offsets that
@@ -266,7 +265,7 @@ namespace BrariVan
                                     // 信号属性検索
                                     minIndex = sigInfo.PrmOffset;
                                     maxIndex = minIndex + prmSigOffset;
-                                    if (index >= minIndex && index <= maxIndex)
+                                    if (index >= minIndex && index < maxIndex)
                                     {
                                         paramOffset = index - sigInfo.PrmOffset;
                                         int ret = UpdateSigParam(sigInfo, paramOffset, value);
@@ -366,7 +365,7 @@ namespace BrariVan
                                         // 信号属性検索
                                         minIndex = sigInfo.PrmOffset;
                                         maxIndex = minIndex + prmSigOffset;
-                                        if (index >= minIndex && index <= maxIndex)
+                                        if (index >= minIndex && index < maxIndex)
                                         {
                                             paramOffset = index - sigInfo.PrmOffset;
                                             int ret = UpdateSigParam(sigInfo, paramOffset, value);
@@ -724,7 +723,7 @@ namespace BrariVan
 
         /// <summary>
         /// Every version from 1 up returns 32 message slots. Version 0 or a negative version
-        /// returns 0, so only index == PrmOffset matches a message, and the signal range starts
+        /// returns 0, so no index matches a message, and the signal range starts
         /// right at PrmOffset.
         /// </summary>
         private int GetMsgParamCount(int version)
