@@ -1611,9 +1611,11 @@ namespace BrariVan {
 				ret = RefreshDataLog(in_target, in_config, out logging, out update, out loggingCount, out failCount);
 
 				// ステータスを1つでも変更するとリストの内容が更新されない不具合対応。リストの再構築を行う。
-				in_config.Status = (logging) ? LogStatus.Logging : LogStatus.Waiting;
-				in_config.LoggingCount = loggingCount;
-				in_config.FailCount = failCount;
+				if (ret == 0) {
+					in_config.Status = (logging) ? LogStatus.Logging : LogStatus.Waiting;
+					in_config.LoggingCount = loggingCount;
+					in_config.FailCount = failCount;
+				}
 
 				RefreshBindingConfig();
 			}
