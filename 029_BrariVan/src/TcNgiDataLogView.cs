@@ -1581,13 +1581,13 @@ namespace BrariVan
         public void ChangeTargetToTop()
         {
             // Switching target always resets to the first entry of the combo box.
-            comboBoxTarget.SelectedIndex = 0;
             if (InvokeRequired)
             {
-                BeginInvoke(new MethodInvoker(() => { ChangeTarget(comboBoxTarget.SelectedIndex); }));
+                BeginInvoke(new MethodInvoker(() => { comboBoxTarget.SelectedIndex = 0; ChangeTarget(comboBoxTarget.SelectedIndex); }));
             }
             else
             {
+                comboBoxTarget.SelectedIndex = 0;
                 ChangeTarget(comboBoxTarget.SelectedIndex);
             }
         }
@@ -3269,6 +3269,10 @@ namespace BrariVan
             {
                 // Removing a row from the bound grid also removes it from ItemList. Items with a
                 // null DataName are then cleared. Exceptions are swallowed.
+                if (m_currConfig.Register)
+                {
+                    return;
+                }
                 foreach (DataGridViewRow row in dataGridViewSetting.SelectedRows)
                 {
                     dataGridViewSetting.Rows[row.Index].Selected = false;
