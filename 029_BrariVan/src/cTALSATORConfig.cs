@@ -303,9 +303,9 @@ namespace BrariVan
 				}
 				if (!m_setting.ItemList[num].Monitoring)
 				{
-					// A non-array unmonitored item skips exactly one logData entry, even though an
-					// array item takes ArraySize entries.
-					num2++;
+					// An unmonitored item skips all of its logData entries: ArraySize for an array
+					// item, one otherwise.
+					num2 += m_setting.ItemList[num].ArrayType ? (int)m_setting.ItemList[num].ArraySize : 1;
 					num++;
 					continue;
 				}
