@@ -149,13 +149,13 @@ namespace BrariVan
 			DataAttribute = trigger.DataAttribute;
 			DataName = trigger.DataName;
 			Level = trigger.Level;
-			// The flags are copied after Edge and PositiveEdgeFlag is set last, so the positive
-			// flag decides the final Edge.
+			// The flags are copied into their fields after Edge, so the copy keeps the source's
+			// Edge and flags as they are.
 			Edge = trigger.Edge;
 			DataIndex = trigger.DataIndex;
 			DataType = trigger.DataType;
-			NegativeEdgeFlag = trigger.NegativeEdgeFlag;
-			PositiveEdgeFlag = trigger.PositiveEdgeFlag;
+			m_negativeEdgeFlag = trigger.NegativeEdgeFlag;
+			m_positiveEdgeFlag = trigger.PositiveEdgeFlag;
 		}
 
 		public static explicit operator NordaTec.TcNgi.Components.DataLog.LevelTrigger(cTALSATORLevelTrigger in_levelTrigger)
