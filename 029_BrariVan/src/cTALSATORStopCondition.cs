@@ -16,7 +16,7 @@ namespace BrariVan
             set
             {
                 m_stopMode = value;
-                if (value == StopMode.Manual)
+                if (value == StopMode.Manual || value == StopMode.Model)
                 {
                     m_modelFlag = true;
                     m_triggerFlag = m_logTimeFlag = m_logCountFlag = false;
@@ -120,12 +120,11 @@ namespace BrariVan
         }
 
         /// <summary>
-        /// Flags are copied after StopMode. A source in Manual mode has ModellFlag true, so this
-        /// copy ends up in Model mode.
+        /// StopMode is copied after the flags, so the copy keeps the source mode, including
+        /// Manual.
         /// </summary>
         public cTALSATORStopCondition(cTALSATORStopCondition condition)
         {
-            this.StopMode = condition.StopMode;
             this.LevelTrigger = new cTALSATORLevelTrigger(condition.LevelTrigger);
             this.LogCountTrigger = condition.LogCountTrigger;
             this.LogTimeTrigger = condition.LogTimeTrigger;
@@ -133,6 +132,7 @@ namespace BrariVan
             this.TriggerFlag = condition.TriggerFlag;
             this.LogTimeFlag = condition.LogTimeFlag;
             this.LogCountFlag = condition.LogCountFlag;
+            this.StopMode = condition.StopMode;
         }
 
         /// <summary>
