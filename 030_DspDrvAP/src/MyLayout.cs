@@ -46,6 +46,7 @@ namespace DspDrv_AP
         public static Thread _MailslotThread = null;
         public static ManualResetEvent _eventStop = new ManualResetEvent(false);
         public static MailslotHelper _Mailslot = null;
+        private static readonly object _MailslotLock = new object();
 
         private bool MainGui = false;
         public string FilePath;
@@ -429,7 +430,7 @@ namespace DspDrv_AP
             {
                 String sender = "";
                 String msg = "";
-                lock (_Mailslot)
+                lock (_MailslotLock)
                 {
                     if (!_Mailslot.Check(ref sender, ref msg))
                         continue;
@@ -650,11 +651,12 @@ namespace DspDrv_AP
                 if (_Mailslot.Name.Equals(sMailslotName, StringComparison.OrdinalIgnoreCase))
                     return;
 
-                lock (_Mailslot)
+                bool bOpened;
+                lock (_MailslotLock)
                 {
                     _Mailslot.Close();
                     _Mailslot = new MailslotHelper(sMailslotName);
-                    bool bOpened = _Mailslot.Open();
+                    bOpened = _Mailslot.Open();
                     if (!bOpened)
                     {
                         // The new name is held by another instance, so it is asked to die. The
@@ -670,13 +672,13 @@ namespace DspDrv_AP
                             System.Threading.Thread.Sleep(1000);
                             bOpened = _Mailslot.Open();
                         }
-                        if (!bOpened)
-                        {
-                            Shutdown();
-                            Application.Exit();
-                        }
                     }
                     _Mailslot.Send(@"\\.\mailslot\loader", "RUNNING@" + _Mailslot.Name);
+                }
+                if (!bOpened)
+                {
+                    Shutdown();
+                    Application.Exit();
                 }
             }
         }
