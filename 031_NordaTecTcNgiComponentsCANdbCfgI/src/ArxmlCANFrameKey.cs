@@ -62,17 +62,17 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
             // A null Name on this key throws here.
             if( 0 != this.Name.CompareTo(key.Name))
             {
-                return 1;
+                return this.Name.CompareTo(key.Name);
             }
 
             if( 0 != this.ID.CompareTo(key.ID))
             {
-                return 1;
+                return this.ID.CompareTo(key.ID);
             }
 
             if (0 != this.GatewayId.CompareTo(key.GatewayId))
             {
-                return 1;
+                return this.GatewayId.CompareTo(key.GatewayId);
             }
             return 0;
         }
