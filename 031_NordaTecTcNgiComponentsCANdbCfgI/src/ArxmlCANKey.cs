@@ -54,8 +54,10 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
             if (cmpKey == null) return 1;
 
             // Throws if FileName is null on this key.
-            if (FileName.CompareTo(cmpKey.FileName) != 0) return 1;
-            if (PortName.CompareTo(cmpKey.PortName) != 0) return 1;
+            int cmp = FileName.CompareTo(cmpKey.FileName);
+            if (cmp != 0) return cmp;
+            cmp = PortName.CompareTo(cmpKey.PortName);
+            if (cmp != 0) return cmp;
 
             return 0;
         }
