@@ -51,8 +51,8 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
             ArxmlCANPduKey cmpKey = obj as ArxmlCANPduKey;
             if (cmpKey == null) return 1;
 
-            if (Name.CompareTo(cmpKey.Name) != 0) return 1;
-            if (GatewayId.CompareTo(cmpKey.GatewayId) != 0) return 1;
+            if (Name.CompareTo(cmpKey.Name) != 0) return Name.CompareTo(cmpKey.Name);
+            if (GatewayId.CompareTo(cmpKey.GatewayId) != 0) return GatewayId.CompareTo(cmpKey.GatewayId);
 
             return 0;
         }
