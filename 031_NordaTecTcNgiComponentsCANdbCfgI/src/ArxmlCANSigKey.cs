@@ -55,10 +55,10 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
             ArxmlCANSigKey cmpKey = obj as ArxmlCANSigKey;
             if (cmpKey == null) return 1;
 
-            if (Name.CompareTo(cmpKey.Name) != 0) return 1;
-            if (StartBit.CompareTo(cmpKey.StartBit) != 0) return 1;
-            if (UpdateBit.CompareTo(cmpKey.UpdateBit) != 0) return 1;
-            if (GatewayId.CompareTo(cmpKey.GatewayId) != 0) return 1;
+            if (Name.CompareTo(cmpKey.Name) != 0) return Name.CompareTo(cmpKey.Name);
+            if (StartBit.CompareTo(cmpKey.StartBit) != 0) return StartBit.CompareTo(cmpKey.StartBit);
+            if (UpdateBit.CompareTo(cmpKey.UpdateBit) != 0) return UpdateBit.CompareTo(cmpKey.UpdateBit);
+            if (GatewayId.CompareTo(cmpKey.GatewayId) != 0) return GatewayId.CompareTo(cmpKey.GatewayId);
 
             return 0;
         }
