@@ -101,13 +101,11 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
 
         public object Clone()
         {
-            // Devices and user calculation config are deep-cloned, but the DataSet is shared by
-            // reference with the source.
+            // Devices, user calculation config and the DataSet are deep-copied from the source.
             CANdbCfg newCanCfg = new CANdbCfg();
             newCanCfg.CANdbDir = CANdbDir;
-            // The copy uses the same DataSet instance, so AcceptChanges or edits through either
-            // object affect both.
-            newCanCfg.CANIOCfgInfo = CANIOCfgInfo;
+            // The copy gets its own DataSet instance with the same data and row states.
+            newCanCfg.CANIOCfgInfo = (CANIOCfgInfoDataSet)CANIOCfgInfo.Copy();
 
             List<DevInfo> devList = DevList;
             List<DevInfo> newDevList = newCanCfg.DevList;
