@@ -292,15 +292,15 @@ namespace TestStatusDisplay
                 DebugValue dv = this.DebugValues[i];
                 if (dv.SourceType == DebugValue.SOURCE_TYPE.INTERVAR)
                 {
+                    if (sCodeTag.Length > 0)
+                        sCodeTag += ",";
                     sCodeTag += dv.Name;
                     bool bFinalValue = (i == this.DebugValues.Count - 1);
-                    if (false == bFinalValue)
-                        sCodeTag += ",";
                     // A batch is sent when this entry is the last in DebugValues, or when one more
                     // name of up to MAXPARAMIDLEN could exceed nLimit. The header is 32
                     // characters, so for an 8-character procedure name nLimit is 1020 - 32 - 8 - 2
                     // = 978.
-                    if (bFinalValue || ((sCodeTag.Length + calneNixLimits.MAXPARAMIDLEN) > nLimit))
+                    if (bFinalValue || ((sCodeTag.Length + 1 + calneNixLimits.MAXPARAMIDLEN) > nLimit))
                     {
                         sMessage = String.Format("GenericMsg GetIntervarValuesNow {0}:{1}",
                             sProcName, sCodeTag);
@@ -308,6 +308,12 @@ namespace TestStatusDisplay
                         sCodeTag = "";
                     }
                 }
+            }
+            if (sCodeTag.Length > 0)
+            {
+                sMessage = String.Format("GenericMsg GetIntervarValuesNow {0}:{1}",
+                    sProcName, sCodeTag);
+                Mailbox.Send("\\\\.\\mailslot\\TestStatusDisplay", "\\\\.\\mailslot\\Data_Engine", sMessage);
             }
         }
     }
