@@ -24,10 +24,10 @@ namespace TestStatusDisplay
 		#region TestStatusRows
 
 		/// <summary>
-		/// Both ids are reinterpreted as unsigned 32-bit values and combined with bitwise OR. For
-		/// example, 0x10 and 0x01 give 0x11.
+		/// Both ids are reinterpreted as unsigned 32-bit values; the hash id fills the upper 32 bits
+		/// and the thread address the lower 32 bits. For example, 0x10 and 0x01 give 0x0000001000000001.
 		/// </summary>
-		public static ulong MakeKey(Int32 hashid, Int32 threadid) { return ((ulong)(uint)hashid) | (ulong)(uint)threadid; }
+		public static ulong MakeKey(Int32 hashid, Int32 threadid) { return (((ulong)(uint)hashid) << 32) | (ulong)(uint)threadid; }
 		[Browsable(false)]
 		[DataObjectField(true, true)]
 		public ulong Key { get { return MakeKey(this.HashID, this.ThreadAddr); } }
