@@ -113,7 +113,8 @@ namespace TestStatusDisplay
                 _fswTest = new System.IO.FileSystemWatcher(Console.Shared.INI.FixPath(System.IO.Path.Combine(Program.SupportDir, "test")))
                 {
                     NotifyFilter = System.IO.NotifyFilters.FileName | System.IO.NotifyFilters.LastWrite,
-                    IncludeSubdirectories = true
+                    IncludeSubdirectories = true,
+                    EnableRaisingEvents = true
                 };
 
                 // A handle stays -1 when its lookup fails. Every later read checks for -1 and then
@@ -663,13 +664,15 @@ namespace TestStatusDisplay
                 bp.Name = tokens2[0];
 
                 TestStatusRow tsr = this.GetTestStatusRow(bp.Name);
-                // This loop blocks, refreshing the status, until the procedure named in the
-                // message appears in the running list.
-                while (tsr == null)
+                // The status is refreshed once when the procedure named in the message is not
+                // yet in the running list. The message is ignored if it still does not appear.
+                if (tsr == null)
                 {
                     this.DoUpdate(); // Force refresh of _listTestStatus.
                     tsr = this.GetTestStatusRow(bp.Name);
                 }
+                if (tsr == null)
+                    return;
                 bp.Line = int.Parse(tokens2[1]);
                 // The message line is in displayed numbering, and the hidden lines are added back
                 // to get the script line.
