@@ -46,10 +46,12 @@ namespace TestStatusDisplay
             _timer.Interval = 1;
             _timer.Start();
             _timer.Tick += _timer_Tick;
+            FormClosed += (s, e) => _timer.Dispose();
 
             // The stopwatch only runs outside the designer, so rates stay at zero at design time.
             if (!DesignMode)
             {
+                PerfDetailsRow.s_nCounts = 0;
                 _stopwatch.Start();
             }
         }
@@ -245,6 +247,8 @@ namespace TestStatusDisplay
                 _timer.Stop();
                 _stopwatch.Stop();
                 _stopwatch.Reset();
+                PerfDetailsRow.s_nCounts = 0;
+                _nUpdates = 0;
             }
         }
 
