@@ -122,12 +122,15 @@ namespace TestStatusDisplay
             int iSortedColIdx = -1;
             // Keeps the user's sort order after a reload by sorting the new data again by the same
             // column and direction.
-            if (null != dataGridViewSnapshot.SortedColumn)
-                iSortedColIdx = dataGridViewSnapshot.Columns.IndexOf(dataGridViewSnapshot.SortedColumn);
+            DataGridViewColumn sortedColumn = dataGridViewSnapshot.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => SortOrder.None != c.HeaderCell.SortGlyphDirection);
+            if (null != sortedColumn)
+                iSortedColIdx = dataGridViewSnapshot.Columns.IndexOf(sortedColumn);
 
             if (-1 != iSortedColIdx)
             {
-                Sort(dataGridViewSnapshot.SortedColumn.DataPropertyName, dataGridViewSnapshot.Columns[iSortedColIdx].HeaderCell.SortGlyphDirection);
+                SortOrder sortOrder = sortedColumn.HeaderCell.SortGlyphDirection;
+                Sort(sortedColumn.DataPropertyName, sortOrder);
+                dataGridViewSnapshot.Columns[iSortedColIdx].HeaderCell.SortGlyphDirection = sortOrder;
             }
 
             dataGridViewSnapshot.Refresh();
