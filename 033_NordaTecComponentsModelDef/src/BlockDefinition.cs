@@ -243,12 +243,12 @@ namespace NordaTec.Components.ModelDef
                 // still one field. Type and id are written without quotes.
                 AppendValue(sb, "\"" + BlockName + "\"");
                 AppendValue(sb, _BlockType);
-                // Any exception while writing is swallowed, so a failed save looks the same as a
-                // successful one to the caller.
+                // Any exception while writing is passed on to the caller.
                 file.WriteLine(sb.ToString());
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
