@@ -31,7 +31,7 @@ namespace NordaTec.Components.ModelDef.ComponentModel
 
 			// The array size must divide evenly into rows. Example: size 12 accepts 3 or 4 rows
 			// but rejects 5.
-			if(Math.Abs(definition.ArraySize % newValue) > 0) {
+			if(newValue <= 0 || Math.Abs(definition.ArraySize % newValue) > 0) {
 				throw new Exception(NordaTec.Components.ModelDef.Properties.Resources.DefinitionEditing_ColumnSizeErrorMsg);
 			}
 
