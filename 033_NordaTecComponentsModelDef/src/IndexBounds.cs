@@ -84,7 +84,7 @@ namespace NordaTec.Components.ModelDef
                 // Bounds are inclusive, so 2..5 gives 4. None, and reversed bounds, give 0.
                 int count = this._Upper - this._Lower + 1;
 
-                if (count <= 0)
+                if (count <= 0 || !this.IsValid)
                 {
                     return 0;
                 }
@@ -100,9 +100,9 @@ namespace NordaTec.Components.ModelDef
         {
             get
             {
-                // This is true for None or for reversed bounds, and false for ordinary bounds such
+                // This is false for None or for reversed bounds, and true for ordinary bounds such
                 // as 0..3.
-                return this._Lower == K_INVALIDINDEX && this._Upper == K_INVALIDINDEX || this._Lower > this._Upper;
+                return !(this._Lower == K_INVALIDINDEX && this._Upper == K_INVALIDINDEX || this._Lower > this._Upper);
             }
         }
 
