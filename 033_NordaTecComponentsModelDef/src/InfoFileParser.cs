@@ -940,11 +940,11 @@ namespace NordaTec.Components.ModelDef
 			}
 
 			/// <summary>
-			/// The enum row is never added by this parser, so an Enum entry by itself adds no
-			/// EnumRow.
+			/// The enum row is added to the Enum table when its block closes.
 			/// </summary>
 			protected override void AddInfoRow()
 			{
+				base.AddInfoRow();
 			}
 		}
 		#endregion
