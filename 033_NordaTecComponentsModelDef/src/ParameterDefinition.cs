@@ -938,6 +938,7 @@ namespace NordaTec.Components.ModelDef {
             } 
             catch (Exception)
               {
+                throw;
             }
         }
 
