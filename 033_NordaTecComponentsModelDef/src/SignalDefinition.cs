@@ -1418,11 +1418,11 @@ namespace NordaTec.Components.ModelDef
                     if (OutputPortText.Length > 1)
                     {
                         additinalText = string.Empty;
-                        // Each pass assigns instead of appending, so only the last segment before
-                        // the final one is kept, and the final segment is never checked.
-                        for (int i = 0; i < OutputPortText.Length - 1; i++)
+                        // Each segment is checked and appended after "_"; the leading "_" is
+                        // removed below.
+                        for (int i = 0; i < OutputPortText.Length; i++)
                         {
-                            additinalText = K_NAME_DELIMITER + ValidateOutputPortText(OutputPortText[i]);
+                            additinalText += K_NAME_DELIMITER + ValidateOutputPortText(OutputPortText[i]);
                         }
 
                         if (additinalText.StartsWith(K_NAME_DELIMITER))
