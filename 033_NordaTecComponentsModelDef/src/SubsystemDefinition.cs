@@ -580,9 +580,9 @@ namespace NordaTec.Components.ModelDef
 					return false;
 				}
 
-				// The length epos - spos keeps the closing '>'. For example, "<Root>" yields
-				// "root>" after lowercasing.
-				string tempID = lineText.Substring(spos + 1, epos - spos);
+				// The length epos - spos - 1 excludes the closing '>'. For example, "<Root>" yields
+				// "root" after lowercasing.
+				string tempID = lineText.Substring(spos + 1, epos - spos - 1);
 				IDInSource = CommonUtil.GetSubsystemIDInSource(modelIndex, tempID.ToLower());
 
 				//フルパス解析
