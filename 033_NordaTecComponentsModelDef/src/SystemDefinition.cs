@@ -1182,6 +1182,7 @@ namespace NordaTec.Components.ModelDef
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
