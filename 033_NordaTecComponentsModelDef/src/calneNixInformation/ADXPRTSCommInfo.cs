@@ -238,7 +238,7 @@ namespace NordaTec.Components.ModelDef.calneNixInformation
 
         /// <summary>
         /// These fragments are matched with Contains against the whole BuildDirSuffix line,
-        /// case-sensitively, so a line written "WinPC" does not match "winpc".
+        /// after it is lowercased, so a line written "WinPC" matches "winpc".
         /// </summary>
         private const string k_BuildDirSuffixType_AD5410 = "ad5410";
         private const string k_BuildDirSuffixType_AD5435 = "ad5435";
@@ -728,6 +728,7 @@ namespace NordaTec.Components.ModelDef.calneNixInformation
         /// <returns></returns>
         private bool SetEnvironmentFromInfoFileString(string targetString)
         {
+            targetString = targetString.ToLowerInvariant();
             // Order matters because Contains is used: the first fragment found in the line decides
             // the version.
             if (targetString.Contains(k_BuildDirSuffixType_AD5410))
