@@ -259,7 +259,7 @@ namespace NordaTec.Components.ModelDef.calneNixInformation
                 foreach (var drvEntry in mConfigDrv)
                 {
                     // Keeps the file order of first appearance and removes duplicates. Invalid
-                    // lines add a null section here, which GetSection would dereference.
+                    // lines add a null section here, which GetSection skips.
                     if (!retList.Contains(drvEntry.Section))
                     {
                         retList.Add(drvEntry.Section);
@@ -292,7 +292,7 @@ namespace NordaTec.Components.ModelDef.calneNixInformation
 
             foreach (string section in sectionList)
             {
-                if (section.StartsWith(driverType))
+                if (section != null && section.StartsWith(driverType))
                 {
                     //ドライバ名の後にちゃんと数字があるかどうかをチェック
 
