@@ -165,7 +165,7 @@ namespace CycleManager
             }
 
             //// Verify the Power Map is loaded
-            btnLoadPowerMap.PerformClick();
+            InvokeOnClick(btnLoadPowerMap, EventArgs.Empty);
         }
 
         private void UTT_Closing(object sender, CancelEventArgs e)
