@@ -383,6 +383,8 @@ namespace CycleManager
 					if (this.NormalizedSpeed[num22] <= -1000.0)
 					{
 						num19 = this.DeNormalizedSpeed[num22 - 1];
+						num20 = num19;
+						num21 = this.NumOutputItems;
 						for (int num23 = num22 + 1; num23 < this.NumOutputItems; num23++)
 						{
 							if (this.NormalizedSpeed[num23] == -100.0)
@@ -418,7 +420,7 @@ namespace CycleManager
 							this.DeNormalizedSpeed[num24] = num19 + (num19 - num20) * (this.NormalizedSpeed[num24] + 1000.0) / 100.0;
 						}
 						// Jumps to the target index, so the ramp points just written are not
-						// processed again. If no target is found, num21 keeps its earlier value.
+						// processed again. If no target is found, the last setpoint is held to the end.
 						num22 = num21 - 1;
 						continue;
 					}
@@ -471,12 +473,14 @@ namespace CycleManager
 				}
 			}
 			this.DeNormalizedTorque = new double[this.NumOutputItems];
-			int upperBound2 = UTT.powermap.TorqueCurve.GetUpperBound(0);
+			int upperBound2 = (UTT.powermap.TorqueCurve == null) ? -1 : UTT.powermap.TorqueCurve.GetUpperBound(0);
 			for (int num28 = 1; num28 < this.NumOutputItems; num28++)
 			{
 				if (this.NormalizedTorque[num28] <= -1000.0)
 				{
 					num19 = this.DeNormalizedTorque[num28 - 1];
+					num20 = num19;
+					num21 = this.NumOutputItems;
 					for (int num29 = num28 + 1; num29 < this.NumOutputItems; num29++)
 					{
 						if (this.NormalizedTorque[num29] > -1000.0)
@@ -488,7 +492,11 @@ namespace CycleManager
 							// TorqueCurve[1350].
 							num17 = Convert.ToInt32(Math.Round(this.DeNormalizedSpeed[num29]));
 							double num30;
-							if (num17 > upperBound2)
+							if (upperBound2 < 0)
+							{
+								num30 = 0.0;
+							}
+							else if (num17 > upperBound2)
 							{
 								num30 = UTT.powermap.TorqueCurve[upperBound2];
 							}
@@ -517,7 +525,11 @@ namespace CycleManager
 				{
 					num17 = Convert.ToInt32(Math.Round(this.DeNormalizedSpeed[num28]));
 					double num30;
-					if (num17 > upperBound2)
+					if (upperBound2 < 0)
+					{
+						num30 = 0.0;
+					}
+					else if (num17 > upperBound2)
 					{
 						num30 = UTT.powermap.TorqueCurve[upperBound2];
 					}
