@@ -57,6 +57,7 @@ namespace CycleManager
 				previouscycle.SpeedReference = functions.Interpolate(previouscycle.SpeedReference, interpolation);
 				previouscycle.TorqueReference = functions.Interpolate(previouscycle.TorqueReference, interpolation);
 				previouscycle.DataTagArray = functions.Interpolate(previouscycle.DataTagArray, interpolation);
+				previouscycle.FileRate = 10.0;
 			}
 			int idxStart = 0;
 			// The end index is taken after resampling, because interpolation changes the array
@@ -512,11 +513,11 @@ namespace CycleManager
 			string text = "";
 			int num4 = 0;
 			int num5 = aryShifts.Length;
-			// In debug mode only slot 20 is examined.
+			// In debug mode only the slot of the debug shift is examined.
 			if (MainMDI.bDebugMode)
 			{
-				num4 = 20;
-				num5 = 21;
+				num4 = Convert.ToInt32(MainMDI.dblDebugShiftTime * 10.0) + 20;
+				num5 = num4 + 1;
 			}
 			for (int i = num4; i < num5; i++)
 			{
@@ -538,14 +539,20 @@ namespace CycleManager
 
 		/// <summary>
 		/// Finds the best R2 for each channel on its own. The comparison is strict, so ties keep
-		/// the lowest index. Slot 0 is the starting candidate.
+		/// the lowest index. Slot 0 is the starting candidate, or the debug shift's slot in debug mode.
 		/// </summary>
 		private void GetBestIndividualShift(ref functions.RegressionWithShift[] aryShifts, ref int idxSpeed, ref int idxTorque, ref int idxPower)
 		{
 			idxSpeed = 0;
 			idxTorque = 0;
 			idxPower = 0;
-			for (int i = 1; i < aryShifts.Length; i++)
+			int num5 = aryShifts.Length;
+			if (MainMDI.bDebugMode)
+			{
+				idxSpeed = idxTorque = idxPower = Convert.ToInt32(MainMDI.dblDebugShiftTime * 10.0) + 20;
+				num5 = idxSpeed + 1;
+			}
+			for (int i = idxSpeed + 1; i < num5; i++)
 			{
 				if (aryShifts[i].SpeedR2 > aryShifts[idxSpeed].SpeedR2)
 				{
@@ -605,7 +612,7 @@ namespace CycleManager
 			// text.
 			if (Path.GetExtension(txtReportFilename.Text).ToLower() == ".rtf")
 			{
-				if (!Directory.Exists(Path.GetDirectoryName(txtReportFilename.Text)))
+				if (!string.IsNullOrEmpty(Path.GetDirectoryName(txtReportFilename.Text)) && !Directory.Exists(Path.GetDirectoryName(txtReportFilename.Text)))
 				{
 					Directory.CreateDirectory(Path.GetDirectoryName(txtReportFilename.Text));
 				}
@@ -650,7 +657,7 @@ namespace CycleManager
 			LearnOption_Speed.Text = "Reset";
 			LearnOption_Torque.Text = "Reset";
 			Cursor = Cursors.AppStarting;
-			previouscycle = new functions.PreviousCycle(txtPreviousFilename.Text, MainMDI.channels);
+			previouscycle = new functions.PreviousCycle(txtPreviousFilename2.Text, MainMDI.channels);
 			functions.UpdateChart(ref chart_PreviousCycleSpeed, "", previouscycle.SpeedReference, "Speed Setpoint", Color.DarkGray, previouscycle.SpeedFeedback, "Actual Speed", Color.Red, "Speed (rpm)");
 			functions.UpdateChart(ref chart_PreviousCycleTorque, "", previouscycle.TorqueReference, "Torque Setpoint", Color.DarkGray, previouscycle.TorqueFeedback, "Actual Torque", Color.DarkBlue, "Torque (" + lblTorqueUnits.Text + ")");
 			Cursor = Cursors.Arrow;
