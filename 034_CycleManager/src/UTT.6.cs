@@ -554,15 +554,15 @@ namespace CycleManager
 			process1.StartInfo.FileName = "calneNixReport";
 			if (strFilename1Avg == "")
 			{
-				process1.StartInfo.Arguments = " /rf CycleManager.rpt" + " /df1 " + txtPreviousFilename2.Text;
+				process1.StartInfo.Arguments = " /rf CycleManager.rpt" + " /df1 \"" + txtPreviousFilename2.Text + "\"";
 			}
 			else
 			{
-				process1.StartInfo.Arguments = " /rf CycleManager.rpt" + " /df1 " + txtPreviousFilename2.Text + " /df2 " + strFilename1Avg;
+				process1.StartInfo.Arguments = " /rf CycleManager.rpt" + " /df1 \"" + txtPreviousFilename2.Text + "\"" + " /df2 \"" + strFilename1Avg + "\"";
 
 			}
 			// The ini file from the application folder is always passed as the third data file.
-			process1.StartInfo.Arguments = process1.StartInfo.Arguments + " /df3 " + Application.StartupPath + "\\" + "CycleManager.ini";
+			process1.StartInfo.Arguments = process1.StartInfo.Arguments + " /df3 \"" + Application.StartupPath + "\\" + "CycleManager.ini" + "\"";
 			try
 			{
 				process1.Start();
@@ -967,7 +967,7 @@ namespace CycleManager
 						DeleteSpeedPoint = true;
 					}
 					else if ((previouscycle.SpeedFeedback[ii] > previouscycle.SpeedReference[ii] || previouscycle.PowerFeedback[ii] > previouscycle.PowerReference[ii])
-						&& !((previouscycle.SpeedFeedback[ii] > (previouscycle.PowerReference[ii] * 1.02)) && previouscycle.PowerFeedback[ii] > (previouscycle.PeakMapPower * 0.02)))
+						&& !((previouscycle.SpeedFeedback[ii] > (previouscycle.SpeedReference[ii] * 1.02)) && previouscycle.PowerFeedback[ii] > (previouscycle.PeakMapPower * 0.02)))
 					{
 						DeletePowerPoint = true;
 						DeleteSpeedPoint = true;
