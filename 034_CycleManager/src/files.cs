@@ -215,6 +215,7 @@ namespace CycleManager
 							string[] arrItem = contentArray[i].Split(Convert.ToChar("="));
 							arrItem[1] = entry;
 							contentArray[i] = string.Join("=",arrItem);
+							S = true;
 
 							
 						}
@@ -223,6 +224,8 @@ namespace CycleManager
 					// re-write content table to file
 					WriteFile(path,string.Join("\r\n",contentArray).Trim(),true);
 
+					if(!S)
+						WriteFile(path,key + "=" + entry,false);
 				}
 				else  // append new key entry
 				{
@@ -340,7 +343,7 @@ namespace CycleManager
 			testKey = key.ToLower();
 			while(line !=null)
 			{
-				line.Trim();
+				line = line.Trim();
 				if(line.Length == 0)  // nothing
 				{
 					line = tr.ReadLine();
