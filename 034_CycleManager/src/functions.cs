@@ -807,6 +807,7 @@ namespace CycleManager
         }
         // The forward scan keeps the highest-index sample above the peak-power speed with at least
         // 98% power. That sample is interpolated against the next sample.
+        idx98 = SpeedFeedbackArray.Length - 1;
         for (int i = 0; i < SpeedFeedbackArray.Length; i++)
         {
           if (SpeedFeedbackArray[i] > PeakPowerRPM)
@@ -1480,6 +1481,7 @@ namespace CycleManager
       }
       if (foundIdx > 0)
         lowSpeed = FindXatY(map.SpeedFeedbackArray[foundIdx - 1], normSum[foundIdx - 1], map.SpeedFeedbackArray[foundIdx], normSum[foundIdx], maxNormSum);
+      foundIdx = normSum.Length - 1;
       for (idx = 0; idx < normSum.Length; idx++)
       {
         if (map.SpeedFeedbackArray[idx] > maxNormSpeed && normSum[idx] >= maxNormSum)
@@ -1488,7 +1490,7 @@ namespace CycleManager
           foundIdx = idx;
         }
       }
-      // foundIdx still holds the low-side index when no high-side match exists.
+      // foundIdx stays at the last index when no high-side match exists.
       if (foundIdx < normSum.Length - 1)
         highSpeed = FindXatY(map.SpeedFeedbackArray[foundIdx + 1], normSum[foundIdx + 1], map.SpeedFeedbackArray[foundIdx], normSum[foundIdx], maxNormSum);
       // MaxTestSpeed is the midpoint of the two 98% edges.
@@ -1497,6 +1499,7 @@ namespace CycleManager
       // Find the speeds at 98% of peak torque
       lowSpeed = 0;
       highSpeed = 0;
+      foundIdx = 0;
       torque98 = map.PeakTorque * 0.98;
       // The edges at 98% of peak torque are found the same way, around the peak-torque speed.
       for (idx = map.SpeedFeedbackArray.Length - 1; idx >= 0; idx--)
@@ -1509,6 +1512,7 @@ namespace CycleManager
       }
       if (foundIdx > 0)
         lowSpeed = FindXatY(map.SpeedFeedbackArray[foundIdx - 1], map.TorqueFeedbackArray[foundIdx - 1], map.SpeedFeedbackArray[foundIdx], map.TorqueFeedbackArray[foundIdx], torque98);
+      foundIdx = map.TorqueFeedbackArray.Length - 1;
       for (idx = 0; idx < map.TorqueFeedbackArray.Length; idx++)
       {
         if (map.SpeedFeedbackArray[idx] > map.PeakTorqueRPM && map.TorqueFeedbackArray[idx] >= torque98)
