@@ -162,6 +162,10 @@ namespace Console
                             Mailbox.Send(@"\\.\mailslot\Softpanel", @"\\.\mailslot\Softpanel", $"$NOTIFY;LEVEL=3;TEXT={editValue.ErrorText}");
                         }
                     }
+                    else
+                    {
+                        e.Cancel = true;
+                    }
                 }
                 // Is Integer?
                 else if (_rvCurrent.Flags.HasFlag(RDB.Flags.INTEGER))
@@ -175,6 +179,10 @@ namespace Console
                             Mailbox.Send(@"\\.\mailslot\Softpanel", @"\\.\mailslot\Softpanel", $"$NOTIFY;LEVEL=3;TEXT={editValue.ErrorText}");
                         }
                     }
+                    else
+                    {
+                        e.Cancel = true;
+                    }
                 }
                 // Must be double
                 else if (double.TryParse(editValue.Text, out _dEditValue))
@@ -185,6 +193,10 @@ namespace Console
                         e.Cancel = true;
                         Mailbox.Send(@"\\.\mailslot\Softpanel", @"\\.\mailslot\Softpanel", $"$NOTIFY;LEVEL=3;TEXT={editValue.ErrorText}");
                     }
+                }
+                else
+                {
+                    e.Cancel = true;
                 }
             }
         }
@@ -1053,7 +1065,7 @@ namespace Console
                     });
                     if (InvokeRequired)
                     {
-                        Invoke(act);
+                        BeginInvoke(act);
                     }
                     else
                     {
