@@ -129,6 +129,10 @@ namespace Console
 
             short siVarSize = 0;
             _rvChannel = RealtimeValue.Create(sChannelName);
+            if(_rvChannel == null)
+            {
+                return false;
+            }
 
             //Put Nominal from rdb channel here
             StringBuilder sbNomChannel = new StringBuilder(RDB.MaxStrLength);
@@ -137,7 +141,7 @@ namespace Console
             if(RDB.RDBGetHandleRead(_rvChannel.GetName(), "Nominal Channel", sbNomChannel) == (short)Shared.RDB.FUNC_SUCCESS)
             {
                 string sNomName = sbNomChannel.ToString();
-                RDB.RDBGetHandle(_rvChannel.GetName(), "dEU", ref siVarSize, ref _hdNominalValue);
+                RDB.RDBGetHandle(sNomName, "dEU", ref siVarSize, ref _hdNominalValue);
             }
             // Reports success only if a realtime value was created.
             return _rvChannel != null;
