@@ -146,7 +146,10 @@ namespace Console {
                 string Message = "";
                 if (_Mailslot.Check(ref Sender, ref Message)) {
                     if (Message.StartsWith("CanRefreshFile", StringComparison.OrdinalIgnoreCase)) {
-                        BeginInvoke(new Action<string>(HandleCanRefreshFile), Message);
+                        try {
+                            BeginInvoke(new Action<string>(HandleCanRefreshFile), Message);
+                        } catch (InvalidOperationException) {
+                        }
                     }
                 }
                 Thread.Sleep(100);
@@ -412,7 +415,9 @@ namespace Console {
                 }
                 grid.RowCount = m_Log.NumRows;
                 if (m_iPrevTopRow >= 0) {
-                    grid.FirstDisplayedScrollingRowIndex = m_iPrevTopRow;
+                    if (m_iPrevTopRow < grid.RowCount) {
+                        grid.FirstDisplayedScrollingRowIndex = m_iPrevTopRow;
+                    }
                     m_iPrevTopRow = -1;
                 }
                 if (ShowHeaders) {
@@ -1172,9 +1177,9 @@ namespace Console {
                 _FilePath = value;
                 _FilePath = _FilePath.Replace("/", @"\");
                 // Separators are normalised so the $DATADIR prefix test below matches. Doubled
-                // backslashes are collapsed, including a leading UNC prefix.
-                while (_FilePath.IndexOf(@"\\") >= 0) {
-                    _FilePath = _FilePath.Replace(@"\\", @"\");
+                // backslashes after the first character are collapsed, so a leading UNC prefix is kept.
+                while (_FilePath.Length > 0 && _FilePath.IndexOf(@"\\", 1) >= 0) {
+                    _FilePath = _FilePath.Substring(0, 1) + _FilePath.Substring(1).Replace(@"\\", @"\");
                 }
                 string path = INI.Read(null, "$DATADIR", "");
                 string name = "";
