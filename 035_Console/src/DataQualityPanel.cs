@@ -1084,9 +1084,9 @@ namespace Console
                     // I need to go line by line since there is some other processing besides the Status value
                     while (!sr.EndOfStream)
                     {
-                        // The first read that ends past the saved data start begins the count.
+                        // The first read that starts at or past the saved data start begins the count.
                         // Lines before it, including older PARAMS blocks, are copied unchanged.
-                        if (pos > 0 && sr.GetPosition() > pos)
+                        if (pos > 0 && sr.GetPosition() >= pos)
                         {
                             pos = -1;
                             cnt = 0;
