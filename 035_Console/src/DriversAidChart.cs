@@ -227,6 +227,9 @@ namespace Console
 
             penGrid.Width = 1.0f;
 
+            m_nDemandCount = (int)(_TimeRange * _UpdateRate);
+            m_nActualCount = (int)((1.0 - _PreviewRatio / 100.0) * _TimeRange * _UpdateRate) + 1;
+
             InitializeComponent();
         }
 
@@ -936,7 +939,7 @@ namespace Console
                     if (cursorTimeIndex == -1 && data[_DEMAND].Count > 0)
                         cursorTimeIndex = 0;
 
-                    if (cursorTimeIndex != -1)
+                    if (cursorTimeIndex != -1 && cursorTimeIndex < data[_DEMAND].Count)
                     {
                         demand = data[_DEMAND][cursorTimeIndex];
                         // Example: demand 500 with range 1000 gives an axis from 0 to 1000.
