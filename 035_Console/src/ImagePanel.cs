@@ -190,6 +190,7 @@ namespace Console
         #region Private Methods
         protected void DisplaySource()
         {
+            Image previous = pictureBox1.Image;
             try
             {
                 string src = INI.ResolveArtPath(Source);
@@ -201,6 +202,10 @@ namespace Console
                 // A missing, empty or unreadable source shows no image instead of raising an
                 // error.
                 pictureBox1.Image = null;
+            }
+            if (previous != null && previous != pictureBox1.Image)
+            {
+                previous.Dispose();
             }
 
 
@@ -219,6 +224,7 @@ namespace Console
             if (disposing)
             {
                 if (components != null) { components.Dispose(); }
+                if (pictureBox1 != null && pictureBox1.Image != null) { pictureBox1.Image.Dispose(); }
             }
             base.Dispose(disposing);
         }
