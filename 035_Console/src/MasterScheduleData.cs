@@ -1537,7 +1537,7 @@ namespace Console
                 // Encoding.Default is the system ANSI code page, the same as GetXmlWriter uses, so
                 // files read back the way they were saved. Setting XmlResolver to null stops
                 // external entities from being loaded.
-                reader = new XmlTextReader(new StreamReader(new FileStream(FilePath, FileMode.Open), Encoding.Default));
+                reader = new XmlTextReader(new StreamReader(new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), Encoding.Default));
                 reader.XmlResolver = null;
                 doc.Load(reader);
                 reader.Close();
@@ -1599,6 +1599,7 @@ namespace Console
             _Loading = true;
 
             bool result = true;
+            bool added = false;
 
             if(string.IsNullOrEmpty(sFilePath))
             {
@@ -1624,7 +1625,7 @@ namespace Console
                         result = false;
                     else
                     {
-                        _setCircular.Add(name);
+                        added = _setCircular.Add(name);
 
                         XmlNode nodeSteps = doc.SelectSingleNode("//steps");
                         LoadSteps(nodeSteps);
@@ -1637,10 +1638,10 @@ namespace Console
                     result = false;
                 }
 
-                // The name is removed whether or not loading succeeded. That leaves the static set
+                // The name this call added is removed whether or not loading succeeded. That leaves the static set
                 // empty for the next top-level Load. The check is skipped when the name is empty,
                 // because an empty name was never added.
-                if(!string.IsNullOrEmpty(name) && _setCircular.Contains(name))
+                if(added && !string.IsNullOrEmpty(name) && _setCircular.Contains(name))
                     _setCircular.Remove(name);
             }
 
@@ -1660,10 +1661,11 @@ namespace Console
             
             foreach(XmlNode nodeStep in nodeSteps.SelectNodes("step"))
 			{
-				// FromXml returns null for an unknown type, and that null is added as a step.
-				// HandleStepNameChanged already skips null entries.
+				// FromXml returns null for an unknown type, and that node is skipped.
+				// HandleStepNameChanged also skips null entries.
 				BaseStep step = BaseStep.FromXml(nodeStep, this);
-				Steps.Add(step);
+				if(step != null)
+					Steps.Add(step);
 			}
 		}
 
@@ -1988,8 +1990,13 @@ namespace Console
 
                 // Goto targets are rewritten inside the pasted set only and with no undo record,
                 // before the steps are added, so pasted Gotos point at the new names.
-                foreach(var Rename in map)
-                    HandleStepNameChanged(list, Rename.Key, Rename.Value, null);
+                foreach(var Pasted in list)
+                    foreach(var PastedTask in new[] { Pasted.StepTask1, Pasted.StepTask2 })
+                    {
+                        string NewTarget = null;
+                        if(PastedTask != null && StepTask.ACTION_TYPE.Goto == PastedTask.action && PastedTask.args != null && map.TryGetValue(PastedTask.args, out NewTarget))
+                            PastedTask.args = NewTarget;
+                    }
 
                 //Adding and generating new name.
                 foreach(var Added in list)
