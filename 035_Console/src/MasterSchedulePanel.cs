@@ -1501,7 +1501,7 @@ namespace Console
 						if (string.Equals(item.Path, FilePath))
 						{
 							// With nothing selected yet, the picker is left alone.
-							if (item.Path != selected.Path)
+							if (null != selected && item.Path != selected.Path)
 							{
 								barEditMaster.EditValue = item;
 							}
@@ -1709,7 +1709,7 @@ namespace Console
 			// must go at 7 (5 + 2).
 			_data.Steps.Insert(indexLast + 2, end);
 			if (null != UM)
-				UM.Add(new UndoListAddRemove<MasterScheduleData.BaseStep>(_data.Steps, true, end, indexLast + 1));
+				UM.Add(new UndoListAddRemove<MasterScheduleData.BaseStep>(_data.Steps, true, end, indexLast + 2));
 			if (null != UM)
 				UM.BatchEnd();
 			treeList1.EndUpdate();
