@@ -85,7 +85,7 @@ namespace Console
             get
             {
                 if (!_ShowApplyAll) return false;
-                return btnApplyAll.Visible && btnApplyAll.Checked;
+                return btnRestart.Checked && btnApplyAll.Checked;
             }
         }
 
