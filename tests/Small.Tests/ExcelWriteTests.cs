@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using ClosedXML.Excel;
@@ -26,6 +27,20 @@ namespace Small.Tests
             H.Run("ExcelWrite.exe", "-f " + book + " -s Data -c A1,B2 3.5,abc");
             Assert.Equal("3.5", Cell(book, "A1"));
             Assert.Equal("abc", Cell(book, "B2"));
+        }
+
+        [Fact]
+        public void CommandLineWithTheSwitchesInAnotherOrderDoesNotThrow()
+        {
+            string book = NewBook();
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(H.Out, "ExcelWrite.exe") + "\" -s Data -f " + book + " -c A1 1");
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            using (Process p = Process.Start(psi)) {
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                Assert.DoesNotContain("Exception", output);
+            }
         }
 
         [Fact]
