@@ -640,6 +640,7 @@ namespace TorveVia.ADXProject.ProjXfer
             }
             catch(Exception)
             {
+                throw;
             }
         }
 
