@@ -752,8 +752,7 @@ namespace TorveVia.ADXProject.ProjXfer
         /// <param name="file">書込ファイル</param>
         public override void Save(BEBFile file)
         {
-            // A null file writes nothing. Any exception while writing is swallowed, so a partly
-            // written line may be left behind.
+            // A null file writes nothing. Any exception while writing is passed on to the caller.
             if (file == null) { return; }
             try
             {
@@ -820,6 +819,7 @@ namespace TorveVia.ADXProject.ProjXfer
             }
             catch (System.Exception)
             {
+                throw;
             }
         }
 
