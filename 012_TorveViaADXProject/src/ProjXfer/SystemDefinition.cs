@@ -878,8 +878,7 @@ namespace TorveVia.ADXProject.ProjXfer
         /// <see cref="Dtl.ProjXfer.IDefinition.Save(BEBFile)" />
         public override void Save(BEBFile file)
         {
-            // A null file is ignored. Any exception while writing is also swallowed, which can
-            // leave a line half written.
+            // A null file is ignored. Any exception while writing is passed on to the caller.
             if (file == null)
             {
                 return;
@@ -970,6 +969,7 @@ namespace TorveVia.ADXProject.ProjXfer
             }
             catch (Exception)
             {
+                throw;
             }
         }
         /// <see cref="Dtl.ProjXfer.IDefinition.CopyFrom(IDefinition)" />
