@@ -340,7 +340,7 @@ namespace TorveVia.ADXProject.ProjXfer
     /// <param name="file">The file instance.</param>
     public override void Save(BEBFile file)
     {
-      // A null file writes nothing, and write errors are swallowed without being reported.
+      // A null file writes nothing; write errors are passed on to the caller.
       if(file == null)
       {
         return;
@@ -373,6 +373,7 @@ namespace TorveVia.ADXProject.ProjXfer
       }
       catch(Exception)
       {
+        throw;
       }
     }
     #endregion // File I/O
