@@ -149,6 +149,26 @@ namespace BrariVan.Tests
         }
 
         [Fact]
+        public void DisplayDirXfer_ATypedSourceFolderIsSavedInMacroForm()
+        {
+            var shown = new List<string>();
+            Assert.False(Run(shown, f =>
+            {
+                if (f.GetType().Name != "DirXferSetupDialog") return;
+                Func<string, object> field = n => f.GetType().GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f);
+                ((Button)field("m_addButton")).PerformClick();
+                var grid = (DataGridView)field("m_mainDataGridView");
+                grid.CurrentCell = grid["SrcDirPathColumn", 0];
+                grid.BeginEdit(false);
+                grid.EditingControl.Text = dir + "\\Data";
+                grid.EndEdit();
+                ((Button)field("m_okButton")).PerformClick();
+            }, Drv, "ADXPRTSComm1", "/displaydirxfer"));
+            string saved = File.ReadAllText(Directory.GetFiles(dir, "FolderTransferSetup.xml", SearchOption.AllDirectories).Single());
+            Assert.Contains("<SourceDirPath>$SUPPORTDIR\\Data</SourceDirPath>", saved);
+        }
+
+        [Fact]
         public void UpdateCheck_AfterUpdateModel_ModelUpToDate_SilentShowsNothing()
         {
             var silent = new List<string>();
