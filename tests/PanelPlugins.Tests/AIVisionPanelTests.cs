@@ -1,6 +1,11 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
 using Console.Shared;
@@ -51,6 +56,31 @@ namespace PanelPlugins.Tests
             {
                 Mailbox.Send("", @"\\.\mailslot\AIVision1", "DIE");
                 if (!driver.WaitForExit(3000)) driver.Kill();
+            }
+        }
+
+        [Fact]
+        public void AFrameWhosePacketsCountUpWithAnIndexMissingIsDropped()
+        {
+            var panel = Env.Create<AIVisionPanel>("Panels.CV.dll", "<Properties><Driver>AIVision9</Driver></Properties>");
+            using (var driver = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                Action<string, object> set = (n, v) => typeof(AIVisionPanel).GetField(n, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(panel, v);
+                set("_port", ((IPEndPoint)driver.Client.LocalEndPoint).Port);
+                set("_connected", true);
+                set("_isRunning", true);
+                // a late packet of the frame before (index 2) and packet 1 of this two-packet frame; packet 0 is missing
+                var send = Task.Run(() =>
+                {
+                    IPEndPoint from = null;
+                    driver.Receive(ref from);
+                    foreach (int index in new[] { 2, 1 })
+                        driver.Send(BitConverter.GetBytes(IPAddress.HostToNetworkOrder(index)).Concat(BitConverter.GetBytes(IPAddress.HostToNetworkOrder(2))).Concat(new byte[] { 1 }).ToArray(), 9, from);
+                });
+                object result = typeof(AIVisionPanel).GetMethod("GetAIVisionImage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, null);
+                send.Wait();
+                set("_isRunning", false);
+                Assert.Equal("ERROR_DROPPED_FRAME", result.GetType().GetField("ret").GetValue(result).ToString());
             }
         }
 
