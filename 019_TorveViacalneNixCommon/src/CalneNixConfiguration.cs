@@ -238,7 +238,8 @@ namespace TorveVia.calneNixCommon
             Model.ImportedAPI.DrvReadEx(DriverName, "SYSPARAM_THMONINTVL", THMonitorInterval.ToString(), retrunValue, retrunValue.Capacity, ConfigDrvPath);
             // double.Parse throws when the text is not a number. The setter then clamps the parsed
             // value.
-            THMonitorInterval = double.Parse(retrunValue.ToString());
+            THMonitorInterval = double.TryParse(retrunValue.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out var dbTHMonitorInterval)
+                ? dbTHMonitorInterval : double.Parse(retrunValue.ToString());
 
             LocalModelFolderPath = Model.Core.GetLocalModelFolderPath(ModuleID, "");
 
