@@ -387,6 +387,10 @@ namespace BrariVan.RelayControl
       try
       {
         cRelaySetting export = GetRelaySetting();
+        if (export == null)
+        {
+          throw new InvalidOperationException("Relay settings could not be built.");
+        }
         XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
         // Registering an empty prefix with an empty namespace stops XmlSerializer from writing the
         // default xsi/xsd namespace declarations on the root element.
@@ -403,6 +407,7 @@ namespace BrariVan.RelayControl
       catch (Exception e)
       {
         Log?.LogMessage(LogLevel.Error, string.Format(Resources.Msg_ExceptionRelayControlMethod, MethodBase.GetCurrentMethod().Name, e.Message, e.StackTrace));
+        throw;
       }
     }
 
