@@ -312,8 +312,8 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
                 Stop();
             }
 
-            // Variables returns a copy, so this call leaves the configured items unchanged.
-            Variables.Clear();
+            // Assigning an empty list releases the log and clears the configured items.
+            Variables = new List<string>();
 
             StartTriggerWatcher = null;
             StartTriggerDelay = null;
