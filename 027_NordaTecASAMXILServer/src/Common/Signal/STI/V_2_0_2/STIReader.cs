@@ -37,7 +37,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_0_2
                 new System.Xml.Serialization.XmlSerializer(typeof(SignalDescriptionFile));
             //読み込むファイルを開く
             System.IO.FileStream fs = new System.IO.FileStream(
-                fileName, System.IO.FileMode.Open);
+                fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
             // The stream is closed even when the XML does not match the schema and deserialization
             // throws.
             try
