@@ -236,7 +236,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Signal.STI.V_2_1_0
         {
             m_fileName = fileName;
             var serializer = new System.Xml.Serialization.XmlSerializer(typeof(SignalDescriptionFile));
-            FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+            FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
             try
             {
