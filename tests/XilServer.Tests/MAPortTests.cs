@@ -124,6 +124,46 @@ namespace XilServer.Tests
         }
 
         [Fact]
+        public void SecondCaptureResultHoldsTheSecondRecording()
+        {
+            IMAPort port = ConfiguredPort();
+            port.Write("Model/Control/Gain/Gain", new FloatValue(4));
+            port.Write("Model/Control/Offset/Value", new FloatValue(-1));
+            port.StartSimulation();
+            var factory = (ICapturingFactory)Activator.CreateInstance(typeof(NordaTec.ASAM.XIL.Server.MAPort.MAPort).Assembly.GetType("NordaTec.ASAM.XIL.Server.Common.Capturing.CapturingFactory"), true);
+            string task = port.TaskNames.First();
+            ICapture capture = port.CreateCapture(task);
+            capture.Variables = new List<string> { "Model/Speed/o0", "Model/Torque/o0" };
+            capture.Start(factory.CreateCaptureResultMemoryWriter());
+            Thread.Sleep(300);
+            capture.Stop();
+            Assert.NotNull(capture.CaptureResult);
+
+            port.Write("Model/Control/Offset/Value", new FloatValue(7));
+            capture.Start(factory.CreateCaptureResultMemoryWriter());
+            Thread.Sleep(300);
+            capture.Stop();
+            ICaptureResult result = capture.CaptureResult;
+            IList<double> speed = ((IFloatVectorValue)result.ExtractSignalValue(task, "Model/Speed/o0").FcnValues).Value;
+            IList<double> torque = ((IFloatVectorValue)result.ExtractSignalValue(task, "Model/Torque/o0").FcnValues).Value;
+            Assert.True(torque.Count > 10);
+            for (int i = 0; i < torque.Count; i++) Assert.Equal(4 * speed[i] + 7, torque[i], 9);
+            port.Disconnect();
+        }
+
+        [Fact]
+        public void CaptureResultOfARecordingWithoutRowsIsEmpty()
+        {
+            string csv = Path.Combine(m_root, "empty.csv");
+            File.WriteAllText(csv, "2026/12/16 10:00:00" + Environment.NewLine + Environment.NewLine + "Time,Model/Speed/o0" + Environment.NewLine);
+            Type readerType = typeof(NordaTec.ASAM.XIL.Server.MAPort.MAPort).Assembly.GetType("NordaTec.ASAM.XIL.Server.Common.Capturing.CaptureResultReader");
+            var reader = (ICaptureResultReader)Activator.CreateInstance(readerType, "Task1", csv, 0d);
+            reader.Load(out ICaptureResult result);
+            Assert.NotNull(result);
+            Assert.Equal(0d, reader.LastDataTime);
+        }
+
+        [Fact]
         public void StiSignalPlaysThroughSignalGeneratorToTheTarget()
         {
             IMAPort port = ConfiguredPort();
