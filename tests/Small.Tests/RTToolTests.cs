@@ -147,6 +147,36 @@ namespace Small.Tests
             Assert.InRange((System.DateTime.Now - System.DateTime.Parse(now[0])).TotalSeconds, -5, 5);
         }
 
+        [Fact]
+        public void SetDateSetsTheTargetClockRightInAnotherTimeZone()
+        {
+            string zone = Path.Combine(m_target.Root, "usr/share/zoneinfo/Asia/Tokyo");
+            string standIn = File.ReadAllText(zone);
+            File.Copy("/usr/share/zoneinfo/Asia/Tokyo", zone, true);
+            File.WriteAllText(Path.Combine(m_target.Root, "etc/clock-offset"), "-31536000");
+            App app = ConnectedApp();
+            try {
+                using (TimeZoneSelectionForm f = new TimeZoneSelectionForm(app, 0, "UTC"))
+                using (H.AnswerMessageBoxes(DialogResult.OK)) {
+                    ((ComboBox)H.Get(f, "comboTimeZone")).Text = "Asia/Tokyo";
+                    H.Call(f, "btnApplyTimeZone_Click", null, System.EventArgs.Empty);
+                    H.Call(f, "btnSetDate_Click", null, System.EventArgs.Empty);
+                }
+                string[] seconds = app.RunCmd(0, "date +%s");
+                Assert.InRange(System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - long.Parse(seconds[0]), -5, 5);
+            } finally {
+                File.WriteAllText(zone, standIn);
+            }
+        }
+
+        [Fact]
+        public void CopyToUsbDriveFailsWhenTheUploadFails()
+        {
+            App app = ConnectedApp();
+            Assert.False(app.CopyToUsbDrive(0, Path.Combine(H.TempDir(), "Bench1.zip"), "sdb1"));
+            Assert.Contains("Error uploading file Bench1.zip", m_log);
+        }
+
         [Theory]
         [InlineData("../etc/passwd")]
         [InlineData("UTC'; reboot")]
