@@ -84,6 +84,26 @@ namespace TorveVia.Tests
         }
 
         [Fact]
+        public void ConfigurationReadsDotDecimalIntervalsUnderACommaLocale()
+        {
+            string drv = Path.Combine(m_dir, "Config.drv");
+            File.AppendAllText(drv, "ADXPRTSComm1,SYSCODEPARAM_SAMPINTERVAL,0.0005\nADXPRTSComm1,SYSPARAM_THMONINTVL,0.05\n");
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var config = new CalneNixConfiguration();
+                Assert.True(config.LoadConfiguration(drv, "ADXPRTSComm1"));
+                Assert.Equal(0.0005, config.SamplingInterval);
+                Assert.Equal(0.05, config.THMonitorInterval);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void ModelBasicInfoLoadsTheSignalsAndParametersOfTheModelInfo()
         {
             string model = Path.Combine(m_dir, "AD-XPRTS", "ADX1Model");
