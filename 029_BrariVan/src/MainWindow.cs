@@ -819,7 +819,7 @@ namespace BrariVan
                 rowIdx = selectIndexes[0];
             }
             // プロパティグリット項目の復旧
-            UpdatePropertyGrid(rowIdx);
+            UpdatePropertyGrid(gridView1.ViewRowHandleToDataSourceIndex(rowIdx));
 
             // The reset snapshot is taken right after each bin file is read. Reset then returns to
             // the values of the currently selected database, not an earlier one.
