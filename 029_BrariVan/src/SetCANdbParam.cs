@@ -335,7 +335,7 @@ namespace BrariVan
                                 // パラメータメッセージ属性
                                 minIndex = pduInfo.PrmOffset;
                                 maxIndex = minIndex + prmDef_MaxIndex;
-                                if (index >= minIndex && index <= maxIndex)
+                                if (index >= minIndex && index < maxIndex)
                                 {
                                     paramOffset = index - pduInfo.PrmOffset;
                                     UpdateFramePduParam(frameInfo, pduInfo, paramOffset, value);
