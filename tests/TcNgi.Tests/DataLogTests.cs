@@ -17,7 +17,7 @@ namespace TcNgi.Tests
         public DataLogTests(TargetFixture target) { this.target = target; }
 
         /// <summary>Logs Gain (parameter 0) and Out1 (signal 1) for a while to a file of the given format.</summary>
-        private string Log(FileFormat format, string ext)
+        private string Log(FileFormat format, string ext, Action<DataLogSetting> adjust = null)
         {
             // For a target on this machine the capability file is read from the local root.
             string info = Path.Combine(Path.GetPathRoot(Path.GetTempPath()), @"AND\dspsys4winpc_tcngiinfo");
@@ -39,6 +39,7 @@ namespace TcNgi.Tests
             setting.LogFileCondition.FileFormat = format;
             setting.LogFileCondition.SaveMode = SaveMode.OverWrite;
             setting.LogFileCondition.Header = "bench 1";
+            adjust?.Invoke(setting);
 
             var stopped = new ManualResetEventSlim();
             var logged = new ManualResetEventSlim();
@@ -73,6 +74,27 @@ namespace TcNgi.Tests
             string[] first = lines[head + 1].Split(',');
             Assert.Equal(new[] { "0", "2" }, first.Take(2).ToArray());
             Assert.Matches(@"^-?\d+$", first[2]);                 // Out1 is logged as Int32
+        }
+
+        [Fact]
+        public void DataLogClientWritesEveryRecordWithTheTimeInItsOwnFormat_ItemFormatHex()
+        {
+            string[] lines = File.ReadAllLines(Log(FileFormat.Csv, ".csv", s => s.ItemList[1].Format = "X"));
+            int head = Array.IndexOf(lines, "Time,Gain,Out1");
+            Assert.True(lines.Length - head - 1 >= 10);
+            Assert.Equal("0.01", lines[head + 2].Split(',')[0]);
+        }
+
+        [Fact]
+        public void DataLogClientSplitsACsvFileByLineCount()
+        {
+            string closed = Log(FileFormat.Csv, ".csv", s =>
+            {
+                s.LogFileCondition.SaveMode = SaveMode.Append;
+                s.LogFileCondition.DivisionLineCount = 4;
+            });
+            Assert.Matches(@"-\d+\.csv$", closed);
+            Assert.True(File.Exists(closed));
         }
 
         [Fact]
