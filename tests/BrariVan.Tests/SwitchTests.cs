@@ -141,6 +141,22 @@ namespace BrariVan.Tests
         }
 
         [Fact]
+        public void DisplayDataStore_FormatChangedOnASavedSettingIsSaved()
+        {
+            var shown = new List<string>();
+            Assert.False(Run(shown, f => { if (f is DataStoreSettingForm) Click(f, "m_addButton", "m_okButton"); }, Drv, "ADXPRTSComm1", "/displaydatastore"));
+            // opened again, ID 1 selected, DAT chosen, OK
+            Assert.False(Run(shown, f =>
+            {
+                if (!(f is DataStoreSettingForm)) return;
+                ((ListView)f.Controls.Find("m_idListView", true)[0]).Items[0].Selected = true;
+                ((RadioButton)f.Controls.Find("m_datRadioButton", true)[0]).Checked = true;
+                Click(f, "m_okButton");
+            }, Drv, "ADXPRTSComm1", "/displaydatastore"));
+            Assert.Contains("<DataStoreFileFormat>Dat</DataStoreFileFormat>", File.ReadAllText(Path.Combine(dir, "AD-XPRTS/M1Model/DataStorageFile.stfx")));
+        }
+
+        [Fact]
         public void DisplayDirXfer_OpensTheFolderTransferSetup()
         {
             var shown = new List<string>();
