@@ -41,8 +41,7 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
         }
 
         /// <summary>
-        /// Orders by ID only; keys with equal ID but different Name always return 1 in both
-        /// directions, so this is not a consistent ordering for sorting.
+        /// Orders by ID, then keys with equal ID by Name (ordinal).
         /// </summary>
         public int CompareTo(object obj)
         {
@@ -59,7 +58,7 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
                 if (this.Name != value.Name)
                 {
                     // 名前が違う場合は強制的に異なることにしておく
-                    ret = 1;
+                    ret = string.CompareOrdinal(this.Name, value.Name);
                 }
             }
 
