@@ -889,6 +889,7 @@ namespace NordaTec.Components.ModelDef
             }
             catch
             {
+                throw;
             }
         }
 
