@@ -480,6 +480,7 @@ namespace NordaTec.Components.ModelDef
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		} //Save
 
