@@ -308,6 +308,7 @@ namespace NordaTec.Components.ModelDef
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
