@@ -329,7 +329,7 @@ namespace NordaTec.Components.ModelDef
     /// <param name="file">The file instance.</param>
     public override void Save(BEBFile file)
     {
-      // A null file writes nothing, and write errors are swallowed without being reported.
+      // A null file writes nothing; write errors are passed on to the caller.
       if(file == null)
       {
         return;
@@ -362,6 +362,7 @@ namespace NordaTec.Components.ModelDef
       }
       catch(Exception)
       {
+        throw;
       }
     }
     #endregion // File I/O
