@@ -49,6 +49,17 @@ namespace TorveVia.Tests
             Assert.Contains("missing", err);
         }
 
+        [Fact]
+        public void UpdateModelInfoFile_WritesTheModelDefinition_WhenConfigDrvHasABlankLine()
+        {
+            string sln = MakeSolution();
+            string drv = Path.Combine(sln, "Config.drv");
+            File.WriteAllText(drv, File.ReadAllText(drv) + "\r\n");
+            string err = null;
+            Assert.True(new ModelDefManagement().UpdateModelInfoFile(sln, ref err), err);
+            Assert.Contains(",Gain_speed,", Mdr(sln));
+        }
+
         // the model info editor on the model's root: the user's edit, then OK
         private static void Edit(string sln, System.Action<Form> edit)
         {
