@@ -192,6 +192,27 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void RampedModalEndingInARampHoldsTheLastSetpoint()
+        {
+            // ramp points (-1050: half way) to the 50 % / 50 % mode, then ramp points with no mode after them
+            File.WriteAllText(Path.Combine(dir, "rmc.csv"), "Time,Speed,Torque\r\ns,%,%\r\n0,0,0\r\n1,-1050,-1050\r\n2,50,50\r\n3,50,50\r\n4,-1050,-1050\r\n5,-1050,-1050\r\n");
+            using (UTT utt = Open())
+            {
+                Field<RadioButton>(utt, "rdoRampedModal").Checked = true;
+                Field<TextBox>(utt, "txtNormalizedFilename").Text = "rmc.csv";
+                var apply = new System.Threading.Thread(() => Call(utt, "btnApplyCycleOptions_Click")) { IsBackground = true };
+                apply.Start();
+                Assert.True(apply.Join(30000), "Apply Cycle Options did not finish");
+                double[] speed = Field<double[]>(utt, "DeNormalizedSpeed");
+                double[] torque = Field<double[]>(utt, "DeNormalizedTorque");
+                Assert.Equal(950, speed[2], 6);      // half way from idle (600) to 50 % (1300)
+                Assert.Equal(162.5, torque[2], 6);
+                Assert.Equal(new[] { 1300.0, 1300.0 }, speed.Skip(5));
+                Assert.Equal(new[] { 325.0, 325.0 }, torque.Skip(5));
+            }
+        }
+
+        [Fact]
         public void SteadyStateWritesLookupTableAndAsksDataEngineToLoadIt()
         {
             using (UTT utt = Open())
