@@ -91,6 +91,22 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void Us1065MapWithNoSpeedAbovePeakPowerAt98PercentSetsTheStatusToMinus2()
+        {
+            // above the peak-power speed (1800) the map falls to 1900 rpm * 600 Nm = 119.4 kW, under 98 % of 131.9 kW
+            string map = Path.Combine(dir, "powermap.csv");
+            File.WriteAllText(map, File.ReadAllText(map).Replace(",1900,650,", ",1900,600,"));
+            using (UTT utt = Open())
+            {
+                Field<RadioButton>(utt, "rdoUS1065").Checked = true;
+                MainMDI.bAutoGenSc2File = true;   // no message boxes; the status goes to the channel
+                MainMDI.AutoSc2StatusChan = "stsCycleManager";
+                Call(utt, "btnLoadPowerMap_Click");
+            }
+            Assert.Equal(new[] { "SET VO stsCycleManager -2" }, Mail());
+        }
+
+        [Fact]
         public void ModeAndCycleTypeAreKeptInIni()
         {
             using (UTT utt = Open())
