@@ -888,7 +888,10 @@ namespace Console {
                 if (ShowCircuitFile) {
                     string buf = GetCircuitFileName();
                     if (buf != prev) {
-                        BeginInvoke(new CircuitFileNameChangedDelegate(CircuitFileNameChanged), buf);
+                        try {
+                            BeginInvoke(new CircuitFileNameChangedDelegate(CircuitFileNameChanged), buf);
+                        } catch (InvalidOperationException) {
+                        }
                         prev = buf;
                     }
                 } else {
