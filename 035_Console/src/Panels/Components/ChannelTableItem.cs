@@ -250,7 +250,10 @@ namespace Console.Panels.Components
                     {
                         text = text.Substring(2);
                     }
-                    long.TryParse(text, System.Globalization.NumberStyles.HexNumber, null, out _liEditValue);
+                    if (!long.TryParse(text, System.Globalization.NumberStyles.HexNumber, null, out _liEditValue))
+                    {
+                        editValue.ErrorText = "Failed to parse as signed 64-bit integer.";
+                    }
                 }
                 else
                 {
