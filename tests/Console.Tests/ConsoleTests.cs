@@ -222,6 +222,36 @@ namespace Console.Tests
             Assert.Null(main.FindLayoutByFileName("B"));
         }
 
+        /// <summary>A panel that can't be put in its frame, as one a layout names but this Console can't show.</summary>
+        [ConsolePanel]
+        public class UnreadablePanel : TestPanel
+        {
+            protected override void OnParentChanged(EventArgs e)
+            {
+                if (Parent != null) throw new InvalidDataException("unreadable panel");
+                base.OnParentChanged(e);
+            }
+        }
+
+        [Fact]
+        public void AnUnopenedLayoutThatFailsToLoadIsNotSavedOver()
+        {
+            string Panel(string Type, string Caption) => "<Panel><Type>" + Type + "</Type><Position><X>10</X><Y>10</Y><Width>200</Width>" +
+                "<Height>100</Height></Position><Properties><Caption>" + Caption + "</Caption></Properties></Panel>";
+            string path = Path.Combine(_Dir, "Layouts", "B.layout");
+            File.WriteAllText(path, "<Layout><DisplayName>B</DisplayName><Panels>" + Panel(PanelType, "rpm") +
+                Panel(typeof(UnreadablePanel).AssemblyQualifiedName, "x") + Panel(PanelType, "rpm3") + "</Panels><Connectors /></Layout>");
+            string before = File.ReadAllText(path);
+            Start();
+
+            var ul = new UnopenedLayout { FilePath = path, Name = "B" };
+            Assert.False(ul.Load());
+            // a property edited in the Properties window on what the load left
+            if (ul.GetObject() is LayoutForm lf) lf.DisplayName = "B2";
+            ul.Unload();   // the Properties window hides
+            Assert.Equal(before, File.ReadAllText(path));
+        }
+
         [Fact]
         public void StatusBarItemsEditedInTheListDialogAreShownAndSaved()
         {
