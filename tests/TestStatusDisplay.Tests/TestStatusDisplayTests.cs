@@ -255,6 +255,20 @@ namespace TestStatusDisplay.Tests
         }
 
         [Fact]
+        public void ProcOnBreakPointForAProcedureThatIsNotRunningLeavesTheWindowAnswering()
+        {
+            WriteTestStatus(("Startup", 2, 12.5f, 2, 2, null));
+            var main = Start();
+            Pump(() => main._listTestStatus.Count == 1);
+
+            SendFromOtherProcess("ProcOnBreakPoint:Shutdown,1");   // Shutdown ended before the message was read
+            SendFromOtherProcess("ProcOnBreakPoint:Startup,1");
+            Pump(() => ProcWindow(main, "Startup") != null);
+            Assert.NotNull(ProcWindow(main, "Startup"));
+            Assert.Null(ProcWindow(main, "Shutdown"));
+        }
+
+        [Fact]
         public void SecondStartAsksTheRunningOneToActivateAndExits()
         {
             Assert.True(Slot.Open());   // the running instance owns the slot
