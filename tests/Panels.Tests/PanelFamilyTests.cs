@@ -169,6 +169,19 @@ namespace Panels.Tests
             Send(Rows, 0x202, 0, (Rows.Nodes[1].Bounds.Y + 5) << 16 | Rows.Nodes[1].Bounds.X + 5);
         }
 
+        [Fact]
+        public void MasterScheduleWithAStepOfAnUnknownTypeLoadsItsOtherSteps()
+        {
+            string msf = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".msf");
+            File.WriteAllText(msf, "<masterschedule><steps><step><type>Schedule</type><name>Charge</name><element>Charge</element><steptasks /></step>" +
+                "<step><type>Rest</type><name>Wait</name></step>" +
+                "<step><type>Schedule</type><name>Drive</name><element>Drive</element><steptasks /></step></steps></masterschedule>");
+            var data = new MasterScheduleData(0);
+            try { Assert.True(data.Load(msf)); }
+            finally { File.Delete(msf); }
+            Assert.Equal(new[] { "Charge", "Drive" }, data.Steps.Select(s => s.name));
+        }
+
         /// <summary>A step name the schedule has (in other case) typed over the first step's, then a click on the second step:
         /// the message once, the editor stays open in its own cell, and Esc gives the old name back.</summary>
         [Fact]
