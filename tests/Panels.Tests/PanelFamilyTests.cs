@@ -1514,6 +1514,29 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>A bar's value box edited to text that is no number: Enter writes nothing to the channel.</summary>
+        [Fact]
+        public void BarEditedToTextThatIsNoNumberWritesNothingToTheChannel()
+        {
+            Env.Write("DspStatus", 5);
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><Bars><Bar><CurrentValue>DspStatus</CurrentValue><Slider>true</Slider></Bar></Bars></Properties>");
+            using (var form = new Form { ClientSize = new System.Drawing.Size(300, 300) })
+            using (var panel = new Console.BarPanel { Dock = DockStyle.Fill })
+            {
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                form.Controls.Add(panel);
+                form.Show();
+                var bar = panel.Bars.Single();
+                typeof(Console.Bar).GetProperty("Editing", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(bar, true);   // a double click on the value
+                var box = (DevExpress.XtraEditors.TextEdit)typeof(Console.Bar).GetField("editValue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
+                Assert.True(box.Enabled);
+                box.Text = "5x";
+                box.DoValidate();   // Enter
+                Assert.Equal(5, Env.Read("DspStatus"));
+            }
+        }
+
         /// <summary>Move Next on the last gauge (Torque) and on a bar panel's only bar is greyed, and a move there moves nothing.</summary>
         [Fact]
         public void MoveNextIsGreyedAndMovesNothingOnTheLastGaugeOrBar()
