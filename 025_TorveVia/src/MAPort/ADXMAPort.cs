@@ -1957,10 +1957,7 @@ namespace TorveVia.MAPort
                     if (arrayInfo != null)
                     {
                         int index = ModelBasicInfo.GetRemoteStartingIndexByFullPath(item);
-                        // The bound check uses ">" rather than ">=". An element index equal to the
-                        // array length therefore passes the check and is added as RemoteIndex +
-                        // Length.
-                        if (index > arrayInfo.Length)
+                        if (index >= arrayInfo.Length)
                         {
                             throw TestbenchPortExceptionFactory.
                                 Create_eCOMMON_VARIABLE_NOT_FOUND(null, item);
