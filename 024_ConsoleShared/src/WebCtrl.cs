@@ -512,7 +512,7 @@ namespace Console.Shared
                 {
                     bRet = webBrowser1.WebBrowserShortcutsEnabled;
                 }
-                if (webView2 != null)
+                if (webView2 != null && webView2.CoreWebView2 != null)
                 {
                     bRet = webView2.CoreWebView2.Settings.AreBrowserAcceleratorKeysEnabled;
                 }
