@@ -52,6 +52,24 @@ namespace Shared.Tests
         }
 
         [Fact]
+        public void AGroupOfChangesToOnePropertyIsUndoneToItsFirstValue()
+        {
+            var um = new UndoManager();
+            var o = new Item();
+            var group = new UndoPropertyChangeMany(null);
+            o.Name = "b";
+            group.Add(o, "Name", "a", "b");
+            o.Name = "c";
+            group.Add(o, "Name", "b", "c");
+            um.Add(group);
+
+            Assert.True(um.UndoRedo(true));
+            Assert.Equal("a", o.Name);
+            Assert.True(um.UndoRedo(false));
+            Assert.Equal("c", o.Name);
+        }
+
+        [Fact]
         public void PropertySearchMatchesByKind()
         {
             var pi = typeof(Item).GetProperty("Name");
