@@ -40,6 +40,13 @@ namespace Shared.Tests
             Assert.True(speed.GetFieldValue(RealtimeValue.RTField.HIGH_LIMIT, ref high));
             Assert.Equal(5000f, high);
             Assert.Equal("High Limit", EnumDescriptionConverter.GetDescription(RealtimeValue.RTField.HIGH_LIMIT));
+
+            // a falling value leaves the highest seen as the maximum
+            Assert.Equal(0, RDB.RDBGetHandleWriteDouble("Speed", 1000));
+            RealtimeValue.SharedDoubleReader.ReadMany();
+            speed.OnUpdateData();
+            Assert.Equal(1234.56, speed.DisplayValueMax, 3);
+            Assert.Equal(1000, speed.DisplayValueMin, 3);
         }
     }
 }
