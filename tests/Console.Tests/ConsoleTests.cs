@@ -34,6 +34,12 @@ namespace Console.Tests
         public void ReadWrite(bool Read, XmlNode node) { Xml.ReadWritePropertyElement(Read, node, this, "Caption", ""); }
     }
 
+    /// <summary>A panel whose construction fails (a device it needs is missing).</summary>
+    public class FailingPanel : TestPanel
+    {
+        public FailingPanel() { throw new InvalidOperationException("no device"); }
+    }
+
     /// <summary>The Console's main window over a solution folder made for each test.</summary>
     public class ConsoleTests : IDisposable
     {
@@ -173,6 +179,18 @@ namespace Console.Tests
             Assert.True(lf.IsDisposed);
             Assert.Equal("torque", Caption(again));
             Assert.Same(again, main.DefaultLayout);
+        }
+
+        [Fact]
+        public void ALayoutWithAPanelThatCannotBeCreatedOpensWithoutItAndIsSaved()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels>" +
+                "<Panel><Type>" + typeof(FailingPanel).AssemblyQualifiedName + "</Type></Panel><Panel><Type>" + PanelType + "</Type><Position><X>10</X><Y>10</Y><Width>200</Width><Height>100</Height></Position><Properties><Caption>rpm</Caption></Properties></Panel>" +
+                "</Panels><Connectors /></Layout>");
+            LayoutForm lf = Start().FindLayoutByFileName("A");
+            lf.Panels.Select(p => p.Panel).OfType<TestPanel>().Single().Caption = "torque";
+            Assert.True(lf.Save(), "saved");
+            Assert.Contains("<Caption>torque</Caption>", File.ReadAllText(Path.Combine(_Dir, "Layouts", "A.layout")));
         }
 
         [Fact]
