@@ -2931,7 +2931,7 @@ namespace SolutionEditors
 
       if (e.PropertyName == SolutionData.DBFile.CFields.HardwareConfiguration)
       {
-        CheckeGateChannelFields(Rows[0]);
+        CheckeGateChannelFields(gridView1.GetDataSourceRowIndex(Rows[0]));
       }
     }
 
