@@ -1411,6 +1411,24 @@ namespace SolutionEditors.Tests
         }
 
         [Fact]
+        public void Lookup1DTableEditorDeletesOnlyTheSelectedColumns()
+        {
+            Directory.CreateDirectory(Path.Combine(_Dir, "VXI"));
+            File.WriteAllText(Path.Combine(_Dir, "VXI", "tables.cfg"), "$TABLE Curve type=1 xparam=Voltage\r\n1\t10\r\n2\t20\r\n3\t30\r\n4\t40\r\n$END-TABLE\r\n");
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            var editor = Show(new Lookup1DTableEditor(), Solution.Lookup1DTables.List.Single());
+            GridView view = (GridView)Field(editor, "gridView1");
+            view.FocusedRowHandle = 0;
+            view.ClearSelection();
+            view.SelectCell(0, view.Columns[1]);
+            view.SelectCell(0, view.Columns[3]);
+            editor.GetType().GetField("_ContextRowHandle", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(editor, 0);
+            Click(editor, "menuDelete");
+            Assert.Contains("Voltage\n2\t20\n4\t40\n$END-TABLE", Saved("VXI", "tables.cfg").Replace("\r", ""));
+        }
+
+        [Fact]
         public void WebReportEditorStoresTheEditedText()
         {
             var editor = Show(new WebReportEditor(), Item(Solution.WebReports, "Summary"));
