@@ -1385,6 +1385,31 @@ namespace SolutionEditors.Tests
         }
 
         [Fact]
+        public void CircuitEditorPastesCanSignalsToABusWithoutLinesAndKeepsTheRestOfConfigDrv()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "zenrelia.ini"), File.ReadAllText(Path.Combine(_Dir, "zenrelia.ini")).Replace("SystemType=", "SystemType=Pack"));
+            File.AppendAllText(Path.Combine(_Dir, "config.drv"), "CanNeo1_1,SIGNAL,\"Pack1Volt,0x100,0\",0\r\n");
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            Solution.Circuits.Rows.Add(new CircuitRow(Solution.Circuits, "", "1", "Cct1", "", "", "", "", "CanNeo1_1", "", ""));
+            Solution.Circuits.Rows.Add(new CircuitRow(Solution.Circuits, "", "2", "Cct2", "", "", "", "", "CanNeo1_2", "", ""));
+            var editor = new CircuitEditor();
+            Show(editor, Solution.Circuits);
+            GridView view = (GridView)Field(editor, "gridView1");
+            view.FocusedColumn = (DevExpress.XtraGrid.Columns.GridColumn)Field(editor, "colCanBus1");
+            editor.GetType().GetField("_ContextRowHandle", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(editor, 1);
+            editor.GetType().GetField("CopiedCanBus", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(editor, "CanNeo1_1");
+            int asked = 0;
+            // Yes to the paste, No to copying the CAN message file
+            Solution.HandleMsgBox = (text, buttons, icon, parent) => ++asked == 1 ? DialogResult.Yes : DialogResult.No;
+            try { Click(editor, "menuPasteCirCanSig"); }
+            finally { Solution.HandleMsgBox = null; }
+            string drv = File.ReadAllText(Path.Combine(_Dir, "config.drv"));
+            Assert.Contains("CanNeo1_2,SIGNAL,\"Pack2Volt,0x100,0\",0", drv);
+            Assert.Contains("Chamber1,DEVICE_ID,1,0", drv);
+        }
+
+        [Fact]
         public void PlotBufferEditorDeletesAChannel()
         {
             var editor = Show(new PlotBufferEditor(), Solution.PlotBuffer.List.Single());
