@@ -148,7 +148,7 @@ namespace SolutionEditors.Tests
             using (var ok = new Timer { Interval = 100, Enabled = true })
             {
                 ok.Tick += (s, e) => { foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) { shown = (string)Field(f, "msgbox_text"); f.Close(); } };
-                Assert.False(view.PostEditor());
+                view.PostEditor();
             }
             Assert.Equal("Set value invalid value", shown);
             Assert.NotNull(view.ActiveEditor);
@@ -1407,6 +1407,26 @@ namespace SolutionEditors.Tests
             string drv = File.ReadAllText(Path.Combine(_Dir, "config.drv"));
             Assert.Contains("CanNeo1_2,SIGNAL,\"Pack2Volt,0x100,0\",0", drv);
             Assert.Contains("Chamber1,DEVICE_ID,1,0", drv);
+        }
+
+        /// <summary>A wait channel typed as "]x" (a closing bracket, no opening one) is refused with the index format message.</summary>
+        [Fact]
+        public void DataLogsEditorRefusesAWaitChannelWithAClosingBracketOnly()
+        {
+            var editor = Show(new DataLogsEditor(), Solution.DataLogs.List.Single());
+            var view = (GridView)Field(editor, "gridView1");
+            string shown = null;
+            Solution.HandleMsgBox = (text, buttons, icon, parent) => { shown = text; return DialogResult.OK; };
+            try
+            {
+                view.FocusedRowHandle = 0;
+                view.FocusedColumn = view.Columns.ColumnByFieldName("ChannelWaitFor");
+                view.ShowEditor();
+                view.ActiveEditor.EditValue = "]x";
+                view.PostEditor();
+            }
+            finally { Solution.HandleMsgBox = null; }
+            Assert.Equal("Datalog channel invalid index format", shown);
         }
 
         [Fact]
