@@ -198,7 +198,7 @@ namespace Console.Panels.Components
         {
             // Escape restores the text held before editing began and leaves edit mode without
             // validating or writing.
-            if (e.KeyCode.HasFlag(Keys.Escape))
+            if (e.KeyCode == Keys.Escape)
             {
                 editValue.EditValue = editValue.OldEditValue;
                 Editing = false;
