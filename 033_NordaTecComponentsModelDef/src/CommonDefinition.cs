@@ -1158,6 +1158,7 @@ namespace NordaTec.Components.ModelDef
             Enabled = parameter.Enabled;
             Label = parameter.Label;
             Unit = parameter.Unit;
+            ModelDataType = parameter.ModelDataType;
             DataType = parameter.DataType;
             SelectString = parameter.SelectString;
             UpperLimit = parameter.UpperLimit;
@@ -1168,7 +1169,6 @@ namespace NordaTec.Components.ModelDef
             // aren't -1, so copying into an element that already has an index can fail partway
             // through.
             ArrayIndex = parameter.ArrayIndex;
-            ModelDataType = parameter.ModelDataType;
             FixedPointIDInSource = parameter.FixedPointIDInSource;
             LinkType = parameter.LinkType;
             LinkIDInSource = parameter.LinkIDInSource;
