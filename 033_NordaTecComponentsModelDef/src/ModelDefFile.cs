@@ -140,6 +140,8 @@ namespace NordaTec.Components.ModelDef
             }
 
             OpenLoadFile(filePath);
+            try
+            {
 
             // Loads only the Systems section. Every other section is skipped up to its first End
             // line, and reading stops once Systems has been loaded.
@@ -225,9 +227,12 @@ namespace NordaTec.Components.ModelDef
                 }
             }
 
-            // This is not reached when an exception is thrown above, so the load file stays open
-            // in that case.
-            CloseLoadFile();
+            }
+            finally
+            {
+                // The load file is closed even when an exception is thrown above.
+                CloseLoadFile();
+            }
         }
 
         /// <summary>
