@@ -447,7 +447,8 @@ namespace NordaTec.Components.ModelDef
         return;
       }
 
-      // Any failure during the copy is swallowed, which can leave the collection partly copied.
+      // Any failure during the copy is passed on to the caller; the collection may be left partly
+      // copied.
       try
       {
         // The hook is called with true before the definitions are copied and with false after, so
@@ -507,6 +508,7 @@ namespace NordaTec.Components.ModelDef
       }
       catch(Exception)
       {
+        throw;
       }
     }
 
