@@ -846,7 +846,7 @@ namespace NordaTec.Components.ModelDef
             if (setDefaultValue)
             {
                 PrepareInitValueTable(parameterDefinition);
-                initValue = this._InitValueTable[parameterDefinition.ModelIndex];
+                this._InitValueTable.TryGetValue(parameterDefinition.ModelIndex, out initValue);
             }
 
             int index = parameterDefinition.Index;
@@ -967,12 +967,16 @@ namespace NordaTec.Components.ModelDef
             }
 
             ModelSourceFile modelSourceFile = CreateFile(systemDefinition.ModelSourceType);
+            if (modelSourceFile == null)
+            {
+                return;
+            }
             modelSourceFile.LoadInitValue(systemDefinition);
             modelSourceFile.Dispose();
         }
 
         /// <summary>
-        /// Returns null for other source types, which makes LoadDefaultValue throw.
+        /// Returns null for other source types, for which LoadDefaultValue loads nothing.
         /// </summary>
         protected ModelSourceFile CreateFile(SourceType sourceType)
         {
