@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace NordaTec.Components.ModelDef.calneNixInformation
@@ -246,7 +247,10 @@ namespace NordaTec.Components.ModelDef.calneNixInformation
                 {
                     return null;
                 }
-                return Convert.ToDouble(tempValue);
+                // The invariant culture is tried first, then the current culture, in which the suite
+                // also writes values.
+                return double.TryParse(tempValue, NumberStyles.Float, CultureInfo.InvariantCulture, out var value)
+                    ? value : Convert.ToDouble(tempValue);
             }
             catch (Exception)
             {
