@@ -428,10 +428,10 @@ namespace BrariVan
         public void ErrorHandler(int logId, SystemException exception)
         {
             // エラーハンドラが設定されていて、記録中のデータを持ってる場合はハンドラ呼び出し
-            if (m_errorEventHandler != null && m_configDict != null && m_configDict.Count > logId)
+            if (m_errorEventHandler != null && m_configDict != null && m_configDict.ContainsKey(logId))
             {
-                // The guard compares logId with the entry count, not with the keys, so the indexer
-                // can still throw for an id that is not a key, and a negative id passes the check.
+                // The guard checks logId against the keys, so an id that is not registered is
+                // skipped instead of reaching the indexer.
                 m_errorEventHandler(m_target, m_configDict[logId], exception);
             }
         }
