@@ -613,7 +613,7 @@ namespace TorveVia.Implementation.TestBench.Common.Error
 		public static TestbenchPortException Create_eCOMMON_SCRIPT_WRITE_PARAMETER_FAILED(Exception innerEx, string parameter, string reason)
 		{
 			string strMsg = String.Format("Parameter {0} could not be written. Reason : {1}", parameter, reason);
-			var wrappedException = new TestbenchPortException_impl(innerEx, 1099, strMsg, 0);
+			var wrappedException = new TestbenchPortException_impl(innerEx, 1100, strMsg, 0);
 			return wrappedException;
 		}
 
