@@ -376,12 +376,13 @@ namespace Console.Panels
 
         private void stopButton_Click(object sender, EventArgs e)
         {
-            webBrowser1.Stop();
+            if (webBrowser1 != null)
+                webBrowser1.Stop();
         }
 
         private void refreshButton_Click(object sender, EventArgs e)
         {
-            if (!webBrowser1.Url.Equals("about:blank"))
+            if (webBrowser1 != null && webBrowser1.Url != null && !webBrowser1.Url.Equals("about:blank"))
                 webBrowser1.Reload();
         }
 
