@@ -521,7 +521,7 @@ namespace Console.Panels
                     if (null != setValue)
                     {
                         var bSetValue = bool.Parse(setValue.InnerText);
-                        EditType = bSetValue ? CHANNEL_EDIT_TYPE.None : CHANNEL_EDIT_TYPE.Popup;
+                        EditType = bSetValue ? CHANNEL_EDIT_TYPE.Popup : CHANNEL_EDIT_TYPE.None;
                     }
                 }
 
