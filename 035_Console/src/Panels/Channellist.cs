@@ -185,15 +185,16 @@ namespace Console.Panels
          for (int i = 0; i < _Separators.Count; i++)
          {
             Separator s = _Separators[i];
+            int group = s.SeparatorGroup;
             foreach (int sep in Separators)
             {
-               if (s.SeparatorGroup == sep)
+               if (group == sep)
                {
                   _Separators.RemoveAt(i);
                   i--;
                   break;
                }
-               if (s.SeparatorGroup > sep)
+               if (group > sep)
                   s.SeparatorGroup--;
             }
          }
@@ -793,13 +794,13 @@ namespace Console.Panels
                   // we may have multiple modules in a vxi card and if
                   // we know we're in that card it's unlikely we'll really
                   // need the full module name
-                  success = !chanModName.Contains(this._Parameter);
+                  success = chanModName.Contains(this._Parameter);
                }
             }
             // is this what we want? Should this include channels that use the module as a dependency?
             // answer: yes. If they don't want to see the module then don't put the constant in the list.
 
-            if (!success)
+            if (success)
             {
                cList.Add(chanName);
             }
