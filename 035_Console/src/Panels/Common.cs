@@ -358,7 +358,7 @@ namespace Console.Panels
 
                 // Walking from the end of the collection, every control positioned after addAfter
                 // is moved one place further to open a slot.
-                for ( int i = Panel.Controls.Count-1; i > nIndex; i-- )
+                for ( int i = Panel.Controls.Count-1; i >= 0; i-- )
                 {
                     Control ctlIndex = Panel.Controls[i];
                     //get row/column
