@@ -503,6 +503,7 @@ namespace Console.Panels.Components
                 {
                     _rvChannel.Precision = value;
                 }
+                this.IsDirty = true;
 
                 if (AppInfo.DesignMode)
                 {
