@@ -104,7 +104,7 @@ namespace Console.Panels.Components
                     };
                     if (InvokeRequired)
                     {
-                        Invoke(action);
+                        BeginInvoke(action);
                     }
                     else
                     { 
