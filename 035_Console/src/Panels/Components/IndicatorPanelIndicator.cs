@@ -590,7 +590,7 @@ namespace Console.Panels.Components
                                             try
                                             { 
                                                 String file = INI.ResolveArtPath(d.ImagePath);
-                                                Image = Image.FromFile(file);
+                                                SetLoadedImage(Image.FromFile(file));
                                             }
                                             catch (System.IO.FileNotFoundException)
                                             { }
@@ -621,7 +621,7 @@ namespace Console.Panels.Components
                                             try
                                             {
                                                 String file = INI.ResolveArtPath(d.ImagePath);
-                                                Image = Image.FromFile(file);
+                                                SetLoadedImage(Image.FromFile(file));
                                             }
                                             catch (System.IO.FileNotFoundException)
                                             { }
@@ -946,6 +946,17 @@ namespace Console.Panels.Components
         private Console.Shared.ImageLocationEx _ImagePlacement;
 
         private System.Drawing.Image _ImageSource;
+
+        private System.Drawing.Image _LoadedImage;
+
+        private void SetLoadedImage(System.Drawing.Image img)
+        {
+            System.Drawing.Image old = _LoadedImage;
+            _LoadedImage = img;
+            Image = img;
+            if (old != null && old != img)
+                old.Dispose();
+        }
 
         public PopupMenu ContextMenuActions
         {
