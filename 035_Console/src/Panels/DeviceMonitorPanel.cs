@@ -528,7 +528,7 @@ namespace Console.Panels {
                 if(iPos != -1) {
                     sTitle = strCol.Substring(iPos + 1, strCol.Length - iPos - 2);
                     if(sTitle.Trim().Length == 0)
-                        sTitle = strCol;
+                        sTitle = strCol.Substring(0, iPos);
                 }
                 GridColumn col = gridView1.Columns.AddField(sTitle);
                 col.VisibleIndex = gridView1.Columns.Count;
@@ -556,12 +556,12 @@ namespace Console.Panels {
 
                 // User column entries have the form "<base>(<title>)". The last character is
                 // dropped as the closing bracket. For example, "num<MID>Temp(Temp)" gives base
-                // "num<MID>Temp" and title "Temp". If the title is empty, the base is used.
+                // "num<MID>Temp" and title "Temp". If the title is empty or blank, the base is used.
                 iPos = strUserCol.IndexOf("(");
                 if(iPos != -1) {
                     strRDBBase = strUserCol.Substring(0, iPos);
                     strCol = strUserCol.Substring(iPos + 1, strUserCol.Length - iPos - 2);
-                    if(strCol.Length == 0)
+                    if(strCol.Trim().Length == 0)
                         strCol = strRDBBase;
                 }
 
