@@ -294,15 +294,14 @@ namespace Console.Panels
                     if (_SeparatorGroup != rec.SeparatorGroup) // new separator 
                     {
                         // When a record starts a different group, that record's name is written
-                        // into the separator looked up for the group open so far, and the record's
-                        // group becomes the open one. If that lookup finds nothing, the open group
-                        // stays the same.
-                        var sep = this.Channels.LookupSeparator(_SeparatorGroup);
+                        // into the separator looked up for the record's own group, and the record's
+                        // group becomes the open one.
+                        var sep = this.Channels.LookupSeparator(rec.SeparatorGroup);
                         if (sep != null)
                         {
                             sep.FirstChannel = rec.Name;
-                            _SeparatorGroup = rec.SeparatorGroup;
                         }
+                        _SeparatorGroup = rec.SeparatorGroup;
                     }
                 }
                 this.Add(rec);
@@ -664,8 +663,8 @@ namespace Console.Panels
                     string dqstatusvalues = "----";
                     short status = (short)obj;
 
-                    // Bit 1 means the status is active and bit 0 means good quality. For example,
-                    // 0x03 shows good, 0x02 shows bad and 0x00 shows inactive.
+                    // Bit 1 means the status is active and bit 0 means bad quality. For example,
+                    // 0x03 shows bad, 0x02 shows good and 0x00 shows inactive.
                     if ((status & 0x02) != 0) // limit active flag (bit 1) is set
                     {
                         // status is active, but is the quality good?
