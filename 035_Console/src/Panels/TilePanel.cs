@@ -764,7 +764,7 @@ namespace Console.Panels
                 {
                     // The legacy border style is read from the text as a BorderStyles name and
                     // applied to every loaded tile.
-                    BorderStyle bs = (BorderStyle)Enum.Parse(typeof(BorderStyles), nTmp.InnerText);
+                    BorderStyles bs = (BorderStyles)Enum.Parse(typeof(BorderStyles), nTmp.InnerText);
                     lock (_Panel.Controls)
                     {
                         foreach (var item in _Panel.Controls)
@@ -1272,9 +1272,8 @@ namespace Console.Panels
                             break;
                         case LAYOUT_MODE.Table:
                             TableLayoutPanel tbl = new TableLayoutPanel();
-                            // Note that _Panel is still the old panel at this point, so the
-                            // context menu here goes to it and not to the new table.
-                            barManager1.SetPopupContextMenu(_Panel, popupMenu1);
+                            // The context menu is attached to the new table.
+                            barManager1.SetPopupContextMenu(tbl, popupMenu1);
 
                             // new panel
                             _LayoutMode = value;
