@@ -280,6 +280,7 @@ namespace Console.Panels
             set
             {
                 _FilePath = value;
+                _FirstTime = true;
                 Start();
                 // The resize runs right after opening, before the player may report a video.
                 // OnTimer still resizes later only if _FirstTime is set.
