@@ -1019,9 +1019,12 @@ namespace Console
         public bool LoadSchedule(string strScheduleType)
         {
             _IsLoading = true;
+            bool ret = false;
+            try
+            {
 
             schdata.CleanUp();
-            bool ret = schdata.LoadSchedule(ScheduleFile, _CircuitIndex,ViewType);
+            ret = schdata.LoadSchedule(ScheduleFile, _CircuitIndex,ViewType);
 
             // clear tabs
             int cnt = SchTabCtrl.TabPages.Count;
@@ -1088,8 +1091,11 @@ namespace Console
             PositionPanelControls();
 
             UpdateTestComboBox();
-
-            _IsLoading = false;
+            }
+            finally
+            {
+                _IsLoading = false;
+            }
 
             //save the time that we just read the schedule
             if(!String.IsNullOrEmpty(schdata.ScheduleFilePathName))
@@ -1476,8 +1482,8 @@ namespace Console
 
          /// <summary>
          /// For schedules under a "\specimen\" folder, the runner, test-type and status rows of the
-         /// first LIST page are hidden. The list row index is used directly as a column index into
-         /// that page.
+         /// first LIST page are hidden. Each list row is matched to the shown column of that page
+         /// it was built from.
          /// </summary>
          private void GridView_CustomRowFilter(object sender, DevExpress.XtraGrid.Views.Base.RowFilterEventArgs e)
         {
@@ -1488,7 +1494,16 @@ namespace Console
                     SchedulePage page = schdata.aryPages[i];
                     if (page.PageType == SchedulePageType.LIST)
                     {
-                        String strChan = page.aryCols[e.ListSourceRow].Channel;
+                        String strChan = "";
+                        int iShown = -1;
+                        for (int c = 0; c < page.aryCols.Count; c++)
+                        {
+                            if (page.aryCols[c].bRuntimeShow && ++iShown == e.ListSourceRow)
+                            {
+                                strChan = page.aryCols[c].Channel;
+                                break;
+                            }
+                        }
                         if (strChan == "ScheduleRunner" || strChan == "TestType" || strChan == "ScheduleStatusChannel")
                         {
                             e.Visible = false;
@@ -2262,13 +2277,15 @@ namespace Console
                 {
                     if (schdata.aryPages[i].PageType == "MATRIX")
                     {
-                        view = dataGridView;
+                        GridControl grid = SchTabCtrl.TabPages[i].Controls.OfType<GridControl>().FirstOrDefault();
+                        view = (grid != null) ? grid.MainView as GridView : null;
                         offset = 1;
                         break;
                     }
                     else if (schdata.aryPages[i].PageType == "LIST")
                     {
-                        view = hdrGridView;
+                        GridControl grid = SchTabCtrl.TabPages[i].Controls.OfType<GridControl>().FirstOrDefault();
+                        view = (grid != null) ? grid.MainView as GridView : null;
                         break;
                     }
                     else
@@ -2376,9 +2393,9 @@ namespace Console
             string schedulePath = Shared.INI.Read("TableFilePath", "$SUPPORTDIR\\Schedules\\");
 
             // This counts the segments of the root path. For example, "C:\S\Schedules\" splits
-            // into "C:", "S", "Schedules" and "", which is 4 segments. The count depends on the
-            // trailing backslash.
-            int baseRootLevels = schedulePath.Split(new char[] { '\\' }).Length;
+            // into "C:", "S", "Schedules" and "", which is 4 segments. A missing trailing
+            // backslash is added before counting.
+            int baseRootLevels = (schedulePath.TrimEnd(new char[] { '\\' }) + "\\").Split(new char[] { '\\' }).Length;
 
             //Get .sc2 files from folder and subfolders
             List<string> schfilelist = new List<string>();
