@@ -378,7 +378,7 @@ namespace Console
                 // A positive maximum length selects the long-string read.
                 if (0 < LongStrMaxLen)
                 {
-                    RDB.RDBReadLongString(HandleCurrent, LongStrMaxLen);
+                    Str = RDB.RDBReadLongString(HandleCurrent, LongStrMaxLen);
                 }
                 else
                 {
