@@ -135,12 +135,12 @@ namespace quatetra
         }
 
         /// <summary>
-        /// The length passed is the UTF-16 byte count, for example 8 for "ping", while the message
-        /// itself is marshalled as ANSI.
+        /// The length passed is the ANSI byte count, for example 4 for "ping", matching the message
+        /// itself, which is marshalled as ANSI.
         /// </summary>
         public static int Send(string FROM, string TO, string MSG)
         {
-            int msgLen = System.Text.Encoding.Unicode.GetByteCount(MSG);
+            int msgLen = System.Text.Encoding.Default.GetByteCount(MSG);
             return SendToMailslot(FROM, TO, MSG, msgLen, 0);
         }
 
