@@ -74,7 +74,7 @@ namespace quatetra
         [DllImport(rdb_name, CallingConvention = CallingConvention.Cdecl)]
         private static extern short RDBRead(int Handle, IntPtr retValue, ref short retLength, short lenBuffer);
         [DllImport(rdb_name, CallingConvention = CallingConvention.Cdecl)]
-        private static extern short RDBRead(int Handle, ref float[] retValue, ref short retLength, short lenBuffer);
+        private static extern short RDBRead(int Handle, [In, Out] float[] retValue, ref short retLength, short lenBuffer);
         [DllImport(rdb_name, CallingConvention = CallingConvention.Cdecl)]
         private static extern short RDBReadDouble(int iFieldHandle, ref double pDbl);
         [DllImport(rdb_name, CallingConvention = CallingConvention.Cdecl)]
@@ -423,6 +423,7 @@ namespace quatetra
                 case 3:
                     {
                         fValue = 1e+30f;
+                        nValue = Marshal.AllocHGlobal(nBufLength);
                         return RDBRead(channnelHandle, nValue, ref returnLength, (short)nBufLength);
                     }
                 case 4:
@@ -584,7 +585,7 @@ namespace quatetra
         {
             short nBytesRead = -99;
             numberValues = 0;
-            short ret = RDBRead(channnelHandle, ref fValues, ref nBytesRead, (short)(fValues.Length * 4));
+            short ret = RDBRead(channnelHandle, fValues, ref nBytesRead, (short)(fValues.Length * 4));
             numberValues = nBytesRead / 4;
             return ret;
         }
@@ -854,7 +855,7 @@ namespace quatetra
 
         /// <summary>
         /// The value is written to whatever field is named, regardless of its type. The method
-        /// returns only the handle lookup status.
+        /// returns the handle lookup status if that fails, otherwise the write status.
         /// </summary>
         public override short Set(string ChannelName, string Field, string Value)
         {
@@ -866,7 +867,7 @@ namespace quatetra
             string ValueToUse = Value.ToString();
             // Twice the Shift-JIS byte count, so a 4-byte string is sent with length 8.
             int Length = Encoding.GetEncoding("Shift-Jis").GetByteCount(ValueToUse) * 2;
-            RDBWrite(Tmp, ValueToUse, (short)Length);
+            if (Ret == 0) Ret = RDBWrite(Tmp, ValueToUse, (short)Length);
             return Ret;
 
         }
