@@ -416,9 +416,12 @@ namespace quatetra
                 case 3:
                     {
                         fValue = (float)1E30;
-                        // For strings the native call fills nValue itself; nBufLength is cut to
-                        // short.
-                        return RDBRead(channnelHandle, ref nValue, ref returnLength, (short)nBufLength);
+                        // For strings the native call fills a buffer of nBufLength characters,
+                        // which is then copied to nValue; nBufLength is cut to short.
+                        StringBuilder stringReturn = new StringBuilder(nBufLength);
+                        short returnValue = RDBRead(channnelHandle, stringReturn, ref returnLength, (short)nBufLength);
+                        nValue = Marshal.StringToHGlobalAnsi(stringReturn.ToString());
+                        return (returnValue);
                     }
 
                 case 4:
