@@ -299,8 +299,8 @@ namespace Console.Panels
                 XmlNode precision = node.SelectSingleNode("Precision");
                 if (precision != null)
                 {
-                    // Sets the field directly, so the Precision setter does not run here.
-                    _Precision = (RealtimeValue.PRECISION_TYPE)Enum.Parse(typeof(RealtimeValue.PRECISION_TYPE), precision.InnerText);
+                    // Goes through the Precision setter so the decimal format follows the saved value.
+                    Precision = (RealtimeValue.PRECISION_TYPE)Enum.Parse(typeof(RealtimeValue.PRECISION_TYPE), precision.InnerText);
                 }
 
                 InitializeColumns();
