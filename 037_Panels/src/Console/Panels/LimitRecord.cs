@@ -571,7 +571,7 @@ namespace Console.Panels
                     // first two user fields must be the low and high limits as doubles; equal to a
                     // limit counts as out of limits.
                     float vQualityStatus = (float)sRet;
-                    float vLimitsActive = (float)_Record.GetInternalValue(LimitRecord.RequiredFields.LimitsActive);
+                    float? vLimitsActive = (float?)_Record.GetInternalValue(LimitRecord.RequiredFields.LimitsActive);
 
                     object ovLimitsActive = _Record.GetInternalValue(LimitRecord.RequiredFields.LimitsActive);
                     object ovLimitStatus = _Record.GetInternalValue(LimitRecord.RequiredFields.LimitStatus);
