@@ -278,6 +278,7 @@ namespace Console.Panels
                 child = node.OwnerDocument.CreateElement("TypeParam");
                 child.InnerText = _TypeParam;
                 elem.AppendChild(child);
+                node.AppendChild(elem);
             }
         }
 
