@@ -53,7 +53,11 @@ namespace Panels.BRIRIBEX
             //Number of Battery Circuits is determined by profile(Circuit.ary) in vxi folder
             String cAryFile = INI.Read("", "$SUPPORTDIR\\vxi\\Circuit.ary", "");
             System.IO.StreamReader cAryReader;
-            cAryReader = new System.IO.StreamReader(cAryFile);
+            try
+            {
+                cAryReader = new System.IO.StreamReader(cAryFile);
+            }
+            catch { return 0; }
             if (cAryReader == null)
             {
                 return 0;
@@ -686,7 +690,7 @@ namespace Panels.BRIRIBEX
             }
 
             //grid updates per cell
-            if (null == this.rtvGrid) return;
+            if (null == this.rtvGrid || 0 == this.rtvGrid.Length) return;
 
             for (int iCircuit = 0; iCircuit < this.numCharts; iCircuit++)
             {
