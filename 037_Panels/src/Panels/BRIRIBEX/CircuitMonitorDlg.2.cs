@@ -378,6 +378,8 @@ namespace Panels.BRIRIBEX
 
 			// handle the changes in the manual/command diplay mode here
 			bool bDataChanged = false;
+			if (rtvCyclerState != null)
+			{
 			rtvCyclerState.OnUpdateData();
 			// The value is also checked against the first command grid cell, so the grid is
 			// redrawn when its display has fallen out of step with the cycler state.
@@ -385,6 +387,7 @@ namespace Panels.BRIRIBEX
 			{
 				bDataChanged = true;
 				strCyclerState = rtvCyclerState.Value;
+			}
 			}
 			rtvCmdLog.OnUpdateData();
 			if (strManualLogState != rtvCmdLog.Value)
@@ -455,8 +458,11 @@ namespace Panels.BRIRIBEX
 				// The last element of the Y1 buffer becomes the start point for the next tick's
 				// read.
 				RDB.GBMBufferElement* ptr = (RDB.GBMBufferElement*)(void*)_CircBufferPtrY1;
-				ptr = ptr + (iCount-1);
-                _CircBufferEnd = (*ptr);
+				if (iCount > 0)
+				{
+					ptr = ptr + (iCount-1);
+					_CircBufferEnd = (*ptr);
+				}
             }
 
 			// Add the new points to the end of the plot buffer
