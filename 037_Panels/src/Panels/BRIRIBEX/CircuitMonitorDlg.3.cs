@@ -24,27 +24,30 @@ namespace Panels.BRIRIBEX
 	{
 		protected virtual void OnReset_Clicked(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
 		{
-			// The row is found from the current cursor position rather than from the event
-			// arguments. The click therefore acts on whichever row lies under the mouse at the
-			// moment the handler runs.
-			DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo info = gridViewOther.CalcHitInfo(gridOther.PointToClient(Cursor.Position));
+			// The row is taken from the focused row, which is the row whose button editor is
+			// active, so the reset acts on the row of the pressed button.
+			int rowHandle = gridViewOther.FocusedRowHandle;
 			string cmd = "";
 
 			// Rows 0, 1 and the last channel row each map to a different reset flag pattern. These
 			// are the same rows that gridView_ShowingEditor allows to open an editor.
-			if (info.RowHandle == 0)
+			if (rowHandle == 0)
 			{
 				cmd = "ResetParameters 0 1 0";
 			}
-			else if (info.RowHandle == 1)
+			else if (rowHandle == 1)
 			{
 				cmd = "ResetParameters 0 0 1";
 			}
-			else if (info.RowHandle == (aryChanItems.Count-1))
+			else if (rowHandle == (aryChanItems.Count-1))
 			{
 				cmd = "ResetParameters 1 0 0";
 			}
-			// Any other row leaves cmd empty, yet the send still happens with that empty command.
+			// Any other row leaves cmd empty, and nothing is sent.
+			if (cmd.Length == 0)
+			{
+				return;
+			}
 			Console.Shared.Mailbox.Send(Resource1.CIRCUIT_MONITOR_DLG, strCirID, cmd);
 		}
 
