@@ -386,7 +386,6 @@ namespace Panels.BRIRIBEX
 					return false;
 				}
 			}
-			else
 			{
 				//Check to make sure the vsStatusReason is 0 aka ready to run manual test, if it is
 				//not but we passed the above gates it is because we are in the middle of a utilization check
@@ -419,7 +418,7 @@ namespace Panels.BRIRIBEX
 				//makes us select a new set of Ranges, also - if validateDevicelineSpec
 				//fails the user will see batteries weighted to zero and they have no idea why or what to do
 				if(string.Compare(BcTS.GetCircuitChanStrValue("vsSpecFile", idxCirID), 
-					BcTS.GetCircuitChanStrValue("vsSpecFilePrev", idxCirID)) == 0 &&
+					BcTS.GetCircuitChanStrValue("vsSpecFilePrev", idxCirID)) != 0 &&
 					string.Compare(BcTS.GetCircuitChanStrValue("vsSpecFilePrev", idxCirID), "none", true) == 0 &&
 					string.Compare(BcTS.GetCircuitChanStrValue("vsBattID", idxCirID), 
 					BcTS.GetCircuitChanStrValue("vsBattIDPrev", idxCirID)) != 0)
