@@ -217,12 +217,13 @@ namespace Panels.BRIRIBEX
 
         private void CircuitMonitorDlg_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Only a close caused by the owner form actually closes this dialog; every other close
-            // reason, including the user's close box, is cancelled so the dialog stays alive and
-            // can be shown again with its grids and buffers intact.
-            if (e.CloseReason != CloseReason.FormOwnerClosing)
+            // A close from the user's close box, or one called from code, is cancelled and the
+            // dialog is only hidden, so it stays alive and can be shown again with its grids and
+            // buffers intact; owner, application and system closes go ahead.
+            if (e.CloseReason == CloseReason.UserClosing || e.CloseReason == CloseReason.None)
             {
                 e.Cancel = true;
+                Hide();
             }
 
             // Runs on every close attempt, cancelled or not, so the detail dialog is closed even
