@@ -329,7 +329,11 @@ namespace Panels.BRIRIBEX
             }
 
             // find the test name to complete the message
-            CI_CIRCUIT_DATA cirdata = aryCirData[CircuitIndex - 1];
+            CI_CIRCUIT_DATA cirdata = FindCircuitData(CircuitIndex);
+            if (cirdata == null)
+            {
+                return;
+            }
             if (cirdata.dlgMSRestart == null)
             {
                 cirdata.dlgMSRestart = new CircuitMasterScheduleRestartDlg(sType);
@@ -389,8 +393,11 @@ namespace Panels.BRIRIBEX
             {
                 // Clearing the cached dialog lets the next HandleRestart for this circuit create a
                 // new one.
-                CI_CIRCUIT_DATA cirdata = aryCirData[dlg.CircuitIndex - 1];
-                cirdata.dlgMSRestart = null;
+                CI_CIRCUIT_DATA cirdata = FindCircuitData(dlg.CircuitIndex);
+                if (cirdata != null)
+                {
+                    cirdata.dlgMSRestart = null;
+                }
             }
 
             // cleanup
@@ -402,6 +409,21 @@ namespace Panels.BRIRIBEX
                 // removed, so it never sees a half-closed dialog.
                 _MSStartWait.Set();
             }              
+        }
+
+        /// <summary>
+        /// Returns the first non-label row whose iCircuitIdx equals CircuitIndex, or null.
+        /// </summary>
+        private CI_CIRCUIT_DATA FindCircuitData(int CircuitIndex)
+        {
+            for (int i = 0; i < aryCirData.Count; i++)
+            {
+                if (!(aryCirData[i]).bGroupLabel && (aryCirData[i]).iCircuitIdx == CircuitIndex)
+                {
+                    return aryCirData[i];
+                }
+            }
+            return null;
         }
 
         /// <summary>
@@ -764,22 +786,23 @@ namespace Panels.BRIRIBEX
                                      
                                     GridColumn col = gridView1.Columns[strColName];
                                     GridMergeHandler.RemoveMergedCellColumn(col);
-                                    // col.AbsoluteIndex is read again after the column is removed
+                                    // col.AbsoluteIndex is taken before the column is removed
                                     // from the grid, and the later RemoveAt calls use that value.
-                                    gridView1.Columns.RemoveAt(col.AbsoluteIndex);                                    
+                                    int absIdx = col.AbsoluteIndex;
+                                    gridView1.Columns.RemoveAt(absIdx);                                    
 
                                     //For Data Source;
                                     DataColumn gridColumn = this.data.Columns[strColName];
                                     this.data.Columns.Remove(gridColumn);
 
                                     //For All variables
-                                    ColNames.RemoveAt(col.AbsoluteIndex);
+                                    ColNames.RemoveAt(absIdx);
                                     foreach (CI_CIRCUIT_DATA cirdata in aryCirData)
                                     {
                                         if (!cirdata.bGroupLabel)
                                         {
-                                            cirdata.aryRTV.RemoveAt(col.AbsoluteIndex - IDX_CIRCUIT_INDEX - 1);
-                                            cirdata.bAryTimeChan.RemoveAt(col.AbsoluteIndex - IDX_CIRCUIT_INDEX - 1);
+                                            cirdata.aryRTV.RemoveAt(absIdx - IDX_CIRCUIT_INDEX - 1);
+                                            cirdata.bAryTimeChan.RemoveAt(absIdx - IDX_CIRCUIT_INDEX - 1);
                                         }
                                     }
                                     idxColMode--;
