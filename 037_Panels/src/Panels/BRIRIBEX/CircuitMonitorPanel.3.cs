@@ -613,7 +613,7 @@ namespace Panels.BRIRIBEX
             bool bT = false;
             while ((strLine = strRd.ReadLine()) != null)
             {
-                if (strLine.ToLower().IndexOf("testtype= schedule") == 0 &&
+                if (strLine.ToLower().IndexOf("testtype= schedule") != -1 &&
                     strLine.IndexOf("$ARGUMENT") == 0)
                 {
                     nCount++;
@@ -873,6 +873,7 @@ namespace Panels.BRIRIBEX
             AdjustTestBatteryNameCase(ref szNewTest, ref cboTest);
             gridView1.SetRowCellValue(idxRow, column, szNewTest);
             aryCirData[idxRow].szTest = szNewTest;
+            aryCirData[idxRow].szMasterSchedule = "";
             // Must change the mode by sending text
             SetRebuildFlags(1, REBUILD_MODE_TEST); // new rebuild mode
             UpdateTestStepCondition(strLocalFile);
