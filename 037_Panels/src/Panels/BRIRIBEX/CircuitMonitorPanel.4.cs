@@ -209,7 +209,7 @@ namespace Panels.BRIRIBEX
                                 return;
                             }
                         }
-                        else if (FileExistsInFolder(strSupportDir, strFileNameOnly, ref strSupportDirWithFileName))
+                        else if (Directory.Exists(strSupportDir) && FileExistsInFolder(strSupportDir, strFileNameOnly, ref strSupportDirWithFileName))
                         {
                             XtraMessageBox.Show(string.Format(Resource1.DOWNLOAD_FILENAME_EXIST, strFile, strSupportDirWithFileName), AppInfo.Name, MessageBoxButtons.OK);
                             gridView1.SetRowCellValue(iRow, gridCol, circuitData.szSpec);
