@@ -660,6 +660,9 @@ public partial class CircuitMonitorPanel : ConsoleGridBase, IXmlNodeSerialize
 					aryCirData.RemoveAt(iRow2);
 					data.Rows.RemoveAt(iRow2);
 
+					iRebuildBatteryList.RemoveAt(iRow2);
+					iRebuildTestList.RemoveAt(iRow2);
+
 					gridView1.RefreshRow(iRow2);
 					GridMergeHandler.RemoveRowMerge(iRow2);
 					AddGroup(iRow1, ci2.szGroupLabel);	
