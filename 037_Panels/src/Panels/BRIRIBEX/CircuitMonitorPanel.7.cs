@@ -73,7 +73,11 @@ namespace Panels.BRIRIBEX
 
                 // Target circuit 에 target TR lock
                 if (!SelectTestRequest(szSpecimenName, circuitTarget.szCirID, szTestRequestKey))
+                {
+                    // The request is locked back to the source circuit so it stays assigned.
+                    SelectTestRequest(szSpecimenName, circuitSource.szCirID, szTestRequestKey);
                     return MOVE_SPECIMEN_RESULT.Error_Assign_TR;
+                }
             }
             // The target channels are reloaded only after its INI file and test request are in
             // place, so they see the moved settings.
