@@ -80,6 +80,10 @@ namespace ASAMXILFrameworkConfigurator.Dialogs
                 {
                     case k_columnName_labelMapping_TBLabelId:
 
+                        if (dgv.Rows[e.RowIndex].Cells[k_columnName_labelMapping_TBLabelRef].Value == null && dgv.Rows[e.RowIndex].Cells[e.ColumnIndex].Value == null)
+                        {
+                            break;
+                        }
                         if (dgv.Rows[e.RowIndex].Cells[k_columnName_labelMapping_TBLabelRef].Value == null)
                         {
                             // A missing test-bench reference is created with a fixed PortId before
@@ -92,6 +96,10 @@ namespace ASAMXILFrameworkConfigurator.Dialogs
 
                     case k_columnName_labelMapping_FWLabelId:
 
+                        if (dgv.Rows[e.RowIndex].Cells[k_columnName_labelMapping_FWLabelRef].Value == null && dgv.Rows[e.RowIndex].Cells[e.ColumnIndex].Value == null)
+                        {
+                            break;
+                        }
                         if (dgv.Rows[e.RowIndex].Cells[k_columnName_labelMapping_FWLabelRef].Value == null)
                         {
                             dgv.Rows[e.RowIndex].Cells[k_columnName_labelMapping_FWLabelRef].Value = new MappingMappingTableLabelMappingFrameworkLabelReference();
@@ -219,15 +227,15 @@ namespace ASAMXILFrameworkConfigurator.Dialogs
                     {
                         if (row.DataBoundItem is MappingFrameworkLabelListFrameworkLabel flabel)
                         {
-                            li[index].FrameworkLabelReference.LabelId = flabel.Id;
+                            (li[index].FrameworkLabelReference ??= new MappingMappingTableLabelMappingFrameworkLabelReference()).LabelId = flabel.Id;
                         }
                         else if (row.DataBoundItem is MappingTestbenchLabelListTestbenchLabel tlabel)
                         {
-                            li[index].TestbenchLabelReference.LabelId = tlabel.Id;
+                            (li[index].TestbenchLabelReference ??= new MappingMappingTableLabelMappingTestbenchLabelReference()).LabelId = tlabel.Id;
                         }
                         else if (row.DataBoundItem is MappingConversionTableListConversionTable converion)
                         {
-                            li[index].ConversionReference.ConversionId = converion.Id;
+                            (li[index].ConversionReference ??= new MappingMappingTableLabelMappingConversionReference()).ConversionId = converion.Id;
                         }
                     }
 
