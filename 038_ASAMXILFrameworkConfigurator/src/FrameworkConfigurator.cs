@@ -287,6 +287,7 @@ namespace ASAMXILFrameworkConfigurator
             catch (Exception ex)
             {
                 MessageHandle(ex.Message, MessageBoxIcon.Error);
+                e.Cancel = true;
             }
         }
 
@@ -784,6 +785,10 @@ namespace ASAMXILFrameworkConfigurator
                 {
                     //save the dialog data in the main form
                     m_fwConfigFilePath = SaveFramework();
+                    if (string.IsNullOrEmpty(m_fwConfigFilePath))
+                    {
+                        return false;
+                    }
                 }
                 else if (msgBoxResult == DialogResult.Cancel)
                 {
@@ -1139,7 +1144,7 @@ namespace ASAMXILFrameworkConfigurator
             // Only open child forms are copied back into the mapping. Tables whose form was never
             // opened keep the arrays that were loaded or created, so unopened parts are saved
             // unchanged.
-            for (int i= 0; i <mapping.MappingTable.Length; i++)
+            for (int i= 0; i <mapping.MappingTable?.Length; i++)
             {
                 // Child forms are looked up by the same "{type}_{index}" name the tree view gave
                 // them, e.g. "LabelMapping_0" for the first mapping table. Renaming the tree nodes
@@ -1154,7 +1159,7 @@ namespace ASAMXILFrameworkConfigurator
                 }
             }
 
-            for (int i = 0; i < mapping.FrameworkLabelList.Length; i++)
+            for (int i = 0; i < mapping.FrameworkLabelList?.Length; i++)
             {
                 List < MappingFrameworkLabelListFrameworkLabel > list = (GetMDIChildForm(DialogTypeEnum.FrameworkLabel, string.Format(k_format_dialogName, DialogTypeEnum.FrameworkLabel.ToString(), i))?.DataSource as List<MappingFrameworkLabelListFrameworkLabel>);
                 if (list != null)
@@ -1163,7 +1168,7 @@ namespace ASAMXILFrameworkConfigurator
                 }
             }
 
-            for (int i = 0; i < mapping.TestbenchLabelList.Length; i++)
+            for (int i = 0; i < mapping.TestbenchLabelList?.Length; i++)
             {
                 List <MappingTestbenchLabelListTestbenchLabel> list = (GetMDIChildForm(DialogTypeEnum.TestbenchLabel, string.Format(k_format_dialogName, DialogTypeEnum.TestbenchLabel, i))?.DataSource as List<MappingTestbenchLabelListTestbenchLabel>);
                 if (list != null)
@@ -1172,7 +1177,7 @@ namespace ASAMXILFrameworkConfigurator
                 }
             }
 
-            for (int i = 0; i < mapping.UnitList.Length; i++)
+            for (int i = 0; i < mapping.UnitList?.Length; i++)
             {
                 List <MappingUnitListUnit> list = (GetMDIChildForm(DialogTypeEnum.Unit, string.Format(k_format_dialogName, DialogTypeEnum.Unit, i))?.DataSource as List<MappingUnitListUnit>);
                 if (list != null)
