@@ -75,9 +75,9 @@ namespace TorveVia.Model
         }
 
         /// <summary>
-        /// Counts input signals (Type I) marked for time history. The limit is only tested when a
-        /// non-matching entry follows, so a list ending in matching entries returns false even when
-        /// the count exceeds the limit. A SignalHistoryMaxCount of zero or below disables the
+        /// Counts input signals (Type I) marked for time history. The limit is tested when a
+        /// non-matching entry follows and again after the last entry. A SignalHistoryMaxCount of
+        /// zero or below disables the
         /// check.
         /// </summary>
         internal bool CheckSignalHistoryMaximumCount(List<SettingInfo> settingInfoList, out int historyNum)
@@ -103,6 +103,11 @@ namespace TorveVia.Model
             }
 
             // On this path historyNum holds the total count over the whole list.
+            if ((SignalHistoryMaxCount > 0) && (historyNum > SignalHistoryMaxCount))
+            {
+                return true;
+            }
+
             return false;
         }
 
