@@ -1086,12 +1086,12 @@ namespace TorveVia.Model
                     {
                         var childDSet = dataSets[mdlRefParamRow.BlockInfoRow.Index];
                         // Parameters are appended here, with signal output disabled. The recursion
-                        // below passes signalIndex and the -1 sigIndex, so nested references under
-                        // a parameter branch add signals rather than parameters.
+                        // below passes the -1 sigIndex and paramIndex, so nested references under
+                        // a parameter branch add only parameters.
                         CreateModelRefDataTables(childDSet, ref subSysDataTable, ref blockDatatable, ref signalInfoDataTable, ref parameterInfoDataTable, ref sigIndex, ref paramIndex, exportedGlobalDataSet, simGlobalDataSet, collapseArray);
                         if (childDSet.MdlRefParameter.Rows.Count > 0)
                         {
-                            CreateModelReference(childDSet, dataSets, ref subSysDataTable, ref blockDatatable, ref signalInfoDataTable, ref parameterInfoDataTable, ref signalIndex, ref sigIndex, exportedGlobalDataSet, simGlobalDataSet, collapseArray);
+                            CreateModelReference(childDSet, dataSets, ref subSysDataTable, ref blockDatatable, ref signalInfoDataTable, ref parameterInfoDataTable, ref sigIndex, ref paramIndex, exportedGlobalDataSet, simGlobalDataSet, collapseArray);
                         }
                     }
                 }
