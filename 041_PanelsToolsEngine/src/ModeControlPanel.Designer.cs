@@ -28,12 +28,13 @@ namespace Panels.Tools.Engine
         /// </summary>
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
             this.tableLayoutPanelRamp1 = new System.Windows.Forms.TableLayoutPanel();
             this.labelRampTarget1 = new DevExpress.XtraEditors.LabelControl();
             this.labelRampTime1 = new DevExpress.XtraEditors.LabelControl();
             this.textEditRampTarget1 = new DevExpress.XtraEditors.TextEdit();
-            this.styleController1 = new DevExpress.XtraEditors.StyleController();
+            this.styleController1 = new DevExpress.XtraEditors.StyleController(this.components);
             this.textEditRampTime1 = new DevExpress.XtraEditors.TextEdit();
             this.tableLayoutPanelRampButtons = new System.Windows.Forms.TableLayoutPanel();
             this.btnRampBegin = new DevExpress.XtraEditors.SimpleButton();
@@ -55,8 +56,8 @@ namespace Panels.Tools.Engine
             this.textEditValue1 = new DevExpress.XtraEditors.TextEdit();
             this.trackBarControl1 = new DevExpress.XtraEditors.TrackBarControl();
             this.dropDownButtonMode = new DevExpress.XtraEditors.DropDownButton();
-            this.popupMenuModes = new DevExpress.XtraBars.PopupMenu();
-            this.barManager1 = new DevExpress.XtraBars.BarManager();
+            this.popupMenuModes = new DevExpress.XtraBars.PopupMenu(this.components);
+            this.barManager1 = new DevExpress.XtraBars.BarManager(this.components);
             this.barDockControlTop = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlBottom = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlLeft = new DevExpress.XtraBars.BarDockControl();
@@ -69,9 +70,9 @@ namespace Panels.Tools.Engine
             this.labelUnits1 = new DevExpress.XtraEditors.LabelControl();
             this.labelMax1 = new DevExpress.XtraEditors.LabelControl();
             this.labelMin1 = new DevExpress.XtraEditors.LabelControl();
-            this.popupMenuActions = new DevExpress.XtraBars.PopupMenu();
+            this.popupMenuActions = new DevExpress.XtraBars.PopupMenu(this.components);
             this.menuShowRamp = new DevExpress.XtraBars.BarCheckItem();
-            this.barManager2 = new DevExpress.XtraBars.BarManager();
+            this.barManager2 = new DevExpress.XtraBars.BarManager(this.components);
             this.barDockControl1 = new DevExpress.XtraBars.BarDockControl();
             this.barDockControl2 = new DevExpress.XtraBars.BarDockControl();
             this.barDockControl3 = new DevExpress.XtraBars.BarDockControl();
