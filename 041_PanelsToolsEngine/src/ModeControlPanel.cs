@@ -865,8 +865,7 @@ namespace Panels.Tools.Engine
 
         /// <summary>
         /// Each line has up to three tab-separated fields: loop-1 file, loop-2 file, optional proc.
-        /// Any read error is swallowed and leaves a partial or empty list. A line with one field
-        /// leaves Loops[1] null.
+        /// Any read error is swallowed and leaves a partial or empty list.
         /// </summary>
         private void LoadModeFile(string ModeFilePath = null)
         {
@@ -883,6 +882,11 @@ namespace Panels.Tools.Engine
                 {
                     ModePair mp = new ModePair();
                     string[] defs = line.Split(new char[] { '\t' });
+                    // A pair needs both loop files: a blank or single-field line is skipped.
+                    if (defs.Length < 2)
+                    {
+                        continue;
+                    }
 
                     if (defs.Length > 0)
                     {
@@ -926,8 +930,6 @@ namespace Panels.Tools.Engine
                 BarButtonItem button = new BarButtonItem(this.barManager1, mp.ToString());
                 button.Tag = mp;
                 popupMenuModes.AddItem(button);
-                // Loops[1] is null for single-field lines, and this dereference would throw on
-                // one.
                 if (mp.Loops[0].Name.Equals(sLoop1, StringComparison.OrdinalIgnoreCase)
                     && mp.Loops[1].Name.Equals(sLoop2, StringComparison.OrdinalIgnoreCase))
                 {
@@ -997,7 +999,10 @@ namespace Panels.Tools.Engine
             {
                 // Items that are not ModePair entries throw on the cast and are ignored.
                 ModePair mp = (ModePair)e.Link.Item.Tag;
-                SelectModePair(mp, false);
+                if (mp != null)
+                {
+                    SelectModePair(mp, false);
+                }
             }
             catch (InvalidCastException) { }
         }
@@ -1131,6 +1136,10 @@ namespace Panels.Tools.Engine
         private void OnTrackBarKeyDown(object sender, KeyEventArgs e)
         {
             ControlLoop cl = GetLoop(sender as Control);
+            if (cl == null)
+            {
+                return;
+            }
             int idx = (sender == trackBarControl1) ? 0 : 1;
             float fChange = 0.0f;
             SliderConfig sc = _sliders[idx];
@@ -1169,6 +1178,10 @@ namespace Panels.Tools.Engine
         private void OnTrackBarKeyUp(object sender, KeyEventArgs e)
         {
             ControlLoop cl = GetLoop(sender as Control);
+            if (cl == null)
+            {
+                return;
+            }
             int idx = (sender == trackBarControl1) ? 0 : 1;
             SliderConfig sc = _sliders[idx];
             if (e.KeyCode == Keys.Prior || e.KeyCode == Keys.Next || e.KeyCode == Keys.Left || e.KeyCode == Keys.Right)
@@ -1187,7 +1200,7 @@ namespace Panels.Tools.Engine
             for (int i = 0; i < cls.Length; ++i)
             {
                 // Exit without changing anything if any of the loops are ramping
-                if (cls[i].Ramping)
+                if (cls[i] != null && cls[i].Ramping)
                 {
                     return;
                 }
@@ -1197,6 +1210,10 @@ namespace Panels.Tools.Engine
             string[] sTimes = new string[2] { this.textEditRampTime1.Text, this.textEditRampTime2.Text };
             for (int i = 0; i < cls.Length; ++i)
             {
+                if (cls[i] == null)
+                {
+                    continue;
+                }
                 bool bResult;
                 double dTarget = 0.0;
                 double dTime = 0.0;
