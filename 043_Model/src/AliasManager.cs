@@ -97,12 +97,12 @@ namespace Model
             // 文字数が63文字数を超えていたら、先端をカット
             int nameByteCount = FileUtility.k_encording_ShiftJIS.GetByteCount(name);
             const int maxNameLength = 63;
-            // Same front cut as customer names: the Shift-JIS byte excess is removed as a
-            // character count from the start.
-            if (nameByteCount > maxNameLength)
+            // Same front cut as customer names: characters are removed from the start until the
+            // Shift-JIS byte count fits.
+            while (nameByteCount > maxNameLength)
             {
-                var cutCount = nameByteCount - maxNameLength;
-                name = name.Substring(cutCount);
+                name = name.Substring(1);
+                nameByteCount = FileUtility.k_encording_ShiftJIS.GetByteCount(name);
             }
             return name;
 
