@@ -412,7 +412,7 @@ namespace Model
             {
                 // Every name must already exist in the list, or the indexer throws, and
                 // readOnlyArray must be at least as long as channels.
-                this.m_autoAddChList[channels[chCount]].InActive = false;
+                this.m_autoAddChList[channels[chCount]].InActive = true;
                 this.m_autoAddChList[channels[chCount]].ReadOnly = readOnlyArray[chCount];
             }
         }
