@@ -141,7 +141,8 @@ namespace Model
         internal bool Save()
         {
             bool ret = true;
-            bool updated = false;
+            // 既存ファイルを上書きする場合は、全件削除でも登録し直す
+            bool updated = File.Exists(m_filePath);
 
             try
             {
