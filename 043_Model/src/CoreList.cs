@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace Model
 {
@@ -10,6 +11,17 @@ namespace Model
         public CoreList()
         {
             AllSigParamSettingInfoList = new List<SettingInfo>();
+        }
+
+        protected CoreList(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            AllSigParamSettingInfoList = (List<SettingInfo>)info.GetValue(nameof(AllSigParamSettingInfoList), typeof(List<SettingInfo>));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue(nameof(AllSigParamSettingInfoList), AllSigParamSettingInfoList, typeof(List<SettingInfo>));
         }
 
         /// <summary>
