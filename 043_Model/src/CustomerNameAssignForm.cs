@@ -293,12 +293,12 @@ namespace Model
 
 				GridColumn column = gridView.FocusedColumn;
 
-				// The first selected row is the row being validated, and the grid is in
+				// The focused row is the row being validated, and the grid is in
 				// cell-select mode. Validation is skipped when nothing is selected.
 				int[] selectedRows = gridView.GetSelectedRows();
 				int rowIndex = -1;
 				if (selectedRows.Length > 0)
-					rowIndex = selectedRows.First();
+					rowIndex = gridView.FocusedRowHandle;
 				if (rowIndex < 0)
 					return;
 
@@ -579,7 +579,7 @@ namespace Model
 					int realRowIndex = selectedRows[i];
 					if (!m_assignGridView.IsValidRowHandle(realRowIndex))
 						continue;
-					var row = i < rows.Length ? rows[i] : rows.First();
+					var row = i < rows.Length ? rows[i] : rows.Last();
 					ApplyRow(row, realRowIndex);
 				}
 			}
