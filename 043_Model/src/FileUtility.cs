@@ -56,10 +56,10 @@ namespace Model
         public const string DriverConfigRootFolderPath = calneNixMacro_SUPPORTDir + @"AD-XPRTS";
 
         /// <summary>
-        /// The pattern is greedy, so "%&lt;A&gt;%\x\%&lt;B&gt;%" matches as one span from the first
-        /// "%&lt;" to the last "&gt;%".
+        /// The pattern is lazy, so "%&lt;A&gt;%\x\%&lt;B&gt;%" gives one match for each
+        /// macro.
         /// </summary>
-        private static Regex k_channelFromatRegex = new Regex(@"%<.*>%", RegexOptions.IgnoreCase);
+        private static Regex k_channelFromatRegex = new Regex(@"%<.*?>%", RegexOptions.IgnoreCase);
         
         private const string k_format_channel = @"%<.*>%";
 
@@ -304,7 +304,7 @@ namespace Model
             if (!string.IsNullOrEmpty(outputFilePath))
             {
                 string folderPath = Path.GetDirectoryName(outputFilePath);
-                if (!Directory.Exists(folderPath))
+                if (!string.IsNullOrEmpty(folderPath) && !Directory.Exists(folderPath))
                 {
                     Directory.CreateDirectory(folderPath);
                 }
@@ -411,7 +411,11 @@ namespace Model
                 {
                     foreach (Match match in matches)
                     {
-                        var convertStr = macroFormat + index.ToString();
+                        if (convertMacro.ContainsKey(match.Value))
+                        {
+                            continue;
+                        }
+                        var convertStr = macroFormat + (index++).ToString();
                         rtnPath = rtnPath.Replace(match.Value, convertStr);
                         convertMacro.Add(match.Value, convertStr);
                     }
