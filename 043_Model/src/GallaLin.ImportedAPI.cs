@@ -672,21 +672,21 @@ namespace Model
                             // Lines are split on every "=", and only the text between the first
                             // and second "=" is taken as the value. Key matching ignores case, and
                             // a later duplicate key overwrites an earlier one. Values are stored
-                            // as they stand, with no trailing backslash added.
+                            // with a trailing backslash added when it is missing.
                             string[] words = sr.ReadLine().Split(new string[] { "=" }, StringSplitOptions.None);
                             if (words.Length > 1)
                             {
                                 if (words[0].Equals(k_systemDir, StringComparison.CurrentCultureIgnoreCase))
                                 {
-                                    m_systemDir = words[1];
+                                    m_systemDir = words[1].EndsWith(k_backSlash) ? words[1] : words[1] + k_backSlash;
                                 }
                                 else if (words[0].Equals(k_dataDir, StringComparison.CurrentCultureIgnoreCase))
                                 {
-                                    m_dataDir = words[1];
+                                    m_dataDir = words[1].EndsWith(k_backSlash) ? words[1] : words[1] + k_backSlash;
                                 }
                                 else if(words[0].Equals(k_executeDir, StringComparison.CurrentCultureIgnoreCase))
                                 {
-                                    m_executeDir = words[1];
+                                    m_executeDir = words[1].EndsWith(k_backSlash) ? words[1] : words[1] + k_backSlash;
                                 }
                             }
                         }
