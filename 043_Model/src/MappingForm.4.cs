@@ -696,8 +696,8 @@ namespace Model
                 }
                 // The dialog is shown again until the history total fits within
                 // SignalHistoryMaxCount or the user leaves with something other than OK. With
-                // forceMapping the dialog is not shown and its processing runs directly, so each
-                // pass repeats the same check.
+                // forceMapping the dialog is not shown and its processing runs directly, so a
+                // failed check ends the loop.
                 while (true)
                 {
                     if (forceMapping || m_assignForm.ShowDialog(this) == DialogResult.OK)
@@ -722,6 +722,10 @@ namespace Model
                         else
                         {
                             MessageBox.Show(string.Format(Resources.ERROR_EXCEEDHISTORYCOUNT, totalHistoryCount, modelCore.SignalHistoryMaxCount), modelCore.DriverName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            if (forceMapping)
+                            {
+                                break;
+                            }
                         }
                     }
                     else
