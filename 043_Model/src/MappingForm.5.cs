@@ -192,6 +192,10 @@ namespace Model
                 foreach (int row in selectedRows)
                 {
                     SettingInfo settingInfo = m_allGridView.GetRow(row) as SettingInfo;
+                    if (settingInfo == null)
+                    {
+                        continue;
+                    }
 
                     // One model-error item in the selection disables Map and Hold for all of it
                     // and enables Remapping.
@@ -335,7 +339,7 @@ namespace Model
                 List<SettingInfo> list = new List<SettingInfo>();
 
                 var ret = this.GetSelectedSettingInfoList(gridView, true);
-                int[] selectedRows = gridView.GetSelectedRows();
+                int[] selectedRows = gridView.GetSelectedRows().Where(r => r > -1).ToArray();
                 Array.Sort<int>(selectedRows);
 
                 // Walks the selected items from last to first, so each DeleteRow removes a higher
