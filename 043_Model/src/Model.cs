@@ -394,8 +394,9 @@ namespace Model
             _tabControl.SuspendLayout();
             if (v)
             {
-                // The page goes back at the index it had when the manager was created.
-                _tabControl.TabPages.Insert(info.Index,info.TabPage);
+                // The page goes back after the visible pages that preceded it when the manager was created.
+                int pos = _tabPageInfos.Values.Count(p => p.Visible && p.Index < info.Index);
+                _tabControl.TabPages.Insert(pos,info.TabPage);
             }
             else
             {
