@@ -463,7 +463,7 @@ namespace Model
             // A version below every entry in k_nameVersionList leaves 0. 0 is also the value when
             // the version string is empty, which turns on the escape unquoting in ReplaceSLName.
             NameVersion = 0;
-            string[] splited = versionStr.Split(' ');
+            string[] splited = versionStr.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (splited == null || splited.Length == 0)
             {
                 return;
@@ -1493,7 +1493,7 @@ namespace Model
             DataRow blockRow = null;
             if (dataRow.Table.Columns.Contains(k_columnName_BlkIdx))
             {
-                if (int.TryParse(dataRow[k_columnName_BlkIdx].ToString(), out int idx))
+                if (int.TryParse(dataRow[k_columnName_BlkIdx].ToString(), out int idx) && idx > -1)
                 {
                     blockRow = _blockDatatable[idx];
                 }
