@@ -35,6 +35,7 @@ namespace Model
         /// </summary>
         public static CoreList StaticCollapseModelCoreList { get; set; }
         private static bool m_reloadStaticCollapseModelCoreList { get; set; } = false;
+        private static MappingForm.FuncFilterEnum m_staticMappingFormFuncFilter;
 
         /// <summary>
         /// ダイアログの表示モード
@@ -228,10 +229,11 @@ namespace Model
                 m_reloadStaticCollapseModelCoreList = true;
             }
             
-            // The form is also rebuilt when the mode changes or when the collapse state of its
+            // The form is also rebuilt when the mode or function filter changes or when the collapse state of its
             // first core differs from what is requested; with no cores loaded, the null comparison
             // also forces a rebuild.
-            bool doUpdateParam = StaticMappingForm?.DialogMode != dialogMode || StaticMappingForm?.ModelCoreList?.Values?.FirstOrDefault()?.CollapseArray != collapseArray;
+            bool doUpdateParam = StaticMappingForm?.DialogMode != dialogMode || StaticMappingForm?.ModelCoreList?.Values?.FirstOrDefault()?.CollapseArray != collapseArray
+                || m_staticMappingFormFuncFilter != funcFilter;
 
             if (doUpdate ||
                 doUpdateParam)
@@ -245,6 +247,7 @@ namespace Model
                 }
 
                 StaticMappingForm = new MappingForm(dialogMode, funcFilter);
+                m_staticMappingFormFuncFilter = funcFilter;
 
                 StaticMappingForm.RequiredUpdateCoreListEvent += (s, e) =>
                 {
