@@ -124,13 +124,12 @@ namespace Model
         /// <returns></returns>
         private Dictionary<string, Channel> CreateChannelList()
         {
-            // When the DB directory is missing this returns null, and CreateDataGrid then hands
-            // channelList.Values on null, which throws in the constructor before the form can be
-            // shown.
+            // When the DB directory is missing this returns an empty list, so the form is shown
+            // with no channels.
             string path = FileUtility.GetiTestMacroAbsolutePath(@"$SUPPORTDIR\DB");
             if (!Directory.Exists(path))
             {
-                return null;
+                return new Dictionary<string, Channel>();
             }
 
             Dictionary<string, SettingInfo> settingInfoDic = null;
@@ -170,7 +169,7 @@ namespace Model
                 }
             }
             // AKAファイル（顧客側測定チャンネル名読込）
-            foreach (var file in Directory.GetFiles(Path.Combine(path, "Customer"), "*.aka", SearchOption.TopDirectoryOnly))
+            foreach (var file in Directory.Exists(Path.Combine(path, "Customer")) ? Directory.GetFiles(Path.Combine(path, "Customer"), "*.aka", SearchOption.TopDirectoryOnly) : new string[0])
             {
                 using (StreamReader sr = new StreamReader(file))
                 {
@@ -198,7 +197,7 @@ namespace Model
                 }
             }
             // ALSファイル（別名読込）
-            foreach (var file in Directory.GetFiles(Path.Combine(path, "Alias"), "*.als", SearchOption.TopDirectoryOnly))
+            foreach (var file in Directory.Exists(Path.Combine(path, "Alias")) ? Directory.GetFiles(Path.Combine(path, "Alias"), "*.als", SearchOption.TopDirectoryOnly) : new string[0])
             {
                 using (StreamReader sr = new StreamReader(file))
                 {
