@@ -486,6 +486,7 @@ namespace PIDTune
                 chartPID.Series[0].Name = rtvSetpoint.GetName();
                 chartPID.Series[1].Name = rtvFeedback.GetName();
                 chartPID.Series[2].Name = rtvOutput.GetName();
+                UpdateChartYAxisRanges();
                 gridViewPidValues.SetRowCellValue(0, ColName, rtvSetpoint.GetName());
                 gridViewPidValues.SetRowCellValue(1, ColName, rtvFeedback.GetName());
                 gridViewPidValues.SetRowCellValue(2, ColName, rtvOutput.GetName());
@@ -1626,7 +1627,14 @@ namespace PIDTune
         public void RevertPIDChangesFromFile()
         {
             // The loop is reloaded from its file and then restarted with those values.
-            piddata.LoadPidData(strCurPidFile);
+            if (!piddata.LoadPidData(strCurPidFile))
+            {
+                DevExpress.XtraEditors.XtraMessageBox.Show(String.Format(Resource1.ERR_MSG_OPEN_PID, strCurPidFile), Resource1.APPNAME);
+                return;
+            }
+            fltTrackBarP.Value = Convert.ToDouble(piddata.aryPidFileItems[5]);
+            fltTrackBarI.Value = Convert.ToDouble(piddata.aryPidFileItems[6]);
+            fltTrackBarD.Value = Convert.ToDouble(piddata.aryPidFileItems[7]);
             piddata.PostOpenLoop(strCurPidFile);
         }
 
