@@ -231,6 +231,19 @@ namespace PIDTune
                 || this.aryPidFileItems[(int)PIDFILE_ITEM.MODE] == "6")
             {
                this.m_iFormat = PIDFORMAT_NORMALIZED;
+               // normalized gains from remote channels are used as read, without PT conversion
+               if (this.bPChan && 0 == RDB.RDBGetHandleRead(this.aryPidFileItems[(int)PIDFILE_ITEM.PCHAN], "dEU", ref fValue))
+               {
+                  this.aryPidFileItems[(int)PIDFILE_ITEM.PROPBAND] = fValue.ToString();
+               }
+               if (this.bIChan && 0 == RDB.RDBGetHandleRead(this.aryPidFileItems[(int)PIDFILE_ITEM.ICHAN], "dEU", ref fValue))
+               {
+                  this.aryPidFileItems[(int)PIDFILE_ITEM.INTEGRAL] = fValue.ToString();
+               }
+               if (this.bDChan && 0 == RDB.RDBGetHandleRead(this.aryPidFileItems[(int)PIDFILE_ITEM.DCHAN], "dEU", ref fValue))
+               {
+                  this.aryPidFileItems[(int)PIDFILE_ITEM.DERIVATIVE] = fValue.ToString();
+               }
             }
          }
          // If the integral channel doesn't exist and the integral has no non-zero value, set a minimal integral
