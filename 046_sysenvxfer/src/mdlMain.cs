@@ -131,18 +131,24 @@ namespace sysenv_xfer
 
                 if (System.Convert.ToDouble(dest_file) == 1) {
                     find_path = "./";
-                    // The first match must be deleted before the loop, because
+                    // The first match must be collected before the loop, because
                     // InternetFindNextFile only returns entries after it.
                     hFind = mdlFTP.FtpFindFirstFile(hConnect, ref find_path, ref fileData, int.MinValue, 0);
                     if (hFind != 0) {
-                        rt = mdlFTP.FtpDeleteFile(hConnect, ref fileData.cFileName);
+                        List<string> del_names = new List<string>();
+                        del_names.Add(fileData.cFileName);
                         do {
                             j = mdlFTP.InternetFindNextFile(hFind, ref fileData);
                             if (j != 0) {
-                                rt = mdlFTP.FtpDeleteFile(hConnect, ref fileData.cFileName);
+                                del_names.Add(fileData.cFileName);
                             }
                         }
                         while (j != 0);
+                        mdlFTP.InternetCloseHandle(hFind);
+                        foreach (string del_item in del_names) {
+                            string del_name = del_item;
+                            rt = mdlFTP.FtpDeleteFile(hConnect, ref del_name);
+                        }
                     }
                 }
 
