@@ -338,6 +338,8 @@ namespace Panels.Engine
         private string GetScheduleStatusChannel(string strFile)
         {
             string status = "";
+            if (!File.Exists(strFile))
+                return status;
             StreamReader lines = new StreamReader(strFile);
             // 22 is the length of "ScheduleStatusChannel=", so the substring starts just after the
             // '='. For a line "ScheduleStatusChannel= chan1 " the result is "chan1" after
