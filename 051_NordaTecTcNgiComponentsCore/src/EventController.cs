@@ -193,7 +193,7 @@ namespace NordaTec.TcNgi.Components.Core
                 // クライアントのイベント情報が登録されている場合にのみメッセージを配送する
                 lock (this.eventListLock)
                 {
-                    foreach (IEvent evt in eventList)
+                    foreach (IEvent evt in eventList.ToArray())
                     {
 
                         if (packet.EventHeader.EventtId_WithoutClientId == ((EventBase)evt).EventId)
