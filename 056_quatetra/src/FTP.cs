@@ -54,7 +54,7 @@ namespace quatetra
 
 		/// <summary>
 		/// Laid out field by field to match the WIN32_FIND_DATA record that the find calls fill in.
-		/// The field order and the fixed 256 and 14 character name buffers must not change.
+		/// The field order and the fixed 260 and 14 character name buffers must not change.
 		/// </summary>
 		[StructLayout(LayoutKind.Sequential, CharSet=CharSet.Auto)]
 		public class FileData
@@ -70,7 +70,7 @@ namespace quatetra
 			public int nFileSizeLow;
 			public int dwReserved0;
 			public int dwReserved1;
-			[MarshalAs(UnmanagedType.ByValTStr, SizeConst=256)]
+			[MarshalAs(UnmanagedType.ByValTStr, SizeConst=260)]
 				public string fileName;
 			[MarshalAs(UnmanagedType.ByValTStr, SizeConst=14)]
 				public string alternateFileName;
@@ -87,7 +87,7 @@ namespace quatetra
 			myFileData = new FileData();
 		}
 		[DllImport("wininet.dll", CallingConvention=CallingConvention.Winapi, CharSet=CharSet.Auto, EntryPoint="InternetOpen")]
-		public static extern IntPtr InternetOpen(string strAppName, ulong ulAccessType, string strProxy, string strProxyBypass, ulong ulFlags);
+		public static extern IntPtr InternetOpen(string strAppName, uint ulAccessType, string strProxy, string strProxyBypass, uint ulFlags);
 		/// <summary>
 		/// Opens a direct session with no proxy, under the fixed agent name "FTPTest".
 		/// </summary>
@@ -188,7 +188,7 @@ namespace quatetra
 		}
 
 		[DllImport("wininet.dll", CallingConvention=CallingConvention.Winapi, CharSet=CharSet.Auto, EntryPoint="FtpGetCurrentDirectory")]
-		public static extern bool FtpGetCurrentDirectory(IntPtr ulSession, System.Text.StringBuilder strPath, ulong ulBuffLength);
+		public static extern bool FtpGetCurrentDirectory(IntPtr ulSession, System.Text.StringBuilder strPath, ref uint ulBuffLength);
 
 		/// <summary>
 		/// The buffer holds 255 characters, and the result is truncated or empty if the call fails.
@@ -205,7 +205,8 @@ namespace quatetra
 			// The capacity passed in is the buffer length the API may fill, so keep it equal to
 			// b.Capacity.
 			System.Text.StringBuilder b= new System.Text.StringBuilder(255);
-			FtpGetCurrentDirectory(this.hInternetConnection, b, (ulong)b.Capacity);
+			uint uiBuffLength = (uint)b.Capacity;
+			FtpGetCurrentDirectory(this.hInternetConnection, b, ref uiBuffLength);
 			return b.ToString();
 		}
 
@@ -234,7 +235,7 @@ namespace quatetra
 		}
 
 		[DllImport("wininet.dll", CallingConvention=CallingConvention.Winapi, CharSet=CharSet.Auto, EntryPoint="FtpFindFirstFile")]
-		public static extern IntPtr FtpFindFirstFile(IntPtr ulSession, string strPath, [In][Out] FileData dirData, ulong ulFlags, ulong ulContext);
+		public static extern IntPtr FtpFindFirstFile(IntPtr ulSession, string strPath, [In][Out] FileData dirData, uint ulFlags, uint ulContext);
 		[DllImport("wininet.dll", CallingConvention=CallingConvention.Winapi, CharSet=CharSet.Auto, EntryPoint="InternetFindNextFile")]
 		public static extern bool InternetFindNextFile(IntPtr ulFindFirst, [In][Out] FileData dirData);
 
@@ -307,7 +308,7 @@ namespace quatetra
 		}
 		[DllImport("wininet.dll", CallingConvention=CallingConvention.Winapi, CharSet=CharSet.Auto, EntryPoint="FtpGetFile")]
 		public static extern bool FtpGetFile(IntPtr ulSession, string strRemoteFile, string strLocalFile, bool bolFailIfExist,
-			ulong ulFlags, ulong ulInetFals, ulong ulContext);
+			uint ulFlags, uint ulInetFals, uint ulContext);
 		/// <summary>
 		/// The fail-if-exists flag is false, so an existing local file is overwritten. Flags 0
 		/// leave the transfer type at the WinINet default rather than ASCII or BINARY.
@@ -337,7 +338,7 @@ namespace quatetra
 
 		[DllImport("wininet.dll", CallingConvention=CallingConvention.Winapi, CharSet=CharSet.Auto, EntryPoint="FtpPutFile")]
 		public static extern bool FtpPutFile(IntPtr ulSession, string strLocalFile, string strRemoteFile,
-			ulong ulFlags, ulong ulContext);
+			uint ulFlags, uint ulContext);
 		/// <summary>
 		/// Flags 0 use the default transfer type. Failure is detected only through the last error.
 		/// </summary>
