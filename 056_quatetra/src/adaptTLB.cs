@@ -148,6 +148,7 @@ namespace quatetra
             System.Threading.Thread.Sleep(500);
 
             string sName = resolveConnectionName(adaptDirectory, connectionName);
+            if (sName.StartsWith("ERROR")) return;
 
             // The entry is the resolved address and the display name separated by four spaces, the
             // same separator the hosts file uses.
@@ -249,7 +250,7 @@ namespace quatetra
             bool bflag = false;
             do
             {
-                bflag = winAPI.ButtonClick("Enter Header Data", "OK");
+                bflag = winAPI.ButtonClick("Enter Header Data", "OK") || bflag;
                 System.Threading.Thread.Sleep(1000);
             } while ((!bflag) || (winAPI.IsWindowRunning("Enter Header Data", true) == true));
 
@@ -300,7 +301,7 @@ namespace quatetra
             {
 
                 //select default RTP
-                bflag = winAPI.ButtonClick("Select test", "Select");
+                bflag = winAPI.ButtonClick("Select test", "Select") || bflag;
 
                 Thread.Sleep(1000);
             } while ((bflag == false) || (winAPI.GetDialogText("Select test", true).EndsWith("MRTP:;Select a test from list ...") == true));
@@ -367,9 +368,9 @@ namespace quatetra
             for (int i = 0; i < lines.Length; i++)
             {
                 //If the given variable is found get the value and return
-                if (lines[i].StartsWith(Variable))
+                if ((lines[i] == Variable) || lines[i].StartsWith(Variable + " "))
                 {
-                    int p1 = lines[i].IndexOf(" ");
+                    int p1 = Variable.Length;
                     int p2 = -99;
 
                     //This routine finds the start of the number: First looks for a space then skips the spaces to find the start
