@@ -787,6 +787,7 @@ namespace quatetra
 				// is "16". If no space follows the value, Remove throws and an ERROR string is
 				// returned.
 				int IndexStart = Results.IndexOf("value = ");
+				if (IndexStart < 0) {return "ERROR: value not found, " + Results;}
 				IndexStart = IndexStart + 8;
 				string TempString = Results.Remove(0,IndexStart);
 				int IndexEnd = TempString.IndexOf(" ");
