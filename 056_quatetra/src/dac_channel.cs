@@ -176,15 +176,17 @@ namespace quatetra
         int Handle_Description = -99;
         int Handle_Units = -99;
 
-        // Each lookup overwrites Type through the same ref, so Type ends up holding whatever the
-        // last call, "String Value", reported. The return codes are ignored, so a missing field
+        short fieldType = -99;
+
+        // Type keeps the type that "EU" reported; the other lookups report theirs into a local.
+        // The return codes are ignored, so a missing field
         // shows up only as a -99 handle.
         RDBGetHandle(Name, "EU", ref Type, ref handleEU);
-        RDBGetHandle(Name, "Units Label", ref Type, ref Handle_Units);
-        RDBGetHandle(Name, "Alias", ref Type, ref Handle_Alias);
-        RDBGetHandle(Name, "Description", ref Type, ref Handle_Description);
-        RDBGetHandle(Name, "Pending EU", ref Type, ref handlePendingEU);
-        RDBGetHandle(Name, "String Value", ref Type, ref handleStringValue);
+        RDBGetHandle(Name, "Units Label", ref fieldType, ref Handle_Units);
+        RDBGetHandle(Name, "Alias", ref fieldType, ref Handle_Alias);
+        RDBGetHandle(Name, "Description", ref fieldType, ref Handle_Description);
+        RDBGetHandle(Name, "Pending EU", ref fieldType, ref handlePendingEU);
+        RDBGetHandle(Name, "String Value", ref fieldType, ref handleStringValue);
       }
 
       /// <summary>
