@@ -196,16 +196,18 @@ namespace quatetra
 				string AllLines;
 				AllLines = ReadFile(path);
 
+				string temp;
 				//Make sure that the replacement is not case specific
 				if (MatchCase == false)
 				{
-					// When MatchCase is false the entire file is rewritten in lower case, not only
-					// the replaced text.
-					AllLines = AllLines.ToLower();
-					TextToFind = TextToFind.ToLower();
-					ReplacementText = ReplacementText.ToLower();
+					// When MatchCase is false the text is matched in any case; the rest of the
+					// file is left as it is.
+					temp = Regex.Replace(AllLines, Regex.Escape(TextToFind), ReplacementText.Replace("$", "$$"), RegexOptions.IgnoreCase);
 				}
-				string temp = AllLines.Replace(TextToFind, ReplacementText);
+				else
+				{
+					temp = AllLines.Replace(TextToFind, ReplacementText);
+				}
 				// WriteFile appends a CRLF after the text, so each call adds a line break at the
 				// end of the file.
 				WriteFile(path, temp, true);
@@ -299,12 +301,12 @@ namespace quatetra
 				e.ToString();
 			}
 
-			// Recursion covers only one level: files of each immediate subdirectory are copied,
-			// deeper folders are not visited.
+			// Recursion covers every level: the files of each subdirectory at any depth are
+			// copied.
 			if (recursive == true)
 			{
 				// Find each directory here and loop recursively
-				string[] dirs = Directory.GetDirectories(SourceDir);
+				string[] dirs = Directory.GetDirectories(SourceDir, "*", SearchOption.AllDirectories);
 				for (int i = 0; i < dirs.Length; i++)
 				{
 					// newDir is the subfolder path relative to SourceDir, used to mirror the tree
@@ -327,7 +329,7 @@ namespace quatetra
 							string fileName = "";
 							if (SourceDir.StartsWith(@"\\"))
 							{ 
-								fileName = DestDir + Files[j].Replace(SourceDir, Files[j].Split(Convert.ToChar("\\"))[2] + "_");
+								fileName = DestDir + newDir + "\\" + Files[j].Split(Convert.ToChar("\\"))[2] + "_" + Path.GetFileName(Files[j]);
 							}
 							else
 							{
@@ -420,8 +422,8 @@ namespace quatetra
 
 
 		/// <summary>
-		/// Failures come back as text beginning "ERROR" rather than as exceptions, so callers that
-		/// split the result will treat that message as file content.
+		/// A missing file comes back as text beginning "ERROR" rather than as an exception, so callers
+		/// that split the result will treat that message as file content; a failed read throws.
 		/// </summary>
 		public static string ReadFile(string filePath)
 		{
@@ -455,11 +457,14 @@ namespace quatetra
 				tempOut = objThisFile.ReadToEnd();
 				objThisFile.Close();
 			}
-			catch // Keep going forward
+			catch // A partial read is not passed on as content
 			{
 				objThisFile.Close();
-				Exception errorMessage = new Exception();
-				tempOut = "ERROR: " + errorMessage.Message;
+				if (TemporaryFile != null)
+				{
+					File.Delete(TemporaryFile);
+				}
+				throw;
 			}
 	
 			// Delete temp copies
@@ -566,9 +571,9 @@ namespace quatetra
 							// Entry is not a comment!
 							if (allLinesArray[x].ToLower().StartsWith("*") != true)
 							{
-								// Only the text after the first "=" is replaced; any further "="
-								// parts of the old value are kept, so "k=a=b" becomes "k=new=b".
-								string[] LineArray = allLinesArray[x].Split(Convert.ToChar("="));
+								// The whole text after the first "=" is replaced, so "k=a=b"
+								// becomes "k=new".
+								string[] LineArray = allLinesArray[x].Split(new char[] {'='}, 2);
 								LineArray[1] = entry;
 								allLinesArray[x] = String.Join("=",LineArray);
 								bAlreadyDone = true;
@@ -609,7 +614,7 @@ namespace quatetra
 			else // Look for key in general/any section
 			{
 
-				if(AllLines.ToLower().IndexOf(key.ToLower() + "=") >= 0)
+				if(Regex.IsMatch(AllLines, @"^\s*" + Regex.Escape(key) + "=", RegexOptions.IgnoreCase | RegexOptions.Multiline))
 				{
 					for(int f = 0; f <= allLinesArray.Length -1 ; f++)
 					{
@@ -754,8 +759,8 @@ namespace quatetra
 
 
 		/// <summary>
-		/// Returns the trimmed text between the first and second "=", or an "Error:" string; a key
-		/// whose value is empty is reported as not existing.
+		/// Returns the trimmed text after the first "=" (only up to the second "=" when no section
+		/// is given), or an "Error:" string; a key whose value is empty is reported as not existing.
 		/// </summary>
 		public static string iniRead(string path, string section, string key)
 		{
@@ -802,7 +807,7 @@ namespace quatetra
 							{
 								// Lines are not trimmed here, so a key indented with spaces is not
 								// found.
-								sValue = (allLinesArray[x].Split(Convert.ToChar("="))[1]);
+								sValue = (allLinesArray[x].Split(new char[] {'='}, 2)[1]);
 								break;
 							}
 						}
@@ -858,8 +863,8 @@ namespace quatetra
 
 
 		/// <summary>
-		/// Missing keys keep whatever value the caller already put in KeyValuePair; values keep
-		/// their trailing CR and are not trimmed.
+		/// Missing keys keep whatever value the caller already put in KeyValuePair; values lose a
+		/// trailing CR but are not otherwise trimmed.
 		/// </summary>
 		public static void iniReadMany(string path, string section, ref string[,] KeyValuePair)
 		{
@@ -912,7 +917,7 @@ namespace quatetra
 							if (myLine.ToLower().StartsWith(KeyValuePair[z, 0].ToLower() + "="))
 							{
 								string[] LineArray = allLinesArray[x].Split(Convert.ToChar("="));
-								KeyValuePair[z, 1] = LineArray[1];
+								KeyValuePair[z, 1] = LineArray[1].TrimEnd('\r');
 								break;
 							}
 
@@ -1172,8 +1177,7 @@ namespace quatetra
 						if (myLine.ToLower().IndexOf("[" + section.ToLower() +"]") >= 0)
 						{
 							currentSection = true;
-							// Skips the header line itself; if the header is the last line, the
-							// index below goes out of range.
+							// Skips the header line itself.
 							x++;
 						}
 						else
@@ -1182,7 +1186,7 @@ namespace quatetra
 						}
 					}
 
-					if ((currentSection) && (allLinesArray[x].StartsWith("*") != true) && (allLinesArray[x] != ""))
+					if ((currentSection) && (x < allLinesArray.Length) && (allLinesArray[x].StartsWith("*") != true) && (allLinesArray[x] != ""))
 					{
 
 						if (temp == "")
@@ -1361,9 +1365,11 @@ namespace quatetra
 		/// </summary>
 		public static FileInformation[] VersionInfo(string Directory, bool recursive)
 		{
-			// GetFileList returns null when the directory cannot be listed, so files.Length throws
-			// here.
+			// GetFileList returns null when the directory cannot be listed; that and an empty
+			// listing give an empty result.
 			string[] files = GetFileList(Directory, "*.*", recursive);
+			if (files == null || (files.Length == 1 && files[0] == ""))
+				return new FileInformation[0];
 			FileInformation[] array_version_information = new FileInformation[files.Length];
 
 			for (int i=0; i < files.Length; i++)
@@ -1457,9 +1463,9 @@ namespace quatetra
 				{
 					for(int i =0; i < dirs.Length;i ++)
 					{
-						// Joining a null sub-result gives "", so unreadable subfolders are
+						// A null sub-result is treated as empty, so unreadable subfolders are
 						// skipped.
-						string ret = String.Join(Convert.ToString((char)3), GetFileList(dirs[i], filter, recursive));
+						string ret = String.Join(Convert.ToString((char)3), GetFileList(dirs[i], filter, recursive) ?? new string[0]);
 						if (ret != "")
 						{
 							if (Allfiles == "")
