@@ -111,6 +111,7 @@ namespace quatetra
 						else
 						{
 							ERRORS = ERRORS + "Wrong message number received (" + MsgNum + "): " + note1m + ">>" + note2m + "\r\n";
+							note2m = "";
 							// The buffers are renewed after a mismatched reply so the retry loop
 							// condition sees them as empty again.
 							cons = new System.Text.StringBuilder(128);
