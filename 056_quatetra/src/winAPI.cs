@@ -75,7 +75,7 @@ namespace quatetra
 
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "GetWindowText", ExactSpelling = false)]
         [return: System.Runtime.InteropServices.MarshalAs(UnmanagedType.I4)]
-        private static extern int GetWindowText(int hwnd, StringBuilder Name, long Len);
+        private static extern int GetWindowText(int hwnd, StringBuilder Name, int Len);
         
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "EnumWindows", ExactSpelling = false)]
         [return: System.Runtime.InteropServices.MarshalAs(UnmanagedType.I4)]
@@ -100,7 +100,7 @@ namespace quatetra
         
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "GetClassName", ExactSpelling = false)]
         [return: System.Runtime.InteropServices.MarshalAs(UnmanagedType.I4)]
-        private static extern int GetClassName(int hwnd, StringBuilder ClassName, long Len);
+        private static extern int GetClassName(int hwnd, StringBuilder ClassName, int Len);
         
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "SendMessage", ExactSpelling = false)]
         [return: System.Runtime.InteropServices.MarshalAs(UnmanagedType.I4)]
@@ -176,11 +176,11 @@ namespace quatetra
 
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "GetWindowTextA", ExactSpelling = false)]
         [return: System.Runtime.InteropServices.MarshalAs(UnmanagedType.I4)]
-        private static extern int GetWindowTextA(int hwnd, StringBuilder Name, long Len);
+        private static extern int GetWindowTextA(int hwnd, StringBuilder Name, int Len);
 
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "MessageBox", ExactSpelling = false)]
         [return: System.Runtime.InteropServices.MarshalAs(UnmanagedType.I4)]
-        private static extern int MessageBox(int hwnd, string text, string caption, long type); 
+        private static extern int MessageBox(int hwnd, string text, string caption, int type); 
 
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "GetDlgCtrlID", ExactSpelling = false)]
         [return: System.Runtime.InteropServices.MarshalAs(UnmanagedType.I4)]
