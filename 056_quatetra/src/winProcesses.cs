@@ -153,13 +153,13 @@ namespace quatetra {
             if (cmdLineArgs != "") {
                 p.StartInfo.Arguments = cmdLineArgs;
             }
-            p.Start();
+            bool started = p.Start();
 
             // An exitTimeout of -99 means wait with no limit; any other value is passed on as
             // milliseconds.
-            if (exitTimeout == -99) {
+            if (started && exitTimeout == -99) {
                 p.WaitForExit();
-            } else {
+            } else if (started) {
                 p.WaitForExit(exitTimeout);
             }
             p.Close();
@@ -253,15 +253,16 @@ namespace quatetra {
             stdin.AutoFlush = true;
 
             // Standard input is closed after the single line is written so a child reading to end
-            // of input can finish; output is then read before error.
+            // of input can finish; output and error are then read together.
             if (input != "") {
                 stdin.WriteLine(input);
                 stdin.Close();
 
+                var errTask = stderr.ReadToEndAsync();
                 output  = stdout.ReadToEnd();
                 // Error text is appended to whatever the caller passed in, so reusing the same
                 // variable across calls accumulates messages.
-                error   = error + stderr.ReadToEnd();
+                error   = error + errTask.Result;
             } else {
                 // With empty input the child is not read at all; both outputs get a fixed marker
                 // instead and the child is left running.
