@@ -387,9 +387,9 @@ namespace TorveVia.ADXProject.ProjXfer
                 // to compute negative number
                 if (lTempEnd < lTempStart)
                 {
-                    checked
+                    unchecked
                     {
-                        lLapTime = lTempEnd + (int.MaxValue - lTempStart);
+                        lLapTime = lTempEnd - lTempStart;
                     }
                 }
                 else
