@@ -240,7 +240,10 @@ namespace TorveVia.ADXProject.ProjXfer
                 string tempValue = "VC" + @"\";
                 // Inserts "VC\" before index 1 so the parent directory is created before its
                 // subfolders; FTP creation of a child fails when its parent is missing.
-                tempDirList.Add(tempValue, null, 1);
+                if (tempDirList.Count == 0)
+                    tempDirList.Add(tempValue);
+                else
+                    tempDirList.Add(tempValue, null, 1);
 
 
                 switch (m_eFileXferMethod)
