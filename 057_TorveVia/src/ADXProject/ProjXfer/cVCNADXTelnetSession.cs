@@ -390,9 +390,8 @@ namespace TorveVia.ADXProject.ProjXfer
 
 				case CMDTYPE.CMDTYPE_EXEC_SCRIPT:
 					{
-						// The script name is appended without quoting, unlike the other commands
-						// that take an argument.
-						GetCommandStr = k_bsCmd_SH + in_rbsOption;
+						// The script name is quoted like the other commands that take an argument.
+						GetCommandStr = k_bsCmd_SH + QuoteShellArg(in_rbsOption);
 						break;
 					}
 
