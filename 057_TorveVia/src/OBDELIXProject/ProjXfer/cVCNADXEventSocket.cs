@@ -197,13 +197,16 @@ namespace TorveVia.ADXProject.ProjXfer
 
 			// 受信したデータを蓄積するためのキューを受信開始前にクリア
 			eReceivedEventIndex argIndex = eReceivedEventIndex.RecdEventIndex_EventID;
-			// Clearing on every arrival means a reader only sees fields from the current event,
-			// never leftovers from an earlier one.
-			NewLateBinding.LateIndexSet(m_vReceivedEvent, new object[] { argIndex, null }, null);
-			argIndex = eReceivedEventIndex.RecdEventIndex_PrmSize;
-			NewLateBinding.LateIndexSet(m_vReceivedEvent, new object[] { argIndex, null }, null);
-			argIndex = eReceivedEventIndex.RecdEventIndex_Prm;
-			NewLateBinding.LateIndexSet(m_vReceivedEvent, new object[] { argIndex, null }, null);
+			// Clearing on each arrival that does not continue an event means a reader only sees
+			// fields from the current event, never leftovers from an earlier one.
+			if (m_eEventReception != eEventReceptionStatus.EventReception_Receiving)
+			{
+				NewLateBinding.LateIndexSet(m_vReceivedEvent, new object[] { argIndex, null }, null);
+				argIndex = eReceivedEventIndex.RecdEventIndex_PrmSize;
+				NewLateBinding.LateIndexSet(m_vReceivedEvent, new object[] { argIndex, null }, null);
+				argIndex = eReceivedEventIndex.RecdEventIndex_Prm;
+				NewLateBinding.LateIndexSet(m_vReceivedEvent, new object[] { argIndex, null }, null);
+			}
 
 			string bsDiscard = "";
 
@@ -292,6 +295,11 @@ namespace TorveVia.ADXProject.ProjXfer
 					Debug.Print("[CmdSocket] !!!ERROR!!! ConnectAborted");
 					CloseConnection();
 					break;
+
+				// その他のエラー(接続前なら待ちを終わらせる)
+				default:
+					if (!m_bConnected) m_bConnectionRefused = true;
+					break;
 			}
 		}
 
@@ -302,7 +310,7 @@ namespace TorveVia.ADXProject.ProjXfer
 		}
 
 		/// <summary>
-		/// Does not time out; it returns only after a connect or one of the three flagged errors,
+		/// Does not time out; it returns only after a connect or an error that sets the refused flag,
 		/// and then resets the refused flag for the next attempt.
 		/// </summary>
 		private void WaitConnected()
