@@ -336,9 +336,10 @@ namespace SolutionData
                     {
                         string sTemp = Value;
                         Console.Shared.FindHelper.ReplaceChanInLine(ref sTemp, st, Params.ReplaceText, ChanList);
-                        // The replaced text is set through a property by name; the float and int
-                        // properties cannot take a string and the set throws.
-                        GetType().GetProperty(FieldName).SetValue(this, sTemp);
+                        // The replaced text is converted to the property's type and set through
+                        // the property by name.
+                        PropertyInfo PI = GetType().GetProperty(FieldName);
+                        PI.SetValue(this, Convert.ChangeType(sTemp, PI.PropertyType));
                         Params.ReplaceCount += ChanList.Count;
                     }
                     else
