@@ -272,12 +272,13 @@ namespace SolutionData
 
             public override bool IsLoaded
             {
-                // Clearing _Files through IsLoaded makes the next access reload from file;
-                // _FileSet is not cleared.
+                // Clearing _Files and _FileSet through IsLoaded makes the next access reload from
+                // file.
                 get { return _Files != null; }
                 set
                 {
                     _Files = null;
+                    _FileSet.Clear();
                 }
             }
 
