@@ -202,6 +202,7 @@ namespace SolutionData
                         string strNew = Value;
                         Console.Shared.FindHelper.ReplaceChanInLine(ref strNew, SearchText, Params.ReplaceText, ChannelFound, ref nFoundCount);
                         GetType().GetProperty(FieldName).SetValue(this, strNew, null);
+                        Value = strNew;
 
                         // Counts the matches found, not the value that nFoundCount reports.
                         Params.ReplaceCount += ChannelFound.Count;                       
