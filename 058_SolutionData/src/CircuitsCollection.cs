@@ -98,24 +98,24 @@ namespace SolutionData
                 return false;
             }
 
-            // The values are written without XML escaping, so a value holding '<' or '&' would
-            // produce a file that Load cannot read.
+            // The values are XML-escaped, so a value holding '<' or '&' still produces a file
+            // that Load can read.
             System.IO.StreamWriter stream = new System.IO.StreamWriter(GetCircuitXmlFile());
             stream.WriteLine("<?xml version=\"1.0\" encoding=\"utf-8\" ?>");
             stream.WriteLine("<circuits>");
             for (int r = 0; r < this._Rows.Count; r++)
             {
                 stream.WriteLine("\t<circuit>");
-                stream.WriteLine("\t\t<charger>" + this._Rows[r].Cycler + "</charger>");
-                stream.WriteLine("\t\t<address>" + this._Rows[r].CirAddress + "</address>");
-                stream.WriteLine("\t\t<name>" + this._Rows[r].CirID + "</name>");
-                stream.WriteLine("\t\t<mode>" + this._Rows[r].CirMode + "</mode>");
-                stream.WriteLine("\t\t<chanassign>" + this._Rows[r].ChanAssign + "</chanassign>");
-                stream.WriteLine("\t\t<canbus>" + this._Rows[r].CanBus1 + "</canbus>");
-                stream.WriteLine("\t\t<canbus>" + this._Rows[r].CanBus2 + "</canbus>");
-                stream.WriteLine("\t\t<canbus>" + this._Rows[r].CanBus3 + "</canbus>");
-                stream.WriteLine("\t\t<test>" + this._Rows[r].Test + "</test>");
-                stream.WriteLine("\t\t<batteryid>" + this._Rows[r].BatteryID + "</batteryid>");
+                stream.WriteLine("\t\t<charger>" + XmlText(this._Rows[r].Cycler) + "</charger>");
+                stream.WriteLine("\t\t<address>" + XmlText(this._Rows[r].CirAddress) + "</address>");
+                stream.WriteLine("\t\t<name>" + XmlText(this._Rows[r].CirID) + "</name>");
+                stream.WriteLine("\t\t<mode>" + XmlText(this._Rows[r].CirMode) + "</mode>");
+                stream.WriteLine("\t\t<chanassign>" + XmlText(this._Rows[r].ChanAssign) + "</chanassign>");
+                stream.WriteLine("\t\t<canbus>" + XmlText(this._Rows[r].CanBus1) + "</canbus>");
+                stream.WriteLine("\t\t<canbus>" + XmlText(this._Rows[r].CanBus2) + "</canbus>");
+                stream.WriteLine("\t\t<canbus>" + XmlText(this._Rows[r].CanBus3) + "</canbus>");
+                stream.WriteLine("\t\t<test>" + XmlText(this._Rows[r].Test) + "</test>");
+                stream.WriteLine("\t\t<batteryid>" + XmlText(this._Rows[r].BatteryID) + "</batteryid>");
                 stream.WriteLine("\t</circuit>");
             }
             stream.WriteLine("</circuits>");
@@ -136,6 +136,11 @@ namespace SolutionData
             UpdateCircuitIniAndCalcFiles();
 
             return true;
+        }
+
+        private static string XmlText(object value)
+        {
+            return value == null ? "" : System.Security.SecurityElement.Escape(value.ToString());
         }
 
         /// <summary>
@@ -229,10 +234,10 @@ namespace SolutionData
                     {
                         //The circuit ID has changed, so rename the files.
                         string strNewFile = Solution.Dir + "\\" + this._Rows[r].CirIDOld + ".ini";
-                        // If the old ini is missing, the move takes the Cct.ini template instead,
-                        // which removes that template from the directory.
+                        // If the old ini is missing, the Cct.ini template is copied instead,
+                        // which leaves that template in the directory.
                         if (!System.IO.File.Exists(strNewFile)) strNewFile = strCctIni;
-                        try { System.IO.File.Move(strNewFile, strOldIni); }
+                        try { if (strNewFile == strCctIni) System.IO.File.Copy(strCctIni, strOldIni, true); else System.IO.File.Move(strNewFile, strOldIni); }
                         catch { }
                         RenameCircuitCalcFile(this._Rows[r].CirIDOld, this._Rows[r].CirID);
                     }
