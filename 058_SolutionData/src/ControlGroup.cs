@@ -200,9 +200,8 @@ namespace SolutionData
 			if (!string.IsNullOrEmpty(Message))
 			{
 				Solution.MsgBox(Message, MessageBoxButtons.OK, MessageBoxIcon.None);
-				// A failed check shows the messages and returns true without writing, so callers
-				// see no failure while the file stays unsaved.
-				return true;
+				// A failed check shows the messages and returns false without writing.
+				return false;
 			}
 			try
 			{
