@@ -46,7 +46,7 @@ namespace SolutionData
                 return Ret;
 
             filePath = filePath.Substring(0, Pos + 1);
-            string[] sibs = Directory.GetFiles(filePath + "*" + ex);
+            string[] sibs = Directory.GetFiles(filePath, "*" + ex);
             foreach (string sib in sibs)
             {
                 if (sib == "." || sib == "..")
@@ -82,6 +82,8 @@ namespace SolutionData
         /// </summary>
         public ControlGroupRow(ControlGroup Parent, string filePath = "", string[] Lines = null)
         {
+            _FilePath = filePath;
+            _Name = Path.GetFileName(filePath);
             if (Lines == null)
             {
                 Lines = new string[ControlGroupRow.FieldsCount];
@@ -116,8 +118,6 @@ namespace SolutionData
                 Lines[21] = "";		// SPMinChannel
                 Lines[22] = "";         // SPMaxChannel
             }
-            _FilePath = filePath;
-            _Name = Path.GetFileName(filePath);
             this.Parent = Parent;
             // A copy is taken so that later edits do not write into the caller's array.
             _Fields = new List<string>(Lines);
@@ -747,6 +747,7 @@ namespace SolutionData
                         // FieldName must be the name of a public writable property of this class,
                         // because the new value is assigned through reflection.
                         GetType().GetProperty(FieldName).SetValue(this, NewValue, null);
+                        Value = NewValue;
                         Params.ReplaceCount += PosList.Count;
                     }
                     else
