@@ -204,8 +204,8 @@ namespace SolutionData
             {
                 return true;
             }
-            // The handle is created only once. When the native Load fails, the handle stays set,
-            // so IsLoaded reports true after a failed load.
+            // The handle is created only once. When the native Load fails, the handle is released,
+            // so IsLoaded stays false after a failed load.
             if (IntPtr.Zero == _Handle)
             {
                 GetDataDef();
@@ -217,6 +217,11 @@ namespace SolutionData
             }
 
             bool b = Console.Shared.DataBase.Load(_Handle, NewFilePath);
+            if (!b)
+            {
+                Console.Shared.DataBase.Delete(_Handle);
+                _Handle = IntPtr.Zero;
+            }
 
             return b;
         }
@@ -401,8 +406,12 @@ namespace SolutionData
                         FieldName == DBFile.HARDWARE_CONFIGURATION)
                 {
                     // These flag fields are mirrored into the RDB as floats. A non-numeric Value
-                    // makes float.Parse throw after the file has already been changed.
-                    Console.Shared.RDB.RDBGetHandleWrite(ChannelName, FieldName, float.Parse(Value));
+                    // is not written to the RDB.
+                    float fValue;
+                    if (float.TryParse(Value, out fValue))
+                    {
+                        Console.Shared.RDB.RDBGetHandleWrite(ChannelName, FieldName, fValue);
+                    }
                     return bret;
                 }
                 else if (FieldName == DBFile.SCAN_RATE)
@@ -796,7 +805,7 @@ namespace SolutionData
                 // the flag changes, because UpdateChannelsInRDB compares against the current
                 // Active state.
                 if(_Handle != IntPtr.Zero){ 
-                    UpdateChannelsInRDB(value); 
+                    UpdateChannelsInRDB(value || DefaultDatabaseFile); 
                 }
                 _IsDBPreload = value;
             }
