@@ -96,6 +96,7 @@ namespace SolutionData
                         string NewValue = Value;
                         Console.Shared.FindHelper.ReplaceChanInLine(ref NewValue, SearchString, Params.ReplaceText, FindChars);
                         Row.GetType().GetProperty( FieldName ).SetValue( Row, NewValue );  //reset for next search
+                        Value = NewValue;
                         Params.ReplaceCount += FindChars.Count;
                     }
                     else
