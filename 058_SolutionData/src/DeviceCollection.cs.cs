@@ -447,6 +447,7 @@ namespace SolutionData {
                     var def = FindByDriverPrefix(pfx);
                     if (def != null) {
                         AddExistingDevice(name, def);
+                        addedNames.Add(name);
                     }
                 }
             }
