@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -186,7 +187,7 @@ namespace SolutionData
             DeviceID = 0;
 
 
-            using (var drvFile = new System.IO.StreamReader(configDrvPath, System.Text.Encoding.Default))
+            using (var drvFile = new System.IO.StreamReader(File.Exists(configDrvPath) ? (Stream)File.OpenRead(configDrvPath) : Stream.Null, System.Text.Encoding.Default))
             {
                 var driverNames = new HashSet<String>(StringComparer.InvariantCultureIgnoreCase);
                 var deviceIDs = new HashSet<Int32>();
@@ -211,7 +212,9 @@ namespace SolutionData
 
                         var drvName = sections[0].Trim();
 
-                        if (drvName.StartsWith(this._DriverPrefix))
+                        if (drvName.StartsWith(this._DriverPrefix)
+                            || (!this._first_instance_has_num && String.Equals(drvName, this._DriverPrefix.TrimEnd('_'), StringComparison.InvariantCultureIgnoreCase))
+                            || (this._DriverPrefix.StartsWith("CanNeo#_") && Regex.IsMatch(drvName, "^" + Regex.Escape(this._DriverPrefix).Replace("\\#", "\\d+") + "$", RegexOptions.IgnoreCase)))
                         {
                             // For the exact "CanNeo" prefix, only names at most one character
                             // longer are counted, so "CanNeo1" counts and longer names sharing the
@@ -270,7 +273,7 @@ namespace SolutionData
                         //Find first available driver instance number
                         for (var i = this._FirstInstance; i <= this._MaxInstances; i++)
                         {
-                            string drvInstanceName = this._DriverPrefix + i.ToString();
+                            string drvInstanceName = this._DriverPrefix.StartsWith("CanNeo#_") ? this._DriverPrefix.Replace("#", i.ToString()) : this._DriverPrefix + i.ToString();
                             if (!driverNames.Contains(drvInstanceName))
                             {
                                 newDrvName = drvInstanceName;
