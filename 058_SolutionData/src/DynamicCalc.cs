@@ -444,7 +444,7 @@ namespace SolutionData
                 File.Delete(_OrgLabCalcFile);
 
             // generate labcalc file from dynamic calc file....
-            GenerateLabCalcFile();
+            GenerateLabCalcFile(NewFilePath);
 
             return true;
         }
@@ -591,7 +591,8 @@ namespace SolutionData
             {
                 String strCondition = "", strFormula1, strFormula2;
                 String strLeftMatch = strFormula.Substring(iPos + 3);
-                iPos = strLeftMatch.LastIndexOf(')');
+                int iCondEnd = strLeftMatch.IndexOf("\\n");
+                iPos = (iCondEnd == -1) ? strLeftMatch.LastIndexOf(')') : strLeftMatch.LastIndexOf(')', iCondEnd);
                 if (iPos != -1)
                 {
                     strCondition = strLeftMatch.Substring(0, iPos + 1);
@@ -698,13 +699,13 @@ namespace SolutionData
         }
         #endregion Save methos
 
-        private void GenerateLabCalcFile()
+        private void GenerateLabCalcFile(string SavePath)
         {
             StreamWriter writer;
 
-            // Replaces the last three characters of FilePath, assuming a three-letter extension.
+            // Replaces the last three characters of the saved file path, assuming a three-letter extension.
             // "calc.prc" becomes "calc.xml".
-            writer = new StreamWriter(FilePath.Substring(0, FilePath.Length - 3) + "xml");
+            writer = new StreamWriter(SavePath.Substring(0, SavePath.Length - 3) + "xml");
             if (writer == null)
             {
                 Solution.MsgBox(String.Format(Resources.DYNACALC_ERROR_OPEN_LABCALC_FILE, Name));
@@ -915,9 +916,13 @@ namespace SolutionData
 
             for (int i = 0; i < lstFormulaVars.Count; i++)
             {
-                // Plain substring replace, so a variable name found inside a longer name or a
-                // function name is also prefixed.
-                strFormula = strFormula.Replace(lstFormulaVars[i], "Slice:" + lstFormulaVars[i]);
+                // Only whole names are prefixed: a match touching another channel-name character
+                // is left alone.
+                String strIn = strFormula;
+                strFormula = System.Text.RegularExpressions.Regex.Replace(strIn, System.Text.RegularExpressions.Regex.Escape(lstFormulaVars[i]), m =>
+                    ((m.Index > 0 && Console.Shared.RDB.RDBIsCharValidForChanName(strIn[m.Index - 1], -1)) ||
+                     (m.Index + m.Length < strIn.Length && Console.Shared.RDB.RDBIsCharValidForChanName(strIn[m.Index + m.Length], -1)))
+                        ? m.Value : "Slice:" + m.Value);
             }
 
             return strFormula;
