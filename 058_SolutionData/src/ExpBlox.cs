@@ -13,7 +13,10 @@ namespace SolutionData
         public void Load()
         {
             // The devices table file:
-            StreamReader reader = new StreamReader(Path.Combine(Solution.Dir, "Devices.fil"));
+            string strPath = Path.Combine(Solution.Dir, "Devices.fil");
+            if (!File.Exists(strPath))
+                return;
+            StreamReader reader = new StreamReader(strPath);
             if (reader == null)
                 return;
 
