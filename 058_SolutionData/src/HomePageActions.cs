@@ -14,8 +14,16 @@ namespace SolutionData
 		{
 			foreach ( Action Action in this )
 			{
-				if ( !Action.Process.HasExited )
-					Action.Process.Kill();
+				// An action without a started (or with a disposed) process is skipped, so the
+				// others are still ended and nothing is thrown, also on the finalizer thread.
+				try
+				{
+					if ( !Action.Process.HasExited )
+						Action.Process.Kill();
+				}
+				catch
+				{
+				}
 			}
 		}
 
