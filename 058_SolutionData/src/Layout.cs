@@ -205,7 +205,7 @@ namespace SolutionData
             try
             {
                 if (_xml == null)
-                    _xml = new XmlDocument();
+                    Load(null);
                 XmlNode xml = Xml;
                 // Xml is null only when the document has no Layout root; a root element is then
                 // written to disk first.
