@@ -245,7 +245,7 @@ namespace SolutionData
             if (NewFilePath == null)
                 NewFilePath = FilePath;
             if (!IsLoaded)
-                Load(NewFilePath);
+                Load(FilePath);
             else // if is loaded then rows could have an in group status changed
                 UpdateLimitGroupWithDefaultLim();
 
@@ -306,7 +306,7 @@ namespace SolutionData
             }
             try
             {
-                System.IO.File.WriteAllLines(NewFilePath, text.ToArray());
+                System.IO.File.WriteAllLines(NewFilePath, text.ToArray(), Encoding.Default);
             }
             catch (Exception)
             {
