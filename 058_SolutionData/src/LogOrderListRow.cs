@@ -178,7 +178,7 @@ namespace SolutionData
 
 				string temp = "LH";
 
-				if (LogSigma)
+				if (LogSigma && (value || GetSettings("LHG")))
 				{
 					temp = temp + "G";
 				}
