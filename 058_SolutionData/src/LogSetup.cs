@@ -54,7 +54,7 @@ namespace SolutionData
 		}
 		set
 		{
-			SolutionCollectionHelper.SetDirty(this, false);
+			SolutionCollectionHelper.SetDirty(this, value);
 		}
 		}
 
