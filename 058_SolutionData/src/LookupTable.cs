@@ -162,12 +162,14 @@ namespace SolutionData
 				{
 					lines = File.ReadAllLines(PropFilePath);
 					LoadProperties(lines);
+					_PropertiesUnreadable = false;
 				}
-				catch (Exception) { }
+				catch (Exception) { _PropertiesUnreadable = true; }
 			}
 			else
 			{
 				EnableProperties = false;
+				_PropertiesUnreadable = false;
 			}
 			return success;
 		}
@@ -217,7 +219,7 @@ namespace SolutionData
 				if (!EnableProperties)
 				{
 					// Delete properties file if it exists
-					if (File.Exists(propFilePath))
+					if (File.Exists(propFilePath) && !_PropertiesUnreadable)
 					{
 						File.Delete(propFilePath);
 					}
@@ -238,6 +240,7 @@ namespace SolutionData
 		#region [ Properties ]
 
 		public bool EnableProperties { get; set; }
+		private bool _PropertiesUnreadable;
 		public string XChannel { get; set; }
 		public string YChannel { get; set; }
 		public string ResultChannel { get; set; }
