@@ -291,6 +291,8 @@ namespace SolutionData
 		private void FindHelperStepTask(FindParams Params, List<FindItem> Found, MasterScheduleData.Step Step, string PropName, string NameDesc, MasterScheduleData.StepTask StepTask)
 		{
 			
+			if (StepTask == null)
+				return;
 			foreach (string SearchText in Params.SearchText)
 			{
 				if (StepTask.args != null)
