@@ -446,8 +446,9 @@ namespace SolutionData
         public static bool Add(string ModuleFilePath, string NewModuleID, string ModuleName, bool SkipConfigDrv = false)
         {
             // The trailing backslash after the solution folder is passed as part of the argument,
-            // and paths or names with spaces would split into extra arguments.
-            string args = string.Format(@"{0} {1} {2}\ TRUE {3} TRUE", ModuleFilePath, NewModuleID, Solution.Dir, ModuleName);
+            // doubled so it does not escape the closing quote; paths and names are quoted so
+            // spaces stay within one argument.
+            string args = string.Format(@"""{0}"" {1} ""{2}\\"" TRUE ""{3}"" TRUE", ModuleFilePath, NewModuleID, Solution.Dir, ModuleName);
             if (SkipConfigDrv)
             {
                 args += " /skipconfigdrv";
@@ -552,7 +553,7 @@ namespace SolutionData
                 info.WorkingDirectory = Solution.ExecuteDir;
                 info.FileName = Path.Combine(Solution.ExecuteDir, "TestMgr.exe");
 
-                info.Arguments = string.Format(@"{0} /CopyModule {1} {2} {3}", GetDefaultTestMgrArgs(), SrcId, NewName, Id);
+                info.Arguments = string.Format(@"{0} /CopyModule {1} ""{2}"" {3}", GetDefaultTestMgrArgs(), SrcId, NewName, Id);
                 info.WindowStyle = ProcessWindowStyle.Hidden;
                 info.UseShellExecute = false;
                 info.CreateNoWindow = true;
@@ -605,7 +606,7 @@ namespace SolutionData
                 info.FileName = Path.Combine(Solution.ExecuteDir, "TestMgr.exe");
                 // Quotes inside the comment are doubled so the comment stays one quoted argument.
                 var rep = Comment.Replace("\"", "\"\"");
-                info.Arguments = string.Format(@"{0} /ExportModule {1} {2} {3} {4} {5} ""{6}""",
+                info.Arguments = string.Format(@"{0} /ExportModule {1} ""{2}"" {3} ""{4}"" {5} ""{6}""",
                     GetDefaultTestMgrArgs(), Prefix, SrcPath, iCentral.ToString(), DstPath, NewName,  
                     rep);
                 info.WindowStyle = ProcessWindowStyle.Hidden;
@@ -733,7 +734,7 @@ namespace SolutionData
                 {
                     WorkingDirectory = Solution.ExecuteDir,
                     FileName = Path.Combine(Solution.ExecuteDir, "TestMgr.exe"),
-                    Arguments = string.Format(@"{0} /RenameModule {1} {2}", GetDefaultTestMgrArgs(), prefix, NewName), //relies on default location of modules
+                    Arguments = string.Format(@"{0} /RenameModule {1} ""{2}""", GetDefaultTestMgrArgs(), prefix, NewName), //relies on default location of modules
                     WindowStyle = ProcessWindowStyle.Hidden,
                     UseShellExecute = false,
                     CreateNoWindow = true
@@ -1063,14 +1064,17 @@ namespace SolutionData
                     {
                         string s = Value;
                         Console.Shared.FindHelper.ReplaceChanInLine(ref s, searchtext, Params.ReplaceText, index);
-                        // Replacing sets the public property whose name equals FieldName, so each
-                        // FieldName must match a writable property on Module; parameter fields
-                        // have no such property and throw here.
-                        GetType().GetProperty(FieldName).SetValue(this, s);
+                        // Replacing sets the public property whose name equals FieldName; fields
+                        // without a writable property on Module are skipped.
+                        var prop = GetType().GetProperty(FieldName);
+                        if (prop != null && prop.CanWrite)
+                        {
+                            prop.SetValue(this, s);
 
-                        // The replace count grows by the number of matches, not by the number of
-                        // fields changed.
-                        Params.ReplaceCount += index.Count;
+                            // The replace count grows by the number of matches, not by the number of
+                            // fields changed.
+                            Params.ReplaceCount += index.Count;
+                        }
                     }
                     else
                     {
