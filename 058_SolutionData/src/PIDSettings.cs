@@ -218,9 +218,8 @@ namespace SolutionData
                     if (Params.IsReplacing)
                     {
                         var s = Value;
-                        // Each later search text is matched against the original Value, not the
-                        // text already replaced, so several search texts in one pass can overwrite
-                        // each other's results.
+                        // Each later search text is matched against the text already replaced, so
+                        // several search texts in one pass build on each other's results.
                         Console.Shared.FindHelper.ReplaceChanInLine(ref s, SearchText, Params.ReplaceText, Matches);
 
                         // Replacement goes through the public property by name, so it creates an
@@ -228,6 +227,7 @@ namespace SolutionData
                         // exactly.
                         var prop = GetType().GetProperty(FieldName);
                         prop.SetValue(this, s);
+                        Value = s;
 
                         Params.ReplaceCount += Matches.Count;
                     }
