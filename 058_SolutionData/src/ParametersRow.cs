@@ -881,16 +881,19 @@ namespace SolutionData
                     {
                         string v = Value;
                         Console.Shared.FindHelper.ReplaceChanInLine(ref v, search, Params.ReplaceText, indexes);
-                        // The log order list is renamed only when the replacement differs by more
-                        // than letter case.
-                        if (!search.Equals(Params.ReplaceText, StringComparison.CurrentCultureIgnoreCase))
-                        {
-                            Solution.Parameters.UpdateLOL(search, Params.ReplaceText);
-                        }
                         // Sets the property through reflection, so Name must match a public
                         // property, and the setter's database write runs.
                         GetType().GetProperty(Name).SetValue(this, v, null);
-                        Params.ReplaceCount += indexes.Count;
+                        if ((string)GetType().GetProperty(Name).GetValue(this, null) == v)
+                        {
+                            // The log order list is renamed only when the replacement differs by more
+                            // than letter case.
+                            if (!search.Equals(Params.ReplaceText, StringComparison.CurrentCultureIgnoreCase))
+                            {
+                                Solution.Parameters.UpdateLOL(search, Params.ReplaceText);
+                            }
+                            Params.ReplaceCount += indexes.Count;
+                        }
                     }
                     else
                     {
