@@ -225,8 +225,17 @@ namespace SolutionData
         /// source.
         /// </summary>
         public ComboBoxPicklistRow(PicklistRow picklistRow)
-            : this(picklistRow.Parent, picklistRow.ToString())
+            : this(picklistRow.Parent, RowText(picklistRow))
         {
+        }
+
+
+        private static string RowText(PicklistRow row)
+        {
+            var combo = row as ComboBoxPicklistRow;
+            if (combo == null)
+                return row.ToString();
+            return string.Join(",", combo._Fields.ToArray());
         }
 
 
