@@ -190,7 +190,7 @@ namespace SolutionData
             // If it has non numeric or duplicate names, create an error
             // message, return false to not save it.
             string sErrorMsg = "";
-            if (!ValidateRows(out sErrorMsg))
+            if (_Rows != null && !ValidateRows(out sErrorMsg))
             {
                 DevExpress.XtraEditors.XtraMessageBox.Show(sErrorMsg, AppInfo.Name);
                 return false;
