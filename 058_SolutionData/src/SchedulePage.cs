@@ -119,7 +119,7 @@ public class SchedulePage
         string strLine = aryNotesLines[i];
         foreach (string chan in Params.SearchText)
         {
-          List<int> offsets = FindHelper.FindChanInLine(strLine, chan, Params.FindType);
+          List<int> offsets = FindHelper.FindChanInLine(aryNotesLines[i], chan, Params.FindType);
           if (offsets != null && offsets.Count > 0)
           {
             if (Params.IsReplacing)
@@ -196,7 +196,7 @@ public class SchedulePage
               // jump below the loop lands on that column rather than skipping it.
               if (k > 0 && !ScheduleColDef.IsHiddenEOSColumn(aryCols[i + k].Type))
               {
-                --i;
+                i += k - kEOSNumColumns;
                 break;
               }
 
@@ -211,6 +211,7 @@ public class SchedulePage
                     string strNew = strValue;
                     FindHelper.ReplaceChanInLine(ref strNew, chan, Params.ReplaceText, offsets);
                     row.SetField<string>(i + k, strNew);
+                    strValue = strNew;
                     Params.ReplaceCount += offsets.Count;
                   }
                   else
@@ -239,6 +240,7 @@ public class SchedulePage
                   string strNew = strValue;
                   FindHelper.ReplaceChanInLine(ref strNew, chan, Params.ReplaceText, offsets);
                   row.SetField<string>(i, strNew);
+                  strValue = strNew;
                   Params.ReplaceCount += offsets.Count;
                 }
                 else
