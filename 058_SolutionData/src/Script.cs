@@ -141,15 +141,15 @@ namespace SolutionData
         }
 
         /// <summary>
-        /// Reading loads the file on first use. Writing only sets the text; it does not mark the
-        /// script dirty.
+        /// Reading loads the file on first use; a file that can't be read reads as empty text and
+        /// stays not loaded. Writing only sets the text; it does not mark the script dirty.
         /// </summary>
         public string Text
         {
             get
             {
                 Load();
-                return _text;
+                return _text ?? "";
             }
             set
             {
@@ -309,7 +309,7 @@ namespace SolutionData
                 string newvalue = value;
                 if (newvalue == null || newvalue.Length <= 0)
                     newvalue = Script.NoReturnValue;
-                string oldvalue = parseReturn(_text);
+                string oldvalue = parseReturn(_text ?? "");
 
                 if (!newvalue.Equals(_Return))
                 {
@@ -373,7 +373,7 @@ namespace SolutionData
                 BindingListEx<Argument> newValue = value;
 
                 // Remove current arguments
-                string tmpText = re.Replace(_text, "");
+                string tmpText = re.Replace(Text ?? "", "");
 
                 // Format the new string
                 string argsToInsert = "";
@@ -435,7 +435,7 @@ namespace SolutionData
 
         /// <summary>
         /// Loads only when not already in memory, so any edits held in the text are kept. Any
-        /// failure gives false and leaves the text as far as it got.
+        /// failure gives false and leaves the text not loaded.
         /// </summary>
         public override bool Load(string LoadFilePath = null)
         {
@@ -502,6 +502,7 @@ namespace SolutionData
             }
             catch (Exception)
             {
+                _text = null;
                 return false;
             }
             return true;
@@ -617,7 +618,7 @@ namespace SolutionData
         {
             try
             {
-                if (!IsLoaded)
+                if (!IsLoaded && !Load() && !File.Exists(FilePath))
                     _text = "";
 
                 if (NewFilePath == null)
