@@ -6,6 +6,7 @@ using System.IO;
 using System.Text;
 using Console.Shared;
 using System.Linq;
+using System.Globalization;
 
 namespace SolutionData
 {
@@ -71,7 +72,7 @@ namespace SolutionData
             if (pos != -1)
             {
                 var str = line.Substring(0, pos).Replace("+", "").Trim();
-                double.TryParse(str, out delay);
+                double.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out delay);
             }
             return delay;
         }
@@ -79,6 +80,7 @@ namespace SolutionData
         public double GetTotalDelayTime()
         {
             double totalDelayTime = 0.0d;
+            if (_Rows == null) { return totalDelayTime; }
             foreach (var row in _Rows)
             {
                 string line = row.ToString();                
