@@ -14,7 +14,7 @@ namespace SolutionData
         {
             this.Parent = Parent;
             //DKAM-642: Split line with blank chars for whole string (not only first char).
-            _Fields = new List<string>(Line.Split((char[])null));
+            _Fields = new List<string>(Line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
             if (_Fields.Count > 0)
             {
 				//DKAM-1155: Remove "+" sign from delay time
@@ -106,7 +106,7 @@ namespace SolutionData
 
         internal static bool IsSetValueRowLine(String line)
         {
-            var fields = line.Split((char[])null);
+            var fields = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             // A line is a set row when its second whitespace field is SET, in any letter case, and
             // it has at least three fields.
             return (fields.Length > 2) && String.Compare(fields[1], "SET", StringComparison.InvariantCultureIgnoreCase) == 0;
