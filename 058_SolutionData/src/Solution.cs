@@ -532,13 +532,16 @@ namespace SolutionData
 
 			// Reset disposes _SingleInstance, so the new handle is only stored after Reset.
 			// Assigning it before would close the lock that was just created.
+			if (Reopen)
+			{
+				handle = _SingleInstance;
+				_SingleInstance = null;
+			}
+
 			Reset();
 
 
-			if (!Reopen)
-			{
-				_SingleInstance = handle;
-			}
+			_SingleInstance = handle;
 
 			if (Opened != null)
 			{
@@ -747,6 +750,7 @@ namespace SolutionData
 			ProcedureFolders.Clear();
 			Plugins.Clear();
 			Actions.Clear();
+			HiddenButtons.Clear();
 
 
 			string xmlFilePath = "";
@@ -1092,12 +1096,30 @@ namespace SolutionData
 				return false;
 			}
 
-			System.IO.StreamReader LogFile = new System.IO.StreamReader(LogPath);
+			System.IO.StreamReader LogFile = null;
+			try
+			{
+				LogFile = new System.IO.StreamReader(LogPath);
+			}
+			catch (Exception)
+			{
+			}
 			if (LogFile == null)
 				return true;
-			string strLog = LogFile.ReadToEnd();
+			string strLog;
+			try
+			{
+				strLog = LogFile.ReadToEnd();
+			}
+			catch (Exception)
+			{
+				return true;
+			}
+			finally
+			{
+				LogFile.Close();
+			}
 			strLog = strLog.Trim();
-			LogFile.Close();
 			// An empty log after parsing means no errors. Otherwise the user is shown the errors
 			// and an OK answer is treated as success.
 			if (strLog.Length == 0)
