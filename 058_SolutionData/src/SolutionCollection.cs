@@ -32,6 +32,8 @@ namespace SolutionData
 		public static void SetDirtyElements( ISolutionCollection sc, bool bDirty )
 		{
 			var IEnum = sc.Items as System.Collections.Generic.IEnumerable<SolutionItem>;
+			if ( IEnum == null )
+				return;
 			foreach ( SolutionItem si in IEnum )
 				si.IsDirty = bDirty;
 		}
