@@ -24,6 +24,7 @@ namespace SolutionData
 		private bool _Recurse;
 		private bool _ReuseNameInSubDirs;
 		private HashSet<string> _OriginalPaths; // list of file uniquely identified to see if new ones have to be addded to the savelist
+		private HashSet<string> _ExternalOriginalPaths; // subset of _OriginalPaths that are relative to the external folder
 		protected BindingListEx<T> _Items;
 		private bool _SaveEmptySubDirs;
 		private HashSet<string> _IgnoredNames;
@@ -436,6 +437,7 @@ namespace SolutionData
 
 			_Items = new BindingListEx<T>();
 			_OriginalPaths = new HashSet<string>( new PathComparer() ); // list of file uniquely identified to see if new ones have to be addded to the savelist
+			_ExternalOriginalPaths = new HashSet<string>( new PathComparer() );
 
 			if ( _SaveEmptySubDirs )
 				EnableSubDirs();
@@ -464,6 +466,7 @@ namespace SolutionData
 						SolutionItem.IsExternal = true;
 						DirOffset = Solution.ExternalFolder.Length;
 						RelativeFilePath = DirOffset + 1 < FilePath.Length ? FilePath.Substring( DirOffset + 1 ) : string.Empty;
+						_ExternalOriginalPaths.Add( RelativeFilePath );
 					}
 					else if ( FilePath.StartsWith( Solution.Dir, StringComparison.CurrentCultureIgnoreCase ) )  // if the relative path and the absolute path are the same then we have an outside file or a directory path metric problem.
 					{
@@ -553,7 +556,7 @@ namespace SolutionData
 			foreach ( string OriginalPath in new List<string>(_OriginalPaths) )
 			{
 				// find item in _Items that matches this file-system full path
-				string FilePath = Path.Combine( Solution.Dir, OriginalPath );
+				string FilePath = Path.Combine( _ExternalOriginalPaths.Contains( OriginalPath ) ? Solution.ExternalFolder : Solution.Dir, OriginalPath );
 				T _Item = _Items.SingleOrDefault(
 					delegate ( T _CurrentItem )
 					{
@@ -582,6 +585,7 @@ namespace SolutionData
 						string DirPath = Path.GetDirectoryName( FilePath );
 						FoldersChanged.Add( DirPath );
 						_OriginalPaths.Remove( OriginalPath );
+						_ExternalOriginalPaths.Remove( OriginalPath );
 					}
 					catch ( Exception )
 					{
@@ -639,6 +643,8 @@ namespace SolutionData
 				if ( _FilesAdded != null && !_OriginalPaths.Contains( Item.RelativeFilePath ) )
 					_FilesAdded.Add( Item.RelativeFilePath );  // record in optional list for checkout to source control - new file
 				_OriginalPaths.Add( Item.RelativeFilePath );  // no longer pending save
+				if ( Item.IsExternal )
+					_ExternalOriginalPaths.Add( Item.RelativeFilePath );
 			}
 
 			// look at optional folders
@@ -721,8 +727,8 @@ namespace SolutionData
 				FilePath = Path.Combine( Path.GetDirectoryName( Module.FilePath ), BaseFilePath );
 				if ( File.Exists( FilePath ) )
 				{
-					POrder = 1;
-					int.TryParse( Module.processorder, out POrder );
+					if ( !int.TryParse( Module.processorder, out POrder ) )
+						POrder = 1;
 					ProcessOrder.Add( POrder );
 					ModuleFilePaths.Add( FilePath );
 				}
