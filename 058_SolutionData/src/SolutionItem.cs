@@ -159,6 +159,7 @@ namespace SolutionData
                         string NewValue = Value;
                         FindHelper.ReplaceChanInLine( ref NewValue, SearchString, Params.ReplaceText, FindChars );
                         Item.GetType().GetProperty( FieldName ).SetValue( Item, NewValue );  //reset for next search
+                        Value = NewValue;
                         Params.ReplaceCount += FindChars.Count;
                     }
                     else
