@@ -619,12 +619,13 @@ namespace SolutionData
                     int orglen = script.Text.Length;
                     bool bValidChanBefore = false;
                     bool bValidChan = false;
-                    // Unlike the rename, this search is case-sensitive and checks only the first
-                    // hit in each script, so a later whole-word use is missed when the first hit
-                    // is inside a longer name.
+                    // Unlike the rename, this search is case-sensitive; each hit in a script is
+                    // checked until a whole-word use is found.
                     int index = script.Text.IndexOf(condName);
-                    if (index != -1)
+                    while (index != -1 && !bFound)
                     {
+                        bValidChanBefore = false;
+                        bValidChan = false;
                         if (index > 0)
                         {
                             bValidChanBefore = Console.Shared.RDB.RDBIsCharValidForChanName(System.Convert.ToChar(script.Text.Substring(index - 1, 1)));
@@ -642,6 +643,7 @@ namespace SolutionData
                         {
                             strUsedby += script.RelativeFilePath + "\n";
                         }
+                        index = (index < orglen) ? script.Text.IndexOf(condName, index + 1) : -1;
                     }
                 }
             }
