@@ -126,7 +126,7 @@ namespace SolutionData
                     // files and folders
                     foreach (var f in System.IO.Directory.EnumerateFileSystemEntries(FullPath))
                     {
-                        string relative_path = f.Substring(list.Folder.Length + 1);
+                        string relative_path = f.Substring(list.Folder.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
 
                         // is it a folder or a file?
                         if (System.IO.File.Exists(f))
