@@ -138,7 +138,7 @@ namespace SolutionData
             try
             {
                 Bitmap screenshot = new Bitmap(form.Bounds.Width, form.Bounds.Height);
-                form.DrawToBitmap(screenshot, form.Bounds);
+                form.DrawToBitmap(screenshot, new Rectangle(Point.Empty, form.Bounds.Size));
 
                 lock (_PreviewLock)
                 {
