@@ -39,6 +39,16 @@ namespace SolutionData
 
         public string CopyPasteFormat { get { return "CF_" + typeof(TopBarItem).Name; } }
 
+        private sealed class TopBarItemBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == typeof(TopBarItem).FullName)
+                    return typeof(TopBarItem);
+                throw new SerializationException();
+            }
+        }
+
         public object AddNew(string SubDir, object Clone)
         {
             TopBarItem newItem = null;
@@ -46,6 +56,7 @@ namespace SolutionData
             if(Clone != null)
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new TopBarItemBinder();
                 MemoryStream ms;
                 IDataObject iDataObject = Clone as IDataObject;
                 if(iDataObject != null)
