@@ -130,7 +130,7 @@ namespace SolutionData
                     File.Delete(previewFilePath);
                 }
 
-                if (!Save(previewFilePath))
+                if (!Load(null) || !Save(previewFilePath))
                 {
                     throw new Exception("Save temp file failed");
                 }
