@@ -51,7 +51,11 @@ namespace SolutionBuilder
                     return false;
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MsgBox.Show(ex.Message);
+                return false;
+            }
 
             //copy ConfigReport.css to current solution folder
             string cssSourceFile = RelativePath + "\\ConfigReport.css";
