@@ -201,7 +201,7 @@ namespace SolutionBuilder
 
             public IUndoItem[] SubItems
             {
-                get { return _list.ToArray(); }
+                get { return _list != null ? _list.ToArray() : new IUndoItem[0]; }
             }
         }
     }
