@@ -241,9 +241,9 @@ namespace SolutionBuilder
 			{
 					SolutionData.DeviceCollection.AddNewArgs args = new SolutionData.DeviceCollection.AddNewArgs();
 					args.DeviceDef = dev;
-					// ContextGroupItem is dereferenced without a null check here, though gi is
+					// With no group item selected no module is passed here; gi is also
 					// checked further down.
-					args.Module = ContextGroupItem.Module;
+					args.Module = ContextGroupItem?.Module;
 					SolutionItem si = Solution.Devices.AddNew(instance, args) as SolutionItem;
 
 					if(si != null)
