@@ -201,6 +201,10 @@ namespace SolutionBuilder {
       }
 
       private void btnReplace_Click(object sender, EventArgs e) {
+         // A rename may still be running; the button stays visible then, so the click is ignored.
+         if(workerFind.IsBusy) {
+            return;
+         }
          string NewName = editReplace.Text.Trim();
 
          // validate
@@ -226,8 +230,7 @@ namespace SolutionBuilder {
 
          Cursor.Current = Cursors.WaitCursor;
          Application.DoEvents();
-         // No IsBusy check here; the Rename button is only visible after a completed search and is
-         // hidden while a find runs.
+         // The worker is idle here; IsBusy is checked at the start of this handler.
          workerFind.RunWorkerAsync();
       }
 
