@@ -386,7 +386,7 @@ namespace SolutionBuilder
             // A module ID edit records its undo from the editor's old and new values while the
             // edit is still being validated.
             var u = new UndoPropertyChange(si, c.FieldName, BE.OldEditValue, BE.EditValue, um);
-            um.Add(u);
+            um?.Add(u);
         }
 
         private void GridView1_CustomDrawRowIndicator(object sender, RowIndicatorCustomDrawEventArgs e)
@@ -836,7 +836,15 @@ namespace SolutionBuilder
                 // The item is removed only after the clipboard write has succeeded. A
                 // serialization failure lands in the catch block and leaves the item in place.
                 if (Cut)
+                {
+                    // Only the copied item is left selected and focused, so the removal acts on it alone.
+                    var v = _CurrentView;
+                    var r = v.FindRow(Object);
+                    v.ClearSelection();
+                    v.FocusedRowHandle = r;
+                    v.SelectRow(r);
                     btnRemove_ItemClick(null, null);
+                }
                 EnableMenuItems();
             }
             catch (Exception)
@@ -937,7 +945,7 @@ namespace SolutionBuilder
             // and redo share one code path.
             var u = new SolutionEditors.UndoListMove(_Collection.Items as System.Collections.IList, si, Row);
             u.UndoRedo(false);
-            _UndoManager.Add(u);
+            AddUndo(u);
 
             // The dropped item is refocused at its new position.
             var r = gridView1.FindRow(si);
