@@ -497,8 +497,8 @@ namespace SolutionBuilder
 
         private void TreeList_FocusedNodeChanged(object sender, FocusedNodeChangedEventArgs e)
         {
-            // e.Node is assumed non-null here.
-            SolutionItem si = e.Node.Tag as SolutionItem;
+            // e.Node is null when no node has focus; the context is then cleared.
+            SolutionItem si = e.Node == null ? null : e.Node.Tag as SolutionItem;
             if (si == null)
             {
                 _ContextItem = null;
@@ -978,6 +978,11 @@ namespace SolutionBuilder
                 {
                     // prepend the old path since it's left out in the dialog
                     NewName = Path.Combine(Path.GetDirectoryName(gi.SubDir), NewName);
+                    if (_Groups.ContainsKey(NewName))
+                    {
+                        MsgBox.Show(string.Format(Resources.ERR_ADDGROUP_IN_USE, Path.GetFileName(NewName)));
+                        return;
+                    }
                     RenameGroup(gi, NewName);
                 }
             }
@@ -1024,9 +1029,9 @@ namespace SolutionBuilder
                 _Tree.SetItemName(_ContextItem, NewName);
                 FireFileChanged();
 
-                // Recorded on the selected Item, which may differ from the context item after a
+                // Recorded on the context item, which may differ from the selected Item after a
                 // right-click.
-                AddUndo(new UndoPropertyChange(Item, "Name", OldName, NewName));
+                AddUndo(new UndoPropertyChange(si, "Name", OldName, NewName));
                 ItemRenamed(si, OldName);
             }
         }
@@ -1368,6 +1373,17 @@ namespace SolutionBuilder
 
             if (!CheckGroupName(ref NewName))
             {
+                e.Cancel = true;
+                return;
+            }
+
+            string FullName = NewName;
+            GroupItem gi = ContextGroupItem;
+            if (gi != null && !string.IsNullOrEmpty(gi.SubDir))
+                FullName = Path.Combine(gi.SubDir, NewName);
+            if (_Groups.ContainsKey(FullName))
+            {
+                MsgBox.Show(string.Format(Resources.ERR_ADDGROUP_IN_USE, NewName));
                 e.Cancel = true;
                 return;
             }
