@@ -545,6 +545,7 @@ namespace SolutionBuilder
 			if (!this.SaveModified(true, false))
 			{
 				e.Cancel = true;
+				this._bCloseIgnoreChanges = false;
 			}
 			else
 			{
