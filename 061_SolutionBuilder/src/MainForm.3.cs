@@ -381,6 +381,8 @@ namespace SolutionBuilder
 				if (Solution.OpenResult.ModuleInPath == nOpenResult)
 				{
 					MsgBox.Show(string.Format(Resources.ERR_IS_MODULE, strSupportName), MessageBoxButtons.OK);
+					if (bPreDefined)
+						return false;
 				}
 				else if (Solution.OpenResult.AlreadyOpen == nOpenResult)
 				{
