@@ -393,6 +393,9 @@ namespace SolutionBuilder
 				// grid is rebuilt after the current command returns.
 				Reload();
 			}
+			else {
+				Solution.MsgBox("Failed to update: " + mod.DisplayName);
+			}
 		}
 
 		private void Add() {
@@ -452,10 +455,14 @@ namespace SolutionBuilder
 				return;
 			}
 
-			// Loop bounds come from names. If names is empty nothing is added; if another list is
-			// empty while names is not, indexing it below throws.
+			// Loop bounds come from names. If names is empty nothing is added; the path and prefix
+			// lists must hold one entry per name.
 			int total = names.Count;
 			if (total <= 0) return;
+			if (paths.Count != total || prefixes.Count != total) {
+				MsgBox.Show("The number of items for Name, Type, Path, and Prefix must match when using semicolons.");
+				return;
+			}
 
 			// All prefixes are validated before any module is added, so one bad prefix stops the
 			// whole batch rather than leaving it half done.
@@ -509,7 +516,7 @@ namespace SolutionBuilder
 			});
 
 			worker.IsBackground = true;
-			worker.Start();
+			prog.Shown += (s, e) => worker.Start();
 
 			prog.ShowDialog();
 
