@@ -47,6 +47,8 @@ namespace SolutionBuilder
 		
 		private void _Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			if (e.Error != null)
+				_DialogResult = DialogResult.Abort;
 			Close();
 		}
 
