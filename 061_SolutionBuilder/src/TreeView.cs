@@ -523,6 +523,7 @@ namespace SolutionBuilder
             Toolbar.Panel = null;
             p.Dispose();
           }
+          si.Editor = null;
           ToolbarEditor.Dispose();
           GC.Collect();  // Edit form has to be closed first
         }
@@ -822,6 +823,7 @@ namespace SolutionBuilder
         MainForm.LoadWaitBegin();
 
       DevExpress.XtraEditors.XtraUserControl Editor = GetCreateEditor();
+      _ShowItemEditor = Editor;
       ShowEditor(Editor);
 
       EventInfo ei = null;
@@ -839,6 +841,7 @@ namespace SolutionBuilder
     }
 
     Delegate _FinishShowItemDelegate = null;
+    DevExpress.XtraEditors.XtraUserControl _ShowItemEditor = null;
     private const string SET_ITEM_COMPLETE = "SetItemComplete";
 
     private void FinishShowItem()
@@ -850,12 +853,12 @@ namespace SolutionBuilder
       }
 
       EventInfo ei = null;
-      if (null != _Editor)
-        ei = _Editor.GetType().GetEvent(SET_ITEM_COMPLETE);
+      if (null != _ShowItemEditor)
+        ei = _ShowItemEditor.GetType().GetEvent(SET_ITEM_COMPLETE);
       if (null != ei)
       {
         _Tree.Control.Enabled = true;
-        ei.RemoveEventHandler(_Editor, _FinishShowItemDelegate);
+        ei.RemoveEventHandler(_ShowItemEditor, _FinishShowItemDelegate);
       }
       
       EnableMenuItems();
@@ -989,7 +992,7 @@ namespace SolutionBuilder
       foreach (object o in list)
       {
         SolutionItem si = o as SolutionItem;
-        if (null != si && string.Compare(si.SubDir, OldName, true) == 0)
+        if (null != si && string.Compare(si.SubDir, OldName, true) == 0 && null != _Tree.FindSolutionItem(Group.Tag, si))
         {
           MoveItem(Module, Module, si, NewName, false);
         }
@@ -1043,7 +1046,7 @@ namespace SolutionBuilder
 
       string NewValue = dlg.Value.Trim();
 
-      if (_EditorType.Name == "ControlGroupEditor" && _ContextItem == null)
+      if (_EditorType?.Name == "ControlGroupEditor" && _ContextItem == null)
       {
         if (string.Compare(NewValue, "CFG", true) == 0)
         {
@@ -1065,6 +1068,8 @@ namespace SolutionBuilder
         if (null != gi)
         {
           NewValue = Path.Combine(Path.GetDirectoryName(gi.SubDir), NewValue);
+          if (!CheckGroupPath(Module, NewValue))
+            return;
           if (_Collection == Solution.VCLScripts && gi.Active)
             Solution.VCLScripts.RenameAllowedSubDir(gi.SubDir, NewValue);
           RenameGroup(gi, NewValue);
@@ -1301,7 +1306,7 @@ namespace SolutionBuilder
         }
       }
 
-      if (_EditorType.Name == "DBFileEditor")
+      if (_EditorType?.Name == "DBFileEditor")
       {
         MemoryStream ms = data.GetData(_Collection.CopyPasteFormat) as MemoryStream;
         BinaryFormatter bf = new BinaryFormatter();
@@ -1528,7 +1533,7 @@ namespace SolutionBuilder
       dlg.FormClosing -= new System.Windows.Forms.FormClosingEventHandler(this.btnAddGroup_FormClosing);
       if (DialogResult.OK == dr)
       {
-        if (_EditorType.Name == "ControlGroupEditor")
+        if (_EditorType?.Name == "ControlGroupEditor")
         {
           if (string.Compare(dlg.Value, "CFG", true) == 0)
           {
@@ -1615,7 +1620,27 @@ namespace SolutionBuilder
         e.Cancel = true;
         return;
       }
+      GroupItem gi = ContextGroupItem;
+      string SubDir = (null != gi && !string.IsNullOrEmpty(gi.SubDir)) ? Path.Combine(gi.SubDir, s) : s;
+      if (!CheckGroupPath(dlg.Module, SubDir))
+      {
+        e.Cancel = true;
+        return;
+      }
       dlg.Value = s;
+    }
+
+    private bool CheckGroupPath(Module Module, string SubDir)
+    {
+      GroupKey key = new GroupKey();
+      key.Module = Module;
+      key.SubDir = SubDir;
+      if (_Groups.ContainsKey(key))
+      {
+        MsgBox.Show(string.Format(Resources.ERR_ADDGROUP_IN_USE, Path.GetFileName(SubDir)));
+        return false;
+      }
+      return true;
     }
 
     private void CreateUndoManager()
@@ -2147,7 +2172,7 @@ namespace SolutionBuilder
           if (null != obj.Module)
             hashIM += obj.Module.GetHashCode();
           if (null != obj.SubDir)
-            hashIM += obj.SubDir.GetHashCode();
+            hashIM += StringComparer.CurrentCultureIgnoreCase.GetHashCode(obj.SubDir);
           return hashIM;
         }
       }
