@@ -312,15 +312,15 @@ namespace ZenreLor
 
                 string[] no_channels;
 
-                // The buffer must hold all channel names joined by ';'. Its capacity is also
-                // passed as a short maxSize.
+                // The buffer must hold all channel names joined by ';'. Its capacity, limited to
+                // the short range, is also passed as a short maxSize.
                 StringBuilder SName = new StringBuilder(300000);
 
                 short lenReturn = -99;
 
                 short countReturn = -99;
 
-                int retrc = RDBListStrings("Channel Name", SName, ref lenReturn, ref countReturn, (short)SName.Capacity, ';');
+                int retrc = RDBListStrings("Channel Name", SName, ref lenReturn, ref countReturn, (short)Math.Min(SName.Capacity, short.MaxValue), ';');
 
                 // Zero means success. Any other return skips the split and the loop runs once over
                 // a single default element.
