@@ -11,7 +11,7 @@ namespace NordaTec.TcNgi.Components.DbcFileAccessor
         internal const string C_DBC_MSG = "BO_ ";
         internal const string C_DBC_MSG_COMMENT = "CM_ BO_ ";
         internal const string C_DBC_SIG = "SG_ ";
-        internal const string C_DBC_SIG_COMMENT = "SG_ BO_ ";
+        internal const string C_DBC_SIG_COMMENT = "CM_ SG_ ";
         internal const string C_DBC_SIG_VAL_TYPE = "SIG_VALTYPE_ ";
         internal const string C_DBC_MSG_ATTR_DEF = "BA_DEF_ ";
         internal const string C_DBC_MSG_ATTR_DEF_DEF = "BA_DEF_DEF_ ";
