@@ -645,7 +645,11 @@ namespace Console
                 // The series is rebuilt only when a channel is set; otherwise the limit applies at
                 // the next channel change.
                 if (_rvValueChannel != null)
+                {
+                    Monitor.Enter(chart);
                     SetupBarChart();
+                    Monitor.Exit(chart);
+                }
                 IsDirty = true;
             }
         }
