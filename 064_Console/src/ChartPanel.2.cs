@@ -659,14 +659,15 @@ namespace Console
                 return false;
             }
 
-            // ConnectGlobalBuffer may ask for a reset. The lock is released first, and the reset
-            // is then posted to the UI thread through BeginInvoke instead of being run inline from
-            // the timer.
+            try
+            {
+            // ConnectGlobalBuffer may ask for a reset. The reset is posted to the UI thread
+            // through BeginInvoke instead of being run inline from the timer, and the lock is
+            // released on return.
             bool _needReset = false;
             this.ConnectGlobalBuffer(ref _needReset);
             if (_needReset)
             {
-                Monitor.Exit(lockChart);
                 BeginInvoke(new Action(this.ResetChart));
                 return false;
             }
@@ -674,8 +675,6 @@ namespace Console
             // If RDB chart but RDB not connected, wait until connection comes back
             if (this.Frequency == CHART_UPDATE_RATE.Hz100 && this._iGlobalBufferInstance < 0)
             {
-                Monitor.Exit(lockChart);
-
                 return false;
             }
 
@@ -871,11 +870,13 @@ namespace Console
                 haveNewData = true;
             }
 
-            // The lock is released on every path without a finally. An exception thrown between
-            // TryEnter and this point leaves lockChart held.
-            Monitor.Exit(lockChart);
-
             return haveNewData;
+            }
+            finally
+            {
+                // The lock is released on every path, including when an exception is thrown.
+                Monitor.Exit(lockChart);
+            }
         }
 
         private void OnTick()
@@ -1004,11 +1005,12 @@ namespace Console
 
             try
             {
-                // The update lock is released only on the success path. An exception in
-                // UpdateValues or CheckMailslot is swallowed by the catches below or passes
-                // through finally, and in either case _lockUpdate stays held.
+                // The update lock is released on every path, including when UpdateValues or
+                // CheckMailslot throws.
                 if (Monitor.TryEnter(_lockUpdate))
                 {
+                    try
+                    {
                     _Updating = true;
 
                     // Get updates
@@ -1023,7 +1025,11 @@ namespace Console
                     CheckMailslot();
 
                     _Updating = false;
-                    Monitor.Exit(_lockUpdate);
+                    }
+                    finally
+                    {
+                        Monitor.Exit(_lockUpdate);
+                    }
                 }
                 else
                 {
