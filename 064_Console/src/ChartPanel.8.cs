@@ -262,7 +262,7 @@ namespace Console
                 {
                     foreach (PanelSeries ps in Series)
                     {
-                        // The handler is detached here and not added back in this method.
+                        // The handler is detached here and added back once the series is rebuilt.
                         ps.SeriesPropChangedEvent -= series_SeriesPropChangedEvent;
 
                         PanelSeries.SeriesTypeEnum type = PanelSeries.GetSeriesType(ps.Series);
@@ -280,6 +280,8 @@ namespace Console
                         }
 
                         CreateSeries(ps);
+
+                        ps.SeriesPropChangedEvent += series_SeriesPropChangedEvent;
                     }
                 }
 
@@ -292,7 +294,7 @@ namespace Console
             {
                 // Only a different axis is removed from the view; reattaching the same axis must
                 // leave it in the YAxes list.
-                if (axisChartY != axis)
+                if (axisChartY != null && axisChartY != axis)
                 {
                     // NOTE: Clean up any previous attachment before making a new one...
                     axisChartY.OwnerView.YAxes.Remove(axisChartY);
