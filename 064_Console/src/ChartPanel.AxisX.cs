@@ -83,6 +83,10 @@ namespace Console
                     ClearResetTimes();
                 }
                 PanelSamplePoint psExists = null, psReset = null;
+                if (xVals.Count == 0)
+                {
+                    return;
+                }
                 if (_listResetTimes.Count() == 0)
                 {
                     // The first queued sample becomes the base reset. Its display time is set to
@@ -108,6 +112,7 @@ namespace Console
                         // earlier pass, so they can't add the same reset twice.
                         if (ps.dVal <= psExists.dVal)
                         {
+                            lastTime = ps.raw.dVal;
                             continue;
                         }
                         // A raw stopwatch value lower than the one before it means the stopwatch
