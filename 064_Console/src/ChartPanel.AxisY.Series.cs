@@ -133,6 +133,8 @@ namespace Console
                     return;
                 }
                 System.Threading.Monitor.Enter(OwnerPanel.lockChart);
+                try
+                {
                 BarSubItem menuRemove = GetRemoveChannelMenu();
                 // A Reset (from Clear) gives no list of old items, so every series on this axis is
                 // removed from the chart view directly.
@@ -172,7 +174,10 @@ namespace Console
                         // DuplicateSeries have attached it. Removal detaches it only once.
                         ps.SeriesPropChangedEvent += series_SeriesPropChangedEvent;
                         CreateSeries(ps);
-                        AddSeriesToMenu(menuRemove, ps, OwnerPanel.menuRemoveSeries_ItemClick);
+                        if (menuRemove != null)
+                        {
+                            AddSeriesToMenu(menuRemove, ps, OwnerPanel.menuRemoveSeries_ItemClick);
+                        }
                     }
                 }
                 if (e.OldItems != null)
@@ -200,7 +205,11 @@ namespace Console
                         }
                     }
                 }
-                System.Threading.Monitor.Exit(OwnerPanel.lockChart);
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(OwnerPanel.lockChart);
+                }
             }
 
             public void series_SeriesPropChangedEvent(object obj, System.ComponentModel.PropertyChangedEventArgs args)
