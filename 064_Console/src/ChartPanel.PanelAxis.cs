@@ -792,8 +792,11 @@ namespace Console
                         strToolTip += ".";
                     for (int i = 0; i < intType; ++i)
                         strToolTip += "f";
-                    axisChartX.LabelsTimeFormat = strToolTip;
-                    axisChartX.LabelsNumberFormat = String.Format("F{0}", intType);
+                    if (axisChartX != null)
+                    {
+                        axisChartX.LabelsTimeFormat = strToolTip;
+                        axisChartX.LabelsNumberFormat = String.Format("F{0}", intType);
+                    }
                 }
             }
             #endregion
