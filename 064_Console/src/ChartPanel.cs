@@ -318,7 +318,7 @@ namespace Console
             var axisY = GetAxisAt(e.X, e.Y);
             // Copy is offered only while the pointer is over a Y axis, because a drop anywhere
             // else adds nothing.
-            e.Effect = axisY == null ? DragDropEffects.None : DragDropEffects.Copy;
+            e.Effect = axisY == null || !e.Data.GetDataPresent(DataFormats.Text) ? DragDropEffects.None : DragDropEffects.Copy;
         }
 
         private void _chart_DragEnter(object sender, DragEventArgs e)
