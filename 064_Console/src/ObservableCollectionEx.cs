@@ -12,9 +12,9 @@ namespace Console
 	{
 		protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
 		{
-			// Only index 12 is removed, so the item at that position is the one dropped.
+			// The newly added item is removed again at the index where it was inserted.
 			if (this.Items.Count > 12)
-				this.Items.RemoveAt(12);
+				this.Items.RemoveAt(e.NewStartingIndex);
 			else
 				base.OnCollectionChanged(e);
 		}
