@@ -379,6 +379,7 @@ namespace Console
                     // The unlit colour is always derived from Color, so the two cannot drift
                     // apart.
                     _ColorOut = Color.FromArgb(AlphaAdjust, _Color);
+                    IsDirty = true;
                     UpdateColors();
                 }
             }
