@@ -731,6 +731,8 @@ namespace Console
                     components.Dispose();
                 }
             }
+            if (_hCircBufferY1.IsAllocated)
+                _hCircBufferY1.Free();
             base.Dispose(disposing);
         }
 
