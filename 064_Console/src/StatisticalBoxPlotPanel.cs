@@ -3,6 +3,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -297,15 +298,15 @@ namespace Console
 
                 XmlNode MajorTickSpacingNode = node.SelectSingleNode(GetName(() => MajorTickSpacing));
                 if (MajorTickSpacingNode != null)
-                    this.MajorTickSpacing = Convert.ToDouble(MajorTickSpacingNode.InnerText);
+                    this.MajorTickSpacing = ParseStoredDouble(MajorTickSpacingNode.InnerText);
 
                 XmlNode MaximumValueNode = node.SelectSingleNode(GetName(() => MaximumValue));
                 if (MaximumValueNode != null)
-                    this.MaximumValue = Convert.ToDouble(MaximumValueNode.InnerText);
+                    this.MaximumValue = ParseStoredDouble(MaximumValueNode.InnerText);
 
                 XmlNode MinimumValueNode = node.SelectSingleNode(GetName(() => MinimumValue));
                 if (MinimumValueNode != null)
-                    this.MinimumValue = Convert.ToDouble(MinimumValueNode.InnerText);
+                    this.MinimumValue = ParseStoredDouble(MinimumValueNode.InnerText);
 
                 XmlNode MinorTickCountNode = node.SelectSingleNode(GetName(() => MinorTickCount));
                 if (MinorTickCountNode != null)
@@ -389,15 +390,15 @@ namespace Console
                 node.AppendChild(GridVisibleNode);
 
                 XmlNode MajorTickSpacingNode = node.OwnerDocument.CreateElement(GetName(() => MajorTickSpacing));
-                MajorTickSpacingNode.InnerText = this.MajorTickSpacing.ToString();
+                MajorTickSpacingNode.InnerText = this.MajorTickSpacing.ToString(CultureInfo.InvariantCulture);
                 node.AppendChild(MajorTickSpacingNode);
 
                 XmlNode MaximumValueNode = node.OwnerDocument.CreateElement(GetName(() => MaximumValue));
-                MaximumValueNode.InnerText = this.MaximumValue.ToString();
+                MaximumValueNode.InnerText = this.MaximumValue.ToString(CultureInfo.InvariantCulture);
                 node.AppendChild(MaximumValueNode);
 
                 XmlNode MinimumValueNode = node.OwnerDocument.CreateElement(GetName(() => MinimumValue));
-                MinimumValueNode.InnerText = this.MinimumValue.ToString();
+                MinimumValueNode.InnerText = this.MinimumValue.ToString(CultureInfo.InvariantCulture);
                 node.AppendChild(MinimumValueNode);
 
                 XmlNode MinorTickCountNode = node.OwnerDocument.CreateElement(GetName(() => MinorTickCount));
@@ -1137,10 +1138,10 @@ namespace Console
             get { return this._maximumValue; }
             set
             {
-                // Values are clamped to ±1e20. A value equal to the current minimum is ignored, so
-                // the fixed range can never have zero width.
+                // Values are clamped to ±1e20. Except while a layout is loading, a value equal to
+                // the current minimum is ignored, so the fixed range keeps a nonzero width.
                 double val = SysLimits.Enforce(value, -1e20, 1e20);
-                if (MinimumValue == val)
+                if (!_loading && MinimumValue == val)
                     return;
 
                 this._maximumValue = val;
@@ -1303,6 +1304,14 @@ namespace Console
                     
                     // The grid is rebuilt after EndUpdate because CreateLegend does nothing until
                     // the chart holds at least one polygon series.
+                    CreateLegend();
+                    _Dirty = true;
+                }
+                else if (e.Action == NotifyCollectionChangedAction.Remove ||
+                         e.Action == NotifyCollectionChangedAction.Replace ||
+                         e.Action == NotifyCollectionChangedAction.Move)
+                {
+                    CreateChart();
                     CreateLegend();
                     _Dirty = true;
                 }
@@ -1921,6 +1930,14 @@ namespace Console
 
         private void DebugWriteLine(Exception ex)
         {
+        }
+
+        private static double ParseStoredDouble(string text)
+        {
+            double value;
+            if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                return value;
+            return Convert.ToDouble(text);
         }
 
         public static string GetName<T>(System.Linq.Expressions.Expression<Func<T>> e)
