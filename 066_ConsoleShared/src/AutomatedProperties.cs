@@ -284,7 +284,8 @@ namespace Console.Shared
         {
             get
             {
-                return _propinfo.GetValue(_target, null).ToString();
+                object v = _propinfo.GetValue(_target, null);
+                return v == null ? null : v.ToString();
             }
             set
             {
