@@ -919,6 +919,8 @@ namespace Console
                 foreach (ChildForm cf in Panels)
                 {
                     Shared.ConsolePanelBase panel = cf.Panel as Shared.ConsolePanelBase;
+                    if (panel == null)
+                        continue;
                     // When the drag ends left of where it started, any panel the rectangle touches
                     // is selected. Otherwise a panel is selected only if it lies wholly inside the
                     // rectangle.
@@ -1705,7 +1707,8 @@ namespace Console
                             // existing files a second time.
                             bCheckExisting = false;
                         }
-                        Save(bCheckExisting);
+                        if (!Save(bCheckExisting))
+                            e.Cancel = true;
                     }
                 }
             }
