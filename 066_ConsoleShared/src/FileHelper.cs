@@ -116,7 +116,7 @@ namespace Console.Shared
 
         string content = "";
         int nLine = 0;
-        if (br.ReadInt32() == EncryptIdentifier)
+        if (br.BaseStream.Length >= 4 && br.ReadInt32() == EncryptIdentifier)
         {
             #region Encrypt
             while (br.BaseStream.Position != br.BaseStream.Length)
