@@ -21,6 +21,11 @@ namespace Console.Shared
             var dig1 = -1;
             var dig2 = -1;
 
+            if (s1.Length == 0 || s2.Length == 0)
+            {
+                return s1.Length.CompareTo(s2.Length);
+            }
+
             for (var k = 0; k < Math.Max(s1.Length, s2.Length) && i == 0; k++)
             {
                 var c1 = s1[pos1];
