@@ -112,8 +112,7 @@ namespace Console.Shared
 
         /// <summary>
         /// Sends each "param=value" line of strIniFile to the server. Returns false if any write
-        /// reports failure. Exceptions from a single write are swallowed and leave the result
-        /// unchanged.
+        /// reports failure. An exception from a single write also makes the result false.
         /// </summary>
         public static bool iCentralWrite(string strDatabase, string strIniFile, string strPartID, string strCmd,
             bool bCreateDB, int aryIdx, string strStatusChan, ref string strStatus)
@@ -186,6 +185,7 @@ namespace Console.Shared
                     }
                     catch (Exception)
                     {
+                        bRval = false;
                     }
                 }
 
