@@ -172,11 +172,12 @@ namespace Console.Panels.Components
                         if (!IsStringChannel())
                         {
                             double dValue;
+                            editValue.Text = value;
                             if (String.IsNullOrEmpty(ValidateNumericEditValue(out dValue)))
                             {
                                 _rvChannel.Write(dValue, true);
-                                _changes |= Changes.Value;
                             }
+                            _changes |= Changes.Value;
                         }
                         else if (null != _rvChannel)
                         {
@@ -1199,6 +1200,7 @@ namespace Console.Panels.Components
                 {
                     _rvChannel.Precision= value;
                 }
+                IsDirty = true;
                 if (AppInfo.DesignMode)
                 {
                     OnUpdateData();
