@@ -1078,6 +1078,56 @@ namespace Panels.Tests
             }
         }
 
+        /// <summary>The set value dialog of a long string channel shows the string the channel holds.</summary>
+        [Fact]
+        public void SetValueDialogShowsTheLongStringTheChannelHolds()
+        {
+            Assert.Equal(0, RDB.RDBGetHandleWriteStr("vsSysProjectFolder", "Projects/Cell4"));
+            using (var dlg = new SetValueDlg("vsSysProjectFolder", "", "", false, RealtimeValue.UNIT_SYSTEM_TYPE.AUTO, ""))
+                Assert.Equal("Projects/Cell4", DuplicateTests.Items(dlg).Single(c => c.Name == "valueNew").Text);
+        }
+
+        /// <summary>Automation sets the value of a channel tile edited in place: that value is written to the channel.</summary>
+        [Fact]
+        public void ChannelTileWritesTheValueAutomationSets()
+        {
+            using (var panel = new Console.Panels.SimpleChannelPanel())
+            {
+                var item = DuplicateTests.Items(panel).OfType<Console.Panels.Components.ChannelTableItem>().Single();
+                item.Channel = "DspStatus";
+                item.EditType = Console.Panels.Components.ChannelTableItem.EDIT_TYPE.INPLACE;
+                Env.Write("DspStatus", 1);
+                item.DisplayedValue = "5";
+                Assert.Equal(5, Env.Read("DspStatus"));
+            }
+        }
+
+        /// <summary>An older channel list layout that allows setting values opens editing them in the set value dialog.</summary>
+        [Fact]
+        public void OlderChannelListLayoutAllowingSetValueEditsInTheDialog()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><AllowSetValue>true</AllowSetValue></Properties>");
+            using (var panel = new Console.Panels.ChannelListPanel())
+            {
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                Assert.Equal(Console.Panels.ChannelListPanel.CHANNEL_EDIT_TYPE.Popup, panel.EditType);
+            }
+        }
+
+        /// <summary>Removing the separators of groups 1 and 2 of a channel list keeps the third, which becomes group 1.</summary>
+        [Fact]
+        public void ChannelListRemovingTwoSeparatorsKeepsTheThird()
+        {
+            var list = new Console.Panels.ChannelList("Out");
+            list.AddSeparator(0, "A");
+            list.AddSeparator(1, "B");
+            list.AddSeparator(2, "C");
+            list.RemoveSeparators(new System.Collections.Generic.List<int> { 1, 2 });
+            Assert.Equal("C", list.LookupSeparator(1)?.Name);
+            Assert.Null(list.LookupSeparator(2));
+        }
+
         /// <summary>A data log panel shows the file given to it in a grid under its buttons, inside the panel, its values
         /// drawn in the cells; Refresh stays hidden while no data-reduction service says it can restart the file.</summary>
         [Fact]
