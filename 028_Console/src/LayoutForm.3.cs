@@ -278,6 +278,8 @@ namespace Console
 				foreach (var panel in this.Panels)
 				{
 					var cb = panel.Panel as ConsolePanelBase;
+					if (cb == null)
+						continue;
 					// Dragging leftwards selects panels the band touches; dragging rightwards
 					// selects only panels wholly inside it.
 					var slideright = _posDragSelEnd.X < _posDragSelStart.X;
@@ -1000,7 +1002,8 @@ namespace Console
 							// A newly named layout is saved with bSaveToLayout false.
 							bSaveToLayout = false;
 						}
-						Save(bSaveToLayout);
+						if (!Save(bSaveToLayout))
+							e.Cancel = true;
 					}
 				}
 			}
