@@ -155,8 +155,11 @@ namespace Console
                     e.Cancel = true;
                     return;
                 }
-                if (r == DialogResult.Yes)
-                    lf.Save();
+                if (r == DialogResult.Yes && !lf.Save())
+                {
+                    e.Cancel = true;
+                    return;
+                }
             }
             _UpdateTimer?.Stop();
             _eventStop.Set();
