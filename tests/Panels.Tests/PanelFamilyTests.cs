@@ -477,6 +477,30 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>A statistical box plot loads a fixed range of -5 .. 0 as it was saved.</summary>
+        [Fact]
+        public void StatisticalBoxPlotLoadsARangeEndingAtZero()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><MaximumValue>0</MaximumValue><MinimumValue>-5</MinimumValue></Properties>");
+            using (Control panel = Create("Console.StatisticalBoxPlotPanel"))
+            {
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                Assert.Equal("0", Write(panel).SelectSingleNode("MaximumValue").InnerText);
+            }
+        }
+
+        /// <summary>A box plot's channel list holds 12: a 13th put in front of them is the one left out.</summary>
+        [Fact]
+        public void TwelveChannelsKeepThemselvesWhenOneIsInsertedInFront()
+        {
+            var channels = new ObservableCollectionEx<int>();
+            for (int i = 0; i < 12; i++)
+                channels.Add(i);
+            channels.Insert(0, 99);
+            Assert.Equal(Enumerable.Range(0, 12), channels);
+        }
+
         static void RoundTrip(string TypeName)
         {
             // a panel may settle a default on the first read (a setting its solution does not offer), so
