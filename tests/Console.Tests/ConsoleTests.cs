@@ -1606,5 +1606,30 @@ namespace Console.Tests
             Assert.Same(lf, Obj(pm.FindNode(added).ParentNode));
             Assert.Equal(roots, pm.treeList1.Nodes.Count);
         }
+
+        /// <summary>A band dragged on the canvas of a layout that holds a Device monitor (a panel not of the panels' base class)
+        /// selects the panel inside it.</summary>
+        [Fact]
+        public void ABandBesideADeviceMonitorSelectsThePanelInIt()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "Layouts", "A.layout"), "<Layout><DisplayName>A</DisplayName><LoadOnStartup>true</LoadOnStartup><Panels><Panel><Type>" +
+                "Console.Panels.DeviceMonitorPanel, AutomationPanel.Panels</Type><Position><X>300</X><Y>10</Y><Width>200</Width><Height>100</Height></Position>" +
+                "<Properties /></Panel><Panel><Type>" + PanelType + "</Type><Position><X>30</X><Y>30</Y><Width>100</Width><Height>60</Height></Position>" +
+                "<Properties /></Panel></Panels><Connectors /></Layout>");
+            AppInfo.DesignMode = true;
+            try
+            {
+                LayoutForm lf = Start().FindLayoutByFileName("A");
+                Properties(_Main); // the layout editor selects through it
+                MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+                foreach (var (msg, w, x, y) in new[] { (0x201, 1, 5, 5), (0x200, 1, 200, 150), (0x202, 0, 200, 150) })
+                    wndProc.Invoke(lf, new object[] { Message.Create(lf.Handle, msg, (IntPtr)w, (IntPtr)(y << 16 | x)) });
+                Assert.True(lf.Panels.Select(cf => cf.Panel).OfType<TestPanel>().Single().Selected);
+            }
+            finally
+            {
+                AppInfo.DesignMode = false;
+            }
+        }
     }
 }
