@@ -1253,7 +1253,10 @@ namespace Panels.Tools.Engine
             ControlLoop[] cls = this.ActiveLoops;
             foreach (ControlLoop cl in cls)
             {
-                cl.Ramping = false;
+                if (cl != null)
+                {
+                    cl.Ramping = false;
+                }
             }
         }
 
