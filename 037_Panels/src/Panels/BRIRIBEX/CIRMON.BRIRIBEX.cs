@@ -417,8 +417,11 @@ namespace Panels.BRIRIBEX
       rtvCyclerState = RealtimeValue.Create(BcTS.FormatCirAryChanName("flgCyclerState", idxCirID), -1);
       // Cycler state and limit button state are seeded the same way, so the first timer tick
       // compares against real values rather than empty strings.
-      rtvCyclerState.OnUpdateData();
-      strCyclerState = rtvCyclerState.Value;
+      if (rtvCyclerState != null)
+      {
+        rtvCyclerState.OnUpdateData();
+        strCyclerState = rtvCyclerState.Value;
+      }
       rtvLimitsOn = RealtimeValue.Create(BcTS.FormatCirAryChanName("sbLimitsOn", idxCirID), -1);
       rtvLimitsOn.OnUpdateData();
       strCmdLimitBtnState = rtvLimitsOn.Value;
