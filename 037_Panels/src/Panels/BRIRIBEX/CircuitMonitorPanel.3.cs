@@ -801,7 +801,7 @@ namespace Panels.BRIRIBEX
                             return;
                         }
                     }
-                    else if (FileExistsInFolder(strPath, strOName, ref strWhere))
+                    else if (Directory.Exists(strPath) && FileExistsInFolder(strPath, strOName, ref strWhere))
                     {
                         strMsg = string.Format(Resource1.DOWNLOAD_FILENAME_EXIST, strFile, strWhere);
                         DevExpress.XtraEditors.XtraMessageBox.Show(strMsg, AppInfo.Name, MessageBoxButtons.OK);
