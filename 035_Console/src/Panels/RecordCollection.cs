@@ -639,7 +639,7 @@ namespace Console.Panels
                     var limitstatus = "----";
                     float iLimitIndex = (float)obj;
 
-                    float limitsActive = (float)_Record.GetInternalValue(Record.RequiredFields.LimitsActive);
+                    float limitsActive = (float?)_Record.GetInternalValue(Record.RequiredFields.LimitsActive) ?? 0;
 
                     // otherwise act as though no limits
                     if (!(ChannelListPanel.LimitStatusValue < 0.5) && !(limitsActive < 0.5))
