@@ -469,6 +469,7 @@ namespace Console
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             var resources = new System.ComponentModel.ComponentResourceManager(typeof(Console.MasterScheduleTestPointDlg));
             this.labelNumChannels = new DevExpress.XtraEditors.LabelControl();
             this.spinNumChannels = new DevExpress.XtraEditors.SpinEdit();
@@ -480,14 +481,14 @@ namespace Console
             this.buttonEditChannel = new DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit();
             this.btnCancel = new DevExpress.XtraEditors.SimpleButton();
             this.labelControl1 = new DevExpress.XtraEditors.LabelControl();
-            this.barManager1 = new DevExpress.XtraBars.BarManager();
+            this.barManager1 = new DevExpress.XtraBars.BarManager(this.components);
             this.barDockControlTop = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlBottom = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlLeft = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlRight = new DevExpress.XtraBars.BarDockControl();
             this.menuGridCopy = new DevExpress.XtraBars.BarButtonItem();
             this.menuGridPaste = new DevExpress.XtraBars.BarButtonItem();
-            this.popupGrid = new DevExpress.XtraBars.PopupMenu();
+            this.popupGrid = new DevExpress.XtraBars.PopupMenu(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.spinNumChannels.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.spinNumRows.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.gridControl1)).BeginInit();
