@@ -1206,8 +1206,9 @@ namespace Console
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(BarPanel));
+            components = new System.ComponentModel.Container();
             tableLayoutPanel1 = new TableLayoutPanel();
-            popupMenu1 = new PopupMenu();
+            popupMenu1 = new PopupMenu(components);
             menuActionAddBar = new BarButtonItem();
             menuActionRemoveBar = new BarButtonItem();
             menuMovePrev = new BarButtonItem();
@@ -1216,7 +1217,7 @@ namespace Console
             menuCut = new BarButtonItem();
             menuCopy = new BarButtonItem();
             menuPaste = new BarButtonItem();
-            barManager1 = new BarManager();
+            barManager1 = new BarManager(components);
             barDockControlTop = new BarDockControl();
             barDockControlBottom = new BarDockControl();
             barDockControlLeft = new BarDockControl();
