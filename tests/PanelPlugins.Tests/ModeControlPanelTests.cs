@@ -58,5 +58,24 @@ namespace PanelPlugins.Tests
                 form.Close();
             }
         }
+
+        [Fact]
+        public void ModeFileWithABlankLastLineListsItsPair()
+        {
+            string file = Path.Combine(Env.Dir, "support/blank.lst");
+            File.WriteAllText(file, "DynoSpeed.pid\tThrottleTorque.pid\r\n\r\n");
+            var panel = Env.Create<ModeControlPanel>("Panels.Tools.Engine.dll");
+            try
+            {
+                panel.GetType().GetMethod("InitializeModeDropDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(panel, new object[] { file, null, null });
+                Assert.Equal(1, Env.Field<DevExpress.XtraBars.PopupMenu>(panel, "popupMenuModes").ItemLinks.Count);
+            }
+            finally
+            {
+                panel.Dispose();
+                Env.Drain(Engine);
+            }
+        }
     }
 }
