@@ -339,5 +339,17 @@ namespace PanelPlugins.Tests
                 Assert.True(p.IsDirty);
             }
         }
+
+        [Fact]
+        public void Limits_SaveWritesTheChannelLists()
+        {
+            var p = Env.Create<Console.Panels.BRIRIBEXLimitsPanel>("Panels.dll",
+                "<Properties><ChannelLists><ChannelList><Label>Pack A</Label><Type>USER</Type><TypeParam /><RDBFields /></ChannelList></ChannelLists></Properties>");
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml("<Properties />");
+            ((IXmlNodeSerialize)p).ReadWrite(false, doc.DocumentElement);
+            p.Dispose();
+            Assert.Equal("Pack A", doc.SelectSingleNode("Properties/ChannelLists/ChannelList/Label")?.InnerText);
+        }
     }
 }
