@@ -58,5 +58,15 @@ namespace PanelPlugins.Tests
                 form.Close();
             }
         }
+
+        [Fact]
+        public void ATestFileMissingOnDiskHasNoStatusChannel()
+        {
+            var panel = Env.Create<TestMonitorForm>("Panels.Engine.dll", "<Properties><Offset>0, 0</Offset></Properties>");
+            object ctrl = Env.Field<object>(panel, "testctrl");
+            var get = ctrl.GetType().GetMethod("GetScheduleStatusChannel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            Assert.Equal("", get.Invoke(ctrl, new object[] { System.IO.Path.Combine(Env.Dir, "support/tests/Missing.tsc") }));
+            panel.Dispose();
+        }
     }
 }
