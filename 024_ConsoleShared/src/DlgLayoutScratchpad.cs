@@ -46,13 +46,17 @@ namespace Console.Shared
         }
 
         /// <summary>
-        /// Closing only hides the dialog and cancels the close, so the layout, its panels and the
-        /// undo history stay alive for the next Show.
+        /// Closing by the user or from code only hides the dialog and cancels the close, so the
+        /// layout, its panels and the undo history stay alive for the next Show; application and
+        /// system closes go ahead.
         /// </summary>
         private void ScratchPadForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            this.Hide();
-            e.Cancel = true;
+            if (e.CloseReason == CloseReason.UserClosing || e.CloseReason == CloseReason.None)
+            {
+                this.Hide();
+                e.Cancel = true;
+            }
         }
 
         /// <summary>
