@@ -962,7 +962,7 @@ namespace TorveVia.Model
             // gives 1. Only the first token before a space is parsed, so a value that is not a
             // version makes Version throw.
             NameVersion = 0;
-            string[] splitted = versionStr.Split(new char[] { ' ' });
+            string[] splitted = versionStr.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (splitted != null && splitted.Length > 0)
             {
                 Version mdlVer = new Version(splitted.First());
@@ -1877,7 +1877,7 @@ namespace TorveVia.Model
 
             if (dataRow.Table.Columns.Contains(k_columnName_BlkIdx))
             {
-                if (int.TryParse(dataRow[k_columnName_BlkIdx].ToString(), out blkIdx))
+                if (int.TryParse(dataRow[k_columnName_BlkIdx].ToString(), out blkIdx) && blkIdx > -1)
                 {
                     // The block is looked up by position, with the same index-equals-row rule as
                     // GetBlockPath.
