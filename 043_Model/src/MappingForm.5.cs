@@ -439,6 +439,10 @@ namespace Model
             foreach (int row in selectedRows)
             {
                 SettingInfo settingInfo = m_allGridView.GetRow(row) as SettingInfo;
+                if (settingInfo == null)
+                {
+                    continue;
+                }
                 DataRow dataRow = null;
                 Core coreTemp;
                 if (ModelCoreList.TryGetValue(settingInfo.DriverName, out coreTemp))
