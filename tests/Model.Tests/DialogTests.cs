@@ -303,5 +303,33 @@ namespace Model.Tests
                 Assert.Equal("EngTorque", form.SelectedChannels);
             }
         }
+
+        /// <summary>The channel editor opens on a solution whose DB folder has no Customer folder.</summary>
+        [Fact]
+        public void ChannelEditorOpensWithoutACustomerFolder()
+        {
+            using (var sol = new SampleSolution())
+            {
+                Core core = sol.LoadCore();
+                Directory.Delete(Path.Combine(sol.Dir, "DB", "Customer"), true);
+                Assert.Null(Record.Exception(() => new SelectiTestChannelForm(core.AllSigParamSettingInfoList.Values.ToList(), "EngTorque", false).Dispose()));
+            }
+        }
+
+        /// <summary>A tab shown again after earlier tabs were hidden takes its place among the tabs shown.</summary>
+        [Fact]
+        public void TabShownAgainAfterEarlierTabsWereHiddenKeepsItsPlace()
+        {
+            using (var tabs = new TabControl())
+            {
+                foreach (string text in new[] { "A", "B", "C" }) tabs.TabPages.Add(new TabPage(text));
+                var manager = new TabPageManager(tabs);
+                manager.ChangeTabPageVisible("A", false);
+                manager.ChangeTabPageVisible("B", false);
+                manager.ChangeTabPageVisible("B", true);
+                manager.ChangeTabPageVisible("A", true);
+                Assert.Equal("A B C", string.Join(" ", tabs.TabPages.Cast<TabPage>().Select(p => p.Text)));
+            }
+        }
     }
 }

@@ -141,6 +141,17 @@ namespace Model.Tests
         }
 
         [Fact]
+        public void ModelInfoWithAnEmptyVersionLoads()
+        {
+            using (var sol = new SampleSolution())
+            {
+                string info = Path.Combine(sol.Dir, "AD-XPRTS", "M1Model", "engine.info");
+                File.WriteAllText(info, File.ReadAllText(info).Replace("Version\t\t\"1.0\"", "Version\t\t\"\""));
+                Assert.Equal("Model/Speed/o0", Item(sol.LoadCore(), "Speed").Name);
+            }
+        }
+
+        [Fact]
         public void AutoAddChannelIsActivatedReadOnly()
         {
             using (var sol = new SampleSolution())
