@@ -118,5 +118,16 @@ namespace TorveVia.Tests
             Assert.Equal("1034701003", info.SystemCodeParamsDataTable.Rows[0][0].ToString());
             Assert.Equal("engine", info.ModelInfoDataTable.Rows[0]["Name"]);
         }
+
+        [Fact]
+        public void ModelInfoWithAnEmptyVersionLoads()
+        {
+            string model = Path.Combine(m_dir, "AD-XPRTS", "ADX1Model");
+            string file = Path.Combine(model, "engine.info");
+            File.WriteAllText(file, File.ReadAllText(file).Replace("Version\t\t\"1.0\"", "Version\t\t\"\""));
+            var info = new TorveVia.Model.ADXModelBasicInfo(file, Path.Combine(model, "Model.setting"), false, string.Empty);
+            info.Init();
+            Assert.Equal(2, info.SignalDataTable.Rows.Count);
+        }
     }
 }
