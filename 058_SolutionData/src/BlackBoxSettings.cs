@@ -340,6 +340,7 @@ namespace SolutionData
                         // the property by name.
                         PropertyInfo PI = GetType().GetProperty(FieldName);
                         PI.SetValue(this, Convert.ChangeType(sTemp, PI.PropertyType));
+                        Value = sTemp;
                         Params.ReplaceCount += ChanList.Count;
                     }
                     else
