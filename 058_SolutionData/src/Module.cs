@@ -486,7 +486,7 @@ namespace SolutionData
         {
             // The empty quoted argument keeps the module-name position filled, so the arguments
             // line up with those Add passes.
-            string args = string.Format(@"Remove {0} {1}\ TRUE """" TRUE", ModuleID, Solution.Dir);
+            string args = string.Format(@"Remove {0} ""{1}\\"" TRUE """" TRUE", ModuleID, Solution.Dir);
             if (SkipConfigDrv)
             {
                 args += " /skipconfigdrv";
@@ -606,7 +606,7 @@ namespace SolutionData
                 info.FileName = Path.Combine(Solution.ExecuteDir, "TestMgr.exe");
                 // Quotes inside the comment are doubled so the comment stays one quoted argument.
                 var rep = Comment.Replace("\"", "\"\"");
-                info.Arguments = string.Format(@"{0} /ExportModule {1} ""{2}"" {3} ""{4}"" {5} ""{6}""",
+                info.Arguments = string.Format(@"{0} /ExportModule {1} ""{2}"" {3} ""{4}"" ""{5}"" ""{6}""",
                     GetDefaultTestMgrArgs(), Prefix, SrcPath, iCentral.ToString(), DstPath, NewName,  
                     rep);
                 info.WindowStyle = ProcessWindowStyle.Hidden;
@@ -1070,6 +1070,7 @@ namespace SolutionData
                         if (prop != null && prop.CanWrite)
                         {
                             prop.SetValue(this, s);
+                            Value = s;
 
                             // The replace count grows by the number of matches, not by the number of
                             // fields changed.
