@@ -121,6 +121,21 @@ namespace SolutionData.Tests
         }
 
         [Fact]
+        public void CircuitsWhoseValuesHoldMarkupCharactersAreReadBack()
+        {
+            Directory.CreateDirectory(Path.Combine(_Dir, "VXI"));
+            Directory.CreateDirectory(Path.Combine(_Dir, "Calculations", "Dynamic"));
+            Solution.Circuits.Rows.Add(new CircuitRow(Solution.Circuits, "", "1", "Cct1", "", "", "Charge & rest", "<B1>", "", "", ""));
+            Solution.Circuits.IsDirty = true;
+            Assert.True(Solution.Save());
+
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir, "", true));
+            var row = Solution.Circuits.Rows.Single();
+            Assert.Equal("Charge & rest", row.Test);
+            Assert.Equal("<B1>", row.BatteryID);
+        }
+
+        [Fact]
         public void ModulePrefixCheckTakesOrdinaryPrefixesAndRefusesOthers()
         {
             // as Duplicate module, the Modules tile's Add and Change Prefix check the new prefix
