@@ -659,6 +659,25 @@ namespace SolutionBuilder.Tests
             Assert.Empty(Solution.Modules.List);
         }
 
+        [Fact]
+        public void ModuleAddedThenRemovedInASolutionFolderWithASpace()
+        {
+            string dir = Path.Combine(_Root, "My Sample"), ini = Path.Combine(dir, "zenrelia.ini");
+            Copy(_Dir, dir);
+            File.WriteAllText(ini, File.ReadAllText(ini).Replace("Modularity=FALSE", "Modularity=TRUE"));
+            Environment.SetEnvironmentVariable("ZENRELIA_INI", ini);
+            _Opened = true;
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(dir));
+            SolutionData.Module.Add(Path.Combine(Bin, "modules", "Pump"), "PMP2", "Pump 2");
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(dir));
+            Assert.Equal("Pump 2", Solution.Modules.FindByID("PMP2")?.ModuleName);
+            SolutionData.Module.Remove("PMP2");
+            Solution.Reset();
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(dir));
+            Assert.Empty(Solution.Modules.List);
+        }
+
         /// <summary>The sample made modular and opened, with the sample module added as PMP (the Modules tile's Add).</summary>
         void OpenWithPump()
         {
