@@ -892,6 +892,7 @@ namespace SolutionData
                             {
                                 Solution.Parameters.UpdateLOL(search, Params.ReplaceText);
                             }
+                            Value = v;
                             Params.ReplaceCount += indexes.Count;
                         }
                     }
