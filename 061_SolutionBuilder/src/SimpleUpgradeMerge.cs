@@ -24,9 +24,9 @@ namespace SolutionBuilder
 				string BaseFolder = @"Test\User";
 				foreach( var File in FilePaths )
 				{
-					// Strips the folder and one separator, e.g. "C:\S" and "C:\S\Test\a.tsc" give
-					// "Test\a.tsc". This needs list.Folder to have no trailing backslash.
-					string RelativePath = File.Substring( list.Folder.Length + 1);
+					// Strips the folder and the separators after it, e.g. "C:\S" or "C:\S\" and
+					// "C:\S\Test\a.tsc" give "Test\a.tsc".
+					string RelativePath = File.Substring( list.Folder.Length ).TrimStart( Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar );
 
 					// Tests that have user folders should not be copied at any time 
 					if ( RelativePath.StartsWith(BaseFolder, StringComparison.OrdinalIgnoreCase) &&  RelativePath.IndexOf('\\', BaseFolder.Length) > 0 )
@@ -44,7 +44,7 @@ namespace SolutionBuilder
 
 				foreach( var File in FilePaths )
 				{
-					string RelativePath = File.Substring( list.Folder.Length + 1);
+					string RelativePath = File.Substring( list.Folder.Length ).TrimStart( Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar );
 
 					// The files UserDefined.fil and ioSys.fil should not be copied ever!!!
 					if ( String.Compare( @"DB\UserDefined.fil", RelativePath, true) == 0 )
@@ -68,7 +68,7 @@ namespace SolutionBuilder
 					if (Path.GetFileNameWithoutExtension(File).IndexOf("CctUser", StringComparison.OrdinalIgnoreCase) >= 0)
                         continue;
 					
-					string RelativePath = File.Substring( list.Folder.Length + 1);
+					string RelativePath = File.Substring( list.Folder.Length ).TrimStart( Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar );
 					
 					list.Add( new SolutionData.ThreeWayMerge.File{ FilePath = RelativePath } );
 				}
@@ -83,7 +83,7 @@ namespace SolutionBuilder
 
 				foreach( var File in FilePaths )
 				{
-					string RelativePath = File.Substring( list.Folder.Length + 1);
+					string RelativePath = File.Substring( list.Folder.Length ).TrimStart( Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar );
 					
 					list.Add( new SolutionData.ThreeWayMerge.File{ FilePath = RelativePath } );
 				}
