@@ -193,6 +193,17 @@ namespace SolutionData
 			get { return "CF" + _extension; }
 		}
 
+		private sealed class ItemBinder : System.Runtime.Serialization.SerializationBinder
+		{
+			public override Type BindToType( string assemblyName, string typeName )
+			{
+				Type t = Type.GetType( typeName + ", " + assemblyName );
+				if ( t != null && typeof( T ).IsAssignableFrom( t ) )
+					return t;
+				throw new System.Runtime.Serialization.SerializationException();
+			}
+		}
+
 		/// <summary>
 		/// Creates a new item (with unique name within the target SubDir for the collection)
 		/// If there is no Clone object, the T is created using the T(); constructor.
@@ -221,6 +232,7 @@ namespace SolutionData
 				else
 				{
 					System.Runtime.Serialization.Formatters.Binary.BinaryFormatter Bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+					Bf.Binder = new ItemBinder();
 					MemoryStream MS;
 					if ( Clone is System.Windows.Forms.IDataObject )
 					{
