@@ -125,6 +125,16 @@ namespace SolutionData
             return NewName;
         }
 
+        private sealed class ToolbarBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == typeof(Toolbar).FullName)
+                    return typeof(Toolbar);
+                throw new System.Runtime.Serialization.SerializationException();
+            }
+        }
+
         public object AddNew(string SubDir, object Clone)
         {
             Toolbar toolbar = null;
@@ -141,6 +151,7 @@ namespace SolutionData
                 else
                 {
                     BinaryFormatter f = new BinaryFormatter();
+                    f.Binder = new ToolbarBinder();
                     MemoryStream m;
 
                     IDataObject data = (Clone as IDataObject);
