@@ -43,6 +43,14 @@ namespace SolutionData.Tests
         }
 
         [Fact]
+        public void ReopeningTheSolutionKeepsItsEditingLock()
+        {
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir, "", true));   // as a device's Add reopens it
+            Assert.Equal(Solution.OpenResult.AlreadyOpen, Solution.Open(_Dir));
+        }
+
+        [Fact]
         public void SaveAsCopiesTheSolutionWithItsUnsavedChangesAndKeepsTheOpenSolution()
         {
             Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir));
