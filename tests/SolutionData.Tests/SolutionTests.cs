@@ -136,6 +136,26 @@ namespace SolutionData.Tests
         }
 
         [Fact]
+        public void AProcedureSavedUnopenedKeepsItsText()
+        {
+            var proc = Item(Solution.VCLScripts, "Startup");
+            Assert.True(proc.Save(null));
+            Assert.Contains("Voltage = 0;", File.ReadAllText(proc.FilePath));
+        }
+
+        [Fact]
+        public void ASetValueLineWithExtraBlanksKeepsItsRowWhenSaved()
+        {
+            string path = Path.Combine(_Dir, "DigitalOutConds", "Pulse.dco");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, "$PROCEDURE Pulse level=0\r\n  +1.50 SET  Voltage 3.6\r\n$END-PROCEDURE\r\n");
+            var table = Item(Solution.SetValueTables, "Pulse");
+            Assert.True(table.Load(null));
+            Assert.True(table.Save(null));
+            Assert.Contains("+1.50 SET Voltage 3.6", File.ReadAllText(path));
+        }
+
+        [Fact]
         public void ModulePrefixCheckTakesOrdinaryPrefixesAndRefusesOthers()
         {
             // as Duplicate module, the Modules tile's Add and Change Prefix check the new prefix
