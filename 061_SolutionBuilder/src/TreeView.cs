@@ -532,11 +532,11 @@ namespace SolutionBuilder
 
     private void TreeList_FocusedNodeChanged(object sender, FocusedNodeChangedEventArgs e)
     {
-      SolutionItem si = e.Node.Tag as SolutionItem;
+      SolutionItem si = e.Node?.Tag as SolutionItem;
       if (null == si)
       {
         _ContextItem = null;
-        GroupItem gi = e.Node.Tag as GroupItem;
+        GroupItem gi = e.Node?.Tag as GroupItem;
         if (null == gi)
           _ContextGroup = null;
         else
@@ -1123,7 +1123,7 @@ namespace SolutionBuilder
       si.IsDirty = true;
       _Tree.SetItemName(_ContextItem, NewValue);
       FireFileChanged();
-      AddUndo(new UndoPropertyChangeModule(this.Item, "Name", OldName, NewValue, Module));
+      AddUndo(new UndoPropertyChangeModule(si, "Name", OldName, NewValue, Module));
       // needs to call this after the AddUndo so that UpdateFiles can set the Module.IsDirty flag if necessary
       // Update the module, if any
       if (null != Module)
