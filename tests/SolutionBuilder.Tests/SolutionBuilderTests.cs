@@ -251,6 +251,24 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void CutOfARightClickedRowTakesOutThatRowAlone()
+        {
+            Open();
+            var topbar = (FlatView)Show((Control)New("TopBarView"));
+            var items = (System.Collections.IList)Solution.TopBar.Items;
+            Call(topbar, "HandleCommand", "Indicator");
+            Call(topbar, "HandleCommand", "Ticker");
+            object focused = items[items.Count - 2], cut = items[items.Count - 1];
+            var grid = (DevExpress.XtraGrid.Views.Grid.GridView)Field(topbar, "gridView1");
+            grid.FocusedRowHandle = grid.FindRow(focused);
+            // the menu opened by a right-click on the other row
+            typeof(FlatView).GetField("_ContextRowHandle", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(topbar, grid.FindRow(cut));
+            ((DevExpress.XtraBars.BarItem)Field(topbar, "btnCut")).PerformClick();
+            Assert.Contains(focused, items.Cast<object>());
+            Assert.DoesNotContain(cut, items.Cast<object>());
+        }
+
+        [Fact]
         public void ModulesTileListsTheModulesAndShowsTheModuleInItsEditor()
         {
             // a modular solution with one device module
