@@ -580,6 +580,27 @@ namespace SolutionBuilder.Tests
             finally { Solution.HandleMsgBox = null; CloseMainForm(f); SolutionBuilderLock.ResetDevelopmentFeaturesCache(); }
         }
 
+        [Fact]
+        public void CloseAnsweredNoToSaveThenNoToCloseUnbuiltLeavesTheFormOpen()
+        {
+            var f = NewMainForm();
+            try
+            {
+                ShowFirst(f);
+                f.FormClosing += (FormClosingEventHandler)Delegate.CreateDelegate(typeof(FormClosingEventHandler), f, "MainForm_FormClosing");
+                Assert.NotEmpty(Solution.Picklists.List);
+                Solution.Picklists.IsDirty = true;
+                Solution.LatestSaveBuilt = false;   // as after a save that needs a build
+                using (var answer = new Timer { Interval = 100, Enabled = true })
+                {
+                    answer.Tick += (s, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(x => x.Modal).ToList()) box.DialogResult = DialogResult.No; };
+                    f.Close();
+                }
+                Assert.False(f.IsDisposed);
+            }
+            finally { Solution.LatestSaveBuilt = true; CloseMainForm(f); }
+        }
+
         /// <summary>A solution zip: its files under Solution.Sample.</summary>
         string Zip(string name, Action<string> change)
         {
