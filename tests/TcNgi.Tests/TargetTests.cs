@@ -118,6 +118,29 @@ namespace TcNgi.Tests
         }
 
         [Fact]
+        public void AModelStartHandlerThatRemovesItselfLeavesTheOtherEventsComing()
+        {
+            ClientController client = target.Connect(), other = target.Connect();
+            other.Type = ClientController.ClientType.VCRADX;
+            var model = new ModelAccessClient(client);
+            var otherModel = new ModelAccessClient(other);
+            var started = new ManualResetEventSlim();
+            ModelStartEvent once = null;
+            once = () => { model.ModelStartEventHandler -= once; started.Set(); };
+            model.ModelStartEventHandler += once;
+            double heard = 0;
+            model.ModelParameterUpdatedEventHandler += (index, data) => heard = BitConverter.ToDouble(data, 0);
+            Assert.True(TargetFixture.ChangeUntil(otherModel, 2, 6.0, () => heard == 6.0), "first");
+            model.SetExecMode(ExecMode.Wait);
+            Assert.Equal(Status.Success, model.SetExecMode(ExecMode.Execute));
+            Assert.True(started.Wait(5000), "start");
+            Assert.True(TargetFixture.ChangeUntil(otherModel, 2, 7.0, () => heard == 7.0), "after");
+            model.SetExecMode(ExecMode.Wait);   // the target's state at start, which the other tests start from
+            other.DisConnect();
+            client.DisConnect();
+        }
+
+        [Fact]
         public void UtilityClientRunsShellCommandsOnTheTarget()
         {
             ClientController client = target.Connect();
