@@ -269,6 +269,7 @@ namespace quatetra
             if (!adaptDirectory.EndsWith("\\")) adaptDirectory += "\\";
 
             string sName = resolveConnectionName(adaptDirectory, connectionName);
+            if (sName.StartsWith("ERROR")) return;
 
 
             // Default connection and last test are written before SelectTest so the dialog opens
