@@ -623,7 +623,7 @@ namespace quatetra
 						if ((allLinesArray[f].ToLower().StartsWith((key.ToLower() + "="))))
 						{
 							
-							string[] LineArray = allLinesArray[f].Split(Convert.ToChar("="));
+							string[] LineArray = allLinesArray[f].Split(new char[] {'='}, 2);
 							LineArray[1] = entry;
 							allLinesArray[f] = String.Join("=",LineArray);
 							
@@ -716,7 +716,7 @@ namespace quatetra
 								// Entry is NOT a comment!
 								if (allLinesArray[x].ToLower().StartsWith("*") != true)
 								{
-									string[] LineArray = allLinesArray[x].Split(Convert.ToChar("="));
+									string[] LineArray = allLinesArray[x].Split(new char[] {'='}, 2);
 									LineArray[1] = KeyValuePair[z,1];
 									allLinesArray[x] = String.Join("=", LineArray);
 									AllLines = String.Join("\n", allLinesArray);
@@ -759,8 +759,8 @@ namespace quatetra
 
 
 		/// <summary>
-		/// Returns the trimmed text after the first "=" (only up to the second "=" when no section
-		/// is given), or an "Error:" string; a key whose value is empty is reported as not existing.
+		/// Returns the trimmed text after the first "=", or an "Error:" string; a key whose value
+		/// is empty is reported as not existing.
 		/// </summary>
 		public static string iniRead(string path, string section, string key)
 		{
@@ -833,7 +833,7 @@ namespace quatetra
 						//Is this key correct
 						if ((allLines.ToLower().StartsWith(key.ToLower() + "=")) || (allLines.ToLower().StartsWith(key.ToLower() + " =")))
 						{
-							sValue = (allLinesArray[z].Split(Convert.ToChar("="))[1]);
+							sValue = (allLinesArray[z].Split(new char[] {'='}, 2)[1]);
 							break;
 						}
 					}
@@ -916,7 +916,7 @@ namespace quatetra
 							//Is this key and section correct
 							if (myLine.ToLower().StartsWith(KeyValuePair[z, 0].ToLower() + "="))
 							{
-								string[] LineArray = allLinesArray[x].Split(Convert.ToChar("="));
+								string[] LineArray = allLinesArray[x].Split(new char[] {'='}, 2);
 								KeyValuePair[z, 1] = LineArray[1].TrimEnd('\r');
 								break;
 							}
