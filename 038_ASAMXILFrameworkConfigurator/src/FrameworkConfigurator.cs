@@ -899,6 +899,10 @@ namespace ASAMXILFrameworkConfigurator
                 {
                     //save the dialog data in the main form
                     m_fwMappingPath = SaveMapping();
+                    if (string.IsNullOrEmpty(m_fwMappingPath))
+                    {
+                        return false;
+                    }
                 }
                 else if (msgBoxResult == DialogResult.Cancel)
                 {
