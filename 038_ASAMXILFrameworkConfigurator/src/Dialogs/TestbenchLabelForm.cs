@@ -330,13 +330,13 @@ namespace ASAMXILFrameworkConfigurator.Dialogs
         protected override void DataGridView_DragOver(object sender, DragEventArgs e)
         {
             DataGridViewRow _row = e.Data.GetData(typeof(DataGridViewRow)) as DataGridViewRow;
-            if ((_row.DataBoundItem as MappingTestbenchLabelListTestbenchLabel) != null)
+            if (_row != null && (_row.DataBoundItem as MappingTestbenchLabelListTestbenchLabel) != null)
             {
                 e.Effect = DragDropEffects.Move;
                 return;
             }
 
-            if ((_row.DataBoundItem as MappingUnitListUnit) != null)
+            if (_row != null && (_row.DataBoundItem as MappingUnitListUnit) != null)
             {
                 e.Effect = DragDropEffects.Link;
                 return;
