@@ -118,8 +118,8 @@ namespace CycleManager
 			catch
 			{
 				tr.Close();
-				Exception ex = new Exception();
-				Data = "ERROR: " + ex.Message;
+				if (tempFile != null) File.Delete(tempFile);
+				throw;
 			}
 			if (tempFile != null) File.Delete(tempFile);
 			return Data;
@@ -165,9 +165,9 @@ namespace CycleManager
 						{
 							if(contentArray[i].ToLower().StartsWith(key.ToLower() + "=") && !contentArray[i].ToLower().StartsWith("*"))
 							{  // write results of line
-								// Only the part after the first '=' is replaced and later parts
-								// stay, so "k=a=b" with entry "x" becomes "k=x=b".
-								string[] arrItem = contentArray[i].Split(Convert.ToChar("="));							
+								// The whole part after the first '=' is replaced, so "k=a=b" with
+								// entry "x" becomes "k=x".
+								string[] arrItem = contentArray[i].Split(new char[] {'='}, 2);							
 								arrItem[1] = entry;
 								contentArray[i] = string.Join("=",arrItem);
 								S = true;
@@ -212,7 +212,7 @@ namespace CycleManager
 						// including inside sections.
 						if(contentArray[i].ToLower().StartsWith(key.ToLower() + "="))
 						{
-							string[] arrItem = contentArray[i].Split(Convert.ToChar("="));
+							string[] arrItem = contentArray[i].Split(new char[] {'='}, 2);
 							arrItem[1] = entry;
 							contentArray[i] = string.Join("=",arrItem);
 							S = true;
@@ -291,8 +291,8 @@ namespace CycleManager
 						// Accepts "key=" and "key =", but not more spaces before '='.
 						if(contentArray[i].ToLower().StartsWith(key.ToLower() + "=") || contentArray[i].ToLower().StartsWith(key.ToLower() + " ="))
 						{
-							// Only the text up to a second '=' is returned: "k=a=b" gives "a".
-							iniEntry = contentArray[i].Split(Convert.ToChar("="))[1];
+							// The whole text after the first '=' is returned: "k=a=b" gives "a=b".
+							iniEntry = contentArray[i].Split(new char[] {'='}, 2)[1];
 							break;
 						}
 
