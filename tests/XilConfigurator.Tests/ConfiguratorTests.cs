@@ -102,6 +102,18 @@ namespace XilConfigurator.Tests
         }
 
         [Fact]
+        public void LoadedMappingWithoutLabelOrUnitListsIsSaved()
+        {
+            string path = Path.Combine(m_dir, "FrameworkMapping.xml");
+            File.WriteAllText(path, "<Mapping><MappingTable><LabelMappingList><LabelMapping><FrameworkLabelReference LabelId=\"Speed\" />"
+                + "</LabelMapping></LabelMappingList></MappingTable></Mapping>");
+            Call("OpenMapping", path);
+            File.Delete(path);
+            Call("SaveMapping", path, Field("m_smartAccess"));
+            Assert.Contains("<FrameworkLabelReference LabelId=\"Speed\" />", File.ReadAllText(path));
+        }
+
+        [Fact]
         public void OpeningMissingMappingFileFailsAndKeepsPath()
         {
             var e = Assert.Throws<TargetInvocationException>(() => Call("OpenMapping", Path.Combine(m_dir, "none.xml")));
