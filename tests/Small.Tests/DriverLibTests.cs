@@ -68,6 +68,17 @@ namespace Small.Tests
         {
             Assert.Equal(-1, new quatetra.remotedb("vxin").Connect("local"));
         }
+
+        [Fact]
+        public void IniEditsKeepTheRestOfTheFile()
+        {
+            string f = Path.Combine(H.TempDir(), "a.ini");
+            File.WriteAllText(f, "[Rig]\r\nName=Cell A\r\nFilter=x=1\r\n");
+            Assert.True(quatetra.files.ReplaceInFiles(f, "cell", "Bay", false));
+            quatetra.files.iniWrite(f, "Rig", "Filter", "y=2");
+            Assert.Equal("Bay A", quatetra.files.iniRead(f, "Rig", "Name"));
+            Assert.Equal("y=2", quatetra.files.iniRead(f, "Rig", "Filter"));
+        }
     }
 
     [Collection("stand-ins")]
