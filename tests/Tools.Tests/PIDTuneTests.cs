@@ -242,6 +242,17 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void SaveAfterRevertKeepsTheGainsOfTheFile()
+        {
+            Call(form, "RecentFiles_ItemClick", null, Item(dyno));
+            string integral = File.ReadAllLines(dyno)[6];
+            Field<Console.FloatTrackBarCtrl>(Panel, "fltTrackBarI").Value = 7;
+            Panel.RevertPIDChangesFromFile();
+            Panel.SavePIDLoop();
+            Assert.Equal(double.Parse(integral), double.Parse(File.ReadAllLines(dyno)[6]), 6);
+        }
+
+        [Fact]
         public void PidChangedOutsideClosesOnlyThatLoopType()
         {
             Call(form, "RecentFiles_ItemClick", null, Item(dyno));
