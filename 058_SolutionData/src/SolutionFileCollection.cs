@@ -193,7 +193,7 @@ namespace SolutionData
 			get { return "CF" + _extension; }
 		}
 
-		private sealed class ItemBinder : System.Runtime.Serialization.SerializationBinder
+		public sealed class ItemBinder : System.Runtime.Serialization.SerializationBinder
 		{
 			public override Type BindToType( string assemblyName, string typeName )
 			{

@@ -1310,6 +1310,7 @@ namespace SolutionBuilder
       {
         MemoryStream ms = data.GetData(_Collection.CopyPasteFormat) as MemoryStream;
         BinaryFormatter bf = new BinaryFormatter();
+        bf.Binder = new SolutionFileCollection<DBFile>.ItemBinder();
         object item = bf.Deserialize(ms);
         System.Reflection.PropertyInfo piName = item.GetType().GetProperty("Name");
         string Name = piName ?.GetValue(item, null) as string;
