@@ -59,7 +59,7 @@ namespace TestMgr
             {
                 if (string.Compare(command, "/CopyModule", true) == 0)
                 {
-                    // the new prefix is the last argument, the new name the words between: SolutionBuilder passes them unquoted
+                    // the new prefix is the last argument, the new name the words between, quoted or not
                     string[] w = args.Skip(Array.IndexOf(args, command) + 2).ToArray();
                     string src = Module(dir, p[0]), dst = Path.Combine(Path.GetDirectoryName(src), string.Join(" ", w, 0, w.Length - 1));
                     ModuleFiles.Copy(src, dst);
@@ -68,12 +68,12 @@ namespace TestMgr
                 else if (string.Compare(command, "/RenameModule", true) == 0)
                 {
                     string src = Module(dir, p[0]);
-                    // the new name is the rest of the line: SolutionBuilder passes it last and unquoted, spaces and all
+                    // the new name is the rest of the line, quoted or not, spaces and all
                     Directory.Move(src, Path.Combine(Path.GetDirectoryName(src), string.Join(" ", args.Skip(Array.IndexOf(args, command) + 2))));
                 }
                 else if (string.Compare(command, "/ExportModule", true) == 0)
                 {
-                    // SolutionBuilder passes the folders and the name unquoted, the comment last and quoted: the words are
+                    // SolutionBuilder quotes the folders, the name and the comment (last); unquoted, the words are
                     // <module folder> True|False <export folder> <name>, both folders existing ones (a new export folder as
                     // long as neither it nor the name has a space); read in one way only
                     string[] w = args.Skip(Array.IndexOf(args, command) + 2).ToArray();
