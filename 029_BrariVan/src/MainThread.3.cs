@@ -205,9 +205,14 @@ namespace BrariVan
             // Snapshot the pending parameters and then clear the shared dictionary, so values
             // queued by other threads after the copy wait for the next pass instead of being lost
             // mid-iteration. Both the channel pass and the monitor pass then read the same
-            // snapshot.
-            Dictionary<int, object> dict = new Dictionary<int, object>(m_parametersToChannels);
-            m_parametersToChannels.Clear();
+            // snapshot. The copy and the clear hold the notification lock that the queuing
+            // handlers take, so no value can be queued between them.
+            Dictionary<int, object> dict;
+            lock (m_modelNotifyEventSyncObj)
+            {
+                dict = new Dictionary<int, object>(m_parametersToChannels);
+                m_parametersToChannels.Clear();
+            }
             ProcessParametersToChannels(dict);
             ProcessParametersToMonitors(dict);
 

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using Model;
 using Xunit;
 
@@ -10,6 +12,7 @@ namespace BrariVan.Tests
     /// <summary>
     /// The mailslot commands EXISTS, GETDRVPROP, RELOADPARAM and LOADTOTABLE as the main thread runs them, on the sample
     /// model with no target connected; answers go to the sample's RDB channels adxM1_0 (value) and adxM1_1 (status).
+    /// Also the main loop's queue of parameter values the model reports.
     /// </summary>
     public class MailslotHandlerTests : IDisposable
     {
@@ -107,6 +110,37 @@ namespace BrariVan.Tests
             Assert.Contains("Model/Control/Gain/Gain\t", lines);
             Assert.DoesNotContain(lines, l => l.StartsWith("Model/Speed"));
             Assert.Equal(-1, Read("adxM1_1"));
+        }
+
+        /// <summary>Lets a notification queue a parameter value the moment the main loop has copied the queue.</summary>
+        sealed class QueueAfterCopy : ConcurrentDictionary<int, object>, IEnumerable<KeyValuePair<int, object>>
+        {
+            public Action Copied;
+            IEnumerator<KeyValuePair<int, object>> IEnumerable<KeyValuePair<int, object>>.GetEnumerator()
+            {
+                foreach (KeyValuePair<int, object> pair in this) yield return pair;
+                Copied();
+            }
+        }
+
+        [Fact]
+        public void ProcessParameters_AValueQueuedAfterTheCopyWaitsForTheNextPass()
+        {
+            var queue = new QueueAfterCopy();
+            object notifyLock = typeof(MainThread).GetField("m_modelNotifyEventSyncObj", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Thread notification = null;
+            // the model's notification handler queues under its lock, as OnMAModelParameterUpdatedEvent does
+            queue.Copied = () =>
+            {
+                notification = new Thread(() => { lock (notifyLock) queue.AddOrUpdate(7, 2.5, (key, old) => 2.5); });
+                notification.Start();
+                notification.Join(500);
+            };
+            typeof(MainThread).GetField("m_parametersToChannels", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(mt, queue);
+            Call("ProcessParameters");
+            notification.Join();
+            Assert.True(queue.TryGetValue(7, out object value), "the queued value was dropped");
+            Assert.Equal(2.5, value);
         }
     }
 }
