@@ -84,6 +84,15 @@ namespace TorveVia.Tests
         }
 
         [Fact]
+        public void ConfigureWithAServerAddressThatIsNoIPAddressFailsOnTheAddress()
+        {
+            string drv = Path.Combine(m_dir, "Config.drv");
+            File.WriteAllText(drv, File.ReadAllText(drv).Replace(",ETHERNET_INET,127.0.0.1", ",ETHERNET_INET,192.168.0.256"));
+            var e = Assert.ThrowsAny<TorveVia.Interface.Common.Error.TestbenchPortException>(() => ConfiguredPort());
+            Assert.Equal("IPAddress is wrong format: 192.168.0.256", e.VendorCodeDescription);
+        }
+
+        [Fact]
         public void ConfigurationReadsDotDecimalIntervalsUnderACommaLocale()
         {
             string drv = Path.Combine(m_dir, "Config.drv");

@@ -176,14 +176,11 @@ namespace TorveVia.MAPort
                     "Failed to generate xfer list:" + exception.ToString());
             }
 
-            // Checks the IPv4 address or host name for server.
+            // Checks the IP address of the server.
             IPAddress ipAddress;
-            // An unparsable server address only builds the exception without throwing it, so
-            // Configure goes on. In that case the rtmodule file check in the else branch is also
-            // skipped.
             if (!IPAddress.TryParse(ADXConfiguration.RemoteServer, out ipAddress))
             {
-                TestbenchPortExceptionFactory.Create_eCOMMON_INVALID_PORT_SETTING(
+                throw TestbenchPortExceptionFactory.Create_eCOMMON_INVALID_PORT_SETTING(
                     null, string.Format(@"IPAddress is wrong format: {0}",
                     ADXConfiguration.RemoteServer));
             }
