@@ -139,4 +139,19 @@ namespace TorveVia.Tests
             Assert.Equal(2, info.SignalDataTable.Rows.Count);
         }
     }
+
+    /// <summary>The error codes of the testbench port exceptions, as clients compare them.</summary>
+    public class TestbenchPortExceptionFactoryTests
+    {
+        [Fact]
+        public void ScriptWriteFailureCarriesItsOwnErrorCode()
+        {
+            var notWritable = TorveVia.Implementation.TestBench.Common.Error.TestbenchPortExceptionFactory
+                .Create_eCOMMON_SCRIPT_PARAMETER_TYPE_NOT_WRITABLE(null, "Gain");
+            var writeFailed = TorveVia.Implementation.TestBench.Common.Error.TestbenchPortExceptionFactory
+                .Create_eCOMMON_SCRIPT_WRITE_PARAMETER_FAILED(null, "Gain", "timeout");
+            Assert.Equal((ulong)TorveVia.Interface.Enum.Error.TestbenchErrorCodes.eCOMMON_SCRIPT_PARAMETER_TYPE_NOT_WRITABLE, notWritable.Code);
+            Assert.Equal((ulong)TorveVia.Interface.Enum.Error.TestbenchErrorCodes.eCOMMON_SCRIPT_WRITE_PARAMETER_FAILED, writeFailed.Code);
+        }
+    }
 }
