@@ -43,13 +43,13 @@ namespace NordaTec.TcNgi.Components.DataLog
             { get { return this.logId; } }
 
         /// <summary>
-        /// The size grows by 12 bytes per logged item on top of a fixed 84 bytes. For example, 2
-        /// items give 4 + 24 + 24 + 20 + 20 + 4 + 8 + 4 = 108.
+        /// The size grows by 8 bytes per logged item on top of a fixed 84 bytes. For example, 2
+        /// items give 4 + 16 + 24 + 20 + 20 + 4 + 8 + 4 = 100.
         /// </summary>
         private int GetComSize()
         {
             return 4
-                        + 12*this.setting.ItemList.Count
+                        + 8*this.setting.ItemList.Count
                         + 24
                         + 20
                         + 20

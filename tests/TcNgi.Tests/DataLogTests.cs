@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Threading;
 using NordaTec.TcNgi.Components.Core;
 using NordaTec.TcNgi.Components.DataLog;
@@ -62,6 +63,22 @@ namespace TcNgi.Tests
             client.DisConnect();
             Assert.NotNull(closed);
             return closed;
+        }
+
+        [Fact]
+        public void ARegisterMessageHoldsEightBytesPerItemAndEndsWithTheStopCondition()
+        {
+            var setting = new DataLogSetting();
+            setting.ItemList.Add(new DataItem { DataAttribute = DataAttribute.Parameter, DataIndex = 0 });
+            setting.ItemList.Add(new DataItem { DataAttribute = DataAttribute.Signal, DataIndex = 1 });
+            setting.StopCondition.SaveTimeTrigger = 2.5;
+            Type type = typeof(DataLogSetting).Assembly.GetType("NordaTec.TcNgi.Components.DataLog.CommandDataLogRegister");
+            var command = (CommandBase)Activator.CreateInstance(type, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { setting }, null);
+            command.PreProcess();
+            byte[] message = command.Packet.ComMessage;
+            Assert.Equal(84 + 2 * 8, command.Packet.ComHeader.ComSize);
+            Assert.Equal(1, BitConverter.ToInt32(message, 4 + 8 + 4));                   // the second item's index
+            Assert.Equal(2.5, BitConverter.ToDouble(message, message.Length - 8));       // the last field fills the end
         }
 
         [Fact]
