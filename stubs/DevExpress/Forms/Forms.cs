@@ -349,8 +349,10 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A thin line that separates parts of a screen.</summary>
-    public class SeparatorControl : Control
+    public class SeparatorControl : Control, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public SeparatorControl() { SetStyle(ControlStyles.ResizeRedraw, true); }
         public Color LineColor { get; set; } = SystemColors.ControlDark;
         public int LineThickness { get; set; } = 1;
