@@ -36,10 +36,10 @@ namespace Console.Shared
             _layoutForm.Show();
             _layoutForm.OnUpdateData();
             _layoutForm.OnUpdateUI();
+            this.UndoManager = new UndoManager();
             // The property manager must exist before the RefreshTree call below, which
             // dereferences pm.
             AddPropertyManager();
-            this.UndoManager = new UndoManager();
             panel1.Controls.Add(this._layoutForm);
             pm.RefreshTree();
 
@@ -78,7 +78,7 @@ namespace Console.Shared
             pm._ap = this;
             pm.ShowProperties(null, null, null);
             // Chains the manager's undo stack under the dialog's own UndoManager, which the
-            // constructor creates only after this method runs.
+            // constructor creates before this method runs.
             pm.UndoManager.Parent = this.UndoManager;
         }
 

@@ -97,6 +97,18 @@ namespace Shared.Tests
         }
 
         [Fact]
+        public void ScratchpadPropertyEditMarksTheScratchpadsUndoManagerDirty()
+        {
+            using (var dlg = new DlgLayoutScratchpad())
+            {
+                var pm = (Console.Shared.PropertyManager)typeof(DlgLayoutScratchpad).GetField("pm", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dlg);
+                Assert.False(dlg.UndoManager.IsDirty);
+                pm.UndoManager.Add(new UndoPropertyChange(new Item(), "Name", "a", "b"));
+                Assert.True(dlg.UndoManager.IsDirty, "the property manager's undo is chained under the scratchpad's");
+            }
+        }
+
+        [Fact]
         public void PanelPickerFindsConsolePanelsAndSkipsMissingLibraries()
         {
             var list = new List<PanelItem>();
