@@ -1369,6 +1369,47 @@ namespace Panels.Tests
                 Assert.Equal(0, Write(tile).SelectSingleNode("Items").ChildNodes.Count);
             }
         }
+
+        /// <summary>An image indicator whose Speed crosses from one state to the other lets go of the image it showed
+        /// (the loaded file, or the copy scaled to the tile).</summary>
+        [Theory]
+        [InlineData("MiddleCenter")]
+        [InlineData("ScaleImage")]
+        public void AnImageIndicatorReleasesTheImageItShowedWhenItsStateChanges(string Placement)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "indicator-images-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+            Directory.CreateDirectory(dir);
+            string State(int Value)
+            {
+                string file = Path.Combine(dir, Value + ".png");
+                using (var bmp = new System.Drawing.Bitmap(8, 8)) bmp.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+                return "<State><Value>" + Value + "</Value><Text /><ImagePath>" + file + "</ImagePath><ForegroundColor>Black</ForegroundColor><BackgroundColor>White</BackgroundColor></State>";
+            }
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><Item><IndicatorType>IMAGE</IndicatorType><ImageLocation>" + Placement + "</ImageLocation><Channel>Speed</Channel><States>" +
+                State(1) + State(2) + "</States></Item></Properties>");
+            using (var form = new Form { ClientSize = new System.Drawing.Size(200, 120) })
+            using (var panel = Create("Console.Panels.SimpleIndicatorPanel"))
+            {
+                ((IXmlNodeSerialize)panel).ReadWrite(true, doc.DocumentElement);
+                panel.Dock = DockStyle.Fill;
+                form.Controls.Add(panel);
+                form.Show();
+                var indicator = DuplicateTests.Items(panel).OfType<Console.Panels.Components.IndicatorPanelIndicator>().Single();
+                Env.Write("Speed", 1);
+                RealtimeValue.SharedDoubleReader.ReadMany();
+                ((IConsolePanel)panel).OnUpdateUI();
+                System.Drawing.Image shown = indicator.Image;
+                Assert.Equal(1, indicator.DisplayedIndex);
+                Assert.NotNull(shown);
+                Env.Write("Speed", 2);
+                RealtimeValue.SharedDoubleReader.ReadMany();
+                ((IConsolePanel)panel).OnUpdateUI();
+                Assert.Equal(2, indicator.DisplayedIndex);
+                Assert.NotSame(shown, indicator.Image);
+                Assert.Throws<ArgumentException>(() => shown.Width);   // disposed
+            }
+        }
     }
 }
 

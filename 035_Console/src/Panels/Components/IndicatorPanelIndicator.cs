@@ -965,6 +965,7 @@ namespace Console.Panels.Components
 
         private void updateImage()
         {
+            System.Drawing.Image old = base.Image;
             // The scaled modes rebuild the displayed image from the source for the current size,
             // which is why a size change calls this method.
             if ((_ImagePlacement == Console.Shared.ImageLocationEx.ScaleImage) || (_ImagePlacement == Console.Shared.ImageLocationEx.ScaleImageCropped))
@@ -975,6 +976,9 @@ namespace Console.Panels.Components
             {
                 base.Image = _ImageSource;
             }
+            // A scaled copy shown before is the tile's own; the loaded image is released by SetLoadedImage.
+            if (old != null && old != base.Image && old != _LoadedImage)
+                old.Dispose();
         }
         #endregion
 
