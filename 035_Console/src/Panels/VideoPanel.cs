@@ -121,8 +121,8 @@ namespace Console.Panels
             switch (m.Msg)
             {
                 case WM_PAINT:
-                    // Painting is handed to the player rather than the base class, so Windows
-                    // Forms painting never runs for this panel.
+                    // The player repaints the video first; the break then hands the message to
+                    // the base class below, which paints the panel and validates it.
                     OnPaint(m.HWnd);
                     break;
                 case WM_SETCURSOR:
@@ -150,7 +150,7 @@ namespace Console.Panels
                     return;
             }
 
-            // Every case above returns, so this line is never reached.
+            // Only WM_PAINT gets here (its case breaks instead of returning).
             base.WndProc( ref m );
         }
         /// <summary>
