@@ -22,10 +22,10 @@ namespace SolutionEditors
         {
             this.SuspendLayout();
 
-            this.Dock = DockStyle.Fill;
             this.Top = 0;
             this.Left = 0;
             this.Anchor = ((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right;
+            this.Dock = DockStyle.Fill;
             this.Font = Console.Shared.Defaults.DefaultFont;
             this.BackColor = Color.WhiteSmoke;
         }

@@ -653,6 +653,16 @@ namespace SolutionEditors.Tests
             return note;
         }
 
+        /// <summary>A schedule's notes page: its text editor fills the page, also after the editor is made larger.</summary>
+        [Fact]
+        public void ScheduleNotesPageEditorFillsItsPage()
+        {
+            var note = ChargeNotes(out ScheduleEditor editor);
+            _Form.Size = new System.Drawing.Size(_Form.Width + 120, _Form.Height + 80);
+            Application.DoEvents();
+            Assert.Equal(note.Parent.ClientRectangle, note.Bounds);
+        }
+
         /// <summary>On the notes page, "Hello" typed and two Ctrl+X with nothing selected: the cuts change nothing and add no undo
         /// step, so one Ctrl+Z takes "Hello" away.</summary>
         [Fact]
