@@ -340,6 +340,22 @@ namespace PanelPlugins.Tests
             }
         }
 
+        /// <summary>A battery panel in its frame reads its saved properties (vertical, as saved): the frame keeps its place and size.</summary>
+        [Fact]
+        public void Battery_ReadingSavedPropertiesLeavesItsFrame()
+        {
+            var p = Env.Create<BatteryPanel>("Panels.dll");
+            using (var frame = new Panel { Bounds = new Rectangle(10, 20, 119, 250) })
+            {
+                frame.Controls.Add(p);
+                var doc = new System.Xml.XmlDocument();
+                doc.LoadXml("<Properties />");
+                ((IXmlNodeSerialize)p).ReadWrite(false, doc.DocumentElement);
+                ((IXmlNodeSerialize)p).ReadWrite(true, doc.DocumentElement);
+                Assert.Equal(new Rectangle(10, 20, 119, 250), frame.Bounds);
+            }
+        }
+
         [Fact]
         public void Limits_SaveWritesTheChannelLists()
         {

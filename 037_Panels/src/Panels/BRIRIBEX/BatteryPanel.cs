@@ -661,11 +661,11 @@ namespace Panels.BRIRIBEX
       set
       {
         //rotate parent panel if one exists
-        if (this.Parent != null)
+        if (this.Parent != null && !_Loading)
         {
           // Swaps the parent's width and height about its centre. Example: 100x200 at (0,0) has
           // its centre at (50,100) and becomes 200x100 at (-50,50). The swap happens on every
-          // assignment, even when the value is unchanged.
+          // assignment outside a layout load, even when the value is unchanged.
           int w = this.Parent.Width;
           int h = this.Parent.Height;
           int cx = this.Parent.Left + w / 2;
