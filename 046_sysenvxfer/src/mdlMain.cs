@@ -94,8 +94,8 @@ namespace sysenv_xfer
             // string cannot be marshalled under Mono).
             string proxy = "";
             string proxy_bypass = "";
-            string user_name = "and";
-            string password = "<FTP_PASSWORD>";
+            string user_name = My.MySettings.Default.FtpUserName;
+            string password = My.MySettings.Default.FtpPassword;
             string find_path;
 
             // 134217728 is 0x08000000, the WinINet passive FTP flag.
