@@ -36,9 +36,9 @@ namespace NordaTec.VELBELIA.Utility {
           while( sr.Peek() >= 0 ) {
             string[] buf = sr.ReadLine().Split( ',' ) ;
             m_listIP.Add( buf[0] ) ;
-            // A flag field containing a '1' anywhere counts as true; a line without a comma throws
-            // here and the empty catch stops loading, keeping only the lines read before it.
-            if( 0 > buf[1].IndexOf( '1' ) ) {
+            // A flag field containing a '1' anywhere counts as true; a line without a comma has no
+            // flag and counts as false.
+            if( buf.Length < 2 || 0 > buf[1].IndexOf( '1' ) ) {
               m_listFlag.Add( false ) ;
             } else {
               m_listFlag.Add( true ) ;

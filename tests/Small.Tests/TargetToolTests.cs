@@ -63,6 +63,20 @@ namespace Small.Tests
             }
             Assert.Contains("127.0.0.1", new NordaTec.VELBELIA.Utility.DSPSysTargetIP().ListIP);
         }
+
+        /// <summary>A history line without a comma is an address without the flag: it and the lines after it are read,
+        /// each address with its own flag.</summary>
+        [Fact]
+        public void HistoryLineWithoutFlagKeepsAddressesAndFlagsInStep()
+        {
+            string drive = H.TempDir();
+            Environment.SetEnvironmentVariable("SystemDrive", drive);
+            Directory.CreateDirectory(Path.Combine(drive, "AND", "dspsystem"));
+            File.WriteAllText(Path.Combine(drive, "AND", "dspsystem", "DSPSysTargetIP.txt"), "10.0.0.1,1\n10.0.0.2\n10.0.0.3,1\n");
+            var history = new NordaTec.VELBELIA.Utility.DSPSysTargetIP();
+            Assert.Equal(new[] { "10.0.0.1", "10.0.0.2", "10.0.0.3" }, history.ListIP);
+            Assert.Equal(new[] { true, false, true }, history.ListFlag);
+        }
     }
 
     [Collection("target")]
