@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using ASAM.XIL.Implementation.TestbenchFactory.Testbench;
 using ASAM.XIL.Interfaces.Testbench.Common.Error;
 using ASAM.XIL.Interfaces.Testbench.Common.Signal;
@@ -53,6 +54,30 @@ namespace XilServer.Tests
             // the pattern file: rows {time, value} sampled every 0.5 s through libmatio
             Assert.True(MATFile.GetDoubleVectorMatData(mat, "Vector", out double[,] rows));
             Assert.Equal(new double[] { 0, 0, 0.5, 5, 1, 10, 1.5, 15 }, rows.Cast<double>());
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct MallInfo2 { public UIntPtr arena, ordblks, smblks, hblks, hblkhd, usmblks, fsmblks, uordblks, fordblks, keepcost; }
+
+        [DllImport("libc")]
+        private static extern MallInfo2 mallinfo2();
+
+        /// <summary>Reading a MAT variable by name frees libmatio's copy once its values are taken: ten reads of an 8 MB
+        /// variable leave the native heap in use (malloc's own count) less than one variable bigger.</summary>
+        [Fact]
+        public void ReadingAMatVariableFreesTheNativeVariable()
+        {
+            Func<long> inUse = () => { MallInfo2 m = mallinfo2(); return (long)(ulong)m.uordblks + (long)(ulong)m.hblkhd; };
+            string mat = Path.Combine(Path.GetTempPath(), "XilServer.Tests-" + Guid.NewGuid().ToString("N") + ".mat");
+            double[] times = Enumerable.Range(0, 500000).Select(i => i * 0.001).ToArray();
+            Assert.True(MATFile.WriteMATDoubleData(mat, "Vector", times, new double[times.Length, 1]));
+            Assert.True(MATFile.GetDoubleVectorMatData(mat, "Vector", out double[,] rows));
+            long before = inUse();
+            for (int i = 0; i < 10; i++)
+                Assert.True(MATFile.GetDoubleVectorMatData(mat, "Vector", out rows));
+            long grown = inUse() - before;
+            File.Delete(mat);
+            Assert.True(grown < 8000000, "native heap grew by " + grown + " bytes");
         }
 
         [Fact]

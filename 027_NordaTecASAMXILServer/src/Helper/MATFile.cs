@@ -318,6 +318,7 @@ namespace NordaTec.ASAM.XIL.Server.Helper
       // The out value stays null on every path that returns false or throws.
       matData = null;
       mat_t* mat = null;
+      matvar_t* var = null;
 
       try
       {
@@ -328,22 +329,22 @@ namespace NordaTec.ASAM.XIL.Server.Helper
           return false;
         }
 
-        matvar_t var;
         if (!GetMatvar(mat, matvarName, out var))
         {
           return false;
         }
 
-        // The returned array copies the data out of native memory. The matvar_t read from the file
-        // is never passed to Mat_VarFree here.
-        matData = GetDoubleScalarMatVar(var);
+        // The returned array copies the data out of native memory, so the matvar_t read from the
+        // file is freed below.
+        matData = GetDoubleScalarMatVar(*var);
 
         return true;
       }
       finally
       {
-        // The finally block always runs; CloseMatFile ignores a null handle, which covers the case
-        // where opening failed.
+        // The finally block always runs; Mat_VarFree and CloseMatFile ignore a null pointer, which
+        // covers the cases where reading or opening failed.
+        Mat_VarFree(var);
         CloseMatFile(mat);
       }
     }
@@ -359,6 +360,7 @@ namespace NordaTec.ASAM.XIL.Server.Helper
     {
       matData = null;
       mat_t* mat = null;
+      matvar_t* var = null;
 
       try
       {
@@ -367,18 +369,18 @@ namespace NordaTec.ASAM.XIL.Server.Helper
           return false;
         }
 
-        matvar_t var;
         if (!GetMatvar(mat, matvarName, out var))
         {
           return false;
         }
 
-        matData = GetDoubleVectorMatVar(var);
+        matData = GetDoubleVectorMatVar(*var);
 
         return true;
       }
       finally
       {
+        Mat_VarFree(var);
         CloseMatFile(mat);
       }
     }
@@ -599,9 +601,9 @@ namespace NordaTec.ASAM.XIL.Server.Helper
     /// <param name="matvarName">モデルシミュレーション中に書き込んだMatファイル変数名。信号の生成条件の中で使っている名前を指定する必要があります。</param>
     /// <param name="matvar">Matファイル変数オブジェクト。</param>
     /// <returns>成功時はtrue。失敗時はfalse。</returns>
-    public unsafe static bool GetMatvar(mat_t* mat, string matvarName, out matvar_t matvar)
+    public unsafe static bool GetMatvar(mat_t* mat, string matvarName, out matvar_t* matvar)
     {
-      matvar = new matvar_t();
+      matvar = null;
       matvar_t* matvarr = null;
       try
       {
@@ -619,9 +621,8 @@ namespace NordaTec.ASAM.XIL.Server.Helper
       {
         throw new InvalidOperationException("Mat variable \"" + matvarName + "\" not exist.");
       }
-      // The native struct is copied by value. Its dims and data still point to library memory, and
-      // the matvar_t* is never freed here.
-      matvar = *matvarr;
+      // The caller frees the variable with Mat_VarFree once its data has been copied out.
+      matvar = matvarr;
       return true;
     }
 
