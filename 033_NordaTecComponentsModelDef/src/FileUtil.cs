@@ -68,12 +68,11 @@ namespace NordaTec.Components.ModelDef
             }
 
             // MoveTo fails if the destination exists, so any existing file there is deleted first,
-            // even if the source then turns out to be missing.
-            FileUtil.DeleteFile(destFilePath);
-
+            // once the source is known to exist.
             FileInfo fileInfo = new FileInfo(srcFilePath);
             if (fileInfo.Exists)
             {
+                FileUtil.DeleteFile(destFilePath);
                 fileInfo.MoveTo(destFilePath);
                 // After MoveTo, fileInfo refers to the destination, so this resets the moved
                 // file's attributes.

@@ -47,12 +47,12 @@ namespace TorveVia.ADXProject.ProjXfer
                 return;
             }
 
-            // MoveTo fails when the destination exists, so any file there is deleted first, even
-            // if the source turns out to be missing.
-            DeleteFile(destFilePath);
+            // MoveTo fails when the destination exists, so any file there is deleted first, once
+            // the source is known to exist.
             var srcFile = new FileInfo(srcFilePath);
             if (srcFile.Exists)
             {
+                DeleteFile(destFilePath);
                 srcFile.MoveTo(destFilePath);
                 // Clears read-only and other attributes on the moved file.
                 srcFile.Attributes = FileAttributes.Normal;
