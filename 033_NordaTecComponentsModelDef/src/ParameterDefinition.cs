@@ -954,8 +954,8 @@ namespace NordaTec.Components.ModelDef {
             }
 
             ParameterDefinition parameterDefinition = definition as ParameterDefinition;
-            // A non-parameter definition would make the cast null and fail on the reads below.
-            if (parameterDefinition == this)
+            // A non-parameter definition makes the cast null and is not copied.
+            if (parameterDefinition == null || parameterDefinition == this)
             {
                 return;
             }

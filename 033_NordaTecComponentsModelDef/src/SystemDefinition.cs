@@ -1193,9 +1193,8 @@ namespace NordaTec.Components.ModelDef
             if (definition == null) return;
 
             SystemDefinition src = definition as SystemDefinition;
-            // If the source is not a SystemDefinition, src is null and the base copy runs before
-            // the first src access throws.
-            if (object.ReferenceEquals(src, this)) return;
+            // If the source is not a SystemDefinition, src is null and nothing is copied.
+            if (src == null || object.ReferenceEquals(src, this)) return;
 
             base.CopyFrom(definition);
 

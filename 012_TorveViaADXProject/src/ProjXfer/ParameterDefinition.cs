@@ -831,9 +831,9 @@ namespace TorveVia.ADXProject.ProjXfer
                 return;
 
             var parameterDefinition = definition as ParameterDefinition;
-            // A definition that is not a ParameterDefinition makes the cast null. Copying from
-            // yourself does nothing.
-            if (parameterDefinition == this)
+            // A definition that is not a ParameterDefinition makes the cast null and is not
+            // copied. Copying from yourself does nothing.
+            if (parameterDefinition == null || parameterDefinition == this)
                 return;
 
             base.CopyFrom(definition);

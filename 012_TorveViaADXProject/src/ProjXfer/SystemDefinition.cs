@@ -979,10 +979,9 @@ namespace TorveVia.ADXProject.ProjXfer
             {
                 return;
             }
-            // A definition of another type gives null here, and the copy below then throws
-            // NullReferenceException.
+            // A definition of another type gives null here and is not copied.
             var system = definition as SystemDefinition;
-            if (system == this)
+            if (system == null || system == this)
             {
                 return;
             }
