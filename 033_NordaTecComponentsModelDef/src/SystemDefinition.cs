@@ -1236,6 +1236,8 @@ namespace NordaTec.Components.ModelDef
             this.IOProjectFilePath = src.IOProjectFilePath;
             this.SynchronousUpdate = src.SynchronousUpdate;
             this.UpdateType = src.UpdateType;
+            this.SignalIndexBounds = src.SignalIndexBounds;
+            this.ParameterIndexBounds = src.ParameterIndexBounds;
             this.ParameterSynchronousMethod = src.ParameterSynchronousMethod;
 
             this.ModelSynchronization = src.ModelSynchronization;
