@@ -324,9 +324,14 @@ namespace TorveVia.ADXProject.DirXfer
 							}
 						}
 					}
+					else
+					{
+						error = true;
+					}
 				}
 				catch (Exception)
 				{
+					error = true;
 				}
 				finally
 				{
