@@ -162,6 +162,54 @@ namespace TorveVia.Tests
             Assert.InRange(right, 1, width);
         }
 
+        // a definition of the given type, owned by its manager in a new model definition of this library
+        // (ADXProject's ProjXfer namespace or ModelDef's)
+        private static object NewDefinition(System.Reflection.Assembly library, string ns, string type, string manager)
+        {
+            System.Type md = library.GetType(ns + ".ModelDefinition", true);
+            object model = System.Activator.CreateInstance(md, System.Enum.Parse(library.GetType(ns + ".DMs", true), "All"));
+            return System.Activator.CreateInstance(library.GetType(ns + "." + type, true), md.GetProperty(manager).GetValue(model));
+        }
+
+        private static void CopyFrom(object definition, object source)
+        {
+            definition.GetType().GetMethod("CopyFrom", new[] { definition.GetType().Assembly.GetType(definition.GetType().Namespace + ".Definition", true) })
+                .Invoke(definition, new[] { source });
+        }
+
+        private static readonly (System.Reflection.Assembly, string)[] Libraries =
+        {
+            (typeof(TorveVia.ADXProject.Factory).Assembly, "TorveVia.ADXProject.ProjXfer"),
+            (typeof(ModelDefManagement).Assembly, "NordaTec.Components.ModelDef"),
+        };
+
+        [Fact]
+        public void CopyFromADefinitionOfAnotherType_CopiesNothing()
+        {
+            foreach (var (library, ns) in Libraries)
+            {
+                object signal = NewDefinition(library, ns, "SignalDefinition", "SigDM");
+                CopyFrom(NewDefinition(library, ns, "ParameterDefinition", "PrmDM"), signal);
+                CopyFrom(NewDefinition(library, ns, "SystemDefinition", "SysDM"), signal);
+            }
+        }
+
+        [Fact]
+        public void SystemDefinitionCopy_KeepsTheIndexBounds()
+        {
+            foreach (var (library, ns) in Libraries)
+            {
+                object system = NewDefinition(library, ns, "SystemDefinition", "SysDM");
+                object bounds = System.Activator.CreateInstance(library.GetType(ns + ".IndexBounds", true), 0, 3);
+                ((System.Collections.IDictionary)system.GetType().GetProperty("SignalIndexBounds").GetValue(system))["demo"] = bounds;
+                ((System.Collections.IDictionary)system.GetType().GetProperty("ParameterIndexBounds").GetValue(system))["demo"] = bounds;
+                object copy = NewDefinition(library, ns, "SystemDefinition", "SysDM");
+                CopyFrom(copy, system);
+                Assert.Equal(bounds, ((System.Collections.IDictionary)copy.GetType().GetProperty("SignalIndexBounds").GetValue(copy))["demo"]);
+                Assert.Equal(bounds, ((System.Collections.IDictionary)copy.GetType().GetProperty("ParameterIndexBounds").GetValue(copy))["demo"]);
+            }
+        }
+
         private static string Mdr(string sln)
         {
             return File.ReadAllText(Path.Combine(sln, "AD-XPRTS", "ModelDef", "ModelDef.mdr"));

@@ -171,4 +171,44 @@ namespace TorveVia.Tests
             Assert.Contains("ConnectionError", e.Message);
         }
     }
+
+    /// <summary>The file moves and the folder transfer, which need no target.</summary>
+    public class ProjXferFileTests
+    {
+        [Fact]
+        public void MoveWithoutItsSource_KeepsTheFileAtTheDestination()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "adx-move-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string dest = Path.Combine(dir, "ModelDef.mdr");
+            // this library's file utility and ModelDef's copy of it
+            foreach (Type util in new[] { typeof(TorveVia.ADXProject.Factory).Assembly.GetType("TorveVia.ADXProject.ProjXfer.FileUtil", true),
+                typeof(NordaTec.Components.ModelDef.ModelDefManagement).Assembly.GetType("NordaTec.Components.ModelDef.FileUtil", true) })
+            {
+                File.WriteAllText(dest, "saved");
+                util.GetMethod("MoveFile").Invoke(null, new object[] { Path.Combine(dir, "missing.tmp"), dest });
+                Assert.True(File.Exists(dest), util.FullName);
+                Assert.Equal("saved", File.ReadAllText(dest));
+            }
+        }
+
+        [Fact]
+        public void FolderTransferToATargetThatDoesNotAnswer_Fails()
+        {
+            // one folder with one file, sent before loading
+            string src = Path.Combine(Path.GetTempPath(), "adx-dirxfer-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(src);
+            File.WriteAllText(Path.Combine(src, "data.dat"), "dat");
+            var setup = new TorveVia.ADXProject.DirXfer.DirXferSetup();
+            setup.Add(new TorveVia.ADXProject.DirXfer.FolderTransferSetting(TorveVia.Interface.Enum.DirXfer.TransferTimingEnum.BeforeLoading, src, "/home/and/data"));
+            string file = src + ".xml";
+            using (var stream = File.Create(file))
+                new System.Xml.Serialization.XmlSerializer(typeof(TorveVia.ADXProject.DirXfer.DirXferSetup)).Serialize(stream, setup);
+
+            var manager = TorveVia.ADXProject.Factory.CreateDirXferManager(null);
+            manager.LoadConfiguration(file);
+            manager.GenerateXferList();
+            Assert.Equal(1, manager.TransferFiles(TorveVia.Interface.Enum.DirXfer.TransferTimingEnum.BeforeLoading, "127.0.0.2"));
+        }
+    }
 }
