@@ -261,10 +261,9 @@ namespace NordaTec.Components.ModelDef
             {
                 return;
             }
-            // A definition that isn't a BlockDefinition gives null here, and the field copies
-            // below then throw NullReferenceException after base.CopyFrom has already run.
+            // A definition that isn't a BlockDefinition gives null here and is not copied.
             BlockDefinition parameter = definition as BlockDefinition;
-            if (parameter == this)
+            if (parameter == null || parameter == this)
             {
                 return;
             }

@@ -1139,10 +1139,9 @@ namespace NordaTec.Components.ModelDef
             {
                 return;
             }
-            // A definition that isn't a CommonDefinition gives null here, and the copies below
-            // throw after base.CopyFrom has run.
+            // A definition that isn't a CommonDefinition gives null here and is not copied.
             CommonDefinition parameter = definition as CommonDefinition;
-            if (parameter == this)
+            if (parameter == null || parameter == this)
             {
                 return;
             }

@@ -379,10 +379,10 @@ namespace NordaTec.Components.ModelDef
         return;
       }
 
-      // Passing any other Definition type makes obj null, and the field copies below would throw.
+      // Passing any other Definition type makes obj null, and nothing is copied.
       FixedPointDefinition obj = definition as FixedPointDefinition;
 
-      if(obj == this)
+      if(obj == null || obj == this)
       {
         return;
       }

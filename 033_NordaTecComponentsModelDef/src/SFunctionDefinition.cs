@@ -316,9 +316,9 @@ namespace NordaTec.Components.ModelDef
         {
             if (definition == null) return;
 
-            // A definition of another type makes rhs null, and the property copies then throw.
+            // A definition of another type makes rhs null, and nothing is copied.
             SFunctionDefinition rhs = definition as SFunctionDefinition;
-            if (rhs == this) return;
+            if (rhs == null || rhs == this) return;
 
             base.CopyFrom(definition);
             BufferID = rhs.BufferID;

@@ -904,9 +904,8 @@ namespace NordaTec.Components.ModelDef
 
             // 自身を指定された場合
             SignalDefinition sd = definition as SignalDefinition;
-            // Copying from itself is skipped. A definition that is not a SignalDefinition gets
-            // past this check, and sd.PortIndex then throws.
-            if (sd == this)
+            // Copying from itself or from a definition that is not a SignalDefinition is skipped.
+            if (sd == null || sd == this)
                 return; // コピーしない
 
             base.CopyFrom(definition);

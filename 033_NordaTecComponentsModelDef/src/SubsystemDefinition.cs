@@ -495,9 +495,8 @@ namespace NordaTec.Components.ModelDef
 				return;
 			}
 			SubsystemDefinition subsystemDefinition = definition as SubsystemDefinition;
-			// A source that is not a SubsystemDefinition gives null here and then fails on the
-			// property reads below.
-			if (subsystemDefinition == this)
+			// A source that is not a SubsystemDefinition gives null here and is not copied.
+			if (subsystemDefinition == null || subsystemDefinition == this)
 			{
 				return;
 			}

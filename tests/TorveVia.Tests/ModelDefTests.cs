@@ -190,7 +190,11 @@ namespace TorveVia.Tests
             {
                 object signal = NewDefinition(library, ns, "SignalDefinition", "SigDM");
                 CopyFrom(NewDefinition(library, ns, "ParameterDefinition", "PrmDM"), signal);
-                CopyFrom(NewDefinition(library, ns, "SystemDefinition", "SysDM"), signal);
+                object system = NewDefinition(library, ns, "SystemDefinition", "SysDM");
+                CopyFrom(system, signal);
+                foreach (var (type, manager) in new[] { ("BlockDefinition", "BlkDM"), ("CommonDefinition", "SigDM"), ("FixedPointDefinition", "FpDM"),
+                    ("SFunctionDefinition", "SfDM"), ("SignalDefinition", "SigDM"), ("SubsystemDefinition", "SubDM") })
+                    CopyFrom(NewDefinition(library, ns, type, manager), system);
             }
         }
 

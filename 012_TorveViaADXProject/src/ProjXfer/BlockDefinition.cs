@@ -211,10 +211,9 @@ namespace TorveVia.ADXProject.ProjXfer
         {
             if (definition == null) { return; }
 
-            // A definition of another type turns bd into null, which passes this check and then
-            // throws a NullReferenceException once the fields are read.
+            // A definition of another type turns bd into null and is not copied.
             BlockDefinition bd = definition as BlockDefinition;
-            if (bd == this) { return; }
+            if (bd == null || bd == this) { return; }
 
             // 基本情報
             base.CopyFrom(definition);

@@ -799,10 +799,9 @@ namespace TorveVia.ADXProject.ProjXfer
         {
             if (definition == null) { return; }
 
-            // A definition of another type leaves cdef null and fails on the first field read,
-            // after the base copy has already applied the name.
+            // A definition of another type leaves cdef null and is not copied, not even its name.
             CommonDefinition cdef = definition as CommonDefinition;
-            if (cdef == this) { return; }
+            if (cdef == null || cdef == this) { return; }
 
             base.CopyFrom(definition);
 

@@ -285,14 +285,13 @@ namespace TorveVia.ADXProject.ProjXfer {
             }
 
             SFunctionDefinition from = definition as SFunctionDefinition;
-            if (from == this) {
+            if (from == null || from == this) {
                 return;
             }
 
             base.CopyFrom(definition);
 
-            // A definition of another type makes 'from' null, and the base copy has already run
-            // when the reads below throw.
+            // A definition of another type made 'from' null and returned above, before the base copy.
             this.BufferID = from.BufferID;
             this.Label = from.Label;
             this.BufferSize = from.BufferSize;

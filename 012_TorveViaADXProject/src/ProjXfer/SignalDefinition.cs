@@ -654,9 +654,8 @@ namespace TorveVia.ADXProject.ProjXfer
                 return;
 
             SignalDefinition signalDefinition = definition as SignalDefinition;
-            // A definition of another type passes through as null here, and base.CopyFrom runs
-            // before the null dereference below.
-            if (signalDefinition == this)
+            // A definition of another type passes through as null here and is not copied.
+            if (signalDefinition == null || signalDefinition == this)
                 return;
 
             base.CopyFrom(definition);

@@ -446,9 +446,8 @@ namespace TorveVia.ADXProject.ProjXfer
                 return;
             }
             SubsystemDefinition newDefinition = definition as SubsystemDefinition;
-            // A definition of another type makes newDefinition null, and the property reads below
-            // then throw.
-            if (newDefinition == this)
+            // A definition of another type makes newDefinition null, and nothing is copied.
+            if (newDefinition == null || newDefinition == this)
             {
                 return;
             }
