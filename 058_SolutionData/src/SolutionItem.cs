@@ -193,7 +193,7 @@ namespace SolutionData
 
         public bool UndoRedo( bool Undo )
         {
-            if ( Undo )
+            if ( !Undo )
             {
                 Sc2.RemoveSubDir( this.Module, OldName );
                 Sc2.AddSubDir( this.Module, NewName );

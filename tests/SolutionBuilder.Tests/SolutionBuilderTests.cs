@@ -206,6 +206,28 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void GroupRenameUndoneAndRedoneIsListedUnderTheOneNameItHas()
+        {
+            // the Schedules tile's Rename of the group "Fast" (as it does after the name is checked), then Undo and Redo;
+            // the tile shown again lists its groups from the items and the collection's folders
+            Directory.CreateDirectory(Path.Combine(_Dir, "Schedules", "Fast"));
+            File.Move(Path.Combine(_Dir, "Schedules", "Charge.sc2"), Path.Combine(_Dir, "Schedules", "Fast", "Charge.sc2"));
+            Open();
+            Func<TreeView> tile = () => new ScheduleGroupView(Solution.Schedules, new DevExpress.XtraBars.Navigation.TileBarItem { Text = "Schedules" }, 0);
+            Func<string[]> groups = () => ((System.Collections.IDictionary)Field(tile(), "_Groups")).Values.Cast<object>().Select(g => (string)Field(g, "SubDir")).ToArray();
+            var view = Show(tile());
+            var fast = ((System.Collections.IDictionary)Field(view, "_Groups")).Values.Cast<object>().Single(g => (string)Field(g, "SubDir") == "Fast");
+            typeof(TreeView).GetMethod("RenameGroup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new[] { fast, "Slow" });
+            ((DevExpress.XtraBars.BarItem)Field(view, "btnUndo")).PerformClick();
+            Assert.Equal("Fast", Solution.Schedules.List.Single(x => x.Name == "Charge").SubDir);
+            Assert.Contains("Fast", groups());
+            Assert.DoesNotContain("Slow", groups());
+            ((DevExpress.XtraBars.BarItem)Field(view, "btnRedo")).PerformClick();
+            Assert.Contains("Slow", groups());
+            Assert.DoesNotContain("Fast", groups());
+        }
+
+        [Fact]
         public void DynamicCalcTileAddsACalculationThatSaveParsesAndWrites()
         {
             Open();
