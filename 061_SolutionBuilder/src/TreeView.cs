@@ -1312,6 +1312,7 @@ namespace SolutionBuilder
         BinaryFormatter bf = new BinaryFormatter();
         bf.Binder = new SolutionFileCollection<DBFile>.ItemBinder();
         object item = bf.Deserialize(ms);
+        ms.Seek(0, SeekOrigin.Begin);  // AddNew reads the same stream again
         System.Reflection.PropertyInfo piName = item.GetType().GetProperty("Name");
         string Name = piName ?.GetValue(item, null) as string;
 
@@ -2018,6 +2019,7 @@ namespace SolutionBuilder
         BinaryFormatter formatter = new BinaryFormatter();
         MemoryStream ms = new MemoryStream();
         formatter.Serialize(ms, si);
+        ms.Seek(0, SeekOrigin.Begin);  // the paste reads the stream from its start
         DataObject data = new DataObject();
         data.SetData(_Collection.CopyPasteFormat, ms);
         Clipboard.SetDataObject(data, true);

@@ -206,6 +206,26 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void ChannelDefinitionFileCutIsPastedBack()
+        {
+            File.WriteAllText(Path.Combine(_Dir, "DB", "Extra.fil"), "Power, Virtual Output, Units Label=W\r\n");
+            Open();
+            var view = Show(TileView("ChannelDefinitions"));
+            var extra = Solution.DBFiles.List.Single(x => x.Name == "Extra");
+            view.Item = extra;
+            Application.DoEvents();
+            // the tile's menu opened by a right-click on the file: Cut, then Paste into the root group
+            object root = Field(Field(view, "_giSolution"), "Tag");
+            typeof(TreeView).GetField("_ContextGroup", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, root);
+            typeof(TreeView).GetField("_ContextItem", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, Call(Field(view, "_Tree"), "FindSolutionItem", root, extra));
+            ((DevExpress.XtraBars.BarItem)Field(view, "btnCut")).PerformClick();
+            Assert.DoesNotContain(Solution.DBFiles.List, x => x.Name == "Extra");
+            typeof(TreeView).GetField("_ContextGroup", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, root);
+            ((DevExpress.XtraBars.BarItem)Field(view, "btnPaste")).PerformClick();
+            Assert.Contains(Solution.DBFiles.List, x => x.Name == "Extra");
+        }
+
+        [Fact]
         public void GroupRenameUndoneAndRedoneIsListedUnderTheOneNameItHas()
         {
             // the Schedules tile's Rename of the group "Fast" (as it does after the name is checked), then Undo and Redo;
