@@ -998,6 +998,7 @@ namespace SolutionBuilder
         }
       }
       UndoRenameGroup undorename = new UndoRenameGroup(this._Collection as ISolutionCollection2, OldName, NewName, Module);
+      undorename.UndoRedo(false);
       AddUndo(undorename);
       BatchUndo(false);  // Close undo batch before updating dirty marks to save states
 

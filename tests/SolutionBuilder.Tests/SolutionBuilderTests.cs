@@ -248,6 +248,22 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void EmptyGroupRenamedIsListedUnderItsNewName()
+        {
+            Open();
+            Func<TreeView> tile = () => new ScheduleGroupView(Solution.Schedules, new DevExpress.XtraBars.Navigation.TileBarItem { Text = "Schedules" }, 0);
+            // a group "Cold" added with the tile's Add group (kept by the collection, listed by the tile), renamed to "Warm"; the tile shown again
+            Assert.Single(Solution.Schedules.List);
+            ((ISolutionCollection2)Solution.Schedules).AddSubDir(null, "Cold");
+            var view = Show(tile());
+            var cold = ((System.Collections.IDictionary)Field(view, "_Groups")).Values.Cast<object>().Single(g => (string)Field(g, "SubDir") == "Cold");
+            typeof(TreeView).GetMethod("RenameGroup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new[] { cold, "Warm" });
+            var groups = ((System.Collections.IDictionary)Field(tile(), "_Groups")).Values.Cast<object>().Select(g => (string)Field(g, "SubDir")).ToArray();
+            Assert.Contains("Warm", groups);
+            Assert.DoesNotContain("Cold", groups);
+        }
+
+        [Fact]
         public void DynamicCalcTileAddsACalculationThatSaveParsesAndWrites()
         {
             Open();
