@@ -220,7 +220,6 @@ namespace SolutionBuilder.Tests
             typeof(TreeView).GetField("_ContextItem", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, Call(Field(view, "_Tree"), "FindSolutionItem", root, extra));
             ((DevExpress.XtraBars.BarItem)Field(view, "btnCut")).PerformClick();
             Assert.DoesNotContain(Solution.DBFiles.List, x => x.Name == "Extra");
-            typeof(TreeView).GetField("_ContextGroup", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(view, root);
             ((DevExpress.XtraBars.BarItem)Field(view, "btnPaste")).PerformClick();
             Assert.Contains(Solution.DBFiles.List, x => x.Name == "Extra");
         }
