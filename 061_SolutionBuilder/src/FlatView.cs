@@ -827,6 +827,7 @@ namespace SolutionBuilder
                 var Formatter = new BinaryFormatter();
                 MemoryStream mem = new MemoryStream();
                 Formatter.Serialize(mem, Object);
+                mem.Seek(0, SeekOrigin.Begin);  // the paste reads the stream from its start
 
                 DataObject Data = new DataObject();
                 Data.SetData(_Collection.CopyPasteFormat, mem);

@@ -308,7 +308,7 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
-        public void CutOfARightClickedRowTakesOutThatRowAlone()
+        public void CutOfARightClickedRowTakesOutThatRowAloneAndPasteBringsItBack()
         {
             Open();
             var topbar = (FlatView)Show((Control)New("TopBarView"));
@@ -323,6 +323,10 @@ namespace SolutionBuilder.Tests
             ((DevExpress.XtraBars.BarItem)Field(topbar, "btnCut")).PerformClick();
             Assert.Contains(focused, items.Cast<object>());
             Assert.DoesNotContain(cut, items.Cast<object>());
+            int n = items.Count;
+            ((DevExpress.XtraBars.BarItem)Field(topbar, "btnPaste")).PerformClick();
+            Assert.Equal(n + 1, items.Count);
+            Assert.IsType(((TopBarItem)cut).Item.GetType(), ((TopBarItem)items[n]).Item);
         }
 
         [Fact]
