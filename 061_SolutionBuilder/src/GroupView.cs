@@ -79,6 +79,7 @@ namespace SolutionBuilder
                 // The context item must be serializable by BinaryFormatter. Any failure lands in
                 // the catch below and shows the copy error.
                 bf.Serialize( ms, si );
+                ms.Seek( 0, SeekOrigin.Begin );  // the paste reads the stream from its start
 
                 DataObject o = new DataObject();
                 // Stored under the collection's own format name; paste is enabled only while the
