@@ -700,7 +700,9 @@ namespace SolutionData
         }                
         public void RenameAllowedSubDir(string strOldName, string strNewName)
         {
-            // Only the first match is renamed; a null _AllowedSubDirs throws here.
+            // Only the first match is renamed; a null _AllowedSubDirs (no Common Test Group set) has none.
+            if (_AllowedSubDirs == null)
+                return;
             for (int j = 0; j < _AllowedSubDirs.Count; j++)
             {
                 if (_AllowedSubDirs[j].ToLower() == ("\\" + strOldName.ToLower() + "\\"))

@@ -263,6 +263,19 @@ namespace SolutionBuilder.Tests
         }
 
         [Fact]
+        public void ProcedureGroupRenameIsUndoneWithNoCommonTestGroupSet()
+        {
+            Open();
+            // the Procedures tile's Rename of the group "User" (the sample sets no Common Test Group), then Undo
+            var view = Show(TileView("Procedures"));
+            var user = ((System.Collections.IDictionary)Field(view, "_Groups")).Values.Cast<object>().Single(g => (string)Field(g, "SubDir") == "User");
+            typeof(TreeView).GetMethod("RenameGroup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new[] { user, "Mine" });
+            Assert.Equal("Mine", Solution.VCLScripts.List.Single(x => x.Name == "Startup").SubDir);
+            ((DevExpress.XtraBars.BarItem)Field(view, "btnUndo")).PerformClick();
+            Assert.Equal("User", Solution.VCLScripts.List.Single(x => x.Name == "Startup").SubDir);
+        }
+
+        [Fact]
         public void DynamicCalcTileAddsACalculationThatSaveParsesAndWrites()
         {
             Open();
