@@ -325,6 +325,7 @@ namespace BrariVan
                             {
                                 string err = "Error reading array from RDB: " + info.ChannelName;
                                 m_log?.LogMessage(LogLevel.Error, err);
+                                continue;
                             }
 
                             // A string that has not changed sends nothing. The cached StringValue

@@ -2,9 +2,13 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using Model;
+using TorveVia.Interface.MAPort;
 using Xunit;
 
 namespace BrariVan.Tests
@@ -12,7 +16,8 @@ namespace BrariVan.Tests
     /// <summary>
     /// The mailslot commands EXISTS, GETDRVPROP, RELOADPARAM and LOADTOTABLE as the main thread runs them, on the sample
     /// model with no target connected; answers go to the sample's RDB channels adxM1_0 (value) and adxM1_1 (status).
-    /// Also the main loop's queue of parameter values the model reports.
+    /// Also the main loop's queue of parameter values the model reports, and its passes between the RDB channels and
+    /// the target (a stand-in port that keeps what the driver sends and answers system-parameter reads as told).
     /// </summary>
     public class MailslotHandlerTests : IDisposable
     {
@@ -44,7 +49,7 @@ namespace BrariVan.Tests
             try { Directory.Delete(Path.GetDirectoryName(dir), true); } catch (IOException) { }
         }
 
-        void Call(string handler, params object[] args) =>
+        object Call(string handler, params object[] args) =>
             typeof(MainThread).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mt, args);
 
         static double Read(string channel)
@@ -141,6 +146,57 @@ namespace BrariVan.Tests
             notification.Join();
             Assert.True(queue.TryGetValue(7, out object value), "the queued value was dropped");
             Assert.Equal(2.5, value);
+        }
+    
+        /// <summary>The target as the driver's port reaches it: keeps the rows sent, answers GetSysParam with Reply.</summary>
+        sealed class Target : RealProxy
+        {
+            public readonly List<Array> Sent = new List<Array>();
+            public Array Reply;
+            public Target() : base(typeof(IADXMAPort)) { }
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                object result = null;
+                if (call.MethodName == "SetModelParam2" || call.MethodName == "SetSysParam") Sent.Add((Array)call.Args[0]);
+                else if (call.MethodName == "GetSysParam") result = Reply;
+                else throw new NotSupportedException(call.MethodName);
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        Target Connect()
+        {
+            var target = new Target();
+            typeof(MainThread).GetField("m_adxMAPort", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(mt, (IADXMAPort)target.GetTransparentProxy());
+            return target;
+        }
+
+        /// <summary>A Virtual String channel mapped to 8 elements of the target from remote index 100.</summary>
+        MapInfo StringChannel(string name, Map.eRemoteType type)
+        {
+            Assert.Equal(0, Console.Shared.RDB.RDBAddChannelByType(name, "Virtual String"));
+            Assert.Equal(0, Console.Shared.RDB.RDBGetHandleWrite(name, "String Value", "abc"));
+            var info = new MapInfo(name, "Model/Text", type, 0, 8, false, Map.MapStatusEnum.Connected, "") { RemoteIndex = 100 };
+            Call("CreateMapInfo", info, type);
+            return info;
+        }
+
+        static string Rows(Array rows) => string.Join(" ", Enumerable.Range(1, rows.GetLength(0)).Select(r => rows.GetValue(r, 1) + "=" + rows.GetValue(r, 2)));
+
+        [Fact]
+        public void ChannelsToParameters_AStringChannelThatCannotBeReadLeavesTheTargetsTextAsItIs()
+        {
+            Target target = Connect();
+            MapInfo text = StringChannel("vsText", Map.eRemoteType.Parameter);
+            mt.Config.MappingParameters.Add(text);
+            Call("ProcessChannelsToParameters");
+            Assert.Equal("100=97 101=98 102=99 103=0 104=0 105=0 106=0 107=0", Rows(target.Sent.Single()));
+            // the channel leaves the RDB: its text can no longer be read
+            Assert.Equal(0, Console.Shared.RDB.RDBRemoveChannel("vsText"));
+            Call("ProcessChannelsToParameters");
+            Assert.Single(target.Sent);
+            Assert.Equal("abc", text.StringValue);
         }
     }
 }
