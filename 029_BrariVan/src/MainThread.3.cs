@@ -596,11 +596,10 @@ namespace BrariVan
                         info.StringValue = "";
                         for (int index = 0; index < info.Length; index++)
                         {
-                            // Length counts all elements, which is twice the number of rows. The
-                            // bound check therefore only stops reading far past the end. When the
-                            // method returns false early, the channels already written stay
-                            // updated and the display is not refreshed.
-                            if (n > sysParam.Length) { return false; }
+                            // A reply with fewer rows ends the pass here. When the method returns
+                            // false early, the channels already written stay updated and the
+                            // display is not refreshed.
+                            if (n > sysParam.GetLength(0)) { return false; }
                             // Each character arrives as a double holding its UTF-16 code, which is
                             // narrowed through ushort.
                             char c = (char)(ushort)Convert.ToDouble(sysParam.GetValue(n, 2));
@@ -618,7 +617,7 @@ namespace BrariVan
                         if (info.ArrayValues == null || info.ArrayValues.Length != info.Length) { info.ArrayValues = new double[info.Length]; }
                         for (int length = 0; length < info.Length; length++)
                         {
-                            if (n > sysParam.Length) { return false; }
+                            if (n > sysParam.GetLength(0)) { return false; }
 
                             double val = Convert.ToDouble(sysParam.GetValue(n, 2));
                             info.ArrayValues[length] = val;
@@ -631,7 +630,7 @@ namespace BrariVan
                     default:
                         m_log?.LogMessage(LogLevel.DebugMid2, "ProcessSystemParametersGet(): 8.1");
 
-                        if (n > sysParam.Length) {
+                        if (n > sysParam.GetLength(0)) {
                             m_log?.LogMessage(LogLevel.DebugMid2, "ProcessSystemParametersGet(): 8.2");
 
                             return false;

@@ -198,5 +198,20 @@ namespace BrariVan.Tests
             Assert.Single(target.Sent);
             Assert.Equal("abc", text.StringValue);
         }
+    
+        [Fact]
+        public void SystemParametersGet_AReplyWithFewerRowsThanMappedEndsThePass()
+        {
+            Target target = Connect();
+            foreach (string[] map in new[] { new[] { "adxM1_0", "OverrunErrorCount" }, new[] { "adxM1_2", "StepProcessTime" } })
+                mt.Config.MappingSystemParametersGet.Add(new SettingInfo(new MapInfo(map[0], map[1], Map.eRemoteType.SystemGet, 0, 1, false, Map.MapStatusEnum.Connected, "")));
+            Call("SetSystemParametersGet");
+            // the target answers the first of the two only
+            target.Reply = Array.CreateInstance(typeof(object), new[] { 1, 2 }, new[] { 1, 1 });
+            target.Reply.SetValue(mt.Config.MappingSystemParametersGet[0].RemoteIndex, 1, 1);
+            target.Reply.SetValue(4.0, 1, 2);
+            Assert.False((bool)Call("ProcessSystemParametersGet"));
+            Assert.Equal(4, Read("adxM1_0"));
+        }
     }
 }
