@@ -170,6 +170,29 @@ namespace TorveVia.Tests
             Exception e = Assert.Throws<Exception>(() => daemon.ExecuteVCR());
             Assert.Contains("ConnectionError", e.Message);
         }
+
+        [Fact]
+        public void FolderTransferOfAFolderAndItsSubFolder_SendsTheFileToBothDestinations()
+        {
+            // a folder and its sub folder, each sent before loading to a folder of its own
+            string src = Path.Combine(Path.GetTempPath(), "adx-dirxfer-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(src, "sub"));
+            File.WriteAllText(Path.Combine(src, "sub", "data.dat"), "dat");
+            var timing = TorveVia.Interface.Enum.DirXfer.TransferTimingEnum.BeforeLoading;
+            var setup = new TorveVia.ADXProject.DirXfer.DirXferSetup();
+            setup.Add(new TorveVia.ADXProject.DirXfer.FolderTransferSetting(timing, src, "/home/and/all"));
+            setup.Add(new TorveVia.ADXProject.DirXfer.FolderTransferSetting(timing, Path.Combine(src, "sub"), "/home/and/sub"));
+            string file = src + ".xml";
+            using (var stream = File.Create(file))
+                new System.Xml.Serialization.XmlSerializer(typeof(TorveVia.ADXProject.DirXfer.DirXferSetup)).Serialize(stream, setup);
+
+            var manager = TorveVia.ADXProject.Factory.CreateDirXferManager(null);
+            manager.LoadConfiguration(file);
+            manager.GenerateXferList();
+            Assert.Equal(0, manager.TransferFiles(timing, "127.0.0.1"));
+            Assert.Equal("dat", File.ReadAllText(Path.Combine(m_target.Root, "home/and/all/sub/data.dat")));
+            Assert.Equal("dat", File.ReadAllText(Path.Combine(m_target.Root, "home/and/sub/data.dat")));
+        }
     }
 
     /// <summary>The file moves and the folder transfer, which need no target.</summary>

@@ -21,8 +21,8 @@ namespace TorveVia.ADXProject.DirXfer
 		private ILog m_log = null;
 		private DirXferSetup m_dirXferSetup = null;
 		private List<string> m_dirList;
-		private Dictionary<string, string> m_xferBeforeLoadingList;
-		private Dictionary<string, string> m_xferBeforeExecutingList;
+		private List<KeyValuePair<string, string>> m_xferBeforeLoadingList;
+		private List<KeyValuePair<string, string>> m_xferBeforeExecutingList;
 
 		public DirXferManager(ILog log)
 		{
@@ -82,8 +82,8 @@ namespace TorveVia.ADXProject.DirXfer
 			// The lists are rebuilt on each call, so a missing or empty setup leaves them empty
 			// rather than null.
 			m_dirList = new List<string>();
-			m_xferBeforeLoadingList = new Dictionary<string, string>();
-			m_xferBeforeExecutingList = new Dictionary<string, string>();
+			m_xferBeforeLoadingList = new List<KeyValuePair<string, string>>();
+			m_xferBeforeExecutingList = new List<KeyValuePair<string, string>>();
 
 			if (m_dirXferSetup == null)
 				return;
@@ -147,13 +147,13 @@ namespace TorveVia.ADXProject.DirXfer
 						destPath = destPath.Replace("\\", "/");
 						if (setting.TransferTiming == TransferTimingEnum.BeforeLoading)
 						{
-							// The source path is the key, so the same file matched by two settings
-							// for the same timing makes Add throw.
-							m_xferBeforeLoadingList.Add(srcFile, destPath);
+							// A file matched by two settings for the same timing is sent to both
+							// destinations.
+							m_xferBeforeLoadingList.Add(new KeyValuePair<string, string>(srcFile, destPath));
 						}
 						else
 						{
-							m_xferBeforeExecutingList.Add(srcFile, destPath);
+							m_xferBeforeExecutingList.Add(new KeyValuePair<string, string>(srcFile, destPath));
 						}
 					}
 				}
@@ -280,7 +280,7 @@ namespace TorveVia.ADXProject.DirXfer
 		{
 			bool error = false;
 			FtpClient ftpClient = new FtpClient();
-			Dictionary<string, string> transferList = null;
+			List<KeyValuePair<string, string>> transferList = null;
 			if (transferTiming == TransferTimingEnum.BeforeLoading)
 			{
 				transferList = m_xferBeforeLoadingList;
