@@ -172,6 +172,28 @@ namespace TorveVia.Tests
         }
 
         [Fact]
+        public void MultiUserUpload_SendsThisComputersSettingFileAsTheTargetSettingFile()
+        {
+            // a model folder with a setting file for each of two computers
+            string vc = Path.Combine(Path.GetTempPath(), "adx-sln-" + Guid.NewGuid().ToString("N"), "VC");
+            Directory.CreateDirectory(Path.Combine(vc, "Multi"));
+            File.WriteAllText(Path.Combine(vc, "1.adxapf"), "apf");
+            File.WriteAllText(Path.Combine(vc, "Multi", "ModelDef.mdf"), "mdf");
+            File.WriteAllText(Path.Combine(vc, "Multi", "PC1.spf"), "PC1");
+            File.WriteAllText(Path.Combine(vc, "Multi", "PC2.spf"), "PC2");
+
+            var sys = SysInfo("Multi");
+            sys.ComputerName = "PC1";
+            var xfer = new cVCNADXFileXferF();
+            xfer.PostInitialize("ModelDef.mdf", vc + "\\", true, 0);
+            Assert.False(xfer.UploadProject(sys, true));
+
+            string settingFile = Path.Combine(m_target.Root, "home/devuser/vcrproject/Multi/VC/VC2SetPrm.spf");
+            Assert.True(File.Exists(settingFile), "no setting file was sent");
+            Assert.Equal("PC1", File.ReadAllText(settingFile));
+        }
+
+        [Fact]
         public void FolderTransferOfAFolderAndItsSubFolder_SendsTheFileToBothDestinations()
         {
             // a folder and its sub folder, each sent before loading to a folder of its own

@@ -140,7 +140,7 @@ namespace TorveVia.ADXProject.ProjXfer
                 fileAddress = io_rtFilePack.RootPath + fileRootPath;
                 GetDirList(eGetDirListType.GDLT_File, ref fileAddress, ref AllFileList);
 
-                string sourceduplicateCheck = "";
+                string sourceduplicateCheck = m_bMultiUser ? in_rtSysInfo.ComputerName : "";
                 foreach (Object tempObject in AllFileList)
                 {
                     var fileName = tempObject.ToString();
@@ -161,8 +161,8 @@ namespace TorveVia.ADXProject.ProjXfer
                         }
                         else
                         {
-                            // sourceduplicateCheck stays empty and is never reassigned, so this
-                            // matches only a name that is exactly the extension, such as ".spf".
+                            // This computer's setting file (<computer name>.spf or .spftmp) is sent as
+                            // the target setting file; in single-user mode the name compared is empty.
                             // Substring throws when the name is shorter than four characters; the
                             // outer catch then ends the whole scan.
                             if (string.Compare(sourceduplicateCheck, fileName.Substring(0, fileName.Length - k_bsSetPrmFileExtension.Length), false) == 0)
