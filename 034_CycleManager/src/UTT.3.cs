@@ -315,12 +315,12 @@ namespace CycleManager
 				WriteArray(".\\NormalizedTorque_PRE.ary", this.NormalizedTorque);
 			}
 			num13 = this.OutputFileFrequency / num;
-			// Integer ratio of output rate to normalized rate, used later to map output indices
-			// back to Weight. For example, 10 / 1 gives 10.
-			int num17 = (int)num13;
+			int num17;
 			if (num13 != 1.0)
 			{
-				if (MainMDI.CycleType == "Ramped Modal")
+				// As for the learn data above, a normalized file faster than the output is taken
+				// down as every cycle type does.
+				if (MainMDI.CycleType == "Ramped Modal" && num13 > 1.0)
 				{
 					this.NormalizedSpeed = functions.InterpolateRampedModal(this.NormalizedSpeed, num13, false);
 					this.NormalizedTorque = functions.InterpolateRampedModal(this.NormalizedTorque, num13, true);
@@ -431,10 +431,10 @@ namespace CycleManager
 					}
 					if (flag3)
 					{
-						// Maps the output index back to the normalized index through the integer
-						// rate ratio num17, plus 1 for the shifted copy. For example, at ratio 10,
-						// output index 25 reads Weight index 3.
-						int num25 = num22 / num17 + 1;
+						// Maps the output index back to the normalized index through the rate
+						// ratio num13, plus 1 for the shifted copy. For example, at ratio 10,
+						// output index 25 reads Weight index 3; at ratio 0.1, output index 2 reads 21.
+						int num25 = (int)(num22 / num13) + 1;
 						if (this.NormalizedSpeed[num22] == 0.0)
 						{
 							this.DeNormalizedSpeed[num22] = num14;

@@ -229,6 +229,31 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void Us1065RampedModalTakesA10HzNormalizedFileInto1HzOutput()
+        {
+            // 10 Hz: two seconds of idle, two of the 50 % mode, one of idle
+            var csv = new System.Text.StringBuilder("Time,Speed,Torque\r\ns,%,%\r\n");
+            for (int i = 0; i < 50; i++)
+                csv.Append(i / 10.0).Append(i >= 20 && i < 40 ? ",50,50" : ",0,0").Append("\r\n");
+            File.WriteAllText(Path.Combine(dir, "rmc.csv"), csv.ToString());
+            using (UTT utt = Open())
+            {
+                Field<RadioButton>(utt, "rdoUS1065").Checked = true;
+                Field<RadioButton>(utt, "rdoRampedModal").Checked = true;
+                Field<TextBox>(utt, "txtNormalizedFilename").Text = "rmc.csv";
+                Field<ComboBox>(utt, "cboNormalizedArrayFrequency").Text = "10";
+                Field<ComboBox>(utt, "cboOutputFileFrequency").Text = "1";
+                Call(utt, "btnApplyCycleOptions_Click");
+                // one output point a second; the 50 % mode lies half way from 50 % (1122.5) to 70 % (1836) peak-power speed
+                double[] speed = Field<double[]>(utt, "DeNormalizedSpeed");
+                Assert.Equal(6, speed.Length);
+                Assert.Equal(600, speed[1], 6);
+                Assert.Equal(1122.5 + 0.5 * (1836 - 1122.5), speed[3], 2);
+                Assert.Equal(600, speed[5], 6);
+            }
+        }
+
+        [Fact]
         public void SteadyStateWritesLookupTableAndAsksDataEngineToLoadIt()
         {
             using (UTT utt = Open())
