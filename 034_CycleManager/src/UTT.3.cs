@@ -127,12 +127,14 @@ namespace CycleManager
 			{
 				text += "Learn option for Torque is NOT valid\r\n";
 			}
-			// In auto-generate mode, validation errors do not stop the run, so the conversions
-			// below can still throw on bad text.
-			if (text != "" && !MainMDI.bAutoGenSc2File)
+			// In auto-generate mode no message box is shown; the status channel reports the
+			// failure.
+			if (text != "")
 			{
-				MsgBox("Apply cycle options FAILED due to:\r\n" + text, UTT.MsgType.Error);
+				if (!MainMDI.bAutoGenSc2File)
+					MsgBox("Apply cycle options FAILED due to:\r\n" + text, UTT.MsgType.Error);
 				this.Cursor = Cursors.Arrow;
+				SetVOChannel(MainMDI.AutoSc2StatusChan, -1);
 				return;
 			}
 			bool flag = false;

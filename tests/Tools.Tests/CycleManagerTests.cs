@@ -107,6 +107,20 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void AutoGenerationWithAnInvalidOutputFrequencySetsTheStatusToMinus1()
+        {
+            using (UTT utt = Open())
+            {
+                MainMDI.bAutoGenSc2File = true;   // no message boxes; the status goes to the channel
+                MainMDI.AutoSc2StatusChan = "stsCycleManager";
+                Field<ComboBox>(utt, "cboOutputFileFrequency").Text = "1O";
+                Call(utt, "btnWriteOutputFile_Click");
+            }
+            Assert.Equal(new[] { "SET VO stsCycleManager -1" }, Mail());
+            Assert.False(File.Exists(Path.Combine(dir, "cycle.sc2")));
+        }
+
+        [Fact]
         public void ModeAndCycleTypeAreKeptInIni()
         {
             using (UTT utt = Open())
