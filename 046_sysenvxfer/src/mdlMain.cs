@@ -57,7 +57,8 @@ namespace sysenv_xfer
                 clsXferFileInfo xferInfo = new clsXferFileInfo();
                 xferInfo.Set_SrcPath(src_path);
                 mdlXferDefReader.XferDefRead(item, ref xferInfo);
-                xfer_list.Add(xferInfo);
+                if (xferInfo != null)
+                    xfer_list.Add(xferInfo);
             }
 
             foreach (string item in dirs) {
@@ -68,7 +69,8 @@ namespace sysenv_xfer
                     clsXferFileInfo xferInfo = new clsXferFileInfo();
                     xferInfo.Set_SrcPath(src_path);
                     mdlXferDefReader.XferDefRead(defitem, ref xferInfo);
-                    xfer_list.Add(xferInfo);
+                    if (xferInfo != null)
+                        xfer_list.Add(xferInfo);
                 }
             }
 

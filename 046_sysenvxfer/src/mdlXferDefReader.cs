@@ -8,7 +8,7 @@ namespace sysenv_xfer
 
         /// <summary>
         /// Fills xferInfo from one definition file; a missing element or a non-numeric Delete or
-        /// Mode value throws and is swallowed, leaving the entry partly filled but still added to
+        /// Mode value throws, is logged and sets xferInfo to null, so the entry is not added to
         /// the list.
         /// </summary>
         public static void XferDefRead(string FileName, ref clsXferFileInfo xferInfo)
@@ -52,15 +52,16 @@ namespace sysenv_xfer
                             xElemNList_node = xElemNode.GetElementsByTagName("Name");
                             valueString = xElemNList_node.Item(0).InnerXml;
                             xElemNList_node = xElemNode.GetElementsByTagName("Mode");
-                            // Each File needs both Name and Mode; an earlier file already added
-                            // stays in the list if a later one fails.
+                            // Each File needs both Name and Mode.
                             xferMode = System.Convert.ToInt32(xElemNList_node.Item(0).InnerXml);
                             xferInfo.Add_XferFile(valueString, xferMode);
                         }
                     }
                 }
             }
-            catch (Exception) {
+            catch (Exception ex) {
+                mdlMain.log_writer.WriteLine("xfer def error : " + FileName + " : " + ex.Message);
+                xferInfo = null;
             }
 
         }

@@ -181,5 +181,35 @@ namespace Small.Tests
             Assert.True(File.Exists(Path.Combine(m_target.Root, "home/and/rtmodule/kept.txt")));
             Assert.Contains(" : /home/and/rtmodule/three.txt : True", File.ReadAllText(Path.Combine(dir, "selvovan_xfer.log")));
         }
+
+        [Fact]
+        public void CommandLineLeavesOutADefinitionItCannotRead()
+        {
+            string dir = H.TempDir();
+            Directory.CreateDirectory(Path.Combine(dir, "sub"));
+            Directory.CreateDirectory(Path.Combine(dir, "sub2"));
+            // a typo in the second file's Mode, and a definition without Destination
+            File.WriteAllText(Path.Combine(dir, "a.xfer"), "<SelvoVan_Xfer><Version>1</Version><Destination>/home/and/cfg2</Destination><Delete>1</Delete>"
+                + "<Files><File><Name>one.txt</Name><Mode>1</Mode></File><File><Name>two.bin</Name><Mode>O</Mode></File></Files></SelvoVan_Xfer>");
+            File.WriteAllText(Path.Combine(dir, "sub", "b.xfer"), "<SelvoVan_Xfer><Version>1</Version><Delete>0</Delete>"
+                + "<Files><File><Name>three.txt</Name><Mode>1</Mode></File></Files></SelvoVan_Xfer>");
+            File.WriteAllText(Path.Combine(dir, "sub2", "c.xfer"), "<SelvoVan_Xfer><Version>1</Version><Destination>/home/and/cfg3</Destination><Delete>0</Delete>"
+                + "<Files><File><Name>four.txt</Name><Mode>1</Mode></File></Files></SelvoVan_Xfer>");
+            File.WriteAllText(Path.Combine(dir, "one.txt"), "one");
+            File.WriteAllBytes(Path.Combine(dir, "two.bin"), new byte[] { 0, 1, 2 });
+            File.WriteAllText(Path.Combine(dir, "sub", "three.txt"), "three");
+            File.WriteAllText(Path.Combine(dir, "sub2", "four.txt"), "four");
+            Directory.CreateDirectory(Path.Combine(m_target.Root, "home/and/cfg2"));
+            File.WriteAllText(Path.Combine(m_target.Root, "home/and/cfg2/kept.txt"), "kept");
+
+            Assert.Equal(0, H.Run("sysenv_xfer.exe", "127.0.0.1 /home/and/rtmodule \"" + dir + "\""));
+
+            Assert.True(File.Exists(Path.Combine(m_target.Root, "home/and/cfg2/kept.txt")));
+            Assert.False(File.Exists(Path.Combine(m_target.Root, "home/and/cfg2/one.txt")));
+            Assert.Equal("four", File.ReadAllText(Path.Combine(m_target.Root, "home/and/cfg3/four.txt")));
+            string log = File.ReadAllText(Path.Combine(dir, "selvovan_xfer.log"));
+            Assert.Contains("xfer def error : " + Path.Combine(dir, "a.xfer"), log);
+            Assert.Contains("xfer def error : " + Path.Combine(dir, "sub", "b.xfer"), log);
+        }
     }
 }
