@@ -2460,10 +2460,8 @@ namespace Console
                         try
                         {
                             // "*" becomes ".*", and the pattern is anchored at both ends and
-                            // ignores case. Other characters are taken as regex syntax. A pattern
-                            // that does not parse ends the fill here, keeping the items added so
-                            // far; the width and selection steps below are skipped.
-                            Boolean bPathCondition = Regex.IsMatch(subpath, "^" + psfilter.Replace("*", ".*") + "$", RegexOptions.IgnoreCase);
+                            // ignores case. Other characters match only themselves.
+                            Boolean bPathCondition = Regex.IsMatch(subpath, "^" + Regex.Escape(psfilter).Replace("\\*", ".*") + "$", RegexOptions.IgnoreCase);
                             if (!bPathCondition)
                             {
                                 continue;
@@ -2489,7 +2487,7 @@ namespace Console
 	            if (name.Length > 0)
 	            {
                     //Test Name
-                    Boolean bNameCondition = Regex.IsMatch(matchname, "^" + name.Replace("*", ".*") + "$", RegexOptions.IgnoreCase);
+                    Boolean bNameCondition = Regex.IsMatch(matchname, "^" + Regex.Escape(name).Replace("\\*", ".*") + "$", RegexOptions.IgnoreCase);
                     if (!bNameCondition)
                     {
                         continue;

@@ -92,6 +92,34 @@ namespace Panels.Tests
             });
         }
 
+        /// <summary>The schedule viewer's test list filter takes brackets and parentheses, which file names may hold, as
+        /// themselves: "Test(1)" lists Test(1) alone, not Test1.</summary>
+        [Fact]
+        public void ScheduleViewerFilterWithParenthesesListsThatSchedule()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "schview-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "Schedules"));
+            foreach (string name in new[] { "Test(1)", "Test1", "Cap[2]" })
+                File.Copy(Path.Combine(Env.Root, "samples/solution/Schedules/Charge.sc2"), Path.Combine(dir, "Schedules", name + ".sc2"));
+            Environment.SetEnvironmentVariable("SUPPORTDIR", dir);
+            try
+            {
+                using (var panel = (ScheduleViewerPanel)Create("Console.ScheduleViewerPanel"))
+                {
+                    var tests = (ToolStripComboBox)typeof(ScheduleViewerPanel).GetField("toolStripCboTests", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
+                    panel.CtrlBarFileFilter = "Test(1)";
+                    Assert.Equal(new[] { "Test(1)" }, tests.Items.Cast<string>());
+                    panel.CtrlBarFileFilter = "Cap[2]*";
+                    Assert.Equal(new[] { "Cap[2]" }, tests.Items.Cast<string>());
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("SUPPORTDIR", null);
+                Directory.Delete(dir, true);
+            }
+        }
+
         /// <summary>A master schedule panel filling a form of the given width, shown; modal boxes it opens are answered.</summary>
         static void InShownMasterSchedulePanel(int width, Action<Form, Control> act)
         {
