@@ -1438,6 +1438,34 @@ namespace Panels.Tests
                 Assert.Throws<ArgumentException>(() => shown.Width);   // disposed
             }
         }
+
+        /// <summary>An indicator state of 2,5 (a layout saved today under de-DE) reads as 2.5 there; saved again under de-DE,
+        /// the layout reads 2.5 under en-US too.</summary>
+        [Fact]
+        public void IndicatorStateSavedUnderADecimalCommaReadsTheSameUnderADecimalDot()
+        {
+            var thread = System.Threading.Thread.CurrentThread;
+            var was = thread.CurrentCulture;
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><Item><Channel>Speed</Channel><States><State><Value>2,5</Value><Text /><ImagePath />" +
+                "<ForegroundColor>Black</ForegroundColor><BackgroundColor>White</BackgroundColor></State></States></Item></Properties>");
+            Func<Control, double> value = p => DuplicateTests.Items(p).OfType<Console.Panels.Components.IndicatorPanelIndicator>().Single().States.Single().Value;
+            try
+            {
+                using (var saved = Create("Console.Panels.SimpleIndicatorPanel"))
+                using (var loaded = Create("Console.Panels.SimpleIndicatorPanel"))
+                {
+                    thread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                    ((IXmlNodeSerialize)saved).ReadWrite(true, doc.DocumentElement);
+                    Assert.Equal(2.5, value(saved));
+                    XmlElement layout = Write(saved);
+                    thread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+                    ((IXmlNodeSerialize)loaded).ReadWrite(true, layout);
+                    Assert.Equal(2.5, value(loaded));
+                }
+            }
+            finally { thread.CurrentCulture = was; }
+        }
     }
 }
 

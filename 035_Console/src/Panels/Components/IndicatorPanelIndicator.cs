@@ -152,10 +152,11 @@ namespace Console.Panels.Components
                         try
                         {
                             state.Collection = States;
-                            // The value is parsed with the current culture, as is the ToString on
-                            // save, so a file is read correctly only under a culture with the same
-                            // decimal separator.
-                            state.Value = double.Parse(nl[index].SelectSingleNode("Value").InnerText);
+                            // The value is saved with the invariant culture. A file saved before
+                            // with the current culture ("2,5") is read with the current culture.
+                            string value = nl[index].SelectSingleNode("Value").InnerText;
+                            double d;
+                            state.Value = double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d) ? d : double.Parse(value);
                             state.Text = nl[index].SelectSingleNode("Text").InnerText;
                             state.ImagePath = nl[index].SelectSingleNode("ImagePath").InnerText;
                             state.ForegroundColor = (Color)colorConverter.ConvertFromInvariantString(nl[index].SelectSingleNode("ForegroundColor").InnerText);
@@ -222,7 +223,7 @@ namespace Console.Panels.Components
                             XmlNode nodeState = node.OwnerDocument.CreateElement("State");
 
                             XmlNode nodeValue = node.OwnerDocument.CreateElement("Value");
-                            nodeValue.InnerText = state.Value.ToString();
+                            nodeValue.InnerText = state.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
                             nodeState.AppendChild(nodeValue);
 
                             XmlNode nodeText = node.OwnerDocument.CreateElement("Text");
