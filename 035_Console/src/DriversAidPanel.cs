@@ -1478,8 +1478,9 @@ namespace Console
                     catch { }
 
                     // A part that fails to parse counts as 0. A value outside 0–255 makes
-                    // Color.FromArgb throw, and that throw is not caught here.
-                    chart.MessageColor = Color.FromArgb(rr, gg, bb);
+                    // Color.FromArgb throw, which leaves the colour unchanged.
+                    try { chart.MessageColor = Color.FromArgb(rr, gg, bb); }
+                    catch { }
                 }
             }
             else if (message.StartsWith("MessageFlashOn", StringComparison.OrdinalIgnoreCase))

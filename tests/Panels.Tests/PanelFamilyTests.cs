@@ -1466,6 +1466,32 @@ namespace Panels.Tests
             }
             finally { thread.CurrentCulture = was; }
         }
+
+        /// <summary>"MessageColor 300,0,0" in the drivers aid slot breaks no data cycle: the cycle goes on to the next message.
+        /// (A slot folder of its own: panels made without a window, as by the round trip, keep theirs open.)</summary>
+        [Fact]
+        public void DriversAidColourOutOfRangeBreaksNoDataCycle()
+        {
+            string slots = Environment.GetEnvironmentVariable("MAILSLOT_DIR");
+            Environment.SetEnvironmentVariable("MAILSLOT_DIR", Path.Combine(slots, "driversaid"));
+            try
+            {
+                using (var form = new Form { ClientSize = new System.Drawing.Size(300, 200) })
+                using (var panel = new DriversAidPanel { Dock = DockStyle.Fill })
+                {
+                    form.Controls.Add(panel);
+                    form.Show();
+                    Assert.NotNull(typeof(DriversAidPanel).GetField("_Mailslot", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel));
+                    const string slot = @"\\.\mailslot\DriverAid";
+                    Mailbox.Send("", slot, "MessageColor 300,0,0");
+                    Mailbox.Send("", slot, "MessageShow Check oil");
+                    Assert.Null(Record.Exception(() => panel.OnUpdateData()));
+                    string from, text;
+                    Assert.False(Mailbox.Receive(slot, out from, out text));   // the message after it was taken in the same cycle
+                }
+            }
+            finally { Environment.SetEnvironmentVariable("MAILSLOT_DIR", slots); }
+        }
     }
 }
 
