@@ -379,12 +379,12 @@ namespace Console
                 temp = node.SelectSingleNode("ScaleMin");
                 if (temp != null)
                 {
-                    ScaleMin = float.Parse(temp.InnerText);
+                    ScaleMin = float.TryParse(temp.InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : float.Parse(temp.InnerText);
                 }
                 temp = node.SelectSingleNode("ScaleMax");
                 if (temp != null)
                 {
-                    ScaleMax = float.Parse(temp.InnerText);
+                    ScaleMax = float.TryParse(temp.InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : float.Parse(temp.InnerText);
                 }
                 temp = node.SelectSingleNode("MajorTickCount");
                 if (temp != null)
@@ -404,12 +404,12 @@ namespace Console
                 temp = node.SelectSingleNode("LargeIncrement");
                 if (temp != null)
                 {
-                    LargeIncrement = double.Parse(temp.InnerText);
+                    LargeIncrement = double.TryParse(temp.InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double d) ? d : double.Parse(temp.InnerText);
                 }
                 temp = node.SelectSingleNode("SmallIncrement");
                 if (temp != null)
                 {
-                    SmallIncrement = double.Parse(temp.InnerText);
+                    SmallIncrement = double.TryParse(temp.InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double d) ? d : double.Parse(temp.InnerText);
                 }
                 _Loading = false;
             }
@@ -439,11 +439,11 @@ namespace Console
                 node.AppendChild(temp);
                 // Scale Min
                 temp = node.OwnerDocument.CreateElement("ScaleMin");
-                temp.InnerText = _ScaleMin.ToString();
+                temp.InnerText = _ScaleMin.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 node.AppendChild(temp);
                 // Scale Max
                 temp = node.OwnerDocument.CreateElement("ScaleMax");
-                temp.InnerText = _ScaleMax.ToString();
+                temp.InnerText = _ScaleMax.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 node.AppendChild(temp);
                 // Major Tick Count
                 temp = node.OwnerDocument.CreateElement("MajorTickCount");
@@ -459,11 +459,11 @@ namespace Console
                 node.AppendChild(temp);
                 // Large Increment
                 temp = node.OwnerDocument.CreateElement("LargeIncrement");
-                temp.InnerText = LargeIncrement.ToString();
+                temp.InnerText = LargeIncrement.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 node.AppendChild(temp);
                 // Small Increment
                 temp = node.OwnerDocument.CreateElement("SmallIncrement");
-                temp.InnerText = SmallIncrement.ToString();
+                temp.InnerText = SmallIncrement.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 node.AppendChild(temp);
             }
             // Both reading and writing leave the control marked as matching its saved settings.

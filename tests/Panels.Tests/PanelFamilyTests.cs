@@ -1467,6 +1467,40 @@ namespace Panels.Tests
             finally { thread.CurrentCulture = was; }
         }
 
+        /// <summary>A bar's and a gauge's scale of 2,5 to 7,5 and the bar's steps of 2,5 and 0,5 (a layout saved today under
+        /// de-DE) read so there; saved again under de-DE, the layout reads the same under en-US too. (The gauge panel's scale
+        /// colour is a named one: an RGB one is written with the culture's list separator.)</summary>
+        [Fact]
+        public void BarAndGaugeScaleSavedUnderADecimalCommaReadsTheSameUnderADecimalDot()
+        {
+            var thread = System.Threading.Thread.CurrentThread;
+            var was = thread.CurrentCulture;
+            var doc = new XmlDocument();
+            doc.LoadXml("<Properties><Bars><Bar><ScaleMin>2,5</ScaleMin><ScaleMax>7,5</ScaleMax><LargeIncrement>2,5</LargeIncrement><SmallIncrement>0,5</SmallIncrement></Bar></Bars>" +
+                "<ScaleColor>Cyan</ScaleColor><Gauges><Gauge><ScaleMin>2,5</ScaleMin><ScaleMax>7,5</ScaleMax></Gauge></Gauges></Properties>");
+            Func<Control, double[]> values = p => DuplicateTests.Items(p).OfType<Console.Bar>().SelectMany(b => new[] { b.ScaleMin, b.ScaleMax, b.LargeIncrement, b.SmallIncrement })
+                .Concat(DuplicateTests.Items(p).OfType<Console.Panels.Components.Gauge>().SelectMany(g => new double[] { g.ScaleMin, g.ScaleMax })).ToArray();
+            try
+            {
+                foreach (var kind in new[] { "Console.BarPanel", "Console.Panels.GaugePanel" })
+                {
+                    var expected = kind == "Console.BarPanel" ? new[] { 2.5, 7.5, 2.5, 0.5 } : new[] { 2.5, 7.5 };
+                    using (var saved = Create(kind))
+                    using (var loaded = Create(kind))
+                    {
+                        thread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                        ((IXmlNodeSerialize)saved).ReadWrite(true, doc.DocumentElement);
+                        Assert.Equal(expected, values(saved));
+                        XmlElement layout = Write(saved);
+                        thread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+                        ((IXmlNodeSerialize)loaded).ReadWrite(true, layout);
+                        Assert.Equal(expected, values(loaded));
+                    }
+                }
+            }
+            finally { thread.CurrentCulture = was; }
+        }
+
         /// <summary>"MessageColor 300,0,0" in the drivers aid slot breaks no data cycle: the cycle goes on to the next message.
         /// (A slot folder of its own: panels made without a window, as by the round trip, keep theirs open.)</summary>
         [Fact]

@@ -1325,9 +1325,9 @@ namespace Console.Panels.Components
                 child = node.SelectSingleNode("Scaling");
                 if (child != null) Scaling = (SCALING_TYPE)Enum.Parse(typeof(SCALING_TYPE), child.InnerText);
                 child = node.SelectSingleNode("ScaleMin");
-                if (child != null) ScaleMin = float.Parse(child.InnerText);
+                if (child != null) ScaleMin = float.TryParse(child.InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : float.Parse(child.InnerText);
                 child = node.SelectSingleNode("ScaleMax");
-                if (child != null) ScaleMax = float.Parse(child.InnerText);
+                if (child != null) ScaleMax = float.TryParse(child.InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : float.Parse(child.InnerText);
                 child = node.SelectSingleNode("MajorTickCount");
                 if (child != null) MajorTickCount = Int32.Parse(child.InnerText);
                 child = node.SelectSingleNode("MinorTickCount");
@@ -1373,10 +1373,10 @@ namespace Console.Panels.Components
                 child.InnerText = _Scaling.ToString();
                 node.AppendChild(child);
                 child = node.OwnerDocument.CreateElement("ScaleMin");
-                child.InnerText = _ScaleMin.ToString();
+                child.InnerText = _ScaleMin.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 node.AppendChild(child);
                 child = node.OwnerDocument.CreateElement("ScaleMax");
-                child.InnerText = _ScaleMax.ToString();
+                child.InnerText = _ScaleMax.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 node.AppendChild(child);
                 child = node.OwnerDocument.CreateElement("MajorTickCount");
                 child.InnerText = MajorTickCount.ToString();
