@@ -84,6 +84,43 @@ namespace TorveVia.Tests
         }
 
         [Fact]
+        public void APortConnectedOnARetryTakesTheTargetsNotificationsOnce()
+        {
+            // a forced reload with auto reconnect: the model's IO configuration folder is missing at the first
+            // attempt (it fails) and is there for the next
+            string drv = Path.Combine(m_dir, "Config.drv");
+            File.WriteAllText(drv, File.ReadAllText(drv).Replace("AUTO_RECONNECT,FALSE", "AUTO_RECONNECT,TRUE")
+                .Replace("IOCONFIG_ENABLE,FALSE", "IOCONFIG_ENABLE,TRUE") + "ADXPRTSComm1,ADXPRTS_RECONNECT_SECONDS,1\n");
+            var config = new CalneNixConfiguration();
+            Assert.True(config.LoadConfiguration(drv, "ADXPRTSComm1"));
+            var log = new Log();
+            log.Open(Path.Combine(m_dir, "logs"), "MAPort", false);
+            IADXMAPort port = new MAPortFactory().CreateMAPort("ADXPRTSComm1");
+            port.Init(log, MappingDialogHelper.CreateCore(drv, "ADXPRTSComm1", true));
+            var export = new System.Threading.Thread(() =>
+            {
+                while (!Directory.GetFiles(Path.Combine(m_dir, "logs")).Any(f => ReadShared(f).Contains("Failed to connect to target")))
+                    System.Threading.Thread.Sleep(100);
+                Directory.CreateDirectory(config.LocalIOFolderPath);
+            });
+            export.Start();
+            port.Configure(config, true);
+            export.Join();
+            // the target's notifications reach the port once: one handler each on the port's DSP accessor
+            const System.Reflection.BindingFlags member = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+            object accessor = port.GetType().GetProperty("DSPAccessor", member).GetValue(port);
+            foreach (string name in new[] { "ConverterNotifyChanged", "ModelParameterUpdated" })
+                Assert.Single(((Delegate)accessor.GetType().GetField(name, member).GetValue(accessor)).GetInvocationList());
+            port.Dispose();
+        }
+
+        private static string ReadShared(string file)
+        {
+            using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return reader.ReadToEnd();
+        }
+
+        [Fact]
         public void ConfigureWithAServerAddressThatIsNoIPAddressFailsOnTheAddress()
         {
             string drv = Path.Combine(m_dir, "Config.drv");

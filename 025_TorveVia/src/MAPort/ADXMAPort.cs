@@ -548,12 +548,13 @@ namespace TorveVia.MAPort
             isReloadTarget = false;
 
             // The SMIO representation is built and the handlers are attached on every connect
-            // attempt. Configure destroys the previous representation, but repeated retries on the
-            // same accessor add the handlers again, and Dispose removes only one subscription of
-            // each.
+            // attempt. A retry on the same accessor detaches them first, so each stays attached
+            // once and Dispose removes it.
             DSPAccessor.ConstructSMIORep();
 
             // Attach the event handler
+            DSPAccessor.ConverterNotifyChanged -= Converter_NotifyChanged;
+            DSPAccessor.ModelParameterUpdated -= DSPAccessor_ModelParameterUpdated;
             DSPAccessor.ConverterNotifyChanged += Converter_NotifyChanged;
             DSPAccessor.ModelParameterUpdated += DSPAccessor_ModelParameterUpdated;
 
