@@ -309,7 +309,7 @@ namespace Panels.Tools.Engine
             this.tableLayoutPanelRange2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 33.33333F));
             this.tableLayoutPanelRange2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 33.33333F));
             this.tableLayoutPanelRange2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 33.33333F));
-            this.tableLayoutPanelRange2.Controls.Add(this.labelUnits2, 0, 0);
+            this.tableLayoutPanelRange2.Controls.Add(this.labelUnits2, 1, 0);
             this.tableLayoutPanelRange2.Controls.Add(this.labelMax2, 2, 0);
             this.tableLayoutPanelRange2.Controls.Add(this.labelMin2, 0, 0);
             this.tableLayoutPanelRange2.Location = new System.Drawing.Point(194, 80);
@@ -533,7 +533,7 @@ namespace Panels.Tools.Engine
             this.tableLayoutPanelRange1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 33.33333F));
             this.tableLayoutPanelRange1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 33.33333F));
             this.tableLayoutPanelRange1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 33.33333F));
-            this.tableLayoutPanelRange1.Controls.Add(this.labelUnits1, 0, 0);
+            this.tableLayoutPanelRange1.Controls.Add(this.labelUnits1, 1, 0);
             this.tableLayoutPanelRange1.Controls.Add(this.labelMax1, 2, 0);
             this.tableLayoutPanelRange1.Controls.Add(this.labelMin1, 0, 0);
             this.tableLayoutPanelRange1.Location = new System.Drawing.Point(3, 80);

@@ -60,6 +60,27 @@ namespace PanelPlugins.Tests
         }
 
         [Fact]
+        public void EachRangeRowShowsMinUnitsAndMaxInItsThreeColumns()
+        {
+            var panel = Env.Create<ModeControlPanel>("Panels.Tools.Engine.dll");
+            try
+            {
+                foreach (string n in new[] { "1", "2" })
+                {
+                    var row = Env.Field<TableLayoutPanel>(panel, "tableLayoutPanelRange" + n);
+                    Assert.Equal(0, row.GetPositionFromControl(Env.Field<LabelControl>(panel, "labelMin" + n)).Column);
+                    Assert.Equal(1, row.GetPositionFromControl(Env.Field<LabelControl>(panel, "labelUnits" + n)).Column);
+                    Assert.Equal(2, row.GetPositionFromControl(Env.Field<LabelControl>(panel, "labelMax" + n)).Column);
+                }
+            }
+            finally
+            {
+                panel.Dispose();
+                Env.Drain(Engine);
+            }
+        }
+
+        [Fact]
         public void ModeFileWithABlankLastLineListsItsPair()
         {
             string file = Path.Combine(Env.Dir, "support/blank.lst");
