@@ -396,6 +396,9 @@ namespace SolutionData
             }
             catch (Exception)
             {
+                // A file that is there but can't be read is not overwritten
+                if (File.Exists(Solution.AutomationPanelXML))
+                    return false;
             }
 
             if (_Toolbars != null)

@@ -136,6 +136,19 @@ namespace SolutionData.Tests
         }
 
         [Fact]
+        public void AToolbarSavedOverAPanelFileThatCannotBeReadLeavesTheFile()
+        {
+            Assert.NotNull(Solution.Toolbars.Items);
+            // a new toolbar of the panel type the picker gives
+            ((Toolbar)Solution.Toolbars.AddNew("", "Layout")).PanelType = "Console.Panels.TilePanel";
+            // the file, cut short, can't be read back
+            string xml = File.ReadAllText(Solution.AutomationPanelXML).Replace("</Console>", "");
+            File.WriteAllText(Solution.AutomationPanelXML, xml);
+            Assert.False(Solution.Save());
+            Assert.Equal(xml, File.ReadAllText(Solution.AutomationPanelXML));
+        }
+
+        [Fact]
         public void AProcedureSavedUnopenedKeepsItsText()
         {
             var proc = Item(Solution.VCLScripts, "Startup");
