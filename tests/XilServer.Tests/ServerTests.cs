@@ -80,6 +80,26 @@ namespace XilServer.Tests
             Assert.True(grown < 8000000, "native heap grew by " + grown + " bytes");
         }
 
+        /// <summary>The file name of an open MAT file is read from libmatio's own copy, which stays the library's to free
+        /// when the file is closed.</summary>
+        [Fact]
+        public unsafe void MatFileNameIsReadWhileTheFileIsOpen()
+        {
+            string mat = Path.Combine(Path.GetTempPath(), "XilServer.Tests-" + Guid.NewGuid().ToString("N") + ".mat");
+            Assert.True(MATFile.WriteMATDoubleData(mat, "Vector", new double[] { 0, 1 }, new double[2, 1]));
+            Assert.True(MATFile.OpenMatFile(mat, out mat_t* file));
+            try
+            {
+                Assert.Equal(mat, Marshal.PtrToStringAnsi(MATFile.Mat_GetFilename(file)));
+                Assert.Equal(mat, Marshal.PtrToStringAnsi(MATFile.Mat_GetFilename(file)));
+            }
+            finally
+            {
+                MATFile.CloseMatFile(file);
+                File.Delete(mat);
+            }
+        }
+
         [Fact]
         public void StiReaderRefusesMissingFile()
         {

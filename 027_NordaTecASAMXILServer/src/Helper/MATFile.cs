@@ -70,8 +70,9 @@ namespace NordaTec.ASAM.XIL.Server.Helper
     /// 文字エンコードはANSIまたはUTF-8（Windows環境ではbom付きUTF-8はサポートしていません）。
     /// 失敗時はNULL。（追記：失敗条件の詳細不明）
     /// </returns>
+    // The string stays the library's (Mat_Close frees it), so it is handed back as a pointer that the marshaler does not free.
     [DllImport(LIBMATIO_DLL_NAME, CallingConvention = CallingConvention.Cdecl, SetLastError = true, CharSet = CharSet.Ansi)]
-    public unsafe static extern string Mat_GetFilename(mat_t *matfp);
+    public unsafe static extern IntPtr Mat_GetFilename(mat_t *matfp);
 
     /// <summary>
     /// matファイルのバージョンを返します。
