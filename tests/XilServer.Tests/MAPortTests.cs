@@ -44,7 +44,7 @@ namespace XilServer.Tests
 
         public void Dispose()
         {
-            m_target.Kill();
+            if (!m_target.HasExited) m_target.Kill(); // a test may have ended the target itself
             m_target.WaitForExit();
             Directory.Delete(m_root, true);
         }
@@ -187,6 +187,30 @@ namespace XilServer.Tests
             Assert.Equal(9.995, ((IFloatValue)port.Read("Model/Control/Offset/Value")).Value, 9);
             for (int i = 0; i < 100 && generator.ScriptState == ScriptState.RUNNING; i++) Thread.Sleep(50);
             Assert.Equal(ScriptState.FINISHED, generator.ScriptState);
+            port.Disconnect();
+        }
+
+        [Fact]
+        public void SignalGeneratorStopsWithThePlayErrorWhenTheTargetGoesAway()
+        {
+            IMAPort port = ConfiguredPort();
+            port.StartSimulation();
+            ISignalGenerator generator = port.CreateSignalGenerator();
+            generator.Load((ISignalGeneratorReader)new SignalGeneratorFactory().CreateSignalGeneratorSTIReaderByFileName(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Ramp.sti")));
+            generator.Assignments2 = new Dictionary<IVariableRef, string> { { new GenericVariableRef("Model/Control/Offset/Value"), "Speed" } };
+            generator.LoadToTarget();
+            generator.Start();
+
+            // the target stops after the 1 s constant, during the 2 s ramp: the loader reports a play error
+            Task<string> line = m_target.StandardOutput.ReadLineAsync();
+            Assert.True(line.Wait(10000));
+            Assert.EndsWith("played 1000 samples, param 1 = 5", line.Result);
+            m_target.Kill();
+            m_target.WaitForExit();
+            for (int i = 0; i < 200 && generator.ScriptState == ScriptState.RUNNING; i++) Thread.Sleep(50);
+            Assert.Equal(ScriptState.STOPPED, generator.ScriptState);
+            Assert.Equal(1052ul, generator.StopInfo.Code);
+            Assert.Contains("Play Error Code:-1", generator.StopInfo.CodeDescription);
             port.Disconnect();
         }
 

@@ -191,8 +191,8 @@ namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
 
         public global::ASAM.XIL.Interfaces.Testbench.Common.Error.IErrorInfo StopInfo
         {
-            // Only readable after Stop; in any other state CheckState throws an invalid-state
-            // error.
+            // Only readable after Stop or a play error; in any other state CheckState throws an
+            // invalid-state error.
             get
             {
                 CheckState(global::ASAM.XIL.Interfaces.Testbench.Common.Script.Enum.ScriptState.STOPPED);
@@ -503,12 +503,13 @@ namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
                     return;
                 }
 
-                // A negative error number is thrown from the event handler, into the code that
-                // raised the event, and the index stays in the busy list.
+                // A negative error number stops the generator, and StopInfo carries the error; a
+                // later end-play event then cannot switch it to FINISHED.
                 if (e.ErrNum < 0)
                 {
                     m_log?.LogMessage(LogLevel.Error, "Play Error Code:" + e.ErrNum.ToString());
-                    throw TestbenchPortExceptionFactory.Create_eCOMMON_START_FAILED("Play Error Code:" + e.ErrNum.ToString());
+                    _stopInfo = TestbenchPortExceptionFactory.Create_eCOMMON_START_FAILED("Play Error Code:" + e.ErrNum.ToString());
+                    _state = global::ASAM.XIL.Interfaces.Testbench.Common.Script.Enum.ScriptState.STOPPED;
                 }
                 m_busyPlayList.Remove(e.TransferIndex);
 
