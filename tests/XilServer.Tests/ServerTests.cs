@@ -101,6 +101,13 @@ namespace XilServer.Tests
         }
 
         [Fact]
+        public void SignalGeneratorFromTheFactoryDisposes()
+        {
+            var generator = (IDisposable)new SignalGeneratorFactory().CreateSignalGenerator();
+            Assert.Null(Record.Exception(() => generator.Dispose()));
+        }
+
+        [Fact]
         public void StiReaderRefusesMissingFile()
         {
             ISignalGenerator generator = null;

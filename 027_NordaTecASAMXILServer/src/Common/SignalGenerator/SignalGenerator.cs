@@ -556,13 +556,13 @@ namespace NordaTec.ASAM.XIL.Server.Common.SignalGenerator
 
         /// <summary>
         /// Only detaches the event handlers; the manager itself is not disposed because this class
-        /// does not own it.
+        /// does not own it. A generator made without a manager has none to detach.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
             if (!disposedValue)
             {
-                if (disposing)
+                if (disposing && m_dataLoaderManager != null)
                 {
                     m_dataLoaderManager.EndPlay -= M_dataLoaderComponent_EndPlay;
                     m_dataLoaderManager.EndPreTransfer -= M_dataLoaderComponent_EndPreTransfer;
