@@ -80,6 +80,25 @@ namespace XilServer.Tests
             Assert.True(grown < 8000000, "native heap grew by " + grown + " bytes");
         }
 
+        /// <summary>Writing a MAT variable frees the copies of its values and dims once libmatio has taken its own: ten
+        /// writes of an 8 MB variable leave the native heap in use (malloc's own count) less than half of the 80 MB that
+        /// ten unfreed copies would hold (the port tests beside it use the native heap too).</summary>
+        [Fact]
+        public void WritingAMatVariableFreesItsBuffers()
+        {
+            Func<long> inUse = () => { MallInfo2 m = mallinfo2(); return (long)(ulong)m.uordblks + (long)(ulong)m.hblkhd; };
+            string mat = Path.Combine(Path.GetTempPath(), "XilServer.Tests-" + Guid.NewGuid().ToString("N") + ".mat");
+            double[] times = Enumerable.Range(0, 500000).Select(i => i * 0.001).ToArray();
+            var values = new double[times.Length, 1];
+            Assert.True(MATFile.WriteMATDoubleData(mat, "Vector", times, values));
+            long before = inUse();
+            for (int i = 0; i < 10; i++)
+                Assert.True(MATFile.WriteMATDoubleData(mat, "Vector", times, values));
+            long grown = inUse() - before;
+            File.Delete(mat);
+            Assert.True(grown < 40000000, "native heap grew by " + grown + " bytes");
+        }
+
         /// <summary>The file name of an open MAT file is read from libmatio's own copy, which stays the library's to free
         /// when the file is closed.</summary>
         [Fact]
