@@ -42,7 +42,7 @@ namespace TorveVia.Tests
         }
 
         /// <summary>The port as the driver (BrariVan MainThread) joins it: configuration, model core, Init, Configure.</summary>
-        private IADXMAPort ConfiguredPort()
+        private IADXMAPort ConfiguredPort(bool reload = false, Action<CalneNixConfiguration> configuring = null)
         {
             string drv = Path.Combine(m_dir, "Config.drv");
             var config = new CalneNixConfiguration();
@@ -51,7 +51,8 @@ namespace TorveVia.Tests
             log.Open(Path.Combine(m_dir, "logs"), "MAPort", false);
             IADXMAPort port = new MAPortFactory().CreateMAPort("ADXPRTSComm1");
             port.Init(log, MappingDialogHelper.CreateCore(drv, "ADXPRTSComm1", true));
-            port.Configure(config, false);
+            configuring?.Invoke(config);
+            port.Configure(config, reload);
             return port;
         }
 
@@ -91,20 +92,17 @@ namespace TorveVia.Tests
             string drv = Path.Combine(m_dir, "Config.drv");
             File.WriteAllText(drv, File.ReadAllText(drv).Replace("AUTO_RECONNECT,FALSE", "AUTO_RECONNECT,TRUE")
                 .Replace("IOCONFIG_ENABLE,FALSE", "IOCONFIG_ENABLE,TRUE") + "ADXPRTSComm1,ADXPRTS_RECONNECT_SECONDS,1\n");
-            var config = new CalneNixConfiguration();
-            Assert.True(config.LoadConfiguration(drv, "ADXPRTSComm1"));
-            var log = new Log();
-            log.Open(Path.Combine(m_dir, "logs"), "MAPort", false);
-            IADXMAPort port = new MAPortFactory().CreateMAPort("ADXPRTSComm1");
-            port.Init(log, MappingDialogHelper.CreateCore(drv, "ADXPRTSComm1", true));
-            var export = new System.Threading.Thread(() =>
+            System.Threading.Thread export = null;
+            IADXMAPort port = ConfiguredPort(true, config =>
             {
-                while (!Directory.GetFiles(Path.Combine(m_dir, "logs")).Any(f => ReadShared(f).Contains("Failed to connect to target")))
-                    System.Threading.Thread.Sleep(100);
-                Directory.CreateDirectory(config.LocalIOFolderPath);
+                export = new System.Threading.Thread(() =>
+                {
+                    while (!Directory.GetFiles(Path.Combine(m_dir, "logs")).Any(f => ReadShared(f).Contains("Failed to connect to target")))
+                        System.Threading.Thread.Sleep(100);
+                    Directory.CreateDirectory(config.LocalIOFolderPath);
+                });
+                export.Start();
             });
-            export.Start();
-            port.Configure(config, true);
             export.Join();
             // the target's notifications reach the port once: one handler each on the port's DSP accessor
             const System.Reflection.BindingFlags member = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;

@@ -201,16 +201,9 @@ namespace TorveVia.Tests
             Directory.CreateDirectory(Path.Combine(src, "sub"));
             File.WriteAllText(Path.Combine(src, "sub", "data.dat"), "dat");
             var timing = TorveVia.Interface.Enum.DirXfer.TransferTimingEnum.BeforeLoading;
-            var setup = new TorveVia.ADXProject.DirXfer.DirXferSetup();
-            setup.Add(new TorveVia.ADXProject.DirXfer.FolderTransferSetting(timing, src, "/home/and/all"));
-            setup.Add(new TorveVia.ADXProject.DirXfer.FolderTransferSetting(timing, Path.Combine(src, "sub"), "/home/and/sub"));
-            string file = src + ".xml";
-            using (var stream = File.Create(file))
-                new System.Xml.Serialization.XmlSerializer(typeof(TorveVia.ADXProject.DirXfer.DirXferSetup)).Serialize(stream, setup);
-
-            var manager = TorveVia.ADXProject.Factory.CreateDirXferManager(null);
-            manager.LoadConfiguration(file);
-            manager.GenerateXferList();
+            var manager = ProjXferFileTests.ListedManager(src + ".xml",
+                new TorveVia.ADXProject.DirXfer.FolderTransferSetting(timing, src, "/home/and/all"),
+                new TorveVia.ADXProject.DirXfer.FolderTransferSetting(timing, Path.Combine(src, "sub"), "/home/and/sub"));
             Assert.Equal(0, manager.TransferFiles(timing, "127.0.0.1"));
             Assert.Equal("dat", File.ReadAllText(Path.Combine(m_target.Root, "home/and/all/sub/data.dat")));
             Assert.Equal("dat", File.ReadAllText(Path.Combine(m_target.Root, "home/and/sub/data.dat")));
@@ -244,16 +237,23 @@ namespace TorveVia.Tests
             string src = Path.Combine(Path.GetTempPath(), "adx-dirxfer-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(src);
             File.WriteAllText(Path.Combine(src, "data.dat"), "dat");
+            var manager = ListedManager(src + ".xml", new TorveVia.ADXProject.DirXfer.FolderTransferSetting(TorveVia.Interface.Enum.DirXfer.TransferTimingEnum.BeforeLoading, src, "/home/and/data"));
+            Assert.Equal(1, manager.TransferFiles(TorveVia.Interface.Enum.DirXfer.TransferTimingEnum.BeforeLoading, "127.0.0.2"));
+        }
+
+        /// <summary>A folder transfer manager that has loaded the settings, saved to file, and listed their files.</summary>
+        internal static TorveVia.Interface.Common.IDirXferManager ListedManager(string file, params TorveVia.ADXProject.DirXfer.FolderTransferSetting[] settings)
+        {
             var setup = new TorveVia.ADXProject.DirXfer.DirXferSetup();
-            setup.Add(new TorveVia.ADXProject.DirXfer.FolderTransferSetting(TorveVia.Interface.Enum.DirXfer.TransferTimingEnum.BeforeLoading, src, "/home/and/data"));
-            string file = src + ".xml";
+            foreach (var setting in settings)
+                setup.Add(setting);
             using (var stream = File.Create(file))
                 new System.Xml.Serialization.XmlSerializer(typeof(TorveVia.ADXProject.DirXfer.DirXferSetup)).Serialize(stream, setup);
 
             var manager = TorveVia.ADXProject.Factory.CreateDirXferManager(null);
             manager.LoadConfiguration(file);
             manager.GenerateXferList();
-            Assert.Equal(1, manager.TransferFiles(TorveVia.Interface.Enum.DirXfer.TransferTimingEnum.BeforeLoading, "127.0.0.2"));
+            return manager;
         }
     }
 }

@@ -167,11 +167,7 @@ namespace XilServer.Tests
         public void StiSignalPlaysThroughSignalGeneratorToTheTarget()
         {
             IMAPort port = ConfiguredPort();
-            port.StartSimulation();
-            ISignalGenerator generator = port.CreateSignalGenerator();
-            generator.Load((ISignalGeneratorReader)new SignalGeneratorFactory().CreateSignalGeneratorSTIReaderByFileName(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Ramp.sti")));
-            generator.Assignments2 = new Dictionary<IVariableRef, string> { { new GenericVariableRef("Model/Control/Offset/Value"), "Speed" } };
-            generator.LoadToTarget();
+            ISignalGenerator generator = RampLoaded(port);
             Assert.Equal(ScriptState.READY, generator.ScriptState);
             generator.Start();
             Assert.Equal(ScriptState.RUNNING, generator.ScriptState);
@@ -190,15 +186,22 @@ namespace XilServer.Tests
             port.Disconnect();
         }
 
-        [Fact]
-        public void SignalGeneratorStopsWithThePlayErrorWhenTheTargetGoesAway()
+        /// <summary>The sample ramp (Data/Ramp.sti) loaded onto the running target for the parameter Offset.</summary>
+        private static ISignalGenerator RampLoaded(IMAPort port)
         {
-            IMAPort port = ConfiguredPort();
             port.StartSimulation();
             ISignalGenerator generator = port.CreateSignalGenerator();
             generator.Load((ISignalGeneratorReader)new SignalGeneratorFactory().CreateSignalGeneratorSTIReaderByFileName(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Ramp.sti")));
             generator.Assignments2 = new Dictionary<IVariableRef, string> { { new GenericVariableRef("Model/Control/Offset/Value"), "Speed" } };
             generator.LoadToTarget();
+            return generator;
+        }
+
+        [Fact]
+        public void SignalGeneratorStopsWithThePlayErrorWhenTheTargetGoesAway()
+        {
+            IMAPort port = ConfiguredPort();
+            ISignalGenerator generator = RampLoaded(port);
             generator.Start();
 
             // the target stops after the 1 s constant, during the 2 s ramp: the loader reports a play error
