@@ -149,6 +149,25 @@ namespace SolutionData.Tests
         }
 
         [Fact]
+        public void ALayoutOfTheExternalFolderRemovedAndSavedIsDeletedThereNotInTheSolution()
+        {
+            // zenrelia.ini's ExternalFolder holds a Main.layout, which the solution's Main.layout gives way to
+            string own = Path.Combine(_Dir, "Layouts", "Main.layout");
+            string external = Path.Combine(_Root, "External", "Layouts", "Main.layout");
+            Directory.CreateDirectory(Path.GetDirectoryName(external));
+            File.Copy(own, external);
+            INI.Write("", "ExternalFolder", Path.Combine(_Root, "External"));
+            Assert.Equal(Solution.OpenResult.OK, Solution.Open(_Dir, "", true));
+            var layout = Item(Solution.Layouts, "Main");
+            Assert.True(layout.IsExternal);
+
+            Solution.Layouts.Remove(layout);
+            Assert.True(Solution.Save());
+            Assert.False(File.Exists(external), "the external file was kept");
+            Assert.True(File.Exists(own), "the solution's own file was deleted");
+        }
+
+        [Fact]
         public void AProcedureSavedUnopenedKeepsItsText()
         {
             var proc = Item(Solution.VCLScripts, "Startup");
