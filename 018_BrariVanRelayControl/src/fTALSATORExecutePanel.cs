@@ -1198,6 +1198,7 @@ namespace BrariVan.RelayControl
 			catch( Exception exception )
 			{
 				Log?.LogMessage( LogLevel.ERROR, string.Format( Resources.Msg_ExceptionRelayControlMethod, System.Reflection.MethodBase.GetCurrentMethod().Name, exception.Message, exception.StackTrace ) );
+				ShowErrorDialog( exception.Message );
 			}
 		}
 
@@ -1240,6 +1241,7 @@ namespace BrariVan.RelayControl
 			catch( Exception exception )
 			{
 				Log?.LogMessage( LogLevel.ERROR, string.Format( Resources.Msg_ExceptionRelayControlMethod, System.Reflection.MethodBase.GetCurrentMethod().Name, exception.Message, exception.StackTrace ) );
+				ShowErrorDialog( exception.Message );
 			}
 		}
 

@@ -142,6 +142,35 @@ namespace BrariVan.Tests
             Assert.Equal(1, drv.Values["P101"]);
             Assert.Equal(1, drv.Values["P102"]);
         }
+        [Fact]
+        public void AnExportToAPathThatCannotBeWrittenIsReportedToTheUser()
+        {
+            var panel = Open();
+            string file = Path.Combine(dir, "Bench.relaycfg", "relay.xml"), shown = null;   // its folder is a file
+            const System.Reflection.BindingFlags any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var dlg = (SaveFileDialog)typeof(fTALSATORExecutePanel).GetField("svDlgExport", any).GetValue(panel);
+            object Field(object o, Type t, string name) => t.GetField(name, any).GetValue(o);
+            using (var t = new Timer { Interval = 100 })
+            {
+                // the file name typed into the save dialog and Save pressed, then the message box read and closed
+                t.Tick += (s, e) =>
+                {
+                    if (((Form)Field(dlg, typeof(FileDialog), "form"))?.Visible == true)
+                    {
+                        ((ComboBox)Field(dlg, typeof(FileDialog), "fileNameComboBox")).Text = file;
+                        ((Button)Field(dlg, typeof(FileDialog), "openSaveButton")).PerformClick();
+                        return;
+                    }
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    if (box != null) { shown = (string)Field(box, box.GetType(), "msgbox_text"); box.Close(); }
+                };
+                t.Start();
+                Find<Button>(panel).Single(b => b.Name == "btnExport").PerformClick();
+            }
+            Assert.False(File.Exists(file));
+            Assert.NotNull(shown);
+        }
+
             [Fact]
         public void RelayCfgStatusTellsMissingDisabledAndNewerFilesAndLeavesThePanelOff()
         {
