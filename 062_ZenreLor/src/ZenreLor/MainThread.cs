@@ -499,6 +499,7 @@ namespace ZenreLor
 
                 LogMessage(Log.LogLevel.Information1, "Recalculate2ndStep");
                 m_recalculate2ndStepDone = false;
+                m_ErrorCode = 0;
 				pITestbed.Recalculate2ndStep(); // changed for V2021 compat
                 while (m_recalculate2ndStepDone == false && m_ErrorCode == 0)
                 {
