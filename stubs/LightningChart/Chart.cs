@@ -1,4 +1,4 @@
-// Stand-in for Arction LightningChart (WinForms XY chart control), written from the chart panels' callers (064_Console):
+// Stand-in for Arction LightningChart (WinForms XY chart control), written from the chart panels' callers (AutomationPanel.Panels):
 // a Control that draws with GDI+ the view's background, axes, grid, the series, cursors, markers, annotations and legend
 // the panels set, and the title; the wheel zooms and the right button pans (asking the view's Before* events first).
 using System;

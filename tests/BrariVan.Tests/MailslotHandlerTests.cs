@@ -26,7 +26,7 @@ namespace BrariVan.Tests
 
         public MailslotHandlerTests()
         {
-            string sample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../043_Model/sample"));
+            string sample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../Model/sample"));
             foreach (string f in Directory.GetFiles(Path.Combine(sample, "Solution"), "*", SearchOption.AllDirectories))
             {
                 string to = Path.Combine(dir, f.Substring(sample.Length + "/Solution/".Length));

@@ -15,7 +15,7 @@ namespace BrariVan.Tests
     /// <summary>
     /// The driver (out/BrariVan.exe) running the sample model in a process of its own against the stand-ins: the RDB,
     /// the mailslots, the DSP-access stand-in and the target stand-in (out/TcNgiTarget.exe: the model the DSP-access
-    /// stand-in runs, data logging; telnet 23 and FTP 21 for the saved target info). A copy of 043_Model/sample/Solution maps Speed/Torque to EngSpeed/EngTorque
+    /// stand-in runs, data logging; telnet 23 and FTP 21 for the saved target info). A copy of Model/sample/Solution maps Speed/Torque to EngSpeed/EngTorque
     /// and the parameters Gain/Offset to adxM1_2/adxM1_3; this test process is the loader (its mailslot), the data
     /// engine (CLOCK_TIME) and the client.
     /// </summary>
@@ -40,7 +40,7 @@ namespace BrariVan.Tests
 
         void Start()
         {
-            string sample = Path.Combine(Root, "043_Model/sample");
+            string sample = Path.Combine(Root, "Model/sample");
             foreach (string f in Directory.GetFiles(Path.Combine(sample, "Solution"), "*", SearchOption.AllDirectories))
             {
                 string to = Path.Combine(Solution, f.Substring(sample.Length + "/Solution/".Length));

@@ -10,7 +10,7 @@ namespace BrariVan.Tests
 {
     /// <summary>
     /// The driver's tool switches as MainForm.Main hands them to Initialize, on a copy of the sample solution
-    /// (043_Model/sample); the dialogs a switch opens are recorded and closed.
+    /// (Model/sample); the dialogs a switch opens are recorded and closed.
     /// </summary>
     public class SwitchTests : IDisposable
     {
@@ -19,7 +19,7 @@ namespace BrariVan.Tests
 
         public SwitchTests()
         {
-            string sample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../043_Model/sample"));
+            string sample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../Model/sample"));
             foreach (string f in Directory.GetFiles(Path.Combine(sample, "Solution"), "*", SearchOption.AllDirectories))
             {
                 string to = Path.Combine(dir, f.Substring(sample.Length + "/Solution/".Length));

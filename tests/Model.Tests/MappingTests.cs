@@ -9,7 +9,7 @@ using Xunit;
 namespace Model.Tests
 {
     /// <summary>
-    /// A copy of the sample solution (043_Model/sample) as $SUPPORTDIR, its channels in a fresh RDB stand-in.
+    /// A copy of the sample solution (Model/sample) as $SUPPORTDIR, its channels in a fresh RDB stand-in.
     /// </summary>
     public class SampleSolution : IDisposable
     {
@@ -18,7 +18,7 @@ namespace Model.Tests
 
         public SampleSolution()
         {
-            string sample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../043_Model/sample"));
+            string sample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../Model/sample"));
             foreach (string f in Directory.GetFiles(Path.Combine(sample, "Solution"), "*", SearchOption.AllDirectories))
             {
                 string to = Path.Combine(Dir, f.Substring(sample.Length + "/Solution/".Length));

@@ -44,7 +44,7 @@ namespace NativeTests
             Assert.Equal(6, quatetra.mailslot.Send("NativeTests", @"\\.\mailslot\NobodyReads", "x"));
         }
 
-        // copied exactly from 016_NordaTecVELBELIAUtility/src/TargetManager.cs (the macro read of ini.dll)
+        // copied exactly from NordaTec.VELBELIA.Utility/src/TargetManager.cs (the macro read of ini.dll)
         [DllImport("ini.dll")]
         static extern int INIRead(string Section, string Entry, string Char, StringBuilder Return, int ReturnSize, string FileName);
 

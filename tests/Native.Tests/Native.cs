@@ -104,7 +104,7 @@ namespace NativeTests
     }
 
     /// <summary>
-    /// Declarations copied exactly from 024_ConsoleShared/src/RDB.cs (Console.Shared.RDB) and 029_BrariVan/src/GBMWrapper.cs,
+    /// Declarations copied exactly from AutomationPanel.Shared/src/RDB.cs (Console.Shared.RDB) and BrariVan/src/GBMWrapper.cs,
     /// whose parts don't build yet; move these tests onto Console.Shared.RDB once AutomationPanel.Shared builds.
     /// </summary>
     static class Rdb024

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    /// <summary>CycleManager jobs on the sample files of 034_CycleManager/samples (run with MONO_IOMAP=all under xvfb).</summary>
+    /// <summary>CycleManager jobs on the sample files of CycleManager/samples (run with MONO_IOMAP=all under xvfb).</summary>
     public class CycleManagerTests : IDisposable
     {
         readonly string dir, oldDir;
@@ -17,7 +17,7 @@ namespace Tools.Tests
         {
             oldDir = Directory.GetCurrentDirectory();
             dir = Path.Combine(Path.GetTempPath(), "cmtests-" + Guid.NewGuid().ToString("N"));
-            string samples = Path.Combine(Root(), "034_CycleManager", "samples");
+            string samples = Path.Combine(Root(), "CycleManager", "samples");
             foreach (string f in Directory.GetFiles(samples, "*", SearchOption.AllDirectories))
             {
                 string to = Path.Combine(dir, f.Substring(samples.Length + 1));
@@ -44,7 +44,7 @@ namespace Tools.Tests
         internal static string Root()
         {
             string d = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(d, "034_CycleManager"))) d = Path.GetDirectoryName(d);
+            while (!Directory.Exists(Path.Combine(d, "CycleManager"))) d = Path.GetDirectoryName(d);
             return d;
         }
 

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tools.Tests
 {
-    /// <summary>PIDTune jobs on the samples of 045_PIDTune/samples ($SUPPORTDIR) against the RDB and mailslot stand-ins (xvfb).</summary>
+    /// <summary>PIDTune jobs on the samples of PIDTune/samples ($SUPPORTDIR) against the RDB and mailslot stand-ins (xvfb).</summary>
     public class PIDTuneTests : IDisposable
     {
         static readonly string rdbDir = Path.Combine(Path.GetTempPath(), "pidtests-rdb-" + Guid.NewGuid().ToString("N"));
@@ -22,7 +22,7 @@ namespace Tools.Tests
         public PIDTuneTests()
         {
             dir = Path.Combine(Path.GetTempPath(), "pidtests-" + Guid.NewGuid().ToString("N"));
-            string samples = Path.Combine(CycleManagerTests.Root(), "045_PIDTune", "samples");
+            string samples = Path.Combine(CycleManagerTests.Root(), "PIDTune", "samples");
             foreach (string f in Directory.GetFiles(samples, "*", SearchOption.AllDirectories))
             {
                 string to = Path.Combine(dir, f.Substring(samples.Length + 1));
