@@ -7,7 +7,7 @@ using Xunit;
 
 namespace NativeTests
 {
-    /// <summary>Mailslots and INI files through the native API (issue 8).</summary>
+    /// <summary>Mailslots and INI files through the native API.</summary>
     public class MailIniTests
     {
         public MailIniTests() { NativeEnv.Ensure(); }

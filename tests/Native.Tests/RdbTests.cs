@@ -5,7 +5,7 @@ using Xunit;
 
 namespace NativeTests
 {
-    /// <summary>The RDB stand-in (issue 7): one channel table for every process of the machine.</summary>
+    /// <summary>The RDB stand-in: one channel table for every process of the machine.</summary>
     public class RdbTests
     {
         public RdbTests() { NativeEnv.Ensure(); }
