@@ -179,16 +179,16 @@ namespace NordaTec.calneNixRT.Utility.calneNixRTManagementTool
                 // Menu order is fixed. UpdateNetworkNodes toggles Items[0] (Disable) and Items[1]
                 // (Enable) by index.
                 ContextMenuStrip ctxmenu = new ContextMenuStrip();
-                ToolStripMenuItem nietst = new ToolStripMenuItem();
-                nietst.Text = "Disable RTnet";
-                nietst.Click += DisableRTnet_Click;
-                nietst.Visible = false;
-                ctxmenu.Items.Add(nietst);
-                ToolStripMenuItem nietstOff = new ToolStripMenuItem();
-                nietstOff.Text = "Enable RTnet";
-                nietstOff.Click += EnableRTnet_Click;
-                nietstOff.Visible = false;
-                ctxmenu.Items.Add(nietstOff);
+                ToolStripMenuItem disableRTnetItem = new ToolStripMenuItem();
+                disableRTnetItem.Text = "Disable RTnet";
+                disableRTnetItem.Click += DisableRTnet_Click;
+                disableRTnetItem.Visible = false;
+                ctxmenu.Items.Add(disableRTnetItem);
+                ToolStripMenuItem enableRTnetItem = new ToolStripMenuItem();
+                enableRTnetItem.Text = "Enable RTnet";
+                enableRTnetItem.Click += EnableRTnet_Click;
+                enableRTnetItem.Visible = false;
+                ctxmenu.Items.Add(enableRTnetItem);
                 m_Network.ContextMenuStrip = ctxmenu;
                 UpdateNetworkNodes();
 
