@@ -26,7 +26,7 @@ namespace NordaTec.TcNgi.Components.Core
         /// <summary>
         /// Command ID bit position for client ID 
         /// </summary>
-        public static readonly int Cmd_BitPosition_ClientID = (int)16;
+        public static readonly int Cmd_BitPosition_ClientID = 16;
 
         [Flags]
         public enum Command : uint
@@ -37,9 +37,9 @@ namespace NordaTec.TcNgi.Components.Core
             Cmd_Test_Daemon = 0x80000000 | 0x101,
 
             /* Test Host */
-            Cmd_Test_Target = (uint)(0x102),
-            Cmd_Test_Event = (uint)(0x103),
-            Cmd_Test_SharedMemory = (uint)(0x104),
+            Cmd_Test_Target = 0x102,
+            Cmd_Test_Event = 0x103,
+            Cmd_Test_SharedMemory = 0x104,
 
             /* TestUtility */
 
@@ -50,9 +50,9 @@ namespace NordaTec.TcNgi.Components.Core
 
             /* ModelAccess */
 
-            Cmd_ModelAccess_SetExecMode = (uint)(0x301),
-            Cmd_ModelAccess_GetExecMode = (uint)(0x302),
-            Cmd_ModelAccess_SetTimerInterval = (uint)(0x303),
+            Cmd_ModelAccess_SetExecMode = 0x301,
+            Cmd_ModelAccess_GetExecMode = 0x302,
+            Cmd_ModelAccess_SetTimerInterval = 0x303,
             Cmd_ModelAccess_RequestMonitorData = 0x80000000 | 0x40000000 | 0x2007,
             Cmd_ModelAccess_SetModelParamGroup = 0x80000000 | 0x40000000 | 0x2106,
 
@@ -61,33 +61,33 @@ namespace NordaTec.TcNgi.Components.Core
 
             /* Data Log */
 
-            Cmd_DataLog_Regist = (uint)(0x401),
-            Cmd_DataLog_Release = (uint)(0x402),
-            Cmd_DataLog_Start = (uint)(0x403),
-            Cmd_DataLog_Stop = (uint)(0x404),
+            Cmd_DataLog_Regist = 0x401,
+            Cmd_DataLog_Release = 0x402,
+            Cmd_DataLog_Start = 0x403,
+            Cmd_DataLog_Stop = 0x404,
 
-            Cmd_DataLog_GetData = (uint)(0x405),
-            Cmd_DataLog_GetInfo = (uint)(0x406),
-            Cmd_DataLog_Refresh = (uint)(0x407),
-            Cmd_DataLog_Reset = (uint)(0x408),
-            Cmd_DataLog_TSReset = (uint)(0x409),
+            Cmd_DataLog_GetData = 0x405,
+            Cmd_DataLog_GetInfo = 0x406,
+            Cmd_DataLog_Refresh = 0x407,
+            Cmd_DataLog_Reset = 0x408,
+            Cmd_DataLog_TSReset = 0x409,
 
             /* IO Config */
 
-            Cmd_IOCfg_RegisterInputData = (uint)(0x501),
-            Cmd_IOCfg_ReleaseInputData = (uint)(0x502),
-            Cmd_IOCfg_GetInputData = (uint)(0x503),
-            Cmd_IOCfg_SetOutputData = (uint)(0x504),
-            Cmd_IOCfg_SetElePhyOutputMode = (uint)(0x505),
+            Cmd_IOCfg_RegisterInputData = 0x501,
+            Cmd_IOCfg_ReleaseInputData = 0x502,
+            Cmd_IOCfg_GetInputData = 0x503,
+            Cmd_IOCfg_SetOutputData = 0x504,
+            Cmd_IOCfg_SetElePhyOutputMode = 0x505,
 
             /* CAN */
 
-            Cmd_CAN_BusReset = (uint)(0x601),
-            Cmd_CAN_SetSendList = (uint)(0x602),
-            Cmd_CAN_ExecSend = (uint)(0x603),
-            Cmd_CAN_SetMonitorFilter = (uint)(0x604),
-            Cmd_CAN_SetMonitorEnable = (uint)(0x605),
-            Cmd_CAN_GetMonitorValues = (uint)(0x606),
+            Cmd_CAN_BusReset = 0x601,
+            Cmd_CAN_SetSendList = 0x602,
+            Cmd_CAN_ExecSend = 0x603,
+            Cmd_CAN_SetMonitorFilter = 0x604,
+            Cmd_CAN_SetMonitorEnable = 0x605,
+            Cmd_CAN_GetMonitorValues = 0x606,
 
             // Proxy
             Cmd_Proxy_Control = 0x80000000 | 0x701,

@@ -28,7 +28,7 @@ namespace NordaTec.TcNgi.Components.Core
         /// <summary>
         /// Event ID bit position for client ID 
         /// </summary>
-        public static readonly int Evt_BitPosition_ClientID = (int)16;
+        public static readonly int Evt_BitPosition_ClientID = 16;
 
         /// <summary>
         /// List of Event ID masks
@@ -42,34 +42,34 @@ namespace NordaTec.TcNgi.Components.Core
             Evt_Test_Daemon = 0x80000000 | 0x101,
 
             /* Test Host */
-            Evt_Test_Host = (uint)(0x102),
+            Evt_Test_Host = 0x102,
 
             /* TestUtility */
-            Evt_Utility_ChangeModule = (uint)(0x201),
-            Evt_Utility_SetErrorStatus = (uint)(0x202),
+            Evt_Utility_ChangeModule = 0x201,
+            Evt_Utility_SetErrorStatus = 0x202,
 
             /* ModelAccess */
 
-            Evt_ModelAccess_ModelStart = (uint)(0x301),
-            Evt_ModelAccess_ModelTerm = (uint)(0x302),
+            Evt_ModelAccess_ModelStart = 0x301,
+            Evt_ModelAccess_ModelTerm = 0x302,
             Evt_ModelAccess_Cleanup = 0x80000000 | 0x303,
 
-            Evt_ModelAccess_ParamUpdate = (uint)(0x304),
+            Evt_ModelAccess_ParamUpdate = 0x304,
 
             /* Data Log */
-            Evt_DataLog_Update = (uint)(0x401),
-            Evt_DataLog_Start = (uint)(0x402),
-            Evt_DataLog_Stop = (uint)(0x403),
+            Evt_DataLog_Update = 0x401,
+            Evt_DataLog_Start = 0x402,
+            Evt_DataLog_Stop = 0x403,
 
             /* IO Config */
-            Evt_IOCfg_Error = (uint)(0x501),
-            Evt_IOCfg_NoFile = (uint)(0x502),
+            Evt_IOCfg_Error = 0x501,
+            Evt_IOCfg_NoFile = 0x502,
 
             /* CAN */
-            Evt_CAN_NotifyError = (uint)(0x601),
-            Evt_CAN_UpdateStatus = (uint)(0x602),
-            Evt_CAN_UpdateData = (uint)(0x603),
-            Evt_CAN_UpdateParam = (uint)(0x604),
+            Evt_CAN_NotifyError = 0x601,
+            Evt_CAN_UpdateStatus = 0x602,
+            Evt_CAN_UpdateData = 0x603,
+            Evt_CAN_UpdateParam = 0x604,
         }
     }
 }
