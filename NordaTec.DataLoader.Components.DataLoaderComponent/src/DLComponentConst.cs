@@ -43,21 +43,21 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent
         /// <summary>
         /// 最小バッファサイズ[MB]
         /// </summary>
-        public const int MinBufferSizeMB = (int)1;
+        public const int MinBufferSizeMB = 1;
 
         /// <summary>
         /// 最大バッファサイズ[MB]
         /// </summary>
-        public const int MaxBufferSizeMB = (int)1024;
+        public const int MaxBufferSizeMB = 1024;
 
         /// <summary>
         /// 最小データ送信周期[ms]
         /// </summary>
-        public const int MinDataSendPeriodMS = (int)1;
+        public const int MinDataSendPeriodMS = 1;
 
         /// <summary>
         /// 最大データ送信周期[ms]
         /// </summary>
-        public const int MaxDataSendPeriodMS = (int)1000;
+        public const int MaxDataSendPeriodMS = 1000;
     }
 }
