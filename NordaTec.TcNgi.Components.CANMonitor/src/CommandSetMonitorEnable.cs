@@ -90,7 +90,7 @@ namespace NordaTec.TcNgi.Components.CANMonitor
             // CAN Monitor Enable
             if (monitorEnable)
             {
-                enable = (int)1;
+                enable = 1;
             }
             BitConverter.GetBytes(enable).CopyTo(comMsg, comMsgPtr);        comMsgPtr += 4;
 
