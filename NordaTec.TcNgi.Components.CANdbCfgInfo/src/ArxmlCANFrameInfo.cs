@@ -90,8 +90,7 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
         // ディープコピー
         public object Clone()
         {
-            ArxmlCANFrameInfo clone = new ArxmlCANFrameInfo(this);
-            return clone;
+            return new ArxmlCANFrameInfo(this);
         }
 
         public static ArxmlCANFrameInfo GetFrameInfo(CANdbCfg candbcfg, string canName)

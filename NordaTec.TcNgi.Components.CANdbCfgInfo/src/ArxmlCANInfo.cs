@@ -71,8 +71,7 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
         // ディープコピー
         public object Clone()
         {
-            ArxmlCANInfo clone = new ArxmlCANInfo(this);
-            return clone;
+            return new ArxmlCANInfo(this);
         }
     }
 }

@@ -196,8 +196,7 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
 
         public override object Clone()
         {
-            CANMsgInfo clone = new CANMsgInfo(this);
-            return clone;
+            return new CANMsgInfo(this);
         }
 
         /// <summary>

@@ -156,8 +156,7 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
 
         public override object Clone()
         {
-            CANSigInfo clone = new CANSigInfo(this);
-            return clone;
+            return new CANSigInfo(this);
         }
 
         private void UpdateMultiplexerChar(DbcSig sig)

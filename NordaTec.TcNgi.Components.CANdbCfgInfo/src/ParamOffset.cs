@@ -38,8 +38,7 @@ namespace NordaTec.TcNgi.Components.CANdbCfgInfo
         // 必要なチェックを行って下さい。
         virtual public object Clone()
         {
-            ParamOffset clone = new ParamOffset(this);
-            return clone;
+            return new ParamOffset(this);
         }
     }
 }
