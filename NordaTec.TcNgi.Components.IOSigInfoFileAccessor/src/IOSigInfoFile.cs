@@ -59,8 +59,7 @@ namespace NordaTec.TcNgi.Components.IOSigInfoFileAccessor
             try
             {
                 IOSigInfoFileReader reader = new IOSigInfoFileReader();
-                IOSigInfo iosiginfo = reader.Read(filePath, VERSION);
-                return iosiginfo;
+                return reader.Read(filePath, VERSION);
             }
             catch (Exception)
             {

@@ -16,8 +16,7 @@ namespace NordaTec.TcNgi.Components.IOSigInfoFileAccessor
             try
             {
                 IOSigInfoFileReader reader = new IOSigInfoFileReader();
-                IOSigInfo iosiginfo = reader.Read(fileName, FILE_VERSION);
-                return iosiginfo;
+                return reader.Read(fileName, FILE_VERSION);
             }
             catch
             {
