@@ -742,7 +742,6 @@ namespace NordaTec.TcNgi.Components.InfoFileAccessor
         /// <remarks></remarks>
         private string GetIndent(int in_level)
         {
-            string ret = default(string);
             string indent = "";
             int idx = 0;
             // Each level adds two spaces. Example: level 3 gives six spaces. A level of zero or
@@ -751,8 +750,7 @@ namespace NordaTec.TcNgi.Components.InfoFileAccessor
             {
                 indent += "  ";
             }
-            ret = indent;
-            return ret;
+            return indent;
         }
 
         #endregion
