@@ -62,7 +62,7 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer
                     throw new Exception(Properties.Resources.TextFailGetId);
                 }
                 UserId = userId;
-                TargetVer = dlapi_connect_to_target(UserId, arg.IPAddress, 40001, 40002, 5, arg.TransferIndex, 3);
+                TargetVer = dlapi_connect_to_target(UserId, arg.IPAddress, DLConst.CommandPort, DLConst.DataPort, DLConst.TimeOutSec, arg.TransferIndex, DLConst.HostVer);
                 if (TargetVer < 0)
                 {
                     throw new Exception(Properties.Resources.TextFailConnectTarget);
@@ -575,9 +575,9 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer
 
         private void CheckArg(StartTransferArg arg)
         {
-            if ((arg.PatternFileList.Count <= 0) || (arg.PatternFileList.Count > 100))
+            if ((arg.PatternFileList.Count <= 0) || (arg.PatternFileList.Count > DLComponentConst.MaxPatternFileNum))
             {
-                throw new Exception(string.Format(Properties.Resources.TextNumPatternFileShouldBe, 100));
+                throw new Exception(string.Format(Properties.Resources.TextNumPatternFileShouldBe, DLComponentConst.MaxPatternFileNum));
             }
             string keepFileExt = "";
             for (int i = 0; i < arg.PatternFileList.Count; ++i)
@@ -608,13 +608,13 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer
                 }
                 // For MDF files the X column is forced to 1 before the range check.
                 if (fileExt == ".mdf") { ptnFileInfo.ColXNum = 1; }
-                if ((ptnFileInfo.ColXNum <= 0) || (ptnFileInfo.ColXNum > 1024))
+                if ((ptnFileInfo.ColXNum <= 0) || (ptnFileInfo.ColXNum > DLComponentConst.MaxColNum))
                 {
-                    throw new Exception(string.Format(Properties.Resources.TextColXNumShouldBe, i + 1, 1024));
+                    throw new Exception(string.Format(Properties.Resources.TextColXNumShouldBe, i + 1, DLComponentConst.MaxColNum));
                 }
-                if ((ptnFileInfo.ColYNum.Count <= 0) || (ptnFileInfo.ColYNum.Count > 1024))
+                if ((ptnFileInfo.ColYNum.Count <= 0) || (ptnFileInfo.ColYNum.Count > DLComponentConst.MaxColNum))
                 {
-                    throw new Exception(string.Format(Properties.Resources.TextNumColYShouldBe, i + 1, 1024));
+                    throw new Exception(string.Format(Properties.Resources.TextNumColYShouldBe, i + 1, DLComponentConst.MaxColNum));
                 }
                 // Every pattern file must supply exactly one Y column per channel, since Y column
                 // i feeds channel i.
@@ -624,9 +624,9 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer
                 }
                 foreach (int colyNum in ptnFileInfo.ColYNum)
                 {
-                    if ((colyNum <= 0) || (colyNum > 1024))
+                    if ((colyNum <= 0) || (colyNum > DLComponentConst.MaxColNum))
                     {
-                        throw new Exception(string.Format(Properties.Resources.TextColYNumShouldBe, i + 1, 1024));
+                        throw new Exception(string.Format(Properties.Resources.TextColYNumShouldBe, i + 1, DLComponentConst.MaxColNum));
                     }
                 }
             }
@@ -634,9 +634,9 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer
             {
                 throw new Exception(Properties.Resources.TextInvalidIPAddress);
             }
-            if ((arg.ChInfoList.Count <= 0) || (arg.ChInfoList.Count > 1000))
+            if ((arg.ChInfoList.Count <= 0) || (arg.ChInfoList.Count > DLComponentConst.MaxChNum))
             {
-                throw new Exception(string.Format(Properties.Resources.TextNumChShouldBe, 1000));
+                throw new Exception(string.Format(Properties.Resources.TextNumChShouldBe, DLComponentConst.MaxChNum));
             }
             for (int i = 0; i < arg.ChInfoList.Count; ++i)
             {
@@ -663,19 +663,19 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer
             // Buffer size must be between 1 MiB and 1 GiB inclusive.
             if ((arg.BufferSize < 1024 * 1024) || (arg.BufferSize > 1024 * 1024 * 1024))
             {
-                throw new Exception(string.Format(Properties.Resources.TextBuffSizeShouldBe, 1, 1024));
+                throw new Exception(string.Format(Properties.Resources.TextBuffSizeShouldBe, DLComponentConst.MinBufferSizeMB, DLComponentConst.MaxBufferSizeMB));
             }
-            if ((arg.DataSendPeriod < 1) || (arg.DataSendPeriod > 1000))
+            if ((arg.DataSendPeriod < DLComponentConst.MinDataSendPeriodMS) || (arg.DataSendPeriod > DLComponentConst.MaxDataSendPeriodMS))
             {
-                throw new Exception(string.Format(Properties.Resources.TextDataSendPeriodShouldBe, 1, 1000));
+                throw new Exception(string.Format(Properties.Resources.TextDataSendPeriodShouldBe, DLComponentConst.MinDataSendPeriodMS, DLComponentConst.MaxDataSendPeriodMS));
             }
-            if (arg.StartCondition.TriggerList.Count > 10)
+            if (arg.StartCondition.TriggerList.Count > DLComponentConst.MaxTriggerNum)
             {
-                throw new Exception(string.Format(Properties.Resources.TextNumStartTrigShouldBe, 10));
+                throw new Exception(string.Format(Properties.Resources.TextNumStartTrigShouldBe, DLComponentConst.MaxTriggerNum));
             }
-            if (arg.StopCondition.TriggerList.Count > 10)
+            if (arg.StopCondition.TriggerList.Count > DLComponentConst.MaxTriggerNum)
             {
-                throw new Exception(string.Format(Properties.Resources.TextNumStopTrigShouldBe, 10));
+                throw new Exception(string.Format(Properties.Resources.TextNumStopTrigShouldBe, DLComponentConst.MaxTriggerNum));
             }
         }
 
@@ -685,16 +685,16 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer
             {
                 throw new Exception(Properties.Resources.TextInvalidIPAddress);
             }
-            if ((arg.DataSendPeriod < 1) || (arg.DataSendPeriod > 1000))
+            if ((arg.DataSendPeriod < DLComponentConst.MinDataSendPeriodMS) || (arg.DataSendPeriod > DLComponentConst.MaxDataSendPeriodMS))
             {
-                throw new Exception(string.Format(Properties.Resources.TextDataSendPeriodShouldBe, 1, 1000));
+                throw new Exception(string.Format(Properties.Resources.TextDataSendPeriodShouldBe, DLComponentConst.MinDataSendPeriodMS, DLComponentConst.MaxDataSendPeriodMS));
             }
         }
 
         private void CheckSegmentInfo(SegmentInfo segment)
         {
             // Transfer index must be in the range 0 to 799.
-            if ((segment.TransferIndex < 0) || segment.TransferIndex >= 800)
+            if ((segment.TransferIndex < 0) || segment.TransferIndex >= DLComponentConst.MaxTransferNum)
             {
                 throw new Exception(Properties.Resources.TextInvalidTrIndex);
             }
@@ -722,19 +722,19 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer
                 throw new Exception(string.Format(Properties.Resources.TextNotExistPatternFile, ptnFileInfo.FilePath));
             }
             if (fileExt == ".mdf") { ptnFileInfo.ColXNum = 1; }
-            if ((ptnFileInfo.ColXNum <= 0) || (ptnFileInfo.ColXNum > 1024))
+            if ((ptnFileInfo.ColXNum <= 0) || (ptnFileInfo.ColXNum > DLComponentConst.MaxColNum))
             {
-                throw new Exception(string.Format(Properties.Resources.TextColXNumShouldBe, ptnFileInfo.FilePath, 1024));
+                throw new Exception(string.Format(Properties.Resources.TextColXNumShouldBe, ptnFileInfo.FilePath, DLComponentConst.MaxColNum));
             }
-            if ((ptnFileInfo.ColYNum.Count <= 0) || (ptnFileInfo.ColYNum.Count > 1024))
+            if ((ptnFileInfo.ColYNum.Count <= 0) || (ptnFileInfo.ColYNum.Count > DLComponentConst.MaxColNum))
             {
-                throw new Exception(string.Format(Properties.Resources.TextNumColYShouldBe, ptnFileInfo.FilePath, 1024));
+                throw new Exception(string.Format(Properties.Resources.TextNumColYShouldBe, ptnFileInfo.FilePath, DLComponentConst.MaxColNum));
             }
             foreach (int colyNum in ptnFileInfo.ColYNum)
             {
-                if ((colyNum <= 0) || (colyNum > 1024))
+                if ((colyNum <= 0) || (colyNum > DLComponentConst.MaxColNum))
                 {
-                    throw new Exception(string.Format(Properties.Resources.TextColYNumShouldBe, ptnFileInfo.FilePath, 1024));
+                    throw new Exception(string.Format(Properties.Resources.TextColYNumShouldBe, ptnFileInfo.FilePath, DLComponentConst.MaxColNum));
                 }
             }
             ChInfo chInfo = segment.ChInfo;
@@ -758,11 +758,11 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer
             }
             if ((segment.BufferSize < 1024 * 1024) || (segment.BufferSize > 1024 * 1024 * 1024))
             {
-                throw new Exception(string.Format(Properties.Resources.TextBuffSizeShouldBe, 1, 1024));
+                throw new Exception(string.Format(Properties.Resources.TextBuffSizeShouldBe, DLComponentConst.MinBufferSizeMB, DLComponentConst.MaxBufferSizeMB));
             }
-            if (segment.StopCondition.TriggerList.Count > 10)
+            if (segment.StopCondition.TriggerList.Count > DLComponentConst.MaxTriggerNum)
             {
-                throw new Exception(string.Format(Properties.Resources.TextNumStopTrigShouldBe, 10));
+                throw new Exception(string.Format(Properties.Resources.TextNumStopTrigShouldBe, DLComponentConst.MaxTriggerNum));
             }
         }
 
@@ -778,7 +778,7 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer
 
         private void ConnectTarget(StartTransferArg2 arg, SegmentInfo segment)
         {
-            TargetVer = dlapi_connect_to_target(UserId, arg.IPAddress, 40001, 40002, 5, segment.TransferIndex, 3);
+            TargetVer = dlapi_connect_to_target(UserId, arg.IPAddress, DLConst.CommandPort, DLConst.DataPort, DLConst.TimeOutSec, segment.TransferIndex, DLConst.HostVer);
             if (TargetVer < 0)
             {
                 throw new Exception(Properties.Resources.TextFailConnectTarget);

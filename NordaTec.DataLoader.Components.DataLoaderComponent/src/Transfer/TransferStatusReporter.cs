@@ -509,7 +509,7 @@ namespace NordaTec.DataLoader.Components.DataLoaderComponent.Transfer
                 {
                     throw new Exception();
                 }
-                ret = DLLib.dlapi_connect_to_target(userId, ipAddress, 40001, 40002, 5u, 0, 3);
+                ret = DLLib.dlapi_connect_to_target(userId, ipAddress, DLConst.CommandPort, DLConst.DataPort, DLConst.TimeOutSec, 0, DLConst.HostVer);
                 if (ret < 0)
                 {
                     throw new Exception();
