@@ -373,7 +373,7 @@ namespace ZenreLor
         {
             try
             {
-                // switch to solve issue #2303
+                // read nothing while the remote is off
                 if (!m_RemoteOn)
                 {
                     return true;
@@ -491,7 +491,7 @@ namespace ZenreLor
             double[] values;
             try
             {
-                // switch to solve issue #2303
+                // read nothing while the remote is off
                 if (!m_RemoteOn)
                 {
                     return true;
@@ -977,7 +977,7 @@ namespace ZenreLor
             // Get during measurements from Indicom
             try
             {
-                // switch to solve issue #2303
+                // read nothing while the remote is off
                 if (!m_RemoteOn)
                 {
                     return true;     // just behave as normal
@@ -1173,7 +1173,7 @@ namespace ZenreLor
 
             try
             {
-                // switch to solve issue #2303
+                // read nothing while the remote is off
                 if (!m_RemoteOn)
                 {
                     return true;
@@ -1359,7 +1359,7 @@ namespace ZenreLor
 
             try
             {
-                // switch to solve issue #2303
+                // read nothing while the remote is off
                 if (!m_RemoteOn)
                 {
                     return true;
@@ -2371,7 +2371,7 @@ namespace ZenreLor
                             m_form.UpdateSecond();
                         }
 
-						// for issue #3253
+						// after IndiCom saved a file, read its path
                         if (m_SaveFileDone)
                         {
                             m_SaveFileDone = false;
