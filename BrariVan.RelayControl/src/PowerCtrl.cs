@@ -616,8 +616,7 @@ namespace BrariVan.RelayControl
             {
                 // The key is absolute. For example, a start index of 40 and a relative index of 3
                 // look up key 43. A missing key is logged and returns null.
-                string prm = this.m_prmColFromIndex[this.m_relayPrmStartIndex + in_relayPrmIndex];
-                return prm;
+                return this.m_prmColFromIndex[this.m_relayPrmStartIndex + in_relayPrmIndex];
             }
             catch (Exception ex)
             {
