@@ -167,9 +167,7 @@ namespace BrariVan
 
             // Builds the full name as base + "-" + ten-digit index + extension, for example "log"
             // and 3 give "log-0000000003.csv".
-            string filePath = dataLogDirectoryPath + Path.DirectorySeparatorChar + dataLogFileName + k_fileIndexSeparater + index.ToString("D10") + dataLogExt;
-
-            return filePath;
+            return dataLogDirectoryPath + Path.DirectorySeparatorChar + dataLogFileName + k_fileIndexSeparater + index.ToString("D10") + dataLogExt;
         }
         /**
          * @brief 次の分割ファイルのパスを取得する
@@ -225,9 +223,7 @@ namespace BrariVan
                 return "";
             }
 
-            string filePath = dataLogDirectoryPath + Path.DirectorySeparatorChar + dataLogFileName + k_fileIndexSeparater + index.ToString("D10") + dataLogExt;
-
-            return filePath;
+            return dataLogDirectoryPath + Path.DirectorySeparatorChar + dataLogFileName + k_fileIndexSeparater + index.ToString("D10") + dataLogExt;
         }
         /**
          * @brief ファイルのデータ数を取得する
