@@ -154,8 +154,7 @@ namespace quatetra
             {
                 return Convert.ToString(returnValues).Split(new char[1] { ';' });
             }
-            string[] returnStrings = new string[1];
-            return returnStrings;
+            return new string[1];
         }
 
         /// <summary>
@@ -171,8 +170,7 @@ namespace quatetra
             {
                 return Convert.ToString(returnValues).Split((char)3);
             }
-            string[] ReturnStrings = new string[1];
-            return ReturnStrings;
+            return new string[1];
         }
 
         /// <summary>
