@@ -86,8 +86,7 @@ namespace TelsaTra
 		public string GetValueAsString(string format = @"{0}")
 		{
             Model.ImportedAPI.RDB.RDBReadDouble(hdEU, ref dEU);
-            string s = string.Format(format, this.dEU);
-			return s;
+			return string.Format(format, this.dEU);
 		}
 		
 		public bool IsChannel
@@ -244,9 +243,7 @@ namespace TelsaTra
 				// The message is a format string, so literal braces in it must be doubled.
 				message = string.Format(message, arg);
 				// Gives a line like "14:05:09.123:\tWARNING:\tdisk low".
-				string fullMessage = string.Format("{0}:\t{1}:\t{2}", System.DateTime.Now.ToString("HH:mm:ss.fff"), level, message);
-
-				return fullMessage;
+				return string.Format("{0}:\t{1}:\t{2}", System.DateTime.Now.ToString("HH:mm:ss.fff"), level, message);
 			}
 			else
 				return null;
