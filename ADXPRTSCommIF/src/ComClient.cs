@@ -87,7 +87,7 @@ namespace ADXPRTSCommIF
             if (in_eventType == ComNotifyEventType.ServerTerm)
             {
                 // サーバー終了通知を受けたら、ADXP-RTS終了処理呼出し
-                DiscordComServer();
+                DiscardComServer();
             }
 
             // 各ADXP-RTSのイベント通知処理を呼出し
@@ -113,7 +113,7 @@ namespace ADXPRTSCommIF
         /// </summary>
         /// <returns>小なりゼロ失敗</returns>
         //-------------------------------------------------------------------
-        private int DiscordComServer()
+        private int DiscardComServer()
         {
             // リモートオブジェクトのリース部分設定
             try
@@ -265,7 +265,7 @@ namespace ADXPRTSCommIF
             }
             catch (Exception)
             {
-                DiscordComServer();
+                DiscardComServer();
                 return -1;
             }
 
@@ -299,7 +299,7 @@ namespace ADXPRTSCommIF
         //-------------------------------------------------------------------
         int IComAccess.Disconnect()
         {
-            return DiscordComServer();
+            return DiscardComServer();
         }
 
         //-------------------------------------------------------------------
@@ -878,7 +878,7 @@ namespace ADXPRTSCommIF
         //-------------------------------------------------------------------
         void IDisposable.Dispose()
         {
-            DiscordComServer();
+            DiscardComServer();
         }
     }
 }
