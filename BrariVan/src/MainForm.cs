@@ -297,7 +297,7 @@ namespace BrariVan
         /// Window commands arrive from the worker thread. SHOW also activates the form, because
         /// Show alone may leave it behind other windows.
         /// </summary>
-        private void M_threadMain_FormWidnwoStatusChanged(MailSlotMsgEnum status)
+        private void M_threadMain_FormWindowStatusChanged(MailSlotMsgEnum status)
         {
             switch (status)
             {
@@ -1672,7 +1672,7 @@ namespace BrariVan
                 mainThread.SetupCANMonitorEvent += this.M_threadMain_SetupCANMonitorEvent;
                 mainThread.SetupRelayControlEvent += this.M_threadMain_SetupRelayControlEvent;
                 mainThread.SetupDataStoreEvent += this.M_threadMain_SetupDataStoreEvent;
-                mainThread.FormWidnwoStatusChanged += this.M_threadMain_FormWidnwoStatusChanged;
+                mainThread.FormWindowStatusChanged += this.M_threadMain_FormWindowStatusChanged;
                 mainThread.DataLogActionEvent += this.M_threadMain_DataLogActionEvent;
                 mainThread.CANMonitorActionEvent += this.M_threadMain_CANMonitorActionEvent;
                 mainThread.RelayControlActionEvent += this.M_threadMain_RelayControlActionEvent;
@@ -2111,7 +2111,7 @@ namespace BrariVan
                 m_threadMain.SetupDataLogEvent -= this.M_threadMain_SetupDataLogEvent;
                 m_threadMain.SetupCANMonitorEvent -= this.M_threadMain_SetupCANMonitorEvent;
                 m_threadMain.SetupRelayControlEvent -= this.M_threadMain_SetupRelayControlEvent;
-                m_threadMain.FormWidnwoStatusChanged -= this.M_threadMain_FormWidnwoStatusChanged;
+                m_threadMain.FormWindowStatusChanged -= this.M_threadMain_FormWindowStatusChanged;
                 m_threadMain.DataLogActionEvent -= this.M_threadMain_DataLogActionEvent;
                 m_threadMain.CANMonitorActionEvent -= this.M_threadMain_CANMonitorActionEvent;
                 m_threadMain.RelayControlActionEvent -= this.M_threadMain_RelayControlActionEvent;

@@ -400,7 +400,7 @@ namespace BrariVan
                         case MailSlotMsgEnum.HIDE:
                         case MailSlotMsgEnum.MINIMIZE:
                         case MailSlotMsgEnum.RESTORE:
-                            FormWidnwoStatusChanged?.Invoke(mailslotMsgEnum);
+                            FormWindowStatusChanged?.Invoke(mailslotMsgEnum);
                             break;
 
                         // Model execution

@@ -349,7 +349,7 @@ namespace BrariVan
         public event StoreDataLogEventHandler StoreDataLogEvent;
         public event SetDataStoreTimeSpanEventHandler SetDataStoreTimeSpanEvent;
         public event StoreDataMonitorClearEventHandler StoreDataMonitorClearEvent;
-        public event FunctionActionEventHandler FormWidnwoStatusChanged;
+        public event FunctionActionEventHandler FormWindowStatusChanged;
         public event TakeSnapEventHandler TakeSnapEvent;
         public event MainFormCloseEventHandler MainFormCloseEvent;
         public event ParameterChangedEventHandler ParameterChangedEvent;
