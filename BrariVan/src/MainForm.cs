@@ -888,7 +888,7 @@ namespace BrariVan
             }
         }
 
-        private void M_treadMain_DataStoreActionEvent(MailSlotMsgEnum action)
+        private void M_threadMain_DataStoreActionEvent(MailSlotMsgEnum action)
         {
             this.m_log?.LogMessage(LogLevel.DRIVER_LOG_DEBUG, string.Format(Resources.Msg_StartMethod, $"{MethodInfo.GetCurrentMethod().Name}"));
 
@@ -918,13 +918,13 @@ namespace BrariVan
             this.m_log?.LogMessage(LogLevel.DRIVER_LOG_DEBUG, string.Format(Resources.Msg_EndMethod, $"{MethodInfo.GetCurrentMethod().Name}"));
         }
 
-        private void M_treadMain_StoreDataLogEvent(int nSourceIndex, int nBufferId, int nChannelCount, Array dataArray)
+        private void M_threadMain_StoreDataLogEvent(int nSourceIndex, int nBufferId, int nChannelCount, Array dataArray)
         {
             this.m_log?.LogMessage(LogLevel.DRIVER_LOG_DEBUG, "Data Store ID:" + nBufferId.ToString());
             this.m_dataStoreManager.LogData(nSourceIndex, nBufferId, nChannelCount, dataArray);
         }
 
-        private void M_treadMain_SetDataStoreTimeSpanEvent(TimeSpan span)
+        private void M_threadMain_SetDataStoreTimeSpanEvent(TimeSpan span)
         {
             this.m_log?.LogMessage(LogLevel.DRIVER_LOG_DEBUG, "Data Store: Set time span");
             this.m_dataStoreManager.SetDataLogTimeSpanOffset(span);
@@ -934,7 +934,7 @@ namespace BrariVan
         /// bImidate clears the buffer at once. Otherwise a flag is set so the clear happens later
         /// in the manager.
         /// </summary>
-        private void M_treadMain_StoreDataMonitorClearEvent(int nSourceIndex, int nBufferId, bool bImidate)
+        private void M_threadMain_StoreDataMonitorClearEvent(int nSourceIndex, int nBufferId, bool bImidate)
         {
             this.m_log?.LogMessage(LogLevel.DRIVER_LOG_DEBUG, "Data Store ID:" + nBufferId.ToString());
             if (bImidate)
@@ -1676,10 +1676,10 @@ namespace BrariVan
                 mainThread.DataLogActionEvent += this.M_threadMain_DataLogActionEvent;
                 mainThread.CANMonitorActionEvent += this.M_threadMain_CANMonitorActionEvent;
                 mainThread.RelayControlActionEvent += this.M_threadMain_RelayControlActionEvent;
-                mainThread.DataStoreActionEvent += this.M_treadMain_DataStoreActionEvent;
-                mainThread.StoreDataLogEvent += this.M_treadMain_StoreDataLogEvent;
-                mainThread.SetDataStoreTimeSpanEvent += this.M_treadMain_SetDataStoreTimeSpanEvent;
-                mainThread.StoreDataMonitorClearEvent += this.M_treadMain_StoreDataMonitorClearEvent;
+                mainThread.DataStoreActionEvent += this.M_threadMain_DataStoreActionEvent;
+                mainThread.StoreDataLogEvent += this.M_threadMain_StoreDataLogEvent;
+                mainThread.SetDataStoreTimeSpanEvent += this.M_threadMain_SetDataStoreTimeSpanEvent;
+                mainThread.StoreDataMonitorClearEvent += this.M_threadMain_StoreDataMonitorClearEvent;
                 mainThread.TakeSnapEvent += this.M_threadMain_TakeSnapEvent;
                 mainThread.MainFormCloseEvent += this.M_threadMain_MainFormCloseEvent;
                 mainThread.ParameterChangedEvent += this.M_threadMain_ParameterChangedEvent;
@@ -2116,10 +2116,10 @@ namespace BrariVan
                 m_threadMain.CANMonitorActionEvent -= this.M_threadMain_CANMonitorActionEvent;
                 m_threadMain.RelayControlActionEvent -= this.M_threadMain_RelayControlActionEvent;
                 m_threadMain.SetupDataStoreEvent -= this.M_threadMain_SetupDataStoreEvent;
-                m_threadMain.DataStoreActionEvent -= this.M_treadMain_DataStoreActionEvent;
-                m_threadMain.StoreDataLogEvent -= this.M_treadMain_StoreDataLogEvent;
-                m_threadMain.SetDataStoreTimeSpanEvent -= this.M_treadMain_SetDataStoreTimeSpanEvent;
-                m_threadMain.StoreDataMonitorClearEvent -= this.M_treadMain_StoreDataMonitorClearEvent;
+                m_threadMain.DataStoreActionEvent -= this.M_threadMain_DataStoreActionEvent;
+                m_threadMain.StoreDataLogEvent -= this.M_threadMain_StoreDataLogEvent;
+                m_threadMain.SetDataStoreTimeSpanEvent -= this.M_threadMain_SetDataStoreTimeSpanEvent;
+                m_threadMain.StoreDataMonitorClearEvent -= this.M_threadMain_StoreDataMonitorClearEvent;
                 m_threadMain.TakeSnapEvent -= this.M_threadMain_TakeSnapEvent;
                 m_threadMain.MainFormCloseEvent -= this.M_threadMain_MainFormCloseEvent;
                 m_threadMain.ParameterChangedEvent -= this.M_threadMain_ParameterChangedEvent;
