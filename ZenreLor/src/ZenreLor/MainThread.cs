@@ -1610,7 +1610,7 @@ namespace ZenreLor
                 strPath = pIMeasurement.GetLastFilePath();
                 LogMessage(Log.LogLevel.Information1, "Last file path : " + strPath);
 
-                MapInfo info = m_config.MappingEvent[8];
+                MapInfo info = m_config.MappingEvent[(int)eEvent.eEventLastFilePath];
                 if (info.RDBWriteHandle != -1)
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, strPath);
             }
@@ -1628,7 +1628,7 @@ namespace ZenreLor
             {
                 strPath = pIMeasurement.GetLastFilePath();
                 LogMessage(Log.LogLevel.Information1, "Last file path : " + strPath);
-                MapInfo info = m_config.MappingEvent[8];
+                MapInfo info = m_config.MappingEvent[(int)eEvent.eEventLastFilePath];
                 if (info.RDBWriteHandle != -1)
                 {
                     int handle = -1;
@@ -2072,9 +2072,9 @@ namespace ZenreLor
                     MapInfo info = m_config.MappingEvent[(int)e];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)1.0);
                     // reset other event channels
-                        info = m_config.MappingEvent[2];
+                        info = m_config.MappingEvent[(int)eEvent.eEventMeasStopped];
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
-                        info = m_config.MappingEvent[5];
+                        info = m_config.MappingEvent[(int)eEvent.eEventMeasReady];
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
                     break;
                 }
@@ -2083,7 +2083,7 @@ namespace ZenreLor
                     MapInfo info = m_config.MappingEvent[(int)e];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)1.0);
                     // reset other event channels
-                        info = m_config.MappingEvent[1];
+                        info = m_config.MappingEvent[(int)eEvent.eEventMeasStarted];
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
                     break;
                 }
@@ -2092,9 +2092,9 @@ namespace ZenreLor
                     MapInfo info = m_config.MappingEvent[(int)e];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)1.0);
                     // reset other event channels
-                        info = m_config.MappingEvent[1];
+                        info = m_config.MappingEvent[(int)eEvent.eEventMeasStarted];
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
-                        info = m_config.MappingEvent[2];
+                        info = m_config.MappingEvent[(int)eEvent.eEventMeasStopped];
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
                     break;
                 }
@@ -2106,7 +2106,7 @@ namespace ZenreLor
                 }
                 case eEvent.eEventResetFileSaveDone:
                 {
-                    MapInfo info = m_config.MappingEvent[4];
+                    MapInfo info = m_config.MappingEvent[(int)eEvent.eEventFileSaveDone];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
                     break;
                 }
@@ -2115,13 +2115,13 @@ namespace ZenreLor
                     MapInfo info = m_config.MappingEvent[(int)e];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)1.0);
                     // reset other event channels
-                        info = m_config.MappingEvent[1];
+                        info = m_config.MappingEvent[(int)eEvent.eEventMeasStarted];
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
 
-                        info = m_config.MappingEvent[2];
+                        info = m_config.MappingEvent[(int)eEvent.eEventMeasStopped];
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
 
-                        info = m_config.MappingEvent[3];
+                        info = m_config.MappingEvent[(int)eEvent.eEventFinalCalcDone];
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
                     break;
                 }
@@ -2133,7 +2133,7 @@ namespace ZenreLor
                 }
                 case eEvent.eEventResetLoadFileDone:
                 {
-                    MapInfo info = m_config.MappingEvent[6];
+                    MapInfo info = m_config.MappingEvent[(int)eEvent.eEventLoadFileDone];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
                     break;
                 }
@@ -2149,7 +2149,7 @@ namespace ZenreLor
                         MapInfo info = m_config.MappingEvent[(int)e];
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)1.0);
 
-                        info = m_config.MappingEvent[10];
+                        info = m_config.MappingEvent[(int)eEvent.eEventRemoteOff];
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
 
                     }
@@ -2161,7 +2161,7 @@ namespace ZenreLor
                         MapInfo info = m_config.MappingEvent[(int)e];
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)1.0);
 
-                        info = m_config.MappingEvent[9];
+                        info = m_config.MappingEvent[(int)eEvent.eEventRemoteOn];
                         m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
                     }
                     break;
@@ -2175,27 +2175,27 @@ namespace ZenreLor
 
                 case eEvent.eEventResetAll:
                 {
-                    MapInfo info = m_config.MappingEvent[0];
+                    MapInfo info = m_config.MappingEvent[(int)eEvent.eEventError];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
-                    info = m_config.MappingEvent[1];
+                    info = m_config.MappingEvent[(int)eEvent.eEventMeasStarted];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
-                    info = m_config.MappingEvent[2];
+                    info = m_config.MappingEvent[(int)eEvent.eEventMeasStopped];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
-                    info = m_config.MappingEvent[3];
+                    info = m_config.MappingEvent[(int)eEvent.eEventFinalCalcDone];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
-                    info = m_config.MappingEvent[4];
+                    info = m_config.MappingEvent[(int)eEvent.eEventFileSaveDone];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
-                    info = m_config.MappingEvent[5];
+                    info = m_config.MappingEvent[(int)eEvent.eEventMeasReady];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
-                    info = m_config.MappingEvent[6];
+                    info = m_config.MappingEvent[(int)eEvent.eEventLoadFileDone];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
-                    info = m_config.MappingEvent[7];
+                    info = m_config.MappingEvent[(int)eEvent.eEventSecondStepDone];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
-                    info = m_config.MappingEvent[9];
+                    info = m_config.MappingEvent[(int)eEvent.eEventRemoteOn];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
-                    info = m_config.MappingEvent[10];
+                    info = m_config.MappingEvent[(int)eEvent.eEventRemoteOff];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
-                    info = m_config.MappingEvent[11];
+                    info = m_config.MappingEvent[(int)eEvent.eEventSetParameterDone];
                     m_remotedb.Write(info.RDBWriteHandle, info.RDBFieldType, (float)0.0);
                     break;
                 }
