@@ -87,10 +87,10 @@ namespace sysenv_xfer
             int hConnect;
             int hFind;
             int i, j;
-            short port_ftp = 21;
+            short port_ftp = mdlFTP.INTERNET_DEFAULT_FTP_PORT;
             int connect_flag;
             mdlFTP.WIN32_FIND_DATA fileData = new mdlFTP.WIN32_FIND_DATA();
-            fileData.cFileName = new string('\0', 260);
+            fileData.cFileName = new string('\0', mdlFTP.MAX_PATH);
             string agent = "SelvoVanXfer";
             // Direct access ignores the proxy names; they are passed empty (a null by-reference
             // string cannot be marshalled under Mono).
@@ -100,11 +100,10 @@ namespace sysenv_xfer
             string password = My.MySettings.Default.FtpPassword;
             string find_path;
 
-            // 134217728 is 0x08000000, the WinINet passive FTP flag.
-            connect_flag = 134217728;
+            connect_flag = mdlFTP.INTERNET_FLAG_PASSIVE;
 
-            hSession = mdlFTP.InternetOpen(ref agent, 1, ref proxy, ref proxy_bypass, 0);
-            hConnect = mdlFTP.InternetConnect(hSession, ref ipaddr, port_ftp, ref user_name, ref password, 1, connect_flag, 0);
+            hSession = mdlFTP.InternetOpen(ref agent, mdlFTP.INTERNET_OPEN_TYPE_DIRECT, ref proxy, ref proxy_bypass, 0);
+            hConnect = mdlFTP.InternetConnect(hSession, ref ipaddr, port_ftp, ref user_name, ref password, mdlFTP.INTERNET_SERVICE_FTP, connect_flag, 0);
 
             if (hConnect == 0) {
                 mdlFTP.InternetCloseHandle(hSession);
@@ -135,7 +134,7 @@ namespace sysenv_xfer
                     find_path = "./";
                     // The first match must be collected before the loop, because
                     // InternetFindNextFile only returns entries after it.
-                    hFind = mdlFTP.FtpFindFirstFile(hConnect, ref find_path, ref fileData, int.MinValue, 0);
+                    hFind = mdlFTP.FtpFindFirstFile(hConnect, ref find_path, ref fileData, mdlFTP.INTERNET_FLAG_RELOAD, 0);
                     if (hFind != 0) {
                         List<string> del_names = new List<string>();
                         del_names.Add(fileData.cFileName);
@@ -161,10 +160,10 @@ namespace sysenv_xfer
                     // Mode 0 maps to 2 (binary) and every other mode maps to 1 (ASCII), matching
                     // the WinINet transfer type flags.
                     if (xferInfo.Get_XferMode(j) == 0) {
-                        _transTypeString = System.Convert.ToString(2);
+                        _transTypeString = System.Convert.ToString(mdlFTP.INTERNET_FLAG_TRANSFER_BINARY);
                     }
                     else {
-                        _transTypeString = System.Convert.ToString(1);
+                        _transTypeString = System.Convert.ToString(mdlFTP.INTERNET_FLAG_TRANSFER_ASCII);
                     }
                     rt = mdlFTP.FtpPutFile(hConnect, ref src_file, ref dest_file, System.Convert.ToInt32(_transTypeString), 0);
                     // rt is True or False, so the log records per-file success without an error
