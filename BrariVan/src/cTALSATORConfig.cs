@@ -305,7 +305,7 @@ namespace BrariVan
 				{
 					// An unmonitored item skips all of its logData entries: ArraySize for an array
 					// item, one otherwise.
-					num2 += m_setting.ItemList[num].ArrayType ? (int)m_setting.ItemList[num].ArraySize : 1;
+					num2 += m_setting.ItemList[num].ArrayType ? m_setting.ItemList[num].ArraySize : 1;
 					num++;
 					continue;
 				}

@@ -203,10 +203,10 @@ namespace BrariVan
                 case BrariVan.StartMode.Trigger:
                     out_condition.StartMode = NordaTec.TcNgi.Components.DataLog.StartMode.Trigger;
                     // A count of 0 means no pre-trigger when PreTrigger is off.
-                    out_condition.PreTriggerCount = (uint)((in_condition.PreTrigger) ? in_condition.PreTriggerCount : 0);
+                    out_condition.PreTriggerCount = (in_condition.PreTrigger) ? in_condition.PreTriggerCount : 0;
                     // A count of 0 is sent unless Repeat is Determinate; Infinity, for example,
                     // becomes 0.
-                    out_condition.RepeatCount = (uint)((in_condition.Repeat == Repeat.Determinate) ? in_condition.RepeatCount : 0);
+                    out_condition.RepeatCount = (in_condition.Repeat == Repeat.Determinate) ? in_condition.RepeatCount : 0;
                     break;
             }
 
