@@ -311,7 +311,7 @@ namespace quatetra
         /// </summary>
         public override short Read(int channnelHandle, int channelType, ref float fValue, ref string strValue)
         {
-            float fTempValue = (float)-99;
+            float fTempValue = -99;
             short iData = -99;
             int lData = -99;
             short returnLength = -99;
@@ -319,7 +319,7 @@ namespace quatetra
             {
                 case 1:
                     {
-                        short returnValue = RDBRead(channnelHandle, ref iData, ref returnLength, (short)2);
+                        short returnValue = RDBRead(channnelHandle, ref iData, ref returnLength, 2);
                         // The short goes through Int32 to float; values in the short range convert
                         // exactly.
                         fValue = Convert.ToInt32(iData);
@@ -329,7 +329,7 @@ namespace quatetra
 
                 case 2:
                     {
-                        short returnValue = RDBRead(channnelHandle, ref lData, ref returnLength, (short)4);
+                        short returnValue = RDBRead(channnelHandle, ref lData, ref returnLength, 4);
                         // Floats hold integers exactly only up to 2^24, so larger INT readings may
                         // lose their lowest digits.
                         fValue = Convert.ToInt32(lData);
@@ -352,7 +352,7 @@ namespace quatetra
 
                 case 4:
                     {
-                        short returnValue = RDBRead(channnelHandle, ref fTempValue, ref returnLength, (short)4);
+                        short returnValue = RDBRead(channnelHandle, ref fTempValue, ref returnLength, 4);
                         fValue = fTempValue;
                         strValue = fValue.ToString(); ;
                         return (returnValue);
@@ -373,7 +373,7 @@ namespace quatetra
         /// </summary>
         public override short Read(int channnelHandle, ref double dValue, ref string strValue)
         {
-            float fTempValue = (float)-99;
+            float fTempValue = -99;
             short returnValue = -99;
             // The incoming dValue is overwritten by the read, so this conversion has no effect on
             // the result.
@@ -390,7 +390,7 @@ namespace quatetra
         /// </summary>
         public override short Read(int channnelHandle, int channelType, ref float fValue, out IntPtr nValue, int nBufLength)
         {
-            float fTempValue = (float)-99;
+            float fTempValue = -99;
             short iData = -99;
             int lData = -99;
             short returnLength = -99;
@@ -399,7 +399,7 @@ namespace quatetra
             {
                 case 1:
                     {
-                        short returnValue = RDBRead(channnelHandle, ref iData, ref returnLength, (short)2);
+                        short returnValue = RDBRead(channnelHandle, ref iData, ref returnLength, 2);
                         fValue = Convert.ToInt32(iData);
                         nValue = Marshal.StringToHGlobalAnsi(fValue.ToString());
                         return (returnValue);
@@ -407,7 +407,7 @@ namespace quatetra
 
                 case 2:
                     {
-                        short returnValue = RDBRead(channnelHandle, ref lData, ref returnLength, (short)4);
+                        short returnValue = RDBRead(channnelHandle, ref lData, ref returnLength, 4);
                         fValue = Convert.ToInt32(lData);
                         nValue = Marshal.StringToHGlobalAnsi(fValue.ToString());
                         return (returnValue);
@@ -426,7 +426,7 @@ namespace quatetra
 
                 case 4:
                     {
-                        short returnValue = RDBRead(channnelHandle, ref fTempValue, ref returnLength, (short)4);
+                        short returnValue = RDBRead(channnelHandle, ref fTempValue, ref returnLength, 4);
                         fValue = fTempValue;
                         nValue = Marshal.StringToHGlobalAnsi(fValue.ToString());
                         return (returnValue);
@@ -443,7 +443,7 @@ namespace quatetra
 
         public override short Read(int channnelHandle, ref double dValue, out IntPtr nValue, int nBufLength)
         {
-            float fTempValue = (float)-99;
+            float fTempValue = -99;
             short returnValue = -99;
             fTempValue = Convert.ToSingle(dValue);
             returnValue = Read(channnelHandle, 4, ref fTempValue, out nValue, nBufLength);
@@ -457,7 +457,7 @@ namespace quatetra
         /// </summary>
         public override short Read(int channnelHandle, int channelType, ref float fValue, ref StringBuilder strValue)
         {
-            float fTempValue = (float)-99;
+            float fTempValue = -99;
             short iData = -99;
             int lData = -99;
             short returnLength = -99;
@@ -466,7 +466,7 @@ namespace quatetra
             {
                 case 1:
                     {
-                        short returnValue = RDBRead(channnelHandle, ref iData, ref returnLength, (short)2);
+                        short returnValue = RDBRead(channnelHandle, ref iData, ref returnLength, 2);
                         fValue = Convert.ToInt32(iData);
                         strValue.Append(fValue.ToString());
                         return (returnValue);
@@ -474,7 +474,7 @@ namespace quatetra
 
                 case 2:
                     {
-                        short returnValue = RDBRead(channnelHandle, ref lData, ref returnLength, (short)4);
+                        short returnValue = RDBRead(channnelHandle, ref lData, ref returnLength, 4);
                         fValue = Convert.ToInt32(lData);
                         strValue.Append(fValue.ToString());
                         return (returnValue);
@@ -491,7 +491,7 @@ namespace quatetra
 
                 case 4:
                     {
-                        short returnValue = RDBRead(channnelHandle, ref fTempValue, ref returnLength, (short)4);
+                        short returnValue = RDBRead(channnelHandle, ref fTempValue, ref returnLength, 4);
                         fValue = fTempValue;
                         strValue.Append(fValue.ToString());
                         return (returnValue);
@@ -508,7 +508,7 @@ namespace quatetra
 
         public override short Read(int channnelHandle, ref double dValue, ref StringBuilder strValue)
         {
-            float fTempValue = (float)-99;
+            float fTempValue = -99;
             short returnValue = -99;
 
             fTempValue = Convert.ToSingle(dValue);
@@ -599,12 +599,12 @@ namespace quatetra
                         // Convert.ToInt16 rounds to nearest and throws OverflowException outside
                         // -32768..32767; remotedb turns that into -1.
                         Int16 ret = Convert.ToInt16(Value);
-                        return RDBWrite(handle, ref ret, (short)2);
+                        return RDBWrite(handle, ref ret, 2);
                     }
                 case 2:
                     {
                         Int32 ret = Convert.ToInt32(Value);
-                        return RDBWrite(handle, ref ret, (short)4);
+                        return RDBWrite(handle, ref ret, 4);
                     }
                 case 3:
                     {
@@ -615,7 +615,7 @@ namespace quatetra
                 case 4:
                     {
                         channelTypeChannel = Convert.ToSingle(Value);
-                        return RDBWrite(handle, ref channelTypeChannel, (short)4);
+                        return RDBWrite(handle, ref channelTypeChannel, 4);
                     }
                 default:
                     {
@@ -672,12 +672,12 @@ namespace quatetra
                         // Parsing the string throws FormatException or OverflowException on bad
                         // input; the remotedb wrapper returns -1 for them.
                         Int16 ret = Convert.ToInt16(Value);
-                        return RDBWrite(handle, ref ret, (short)2);
+                        return RDBWrite(handle, ref ret, 2);
                     }
                 case 2:
                     {
                         Int32 ret = Convert.ToInt32(Value);
-                        return RDBWrite(handle, ref ret, (short)4);
+                        return RDBWrite(handle, ref ret, 4);
                     }
                 case 3:
                     {
@@ -686,7 +686,7 @@ namespace quatetra
                 case 4:
                     {
                         channelTypeChannel = Convert.ToSingle(Value);
-                        return RDBWrite(handle, ref channelTypeChannel, (short)4);
+                        return RDBWrite(handle, ref channelTypeChannel, 4);
                     }
                 default:
                     {
