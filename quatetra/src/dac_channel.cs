@@ -325,14 +325,14 @@ namespace quatetra
           int Temp;
           // Convert.ToInt32 rounds to nearest with ties to even, so 2.5 becomes 2 and 3.5 becomes
           // 4. A value outside the target range throws OverflowException instead of wrapping.
-          Temp = (int)Convert.ToInt32(NewValue);
+          Temp = Convert.ToInt32(NewValue);
           Status = RDBWrite(handlePendingEU, ref Temp, 4);
         }
         else if (Type == INT16)
         {
           short Temp;
           // Same rounding as above; a value beyond ±32767 throws OverflowException.
-          Temp = (short)Convert.ToInt16(NewValue);
+          Temp = Convert.ToInt16(NewValue);
           Status = RDBWrite(handlePendingEU, ref Temp, 2);
         }
 
