@@ -346,22 +346,22 @@ namespace ZenreLor
                     //First read the hardware configuration of the channels to determine, which device it belongs to
                     int deviceHandle = -1;
                     short deviceType = -1;
-                    ((rdbBase)m_remotedb).GetHandle(channelname, RDB_DEVICE_ID_FIELD, ref deviceHandle, ref deviceType);
+                    m_remotedb.GetHandle(channelname, RDB_DEVICE_ID_FIELD, ref deviceHandle, ref deviceType);
 
                     float hwConfig = -1.0F;
                     string Dummy = "";
                     // Reads the float hardware configuration and compares it with the integer
                     // DeviceId. For example, a value of 3.0 matches DEVICE_ID=3.
-                    if (((rdbBase)m_remotedb).Read(deviceHandle, deviceType, ref hwConfig, ref Dummy) != -1 &&
+                    if (m_remotedb.Read(deviceHandle, deviceType, ref hwConfig, ref Dummy) != -1 &&
                         hwConfig == m_deviceId)
                     {
                         int handle1 = -1;
                         short type1 = -1;
-                        ((rdbBase)m_remotedb).GetHandle(channelname, RDB_DEVICE_OPTIONS_FIELD, ref handle1, ref type1);
+                        m_remotedb.GetHandle(channelname, RDB_DEVICE_OPTIONS_FIELD, ref handle1, ref type1);
 
                         float Dummy1 = -1.0F;
                         string DeviceString = "";
-                        if (((rdbBase)m_remotedb).Read(handle1, type1, ref Dummy1, ref DeviceString) != -1)
+                        if (m_remotedb.Read(handle1, type1, ref Dummy1, ref DeviceString) != -1)
                         {
 
                             m_mainThread.LogMessage(Log.LogLevel.Information1, channelname + " - '" + DeviceString + "'");
