@@ -1284,7 +1284,7 @@ namespace TorveVia.ADXProject.ProjXfer
         /// バスオブジェクトインデックス文字列に囲まれる配列部分を分割して返す
         /// </summary>
         /// <remarks>
-        /// FC-201008-033(FTS 3号資料) 移植メモ：
+        /// 移植メモ：
         ///    宣言部＝collect_variables_by_bit_field_GetBusObjIdx
         ///    機能
         ///    ・バスオブジェクトのBusObjectLable文字列（{[0]}形式）を引数として、主キーの配列要素インデックスを戻り値の配列に格納する。
@@ -1339,7 +1339,7 @@ namespace TorveVia.ADXProject.ProjXfer
             var row = -1;
             var column = -1;
 
-            // FC-201312-006 RTWFileRev4.1対応
+            // RTWFileRev4.1対応
             if (rtwFileVersion < RTWFileVer_4_1)
             {
                 row = index / columnSize;       // [行Index]
@@ -1376,7 +1376,7 @@ namespace TorveVia.ADXProject.ProjXfer
                 return (string.Format("[{0}]", index)); // [Index]
             }
 
-            // FC-201312-006 RTWFileRev4.1対応
+            // RTWFileRev4.1対応
             if (rtwFileVersion < RTWFileVer_4_1)
             {
                 var row = index / columnSize;          // [行Index]
@@ -1395,7 +1395,7 @@ namespace TorveVia.ADXProject.ProjXfer
         /// 配列要素から配列要素の添え字を取得
         /// </summary>
         /// <remarks>
-        /// FC-201008-033(FTS 3号資料) 移植メモ：
+        /// 移植メモ：
         ///    宣言部＝gen_solution1_sigprm_access_c_ar_away_t_prm_gen_prm_blknum
         ///    機能
         ///    ・行数・列数・配列要素インデックスから配列要素の添え字を取得
