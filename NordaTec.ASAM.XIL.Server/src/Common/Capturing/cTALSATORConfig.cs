@@ -5,7 +5,7 @@ using NordaTec.TcNgi.Components.DataLog;
 namespace NordaTec.ASAM.XIL.Server.Common.Capturing
 {
     /// <summary>
-    /// Capturing Configuration(KVP-57)
+    /// Capturing Configuration
     /// </summary>
     public class cTALSATORConfig
     {
