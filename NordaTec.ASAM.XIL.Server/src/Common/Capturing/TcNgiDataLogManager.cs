@@ -987,8 +987,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.Capturing
             // was returned, and out_selectedNames is then null.
             if (out_selectedNames != null)
             {
-                int result = 0;
-                return result;
+                return 0;
             }
             return -1;
         }

@@ -29,8 +29,7 @@ namespace NordaTec.ASAM.XIL.Server.Common.TargetScript
         /// </summary>
         public string GetScriptCode()
         {
-            string scriptCode = "This could be your platform specific script code from [FileName].";
-            return scriptCode;
+            return "This could be your platform specific script code from [FileName].";
         }
     }
 }
