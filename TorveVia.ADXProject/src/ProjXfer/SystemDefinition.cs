@@ -899,11 +899,11 @@ namespace TorveVia.ADXProject.ProjXfer
                 // with Convert.ToInt32.
                 if (_IsADXSystem)
                 {
-                    AppendValue(sbuilder, (int)1);
+                    AppendValue(sbuilder, 1);
                 }
                 else
                 {
-                    AppendValue(sbuilder, (int)0);
+                    AppendValue(sbuilder, 0);
                 }
                 AppendValue(sbuilder, Convert.ToInt32(_ADXSystemType));
                 AppendValue(sbuilder, _ADXPanelDefFile);
