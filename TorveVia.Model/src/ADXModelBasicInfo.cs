@@ -1271,7 +1271,7 @@ namespace TorveVia.Model
                     string fullPath = GetFullPath(ioSigInfo, sigInfoRow);
 
                     // 追加
-                    dataSet.SignalInfo.AddSignalInfoRow(sigInfoRow.Index, string.Empty, sigInfoRow.Identifier, sysInfoRow, blockInfoRow, (int)SimDataType.None, (int)1, 1, "1", name, 0, 0, -1, -1, 0, fullPath, "-1", -1, 0, 0, 0, 0);
+                    dataSet.SignalInfo.AddSignalInfoRow(sigInfoRow.Index, string.Empty, sigInfoRow.Identifier, sysInfoRow, blockInfoRow, (int)SimDataType.None, 1, 1, "1", name, 0, 0, -1, -1, 0, fullPath, "-1", -1, 0, 0, 0, 0);
                 }
             }
 
