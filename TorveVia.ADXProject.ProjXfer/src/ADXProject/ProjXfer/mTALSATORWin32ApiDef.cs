@@ -65,7 +65,7 @@ namespace TorveVia.ADXProject.ProjXfer
 		/// <summary>
 		/// 65526 characters: 64 KiB less a 10-character margin.
 		/// </summary>
-		public const int CF_STRINGMAX = 64 * (int)1024 - 10;
+		public const int CF_STRINGMAX = 64 * 1024 - 10;
 		public const short INTERNET_OPEN_TYPE_PRECONFIG = 0;
 		public const short INTERNET_OPEN_TYPE_DIRECT = 1;
 		public const short INTERNET_OPEN_TYPE_PROXY = 3;
