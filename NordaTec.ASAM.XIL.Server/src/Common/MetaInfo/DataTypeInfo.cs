@@ -42,10 +42,10 @@ namespace NordaTec.ASAM.XIL.Server.Common.MetaInfo
 
         internal DataTypeInfo(TestBenchMetaInfo.IDataTypeInfo info)
         {
-            // The cast runs through int and long, so the enum is mapped by its numeric value, not
+            // The cast runs through int, so the enum is mapped by its numeric value, not
             // by name; both enums must keep matching numbers.
-            ContainerType = (ValueContainer.Enum.ContainerDataType)(int)(long)(int)info.ContainerType;
-            ElementType = (ValueContainer.Enum.PrimitiveDataType)(int)(long)(int)info.ElementType;
+            ContainerType = (ValueContainer.Enum.ContainerDataType)(int)info.ContainerType;
+            ElementType = (ValueContainer.Enum.PrimitiveDataType)(int)info.ElementType;
 
             this.xDimension = info.GetSize(TorveVia.Interface.Enum.MetaInfo.Dimension.X);
             this.yDimension = info.GetSize(TorveVia.Interface.Enum.MetaInfo.Dimension.Y);
