@@ -292,17 +292,17 @@ namespace IxbeMex
                 // eCONTROL_LOAD_CONFIGURATION_FAILED, and the catch below wraps them once more.
                 FrameworkConfiguration config = FrameworkConfiguration.LoadFrameworkConfiguration(filename) as FrameworkConfiguration;
                 MappingFile mappingFile = (MappingFile)config.MappingFileNames[0];
-                Mapping formix_mapping = null;
+                Mapping mapping = null;
                 // A path containing "Model.setting" anywhere, even in a folder name, skips XML
                 // parsing and passes a null mapping source on.
                 if (!mappingFile.Path.Contains(k_fileName_modelsetting))
                 {
-                    formix_mapping = XMLMappingSource.CreateMappingDataSource(mappingFile.Path);
+                    mapping = XMLMappingSource.CreateMappingDataSource(mappingFile.Path);
                 }
                 // Replaces the mapping access and quantity factory for the whole framework, so
                 // variables created afterwards use this file's mapping even if Init has not run
                 // with this config.
-                m_smartAccess = XMLMappingSource.GetSmartAccessFromMappingSource(formix_mapping);
+                m_smartAccess = XMLMappingSource.GetSmartAccessFromMappingSource(mapping);
                 config.Mapping = new FrameworkMapping(m_smartAccess);
                 m_quantityFactory = new QuantityFactory(m_smartAccess);
                 return config;
