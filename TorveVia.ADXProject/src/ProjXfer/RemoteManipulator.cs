@@ -190,12 +190,12 @@ namespace TorveVia.ADXProject.ProjXfer
 					}
 				}
 			}
-			catch (NotifyModelDiff niou)
+			catch (NotifyModelDiff modelDiff)
 			{
-				m_log?.LogMessage(LogLevel.Error, niou.Message);
+				m_log?.LogMessage(LogLevel.Error, modelDiff.Message);
 				// A new exception carries only the message; the original stack trace and inner
 				// exception are dropped.
-				throw new NotifyModelDiff(niou.Message); // Throw up.
+				throw new NotifyModelDiff(modelDiff.Message); // Throw up.
 			}
 			catch (Exception e)
 			{
@@ -220,10 +220,10 @@ namespace TorveVia.ADXProject.ProjXfer
 				}
 				m_daemon.ExecuteVCR();
 			}
-			catch (NotifyModelDiff niou)
+			catch (NotifyModelDiff modelDiff)
 			{
-				m_log?.LogMessage(LogLevel.Error, niou.Message);
-				throw new NotifyModelDiff(niou.Message); // Throw up.
+				m_log?.LogMessage(LogLevel.Error, modelDiff.Message);
+				throw new NotifyModelDiff(modelDiff.Message); // Throw up.
 			}
 			catch (Exception e)
 			{
@@ -247,10 +247,10 @@ namespace TorveVia.ADXProject.ProjXfer
 				}
 				m_daemon.TerminateVCR();
 			}
-			catch (NotifyModelDiff niou)
+			catch (NotifyModelDiff modelDiff)
 			{
-				m_log?.LogMessage(LogLevel.Error, niou.Message);
-				throw new NotifyModelDiff(niou.Message); // Throw up.
+				m_log?.LogMessage(LogLevel.Error, modelDiff.Message);
+				throw new NotifyModelDiff(modelDiff.Message); // Throw up.
 			}
 			catch (Exception e)
 			{
@@ -365,10 +365,10 @@ namespace TorveVia.ADXProject.ProjXfer
 				}
 				m_fileXfer = null;
 			}
-			catch (NotifyModelDiff niou)
+			catch (NotifyModelDiff modelDiff)
 			{
-				m_log?.LogMessage(LogLevel.Error, niou.Message);
-				throw new NotifyModelDiff(niou.Message); // Throw up.
+				m_log?.LogMessage(LogLevel.Error, modelDiff.Message);
+				throw new NotifyModelDiff(modelDiff.Message); // Throw up.
 			}
 			catch (Exception e)
 			{
