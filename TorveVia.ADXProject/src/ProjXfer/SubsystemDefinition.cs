@@ -535,9 +535,9 @@ namespace TorveVia.ADXProject.ProjXfer
                     return false;
                 }
 
-                var substances = lineText.Substring( // case sensitive
+                var substring = lineText.Substring( // case sensitive
                     startPos + 1, endPos - startPos - 1);
-                IDInSource = CommonUtil.GetSubsystemIDInSource(modelIndex, substances.ToLower());
+                IDInSource = CommonUtil.GetSubsystemIDInSource(modelIndex, substring.ToLower());
 
                 //// Path, Name
                 startPos = lineText.IndexOf(":");
@@ -548,9 +548,9 @@ namespace TorveVia.ADXProject.ProjXfer
                 {
                     return false;
                 }
-                substances = lineText.Substring(
+                substring = lineText.Substring(
                     startPos + 1, endPos - startPos);
-                FullPathInHeader = substances.Trim();
+                FullPathInHeader = substring.Trim();
                 // The name starts as the full path and is trimmed to the part after the parent by
                 // ValidateParent.
                 NameInHeader = _FullPathInHeader;
