@@ -20,7 +20,7 @@ namespace NativeTests
             string root = Path.GetFullPath(Path.Combine(NativeEnv.BinDir, "..", ".."));
             // per project: the folders it compiles and the texts of the .resx it embeds, by class name
             var texts = new Dictionary<string, Dictionary<string, Dictionary<string, string>>>();
-            foreach (string proj in Directory.GetDirectories(root, "0*").SelectMany(d => Directory.GetFiles(d, "*.csproj")))
+            foreach (string proj in Directory.GetDirectories(root).SelectMany(d => Directory.GetFiles(d, "*.csproj")))
             {
                 string dir = Path.GetDirectoryName(proj), xml = File.ReadAllText(proj);
                 var resx = Regex.Matches(xml, @"EmbeddedResource Include=""([^""]+\.resx)""").Cast<Match>().Select(m => Path.GetFullPath(Path.Combine(dir, m.Groups[1].Value)))

@@ -30,7 +30,7 @@ namespace NativeTests
         public void EveryEntryPointOfTheSourcesResolves()
         {
             string root = Path.GetFullPath(Path.Combine(NativeEnv.BinDir, "..", ".."));
-            var files = Directory.GetDirectories(root, "0*").SelectMany(d => Directory.GetFiles(d, "*.cs", SearchOption.AllDirectories)).ToList();
+            var files = Directory.GetDirectories(root).Where(d => Directory.GetFiles(d, "*.csproj").Length > 0).SelectMany(d => Directory.GetFiles(d, "*.cs", SearchOption.AllDirectories)).ToList();
             var consts = new Dictionary<string, string>();
             foreach (string f in files)
                 foreach (Match m in Regex.Matches(File.ReadAllText(f), @"const\s+string\s+(\w+)\s*=\s*""([^""]*)"""))
