@@ -1729,7 +1729,7 @@ namespace Console.Panels
 
                 if (msg != null)
                 {
-					// Bug 11851: Somehow \n\r is appended to the text of the msg.actions in the SQLite version. 
+					// Somehow \n\r is appended to the text of the msg.actions in the SQLite version. 
 					// It seems fine in the SQL Server based version. It's likely that the SQLite DAL is generating 
 					// a string with \n\r somewhere. I'll code around it by removing it from the msg.action property 
 					// and don't set it back.

@@ -1054,7 +1054,7 @@ namespace Console.Panels.Components
                                 // horrid hack to support radio buttons. When the button is checked, the _clicked flag should be set back to false.
                                 //	It should only be TRUE when the user has clicked on the button. The problem we experience is "check" OR "uncheck" when
                                 //	clicked - never both. Non-clicked button changes should not effect other buttons. This hack should handle that
-                                // this also resolves issue #289 in case the cursor moved off the button after ButtonType.PUSH was pressed.
+                                // this also covers the case where the cursor moved off the button after ButtonType.PUSH was pressed.
 
                                 if (ButtonType == BUTTON_TYPE.PUSH)
                                 {
@@ -1087,7 +1087,7 @@ namespace Console.Panels.Components
                         }
                     }
                     // reset the radio button clicked, in case we didn't check it but just toggled it
-                    // don't reset it if we're still hovering over the button (issue #289) to allow the toggle to execute.
+                    // don't reset it if we're still hovering over the button, to allow the toggle to execute.
                     else if (ButtonType == BUTTON_TYPE.RADIO && _clicked && !IsCursorOnButton())
                         _clicked = false;         
                 }
