@@ -708,10 +708,10 @@ namespace Console
 		}
 
 
-		/// <summary>What PastePanelsHelper's PanelOffsetToMouse hands to al: the upper-left corner of what is pasted.</summary>
-		private struct l { public Point ptUpperLeft; }
+		/// <summary>What PastePanelsHelper's PanelOffsetToMouse hands to OffsetPasteLocation: the upper-left corner of what is pasted.</summary>
+		private struct PasteOrigin { public Point ptUpperLeft; }
 
-		private void al(int x, int y, out Point NewLocation, ref l pasteInfo)
+		private void OffsetPasteLocation(int x, int y, out Point NewLocation, ref PasteOrigin pasteInfo)
 		{
 			NewLocation = _ptPaste.HasValue ? _ptPaste.Value : _ptPasteDefault;
 			NewLocation.X += x - pasteInfo.ptUpperLeft.X;

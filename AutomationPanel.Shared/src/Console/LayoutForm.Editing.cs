@@ -624,7 +624,7 @@ namespace Console
             if (!bBlank) doc.LoadXml(sXml);
 
             Point ptUpperLeft = default(Point);
-            void PanelOffsetToMouse(int x, int y, out Point NewLocation) { var info = new l { ptUpperLeft = ptUpperLeft }; al(x, y, out NewLocation, ref info); }
+            void PanelOffsetToMouse(int x, int y, out Point NewLocation) { var info = new PasteOrigin { ptUpperLeft = ptUpperLeft }; OffsetPasteLocation(x, y, out NewLocation, ref info); }
             MainFrame.UndoManager?.BatchBegin();
 
             if (!bBlank)
