@@ -33,7 +33,7 @@ namespace DspDrv_AP
             // With no file argument there is nothing to load; -1 is returned before any UI or
             // database setup.
             if (Args.Length < 1)
-            { return (int)-1; }
+            { return -1; }
 
             // Exceptions are rethrown instead of showing the WinForms dialog, so the dump handler
             // set up next can record them.
@@ -88,7 +88,7 @@ namespace DspDrv_AP
             }
             // Returns 0 even when Init fails; the failure is reported through the status channel
             // as -1.
-            return (int)0;
+            return 0;
         }
     }
     /// <summary>
