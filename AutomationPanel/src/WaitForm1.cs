@@ -93,7 +93,7 @@ namespace Console {
         // ----------------
         public override void ProcessCommand(Enum cmd, object arg)
         {
-            WaitFormCommand command = ((WaitFormCommand)((object)cmd));
+            WaitFormCommand command = (WaitFormCommand)cmd;
             if (command == WaitFormCommand.UpdateMessage)
                 UpdateMessage();
             else if (command == WaitFormCommand.UpdateImage)
