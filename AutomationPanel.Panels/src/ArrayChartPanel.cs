@@ -270,7 +270,7 @@ namespace Console
             // Bars fill three quarters of the plot width, split evenly across elements, never
             // thinner than 1 pixel. Example: plot width 400 with 8 elements gives 3*400/(4*8) =
             // 37.
-            int NewBarThickness = Math.Max((int)(3 * MarginsRectangle.Width) / (4 * _barSeries.ValuesCount), 1);
+            int NewBarThickness = Math.Max((3 * MarginsRectangle.Width) / (4 * _barSeries.ValuesCount), 1);
 
             chart.BeginUpdate();
             if (_barSeries.BarThickness != NewBarThickness)

@@ -54,7 +54,7 @@ namespace Console
                 Dash = 0x0000FFFF,
                 DashDot = 0x03FFC030,
                 Dot = 0x0F0F0F0F,
-                SmallDot = unchecked((int)0x55555555) 
+                SmallDot = 0x55555555 
             };
             public enum SeriesTypeEnum
             {
