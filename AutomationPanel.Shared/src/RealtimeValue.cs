@@ -325,9 +325,7 @@ namespace Console.Shared
             get
             {
                 float activeValue = 0;
-                bool bActive = GetFieldValue(RTField.DataQualityActive, ref activeValue) && (activeValue > 0.5);
-                    
-                return bActive;
+                return GetFieldValue(RTField.DataQualityActive, ref activeValue) && (activeValue > 0.5);
             }
         }
 

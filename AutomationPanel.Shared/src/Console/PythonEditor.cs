@@ -151,8 +151,7 @@ namespace Console
             string CustomData = null;
             if (Attr.ContainsKey("cust1"))
                 CustomData = Attr["cust1"]; //  App-dependent. Use as wish.
-            string AnswerString = null;
-            return AnswerString;
+            return null;
         }
     }
 }
