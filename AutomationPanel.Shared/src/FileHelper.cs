@@ -74,8 +74,7 @@ namespace Console.Shared
             sb = new StringBuilder(260);
 
         _GetTempFileName(Path, Prefix, Unique, sb);
-        string Ret = sb.ToString();
-        return Ret;
+        return sb.ToString();
     }
 
     #region FUP Files

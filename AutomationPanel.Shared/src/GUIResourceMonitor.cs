@@ -35,8 +35,7 @@ namespace Console.Shared
     public static int QueryObjectCount(ObjectType type)
     {
       IntPtr hWnd = Process.GetCurrentProcess().Handle;
-      int nObjects = GetGuiResources(hWnd, (int)type);
-      return nObjects;
+      return GetGuiResources(hWnd, (int)type);
     }
 
     static bool ReadWindowsSetting(string sKeyName, ref int iValue)
