@@ -831,8 +831,7 @@ namespace Console
                     e1.ulTimeSecs - e2.ulTimeSecs : (ulong.MaxValue * (e2.ulTimeSecs - e1.ulTimeSecs));
                 long diff2 = (long)((e1.ulTimeNSecs > e2.ulTimeNSecs) ?
                     e1.ulTimeNSecs - e2.ulTimeNSecs : (ulong.MaxValue * (e2.ulTimeNSecs - e1.ulTimeNSecs)));
-                double seconds = (long)diff1 + 1E-9 * diff2;
-                return seconds;
+                return (long)diff1 + 1E-9 * diff2;
             }
             private double DiffTime(PanelSamplePoint psp1, PanelSamplePoint psp2)
             {
