@@ -243,7 +243,7 @@ namespace Console
                 // Only WM_LBUTTONDOWN or WM_RBUTTONDOWN notifications from child controls are
                 // handled; a left click activates the panel only in design mode, while a right
                 // click always does. Nothing happens until content is set.
-                if ((wParam == 0x0201 || wParam == 0x0204) && (0x0201 != wParam || AppInfo.DesignMode) && Panel != null)
+                if ((wParam == WndMessage.WM_LBUTTONDOWN || wParam == WndMessage.WM_RBUTTONDOWN) && (WndMessage.WM_LBUTTONDOWN != wParam || AppInfo.DesignMode) && Panel != null)
                 {
                     object o = null;
 
