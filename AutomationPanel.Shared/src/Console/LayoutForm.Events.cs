@@ -677,7 +677,7 @@ namespace Console
 					return;
 				}
 				break;
-			case 274: // 0x0112 - WM_SYSCOMMAND
+			case WndMessage.WM_SYSCOMMAND:
 				// block the close command if the close button is hidden
 				if (!ShowCloseButton)
 				{
@@ -717,7 +717,7 @@ namespace Console
 						uint nRelMouseCapture = (uint)(int)msg.LParam >> 16;
 							
 						// 0x201 - button CLICK mouse messages
-						if (0x201 == nRelMouseCapture)
+						if (WndMessage.WM_LBUTTONDOWN == nRelMouseCapture)
 						{
 							// check whether the main form is modal
 							PropertyInfo property = MainFrame.GetType().GetProperty("IsModal");
