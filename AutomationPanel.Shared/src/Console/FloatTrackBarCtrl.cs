@@ -180,9 +180,9 @@ namespace Console
 		{
 			// 1.0E+30 is treated as "no value" throughout; it is shown as asterisks, skipped for
 			// the limits, and never moves the slider.
-			if (value == 1.0E+30)
+			if (value == Shared.RDB.RMISS)
 			{
-				return "*********";
+				return Shared.RDB.RMISS_TEXT;
 			}
 			return String.Format(_ValueFormat, value);
 		}
@@ -224,7 +224,7 @@ namespace Console
 			{
 				rtvMinChan.OnUpdateData();
 				rtvMinChan.GetDisplayValue(ref dValue);
-				if (dValue != 1.0E+30 && dValue != _MinValue)
+				if (dValue != Shared.RDB.RMISS && dValue != _MinValue)
 				{
 					MinValue = dValue;
 					b = true;
@@ -235,7 +235,7 @@ namespace Console
 			{
 				rtvMaxChan.OnUpdateData();
 				rtvMaxChan.GetDisplayValue(ref dValue);
-				if (dValue != 1.0E+30 && dValue != _MaxValue)
+				if (dValue != Shared.RDB.RMISS && dValue != _MaxValue)
 				{
 					MaxValue = dValue;
 					b = true;
@@ -261,7 +261,7 @@ namespace Console
 
 		private void SetTrackBarValue(double value)
 		{
-			if ((!bSliderMoving) && value != 1.0E+30)
+			if ((!bSliderMoving) && value != Shared.RDB.RMISS)
 			{
 				double range = _MaxValue - _MinValue;
 				double tbRange = Convert.ToDouble(trackBarCtrl.Properties.Maximum - trackBarCtrl.Properties.Minimum);
