@@ -261,9 +261,9 @@ namespace Console.Shared
                     // 1e30, in engineering or display units, is treated as the no-data marker and
                     // shown as asterisks. Only an exact match counts here, while FormatValue treats
                     // anything at or above 1e30 as the marker.
-                    if (1e30 == v || 1e30 == _dEU)
+                    if (RDB.RMISS == v || RDB.RMISS == _dEU)
 					{
-                        return "*********";
+                        return RDB.RMISS_TEXT;
 					}
                     else if(DisplayAsTime)
                     {
@@ -620,7 +620,7 @@ namespace Console.Shared
 
         public string FormatValue(double dValue)
         {
-            return (1e30 <= dValue) ? "*********" : dValue.ToString(this.NumericFormat);
+            return (RDB.RMISS <= dValue) ? RDB.RMISS_TEXT : dValue.ToString(this.NumericFormat);
         }
 
         private string _UserUnits = "";
