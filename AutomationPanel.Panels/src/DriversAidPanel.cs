@@ -1389,7 +1389,7 @@ namespace Console
                         if (rvChannels[i].GetDisplayValue(ref dTemp) == true)
                             dChannelValues[i] = dTemp;
                         else
-                            dChannelValues[i] = 1e+30;
+                            dChannelValues[i] = RDB.RMISS;
 
                         if (i == chart.INDEX_TRACEMESSAGE)
                         {
@@ -1400,7 +1400,7 @@ namespace Console
                         }
                     }
                     else
-                        dChannelValues[i] = 1e+30;
+                        dChannelValues[i] = RDB.RMISS;
                 }
                 chart.SetParameterValues(dChannelValues, sMessage);
                 CheckMailslot();

@@ -1646,9 +1646,9 @@ namespace Console.Panels
                             {
                                 double d = (double)e.Value;
                                 // The value 1e+30 is drawn as asterisks instead of a number.
-                                if (d == 1e+30)
+                                if (d == RDB.RMISS)
                                 {
-                                    e.DisplayText = "*********";
+                                    e.DisplayText = RDB.RMISS_TEXT;
                                 }
                                 else if (_CellNumericFormat.Length > 0)
                                 {
