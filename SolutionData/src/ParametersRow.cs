@@ -25,7 +25,7 @@ namespace SolutionData
         public const int FLAG_ASSIGNABLE = 0x00000008;
         public const int FLAG_USERCHAN = 0x00000010;
         public const int FLAG_VOLTAGE = 0x00000020;
-        public const int FLAG_CHAMBER = 0x00000040;    //NXTDEV-2535 Chamber Temp Control
+        public const int FLAG_CHAMBER = 0x00000040;    // Chamber Temp Control
         public const int FLAG_CURRENT = 0x00000080;
         public const int FLAG_POWER = 0x00000100;
         public const int FLAG_DISPLAYABLE = 0x00000200;
@@ -53,9 +53,9 @@ namespace SolutionData
         string _LowLimit = "";
         string _HighLimit = "";
         int _Flags;
-        string _Alias = "";        //NXTDEV-1567
-        string _LowLimitIgnoreTime = "";   //NXTDEV-1740
-        string _HighLimitIgnoreTime = "";  //NXTDEV-1740
+        string _Alias = "";
+        string _LowLimitIgnoreTime = "";
+        string _HighLimitIgnoreTime = "";
 
         DBFile _DBFile;
 
@@ -217,7 +217,7 @@ namespace SolutionData
                 string highName = "";
                 // Array channels store their limits as channel names under different attribute
                 // names.
-                if (IsArray) //NXTSS-2352
+                if (IsArray)
                 {
                     lowName = "Low Limit Channel";
                     highName = "High Limit Channel";
@@ -243,7 +243,6 @@ namespace SolutionData
                 {
                     bRC = false;
                 }
-                //NXTDEV-1740 - begin
                 float t2 = 0.0f;
                 if (Console.Shared.RDB.RDBGetHandleRead(_ChannelName, "Low Limit Ignore Time", ref t2) == 0)
                 {
@@ -262,7 +261,6 @@ namespace SolutionData
                 {
                     bRC = false;
                 }
-                //NXTDEV-1740 - end
             }
             if (Console.Shared.RDB.RDBGetHandleRead(_ChannelName, "Alias", sb) == 0)
             {
@@ -333,14 +331,14 @@ namespace SolutionData
             SetFlag(ref flags, FLAG_DISPLAYABLE, _Displayable);
 
             flags &= ~FLAG_VOLTAGE;
-            flags &= ~FLAG_CHAMBER; //NXTDEV-2535 Chamber Temp Control
+            flags &= ~FLAG_CHAMBER; // Chamber Temp Control
             flags &= ~FLAG_CURRENT;
             flags &= ~FLAG_POWER;
             flags &= ~FLAG_PROFILEPEAK;
             switch (_Setpoint)
             {
                 case "Voltage": flags |= FLAG_VOLTAGE; break;
-                case "Chamber": flags |= FLAG_CHAMBER; break; //NXTDEV-2535 Chamber Temp Control
+                case "Chamber": flags |= FLAG_CHAMBER; break; // Chamber Temp Control
                 case "Current": flags |= FLAG_CURRENT; break;
                 case "Power": flags |= FLAG_POWER; break;
                 case "Profile Peak": flags |= FLAG_PROFILEPEAK; break;
@@ -754,7 +752,6 @@ namespace SolutionData
         }
 
         /// <summary>
-        /// NXTDEV-1567
         /// ADVKEY
         /// Numeric value expression that equals a keyword.
         /// Use an ADVKEY Alias when ADVKEY is an address. If ADVKEY is from a W_VARS file, don't specify an ADVKEY Alias
@@ -774,7 +771,6 @@ namespace SolutionData
             }
         }
 
-        //NXTDEV-1740 - begin
         public string LowLimitIgnoreTime
         {
             get { return _LowLimitIgnoreTime; }
@@ -804,7 +800,6 @@ namespace SolutionData
                 }
             }
         }
-        //NXTDEV-1740 - end
 
 		// ReSharper disable once RedundantOverriddenMember
 		public override bool IsDirty

@@ -199,7 +199,6 @@ namespace SolutionData
         {
             get
             {
-                // ref: Item#3064
                 // Access the "Modified" property on the editor when it is already initialized on the GUI thread.
                 bool modified = false;
                 Control control = this.Editor as Control;

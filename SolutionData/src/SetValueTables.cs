@@ -98,7 +98,7 @@ namespace SolutionData
             }
 
             var lines = new List<string>();
-            // NXTSS-1610: "SET" is used instead of "SET_ADV" so that set values work on any kind of channel, parent or child.
+            // "SET" is used instead of "SET_ADV" so that set values work on any kind of channel, parent or child.
             lines.Add($"$PROCEDURE {this.Name} level=0");
             // Rows that produce an empty line, such as those missing a channel or value, are left
             // out of the file.

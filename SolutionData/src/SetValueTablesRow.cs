@@ -13,11 +13,11 @@ namespace SolutionData
         public SetValueTablesRow(SetValueTables Parent, string Line)
         {
             this.Parent = Parent;
-            //DKAM-642: Split line with blank chars for whole string (not only first char).
+            //Split line with blank chars for whole string (not only first char).
             _Fields = new List<string>(Line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
             if (_Fields.Count > 0)
             {
-				//DKAM-1155: Remove "+" sign from delay time
+				//Remove "+" sign from delay time
                 _Fields[0] = _Fields[0].Replace("+", "");
             }
 			
@@ -56,7 +56,7 @@ namespace SolutionData
             }
         }
 
-        //NXTSS-2005: Allow set/modify sequencer values by using the Alias or Customer Name
+        //Allow set/modify sequencer values by using the Alias or Customer Name
         public string Alias
         {
             get
@@ -65,7 +65,7 @@ namespace SolutionData
             }
         }
 
-        //NXTSS-2005: Allow set/modify sequencer values by using the Alias or Customer Name
+        //Allow set/modify sequencer values by using the Alias or Customer Name
         public string CustomerName
         {
             get
@@ -76,7 +76,7 @@ namespace SolutionData
 
         public void UpdateNames()
         {
-            //NXTSS-2005: Allow set/modify sequencer values by using the Alias or Customer Name
+            //Allow set/modify sequencer values by using the Alias or Customer Name
             // Read alias
             System.Text.StringBuilder sb = new System.Text.StringBuilder(Console.Shared.calneNixLimits.MAXPARAMIDLEN+1);  
             Console.Shared.RDB.RDBGetHandleRead(ChannelName, "Alias", sb);           
