@@ -71,14 +71,14 @@ namespace SolutionEditors
             ((Control) tab).Show();
           }
         }
-        ((XtraTabControl) this.SchTabCtrl).TabPages.Add(tab);
+        this.SchTabCtrl.TabPages.Add(tab);
         // This needs the grid already added to the tab, since it looks up Controls[0].
         this.FixupColumnWidths(tab, page);
       }
-      if (((XtraTabControl) this.SchTabCtrl).TabPages.Count > 0)
-        ((Control) ((XtraTabControl) this.SchTabCtrl).TabPages[0]).Show();
+      if (this.SchTabCtrl.TabPages.Count > 0)
+        ((Control) this.SchTabCtrl.TabPages[0]).Show();
       // Set last, so the schedule data points to this editor only after every tab has been built.
-      this.schdata.ScheduleEditor = (object) this;
+      this.schdata.ScheduleEditor = this;
     }
 
     /// <summary>
@@ -90,9 +90,9 @@ namespace SolutionEditors
       if (!this.schdata.IsBatteryTestPage(page.PageName) && !this.schdata.IsBatteryTypeTestPage(page.PageName) || ((Control.ControlCollection) tab.Controls).Count <= 0)
         return;
       GridControl gridControl = ((Control) tab).Controls[0] as GridControl;
-      if ((object) gridControl == null || !(gridControl.MainView is GridView mainView))
+      if (gridControl == null || !(gridControl.MainView is GridView mainView))
         return;
-      ((GridView) mainView).BestFitColumns();
+      mainView.BestFitColumns();
       foreach (GridColumn column in (CollectionBase) ((ColumnView) mainView).Columns)
       {
         if (column.Visible && column.Width > 0)
@@ -107,9 +107,9 @@ namespace SolutionEditors
     /// </summary>
     private void CreateMatrixPage(ref XtraTabPage tab, ref SchedulePage page)
     {
-      GridControl gridControl = (GridControl) new GridControlSolutionEditor();
+      GridControl gridControl = new GridControlSolutionEditor();
       gridControl.ToolTipController = this.toolTipCtrl;
-      GridView gridView = (GridView) new GridViewSolutionEditor();
+      GridView gridView = new GridViewSolutionEditor();
       ((GridViewSolutionEditor) gridView).idxFirstRow = 1;
       gridView.BeginInit();
       gridView.CustomDrawRowIndicator += new RowIndicatorCustomDrawEventHandler(this.GridMatrixView_CustomDrawDataRowIndicator);
@@ -152,7 +152,7 @@ namespace SolutionEditors
         if (this.CreateColumn(ref gridView, ref page, idxCol))
           bTallHeader = true;
       }
-      gridControl.DataSource = (object) page.gridData;
+      gridControl.DataSource = page.gridData;
       ((Control) gridControl).BringToFront();
       if (bTallHeader)
         gridView.ColumnPanelRowHeight = 50;
@@ -185,7 +185,7 @@ namespace SolutionEditors
     /// </summary>
     private GridColumn GetNextVisibleColumnAbsIndex(GridView view, int idxAbsolute, bool bLeft)
     {
-      GridColumn absIndex = (GridColumn) null;
+      GridColumn absIndex = null;
       int idxTarget = idxAbsolute + 1;
       if (bLeft)
         idxTarget = idxAbsolute - 1;
@@ -207,7 +207,7 @@ namespace SolutionEditors
     /// </summary>
     private void DropColumn(GridColumn col, GridView view)
     {
-      SchedulePage page = this.schdata.GetPage((string) ((BaseView) view).Name);
+      SchedulePage page = this.schdata.GetPage(((BaseView) view).Name);
       int columnVisibleIndex = page.GetColumnVisibleIndex(col.Caption);
       int columnAbsoluteIndex = page.GetColumnAbsoluteIndex(col.Caption);
       // The old indexes are read from the page before any move, because the undo item needs both
@@ -226,9 +226,9 @@ namespace SolutionEditors
       // An undo or redo replays a drop through this same path, so it must not push a new undo
       // item.
       if (!this._DoingUndoRedo)
-        this._UndoManager.Add((IUndoItem) new ScheduleEditorUndoDropColumn(this.schdata, page, columnAbsoluteIndex, col.AbsoluteIndex, columnVisibleIndex, col.VisibleIndex));
+        this._UndoManager.Add(new ScheduleEditorUndoDropColumn(this.schdata, page, columnAbsoluteIndex, col.AbsoluteIndex, columnVisibleIndex, col.VisibleIndex));
       // Runs after the move in every case, so editor column names follow the new order.
-      this.AdjustEditorColumnNamesAfterOrderChange(ref page, (GridView) null);
+      this.AdjustEditorColumnNamesAfterOrderChange(ref page, null);
     }
 
     /// <summary>
@@ -241,7 +241,7 @@ namespace SolutionEditors
     {
       int idxStart = -1;
       int idxEnd = -1;
-      SchedulePage page = this.schdata.GetPage((string) ((BaseView) view).Name);
+      SchedulePage page = this.schdata.GetPage(((BaseView) view).Name);
       int offset = page.GetEOSNumberOfColumns(col.AbsoluteIndex);
       GridColumn nextCol = this.GetNextVisibleColumnAbsIndex(view, col.VisibleIndex, true);
       if (page.aryCols[nextCol.AbsoluteIndex].Type == ScheduleColType.EOS)
@@ -276,7 +276,7 @@ namespace SolutionEditors
     {
       int idxStart = -1;
       int idxEnd = -1;
-      SchedulePage page = this.schdata.GetPage((string) ((BaseView) view).Name);
+      SchedulePage page = this.schdata.GetPage(((BaseView) view).Name);
       GridColumn nextCol = this.GetNextVisibleColumnAbsIndex(view, col.VisibleIndex, false);
       int offset = page.GetEOSNumberOfColumns(col.AbsoluteIndex);
       if (page.aryCols[nextCol.AbsoluteIndex].Type == ScheduleColType.EOS)
@@ -308,7 +308,7 @@ namespace SolutionEditors
     {
       int idxStart = -1;
       int idxEnd = -1;
-      SchedulePage page = this.schdata.GetPage((string) ((BaseView) view).Name);
+      SchedulePage page = this.schdata.GetPage(((BaseView) view).Name);
       GridColumn nextCol = this.GetNextVisibleColumnAbsIndex(view, col.VisibleIndex, true);
       if (page.aryCols[nextCol.AbsoluteIndex].Type == ScheduleColType.EOS)
       {
@@ -334,7 +334,7 @@ namespace SolutionEditors
     /// </summary>
     public void DropColumnLeft(GridColumn col, GridView view)
     {
-      SchedulePage page = this.schdata.GetPage((string) ((BaseView) view).Name);
+      SchedulePage page = this.schdata.GetPage(((BaseView) view).Name);
       int idxStart = this.GetNextVisibleColumnAbsIndex(view, col.VisibleIndex, false).AbsoluteIndex;
       int idxEnd = col.AbsoluteIndex - 1;
       for (int index = idxEnd; index >= idxStart; --index)
@@ -345,8 +345,8 @@ namespace SolutionEditors
 
     private void CreateListPage(ref XtraTabPage tab, ref SchedulePage page)
     {
-      GridControl gridControl = (GridControl) new GridControlSolutionEditor();
-      GridView gridView = (GridView) new GridViewSolutionEditor();
+      GridControl gridControl = new GridControlSolutionEditor();
+      GridView gridView = new GridViewSolutionEditor();
       gridView.BeginInit();
       gridView.CustomDrawRowIndicator += new RowIndicatorCustomDrawEventHandler(this.GridListView_CustomDrawRowIndicator);
       ((ColumnView) gridView).CellValueChanged += new CellValueChangedEventHandler(this.GridListView_CellValueChanged);
@@ -402,7 +402,7 @@ namespace SolutionEditors
       // One cell editor is built per page column from its type, type value and decimal places.
       for (int index = 0; index < page.aryCols.Count; ++index)
         page.aryCols[index].editor = this.CreateCellEditor(page.aryCols[index].Type, page.aryCols[index].TypeValue, page.aryCols[index].iDecimalPoints);
-      gridControl.DataSource = (object) page.gridData;
+      gridControl.DataSource = page.gridData;
       ((Control) gridControl).BringToFront();
       ((Control.ControlCollection) ((Control) tab).Controls).Add((Control) gridControl);
     }
@@ -414,8 +414,8 @@ namespace SolutionEditors
     /// </summary>
     private void CreateFailConditionPage(ref XtraTabPage tab, ref SchedulePage page)
     {
-      this.gridFailCondition = (GridControl) new GridControlSolutionEditor();
-      GridView gridView = (GridView) new GridViewSolutionEditor();
+      this.gridFailCondition = new GridControlSolutionEditor();
+      GridView gridView = new GridViewSolutionEditor();
       gridView.BeginInit();
       ((ColumnView) gridView).CellValueChanged += new CellValueChangedEventHandler(this.GridFailCondView_CellValueChanged);
       ((BaseView) gridView).MouseDown += new MouseEventHandler(this.GridFailCondView_MouseDown);
@@ -466,7 +466,7 @@ namespace SolutionEditors
       operandComboBox.SelectedValueChanged += new EventHandler(this.Operand_SelectedValueChanged);
       StepConditionHelper.GetStepCondParamsAndOperands(ref this.lstParams, ref this.lstOperands, ref this.mapChanNames);
       StepCondEditorHelper.InitializeStepCondGrid(ref page.gridData, ref gridView, ref this.lstParams, ref this.lstOperands, ref paramComboBox, ref operandComboBox);
-      this.gridFailCondition.DataSource = (object) page.gridData;
+      this.gridFailCondition.DataSource = page.gridData;
       ((Control) this.gridFailCondition).Refresh();
       ((Control) this.gridFailCondition).BringToFront();
       ((Control.ControlCollection) ((Control) tab).Controls).Add((Control) this.gridFailCondition);
@@ -490,14 +490,14 @@ namespace SolutionEditors
     /// Deferred with BeginInvoke so undo and redo are re-checked after the editor has fully closed
     /// and its value has been committed.
     /// </summary>
-    private void View_HiddenEditor(object sender, EventArgs e) => this.BeginInvoke((Delegate) new System.Action(this.EnableMenuItems));
+    private void View_HiddenEditor(object sender, EventArgs e) => this.BeginInvoke(new System.Action(this.EnableMenuItems));
 
     private void EnableMenuItems()
     {
       // Without an undo manager both menu items are disabled.
       bool flag = this._UndoManager != null;
-      ((BarItem) this.menuMatrixUndo).Enabled = flag && this._UndoManager.CanUndoRedo(true, (object) this);
-      ((BarItem) this.menuMatrixRedo).Enabled = flag && this._UndoManager.CanUndoRedo(false, (object) this);
+      ((BarItem) this.menuMatrixUndo).Enabled = flag && this._UndoManager.CanUndoRedo(true, this);
+      ((BarItem) this.menuMatrixRedo).Enabled = flag && this._UndoManager.CanUndoRedo(false, this);
     }
 
     /// <summary>
@@ -512,7 +512,7 @@ namespace SolutionEditors
       ((Control) this.editNote).Width = ((Control) tab).Width;
       ((Control) this.editNote).Height = ((Control) tab).Height;
       if (page.aryNotesLines != null)
-        ((Control) this.editNote).Text = string.Join("\n", (IEnumerable<string>) page.aryNotesLines);
+        ((Control) this.editNote).Text = string.Join("\n", page.aryNotesLines);
       // Clears the undo history so the loaded text can't be undone.
       this.editNote.EmptyUndoBuffer();
       ((Control) this.editNote).TextChanged += new EventHandler(this.Edit_NotePage_TextChanged);
@@ -525,7 +525,7 @@ namespace SolutionEditors
       }
       ((Control.ControlCollection) ((Control) tab).Controls).Add((Control) this.editNote);
       this.notePage = page;
-      page.Editor = (object) this.editNote;
+      page.Editor = this.editNote;
     }
 
     private void EditNote_MouseClick(object sender, MouseEventArgs e)
