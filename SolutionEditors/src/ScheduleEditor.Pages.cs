@@ -42,8 +42,8 @@ namespace SolutionEditors
         this.strAdditionalHdrField = "";
       // The count is taken once and page 0 is disposed each time, because disposing a page takes
       // it out of the collection.
-      int count1 = this.SchTabCtrl.TabPages.Count;
-      for (int index = 0; index < count1; ++index)
+      int tabCount = this.SchTabCtrl.TabPages.Count;
+      for (int index = 0; index < tabCount; ++index)
         this.SchTabCtrl.TabPages[0].Dispose();
       if (!this.schdata.LoadSchedule(this.ScheduleFile, -1, ""))
         return;
@@ -495,9 +495,9 @@ namespace SolutionEditors
     private void EnableMenuItems()
     {
       // Without an undo manager both menu items are disabled.
-      bool flag = this._UndoManager != null;
-      ((BarItem) this.menuMatrixUndo).Enabled = flag && this._UndoManager.CanUndoRedo(true, this);
-      ((BarItem) this.menuMatrixRedo).Enabled = flag && this._UndoManager.CanUndoRedo(false, this);
+      bool hasUndoManager = this._UndoManager != null;
+      ((BarItem) this.menuMatrixUndo).Enabled = hasUndoManager && this._UndoManager.CanUndoRedo(true, this);
+      ((BarItem) this.menuMatrixRedo).Enabled = hasUndoManager && this._UndoManager.CanUndoRedo(false, this);
     }
 
     /// <summary>
