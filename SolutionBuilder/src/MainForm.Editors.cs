@@ -77,8 +77,8 @@ namespace SolutionBuilder
 			// string and becomes null otherwise.
 			if (String.Compare(Cmd, "RenameChan", true) == 0)
 			{
-				string text = Data as string;
-				this.Find(text);
+				string chanName = Data as string;
+				this.Find(chanName);
 			}
 		}
 
@@ -87,7 +87,7 @@ namespace SolutionBuilder
 			// Captured before any editor is added, so it is true only when editors are left from
 			// an earlier open. It limits the BeforeReset subscription to the first open, so the
 			// handler is not attached twice.
-			bool flag = this._Editors.Count > 0;
+			bool reopened = this._Editors.Count > 0;
 			this.AddEditor("TestNotes", SolutionData.Solution.TestNotes, this.btnTestNotes, new TileItemClickEventHandler(this.EditTestNotes), null);
 			this.AddEditor("Layouts", SolutionData.Solution.Layouts, this.tileBarItemLayouts, new TileItemClickEventHandler(this.EditLayouts), null);
 			this.AddEditor("InterVars", SolutionData.Solution.InterVars, this.tileBarItemInterVars, new TileItemClickEventHandler(this.EditInterVars), null);
@@ -180,27 +180,27 @@ namespace SolutionBuilder
 			{
 				foreach (SBMenuItem sbmenuItem in sbmenu.Items)
 				{
-					string a = "AllDevices";
+					string allDevices = "AllDevices";
 					string editor = sbmenuItem.Editor;
 					// A menu editor ID ending in "AllDevices" (any case) gets its own device
 					// editor limited to its folder. For example "Rigs\AllDevices" gives SubFolder
 					// "\Rigs\". The plain "AllDevices" ID and an ID whose only backslash is at
 					// position 0 are skipped.
-					if (editor.EndsWith(a, true, null))
+					if (editor.EndsWith(allDevices, true, null))
 					{
-						if (String.Compare(editor, a) != 0)
+						if (String.Compare(editor, allDevices) != 0)
 						{
-							int num = editor.LastIndexOf('\\');
-							if (num > 0)
+							int lastSlash = editor.LastIndexOf('\\');
+							if (lastSlash > 0)
 							{
-								string text = editor.Substring(0, num + 1);
-								if (text[0] != '\\')
+								string subFolder = editor.Substring(0, lastSlash + 1);
+								if (subFolder[0] != '\\')
 								{
-									text = "\\" + text;
+									subFolder = "\\" + subFolder;
 								}
 								this.AddEditor(editor, SolutionData.Solution.Devices, null, new TileItemClickEventHandler(this.EditDevices), new SolutionData.DeviceSelector
 								{
-									SubFolder = text
+									SubFolder = subFolder
 								});
 							}
 						}
@@ -224,7 +224,7 @@ namespace SolutionBuilder
 					solutionCollection.UndoManager.Changed += this.UndoManager_Changed;
 				}
 			}
-			if (!flag)
+			if (!reopened)
 			{
 				SolutionData.Solution.BeforeReset += this.Solution_BeforeReset;
 			}
@@ -302,7 +302,7 @@ namespace SolutionBuilder
 			// True means the view must be switched. It is cleared when the current editor already
 			// shows the item's collection. Modules are compared by display name instead, because
 			// all module editors share one collection.
-			bool flag = true;
+			bool switchView = true;
 			ISolutionEditor solutionEditor = this._View as ISolutionEditor;
 			if (solutionEditor != null)
 			{
@@ -313,12 +313,12 @@ namespace SolutionBuilder
 					{
 						if (solutionItem2.Collection == solutionItem.Collection)
 						{
-							flag = false;
+							switchView = false;
 						}
 					}
 					else if (solutionItem2.DisplayName == solutionItem.DisplayName)
 					{
-						flag = false;
+						switchView = false;
 					}
 				}
 			}
@@ -327,15 +327,15 @@ namespace SolutionBuilder
 			{
 				// All device editors share the Devices collection, so a device whose definition
 				// the open group view's selector rejects still forces a switch.
-				if (!flag)
+				if (!switchView)
 				{
 					DeviceGroupView deviceGroupView = this._View as DeviceGroupView;
 					if (deviceGroupView != null && !deviceGroupView.DeviceSelector.Match(device.DeviceDef))
 					{
-						flag = true;
+						switchView = true;
 					}
 				}
-				if (flag)
+				if (switchView)
 				{
 					// The first editor whose selector accepts the device definition is used. If
 					// none matches, or its button is missing, nothing changes.
@@ -381,7 +381,7 @@ namespace SolutionBuilder
 				{
 					return;
 				}
-				if (flag)
+				if (switchView)
 				{
 					TileBarItem tileBarItem2 = null;
 					foreach (TileBarItem tileBarItem3 in this._EditorButtons)
@@ -573,14 +573,14 @@ namespace SolutionBuilder
 			{
 				return true;
 			}
-			bool flag = false;
+			bool scriptModified = false;
 			// Script editors track their own modified flag beside the file's IsDirty.
 			ScriptEditor scriptEditor = solutionEditor as ScriptEditor;
 			if (scriptEditor != null)
 			{
-				flag = scriptEditor.Modified;
+				scriptModified = scriptEditor.Modified;
 			}
-			if (!solutionFile.IsDirty && !flag)
+			if (!solutionFile.IsDirty && !scriptModified)
 			{
 				return true;
 			}
@@ -613,7 +613,7 @@ namespace SolutionBuilder
 							masterSchedule.ReloadPanel();
 						}
 					}
-					if (flag)
+					if (scriptModified)
 					{
 						scriptEditor.Modified = false;
 					}
@@ -644,29 +644,29 @@ namespace SolutionBuilder
 			{
 				return this.SaveModified_Editor(Closing);
 			}
-			bool flag = false;
-			bool flag2 = false;
-			string text = "calneNix.exe";
+			bool relaunch = false;
+			bool saved = false;
+			string launcher = "calneNix.exe";
 			if (SolutionData.Solution.IsDirty)
 			{
 				DialogResult dialogResult = DialogResult.Yes;
-				bool flag3 = false;
+				bool restartNeeded = false;
 				// A restart is needed only for a non-module solution whose changes require one
 				// while the runtime is active. In that case the save waits for the runtime to
 				// close, and afterwards the runtime is relaunched through SysLauncher.
 				if (!SolutionData.Solution.IsModule && SolutionData.Solution.ChangesRequireRestart)
 				{
-					flag3 = SolutionData.Solution.IsActive;
+					restartNeeded = SolutionData.Solution.IsActive;
 				}
-				if (flag3)
+				if (restartNeeded)
 				{
-					text = SolutionData.Solution.SysLauncher;
+					launcher = SolutionData.Solution.SysLauncher;
 				}
 				// The prompt appears when closing, when a restart is needed or when the caller
 				// asks for it. Otherwise a dirty solution is saved without asking.
-				if (Closing || flag3 || PromptIfDirty)
+				if (Closing || restartNeeded || PromptIfDirty)
 				{
-					dialogResult = MsgBox.Show(flag3 ? Resources.SAVE_MODIFIED_ACTIVE : Resources.SAVE_MODIFIED, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, null);
+					dialogResult = MsgBox.Show(restartNeeded ? Resources.SAVE_MODIFIED_ACTIVE : Resources.SAVE_MODIFIED, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, null);
 					if (DialogResult.Cancel == dialogResult)
 					{
 						return false;
@@ -682,27 +682,27 @@ namespace SolutionBuilder
 				{
 					// The solution is not saved unless the runtime has closed first. Cancelling
 					// the wait aborts the whole save and returns false.
-					if (flag3 && !this.WaitForiTestClose())
+					if (restartNeeded && !this.WaitForiTestClose())
 					{
 						return false;
 					}
 					SolutionData.Solution.Save();
-					flag2 = true;
-					if (flag3)
+					saved = true;
+					if (restartNeeded)
 					{
-						flag = true;
+						relaunch = true;
 					}
 				}
 			}
 			// AFTERSAVE actions run after a real save, and also on every non-closing call even
 			// when nothing was dirty.
-			if (flag2 || !Closing)
+			if (saved || !Closing)
 			{
 				SolutionData.Solution.PerformActions("AFTERSAVE");
 			}
-			if (flag)
+			if (relaunch)
 			{
-				this.StartiTest(text);
+				this.StartiTest(launcher);
 			}
 			// This prompt still appears after the user declined to save. Answering No keeps the
 			// form open.
