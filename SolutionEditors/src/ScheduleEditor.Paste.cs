@@ -740,7 +740,7 @@ namespace SolutionEditors
         /// </summary>
         private void ListPagePaste()
         {
-            if ( (object) gridViewClicked == null ) return;
+            if ( gridViewClicked == null ) return;
 
             if (gridViewClicked.FocusedColumn != null)
             {
