@@ -307,7 +307,6 @@ namespace Panels.Tools
                 btnStop.Enabled = !_ReadOnly && bSelection && !bIdle;
                 btnCancel.Enabled = !_ReadOnly && bSelection && !bIdle;
 
-                // WI514603
                 // Update quick log button state
                 btnQuickLog.Text = bTemp ? 
                     Properties.Resources.DATA_LOG_STATUS_EDIT_QUICK_LOG : Properties.Resources.DATA_LOG_STATUS_NEW_QUICK_LOG;
@@ -376,7 +375,6 @@ namespace Panels.Tools
         {
             lock (_Lock)
             {
-                // WI514603
                 // If there is an existing temp log use the values from it
                 if (listViewLogs.SelectedItems.Count > 0)
                 {
