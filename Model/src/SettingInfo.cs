@@ -309,7 +309,7 @@ namespace Model
     }
     #region SettingInfo - for datagridview
 
-    /// <summary> SPEC-320 : Prop \ParameterScalar will have the following setting fields </summary>
+    /// <summary> Prop \ParameterScalar will have the following setting fields </summary>
     public class SettingInfoProp : SettingInfo
     {
         public SettingInfoProp() { }
@@ -334,7 +334,7 @@ namespace Model
         #endregion
     }
 
-    /// <summary> SPEC-320 : Setting fea/its_parameter_real will have the following setting fields </summary>
+    /// <summary> Setting fea/its_parameter_real will have the following setting fields </summary>
     public class SettingInfoReal : SettingInfoProp
     {
         public SettingInfoReal() { }
@@ -351,7 +351,7 @@ namespace Model
         #endregion
     }
 
-    /// <summary> SPEC-320 : Setting fea/its_signal_real will have the following setting fields </summary>
+    /// <summary> Setting fea/its_signal_real will have the following setting fields </summary>
     public class SettingInfoRealSignal : SettingInfoReal
     {
         public SettingInfoRealSignal() { }
@@ -368,7 +368,7 @@ namespace Model
         #endregion
     }
 
-    /// <summary> SPEC-320 : Setting fea/its_read_only_real will have the following setting fields </summary>
+    /// <summary> Setting fea/its_read_only_real will have the following setting fields </summary>
     public class SettingInfoRealSysGet : SettingInfoReal
     {
         public SettingInfoRealSysGet() { }
