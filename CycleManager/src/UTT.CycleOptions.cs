@@ -137,7 +137,7 @@ namespace CycleManager
 				SetVOChannel(MainMDI.AutoSc2StatusChan, -1);
 				return;
 			}
-			bool flag = false;
+			bool cursorChanged = false;
 			UTT.previouscycle = new functions.PreviousCycle(this.txtPreviousFilename.Text, MainMDI.channels);
 			// A file rate of 0 means no usable previous cycle, so both learn options are forced to
 			// Reset.
@@ -146,20 +146,20 @@ namespace CycleManager
 				this.LearnOption_Speed.Text = "Reset";
 				this.LearnOption_Torque.Text = "Reset";
 			}
-			// Only a Default cursor is switched here; flag records that it must be restored later.
+			// Only a Default cursor is switched here; cursorChanged records that it must be restored later.
 			if (this.Cursor == Cursors.Default)
 			{
 				this.Cursor = Cursors.AppStarting;
-				flag = true;
+				cursorChanged = true;
 			}
 			this.OutputFileFrequency = Convert.ToDouble(this.cboOutputFileFrequency.Text);
-			double num = Convert.ToDouble(this.cboNormalizedArrayFrequency.Text);
-			int num2 = 0;
-			int num3 = 0;
-			double num4 = 0.0;
-			double num5 = 0.0;
-			double num6 = 0.0;
-			this.FindCycleStartEnd(ref num2, ref num3);
+			double normalizedFrequency = Convert.ToDouble(this.cboNormalizedArrayFrequency.Text);
+			int cycleStart = 0;
+			int cycleEnd = 0;
+			double maxValue = 0.0;
+			double minValue = 0.0;
+			double avgValue = 0.0;
+			this.FindCycleStartEnd(ref cycleStart, ref cycleEnd);
 			// The learn arrays are sized only when a previous cycle exists. Hold and Apply then
 			// index them from 1, matching the shifted layout.
 			if (UTT.previouscycle.FileRate != 0.0)
@@ -172,7 +172,7 @@ namespace CycleManager
 				if (this.LearnOption_Speed.Text == "Hold")
 				{
 					int num7 = 1;
-					for (int i = num2; i <= num3; i++)
+					for (int i = cycleStart; i <= cycleEnd; i++)
 					{
 						this.SpeedLearnArray[num7] = UTT.previouscycle.PreviousSpeedLearn[i];
 						num7++;
@@ -180,14 +180,14 @@ namespace CycleManager
 				}
 				else if (this.LearnOption_Speed.Text == "Apply % Learn")
 				{
-					double num8 = Convert.ToDouble(this.txtSpeedPercent.Text);
+					double speedLearnPercent = Convert.ToDouble(this.txtSpeedPercent.Text);
 					int num9 = 1;
-					for (int j = num2; j <= num3; j++)
+					for (int j = cycleStart; j <= cycleEnd; j++)
 					{
 						// Adds the given percentage of the previous tracking error to the stored
 						// learn. For example, with reference 1000, feedback 990, 50% and learn 4,
 						// the result is 9.
-						this.SpeedLearnArray[num9] = (UTT.previouscycle.SpeedReference[j] - UTT.previouscycle.SpeedFeedback[j]) * (num8 / 100.0) + UTT.previouscycle.PreviousSpeedLearn[j];
+						this.SpeedLearnArray[num9] = (UTT.previouscycle.SpeedReference[j] - UTT.previouscycle.SpeedFeedback[j]) * (speedLearnPercent / 100.0) + UTT.previouscycle.PreviousSpeedLearn[j];
 						num9++;
 					}
 				}
@@ -197,7 +197,7 @@ namespace CycleManager
 				if (this.LearnOption_Torque.Text == "Hold")
 				{
 					int num10 = 1;
-					for (int k = num2; k <= num3; k++)
+					for (int k = cycleStart; k <= cycleEnd; k++)
 					{
 						this.TorqueLearnArray[num10] = UTT.previouscycle.PreviousTorqueLearn[k];
 						num10++;
@@ -205,60 +205,60 @@ namespace CycleManager
 				}
 				else if (this.LearnOption_Torque.Text == "Apply % Learn")
 				{
-					double num11 = Convert.ToDouble(this.txtTorquePercent.Text);
+					double torqueLearnPercent = Convert.ToDouble(this.txtTorquePercent.Text);
 					int num12 = 1;
-					for (int l = num2; l <= num3; l++)
+					for (int l = cycleStart; l <= cycleEnd; l++)
 					{
-						this.TorqueLearnArray[num12] = (UTT.previouscycle.TorqueReference[l] - UTT.previouscycle.TorqueFeedback[l]) * (num11 / 100.0) + UTT.previouscycle.PreviousTorqueLearn[l];
+						this.TorqueLearnArray[num12] = (UTT.previouscycle.TorqueReference[l] - UTT.previouscycle.TorqueFeedback[l]) * (torqueLearnPercent / 100.0) + UTT.previouscycle.PreviousTorqueLearn[l];
 						num12++;
 					}
 				}
 			}
-			double num13 = Convert.ToDouble(this.cboOutputFileFrequency.Text) / Convert.ToDouble(this.cboNormalizedArrayFrequency.Text);
+			double rateRatio = Convert.ToDouble(this.cboOutputFileFrequency.Text) / Convert.ToDouble(this.cboNormalizedArrayFrequency.Text);
 			if (UTT.previouscycle.FileRate != 0.0)
 			{
 				// Learn data is resampled from the previous file's rate, not from the normalized
 				// file's rate.
-				num13 = this.OutputFileFrequency / UTT.previouscycle.FileRate;
-				if (num13 != 1.0)
+				rateRatio = this.OutputFileFrequency / UTT.previouscycle.FileRate;
+				if (rateRatio != 1.0)
 				{
-					if (MainMDI.CycleType == "Ramped Modal" && num13 > 1.0)
+					if (MainMDI.CycleType == "Ramped Modal" && rateRatio > 1.0)
 					{
 						// Ramped Modal uses its own interpolation, which only spreads points; a previous
 						// file faster than the output is taken down as every cycle type does. The last
 						// argument is true for torque and false for speed.
-						this.SpeedLearnArray = functions.InterpolateRampedModal(this.SpeedLearnArray, num13, false);
-						this.TorqueLearnArray = functions.InterpolateRampedModal(this.TorqueLearnArray, num13, true);
+						this.SpeedLearnArray = functions.InterpolateRampedModal(this.SpeedLearnArray, rateRatio, false);
+						this.TorqueLearnArray = functions.InterpolateRampedModal(this.TorqueLearnArray, rateRatio, true);
 					}
 					else
 					{
-						this.SpeedLearnArray = functions.Interpolate(this.SpeedLearnArray, num13);
-						this.TorqueLearnArray = functions.Interpolate(this.TorqueLearnArray, num13);
+						this.SpeedLearnArray = functions.Interpolate(this.SpeedLearnArray, rateRatio);
+						this.TorqueLearnArray = functions.Interpolate(this.TorqueLearnArray, rateRatio);
 					}
 				}
 			}
-			double num14 = 0.0;
-			double num15 = 0.0;
-			double num16 = 0.0;
+			double idleSpeed = 0.0;
+			double ratedSpeed = 0.0;
+			double firstPositiveTorque = 0.0;
 			if (this.optSpecIdle.Checked)
 			{
-				num14 = Convert.ToDouble(this.lblSpecIdle.Text);
+				idleSpeed = Convert.ToDouble(this.lblSpecIdle.Text);
 			}
 			else
 			{
-				num14 = Convert.ToDouble(this.lblMeasIdle.Text);
+				idleSpeed = Convert.ToDouble(this.lblMeasIdle.Text);
 			}
 			if (this.optSpecRated.Checked)
 			{
-				num15 = Convert.ToDouble(this.lblSpecRated.Text);
+				ratedSpeed = Convert.ToDouble(this.lblSpecRated.Text);
 			}
 			else
 			{
-				num15 = Convert.ToDouble(this.lblMeasRated.Text);
+				ratedSpeed = Convert.ToDouble(this.lblMeasRated.Text);
 			}
 			if (UTT.powermap.TorqueCurve == null)
 			{
-				num16 = 0.0;
+				firstPositiveTorque = 0.0;
 			}
 			else
 			{
@@ -268,69 +268,69 @@ namespace CycleManager
 				{
 					if (UTT.powermap.TorqueCurve[m] > 0.0)
 					{
-						num16 = UTT.powermap.TorqueCurve[m];
+						firstPositiveTorque = UTT.powermap.TorqueCurve[m];
 						break;
 					}
 				}
 			}
-			double[] loggedData = functions.GetLoggedData(this.txtNormalizedFilename.Text, "Time", ref num4, ref num5, ref num6);
-			double[] loggedData2 = functions.GetLoggedData(this.txtNormalizedFilename.Text, "Speed", ref num4, ref num5, ref num6);
-			double[] loggedData3 = functions.GetLoggedData(this.txtNormalizedFilename.Text, "Torque", ref num4, ref num5, ref num6);
-			double[] loggedData4 = functions.GetLoggedData(this.txtNormalizedFilename.Text, "Weight", ref num4, ref num5, ref num6);
+			double[] loggedTime = functions.GetLoggedData(this.txtNormalizedFilename.Text, "Time", ref maxValue, ref minValue, ref avgValue);
+			double[] loggedSpeed = functions.GetLoggedData(this.txtNormalizedFilename.Text, "Speed", ref maxValue, ref minValue, ref avgValue);
+			double[] loggedTorque = functions.GetLoggedData(this.txtNormalizedFilename.Text, "Torque", ref maxValue, ref minValue, ref avgValue);
+			double[] loggedWeight = functions.GetLoggedData(this.txtNormalizedFilename.Text, "Weight", ref maxValue, ref minValue, ref avgValue);
 			// A one-element result is treated as an absent column. Weight falls back to
 			// numCym1DataTag, then to zeros.
-			if (loggedData4.Length == 1)
+			if (loggedWeight.Length == 1)
 			{
-				loggedData4 = functions.GetLoggedData(this.txtNormalizedFilename.Text, "numCym1DataTag", ref num4, ref num5, ref num6);
+				loggedWeight = functions.GetLoggedData(this.txtNormalizedFilename.Text, "numCym1DataTag", ref maxValue, ref minValue, ref avgValue);
 			}
-			int upperBound = loggedData.GetUpperBound(0);
-			if (loggedData4.Length == 1)
+			int upperBound = loggedTime.GetUpperBound(0);
+			if (loggedWeight.Length == 1)
 			{
-				loggedData4 = new double[upperBound + 1];
+				loggedWeight = new double[upperBound + 1];
 			}
-			this.NormalizedTime = new double[loggedData.Length + 1];
-			this.NormalizedSpeed = new double[loggedData2.Length + 1];
-			this.NormalizedTorque = new double[loggedData3.Length + 1];
-			this.NormalizedWeight = new double[loggedData4.Length + 1];
+			this.NormalizedTime = new double[loggedTime.Length + 1];
+			this.NormalizedSpeed = new double[loggedSpeed.Length + 1];
+			this.NormalizedTorque = new double[loggedTorque.Length + 1];
+			this.NormalizedWeight = new double[loggedWeight.Length + 1];
 			// Source index n (n ≥ 1) is stored at n + 1 and index 0 stays at 0, so each Normalized
 			// array is one element longer than the logged column. The loop runs downward over the
 			// logged data.
 			for (int n = upperBound; n > 0; n--)
 			{
-				this.NormalizedTime[n + 1] = loggedData[n];
-				this.NormalizedSpeed[n + 1] = loggedData2[n];
-				this.NormalizedTorque[n + 1] = loggedData3[n];
-				this.NormalizedWeight[n + 1] = loggedData4[n];
+				this.NormalizedTime[n + 1] = loggedTime[n];
+				this.NormalizedSpeed[n + 1] = loggedSpeed[n];
+				this.NormalizedTorque[n + 1] = loggedTorque[n];
+				this.NormalizedWeight[n + 1] = loggedWeight[n];
 			}
-			this.NormalizedTime[0] = loggedData[0];
-			this.NormalizedSpeed[0] = loggedData2[0];
-			this.NormalizedTorque[0] = loggedData3[0];
-			this.NormalizedWeight[0] = loggedData4[0];
+			this.NormalizedTime[0] = loggedTime[0];
+			this.NormalizedSpeed[0] = loggedSpeed[0];
+			this.NormalizedTorque[0] = loggedTorque[0];
+			this.NormalizedWeight[0] = loggedWeight[0];
 			this.GetExtralColumnsInDenormalFile(this.txtNormalizedFilename.Text);
-			this.NormalizedUNCol1 = functions.GetLoggedData(this.txtNormalizedFilename.Text, this.UNColTitle1, ref num4, ref num5, ref num6);
-			this.NormalizedUNCol2 = functions.GetLoggedData(this.txtNormalizedFilename.Text, this.UNColTitle2, ref num4, ref num5, ref num6);
-			this.NormalizedUNCol3 = functions.GetLoggedData(this.txtNormalizedFilename.Text, this.UNColTitle3, ref num4, ref num5, ref num6);
-			this.NormalizedUNCol4 = functions.GetLoggedData(this.txtNormalizedFilename.Text, this.UNColTitle4, ref num4, ref num5, ref num6);
+			this.NormalizedUNCol1 = functions.GetLoggedData(this.txtNormalizedFilename.Text, this.UNColTitle1, ref maxValue, ref minValue, ref avgValue);
+			this.NormalizedUNCol2 = functions.GetLoggedData(this.txtNormalizedFilename.Text, this.UNColTitle2, ref maxValue, ref minValue, ref avgValue);
+			this.NormalizedUNCol3 = functions.GetLoggedData(this.txtNormalizedFilename.Text, this.UNColTitle3, ref maxValue, ref minValue, ref avgValue);
+			this.NormalizedUNCol4 = functions.GetLoggedData(this.txtNormalizedFilename.Text, this.UNColTitle4, ref maxValue, ref minValue, ref avgValue);
 			if (this.DEBUG_MODE)
 			{
 				WriteArray(".\\NormalizedSpeed_PRE.ary", this.NormalizedSpeed);
 				WriteArray(".\\NormalizedTorque_PRE.ary", this.NormalizedTorque);
 			}
-			num13 = this.OutputFileFrequency / num;
-			int num17;
-			if (num13 != 1.0)
+			rateRatio = this.OutputFileFrequency / normalizedFrequency;
+			int speedIndex;
+			if (rateRatio != 1.0)
 			{
 				// As for the learn data above, a normalized file faster than the output is taken
 				// down as every cycle type does.
-				if (MainMDI.CycleType == "Ramped Modal" && num13 > 1.0)
+				if (MainMDI.CycleType == "Ramped Modal" && rateRatio > 1.0)
 				{
-					this.NormalizedSpeed = functions.InterpolateRampedModal(this.NormalizedSpeed, num13, false);
-					this.NormalizedTorque = functions.InterpolateRampedModal(this.NormalizedTorque, num13, true);
+					this.NormalizedSpeed = functions.InterpolateRampedModal(this.NormalizedSpeed, rateRatio, false);
+					this.NormalizedTorque = functions.InterpolateRampedModal(this.NormalizedTorque, rateRatio, true);
 				}
 				else
 				{
-					this.NormalizedSpeed = functions.Interpolate(this.NormalizedSpeed, num13);
-					this.NormalizedTorque = functions.Interpolate(this.NormalizedTorque, num13);
+					this.NormalizedSpeed = functions.Interpolate(this.NormalizedSpeed, rateRatio);
+					this.NormalizedTorque = functions.Interpolate(this.NormalizedTorque, rateRatio);
 				}
 			}
 			if (this.DEBUG_MODE)
@@ -339,26 +339,26 @@ namespace CycleManager
 				WriteArray(".\\NormalizedTorque.ary", this.NormalizedTorque);
 			}
 			this.NumOutputItems = this.NormalizedSpeed.Length;
-			double num18 = 100.0;
+			double speedPercentBase = 100.0;
 			// When the file name contains "hddt", case-insensitively, 100% speed is read against
 			// 112, so 100% gives about 89% of the idle-to-rated span.
 			if (this.txtNormalizedFilename.Text.ToLower().IndexOf("hddt") >= 0)
 			{
-				num18 = 112.0;
+				speedPercentBase = 112.0;
 			}
 			this.DeNormalizedSpeed = new double[this.NumOutputItems];
-			double num19 = 0.0;
-			double num20 = 0.0;
-			int num21 = 0;
-			bool flag2 = false;
-			bool flag3 = false;
+			double rampStart = 0.0;
+			double rampTarget = 0.0;
+			int targetIndex = 0;
+			bool unMode = false;
+			bool us1065RampedModal = false;
 			if (MainMDI.ActiveMode == "UN")
 			{
-				flag2 = true;
+				unMode = true;
 			}
 			else if (MainMDI.ActiveMode == "US1065" && MainMDI.CycleType == "Ramped Modal")
 			{
-				flag3 = true;
+				us1065RampedModal = true;
 			}
 			double speedCmInter = UTT.powermap.SpeedCmInter;
 			double maxTestSpeed = UTT.powermap.MaxTestSpeed;
@@ -379,75 +379,75 @@ namespace CycleManager
 						continue;
 					}
 					// A speed of -1000 or lower marks a ramp. Each point is placed between the
-					// last setpoint (num19) and the next real target (num20) as num19 + (num19 -
-					// num20) * (v + 1000) / 100. For example, with prev 800, target 1800 and v =
+					// last setpoint (rampStart) and the next real target (rampTarget) as rampStart + (rampStart -
+					// rampTarget) * (v + 1000) / 100. For example, with prev 800, target 1800 and v =
 					// -1025, the point is 800 + (-1000) * (-0.25) = 1050.
 					if (this.NormalizedSpeed[num22] <= -1000.0)
 					{
-						num19 = this.DeNormalizedSpeed[num22 - 1];
-						num20 = num19;
-						num21 = this.NumOutputItems;
+						rampStart = this.DeNormalizedSpeed[num22 - 1];
+						rampTarget = rampStart;
+						targetIndex = this.NumOutputItems;
 						for (int num23 = num22 + 1; num23 < this.NumOutputItems; num23++)
 						{
 							if (this.NormalizedSpeed[num23] == -100.0)
 							{
-								num21 = num23;
-								num20 = speedCmInter;
+								targetIndex = num23;
+								rampTarget = speedCmInter;
 								break;
 							}
 							if (this.NormalizedSpeed[num23] == -200.0)
 							{
-								num21 = num23;
-								num20 = maxTestSpeed;
+								targetIndex = num23;
+								rampTarget = maxTestSpeed;
 								break;
 							}
 							if (this.NormalizedSpeed[num23] >= 0.0)
 							{
-								num21 = num23;
-								if (flag2)
+								targetIndex = num23;
+								if (unMode)
 								{
 									// UN mode scales speed from idle toward a weighted mix of 45%
 									// Pct55, 45% rated and 10% Pct70 speed.
-									num20 = num14 + (UTT.powermap.Pct55PeakPowerRPM * 0.45 + num15 * 0.45 + UTT.powermap.Pct70PeakPowerRPM * 0.1 - num14) * this.NormalizedSpeed[num23] * 0.020327;
+									rampTarget = idleSpeed + (UTT.powermap.Pct55PeakPowerRPM * 0.45 + ratedSpeed * 0.45 + UTT.powermap.Pct70PeakPowerRPM * 0.1 - idleSpeed) * this.NormalizedSpeed[num23] * 0.020327;
 								}
 								else
 								{
-									num20 = num14 + (num15 - num14) * (this.NormalizedSpeed[num23] / 100.0);
+									rampTarget = idleSpeed + (ratedSpeed - idleSpeed) * (this.NormalizedSpeed[num23] / 100.0);
 								}
 								break;
 							}
 						}
-						for (int num24 = num22; num24 < num21; num24++)
+						for (int num24 = num22; num24 < targetIndex; num24++)
 						{
-							this.DeNormalizedSpeed[num24] = num19 + (num19 - num20) * (this.NormalizedSpeed[num24] + 1000.0) / 100.0;
+							this.DeNormalizedSpeed[num24] = rampStart + (rampStart - rampTarget) * (this.NormalizedSpeed[num24] + 1000.0) / 100.0;
 						}
 						// Jumps to the target index, so the ramp points just written are not
 						// processed again. If no target is found, the last setpoint is held to the end.
-						num22 = num21 - 1;
+						num22 = targetIndex - 1;
 						continue;
 					}
-					if (flag2)
+					if (unMode)
 					{
-						this.DeNormalizedSpeed[num22] = num14 + (UTT.powermap.Pct55PeakPowerRPM * 0.45 + num15 * 0.45 + UTT.powermap.Pct70PeakPowerRPM * 0.1 - num14) * this.NormalizedSpeed[num22] * 0.020327;
+						this.DeNormalizedSpeed[num22] = idleSpeed + (UTT.powermap.Pct55PeakPowerRPM * 0.45 + ratedSpeed * 0.45 + UTT.powermap.Pct70PeakPowerRPM * 0.1 - idleSpeed) * this.NormalizedSpeed[num22] * 0.020327;
 						continue;
 					}
-					if (flag3)
+					if (us1065RampedModal)
 					{
 						// Maps the output index back to the normalized index through the rate
-						// ratio num13, plus 1 for the shifted copy. For example, at ratio 10,
+						// ratio rateRatio, plus 1 for the shifted copy. For example, at ratio 10,
 						// output index 25 reads Weight index 3; at ratio 0.1, output index 2 reads 21.
-						int num25 = (int)(num22 / num13) + 1;
+						int num25 = (int)(num22 / rateRatio) + 1;
 						if (this.NormalizedSpeed[num22] == 0.0)
 						{
-							this.DeNormalizedSpeed[num22] = num14;
+							this.DeNormalizedSpeed[num22] = idleSpeed;
 						}
 						else if (this.NormalizedWeight.Length > num25 && this.NormalizedWeight[num25] == 701.0)
 						{
-							this.DeNormalizedSpeed[num22] = (UTT.powermap.Pct70PeakPowerRPM - UTT.powermap.Pct50PeakPowerRPM) * this.NormalizedSpeed[num22] / 100.0 + num14 + (UTT.powermap.Pct50PeakPowerRPM - num14) * this.NormalizedSpeed[num22] / 100.0 / 0.25;
+							this.DeNormalizedSpeed[num22] = (UTT.powermap.Pct70PeakPowerRPM - UTT.powermap.Pct50PeakPowerRPM) * this.NormalizedSpeed[num22] / 100.0 + idleSpeed + (UTT.powermap.Pct50PeakPowerRPM - idleSpeed) * this.NormalizedSpeed[num22] / 100.0 / 0.25;
 						}
 						else if (this.NormalizedWeight.Length > num25 && this.NormalizedWeight[num25] == 725.0)
 						{
-							this.DeNormalizedSpeed[num22] = (UTT.powermap.Pct70PeakPowerRPM - UTT.powermap.Pct50PeakPowerRPM) * this.NormalizedSpeed[num22] / 100.0 + num14 + (UTT.powermap.Pct50PeakPowerRPM - num14) * this.NormalizedSpeed[num22] / 100.0 / 0.75;
+							this.DeNormalizedSpeed[num22] = (UTT.powermap.Pct70PeakPowerRPM - UTT.powermap.Pct50PeakPowerRPM) * this.NormalizedSpeed[num22] / 100.0 + idleSpeed + (UTT.powermap.Pct50PeakPowerRPM - idleSpeed) * this.NormalizedSpeed[num22] / 100.0 / 0.75;
 						}
 						else
 						{
@@ -455,130 +455,130 @@ namespace CycleManager
 						}
 						continue;
 					}
-					// Linear scaling from idle to rated. With idle 600, rated 2100, 50% and num18
+					// Linear scaling from idle to rated. With idle 600, rated 2100, 50% and speedPercentBase
 					// = 100, the setpoint is 1350. A "hddt" file divides by 112 instead.
-					this.DeNormalizedSpeed[num22] = num14 + (num15 - num14) * (this.NormalizedSpeed[num22] / num18);
+					this.DeNormalizedSpeed[num22] = idleSpeed + (ratedSpeed - idleSpeed) * (this.NormalizedSpeed[num22] / speedPercentBase);
 				}
 			}
-			else if (flag2)
+			else if (unMode)
 			{
 				for (int num26 = 1; num26 < this.NumOutputItems; num26++)
 				{
-					this.DeNormalizedSpeed[num26] = num14 + (UTT.powermap.Pct55PeakPowerRPM * 0.45 + num15 * 0.45 + UTT.powermap.Pct70PeakPowerRPM * 0.1 - num14) * this.NormalizedSpeed[num26] * 0.020327;
+					this.DeNormalizedSpeed[num26] = idleSpeed + (UTT.powermap.Pct55PeakPowerRPM * 0.45 + ratedSpeed * 0.45 + UTT.powermap.Pct70PeakPowerRPM * 0.1 - idleSpeed) * this.NormalizedSpeed[num26] * 0.020327;
 				}
 			}
 			else
 			{
 				for (int num27 = 1; num27 < this.NumOutputItems; num27++)
 				{
-					this.DeNormalizedSpeed[num27] = num14 + (num15 - num14) * (this.NormalizedSpeed[num27] / num18);
+					this.DeNormalizedSpeed[num27] = idleSpeed + (ratedSpeed - idleSpeed) * (this.NormalizedSpeed[num27] / speedPercentBase);
 				}
 			}
 			this.DeNormalizedTorque = new double[this.NumOutputItems];
-			int upperBound2 = (UTT.powermap.TorqueCurve == null) ? -1 : UTT.powermap.TorqueCurve.GetUpperBound(0);
+			int torqueCurveUpperBound = (UTT.powermap.TorqueCurve == null) ? -1 : UTT.powermap.TorqueCurve.GetUpperBound(0);
 			for (int num28 = 1; num28 < this.NumOutputItems; num28++)
 			{
 				if (this.NormalizedTorque[num28] <= -1000.0)
 				{
-					num19 = this.DeNormalizedTorque[num28 - 1];
-					num20 = num19;
-					num21 = this.NumOutputItems;
+					rampStart = this.DeNormalizedTorque[num28 - 1];
+					rampTarget = rampStart;
+					targetIndex = this.NumOutputItems;
 					for (int num29 = num28 + 1; num29 < this.NumOutputItems; num29++)
 					{
 						if (this.NormalizedTorque[num29] > -1000.0)
 						{
-							num21 = num29;
+							targetIndex = num29;
 							// The rounded rpm is used as an index into TorqueCurve. Speeds above
 							// the table use its last entry, and a zero entry falls back to the
-							// first positive torque (num16). For example, 1350.4 rpm reads
+							// first positive torque (firstPositiveTorque). For example, 1350.4 rpm reads
 							// TorqueCurve[1350].
-							num17 = Convert.ToInt32(Math.Round(this.DeNormalizedSpeed[num29]));
-							double num30;
-							if (upperBound2 < 0)
+							speedIndex = Convert.ToInt32(Math.Round(this.DeNormalizedSpeed[num29]));
+							double curveTorque;
+							if (torqueCurveUpperBound < 0)
 							{
-								num30 = 0.0;
+								curveTorque = 0.0;
 							}
-							else if (num17 > upperBound2)
+							else if (speedIndex > torqueCurveUpperBound)
 							{
-								num30 = UTT.powermap.TorqueCurve[upperBound2];
+								curveTorque = UTT.powermap.TorqueCurve[torqueCurveUpperBound];
 							}
 							else
 							{
-								num30 = UTT.powermap.TorqueCurve[num17];
+								curveTorque = UTT.powermap.TorqueCurve[speedIndex];
 							}
-							if (num30 == 0.0)
+							if (curveTorque == 0.0)
 							{
-								num30 = num16;
+								curveTorque = firstPositiveTorque;
 							}
-							num20 = num30 * (this.NormalizedTorque[num29] / 100.0);
+							rampTarget = curveTorque * (this.NormalizedTorque[num29] / 100.0);
 							break;
 						}
 					}
-					for (int num31 = num28; num31 < num21; num31++)
+					for (int num31 = num28; num31 < targetIndex; num31++)
 					{
 						// Same ramp rule as for speed, with the target torque taken from the curve
 						// at the target point's speed. Speed therefore has to be denormalized
 						// before torque.
-						this.DeNormalizedTorque[num31] = num19 + (num19 - num20) * (this.NormalizedTorque[num31] + 1000.0) / 100.0;
+						this.DeNormalizedTorque[num31] = rampStart + (rampStart - rampTarget) * (this.NormalizedTorque[num31] + 1000.0) / 100.0;
 					}
-					num28 = num21 - 1;
+					num28 = targetIndex - 1;
 				}
 				else
 				{
-					num17 = Convert.ToInt32(Math.Round(this.DeNormalizedSpeed[num28]));
-					double num30;
-					if (upperBound2 < 0)
+					speedIndex = Convert.ToInt32(Math.Round(this.DeNormalizedSpeed[num28]));
+					double curveTorque;
+					if (torqueCurveUpperBound < 0)
 					{
-						num30 = 0.0;
+						curveTorque = 0.0;
 					}
-					else if (num17 > upperBound2)
+					else if (speedIndex > torqueCurveUpperBound)
 					{
-						num30 = UTT.powermap.TorqueCurve[upperBound2];
+						curveTorque = UTT.powermap.TorqueCurve[torqueCurveUpperBound];
 					}
 					else
 					{
-						num30 = UTT.powermap.TorqueCurve[num17];
+						curveTorque = UTT.powermap.TorqueCurve[speedIndex];
 					}
-					if (num30 == 0.0)
+					if (curveTorque == 0.0)
 					{
-						num30 = num16;
+						curveTorque = firstPositiveTorque;
 					}
-					this.DeNormalizedTorque[num28] = num30 * (this.NormalizedTorque[num28] / 100.0);
+					this.DeNormalizedTorque[num28] = curveTorque * (this.NormalizedTorque[num28] / 100.0);
 				}
 			}
-			double num32 = Convert.ToDouble(this.txtCITT.Text);
+			double cittTorque = Convert.ToDouble(this.txtCITT.Text);
 			// A negative index means not yet computed. The value is kept in MainMDI, so later runs
 			// reuse it.
 			if (MainMDI.idxEndFreeIdle < 0.0)
 			{
 				MainMDI.idxEndFreeIdle = this.GetFreeIdleEndIdx();
 			}
-			bool flag4 = true;
-			if (num32 != 0.0 && MainMDI.CycleType != "Ramped Modal")
+			bool inLeadingRun = true;
+			if (cittTorque != 0.0 && MainMDI.CycleType != "Ramped Modal")
 			{
 				for (int num33 = 1; num33 < this.NumOutputItems; num33++)
 				{
 					// Non-negative torque below CITT is raised to CITT once past the free-idle
 					// end. When dblDelayCITTSec is -1, the leading run of such points is set to 0
-					// instead, until the first point that fails the test clears flag4.
-					if (this.DeNormalizedTorque[num33] >= 0.0 && this.DeNormalizedTorque[num33] < num32 && (double)num33 >= MainMDI.idxEndFreeIdle)
+					// instead, until the first point that fails the test clears inLeadingRun.
+					if (this.DeNormalizedTorque[num33] >= 0.0 && this.DeNormalizedTorque[num33] < cittTorque && (double)num33 >= MainMDI.idxEndFreeIdle)
 					{
-						if (MainMDI.dblDelayCITTSec == -1.0 & flag4)
+						if (MainMDI.dblDelayCITTSec == -1.0 & inLeadingRun)
 						{
 							this.DeNormalizedTorque[num33] = 0.0;
 							continue;
 						}
-						this.DeNormalizedTorque[num33] = num32;
+						this.DeNormalizedTorque[num33] = cittTorque;
 					}
 					else
 					{
-						flag4 = false;
+						inLeadingRun = false;
 					}
 				}
 			}
 			else
 			{
-				num32 = 0.0;
+				cittTorque = 0.0;
 			}
 			// Index 0 copies index 1, so the first sample matches the start of the cycle.
 			this.DeNormalizedSpeed[0] = this.DeNormalizedSpeed[1];
@@ -598,7 +598,7 @@ namespace CycleManager
 				// A point counts as idle when its torque is 0 or CITT and its speed exactly equals
 				// idle, or when it lies before the free-idle end. The comparison is exact, so
 				// interpolated speeds near idle do not count.
-				if (((this.DeNormalizedTorque[num34] == num32 || this.DeNormalizedTorque[num34] == 0.0) && this.DeNormalizedSpeed[num34] == num14) || (double)num34 < MainMDI.idxEndFreeIdle)
+				if (((this.DeNormalizedTorque[num34] == cittTorque || this.DeNormalizedTorque[num34] == 0.0) && this.DeNormalizedSpeed[num34] == idleSpeed) || (double)num34 < MainMDI.idxEndFreeIdle)
 				{
 					this.IdleArray[num34] = 1.0;
 				}
@@ -609,27 +609,27 @@ namespace CycleManager
 			}
 			this.IdleArray[0] = this.IdleArray[1];
 			// Scales only non-idle torque. For example, TSA 2 multiplies torque by 1.02.
-			double num35 = Convert.ToDouble(this.txtTSA.Text);
-			if (num35 != 0.0)
+			double tsaPercent = Convert.ToDouble(this.txtTSA.Text);
+			if (tsaPercent != 0.0)
 			{
 				for (int num36 = 0; num36 < this.NumOutputItems; num36++)
 				{
 					if (this.IdleArray[num36] == 0.0)
 					{
-						this.DeNormalizedTorque[num36] = this.DeNormalizedTorque[num36] * (1.0 + num35 / 100.0);
+						this.DeNormalizedTorque[num36] = this.DeNormalizedTorque[num36] * (1.0 + tsaPercent / 100.0);
 					}
 				}
 			}
 			// The delay in seconds is turned into samples at 10 Hz; for example, 0.5 s gives 5
 			// samples. The array is resampled to 10 Hz, shifted, then resampled back to the output
 			// rate.
-			double num37 = Convert.ToDouble(this.txtSpeedDelayTime.Text) * 10.0;
-			if (num37 != 0.0)
+			double delaySamples = Convert.ToDouble(this.txtSpeedDelayTime.Text) * 10.0;
+			if (delaySamples != 0.0)
 			{
-				num13 = 10.0 / this.OutputFileFrequency;
-				if (num13 != 1.0)
+				rateRatio = 10.0 / this.OutputFileFrequency;
+				if (rateRatio != 1.0)
 				{
-					this.DeNormalizedSpeed = functions.Interpolate(this.DeNormalizedSpeed, num13);
+					this.DeNormalizedSpeed = functions.Interpolate(this.DeNormalizedSpeed, rateRatio);
 					this.NumOutputItems = this.DeNormalizedSpeed.Length;
 				}
 				double[] array = new double[this.DeNormalizedSpeed.Length];
@@ -637,13 +637,13 @@ namespace CycleManager
 				// A negative delay shifts the signal later, repeating the first sample at the
 				// start. A positive delay takes later samples, repeating the last sample at the
 				// end.
-				if (num37 <= 0.0)
+				if (delaySamples <= 0.0)
 				{
 					for (int num38 = 0; num38 < this.NumOutputItems; num38++)
 					{
-						if (Convert.ToDouble(num38) + num37 > 0.0)
+						if (Convert.ToDouble(num38) + delaySamples > 0.0)
 						{
-							this.DeNormalizedSpeed[num38] = array[num38 + Convert.ToInt32(Math.Round(num37))];
+							this.DeNormalizedSpeed[num38] = array[num38 + Convert.ToInt32(Math.Round(delaySamples))];
 						}
 						else
 						{
@@ -655,41 +655,41 @@ namespace CycleManager
 				{
 					for (int num39 = 0; num39 < this.NumOutputItems; num39++)
 					{
-						if (Convert.ToDouble(num39) + num37 >= (double)this.NumOutputItems)
+						if (Convert.ToDouble(num39) + delaySamples >= (double)this.NumOutputItems)
 						{
 							this.DeNormalizedSpeed[num39] = array[this.NumOutputItems - 1];
 						}
 						else
 						{
-							this.DeNormalizedSpeed[num39] = array[num39 + Convert.ToInt32(Math.Round(num37))];
+							this.DeNormalizedSpeed[num39] = array[num39 + Convert.ToInt32(Math.Round(delaySamples))];
 						}
 					}
 				}
-				num13 = this.OutputFileFrequency / 10.0;
-				if (num13 != 1.0)
+				rateRatio = this.OutputFileFrequency / 10.0;
+				if (rateRatio != 1.0)
 				{
-					this.DeNormalizedSpeed = functions.Interpolate(this.DeNormalizedSpeed, num13);
+					this.DeNormalizedSpeed = functions.Interpolate(this.DeNormalizedSpeed, rateRatio);
 					this.NumOutputItems = this.DeNormalizedSpeed.Length;
 				}
 			}
-			num37 = Convert.ToDouble(this.txtTorqueDelayTime.Text) * 10.0;
-			if (num37 != 0.0)
+			delaySamples = Convert.ToDouble(this.txtTorqueDelayTime.Text) * 10.0;
+			if (delaySamples != 0.0)
 			{
-				num13 = 10.0 / this.OutputFileFrequency;
-				if (num13 != 1.0)
+				rateRatio = 10.0 / this.OutputFileFrequency;
+				if (rateRatio != 1.0)
 				{
-					this.DeNormalizedTorque = functions.Interpolate(this.DeNormalizedTorque, num13);
+					this.DeNormalizedTorque = functions.Interpolate(this.DeNormalizedTorque, rateRatio);
 				}
 				this.NumOutputItems = this.DeNormalizedTorque.Length;
 				double[] array2 = new double[this.DeNormalizedTorque.Length];
 				Array.Copy(this.DeNormalizedTorque, array2, array2.Length);
-				if (num37 <= 0.0)
+				if (delaySamples <= 0.0)
 				{
 					for (int num40 = 0; num40 < this.NumOutputItems; num40++)
 					{
-						if (Convert.ToDouble(num40) + num37 > 0.0)
+						if (Convert.ToDouble(num40) + delaySamples > 0.0)
 						{
-							this.DeNormalizedTorque[num40] = array2[num40 + Convert.ToInt32(Math.Round(num37))];
+							this.DeNormalizedTorque[num40] = array2[num40 + Convert.ToInt32(Math.Round(delaySamples))];
 						}
 						else
 						{
@@ -701,20 +701,20 @@ namespace CycleManager
 				{
 					for (int num41 = 0; num41 < this.NumOutputItems; num41++)
 					{
-						if (Convert.ToDouble(num41) + num37 >= (double)this.NumOutputItems)
+						if (Convert.ToDouble(num41) + delaySamples >= (double)this.NumOutputItems)
 						{
 							this.DeNormalizedTorque[num41] = array2[this.NumOutputItems - 1];
 						}
 						else
 						{
-							this.DeNormalizedTorque[num41] = array2[num41 + Convert.ToInt32(Math.Round(num37))];
+							this.DeNormalizedTorque[num41] = array2[num41 + Convert.ToInt32(Math.Round(delaySamples))];
 						}
 					}
 				}
-				num13 = this.OutputFileFrequency / 10.0;
-				if (num13 != 1.0)
+				rateRatio = this.OutputFileFrequency / 10.0;
+				if (rateRatio != 1.0)
 				{
-					this.DeNormalizedTorque = functions.Interpolate(this.DeNormalizedTorque, num13);
+					this.DeNormalizedTorque = functions.Interpolate(this.DeNormalizedTorque, rateRatio);
 					this.NumOutputItems = this.DeNormalizedTorque.Length;
 				}
 			}
@@ -728,7 +728,7 @@ namespace CycleManager
 			this.IdleArray = new double[this.NumOutputItems];
 			for (int num42 = 0; num42 < this.NumOutputItems; num42++)
 			{
-				if (((this.DeNormalizedTorque[num42] == num32 || this.DeNormalizedTorque[num42] == 0.0) && this.DeNormalizedSpeed[num42] == num14) || (double)num42 < MainMDI.idxEndFreeIdle)
+				if (((this.DeNormalizedTorque[num42] == cittTorque || this.DeNormalizedTorque[num42] == 0.0) && this.DeNormalizedSpeed[num42] == idleSpeed) || (double)num42 < MainMDI.idxEndFreeIdle)
 				{
 					this.IdleArray[num42] = 1.0;
 				}
@@ -741,25 +741,25 @@ namespace CycleManager
 			{
 				WriteArray(".\\IdleArray.ary", this.IdleArray);
 			}
-			if (flag)
+			if (cursorChanged)
 			{
 				this.Cursor = Cursors.Default;
 			}
 			// The previous cycle is charted from the start index found for this cycle, so both
 			// traces line up.
-			int num43 = UTT.previouscycle.SpeedFeedback.GetUpperBound(0) - num2;
-			double[] array3 = new double[num43];
-			for (int num44 = 0; num44 < num43; num44++)
+			int previousCount = UTT.previouscycle.SpeedFeedback.GetUpperBound(0) - cycleStart;
+			double[] previousSpeed = new double[previousCount];
+			for (int num44 = 0; num44 < previousCount; num44++)
 			{
-				array3[num44] = UTT.previouscycle.SpeedFeedback[num44 + num2];
+				previousSpeed[num44] = UTT.previouscycle.SpeedFeedback[num44 + cycleStart];
 			}
-			double[] array4 = new double[num43];
-			for (int num45 = 0; num45 < num43; num45++)
+			double[] previousTorque = new double[previousCount];
+			for (int num45 = 0; num45 < previousCount; num45++)
 			{
-				array4[num45] = UTT.previouscycle.TorqueFeedback[num45 + num2];
+				previousTorque[num45] = UTT.previouscycle.TorqueFeedback[num45 + cycleStart];
 			}
-			functions.UpdateChart(ref this.chart_PreviousCycleSpeed, "", array3, "Previous Cycle\r\nSpeed Feedback", Color.DarkGray, this.DeNormalizedSpeed, "Proposed\r\nSpeed Setpoint", Color.Red, "Speed (rpm)");
-			functions.UpdateChart(ref this.chart_PreviousCycleTorque, "", array4, "Previous Cycle\r\nTorque Feedback", Color.DarkGray, this.DeNormalizedTorque, "Proposed\r\nTorque Setpoint", Color.DarkBlue, "Torque (" + this.lblTorqueUnits.Text + ")");
+			functions.UpdateChart(ref this.chart_PreviousCycleSpeed, "", previousSpeed, "Previous Cycle\r\nSpeed Feedback", Color.DarkGray, this.DeNormalizedSpeed, "Proposed\r\nSpeed Setpoint", Color.Red, "Speed (rpm)");
+			functions.UpdateChart(ref this.chart_PreviousCycleTorque, "", previousTorque, "Previous Cycle\r\nTorque Feedback", Color.DarkGray, this.DeNormalizedTorque, "Proposed\r\nTorque Setpoint", Color.DarkBlue, "Torque (" + this.lblTorqueUnits.Text + ")");
 			this.Cursor = Cursors.Arrow;
 		}
 
