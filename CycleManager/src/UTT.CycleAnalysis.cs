@@ -73,30 +73,30 @@ namespace CycleManager
 			// One slot per time shift from -2.0 s to +2.0 s in 0.1 s steps, 41 in all. Shift step
 			// i is stored at i + 20, so -20 goes to slot 0, 0 goes to slot 20 and +20 goes to slot
 			// 40.
-			functions.RegressionWithShift[] array = new functions.RegressionWithShift[41];
+			functions.RegressionWithShift[] aryShifts = new functions.RegressionWithShift[41];
 			functions.RegressionValidRange valRange = new functions.RegressionValidRange(previouscycle, idxStart);
-			int num = -20;
-			int num2 = 21;
+			int firstShift = -20;
+			int endShift = 21;
 			// Debug mode runs one shift only, taken from dblDebugShiftTime rounded to tenths. For
 			// example, 0.35 gives i = 4 (a shift of 0.4 s), stored at slot 24.
 			if (MainMDI.bDebugMode)
 			{
-				num = Convert.ToInt32(MainMDI.dblDebugShiftTime * 10.0);
-				num2 = num + 1;
+				firstShift = Convert.ToInt32(MainMDI.dblDebugShiftTime * 10.0);
+				endShift = firstShift + 1;
 			}
-			for (int i = num; i < num2; i++)
+			for (int i = firstShift; i < endShift; i++)
 			{
 				double shiftTime = (double)i * 0.1;
-				array[i + 20] = new functions.RegressionWithShift(previouscycle, MainMDI.channels, rla_OPTION, shiftTime, idxStart, idxEnd);
-				array[i + 20].IntegratedFdbkPwr = previouscycle.IntegratedPower;
-				array[i + 20].fShiftTime = shiftTime;
+				aryShifts[i + 20] = new functions.RegressionWithShift(previouscycle, MainMDI.channels, rla_OPTION, shiftTime, idxStart, idxEnd);
+				aryShifts[i + 20].IntegratedFdbkPwr = previouscycle.IntegratedPower;
+				aryShifts[i + 20].fShiftTime = shiftTime;
 				// strPassStatus is either "pass" or "". GetBestPassIndex treats any non-empty
 				// status as a passing shift.
-				array[i + 20].strPassStatus = RegressionValidityCheck(ref array[i + 20], ref valRange, bSP: false);
+				aryShifts[i + 20].strPassStatus = RegressionValidityCheck(ref aryShifts[i + 20], ref valRange, bSP: false);
 			}
 			if (chkShiftTracking.Checked)
 			{
-				DoRegressionWithShiftTrack(ref array, ref valRange, bSP: false);
+				DoRegressionWithShiftTrack(ref aryShifts, ref valRange, bSP: false);
 				Cursor = Cursors.Default;
 				return;
 			}
@@ -110,15 +110,15 @@ namespace CycleManager
 			int idxPower = 0;
 			// Returns -1 when no shift passes. strPassShifts lists every passing shift, each
 			// followed by ", ".
-			int bestPassIndex = GetBestPassIndex(ref array, ref strPassShifts);
+			int bestPassIndex = GetBestPassIndex(ref aryShifts, ref strPassShifts);
 			if (bestPassIndex == -1)
 			{
 				UpdateReport("Overall Pass: Fail", bold: true, Color.DarkBlue);
 				// With no overall pass, each channel reports its own best shift. Speed, torque and
 				// power may therefore come from different shifts.
-				GetBestIndividualShift(ref array, ref idxSpeed, ref idxTorque, ref idxPower);
+				GetBestIndividualShift(ref aryShifts, ref idxSpeed, ref idxTorque, ref idxPower);
 				UpdateReport("", bold: true, Color.DarkBlue);
-				if (array[idxSpeed].bSpdPass)
+				if (aryShifts[idxSpeed].bSpdPass)
 				{
 					UpdateReport("Speed Pass: Pass", bold: true, Color.DarkBlue);
 				}
@@ -126,7 +126,7 @@ namespace CycleManager
 				{
 					UpdateReport("Speed Pass: Fail", bold: true, Color.DarkBlue);
 				}
-				if (array[idxTorque].bTqPass)
+				if (aryShifts[idxTorque].bTqPass)
 				{
 					UpdateReport("Torque Pass: Pass", bold: true, Color.DarkBlue);
 				}
@@ -134,7 +134,7 @@ namespace CycleManager
 				{
 					UpdateReport("Torque Pass: Fail", bold: true, Color.DarkBlue);
 				}
-				if (array[idxPower].bPwrPass)
+				if (aryShifts[idxPower].bPwrPass)
 				{
 					UpdateReport("Power Pass: Pass", bold: true, Color.DarkBlue);
 				}
@@ -166,29 +166,29 @@ namespace CycleManager
 				UpdateReport("Cold Cycle: False", bold: false, Color.Black);
 			}
 			UpdateReport("", bold: true, Color.DarkBlue);
-			UpdateReport("BEST SPEED R2: " + Math.Round(array[idxSpeed].SpeedR2, 4).ToString() + " @ " + Math.Round(array[idxSpeed].SpeedR2Time, 4).ToString() + " seconds", bold: true, Color.DarkBlue);
-			UpdateReport("\tSLOPE: " + Math.Round(array[idxSpeed].SpeedSlope, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tINTERCEPT: " + Math.Round(array[idxSpeed].SpeedIntercept, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tERROR: " + Math.Round(array[idxSpeed].SpeedError, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tR2: " + Math.Round(array[idxSpeed].SpeedR2, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tR2 TIME: " + Math.Round(array[idxSpeed].SpeedR2Time, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tPoints Deleted: " + array[idxSpeed].NumPointsDeletedSpd.ToString(), bold: false, Color.Black);
+			UpdateReport("BEST SPEED R2: " + Math.Round(aryShifts[idxSpeed].SpeedR2, 4).ToString() + " @ " + Math.Round(aryShifts[idxSpeed].SpeedR2Time, 4).ToString() + " seconds", bold: true, Color.DarkBlue);
+			UpdateReport("\tSLOPE: " + Math.Round(aryShifts[idxSpeed].SpeedSlope, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tINTERCEPT: " + Math.Round(aryShifts[idxSpeed].SpeedIntercept, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tERROR: " + Math.Round(aryShifts[idxSpeed].SpeedError, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tR2: " + Math.Round(aryShifts[idxSpeed].SpeedR2, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tR2 TIME: " + Math.Round(aryShifts[idxSpeed].SpeedR2Time, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tPoints Deleted: " + aryShifts[idxSpeed].NumPointsDeletedSpd.ToString(), bold: false, Color.Black);
 			UpdateReport("", bold: true, Color.DarkBlue);
-			UpdateReport("BEST TORQUE R2: " + Math.Round(array[idxTorque].TorqueR2, 4).ToString() + " @ " + Math.Round(array[idxTorque].TorqueR2Time, 4).ToString() + " seconds", bold: true, Color.DarkBlue);
-			UpdateReport("\tSLOPE: " + Math.Round(array[idxTorque].TorqueSlope, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tINTERCEPT: " + Math.Round(array[idxTorque].TorqueIntercept, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tERROR: " + Math.Round(array[idxTorque].TorqueError, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tR2: " + Math.Round(array[idxTorque].TorqueR2, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tR2 TIME: " + Math.Round(array[idxTorque].TorqueR2Time, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tPoints Deleted: " + array[idxTorque].NumPointsDeletedTq.ToString(), bold: false, Color.Black);
+			UpdateReport("BEST TORQUE R2: " + Math.Round(aryShifts[idxTorque].TorqueR2, 4).ToString() + " @ " + Math.Round(aryShifts[idxTorque].TorqueR2Time, 4).ToString() + " seconds", bold: true, Color.DarkBlue);
+			UpdateReport("\tSLOPE: " + Math.Round(aryShifts[idxTorque].TorqueSlope, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tINTERCEPT: " + Math.Round(aryShifts[idxTorque].TorqueIntercept, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tERROR: " + Math.Round(aryShifts[idxTorque].TorqueError, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tR2: " + Math.Round(aryShifts[idxTorque].TorqueR2, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tR2 TIME: " + Math.Round(aryShifts[idxTorque].TorqueR2Time, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tPoints Deleted: " + aryShifts[idxTorque].NumPointsDeletedTq.ToString(), bold: false, Color.Black);
 			UpdateReport("", bold: true, Color.DarkBlue);
-			UpdateReport("BEST POWER R2: " + Math.Round(array[idxPower].PowerR2, 4).ToString() + " @ " + Math.Round(array[idxPower].PowerR2Time, 4).ToString() + " seconds", bold: true, Color.DarkBlue);
-			UpdateReport("\tSLOPE: " + Math.Round(array[idxPower].PowerSlope, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tINTERCEPT: " + Math.Round(array[idxPower].PowerIntercept, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tERROR: " + Math.Round(array[idxPower].PowerError, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tR2: " + Math.Round(array[idxPower].PowerR2, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tR2 TIME: " + Math.Round(array[idxPower].PowerR2Time, 4).ToString(), bold: false, Color.Black);
-			UpdateReport("\tPoints Deleted: " + array[idxPower].NumPointsDeletedPower.ToString(), bold: false, Color.Black);
+			UpdateReport("BEST POWER R2: " + Math.Round(aryShifts[idxPower].PowerR2, 4).ToString() + " @ " + Math.Round(aryShifts[idxPower].PowerR2Time, 4).ToString() + " seconds", bold: true, Color.DarkBlue);
+			UpdateReport("\tSLOPE: " + Math.Round(aryShifts[idxPower].PowerSlope, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tINTERCEPT: " + Math.Round(aryShifts[idxPower].PowerIntercept, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tERROR: " + Math.Round(aryShifts[idxPower].PowerError, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tR2: " + Math.Round(aryShifts[idxPower].PowerR2, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tR2 TIME: " + Math.Round(aryShifts[idxPower].PowerR2Time, 4).ToString(), bold: false, Color.Black);
+			UpdateReport("\tPoints Deleted: " + aryShifts[idxPower].NumPointsDeletedPower.ToString(), bold: false, Color.Black);
 			UpdateReport("", bold: true, Color.DarkBlue);
 			if (MainMDI.UnitType == "Metric")
 			{
@@ -225,9 +225,9 @@ namespace CycleManager
 			UpdateReport("\tIdleSpeed: " + previouscycle.IdleSpeedSpec.ToString(), bold: false, Color.Black);
 			UpdateReport("\tMaxSpeed: " + previouscycle.MaxSpeed.ToString(), bold: false, Color.Black);
 			UpdateReport("\tBaro: " + previouscycle.Baro.ToString(), bold: false, Color.Black);
-			functions.UpdateChart(ref chart_r2Speed, "Speed R2 Value\r\n" + array[idxSpeed].SpeedR2.ToString() + " @ " + array[idxSpeed].SpeedR2Time.ToString() + " seconds", array[idxSpeed].SpeedFeedback_RLAPoints, Color.Red, null, array[idxSpeed].SpeedSetpoint_RLAPoints, "", "", Gallery.Scatter);
-			functions.UpdateChart(ref chart_r2Torque, "Torque R2 Value\r\n" + array[idxTorque].TorqueR2.ToString() + " @ " + array[idxTorque].TorqueR2Time.ToString() + " seconds", array[idxTorque].TorqueFeedback_RLAPoints, Color.DarkBlue, null, array[idxTorque].TorqueSetpoint_RLAPoints, "", "", Gallery.Scatter);
-			functions.UpdateChart(ref chart_r2Power, "Power R2 Value\r\n" + array[idxPower].PowerR2.ToString() + " @ " + array[idxPower].PowerR2Time.ToString() + " seconds", array[idxPower].PowerFeedback_RLAPoints, Color.DarkGreen, null, array[idxPower].PowerSetpoint_RLAPoints, "", "", Gallery.Scatter);
+			functions.UpdateChart(ref chart_r2Speed, "Speed R2 Value\r\n" + aryShifts[idxSpeed].SpeedR2.ToString() + " @ " + aryShifts[idxSpeed].SpeedR2Time.ToString() + " seconds", aryShifts[idxSpeed].SpeedFeedback_RLAPoints, Color.Red, null, aryShifts[idxSpeed].SpeedSetpoint_RLAPoints, "", "", Gallery.Scatter);
+			functions.UpdateChart(ref chart_r2Torque, "Torque R2 Value\r\n" + aryShifts[idxTorque].TorqueR2.ToString() + " @ " + aryShifts[idxTorque].TorqueR2Time.ToString() + " seconds", aryShifts[idxTorque].TorqueFeedback_RLAPoints, Color.DarkBlue, null, aryShifts[idxTorque].TorqueSetpoint_RLAPoints, "", "", Gallery.Scatter);
+			functions.UpdateChart(ref chart_r2Power, "Power R2 Value\r\n" + aryShifts[idxPower].PowerR2.ToString() + " @ " + aryShifts[idxPower].PowerR2Time.ToString() + " seconds", aryShifts[idxPower].PowerFeedback_RLAPoints, Color.DarkGreen, null, aryShifts[idxPower].PowerSetpoint_RLAPoints, "", "", Gallery.Scatter);
 			Cursor = Cursors.Default;
 		}
 
@@ -253,25 +253,25 @@ namespace CycleManager
 			UpdateReport(returnstring, bold: false, Color.Black);
 			OutputVaidRange(ValRange, bSP);
 			UpdateReport("", bold: false, Color.Black);
-			string text = "";
-			string text3;
-			string text4 = (text3 = "");
+			string speedStats = "";
+			string torqueStats;
+			string powerStats = (torqueStats = "");
 			for (int i = 0; i < aryShifts.Length; i++)
 			{
 				// The shift time is shown with one decimal, e.g. -1.5, followed by "pass" or
 				// nothing.
 				returnstring = string.Format("{0:0.0}", aryShifts[i].fShiftTime) + "\t" + aryShifts[i].strPassStatus;
-				text = aryShifts[i].SpdSlopeStr + "\t" + aryShifts[i].SpdYInterStr + "\t" + aryShifts[i].SpdStdErrStr + "\t" + aryShifts[i].SpdR2Str;
+				speedStats = aryShifts[i].SpdSlopeStr + "\t" + aryShifts[i].SpdYInterStr + "\t" + aryShifts[i].SpdStdErrStr + "\t" + aryShifts[i].SpdR2Str;
 				if (bSP)
 				{
-					text3 = "\t\t\t";
+					torqueStats = "\t\t\t";
 				}
 				else
 				{
-					text3 = aryShifts[i].TqSlopeStr + "\t" + aryShifts[i].TqYInterStr + "\t" + aryShifts[i].TqStdErrStr + "\t" + aryShifts[i].TqR2Str;
+					torqueStats = aryShifts[i].TqSlopeStr + "\t" + aryShifts[i].TqYInterStr + "\t" + aryShifts[i].TqStdErrStr + "\t" + aryShifts[i].TqR2Str;
 				}
-				text4 = aryShifts[i].PwrSlopeStr + "\t" + aryShifts[i].PwrYInterStr + "\t" + aryShifts[i].PwrStdErrStr + "\t" + aryShifts[i].PwrR2Str + "\t" + aryShifts[i].IntegPwrStr;
-				returnstring = returnstring + "\t" + text + "\t" + text3 + "\t" + text4;
+				powerStats = aryShifts[i].PwrSlopeStr + "\t" + aryShifts[i].PwrYInterStr + "\t" + aryShifts[i].PwrStdErrStr + "\t" + aryShifts[i].PwrR2Str + "\t" + aryShifts[i].IntegPwrStr;
+				returnstring = returnstring + "\t" + speedStats + "\t" + torqueStats + "\t" + powerStats;
 				UpdateReport(returnstring, bold: false, Color.Black);
 			}
 			UpdateReport("", bold: false, Color.Black);
@@ -328,8 +328,8 @@ namespace CycleManager
 		/// </summary>
 		private void OutputVaidRange(functions.RegressionValidRange ValRange, bool bSP)
 		{
-			string text = "FB\tMin>\t";
-			string text2 = string.Format("{0:0.000}\t{1:0.0}\t\t{2:0.000}", ValRange.SpdSlopeMin, ValRange.SpdYInterMin, ValRange.SpdR2);
+			string rowText = "FB\tMin>\t";
+			string speedLimits = string.Format("{0:0.000}\t{1:0.0}\t\t{2:0.000}", ValRange.SpdSlopeMin, ValRange.SpdYInterMin, ValRange.SpdR2);
 			string returnstring;
 			if (bSP)
 			{
@@ -341,11 +341,11 @@ namespace CycleManager
 			{
 				returnstring = string.Format("{0:0.000}\t{1:0.0}\t\t{2:0.000}", ValRange.TqSlopeMin, ValRange.TqYInterMin, ValRange.TqR2);
 			}
-			string text3 = string.Format("{0:0.000}\t{1:0.0}\t\t{2:0.000}\t{3:0.00}", ValRange.PwrSlopeMin, ValRange.PwrYInterMin, ValRange.PwrR2, ValRange.IntegratedPwrMin);
-			text = text + text2 + "\t" + returnstring + "\t" + text3;
-			UpdateReport(text, bold: false, Color.Black);
-			text = "Adv\tMax>\t";
-			text2 = string.Format("{0:0.000}\t{1:0.0}\t{2:0}\t", ValRange.SpdSlopeMax, ValRange.SpdYInterMax, ValRange.SpdStdErr);
+			string powerLimits = string.Format("{0:0.000}\t{1:0.0}\t\t{2:0.000}\t{3:0.00}", ValRange.PwrSlopeMin, ValRange.PwrYInterMin, ValRange.PwrR2, ValRange.IntegratedPwrMin);
+			rowText = rowText + speedLimits + "\t" + returnstring + "\t" + powerLimits;
+			UpdateReport(rowText, bold: false, Color.Black);
+			rowText = "Adv\tMax>\t";
+			speedLimits = string.Format("{0:0.000}\t{1:0.0}\t{2:0}\t", ValRange.SpdSlopeMax, ValRange.SpdYInterMax, ValRange.SpdStdErr);
 			if (bSP)
 			{
 				returnstring = "\t\t\t";
@@ -354,9 +354,9 @@ namespace CycleManager
 			{
 				returnstring = string.Format("{0:0.000}\t{1:0.0}\t{2:0.0}\t", ValRange.TqSlopeMax, ValRange.TqYInterMax, ValRange.TqStdErr);
 			}
-			text3 = string.Format("{0:0.000}\t{1:0.0}\t{2:0.0}\t\t{3:0.0}", ValRange.PwrSlopeMax, ValRange.PwrYInterMax, ValRange.PwrStdErr, ValRange.IntegratedPwrMax);
-			text = text + text2 + "\t" + returnstring + "\t" + text3;
-			UpdateReport(text, bold: false, Color.Black);
+			powerLimits = string.Format("{0:0.000}\t{1:0.0}\t{2:0.0}\t\t{3:0.0}", ValRange.PwrSlopeMax, ValRange.PwrYInterMax, ValRange.PwrStdErr, ValRange.IntegratedPwrMax);
+			rowText = rowText + speedLimits + "\t" + returnstring + "\t" + powerLimits;
+			UpdateReport(rowText, bold: false, Color.Black);
 		}
 
 		/// <summary>
@@ -507,34 +507,34 @@ namespace CycleManager
 		/// </summary>
 		private int GetBestPassIndex(ref functions.RegressionWithShift[] aryShifts, ref string strPassShifts)
 		{
-			int num = -1;
-			double num2 = 0.0;
-			double num3 = 0.0;
-			string text = "";
-			int num4 = 0;
-			int num5 = aryShifts.Length;
+			int bestIndex = -1;
+			double r2Sum = 0.0;
+			double bestR2Sum = 0.0;
+			string shiftText = "";
+			int firstIndex = 0;
+			int endIndex = aryShifts.Length;
 			// In debug mode only the slot of the debug shift is examined.
 			if (MainMDI.bDebugMode)
 			{
-				num4 = Convert.ToInt32(MainMDI.dblDebugShiftTime * 10.0) + 20;
-				num5 = num4 + 1;
+				firstIndex = Convert.ToInt32(MainMDI.dblDebugShiftTime * 10.0) + 20;
+				endIndex = firstIndex + 1;
 			}
-			for (int i = num4; i < num5; i++)
+			for (int i = firstIndex; i < endIndex; i++)
 			{
 				if (!(aryShifts[i].strPassStatus == ""))
 				{
-					num2 = aryShifts[i].SpeedR2 + aryShifts[i].TorqueR2 + aryShifts[i].PowerR2;
-					if (num2 > num3)
+					r2Sum = aryShifts[i].SpeedR2 + aryShifts[i].TorqueR2 + aryShifts[i].PowerR2;
+					if (r2Sum > bestR2Sum)
 					{
-						num = i;
-						num3 = num2;
+						bestIndex = i;
+						bestR2Sum = r2Sum;
 					}
-					text = string.Format("{0:0.0}", aryShifts[i].fShiftTime);
-					strPassShifts += text;
+					shiftText = string.Format("{0:0.0}", aryShifts[i].fShiftTime);
+					strPassShifts += shiftText;
 					strPassShifts += ", ";
 				}
 			}
-			return num;
+			return bestIndex;
 		}
 
 		/// <summary>
@@ -546,13 +546,13 @@ namespace CycleManager
 			idxSpeed = 0;
 			idxTorque = 0;
 			idxPower = 0;
-			int num5 = aryShifts.Length;
+			int endIndex = aryShifts.Length;
 			if (MainMDI.bDebugMode)
 			{
 				idxSpeed = idxTorque = idxPower = Convert.ToInt32(MainMDI.dblDebugShiftTime * 10.0) + 20;
-				num5 = idxSpeed + 1;
+				endIndex = idxSpeed + 1;
 			}
-			for (int i = idxSpeed + 1; i < num5; i++)
+			for (int i = idxSpeed + 1; i < endIndex; i++)
 			{
 				if (aryShifts[i].SpeedR2 > aryShifts[idxSpeed].SpeedR2)
 				{
