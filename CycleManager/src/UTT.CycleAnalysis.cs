@@ -38,7 +38,7 @@ namespace CycleManager
 			chart_r2Torque.ClearData(ClearDataFlag.AllData);
 			chart_r2Speed.ClearData(ClearDataFlag.AllData);
 			chart_r2Power.ClearData(ClearDataFlag.AllData);
-			// A zero rate would make the interpolation factor at line 50 infinite, so analysis
+			// A zero rate would make the interpolation factor below infinite, so analysis
 			// stops here.
 			if (previouscycle.FileRate == 0.0)
 			{
