@@ -86,12 +86,12 @@ namespace Panels.BRIRIBEX
 		{
 			// The count is taken first and row 0 is removed that many times, because the
 			// collection shrinks with each removal.
-			int nRows = (int)dataChart1.Rows.Count;
+			int nRows = dataChart1.Rows.Count;
 			for (int i = 0; i < nRows; i++)
 			{
 				dataChart1.Rows.RemoveAt(0);
 			}
-			nRows = (int)dataChart2.Rows.Count;
+			nRows = dataChart2.Rows.Count;
 			for (int i = 0; i < nRows; i++)
 			{
 				dataChart2.Rows.RemoveAt(0);
