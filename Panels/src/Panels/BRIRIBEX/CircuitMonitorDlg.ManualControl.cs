@@ -34,7 +34,7 @@ namespace Panels.BRIRIBEX
 				}
 			}
 
-			CIRMON_ROW_ITEM curItem = (CIRMON_ROW_ITEM)aryCmdItems[e.RowHandle];
+			CIRMON_ROW_ITEM curItem = aryCmdItems[e.RowHandle];
 
 			if(e.Column == gridViewCmd.Columns[COL_VALUE])
 			{
@@ -201,7 +201,7 @@ namespace Panels.BRIRIBEX
 			{
 				if(e.RowHandle < 0 || e.RowHandle >= aryCmdItems.Count) return;
 
-				CIRMON_ROW_ITEM curItem = (CIRMON_ROW_ITEM)aryCmdItems[e.RowHandle];
+				CIRMON_ROW_ITEM curItem = aryCmdItems[e.RowHandle];
 
 				//VALUE
 				if(curItem.iFieldType == FIELD_TYPE_SSLOG ||
@@ -295,10 +295,10 @@ namespace Panels.BRIRIBEX
 
 			for(int i=0; i < aryCirID.Count; i++)
 			{
-				if(strCirID == (string)aryCirID[i])
+				if(strCirID == aryCirID[i])
 				{
 					// If the text matches no entry, idxCirID keeps its previous value.
-					idxCirID = (int) aryCirIdx[i];
+					idxCirID = aryCirIdx[i];
 					break;
 				}
 			}
