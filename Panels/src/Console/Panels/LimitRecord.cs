@@ -545,7 +545,7 @@ namespace Console.Panels
                 {
                     System.Int16 index = (System.Int16)sRet;
 
-                    return LimitsChannelList.ChannelTypes[(System.Int16)(index)];
+                    return LimitsChannelList.ChannelTypes[index];
                 }
                 else if (CheckFlag(FlagBits.ShowDeviceText))
                 {
