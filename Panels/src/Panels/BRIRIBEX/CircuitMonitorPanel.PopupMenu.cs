@@ -575,7 +575,7 @@ public partial class CircuitMonitorPanel : ConsoleGridBase, IXmlNodeSerialize
 			DataRow dataRow = data.NewRow();
 			// The label row fills every column with the group name, so the merge handler can span
 			// them.
-			dataRow.SetField<bool>(data.Columns[0], false);
+			dataRow.SetField<bool>(data.Columns[IDX_CHECK], false);
 
 			GridColumn[] aryColumns = new GridColumn[data.Columns.Count];
 			for (int i = 0; i < data.Columns.Count; i++)
