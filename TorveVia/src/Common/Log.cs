@@ -173,10 +173,13 @@ namespace TorveVia.Common
 
         public void Close()
         {
-            if (logWriter != null)
+            lock (typeof(Log))
             {
-                logWriter.Close();
-                logWriter = null;
+                if (logWriter != null)
+                {
+                    logWriter.Close();
+                    logWriter = null;
+                }
             }
         }
 
